@@ -1,0 +1,8 @@
+namespace Veldevik.Scripter.Debugger.UI.DataTips
+{
+    public enum DataTipEvaluationMode
+    {
+        Value,
+        Children,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Veldevik.Scripter.Debugger.UI.DataTips
+{
+    public enum DataTipState
+    {
+        Evaluating,
+        Visible,
+        Hidden,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Veldevik.Scripter.Debugger.UI.DataTips.Painting
+{
+    public enum DataTipPainterBrush
+    {
+        PopupBackgroundNormal,
+        PopupBackgroundOverlapped,
+        ItemBackgroundHovered,
+    }
+}

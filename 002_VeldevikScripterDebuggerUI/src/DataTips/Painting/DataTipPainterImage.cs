@@ -1,0 +1,27 @@
+namespace Veldevik.Scripter.Debugger.UI.DataTips.Painting
+{
+    public enum DataTipPainterImage
+    {
+        Error,
+
+        FieldPublic,
+        FieldPrivate,
+        FieldInternal,
+        FieldProtected,
+
+        PropertyPublic,
+        PropertyPrivate,
+        PropertyInternal,
+        PropertyProtected,
+
+        StaticMembers,
+
+        ExpandArrowExpanded,
+        ExpandArrowCollapsed,
+
+        ScrollButtonArrowUpNormal,
+        ScrollButtonArrowDownNormal,
+        ScrollButtonArrowUpHighlighted,
+        ScrollButtonArrowDownHighlighted
+    }
+}

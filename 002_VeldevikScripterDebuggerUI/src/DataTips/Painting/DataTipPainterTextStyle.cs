@@ -1,0 +1,8 @@
+namespace Veldevik.Scripter.Debugger.UI.DataTips.Painting
+{
+    public enum DataTipPainterTextStyle
+    {
+        ItemTextNormal,
+        ItemTextOverlapped
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Veldevik.Scripter.Debugger.UI.Evaluation.CodeCompletion
+{
+    [Flags]
+    public enum PopupAnimations
+    {
+        None = 0x0,
+        LeftToRight = 0x1,
+        RightToLeft = 0x2,
+        TopToBottom = 0x4,
+        BottomToTop = 0x8,
+        Center = 0x10,
+
+        Slide = 0x40000,
+        Blend = 0x80000,
+        Roll = 0x100000,
+        SystemDefault = 0x200000
+    }
+}

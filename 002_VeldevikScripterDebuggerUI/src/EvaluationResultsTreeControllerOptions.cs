@@ -1,0 +1,12 @@
+using System;
+
+namespace Veldevik.Scripter.Debugger.UI
+{
+    [Flags]
+    public enum EvaluationResultsTreeControllerOptions
+    {
+        None = 0,
+
+        PreserveExpandedNodes = 1
+    }
+}

@@ -1,0 +1,9 @@
+namespace Veldevik.Scripter.Debugger.IronPython
+{
+    internal class ScriptDebuggerLog
+    {
+        public void Log(string message)
+        {
+        }
+    }
+}

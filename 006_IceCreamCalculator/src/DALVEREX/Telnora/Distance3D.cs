@@ -1,0 +1,74 @@
+using System;
+
+namespace DALVEREX.Telnora
+{
+    /// <summary>
+    /// 3D distance computation functions.
+    /// </summary>
+    public static class Distance3d
+    {
+        /// <summary>
+        /// Distance between triangle and segment.
+        /// </summary>
+        public static double TriangleSegment(Triangle3d tri, Line3d seg)
+        {
+            Tuple<Point3d, Point3d> pair =
+                ClosestPair3d.TriangleSegment(tri, seg);
+            return pair.Item1.Distance(pair.Item2);
+        }
+
+        /// <summary>
+        /// Distance between a line and a segment.
+        /// </summary>
+        public static double LineSegment(Line3d lin, Line3d seg)
+        {
+            double lin_s;
+            double seg_s;
+            if (lin.ClosestParams(seg, out lin_s, out seg_s)
+                && lin_s >= 0.0 && lin_s <= 1.0
+                && seg_s >= 0.0 && seg_s <= 1.0)
+            {
+                return lin.Eval(lin_s).Distance(seg.Eval(seg_s));
+            }
+
+            return Calc.Min(
+                lin.Distance(seg.Start),
+                lin.Distance(seg.End),
+                seg.Distance(lin.Start),
+                seg.Distance(lin.End));
+        }
+
+        /// <summary>
+        /// Distance between a triangle and a line.
+        /// </summary>
+        public static double TriangleLine(Triangle3d tri, Line3d lin)
+        {
+            double d1 = Distance3d.LineSegment(lin, new Line3d(tri.p1, tri.p2));
+            double d2 = Distance3d.LineSegment(lin, new Line3d(tri.p2, tri.p3));
+            double d3 = Distance3d.LineSegment(lin, new Line3d(tri.p3, tri.p1));
+            // Minimum
+            return Math.Min(d1, Math.Min(d2, d3));
+        }
+
+        /// <summary>
+        /// Distance between two segments.
+        /// </summary>
+        public static double SegmentSegment(Line3d seg1, Line3d seg2)
+        {
+            double temp1, temp2;
+            if (seg1.ClosestParams(seg2, out temp1, out temp2)
+                && temp1 >= 0.0 && temp1 <= 1.0
+                && temp2 >= 0.0 && temp2 <= 1.0)
+            {
+                return seg1.Eval(temp1).Distance(seg2.Eval(temp2));
+            }
+
+            return Calc.Min(
+                seg1.Distance(seg2.Start),
+                seg1.Distance(seg2.End),
+                seg2.Distance(seg1.Start),
+                seg2.Distance(seg1.End));
+        }
+
+    }
+}

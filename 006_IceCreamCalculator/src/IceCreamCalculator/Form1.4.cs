@@ -1,0 +1,681 @@
+using Clipper;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Windows.Forms;
+
+namespace IceCreamCalculator
+{
+
+    public partial class Form1 : Form
+    {
+        [DllImport("user32.dll", EntryPoint = "SendMessage")]
+        private static extern int SendMessage(IntPtr hWnd, int msg, bool wParam, int lParam);
+
+    	void updateChart(RecipeInfo2 ch)
+        {
+            List<RecipeData> dataList = ch.GetData(true);
+            Dictionary<string, string> dict = new Dictionary<string, string>();
+            Dictionary<string, double> dictd = new Dictionary<string, double>();
+            Dictionary<string, bool> dictt = new Dictionary<string, bool>();
+            foreach(var item in dataList)
+			{
+                dict[item.Name] = item.Value1;
+                dictd[item.Name] = item.V;
+                dictt[item.Name] = item.istemp;
+            }
+            List<Control> lst = new List<Control>();
+            foreach (Control control in ebl)
+			{
+                if ((control is DataPanel) && !(dict.ContainsKey((control as DataPanel).DataName)))
+                {
+                    lst.Add(control);
+                }
+            }
+            foreach(var control in lst)
+			{
+                ebl.Remove(control);
+                eep.Controls.Remove(control);
+            }
+            foreach (Control control in ebl)
+            {
+                if (control is DataPanel)
+                {
+                    DataPanel dp = control as DataPanel;
+                    try
+                    {
+                        dp.DataValue = dict[dp.DataName];
+                        dp.Val = dictd[dp.DataName];
+                        dp.IsTemp = dictt[dp.DataName];
+                        if (dp.UseFormula)
+                        {
+                            double newValue;
+                            if (dp.evalFormula(dataList, out newValue))
+                            {
+                                dp.Val = newValue;
+                                dp.DataValue = dp.Val.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
+                            }
+                            else
+                                dp.DataValue = LTF.Error;
+                        }
+                        dp.Width = dp.CalcWidth;
+                        dp.Refresh();
+                        string tooltiptext = LTF.DoubleClickToEdit + "\n";
+                        if (dp.EnableMin && dp.EnableMax)
+                        {
+                            if (dp.IsTemp)
+                                dp.SetTooltip(edc, tooltiptext + ICEAPI.CtoFstr(dp.MinValue) + LTF.toLbl + ICEAPI.CtoFstr(dp.MaxValue));
+                            else
+                                dp.SetTooltip(edc, tooltiptext + dp.MinValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture) + LTF.toLbl + dp.MaxValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture));
+                        }
+                        else if (dp.EnableMin)
+                        {
+                            if (dp.IsTemp)
+                                dp.SetTooltip(edc, tooltiptext + LTF.minLbl + ICEAPI.CtoFstr(dp.MinValue));
+                            else
+                                dp.SetTooltip(edc, tooltiptext + LTF.minLbl + dp.MinValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture));
+                        }
+                        else if (dp.EnableMax)
+                        {
+                            if (dp.IsTemp)
+                                dp.SetTooltip(edc, tooltiptext + LTF.maxLbl + ICEAPI.CtoFS(dp.MaxValue));
+                            else
+                                dp.SetTooltip(edc, tooltiptext + LTF.maxLbl + dp.MaxValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture));
+                        }
+                        else
+                            dp.SetTooltip(edc, tooltiptext);
+                    }
+                    catch(Exception)
+                    {
+                    }
+                }
+                else if (control is ChartPanel)
+                {
+                    var cp = control as ChartPanel;
+                    try
+                    {
+                        foreach (var cd in cp.data)
+                        {
+                            if (dict.ContainsKey(cd.DataName))
+                            {
+                                cd.DataVal = dict[cd.DataName];
+                                cd.Val = dictd[cd.DataName];
+                            }
+                            else
+                                cd.Val = 0;
+                        }
+                        cp.Refresh();
+                    }
+                    catch(Exception)
+                    {
+                    }
+                }
+            }
+            edc = new ToolTip();
+		}
+        void recalcLayout(Control main)
+        {
+        }
+        void ForceUnion(List<Control> lst, Control main = null)
+        {
+            lst.Sort((a, b) => a.Left.CompareTo(b.Left));
+            for (int i = 0; i < lst.Count; i++)
+            {
+                var control = lst[i];
+                if (main == null || control == main)
+                {
+                    var rec = new Rectangle(control.Left, control.Top, control.Width, control.Height);
+                    int hor_delta = (int)(rec.Width * (0.5));
+                    int ver_delta = (int)(rec.Height * 0.5);
+                    var recs = new List<Rectangle>();
+                    for (int j = 0; j < i; j++)
+                    {
+                        Control control2 = lst[j];
+                        var rec2 = new Rectangle(control2.Left - hor_delta - 10, control2.Top - ver_delta - 10, control2.Width + hor_delta + hor_delta + 20, control2.Height + ver_delta + ver_delta + 20);
+                        recs.Add(rec2);
+                    }
+                    if (recs.Count > 0)
+                    {
+                        var union_rec2 = ClipperBoolean.Union(recs);
+                        var Cr = new Point((int)(rec.Left + rec.Width * 0.5), (int)(rec.Bottom - rec.Height * 0.5));
+                        var Crr = ClipperBoolean.findClosetInContour(Cr, union_rec2);
+                        control.Location = new Point((int)(rec.Location.X + Crr.X - Cr.X), (int)(rec.Location.Y + Crr.Y - Cr.Y));
+                    }
+                }
+            }
+        }
+        void updateGridData(RecipeInfo2 ch)
+        {
+            var dict = ch.GetDataDict(true);
+            SendMessage(eel.Handle, 11, false, 0);
+            eel.Rows.Clear();
+            foreach (var key in g2)
+            {
+                if (dict.ContainsKey(key))
+                {
+                    eel.Rows.Add(new object[]
+                    {
+                     Translator.GetString(key),
+                     dict[key].Value1
+                    });
+                }
+            }
+            SendMessage(eel.Handle, 11, true, 0);
+            eel.Refresh();
+        }
+        void updateChartData(RecipeInfo2 ch)
+        {
+            var chart_data = ch.ChartData();
+            ehm.Clear();
+            ehm.ChartName = Translator.GetString(Form1.ChartName);
+            var graphs = egm.SelectedItem as ICCChart;
+            if (graphs == null)
+                return;
+            double minY = 0;
+            foreach (var cdata in graphs.Data)
+            {
+                double val = 0;
+                if (chart_data.ContainsKey(cdata.DataName))
+                    val = Math.Round(chart_data[cdata.DataName] * cdata.Scale);
+                if (val < minY)
+                    minY = val;
+                if (cdata.IsTemperature)
+                    val = ICEAPI.CtoF(cdata.Min) * cdata.Scale;
+                else
+                    val = cdata.Min * cdata.Scale;
+                if (val < minY)
+                    minY = val;
+            }
+            if (ebj != null)
+            {
+                var chart_data2 = ebj.ChartData();
+                foreach (var cdata in graphs.Data)
+                {
+                    var val = Math.Round(chart_data2[cdata.DataName] * cdata.Scale);
+                    if (val < minY)
+                        minY = val;
+                    ehm.MinY = (float)minY;
+                }
+            }
+            if (minY < 0)
+                ehm.MinY = (float)Math.Round(minY) - 1;
+            else
+                ehm.MinY = 0;
+            ehm.IntervalY = 10;
+            foreach (var cdata in graphs.Data)
+            {
+                if (!chart_data.ContainsKey(cdata.DataName))
+                    chart_data[cdata.DataName] = 0;
+                var val_str = cdata.GetDisplayName();
+                var ccItem = ehm.Add(Translator.ChartNameColumn, (float)Math.Round(chart_data[cdata.DataName] * cdata.Scale, 1), (float)(cdata.Min * cdata.Scale), (float)(cdata.Max * cdata.Scale), val_str, chart_data[cdata.DataName].ToString(Tools.LocaleChart, System.Globalization.CultureInfo.InvariantCulture), Color.FromArgb(255, 100, 100), cdata.UseMin || cdata.UseMax, cdata.UseMin, cdata.UseMax);
+                int range = cdata.CheckRange(chart_data[cdata.DataName], 1);
+                if (cdata.Scale != 1)
+				{
+                    ccItem.vallabel = chart_data[cdata.DataName].ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
+                    range = cdata.CheckRange(chart_data[cdata.DataName], 2);
+                }
+                if (cdata.IsTemperature)
+				{
+                    ccItem.min = (float)(ICEAPI.CtoF(cdata.Min) * cdata.Scale);
+                    ccItem.max = (float)(ICEAPI.CtoF(cdata.Max) * cdata.Scale);
+                }
+                if (range < 0)
+                    ccItem.color = Color.FromArgb(255, 100, 100);
+                else if (range > 0)
+                    ccItem.color = Color.FromArgb(90, 240, 100);
+                else
+                    ccItem.color = Color.FromArgb(255, 255, 230);
+            }
+            if (ebj != null)
+			{
+                chart_data = ebj.ChartData();
+                foreach (var cdata in graphs.Data)
+                {
+                    if (!chart_data.ContainsKey(cdata.DataName))
+                        chart_data[cdata.DataName] = 0;
+                    var val_str = cdata.GetDisplayName();
+                    var ccItem = ehm.Add(Translator.ChartBaseColumn, (float)Math.Round(chart_data[cdata.DataName] * cdata.Scale, 1), 0, 0, Translator.Base, chart_data[cdata.DataName].ToString(Tools.LocaleChart, System.Globalization.CultureInfo.InvariantCulture), Color.Orange, false, false, false);
+                    if (cdata.Scale != 1)
+                        ccItem.vallabel = chart_data[cdata.DataName].ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
+                }
+            }
+            ehm.UpdateAutoScale();
+        }
+        void chartControl_BarClicked(object sender, WindowsFormsApp7.BarClickedEventArg e)
+        {
+            var curGraph = egm.SelectedItem as ICCChart;
+            if (DataPanelEditForm.Apply(curGraph.Data[e.Index], eaz))
+            {
+                if (File.Exists(curGraph.FileName))
+                    curGraph.SaveToFile(curGraph.FileName);
+            }
+            i();
+        }
+
+
+        double cvtemp(double tempF)
+        {
+            if (Form1.Celsius == false)
+                return tempF * 1.8 + 32;
+            else
+                return tempF;
+        }
+        void setGridRow(Ingredient2 ingr, int i)
+        {
+            (ecp.Rows[i] as DataGridViewRow).Tag = ingr;
+            ecp.Rows[i].Cells["Col_Name"].Value = ingr.Name;
+            ecp.Rows[i].Cells["Col_Name"].ToolTipText = LTF.GramsPerLiter;
+            var cell = ecp.Rows[i].Cells["Col_Name"];
+            cell.ToolTipText += "\n" + ICEAPI.BriksF + ingr.AmountMin.ValStr + " - " + ingr.AmountMax.ValStr + "%\n";
+            ecp.Rows[i].Cells["Col_Name"].ToolTipText += LTF.clickToEd;
+            if (ingr.Category == LTF.cMilk || ingr.Category == Translator.GetString(LTF.cMilk))
+            {
+                ecp.Rows[i].Cells["Col_Name"].Value = ingr.Name + " (" + ingr.MilkFat.ValStr + "%)";
+            }
+            if (ingr.DBID >= 0)
+                ecp.Rows[i].Cells["Col_Name"].Style = ebe;
+            else if (ingr.guid == LTF.Empty)
+                ecp.Rows[i].Cells["Col_Name"].Style = ebf;
+            ecp.Rows[i].Cells["Col_weight"].Value = ingr.WeightStr;
+            egb.Text = ingr.WeightStr;
+            if (ingr.Calc != "")
+            {
+                ecp.Rows[i].Cells["Col_weight"].Style.BackColor = Color.FromArgb(192, 235, 210);
+                ecp.Rows[i].Cells["Col_weight"].ToolTipText = ingr.Calc;
+            }
+            else
+            {
+                ecp.Rows[i].Cells["Col_weight"].Style.BackColor = Color.FromArgb(192, 255, 192);
+                ecp.Rows[i].Cells["Col_weight"].ToolTipText = "";
+            }
+            ecp.Rows[i].Cells["Col_calc"].Style.BackColor = Color.FromArgb(192, 255, 192);
+            ecp.Rows[i].Cells["Col_category"].Value = ingr.Category;
+            ecp.Rows[i].Cells["Col_MilkFat"].Value = ingr.MilkFat.Str;
+            ecp.Rows[i].Cells["Col_CacaoFat"].Value = ingr.CacaoFat.Str;
+            ecp.Rows[i].Cells["Col_Protein"].Value = ingr.Protein.Str;
+            ecp.Rows[i].Cells["Col_OtherFat"].Value = ingr.OtherFat.Str;
+            ecp.Rows[i].Cells["Col_TotalFat"].Value = ingr.TotalFat.Str;
+            ecp.Rows[i].Cells["Col_TotalSugars"].Value = ingr.TotalSugars.Str;
+            ecp.Rows[i].Cells["Col_MSNF"].Value = ingr.MSNF.Str;
+            ecp.Rows[i].Cells["Col_OtherSolids"].Value = ingr.OtherSolids.Str;
+            ecp.Rows[i].Cells["Col_CacaoSolids"].Value = ingr.CacaoSolids.Str;
+            ecp.Rows[i].Cells["Col_Stabilizers"].Value = ingr.Stabilizers.Str;
+            ecp.Rows[i].Cells["Col_Emulsifiers"].Value = ingr.Emulsifiers.Str;
+            ecp.Rows[i].Cells["Col_TotalSolids"].Value = ingr.TotalSolids.Str;
+            ecp.Rows[i].Cells["Col_Water"].Value = ingr.Water.Str;
+            ecp.Rows[i].Cells["Col_Salt"].Value = ingr.Salt.Str;
+            ecp.Rows[i].Cells["Col_Cost"].Value = ingr.CostPerKg.Str;
+            ecp.Rows[i].Cells["Col_CostEx"].Value = ingr.CostPerKg.ValStr;
+            ecp.Rows[i].Cells["Col_Alcohol"].Value = ingr.Alcohol.Str;
+            ecp.Rows[i].Cells["Col_Sugar"].Value = ingr.Sugar.Str;
+            ecp.Rows[i].Cells["Col_Lactose"].Value = ingr.Lactose.Str;
+            ecp.Rows[i].Cells["Col_Energy"].Value = ingr.Energy.Str;
+            ecp.Rows[i].Cells["Col_TSNF"].Value = ingr.TSNF.Str;
+            ecp.Rows[i].Cells["Col_HF"].Value = ingr.HF.Str;
+            ecp.Rows[i].Cells["Col_PAC"].Value = ingr.PAC.Str;
+            ecp.Rows[i].Cells["Col_POD"].Value = ingr.POD.Str;
+            ecp.Rows[i].Cells["Col_User1"].Value = ingr.User1.Str;
+            ecp.Rows[i].Cells["Col_User2"].Value = ingr.User2.Str;
+            ecp.Rows[i].Cells["Col_User3"].Value = ingr.User3.Str;
+            ecp.Rows[i].Cells["Col_User4"].Value = ingr.User4.Str;
+            ecp.Rows[i].Cells["Col_User5"].Value = ingr.User5.Str;
+            ecp.Rows[i].Cells["Col_User6"].Value = ingr.User6.Str;
+
+            if (ingr.GramPermL <= 0)
+                ecp.Rows[i].Cells["Col_Volume"].Value = LTF.none;
+            else
+            {
+                var val = (ingr.IVolume * VolumeUnits[VolumeIdx].Value).ToString(Tools.LocaleVol, System.Globalization.CultureInfo.InvariantCulture);
+                ecp.Rows[i].Cells["Col_Volume"].Value = val;
+            }
+            double val0;
+            if (ingr.FormulaVal(out val0))
+                ecp.Rows[i].Cells["Col_Formula"].Value = val0.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
+            else
+                ecp.Rows[i].Cells["Col_Formula"].Value = "";
+            ecp.Rows[i].Cells["Col_AmountMin"].Value = ingr.AmountMin.ValStr;
+            ecp.Rows[i].Cells["Col_AmountMax"].Value = ingr.AmountMax.ValStr;
+        }
+
+        void addGridRow(Ingredient2 ingr)
+        {
+            var i = ecp.Rows.Add();
+            //setup the cells
+            setGridRow(ingr, i);
+        }
+        void updateGrid()
+        {
+            for (var i = 0; i < eaz.ingredients.Count; i++)
+            {
+                var ingr = eaz.ingredients[i];
+                setGridRow(ingr, i);
+            }
+        }
+
+        void updateGridRow(int row)
+        {
+            ebw = true;
+            var ingr = eaz.ingredients[row];
+            setGridRow(ingr, row);
+            i();
+            ebw = false;
+        }
+
+        void addGridRowSumLast()
+        {
+            int i = ecp.Rows.Add();
+            int i1 = ecp.Rows.Add();
+            ecp.Rows[i].DefaultCellStyle = ebd;
+            ecp.Rows[i1].DefaultCellStyle = ebd;
+            (ecp.Rows[i] as DataGridViewRow).Tag = LTF.Sum;
+            (ecp.Rows[i1] as DataGridViewRow).Tag = LTF.Balance;
+            ecp.Rows[i].Cells["Col_Name"].Value = LTF.Sum;
+            ecp.Rows[i1].Cells["Col_Name"].Value = LTF.Balance;
+            ecp.Rows[i].Cells["Col_AmountPercent"].ReadOnly = true;
+            ecp.Rows[i1].Cells["Col_AmountPercent"].ReadOnly = true;
+            ecp.Rows[i].Cells["Col_AmountMin"].ReadOnly = true;
+            ecp.Rows[i].Cells["Col_AmountMax"].ReadOnly = true;
+            ecp.Rows[i1].Cells["Col_AmountMin"].ReadOnly = true;
+            ecp.Rows[i1].Cells["Col_AmountMax"].ReadOnly = true;
+            ecp.Rows[i1].Cells["Col_AmountPercent"].Value = LTF.ChkAmountPrc;
+            ecp.Rows[i1].Cells["Col_weight"].ReadOnly = true;
+            ecp.Rows[i].Cells["Col_weight"].Style.BackColor = Color.FromArgb(192, 255, 192);
+            var but = new DataGridViewButtonCell();
+            ecp.Rows[i1].Cells["Col_weight"] = but;
+            ecp.Rows[i1].Cells["Col_weight"].Value = LTF.Rescale;
+            ecp.Rows[i1].Cells["Col_weight"].ToolTipText = LTF.AdvancedRescale;
+        }
+
+
+
+        void toggled(object sender, EventArgs e)
+        {
+            if (!ebp)
+                eaz.NeedSave = true;
+            i();
+        }
+
+        double sweetAmount()
+        {
+            double weight;
+            ICEAPI.GetWeight(ecp.Rows[ecp.Rows.Count - 2].Cells[1].Value.ToString(), out weight);
+            return weight;
+        }
+
+        private void weightBox_Validating(object sender, CancelEventArgs e)
+        {
+            double sa = sweetAmount();
+            if (sender is TextBox)
+            {
+                var txt = sender as TextBox;
+                double iweight;
+                if (!ICEAPI.GetWeight(txt.Text, out iweight))
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                if (iweight > sa)
+                {
+                    txt.Text = sa.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
+                }
+                else if (iweight <= 0)
+                {
+                    txt.Text = LTF.scalebase;
+                }
+            }
+        }
+
+        private void weightPercentBox_LostFocus(object sender, EventArgs e)
+        {
+            double sa = sweetAmount();
+            double sampleWeight;
+            ICEAPI.GetWeight(ecq.Text, out sampleWeight);
+            ecq.Text = sampleWeight.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
+            double maxBrix = (double)ecn.Maximum;
+            if ((1.0 - sampleWeight / sa) * 100 > maxBrix)
+            {
+                sampleWeight = sa * (1.0 - maxBrix * 0.01);
+                ecq.Text = sampleWeight.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            ecn.Value = (decimal)((1.0 - sampleWeight / sa) * 100);
+            eaz.NeedSave = true;
+            i();
+        }
+
+        void tableGrid_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+        {
+            if (ebp || ebw) return;
+            if (e.RowIndex == ecp.Rows.Count - 1) return;
+
+            if (e.ColumnIndex == 1 && e.RowIndex == ecp.Rows.Count - 1)
+                return;
+
+            if (e.ColumnIndex == 1 || e.ColumnIndex == 2 || e.ColumnIndex == ecp.Columns["Col_AmountMin"].Index || e.ColumnIndex == ecp.Columns["Col_AmountMax"].Index)
+            {
+                if (e.FormattedValue != null)
+                {
+                    double val;
+                    e.Cancel = !ICEAPI.GetWeight(e.FormattedValue.ToString(), out val);
+                    if (e.Cancel && e.ColumnIndex == 1)
+                    {
+                        if (e.FormattedValue.ToString().Trim().StartsWith(Translator.HotkeyScale))
+                            e.Cancel = false;
+                    }
+                }
+            }
+        }
+        void tableGrid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
+            if (ebp || ebw || ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly) return;
+            if (e.RowIndex >= ecp.Rows.Count - 2)
+            {
+                if (e.ColumnIndex == 1 && e.RowIndex == ecp.Rows.Count - 2)
+                {
+                    string a = "";
+                    if (ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
+                        a = ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                    double val;
+                    ICEAPI.GetWeight(a, out val);
+                    if (eaz.Weight() != val)
+                    {
+                        eaz.BalanceWeight(val, -1);
+                        eaz.NeedSave = true;
+                        updateGrid();
+                        eaz.AddUndo();
+                        i();
+                    }
+                }
+                return;
+            }
+            if (e.ColumnIndex == 1) //Weight changed
+            {
+                string w = "";
+                if (ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
+                    w = ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                var ingr = eaz.ingredients[e.RowIndex];
+                var w0 = ingr.Weight;
+                double weight = 0;
+                if (!ICEAPI.GetWeight(w, out weight))
+                {
+                    string err;
+                    foreach(var ing in eaz.ingredients)
+					{
+                        ing._evaluated = false;
+                    }
+                    ingr.Calc = w;
+                    if (!ICEAPI.EvaluateFormula(ingr, eaz, out weight, out err))
+                    {
+                        string a = "";
+                        foreach(var ing in eaz.ingredients)
+						{
+                            if (ing != ingr)
+                                a += "\n" + ing.Name + " = ";
+                        }
+                        MessageBox.Show(LTF.SyntaxError + "\r\n" + err + "\r\n" + LTF.Available + a, ingr.Calc);
+                    }
+                    eaz.ingredients[e.RowIndex].Weight = weight;
+                    ebw = true;
+                    setGridRow(ingr, e.RowIndex);
+                    ebw = false;
+                }
+                else
+                {
+                    ingr.Calc = "";
+                }
+                if (Math.Abs(weight - w0) > 0.01)
+                {
+                    eaz.ingredients[e.RowIndex].Weight = weight;
+                    ebw = true;
+                    setGridRow(ingr, e.RowIndex);
+                    ebw = false;
+                    updateCalcs();
+					eaz.NeedSave = true;
+					eaz.AddUndo();
+					eey.Enabled = eaz.U.CanUndo();
+					eex.Enabled = eaz.U.CanRedo();
+					ebw = true;
+					i();
+                    setGridRow(ingr, e.RowIndex);
+                    ebw = false;
+                }
+            }
+            else if (e.ColumnIndex == 2) //BRIX changed
+            {
+                var sp = ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                if (sp == ebx) return;
+                double brix;
+                ICEAPI.GetWeight(sp, out brix);
+                brix *= 0.01;
+                double sa = eaz.Weight(e.RowIndex);
+                if (brix >= 1.0)
+                    brix = 0.9999;
+                double oiw = brix * sa / (1.0 - brix);
+                eaz.ingredients[e.RowIndex].Weight = oiw;
+                ebw = true;
+                updateCalcs();
+                updateGridRow(e.RowIndex);
+                ebw = false;
+                eaz.NeedSave = true;
+                eaz.AddUndo();
+                eey.Enabled = eaz.U.CanUndo();
+                eex.Enabled = eaz.U.CanRedo();
+            }
+            else if (e.ColumnIndex == ecp.Columns["Col_AmountMin"].Index) //From changed
+            {
+                string a = ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                double from;
+                ICEAPI.GetWeight(a, out from);
+                from *= 0.01;
+                if (eaz.ingredients[e.RowIndex].AmountMin.Val != from)
+                {
+                    eaz.ingredients[e.RowIndex].AmountMin.Val = from;
+                    updateGridRow(e.RowIndex);
+                    eaz.NeedSave = true;
+                    eaz.AddUndo();
+                    eey.Enabled = eaz.U.CanUndo();
+                    eex.Enabled = eaz.U.CanRedo();
+                }
+            }
+            else if (e.ColumnIndex == ecp.Columns["Col_AmountMax"].Index) //To changed
+            {
+                string b = ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                double to;
+                ICEAPI.GetWeight(b, out to);
+                to *= 0.01;
+                if (eaz.ingredients[e.RowIndex].AmountMax.Val != to)
+                {
+                    eaz.ingredients[e.RowIndex].AmountMax.Val = to;
+                    updateGridRow(e.RowIndex);
+                    eaz.NeedSave = true;
+                    eaz.AddUndo();
+                    eey.Enabled = eaz.U.CanUndo();
+                    eex.Enabled = eaz.U.CanRedo();
+                }
+            }
+        }
+        void updateCalcs()
+        {
+            ICEAPI.UpdateCalcs(eaz);
+			for (int i = 0; i < eaz.ingredients.Count; i++)
+			{
+				if (eaz.ingredients[i].Calc != "")
+					setGridRow(eaz.ingredients[i], i);
+			}
+        }
+        void tableGrid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+		{
+        }
+        private void editIngredient()
+        {
+            if (ecp.SelectedCells.Count <= 0) return;
+            int row = ecp.SelectedCells[0].RowIndex;
+            if (row >= ecp.Rows.Count - 2) return;
+            if (row < 0 || row >= eaz.ingredients.Count)
+                return;
+            Ingredient2 ii = eaz.ingredients[row];
+            var oldweight = ii.Weight;
+            Ingredient2 ingr;
+            if (!Form1.DB.ContainsKey(ii.guid))
+            {
+                ingr = new Ingredient2(ii);
+            }
+            else
+            {
+                ingr = Form1.DB[ii.guid];
+                ingr.AmountMin.Val = ii.AmountMin.Val;
+                ingr.AmountMax.Val = ii.AmountMax.Val;
+            }
+            var orig_ingr = new Ingredient2(ingr);
+            if (EditIngredientForm.Apply(ingr, true))
+            {
+                eaz.ingredients[row].CopyFrom(ingr);
+                eaz.ingredients[row].Weight = oldweight;
+                if ((ii.guid != orig_ingr.guid) && (orig_ingr.guid != Translator.GetString(LTF.Empty)))
+                {
+                    for (var i = 0; i < Form1.database.Count; i++)
+                    {
+                        if (Form1.database[i] == ingr)
+                        {
+                            Form1.database[i] = orig_ingr;
+                            break;
+                        }
+                    }
+                    Form1.DB[orig_ingr.guid] = orig_ingr;
+                }
+                H();
+			}
+        }
+        private void newT_Click(object sender, EventArgs e)
+        {
+            eej.Focus();
+
+            List<Recipe2> lst = new List<Recipe2>();
+            IngredientDatabaseForm.Apply2(false, "", lst, false);
+            H();
+			if (lst.Count > 0)
+            {
+                foreach(var rec in lst)
+				{
+                    var index = eeb.TabPages.Count - 1;
+                    rec.NeedSave = false;
+                    var newTab = new TabPage(rec.Name);
+                    newTab.Tag = rec;
+                    eeb.TabPages.Insert(index, newTab);
+                    eeb.SelectedIndex = index;
+                }
+            }
+		}
+        private void tableGrid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+
+        }
+    }
+}

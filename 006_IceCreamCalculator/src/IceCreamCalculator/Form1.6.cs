@@ -1,0 +1,1142 @@
+namespace IceCreamCalculator;
+
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Veldevik.Scripter.Common;
+using Veldevik.Scripter.Debugger.UI;
+using Veldevik.Scripter.Integration;
+using Veldevik.Scripter.IronPython.Debugger;
+using Veldevik.Syntax.Parsers.Advanced.Python;
+
+/// <summary>
+/// Main form of the application.
+/// </summary>
+public partial class Form1 : Form
+{
+    void PictureBoxBindedControl_CellBeginEdit(object s, DataGridViewCellCancelEventArgs e)
+    {
+        this.current_cell_input_char = Consts.Empty;
+        if (e.ColumnIndex == (int)CN.Amount)
+        {
+            this.current_cell_input_char = this.pictureBoxBindedControl.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+        }
+
+        if (e.ColumnIndex == (int)CN.Calculation && e.RowIndex >= 0 && e.RowIndex < this.pictureBoxBindedControl.Rows.Count - 2)
+        {
+            if (this.currentRecipe.ingredients[e.RowIndex].Calc != Consts.Empty)
+            {
+                this.pictureBoxBindedControl.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = this.currentRecipe.ingredients[e.RowIndex].Calc;
+            }
+        }
+    }
+
+    void ClearFocus_Click(object s, EventArgs ea)
+    {
+        this.focusControl.Focus();
+    }
+
+    void Form1_FormClosing(object sender, FormClosingEventArgs e)
+    {
+        if (this.BackupRestoreExit)
+        {
+            return;
+        }
+
+        File.WriteAllText(ICEAPI.TranslationStatisticsFileName(), RTAGS.Get);
+
+        StringBuilder sb = new();
+        foreach (var item in this.MostUsed)
+        {
+            if (item.Value > 0)
+            {
+                sb.AppendLine(item.Key);
+                sb.AppendLine(item.Value.ToString(CultureInfo.InvariantCulture));
+            }
+        }
+
+        File.WriteAllText(ICEAPI.DataFolder + Consts.cErsr, sb.ToString());
+
+        SaveUsedIngredients();
+
+        this.SaveCostStandard();
+
+        sb = new();
+        foreach (string s in this.usedCategories)
+        {
+            sb.AppendLine(s);
+        }
+
+        File.WriteAllText(ICEAPI.DataFolder + Consts.cErsq, sb.ToString());
+
+        for (int i = 0; i < this.tabControl.TabPages.Count - 1; i++)
+        {
+            Recipe2 r = this.tabControl.TabPages[i].Tag as Recipe2;
+
+            if (r.NeedSave)
+            {
+                if (r.Name != Consts.Empty)
+                {
+                    if (r.SQLITEID >= 0 || r.ingredients.Count > 0)
+                    {
+                        DialogResult dr = MessageBox.Show(this.LTF.SaveChangesQ, r.Name, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+
+                        if (dr == DialogResult.Cancel)
+                        {
+                            e.Cancel = true;
+                            return;
+                        }
+
+                        if (dr == DialogResult.Yes)
+                        {
+                            SaveRecipeIntoFile(r);
+                        }
+                    }
+                }
+            }
+        }
+
+        this.SaveMacros();
+
+        this.SavePrimary(ICEAPI.DataFolder + Consts.cErqq);
+
+        Dictionary<string, Dictionary<string, string>> fullDatabase = Translator.GetFullDatabase();
+        if (fullDatabase.Count > 0)
+        {
+            Translator.SaveToFile(ICEAPI.TranslationFileName(), fullDatabase, false);
+        }
+
+        if (Debugger.IsAttached)
+        {
+            var stat = GenerateTranslation.Apply();
+            var sb2 = new StringBuilder();
+            foreach (var s in stat)
+            {
+                sb2.AppendLine(s);
+            }
+
+            File.WriteAllText(Path.Combine(Application.StartupPath, Consts.cErqR), sb2.ToString());
+
+            if (fullDatabase.Count > 0)
+            {
+                SaveTranslator(fullDatabase);
+            }
+        }
+    }
+
+    private void SaveMacros()
+    {
+        using IniFile ini = new(ICEAPI.LinkButtonsFileName());
+
+        ini.Clear();
+
+        int index = 0;
+        foreach (var c in this.panelTopButtons.Controls)
+        {
+            if (c is Button)
+            {
+                var b = c as Button;
+                if (b.Dock == DockStyle.Right)
+                {
+                    if (b.Tag != null)
+                    {
+                        ini.Write(index.ToString(), Consts.Content, (string)b.Tag);
+                        ini.Write(index.ToString(), Consts.Name, b.Text);
+                        ++index;
+                    }
+                }
+            }
+        }
+    }
+
+    void SaveTranslator(Dictionary<string, Dictionary<string, string>> fullDatabase)
+    {
+        string part = ICEAPI.DataFolder + Consts.cErqr;
+
+        ICEAPI.CreateDirectoryIfNotExists(part);
+
+        Translator.SaveToFile(part + Consts.Slash + DateTime.Now.ToShortDateString() + Consts.cErqS, fullDatabase, false);
+    }
+
+    void ButtonParsonSquare_Click(object sender, EventArgs e)
+    {
+        this.focusControl.Focus();
+
+        if (this.currentRecipe.ingredients.Count <= 0)
+        {
+            return;
+        }
+
+        if (!MilkCreamSelectorForm.Apply(this.currentRecipe, out Ingredient2 milkPowder, out Ingredient2 milk))
+        {
+            return;
+        }
+
+        if (ParsonSquareForm.Apply(this.currentRecipe, milkPowder, milk))
+        {
+            this.currentRecipe.NeedSave = true;
+            this.currentRecipe.AddUndo();
+            this.Recalc();
+        }
+    }
+
+    void NoAction_Click(object sender, EventArgs e)
+    {
+    }
+
+    void Form1_Load(object sender, EventArgs e)
+    {
+        MessageForm.Apply(false);
+
+        this.isLoading = true;
+
+        this.isLoading = false;
+
+        this.LoadDatabase();
+
+        this.LoadMostUsedIngredients();
+
+        EnumCategories();
+
+        if (this.UsePIN)
+        {
+            if (!PINForm.Apply())
+            {
+                this.BackupRestoreExit = true;
+                this.Close();
+                return;
+            }
+        }
+
+        if (this.LoadLast)
+        {
+            this.currentRecipe = null;
+
+            if (this.LoadLastID >= 0)
+            {
+                this.currentRecipe = RecipeDBTable.Load(this.LoadLastID);
+
+                if (this.currentRecipe != null)
+                {
+                    this.SetDensity();
+                    this.currentRecipe.NeedSave = false;
+                }
+            }
+
+            if (this.currentRecipe == null)
+            {
+                this.currentRecipe = new Recipe2();
+
+                if (this.LoadLastFileName != Consts.Empty && File.Exists(this.LoadLastFileName))
+                {
+                    this.currentRecipe = Recipe2.Load(this.LoadLastFileName, true);
+
+                    this.SetDensity();
+                }
+                else if (File.Exists(ICEAPI.LatestRecipeFileName()))
+                {
+                    this.currentRecipe = Recipe2.Load(ICEAPI.LatestRecipeFileName(), true);
+                    this.currentRecipe.Filename = Consts.Empty;
+                    this.currentRecipe.SQLITEID = -1;
+                    this.SetDensity();
+                }
+                else
+                {
+                    this.currentRecipe = Recipe2.Standard();
+
+                    ICEAPI.ReplaceLatestRecipe(this.currentRecipe, true);
+                }
+
+                this.currentRecipe.NeedSave = false;
+            }
+
+            this.currentRecipe.ResetUndo();
+        }
+        else
+        {
+            this.currentRecipe = new Recipe2();
+        }
+
+        this.Recalc();
+        int ver = AutoUpdateForm.Apply(null);
+
+        if (ver > this.CheckUpdateVer)
+        {
+            this.Text = this.Text + Consts.cErqs + this.LTF.NewVersionAvailable + Consts.Minus + VersionToString(ver) + Consts.cErbY;
+        }
+
+        if (this.UseTX)
+        {
+            this.DrawSpiral();
+        }
+        else
+        {
+            this.pictureBoxBindedControl.AutoResizeColumns();
+        }
+
+        this.splitContainer.Visible = true;
+
+        if (File.Exists(ICEAPI.DataFolder + Consts.cErqq))
+        {
+            // loads all opened recipes
+            this.LoadPrimary(ICEAPI.DataFolder + Consts.cErqq);
+        }
+
+        this.EnumRecentUsedFiles();
+
+        this.panelTX = new List<Control>(this.toolTX);
+
+        // stores the saved value, in case we can restore other panel, if customization was canceled
+        this.panelTXname = this.PanelName;
+        this.panelPlotInfo = this.ChartName;
+        this.currentTab = this.tabControl.SelectedTab;
+
+        RecipeDBTable.Initialize();
+    }
+
+    string VersionToString(int v)
+    {
+        string s = v.ToString();
+
+        if (s.Length == 3)
+        {
+            return Consts.cErqT + s[0] + Consts.Dot + s[1] + s[2];
+        }
+
+        return s;
+    }
+
+    bool FindIngredientByName(string name, List<Ingredient2> source, out Ingredient2 foundIngredient)
+    {
+        foundIngredient = null;
+        foreach (Ingredient2 ingr in source)
+        {
+            if (ingr.Name.ToUpperInvariant() == name.ToUpperInvariant())
+            {
+                foundIngredient = ingr;
+                return true;
+            }
+        }
+
+        return false;
+    }
+
+    void ButtonSaveAsIngredient_Click(object sender, EventArgs e)
+    {
+        this.focusControl.Focus();
+
+        if (this.currentRecipe.ingredients.Count <= 0)
+        {
+            return;
+        }
+
+        RecipeInfo2 ri = this.currentRecipe.Calc(true, 4);
+
+        string fileName = Consts.Empty;
+
+        if (!InputStringForm.Apply(LTF.Name, ref fileName, false))
+        {
+            return;
+        }
+
+        fileName = fileName.Trim();
+
+        if (fileName == Consts.Empty)
+        {
+            return;
+        }
+
+        Ingredient2 newIngr = new(ri.I);
+
+        newIngr.guid = Guid.NewGuid().ToString();
+        newIngr.GramPermL = this.currentRecipe.GetDensity;
+        newIngr.PAC.Val = newIngr.PAC.Val * 0.1;
+        newIngr.POD.Val = newIngr.POD.Val * 0.1;
+        newIngr.HF.Val = newIngr.HF.Val * 0.1;
+
+        newIngr.ScaleWithFinal();
+
+        newIngr.AmountMin.Val = 0;
+        newIngr.AmountMax.Val = 0;
+        newIngr.Name = fileName;
+        newIngr.Comment = Consts.Empty;
+
+        foreach (var ingr in this.currentRecipe.ingredients)
+        {
+            newIngr.Comment += ingr.Name + Consts.Minus + ingr.WeightStr + Consts.cErNH;
+        }
+
+        if (this.currentRecipe.Evaportation > 0)
+        {
+            newIngr.Comment += Consts.cErqt + (100 * this.currentRecipe.Evaportation).ToString(Consts.F2, CultureInfo.InvariantCulture) + Consts.cErHV;
+        }
+
+        if (this.FindIngredientByName(fileName, database, out Ingredient2 existingIngredient))
+        {
+            if (existingIngredient.DBID >= 0 && existingIngredient.UserName != this.UserName)
+            {
+                _ = MessageBox.Show(this.LTF.YouCanNotModifyStandardIngredient);
+                return;
+            }
+
+            DialogResult dr = MessageBox.Show(LTF.Ingredient + Consts.cErMN + fileName + Consts.cErMn + this.LTF.NameAlreadyExists + Consts.cErv + this.LTF.DoYouWantToReplaceItQ, this.LTF.Replace, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+
+            if (dr != DialogResult.Yes)
+            {
+                return;
+            }
+            else
+            {
+                existingIngredient.CopyNutrientsFrom(newIngr);
+
+                EditIngredientForm.Apply(existingIngredient, false);
+                return;
+            }
+        }
+
+        if (EditIngredientForm.Apply(newIngr, false))
+        {
+            _ = ICEAPI.AddObjectToTable(newIngr);
+        }
+    }
+
+    void ButtonMoreStabilizer_Click(object sender, EventArgs e)
+    {
+        this.focusControl.Focus();
+
+        foreach (Ingredient2 ingr in this.currentRecipe.ingredients)
+        {
+            if (ingr.Stabilizers.Val > 0)
+            {
+                ingr.Weight *= 1.01;
+            }
+        }
+
+        this.currentRecipe.NeedSave = true;
+        this.Recalc();
+    }
+
+    void ButtonLessStabilizer_Click(object sender, EventArgs e)
+    {
+        this.focusControl.Focus();
+
+        foreach (Ingredient2 ingr in this.currentRecipe.ingredients)
+        {
+            if (ingr.Stabilizers.Val > 0)
+            {
+                ingr.Weight *= 1.0 / 1.01;
+            }
+        }
+
+        this.currentRecipe.NeedSave = true;
+        this.Recalc();
+    }
+
+    void LinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+    {
+        ICEAPI.ProcessStart(Consts.cErqU, Consts.Empty);
+    }
+
+    void ButtonSaveAs_Click(object sender, EventArgs e)
+    {
+        this.focusControl.Focus();
+        this.SaveRecentAs();
+
+        this.currentRecipe.NeedSave = true;
+    }
+
+    void ButtonAddIns_Click(object sender, EventArgs e)
+    {
+        this.focusControl.Focus();
+
+        if (AddinsForm.Apply(this.currentRecipe))
+        {
+            this.currentRecipe.NeedSave = true;
+            this.Recalc();
+        }
+
+        if (this.currentRecipe.addins.Count > 0)
+        {
+            this.buttonAddIns.BackColor = Color.FromArgb(192, 255, 192);
+        }
+        else
+        {
+            this.buttonAddIns.BackColor = SystemColors.Control;
+            this.buttonAddIns.UseVisualStyleBackColor = true;
+        }
+    }
+
+    void ButtonShare_Click(object sender, EventArgs e)
+    {
+        this.focusControl.Focus();
+
+        Recipe2 r = ShareRecipeForm.Apply(this.currentRecipe);
+        if (r != null)
+        {
+            r.Filename = Consts.Empty;
+            this.SaveRecent();
+            this.currentRecipe = r;
+            this.currentRecipe.NeedSave = false;
+            this.currentRecipe.AddUndo();
+
+            this.RecipeLabel = this.currentRecipe.Name;
+
+            this.Recalc();
+            this.Refresh();
+
+            this.currentRecipe.NeedSave = false;
+            this.RecipeLabel = this.currentRecipe.Name;
+        }
+    }
+
+    void ButtonPrint_Click(object sender, EventArgs e)
+    {
+        PrintDocument pd = new();
+
+        this.focusControl.Focus();
+
+        if (ICEAPI.IsControlDown())
+        {
+            return;
+        }
+
+        string sh = Consts.Empty;
+
+        RecipeInfo2 ri = this.currentRecipe.Calc(true, 4);
+
+        sh += this.currentRecipe.Name + Consts.cErqu;
+
+        foreach (RecipeData data in ri.GetIngredients(this.currentRecipe.ingredients))
+        {
+            sh += data.Value1 + Consts.cErqV + data.Name + Consts.nl;
+        }
+
+        if (this.currentRecipe.addins.Count > 0)
+        {
+            sh += Consts.nl + this.LTF.AddIns + Consts.nl;
+            foreach (Ingredient2 ingr in this.currentRecipe.addins)
+            {
+                sh += ingr.Name + Consts.Colon + ingr.WeightStr + Consts.cErqV + ingr.Comment + Consts.nl;
+            }
+        }
+
+        this.printDialog.AllowSomePages = true;
+        this.printDialog.ShowHelp = true;
+        this.printDialog.Document = pd;
+
+        if (this.LastPrinterName != Consts.Empty)
+        {
+            this.printDialog.PrinterSettings.PrinterName = this.LastPrinterName;
+        }
+
+        if (this.printDialog.ShowDialog() != DialogResult.OK)
+        {
+            return;
+        }
+
+        this.LastPrinterName = this.printDialog.PrinterSettings.PrinterName;
+
+        pd.PrintPage += (o, args) => args.Graphics.DrawString(sh, this.Font, Brushes.Black, args.MarginBounds);
+
+        try
+        {
+            pd.Print();
+        }
+        catch (Exception ex)
+        {
+            throw new Exception(Consts.cErqv, ex);
+        }
+    }
+
+    void PictureBoxBindedControl_SortCompare(object sender, DataGridViewSortCompareEventArgs e)
+    {
+        this.isSorting = true;
+        string stringValue = null;
+        string stringvalue2 = null;
+
+        if (this.pictureBoxBindedControl.Rows[e.RowIndex1].Tag is string s)
+        {
+            stringValue = s;
+        }
+
+        if (this.pictureBoxBindedControl.Rows[e.RowIndex2].Tag is string s2)
+        {
+            stringvalue2 = s2;
+        }
+
+        if (stringValue == Consts.cErq8)
+        {
+            e.SortResult = this.pictureBoxBindedControl.SortOrder == SortOrder.Ascending ? 1 : -1;
+            e.Handled = true;
+            return;
+        }
+
+        if (stringvalue2 == Consts.cErq8)
+        {
+            e.SortResult = this.pictureBoxBindedControl.SortOrder == SortOrder.Ascending ? -1 : 1;
+            e.Handled = true;
+            return;
+        }
+
+        if (stringValue == Consts.cErq7)
+        {
+            e.SortResult = this.pictureBoxBindedControl.SortOrder == SortOrder.Ascending ? 1 : -1;
+            e.Handled = true;
+            return;
+        }
+
+        if (stringvalue2 == Consts.cErq7)
+        {
+            e.SortResult = this.pictureBoxBindedControl.SortOrder == SortOrder.Ascending ? -1 : 1;
+            e.Handled = true;
+            return;
+        }
+
+        if (stringValue != null && stringvalue2 != null)
+        {
+            int x = int.Parse(stringValue);
+            int y = int.Parse(stringvalue2);
+            int result = x.CompareTo(y);
+            e.SortResult = this.pictureBoxBindedControl.SortOrder == SortOrder.Ascending ? result : -result;
+            e.Handled = true;
+            return;
+        }
+
+        if (stringValue != null)
+        {
+            e.SortResult = this.pictureBoxBindedControl.SortOrder == SortOrder.Ascending ? 1 : -1;
+            e.Handled = true;
+            return;
+        }
+
+        if (stringvalue2 != null)
+        {
+            e.SortResult = this.pictureBoxBindedControl.SortOrder == SortOrder.Ascending ? -1 : 1;
+            e.Handled = true;
+            return;
+        }
+
+        if (ICEAPI.GetWeightForSorting(e.CellValue1.ToString(), out double weight1) && ICEAPI.GetWeightForSorting(e.CellValue2.ToString(), out double weight2))
+        {
+            e.SortResult = weight1.CompareTo(weight2);
+            e.Handled = true;
+            return;
+        }
+    }
+
+    void PictureBoxBindedControl_Sorted(object sender, EventArgs e)
+    {
+        this.currentRecipe.ingredients.Clear();
+        for (int i = 0; i < this.pictureBoxBindedControl.Rows.Count - 2; i++)
+        {
+            Ingredient2 ingr = this.pictureBoxBindedControl.Rows[i].Tag as Ingredient2;
+            if (ingr != null)
+            {
+                this.currentRecipe.ingredients.Add(ingr);
+            }
+        }
+
+        this.isSorting = false;
+    }
+
+    void ToCSVRecipe(DataGridView dataGridView, string recipeName)
+    {
+        RecipeInfo2 ri = this.currentRecipe.Calc(true, 4);
+
+        StringBuilder sb = new();
+        if (this.currentRecipe.Name == Consts.Empty)
+        {
+            _ = sb.AppendLine(Consts.cErqW);
+        }
+        else
+        {
+            _ = sb.AppendLine(Consts.cErqw + this.currentRecipe.Name);
+        }
+
+        _ = sb.AppendLine(Consts.cErqX + ((100 * ri.I.Energy.Val).ToString(Consts.F1)) + Consts.cErqx);
+        _ = sb.AppendLine(Consts.cErqY + this.currentRecipe.RateOverall.ToString());
+        _ = sb.AppendLine(Consts.cErqy);
+        foreach (Ingredient2 ingr in this.currentRecipe.ingredients)
+        {
+            _ = sb.AppendLine(Consts.Minus + ingr.Weight.ToString(Consts.F2) + Consts.cErqZ + ingr.Name);
+        }
+
+        _ = sb.AppendLine(Consts.cErqz);
+
+        File.WriteAllText(recipeName, sb.ToString(), Encoding.UTF8);
+    }
+
+    void ButtonPrintForm_Click(object sender, EventArgs e)
+    {
+        PrintDocument pd = new();
+        pd.PrintPage += this.PrintFormPage;
+        pd.DefaultPageSettings.Landscape = true;
+        this.printPreviewDialog.Document = pd;
+        this.printPreviewDialog.PrintPreviewControl.Zoom = 1;
+        this.printPreviewDialog.PrintPreviewControl.AutoZoom = true;
+        this.printPreviewDialog.AutoSize = true;
+        this.printPreviewDialog.WindowState = FormWindowState.Maximized;
+        _ = this.printPreviewDialog.ShowDialog();
+    }
+
+    void PrintFormPage(object sender, PrintPageEventArgs e)
+    {
+        int x = SystemInformation.WorkingArea.X;
+        int y = SystemInformation.WorkingArea.Y;
+        int width = this.Width;
+        int height = this.Height;
+        Rectangle area = new(x, y, width, height);
+        Bitmap bmp = new(width, height);
+        this.DrawToBitmap(bmp, area);
+        float rw = (float)bmp.Width / (float)e.MarginBounds.Width;
+        e.Graphics.DrawImage(bmp, new RectangleF(new PointF(e.MarginBounds.Left, e.MarginBounds.Top), new SizeF(bmp.Width / rw, bmp.Height / rw)));
+    }
+
+    void TabControl_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        this.focusControl.Focus();
+        if (this.currentTab != null)
+        {
+            Recipe2 recipe = this.currentTab.Tag as Recipe2;
+            if (recipe == null || recipe.ChartName == Consts.Empty)
+            {
+                this.panelTX = new List<Control>(this.toolTX);
+                this.panelTXname = this.PanelName;
+                this.panelPlotInfo = this.ChartName;
+            }
+        }
+
+        if (this.tabControl.SelectedTab == this.tabPlus)
+        {
+            int index = this.tabControl.SelectedIndex;
+            TabPage tp = new(this.LTF.Noname);
+            Recipe2 r = new()
+            {
+                NeedSave = false,
+            };
+
+            tp.Tag = r;
+            this.tabControl.TabPages.Insert(index, tp);
+            this.tabControl.SelectedIndex = index;
+        }
+        else
+        {
+            this.currentRecipe = this.tabControl.SelectedTab.Tag as Recipe2;
+
+            this.SetDensity();
+
+            if(this.currentRecipe.ChartName == Consts.Empty)
+            {
+               this.panelTables.Controls.Clear();
+
+               this.toolTX.Clear();
+               this.toolTXMap.Clear();
+               
+               foreach (Control c in this.panelTX)
+               {
+                  this.toolTXMap[c] = c;
+
+                  this.toolTX.Add(c);
+                  this.panelTables.Controls.Add(c);
+                  this.PanelName = Consts.Empty;
+               }
+
+                this.PanelName = this.panelTXname;
+                this.ChartName = this.panelPlotInfo;
+            }
+
+            this.Recalc();
+        }
+
+        this.currentTab = this.tabControl.SelectedTab;
+    }
+
+    void SetDensity()
+    {
+        if (this.currentRecipe.ChartName != Consts.Empty)
+        {
+            this.ChartName = this.currentRecipe.ChartName;
+            this.buttonPlot.BackColor = Color.FromArgb(192, 255, 192);
+        }
+        else
+        {
+            this.buttonPlot.UseVisualStyleBackColor = true;
+            this.buttonPlot.BackColor = SystemColors.Control;
+            return;
+        }
+
+        this.PanelName = this.currentRecipe.PanelName;
+        this.SelectAndShowPanel(this.PanelName);
+
+        this.ShowRecipeGrid(this.currentRecipe.GridName);
+
+        this.ShowNutrients = this.currentRecipe.ShowNutrients;
+        this.ShowFreezeCurve = this.currentRecipe.ShowFreezeCurve;
+        this.ShowAllergy = this.currentRecipe.ShowAllergy;
+    }
+
+    void ButtonSaveAll_Click(object sender, EventArgs e)
+    {
+        this.focusControl.Focus();
+
+        for (int i = 0; i < this.tabControl.TabPages.Count - 1; i++)
+        {
+            Recipe2 r = this.tabControl.TabPages[i].Tag as Recipe2;
+
+            if (r.NeedSave)
+            {
+                if (this.SaveRecipeIntoFile(r))
+                {
+                    this.tabControl.TabPages[i].Text = r.Name;
+                }
+            }
+        }
+
+        this.buttonSaveAll.Image = Images.GetDisabledImage();
+    }
+
+    bool SomeTabHasChanges()
+    {
+        for (int i = 0; i < this.tabControl.TabPages.Count - 1; i++)
+        {
+            Recipe2 r = this.tabControl.TabPages[i].Tag as Recipe2;
+
+            if (r != null)
+            {
+                if (r.NeedSave)
+                {
+                    return true;
+                }
+            }
+        }
+
+        return false;
+    }
+
+    void NoAction_MouseClick(object sender, MouseEventArgs e)
+    {
+
+    }
+
+    void RearrangeTabs_Click(object sender, EventArgs e)
+    {
+        List<string> sl = new();
+
+        for (int i = 0; i < this.tabControl.TabPages.Count; i++)
+        {
+            sl.Add(this.tabControl.TabPages[i].Text);
+        }
+
+        _ = RearrangeStringsForm.Apply(sl);
+    }
+
+    void SaveTabAs_Click(object sender, EventArgs e)
+    {
+        if (this.contextMenuTab == null)
+        {
+            return;
+        }
+
+        Recipe2 r = this.contextMenuTab.Tag as Recipe2;
+
+        using SaveFileDialog sfd = new();
+        string filter = Consts.Empty;
+        filter += Consts.cErRA;
+        sfd.Filter = filter;
+        sfd.DefaultExt = Consts.cErRa;
+        sfd.FileName = r.Name + Consts.cErRB;
+
+        if (sfd.ShowDialog() == DialogResult.OK)
+        {
+            Recipe2 r2 = new(r)
+            {
+                Name = Path.GetFileNameWithoutExtension(sfd.FileName),
+                Filename = sfd.FileName,
+                SQLITEID = -1,
+            };
+
+            _ = r2.Save(sfd.FileName);
+        }
+    }
+
+    void TabMenuCloseRecipe_Click(object sender, EventArgs e)
+    {
+        if (this.contextMenuTab == null)
+        {
+            return;
+        }
+
+        Recipe2 r = this.contextMenuTab.Tag as Recipe2;
+
+        this.CloseRecipeTab(r);
+    }
+
+    void CloseRecipeTab(Recipe2 r)
+    {
+    }
+
+    void CloseAllTabs_Click(object sender, EventArgs e)
+    {
+        foreach (TabPage tabPage in this.tabControl.TabPages)
+        {
+            if (tabPage != this.tabPlus)
+            {
+                this.CloseTab(tabPage);
+            }
+        }
+
+        this.Recalc();
+    }
+
+    void DeleteRecipe_Click(object sender, EventArgs e)
+    {
+        if (this.contextMenuTab == null)
+        {
+            return;
+        }
+
+        Form f = ICEAPI.ShowInfoMessage(Consts.cErRb, true);
+
+        Thread.Sleep(300);
+
+        Recipe2 r = this.contextMenuTab.Tag as Recipe2;
+
+        int revisionSQLITEID = r.RevisionSQLITEID;
+
+        _ = RecipeDBTable.LoadRevisions(revisionSQLITEID);
+
+        foreach (TabPage t in this.tabControl.TabPages)
+        {
+            this.GetTabCaptionAndFilename(t);
+        }
+
+        RecipeDBTable.Delete(r);
+
+        r.NeedSave = false;
+
+        this.CloseTab(this.contextMenuTab);
+
+        f.Dispose();
+
+        if (r.SQLITEID == revisionSQLITEID)
+        {
+            // We pick the first revision now as a main recipe
+            List<Recipe2> records = RecipeDBTable.LoadRevisions(revisionSQLITEID);
+            records.Sort(delegate(Recipe2 a, Recipe2 b)
+            {
+                return a.Revision.CompareTo(b.Revision);
+            });
+
+            if (records.Count > 0)
+            {
+                RecipeDBTable.ReplaceRevisionSQLITEID(revisionSQLITEID, records[0].SQLITEID);
+
+                for (int i = 0; i < this.tabControl.TabPages.Count - 1; i++)
+                {
+                    Recipe2 r2 = this.tabControl.TabPages[i].Tag as Recipe2;
+                    if (r2.RevisionSQLITEID == revisionSQLITEID)
+                    {
+                        r2.RevisionSQLITEID = records[0].SQLITEID;
+                    }
+
+                    this.GetTabCaptionAndFilename(this.tabControl.TabPages[i]);
+                }
+
+                RecipeDBTable.ChangeMainRevision(revisionSQLITEID, records[0].SQLITEID);
+            }
+        }
+    }
+
+    void NoAction2_Click(object sender, EventArgs e)
+    {
+
+    }
+
+    void RenumberRevisions_Click(object sender, EventArgs e)
+    {
+        if (this.contextMenuTab == null)
+        {
+            return;
+        }
+
+        Recipe2 r = this.contextMenuTab.Tag as Recipe2;
+
+        List<Recipe2> records = RecipeDBTable.LoadRevisions(r.SQLITEID);
+        records.Sort(delegate(Recipe2 a, Recipe2 b)
+        {
+            return a.Revision.CompareTo(b.Revision);
+        });
+
+        // First we set revision of all recipes to 1
+        for (int i = 0; i < records.Count; i++)
+        {
+            records[i].Revision = i + 1;
+            RecipeDBTable.Update(records[i], true);
+        }
+
+        r.Revision = records[records.Count - 1].Revision;
+
+        this.GetTabCaptionAndFilename(this.contextMenuTab);
+
+        for (int i = 0; i < this.tabControl.TabPages.Count - 1; i++)
+        {
+            if (this.contextMenuTab != this.tabControl.TabPages[i])
+            {
+                Recipe2 r2 = this.tabControl.TabPages[i].Tag as Recipe2;
+
+                if (r2.RevisionSQLITEID == r.SQLITEID)
+                {
+                    foreach (Recipe2 r3 in records)
+                    {
+                        if (r3.SQLITEID == r2.SQLITEID)
+                        {
+                            r2.Revision = r3.Revision;
+                            break;
+                        }
+                    }
+                }
+
+                this.GetTabCaptionAndFilename(this.tabControl.TabPages[i]);
+            }
+        }
+    }
+
+    void NewRevision_Click(object sender, EventArgs e)
+    {
+        if (this.contextMenuTab == null)
+        {
+            return;
+        }
+
+        Recipe2 r = this.contextMenuTab.Tag as Recipe2;
+        int oldSQLITEID = r.RevisionSQLITEID;
+
+        Recipe2 r2 = new(r)
+        {
+            Date = DateTime.Now,
+            SQLITEID = -1,
+            NeedSave = false,
+        };
+
+        Recipe2 r3 = RecipeDBTable.Load(oldSQLITEID);
+
+        r2.SQLITEID = RecipeDBTable.Insert(r2);
+        r2.Revision = r3.Revision + 1;
+        r2.RevisionSQLITEID = r2.SQLITEID;
+        RecipeDBTable.Update(r2, true);
+
+        r.RevisionSQLITEID = r2.SQLITEID;
+        RecipeDBTable.Update(r, true);
+
+        // We may need to update all tabs
+        RecipeDBTable.ReplaceRevisionSQLITEID(oldSQLITEID, r2.SQLITEID);
+        for (int i = 0; i < this.tabControl.TabPages.Count - 1; i++)
+        {
+            if (this.contextMenuTab != this.tabControl.TabPages[i])
+            {
+                Recipe2 r5 = this.tabControl.TabPages[i].Tag as Recipe2;
+
+                if (r5.RevisionSQLITEID == oldSQLITEID)
+                {
+                    r5.RevisionSQLITEID = r2.RevisionSQLITEID;
+                }
+
+                this.GetTabCaptionAndFilename(this.tabControl.TabPages[i]);
+            }
+        }
+
+        this.OpenRecipe(r2);
+    }
+
+    void ReloadRecipe_Click(object sender, EventArgs e)
+    {
+        if (this.contextMenuTab == null)
+        {
+            return;
+        }
+
+        Recipe2 r1 = this.contextMenuTab.Tag as Recipe2;
+        Recipe2 r2 = RecipeDBTable.Load(r1.SQLITEID);
+
+        if (r2 != null)
+        {
+            r2.NeedSave = false;
+            this.contextMenuTab.Text = r2.Name;
+            this.contextMenuTab.Tag = r2;
+
+            if (r1 == this.currentRecipe)
+            {
+                this.currentRecipe = r2;
+            }
+
+            this.Recalc();
+        }
+    }
+
+    void NoAction3_Click(object sender, EventArgs e)
+    {
+
+    }
+
+    void CloseOtherTabs_Click(object sender, EventArgs e)
+    {
+        if (this.contextMenuTab == null)
+        {
+            return;
+        }
+
+        foreach (TabPage tabPage in this.tabControl.TabPages)
+        {
+            if (tabPage != this.tabPlus && tabPage != this.contextMenuTab)
+            {
+                this.CloseTab(tabPage);
+            }
+        }
+
+        this.Recalc();
+    }
+
+    void CopyIngredients_Click(object sender, EventArgs e)
+    {
+        if (this.contextMenuTab == null)
+        {
+            return;
+        }
+
+        Form f = ICEAPI.ShowInfoMessage(this.LTF.CopyingIngredientsToClipboard + Consts.cErCr, false);
+        string sh = Consts.Empty;
+
+        Recipe2 r1 = this.contextMenuTab.Tag as Recipe2;
+
+        sh = sh + r1.Name + Consts.cErqu;
+
+        foreach (Ingredient2 ingr in r1.ingredients)
+        {
+            sh = sh + ingr.WeightStr + Consts.cErqV + ingr.Name + Consts.nl;
+        }
+
+        Clipboard.SetText(sh);
+
+        Thread.Sleep(500);
+
+        f.Dispose();
+    }
+
+    void CloseTab_Click(object sender, EventArgs e)
+    {
+        if (this.contextMenuTab == null)
+        {
+            return;
+        }
+
+        this.CloseTab(this.contextMenuTab);
+    }
+}

@@ -1,0 +1,876 @@
+using System;
+using System.Drawing;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace IceCreamCalculator
+{
+
+    public partial class Form1 : Form
+    {
+        [DllImport("user32.dll", EntryPoint = "SendMessage")]
+        private static extern int SendMessage(IntPtr hWnd, int msg, bool wParam, int lParam);
+
+        void RenameTab_Click(object sender, EventArgs e)
+        {
+            if (ecc == null)
+            {
+                return;
+            }
+            Recipe2 recipe = ecc.Tag as Recipe2;
+            string name = recipe.Name;
+            if (InputStringForm.Apply(LTF.Name, ref name, false))
+            {
+                name = name.Trim();
+                if (name == baa.bgt.E())
+                {
+                    return;
+                }
+                recipe.Name = name;
+                ecc.Text = name;
+                recipe.NeedSave = true;
+            }
+        }
+        void DuplicateTab_Click(object sender, EventArgs e)
+        {
+            if (ecc == null)
+            {
+                return;
+            }
+            Recipe2 recipe = ecc.Tag as Recipe2;
+            recipe = new Recipe2(recipe);
+            recipe.Filename = baa.bgt.E();
+            if (recipe.Name != baa.bgt.E())
+            {
+                recipe.Name = recipe.Name + baa.bgt.bE() + LTF.Copy;
+            }
+            recipe.SQLITEID = -1;
+            int index = eeb.TabPages.Count - 1;
+            recipe.NeedSave = true;
+            TabPage page = new TabPage(recipe.Name);
+            page.Tag = recipe;
+            this.eeb.TabPages.Insert(index, page);
+            eeb.SelectedIndex = index;
+        }
+        void CloseTab(TabPage page)
+        {
+            Recipe2 recipe = page.Tag as Recipe2;
+            if (recipe != null && recipe.NeedSave)
+            {
+                DialogResult result = MessageBox.Show(LTF.SaveChangesQ, recipe.Name, MessageBoxButtons.YesNoCancel,
+                    MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
+                if (result == DialogResult.Cancel)
+                {
+                    return;
+                }
+                if (result == DialogResult.Yes)
+                {
+                    A(recipe);
+                }
+            }
+            int index = eeb.TabPages.IndexOf(page);
+            bool notSelected = eeb.SelectedTab != page;
+            ebp = true;
+            bool lastRecipe = eeb.TabPages.Count == 2 && index == 0;
+            eeb.TabPages.Remove(page);
+            ebp = false;
+            if (!notSelected)
+            {
+                if (lastRecipe)
+                {
+                    eaz = new Recipe2();
+                    ((Control)eeb.SelectedTab).Tag = eaz;
+                }
+                else
+                {
+                    if (eeb.TabPages.Count - 1 <= index)
+                    {
+                        index--;
+                    }
+                    eeb.SelectedIndex = index;
+                }
+            }
+            H();
+        }
+        void Ingredients_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Delete)
+            {
+                N();
+            }
+        }
+        void MergeDuplicates_Click(object sender, EventArgs e)
+        {
+            eej.Focus();
+            if (MessageBox.Show(LTF.MergeDuplicateIngredientsQ, eaz.Name, MessageBoxButtons.YesNo,
+                MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+            {
+                eaz.A();
+                eaz.AddUndo();
+                H();
+            }
+        }
+        void Chart_MouseClick(object sender, MouseEventArgs e)
+        {
+            if (e.Button == System.Windows.Forms.MouseButtons.Right)
+            {
+                ContextMenuStrip menu = new ContextMenuStrip();
+                menu.ShowCheckMargin = false;
+                menu.ShowImageMargin = false;
+                menu.Items.Add(new ToolStripMenuItem(LTF.Add, null, AddChartData_Click));
+                menu.Items.Add(new ToolStripMenuItem(LTF.Edit, null, DesignChart_Click));
+
+                ToolStripMenuItem deleteItem = new ToolStripMenuItem(LTF.Delete);
+                foreach (DataItem dataItem in (egm.SelectedItem as ICCChart).Data)
+                {
+                    ToolStripMenuItem item = new ToolStripMenuItem(dataItem.Caption, null, DeleteChartData_Click);
+                    item.Tag = dataItem;
+                    deleteItem.DropDownItems.Add(item);
+                }
+                menu.Items.Add(deleteItem);
+
+                menu.Items.Add(new ToolStripSeparator());
+                foreach (ICCChart chart in egm.Items)
+                {
+                    menu.Items.Add(new ToolStripMenuItem(chart.ToString(), null, SelectChart_Click));
+                    menu.Items[menu.Items.Count - 1].ToolTipText = chart.Description;
+                    menu.Items[menu.Items.Count - 1].Tag = chart;
+                }
+
+                menu.Items.Add(new ToolStripSeparator());
+                menu.Items.Add(new ToolStripMenuItem(LTF.CopyToClipboard, null, CopyChartToClipboard_Click));
+                menu.Show(ehm, e.Location, ToolStripDropDownDirection.Default);
+            }
+        }
+        void DesignChart_Click(object sender, EventArgs e)
+        {
+            DesignChartForm.Apply((egm.SelectedItem as ICCChart), eaz);
+            i();
+        }
+        void DeleteChartData_Click(object sender, EventArgs e)
+        {
+            ToolStripMenuItem item = sender as ToolStripMenuItem;
+            if (item == null)
+            {
+                return;
+            }
+
+            DataItem dataItem = item.Tag as DataItem;
+            if (dataItem == null)
+            {
+                return;
+            }
+
+            ICCChart chart = egm.SelectedItem as ICCChart;
+            chart.Data.Remove(dataItem);
+
+            if (File.Exists(chart.FileName)) chart.SaveToFile(chart.FileName);
+            i();
+        }
+        void AddChartData_Click(object sender, EventArgs e)
+        {
+
+        }
+        Image CaptureChartImage()
+        {
+            Bitmap bitmap = new Bitmap(ehm.Width, ehm.Height);
+            ehm.DrawToBitmap(bitmap, new Rectangle(new Point(0, 0), ehm.Size));
+            return bitmap;
+        }
+        void CopyChartToClipboard_Click(object sender, EventArgs e)
+        {
+            using (Bitmap bitmap = new Bitmap(ehm.Width, ehm.Height))
+            {
+                ehm.DrawToBitmap(bitmap, new Rectangle(new Point(0, 0), ehm.Size));
+                Clipboard.SetImage(bitmap);
+                Form infoForm = ICEAPI.ShowInfoMessage(LTF.Image + baa.bgt.ad() + LTF.CopiedToClipoard, true);
+                Thread.Sleep(400);
+                infoForm.Dispose();
+            }
+        }
+        void SelectChart_Click(object sender, EventArgs e)
+        {
+            ChartName = ((sender as ToolStripMenuItem).Tag as ICCChart).Name;
+            i();
+        }
+        void Tabs_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (ebp)
+            {
+                return;
+            }
+            H();
+        }
+        void PrintLabel_Click(object sender, EventArgs e)
+        {
+            eej.Focus();
+            CurChartBitmap = CaptureChartImage();
+            List<Recipe2> recipes = new List<Recipe2>();
+            LabelForm.Apply(eaz, recipes);
+            if (recipes.Count > 0)
+            {
+                foreach (Recipe2 recipe in recipes)
+                {
+                    OpenRecipe(recipe);
+                }
+            }
+        }
+        void MenuItem1_Click(object sender, EventArgs e)
+        {
+
+        }
+        void MenuItem2_Click(object sender, EventArgs e)
+        {
+
+        }
+        void ClearIngredients_Click(object sender, EventArgs e)
+        {
+            eej.Focus();
+            eaz.ingredients.Clear();
+            H();
+        }
+        void MenuItem3_Click(object sender, EventArgs e)
+        {
+
+        }
+        void ExportGrid_Click(object sender, EventArgs e)
+        {
+            eej.Focus();
+            SaveFileDialog dialog = new SaveFileDialog();
+            dialog.FileName = eaz.Name + baa.bgt.RC();
+            dialog.Filter = baa.bgt.Rc();
+            if (eaz.Name == baa.bgt.E())
+            {
+                dialog.FileName = baa.bgt.RD();
+            }
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                A(ecp, dialog.FileName);
+            }
+        }
+        void ExportCsv_Click(object sender, EventArgs e)
+        {
+            eej.Focus();
+            SaveFileDialog dialog = new SaveFileDialog();
+            if (eaz.Name == baa.bgt.E())
+            {
+                dialog.FileName = baa.bgt.Rd();
+            }
+            else
+            {
+                dialog.FileName = eaz.Name + baa.bgt.RE();
+            }
+            dialog.Filter = baa.bgt.Nz();
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                ICEAPI.ExportToCSV(ecp,
+                    dialog.FileName);
+            }
+        }
+        void ExportExcel_Click(object sender, EventArgs e)
+        {
+            eej.Focus();
+            string fileName = ICEAPI.ExcelFileName() + baa.bgt.by();
+            if (ICEAPI.ExportToExcel(eaz.Name, ecp, fileName))
+            {
+                ICEAPI.ProcessStart(fileName, baa.bgt.E());
+            }
+        }
+        void Print_Click(object sender, EventArgs e)
+        {
+            PrintRecipe();
+        }
+        void PrintRecipe()
+        {
+            eej.Focus();
+            if (DesignPrintForm.Apply())
+            {
+                WebBrowserForm.Apply(CreateHtmlFromRecipe(eaz));
+            }
+        }
+
+
+        private void Control_MouseClick(object sender, MouseEventArgs e)
+        {
+
+        }
+        void RemoveSelectedData_Click(object sender, EventArgs e)
+        {
+            if (eel.CurrentRow == null)
+            {
+                return;
+            }
+
+            int index = eel.CurrentRow.Index;
+            if (index < 0)
+            {
+                return;
+            }
+
+            g2.RemoveAt(index);
+            eel.Rows.RemoveAt(index);
+        }
+        void AddData_Click(object sender, EventArgs e)
+        {
+            eej.Focus();
+            var selected = SelectDataForm2.Apply(eaz , true, true, true);
+            if (selected.Count != 1)
+            {
+                return;
+            }
+            g2.Add(selected[0]);
+            i();
+        }
+        void Reload_Click(object sender, EventArgs e)
+        {
+            b();
+            i();
+        }
+        void Overrun_Click(object sender, EventArgs e)
+        {
+            eej.Focus();
+            OverrunForm.Apply(eaz);
+            H();
+        }
+        void Panel_MouseClick(object sender, MouseEventArgs e)
+        {
+            if (e.Button == System.Windows.Forms.MouseButtons.Right)
+            {
+                ShowPanelMenu(sender);
+            }
+        }
+        void ShowPanelMenu(object sender)
+        {
+            DataPanel dataPanel = sender as DataPanel;
+            if (dataPanel == null)
+            {
+                Control control = sender as Control;
+                if (control != null && control.Parent != null)
+                {
+                    dataPanel = control.Parent as DataPanel;
+                }
+            }
+
+            ChartPanel chartPanel = sender as ChartPanel;
+            if (chartPanel == null)
+            {
+                Control control = sender as Control;
+                if (control != null && control.Parent != null)
+                {
+                    chartPanel = control.Parent as ChartPanel;
+                }
+            }
+
+            ContextMenuStrip menu = new ContextMenuStrip();
+            List<string> panelFiles = ICEAPI.GetPanelFiles();
+
+            menu.ShowCheckMargin = true;
+            menu.ShowImageMargin = false;
+            menu.Items.Add(new ToolStripMenuItem(LTF.AddPanel, null, AddPanel_Click));
+            menu.Items.Add(new ToolStripMenuItem(LTF.AddChart, null, AddChart_Click));
+            if (dataPanel != null)
+            {
+                ecd = dataPanel;
+                menu.Items.Add(new ToolStripMenuItem(LTF.EditPanel, null, EditPanel_Click));
+                menu.Items.Add(new ToolStripMenuItem(LTF.RemovePanel, null, RemovePanel_Click));
+            }
+            if (chartPanel != null)
+            {
+                ece = chartPanel;
+                menu.Items.Add(new ToolStripMenuItem(LTF.EditChart, null, EditChartPanel_Click));
+                menu.Items.Add(new ToolStripMenuItem(LTF.RemoveChart, null, RemoveChart_Click));
+            }
+
+            if (panelFiles.Count > 0)
+            {
+                menu.Items.Add(new ToolStripSeparator());
+            }
+            if (panelFiles.Count > 0)
+            {
+                ToolStripMenuItem insertItem = new ToolStripMenuItem(LTF.Insert);
+                foreach (string panelFile in panelFiles)
+                {
+                    var item = new ToolStripMenuItem(panelFile, null, InsertPanelFile_Click);
+                    if (panelFile == PanelName)
+                    {
+                        item.ForeColor = Color.Red;
+                    }
+                    insertItem.DropDownItems.Add(item);
+                }
+                menu.Items.Add(insertItem);
+            }
+            if (panelFiles.Count > 0)
+            {
+                ToolStripMenuItem deleteItem = new ToolStripMenuItem(LTF.Delete);
+                foreach (string panelFile in panelFiles)
+                {
+                    var item = new ToolStripMenuItem(panelFile, null, DeletePanelFile_Click);
+                    if (panelFile == PanelName)
+                    {
+                        item.ForeColor = Color.Red;
+                    }
+                    deleteItem.DropDownItems.Add(item);
+                }
+                menu.Items.Add(deleteItem);
+            }
+
+            menu.Items.Add(new ToolStripSeparator());
+            var defaultItem = new ToolStripMenuItem(LTF.Default, null, DefaultPanel_Click);
+            if (PanelName == baa.bgt.E())
+            {
+                defaultItem.ForeColor = Color.Red;
+            }
+            menu.Items.Add(defaultItem);
+
+            if (panelFiles.Count > 0)
+            {
+                foreach (string panelFile in panelFiles)
+                {
+                    var item = new ToolStripMenuItem(panelFile, null, LoadPanelFile_Click);
+                    if (panelFile == PanelName)
+                    {
+                        item.ForeColor = Color.Red;
+                    }
+                    menu.Items.Add(item);
+                }
+            }
+
+            menu.Items.Add(new ToolStripSeparator());
+            menu.Items.Add(new ToolStripMenuItem(LTF.Clear, null, ClearPanels_Click));
+            ToolStripMenuItem autoArrangeItem = new ToolStripMenuItem(LTF.AutoArrange, null, AutoArrange_Click);
+            autoArrangeItem.Checked = AutoArrangePanels;
+            menu.Items.Add(autoArrangeItem);
+            menu.Show(Cursor.Position);
+        }
+
+        void AutoArrange_Click(object sender, EventArgs e)
+        {
+            AutoArrangePanels = !AutoArrangePanels;
+            if (AutoArrangePanels)
+            {
+                ArrangePanels(sender, e);
+            }
+        }
+        void DeletePanelFile_Click(object sender, EventArgs e)
+        {
+            ToolStripMenuItem item = sender as ToolStripMenuItem;
+            string fileName = ICEAPI.DataFolder + baa.bgt.Ng() + item.Text + baa.bgt.Re();
+            if (!File.Exists(fileName))
+            {
+                return;
+            }
+            File.Delete(fileName);
+            B();
+            i();
+            ArrangePanels(null, null);
+            UpdatePanelState(false);
+        }
+        void InsertPanelFile_Click(object sender, EventArgs e)
+        {
+            ToolStripMenuItem item = sender as ToolStripMenuItem;
+            string fileName = ICEAPI.DataFolder + baa.bgt.Ng() + item.Text + baa.bgt.Re();
+            if (!File.Exists(fileName))
+            {
+                return;
+            }
+            A(fileName);
+            i();
+            ArrangePanels(null, null);
+            UpdatePanelState(true);
+        }
+        void RemoveChart_Click(object sender, EventArgs e)
+        {
+            ebl.Remove(ece);
+            eep.Controls.Remove(ece);
+            UpdatePanelState(true);
+        }
+        void EditChartPanel_Click(object sender, EventArgs e)
+        {
+
+        }
+        void AddChart_Click(object sender, EventArgs e)
+        {
+            ChartPanel chartPanel = new ChartPanel();
+            chartPanel.Pos = this.ebl.Count + 1;
+            chartPanel.PanelSize = 0;
+            if (EditChart(chartPanel))
+            {
+                AddPanelControl(chartPanel);
+                i();
+                UpdatePanelState(true);
+            }
+        }
+        void PanelMenuItem1_Click(object sender, EventArgs e)
+        {
+
+        }
+        void PanelMenuItem2_Click(object sender, EventArgs e)
+        {
+
+        }
+        void LoadPanelFile_Click(object sender, EventArgs e)
+        {
+            ToolStripMenuItem item = sender as ToolStripMenuItem;
+            string fileName = ICEAPI.DataFolder + baa.bgt.Ng() + item.Text + baa.bgt.Re();
+            if (!File.Exists(fileName))
+            {
+                return;
+            }
+
+            PanelName = item.Text;
+            eep.Controls.Clear();
+            ebl.Clear();
+            ecf.Clear();
+            A(fileName);
+            i();
+            UpdatePanelState(false);
+        }
+        void LoadPanelLayout(string name)
+        {
+            if (name == baa.bgt.E() || name == baa.bgt.gR())
+            {
+                B();
+                return;
+            }
+            string fileName = ICEAPI.DataFolder + baa.bgt.Ng() + name + baa.bgt.Re();
+            if (!File.Exists(fileName))
+            {
+                return;
+            }
+
+            PanelName = name;
+            eep.Controls.Clear();
+            ebl.Clear();
+            ecf.Clear();
+            A(fileName);
+        }
+        void ClearPanels_Click(object sender, EventArgs e)
+        {
+            ebl.Clear();
+            ecf.Clear();
+            eep.Controls.Clear();
+            i();
+            UpdatePanelState(true);
+        }
+
+        void LayoutPanels()
+        {
+            int left = 10;
+            int top = 10;
+            foreach (Control panel in ebl)
+            {
+                if (left + panel.Width > eep.Width)
+                {
+                    left = 10;
+                    top = top + panel.Height + 10;
+                }
+                panel.Left = left;
+                panel.Top = top;
+                left = left + panel.Width + 10;
+            }
+        }
+        void ArrangePanels(object sender, EventArgs e)
+        {
+            ebl.Sort((x, y) => x.Top.CompareTo(y.Top));
+            int left = 10;
+            int top = 10;
+            foreach (Control panel in ebl)
+            {
+                if (left + panel.Width > eep.Width)
+                {
+                    left = 10;
+                    top = top + panel.Height + 10;
+                }
+                panel.Location = new Point(left, top);
+                left = left + panel.Width + 10;
+            }
+        }
+        void DefaultPanel_Click(object sender, EventArgs e)
+        {
+            PanelName = baa.bgt.E();
+            B();
+            i();
+            ArrangePanels(null, null);
+            UpdatePanelState(false);
+        }
+        void RemovePanel_Click(object sender, EventArgs e)
+        {
+            ebl.Remove(ecd);
+            eep.Controls.Remove(ecd);
+            UpdatePanelState(true);
+        }
+        void EditPanel_Click(object sender, EventArgs e)
+        {
+            if (EditDataPanel(ecd))
+            {
+                i();
+                UpdatePanelState(true);
+            }
+        }
+
+        void AttachDragHandlers(Control owner, Control.ControlCollection controls)
+        {
+            foreach (Control child in controls)
+            {
+                child.MouseMove += new MouseEventHandler(Panel_MouseMove);
+                child.MouseDown += new MouseEventHandler(Panel_MouseDown);
+                child.MouseUp += new MouseEventHandler(Panel_MouseUp);
+                ecf[child] = owner;
+                AttachDragHandlers(owner, child.Controls);
+            }
+        }
+        void Panel_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Button == System.Windows.Forms.MouseButtons.Left)
+            {
+                ecg = e.Location;
+                Control control = sender as Control;
+                if (control == null)
+                {
+                    return;
+                }
+                control = ecf[control];
+                control.BringToFront();
+            }
+        }
+        void Panel_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (e.Button == System.Windows.Forms.MouseButtons.Left)
+            {
+                Control control = sender as Control;
+                if (control == null)
+                {
+                    return;
+                }
+                control = ecf[control];
+
+                if (AutoArrangePanels)
+                {
+                    ArrangePanels(null, null);
+                }
+            }
+        }
+        void Panel_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.Button == System.Windows.Forms.MouseButtons.Left)
+            {
+                Control control = sender as Control;
+                if (control == null)
+                {
+                    return;
+                }
+                control = ecf[control];
+
+                int left = e.X + control.Left - ecg.X;
+                int top = e.Y + control.Top - ecg.Y;
+                control.Left = (int)(Math.Round(left / 10d) * 10d);
+                control.Top = (int)(Math.Round(top / 10d) * 10d);
+
+                if (control.Left < 0)
+                {
+                    control.Left = 0;
+                }
+                if (control.Top < 0)
+                {
+                    control.Top = 0;
+                }
+
+                if (e.X != ecg.X || e.Y != ecg.Y)
+                {
+                    UpdatePanelState(true);
+                }
+            }
+        }
+        void AddPanel_Click(object sender, EventArgs e)
+        {
+            List<string> selected = SelectDataForm2.Apply(eaz, true, false, true);
+            if (selected.Count <= 0)
+            {
+                return;
+            }
+
+            if (selected.Count == 1)
+            {
+                DataPanel dataPanel = new DataPanel();
+                dataPanel.Pos = ebl.Count + 1;
+                dataPanel.DataName = selected[0];
+                dataPanel.Caption = Translator.GetString(selected[0]);
+                dataPanel.DataValue = baa.bgt.E();
+                if (EditDataPanel(dataPanel))
+                {
+                    AddPanelControl(dataPanel);
+                    i();
+                    UpdatePanelState(true);
+                    return;
+                }
+            }
+            else
+            {
+                foreach (string dataName in selected)
+                {
+                    DataPanel dataPanel = new DataPanel();
+                    dataPanel.Pos = ebl.Count + 1;
+                    dataPanel.DataName = dataName;
+                    dataPanel.Caption = Translator.GetString(dataName);
+                    dataPanel.DataValue = baa.bgt.E();
+                    AddPanelControl(dataPanel);
+                }
+                i();
+                UpdatePanelState(true);
+            }
+        }
+        void AddPanelControl(Control panel)
+        {
+            if (panel is DataPanel)
+            {
+                (panel as DataPanel).A(new MouseEventHandler(Panel_MouseClick));
+                (panel as DataPanel).A(new EventHandler(DataPanel_EditRequested));
+            }
+            else if (panel is ChartPanel)
+            {
+                (panel as ChartPanel).A(new MouseEventHandler(Panel_MouseClick));
+                (panel as ChartPanel).A(new EventHandler(ChartPanel_EditRequested));
+                (panel as ChartPanel).a(new EventHandler(ChartPanel_Focus));
+            }
+            panel.MouseMove += new MouseEventHandler(Panel_MouseMove);
+            panel.MouseDown += new MouseEventHandler(Panel_MouseDown);
+            panel.MouseUp += new MouseEventHandler(Panel_MouseUp);
+            panel.KeyDown += new KeyEventHandler(Panel_KeyDown);
+            ecf[panel] = panel;
+            if (panel is ChartPanel)
+            {
+                AttachDragHandlers(panel, panel.Controls);
+            }
+
+            if (panel.Left < 0)
+            {
+                if (eep.Controls.Count <= 0)
+                {
+                    panel.Location = new Point(10, 10);
+                }
+                else
+                {
+                    Control lastPanel = FindLastPanel();
+                    int left = lastPanel.Left + lastPanel.Width + 10;
+                    int top = lastPanel.Top;
+                    if (left + panel.Width > eep.Width)
+                    {
+                        left = 10;
+                        top = top + panel.Height + 10;
+                    }
+                    panel.Left = left;
+                    panel.Top = top;
+                }
+            }
+            ebl.Add(panel);
+            eep.Controls.Add(panel);
+        }
+        void Panel_KeyDown(object sender, KeyEventArgs e)
+        {
+
+        }
+        void ChartPanel_Focus(object sender, EventArgs e)
+        {
+            eej.Focus();
+        }
+
+        Control FindLastPanel()
+        {
+            Control lastPanel = ebl[0];
+            for (int index = 1; index < ebl.Count; index++)
+            {
+                Control panel = ebl[index];
+                if (panel.Top > lastPanel.Top)
+                {
+                    lastPanel = panel;
+                }
+                else if (panel.Top == lastPanel.Top && panel.Left > lastPanel.Left)
+                {
+                    lastPanel = panel;
+                }
+            }
+            return lastPanel;
+        }
+
+        bool EditDataPanel(DataPanel panel)
+        {
+            return false;
+        }
+
+        void Panels_DragEnter(object sender, DragEventArgs e)
+        {
+            e.Effect = DragDropEffects.Move;
+        }
+        void ChartPanel_EditRequested(object sender, EventArgs e)
+        {
+            ChartPanel chartPanel = sender as ChartPanel;
+            if (chartPanel == null)
+            {
+                Control control = sender as Control;
+                if (control != null && control.Parent != null)
+                {
+                    chartPanel = control.Parent as ChartPanel;
+                }
+            }
+            if (chartPanel == null)
+            {
+                return;
+            }
+
+            if (EditChart(chartPanel))
+            {
+                i();
+                UpdatePanelState(true);
+            }
+        }
+        bool EditChart(ChartPanel chartPanel)
+        {
+            eaz.Calc(true, 4);
+            if (ChartPanelEditForm.A(chartPanel, eaz))
+            {
+                return true;
+            }
+            return false;
+        }
+        void DataPanel_EditRequested(object sender, EventArgs e)
+        {
+            DataPanel dataPanel = sender as DataPanel;
+            if (dataPanel == null)
+            {
+                Control control = sender as Control;
+                if (control != null && control.Parent != null)
+                {
+                    dataPanel = control.Parent as DataPanel;
+                }
+            }
+
+            if (dataPanel == null)
+            {
+                return;
+            }
+
+            if (EditDataPanel(dataPanel))
+            {
+                UpdatePanelState(true);
+                i();
+            }
+        }
+
+        void UpdatePanelState(bool modified)
+        {
+            if (modified)
+            {
+                this.efu.Image = global::a.G.K();
+            }
+            else
+            {
+                this.efu.Image = global::a.G.j();
+            }
+            ehk.Text = PanelName == baa.bgt.E() ? LTF.Default : PanelName;
+            Refresh();
+        }
+    }
+}

@@ -1,0 +1,822 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Text.Json;
+using Veldevik.Scripter;
+using System.Windows.Forms;
+using System.Globalization;
+using System.Runtime.InteropServices;
+
+namespace IceCreamCalculator
+{
+    public partial class Form1 : Form
+    {
+        [DllImport("user32.dll", EntryPoint = "SendMessage")]
+        private static extern int A(IntPtr hWnd, int msg, bool wParam, int lParam);
+
+        private void A(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Right)
+            {
+                if (e.RowIndex >= 0)
+                {
+                    ecp.ClearSelection();
+                    ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
+                }
+
+                List<string> gridNames = new List<string>();
+                foreach (string file in Directory.GetFiles(ICEAPI.DataFolder, LTF.CSVFileMask()))
+                {
+                    gridNames.Add(Path.GetFileNameWithoutExtension(file));
+                }
+
+                ContextMenuStrip menu = new ContextMenuStrip();
+                menu.ShowCheckMargin = false;
+                menu.ShowImageMargin = false;
+
+
+                if (e.ColumnIndex == 0 && e.RowIndex >= 0 &&
+                    ecp.Rows[e.RowIndex].ReadOnly == false)
+                {
+                    menu.Items.Add(LTF.Add, null, bF);
+                    if (e.RowIndex < ecp.Rows.Count - 2)
+                        menu.Items.Add(LTF.Replace, null, bf);
+
+                    menu.Items.Add(new ToolStripSeparator());
+                }
+
+                menu.Items.Add(LTF.VisibleColumns, null, bB);
+                menu.Items.Add(LTF.Save, null, ba);
+                if (gridNames.Count > 0)
+                {
+                    ToolStripMenuItem deleteItem = new ToolStripMenuItem(LTF.Delete);
+                    foreach (string gridName in gridNames)
+                    {
+                        ToolStripMenuItem item = new ToolStripMenuItem(gridName, null, BZ);
+                        if (GridName == gridName)
+                            item.ForeColor = Color.Red;
+                        deleteItem.DropDownItems.Add(item);
+                    }
+
+                    menu.Items.Add(deleteItem);
+                }
+
+                menu.Items.Add(new ToolStripSeparator());
+                ToolStripMenuItem layoutItem = new ToolStripMenuItem(LTF.Default, null, Bz);
+                if (GridName == LTF.SimpleCSVFileName || GridName == LTF.E)
+                    layoutItem.ForeColor = Color.Red;
+                menu.Items.Add(layoutItem);
+                layoutItem = new ToolStripMenuItem(LTF.Simple, null, bA);
+                if (GridName == LTF.Simple2CSVFileName)
+                    layoutItem.ForeColor = Color.Red;
+                menu.Items.Add(layoutItem);
+
+                if (gridNames.Count > 0)
+                {
+                    menu.Items.Add(new ToolStripSeparator());
+                    foreach (string gridName in gridNames)
+                    {
+                        ToolStripMenuItem item = new ToolStripMenuItem(gridName, null, By);
+                        if (GridName == gridName)
+                            item.ForeColor = Color.Red;
+                        menu.Items.Add(item);
+                    }
+                }
+
+                menu.Show(Cursor.Position);
+            }
+
+            if (e.Button == MouseButtons.Left &&
+                e.RowIndex >= 0 && e.ColumnIndex == 0 && e.RowIndex < ecp.Rows.Count - 2)
+            {
+                Ingredient2 ingredient = ecp.Rows[e.RowIndex].Tag as Ingredient2;
+                if (ingredient != null)
+                {
+                    int checkerBoxWidth = ecp.Rows[e.RowIndex].Cells[0].Size.Width;
+                    if (e.X > checkerBoxWidth - 17)
+                    {
+                        ingredient.Balance = !ingredient.Balance;
+                        ecp.Refresh();
+                    }
+                }
+            }
+        }
+
+        private void bF(object sender, EventArgs e)
+        {
+            m();
+        }
+
+        private void bf(object sender, EventArgs e)
+        {
+            j(sender, e);
+        }
+
+        private void bG(object sender, EventArgs e)
+        {
+            w();
+            ecp.Refresh();
+        }
+
+        /// <summary>
+        /// Update controls on form creation and when ingredient selection is changed.
+        /// </summary>
+        private void w()
+        {
+            if (ecp.SelectedCells.Count > 0)
+            {
+                int rowIndex = ecp.SelectedCells[0].RowIndex;
+                if (rowIndex < ecp.Rows.Count - 2 && rowIndex >= 0 &&
+                    rowIndex < eaz.ingredients.Count)
+                {
+                    egd.Visible = true;
+                    ehp.Visible = true;
+                    eho.Visible = true;
+                    egb.Visible = true;
+                    egc.Visible = true;
+                    ehg.Visible = ehj.Visible = eaz.ingredients.Count > 1;
+                    ege.Visible = true;
+
+                    Ingredient2 ingAct = eaz.ingredients[rowIndex];
+                    double weight = ingAct.Weight;
+                    ecj = weight;
+                    egd.Text = ingAct.Name;
+                    egb.Text = ingAct.WeightStr;
+                    egc.Value = 500;
+                    double fraction = ingAct.Weight / eaz.Weight();
+                    ehg.Value = (int)(fraction * 1000.0);
+                    ehg.SelectedMin = (int)(ingAct.AmountMin.Val * 1000.0);
+                    ehg.SelectedMax = (int)(ingAct.AmountMax.Val * 1000.0);
+                    bool edit = ingAct.Calc == LTF.E;
+                    egd.Enabled = edit;
+                    egb.Enabled = edit;
+                    egc.Enabled = edit;
+                    ege.Enabled = edit;
+                    ehg.EnableTracking = edit;
+                    ehg.Refresh();
+
+                    ecp.Rows[rowIndex].Cells[(int)ColId.Balance].ReadOnly = !edit;
+                }
+                else
+                {
+                    egd.Visible = false;
+                    ehp.Visible = false;
+                    eho.Visible = false;
+                    egb.Visible = false;
+                    egc.Visible = false;
+                    ege.Visible = false;
+                    ehg.Visible = ehj.Visible = false;
+                }
+            }
+            else
+            {
+                egd.Visible = false;
+                ehp.Visible = false;
+                eho.Visible = false;
+                egb.Visible = false;
+                egc.Visible = false;
+                ege.Visible = false;
+                ehg.Visible = ehj.Visible = false;
+            }
+        }
+
+        protected override CreateParams CreateParams
+        {
+            get
+            {
+                CreateParams cp = base.CreateParams;
+                cp.ExStyle |= 0x02000000;  // Turn on WS_EX_COMPOSITED
+                return cp;
+            }
+        }
+
+        private void bg(object sender, EventArgs e)
+        {
+            int selRowIndex = ecp.SelectedCells[0].RowIndex;
+            Ingredient2 ingAct = eaz.ingredients[selRowIndex];
+            double factor = 2.0 * (double)egc.Value / 1000.0;
+            double weight = ecj * factor;
+            ingAct.Weight = weight;
+            if (ingAct.Weight != ecj)
+            {
+                L();
+                eaz.NeedSave = true;
+            }
+
+            egb.Text = ingAct.WeightStr;
+
+            A(eeb.SelectedTab.Handle, 11, false, 0);
+
+            A(selRowIndex);
+
+            double fraction = ingAct.Weight / eaz.Weight();
+            ehg.Value = (int)(fraction * 1000.0);
+
+            Refresh();
+            A(eeb.SelectedTab.Handle, 11, true, 0);
+        }
+
+        private void a(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            ICEAPI.A(sender, e);
+        }
+
+        private void bH(object sender, EventArgs e)
+        {
+            double wei = ICEAPI.GetWeight(egb.Text);
+
+            int selRowIndex = ecp.SelectedCells[0].RowIndex;
+            eaz.ingredients[selRowIndex].Weight = wei;
+            L();
+            eaz.NeedSave = true;
+            eaz.AddUndo();
+            A(selRowIndex);
+
+            i();
+            Refresh();
+            w();
+        }
+
+        private void bh(object sender, EventArgs e) { }
+
+        private void bI(object sender, EventArgs e) { }
+
+        private void J(object sender, MouseEventArgs e)
+        {
+            eaz.AddUndo();
+
+            eey.Enabled = eaz.U.CanUndo();
+            eex.Enabled = eaz.U.CanRedo();
+
+            w();
+
+            ecp.Refresh();
+        }
+
+        private void bi(object sender, EventArgs e) { }
+
+        private void bJ(object sender, EventArgs e) { }
+
+        private void bj(object sender, EventArgs e)
+        {
+            eej.Focus();
+            NutrientsForm.Apply(eaz);
+        }
+
+        private void bK(object sender, EventArgs e)
+        {
+            eej.Focus();
+
+            FreezingCurveForm.Apply(eaz, ebk);
+            H();
+        }
+
+        private void bk(object sender, EventArgs e)
+        {
+            eej.Focus();
+            if (RescaleForm.Apply(eaz))
+                H();
+        }
+
+        private void B(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            ICEAPI.A(sender, e);
+        }
+
+        private void bL(object sender, EventArgs e)
+        {
+            double output;
+            ICEAPI.GetWeight(egh.Text, out output);
+            if (eaz.Weight() != output)
+            {
+                eaz.BalanceWeightAdvanced(output, -1);
+                eaz.NeedSave = true;
+
+                j();
+                eaz.AddUndo();
+                i();
+            }
+        }
+
+        private void B(object sender, PaintEventArgs e) { }
+
+        private void bl(object sender, EventArgs e)
+        {
+            eej.Focus();
+
+            int count = 0;
+            foreach (Ingredient2 ingredient in eaz.ingredients)
+            {
+                if (ingredient.Stabilizers.Val > 0)
+                    count++;
+            }
+
+            if (count <= 0)
+                return;
+
+            if (StabilizerRatioForm.Apply(eaz))
+            {
+                eaz.AddUndo();
+                eaz.NeedSave = true;
+                H();
+            }
+        }
+
+        private void bM(object sender, EventArgs e) { }
+
+        private void bm(object sender, EventArgs e)
+        {
+            eej.Focus();
+
+            egu.Enabled = egt.Enabled = true;
+            if (ebq == true) return;
+            ChartName = (egm.SelectedItem as ICCChart).Name;
+            i();
+        }
+
+        private void j(object sender, MouseEventArgs e)
+        {
+            eej.Focus();
+
+            ContextMenuStrip menu = new ContextMenuStrip();
+            menu.ShowCheckMargin = false;
+            menu.ShowImageMargin = false;
+
+            if (ebk != null)
+            {
+                menu.Items.Add(LTF.BalanceToCompare, null, bn);
+                menu.Items.Add(LTF.CreateChartFromCompare, null, bN);
+            }
+
+            menu.Items.Add(LTF.CompareData, null, bo);
+            menu.Items.Add(LTF.CompareChart, null, bO);
+
+            menu.Show(egr, e.Location, ToolStripDropDownDirection.Default);
+        }
+
+        private void B(Recipe2 recipe)
+        {
+            ICCChart mine = egm.SelectedItem as ICCChart;
+            ICCChart chart = a(mine, recipe, 0.10);
+            string name = recipe.Name;
+            while (InputStringForm.Apply(LTF.Name, ref name, false) == true)
+            {
+                if (D(name) == true)
+                {
+                    MessageBox.Show(LTF.NameAlreadyExists, LTF.Info);
+                    continue;
+                }
+                chart.FileName = ICEAPI.DataFolder + R.DataFolder() + name + R.CSVFileMask();
+                chart.Name = name;
+                chart.SaveToFile(chart.FileName);
+                ChartName = name;
+                int index = egm.Items.Add(chart);
+                egm.SelectedIndex = index;
+                i();
+                break;
+            }
+        }
+
+        private void bN(object sender, EventArgs e)
+        {
+            B(ebk);
+        }
+
+        private void bn(object sender, EventArgs e)
+        {
+        }
+
+        private void A(ICCChart chart, Recipe2 re, double tolerance)
+        {
+            tolerance *= 0.5;
+            Dictionary<string, RecipeData> dict = re.Calc(true, 4).GetDataDict(false);
+            foreach (DataItem item in chart.Data)
+            {
+                if (dict.ContainsKey(item.DataName))
+                {
+                    RecipeData p = dict[item.DataName];
+                    item.Min = p.V - Math.Abs(p.V * tolerance);
+                    item.Max = p.V + Math.Abs(p.V * tolerance);
+                    item.UseMin = true;
+                    item.UseMax = true;
+                }
+            }
+        }
+
+        private ICCChart a(ICCChart mine, Recipe2 re, double tolerance)
+        {
+            tolerance *= 0.5;
+            ICCChart chart = new ICCChart(mine);
+            Dictionary<string, RecipeData> dict = re.Calc(true, 4).GetDataDict(false);
+            foreach (DataItem item in chart.Data)
+            {
+                if (dict.ContainsKey(item.DataName))
+                {
+                    RecipeData p = dict[item.DataName];
+                    item.Min = p.V - Math.Abs(p.V * tolerance);
+                    item.Max = p.V + Math.Abs(p.V * tolerance);
+                    item.UseMin = true;
+                    item.UseMax = true;
+                }
+            }
+            return chart;
+        }
+
+        private ICCChart A(ICCChart mine, Recipe2 re, double tolerance, string dataName)
+        {
+            tolerance *= 0.5;
+            ICCChart chart = new ICCChart(mine);
+            Dictionary<string, RecipeData> dict = re.Calc(true, 4).GetDataDict(false);
+            foreach (DataItem item in chart.Data)
+            {
+                if (dict.ContainsKey(item.DataName))
+                {
+                    RecipeData p = dict[item.DataName];
+                    if (item.DataName == dataName)
+                    {
+                        item.Min = p.V + Math.Abs(p.V * tolerance);
+                        item.Max = p.V + Math.Abs(p.V * tolerance);
+                    }
+                    else
+                    {
+                        item.Min = p.V;
+                        item.Max = p.V;
+                    }
+
+                    item.UseMin = true;
+                    item.UseMax = true;
+                }
+            }
+            return chart;
+        }
+
+        private void bO(object sender, EventArgs e)
+        {
+            List<Recipe2> list = new List<Recipe2>();
+            for (int index = 0; index < eeb.TabPages.Count - 1; index++)
+            {
+                Recipe2 rec = eeb.TabPages[index].Tag as Recipe2;
+                if (rec != null && rec != eaz)
+                {
+                    list.Add(rec);
+                }
+            }
+            list.Insert(0, eaz);
+            CompareChart.Apply(list);
+        }
+
+        private void bo(object sender, EventArgs e)
+        {
+            List<Recipe2> list = new List<Recipe2>();
+            for (int index = 0; index < eeb.TabPages.Count - 1; index++)
+            {
+                Recipe2 rec = eeb.TabPages[index].Tag as Recipe2;
+                if (rec != null && rec != eaz)
+                {
+                    list.Add(rec);
+                }
+            }
+        }
+
+        private void bP(object sender, EventArgs e)
+        {
+            eej.Focus();
+
+            if (eaz.ingredients.Count <= 0)
+                return;
+
+            Ingredient2 first, second;
+            if (MilkCreamSelectorForm.Apply(eaz, out first, out second))
+            {
+                if (ParsonSquareForm.Apply(eaz, first, second))
+                {
+                    eaz.NeedSave = true;
+                    eaz.AddUndo();
+                    H();
+                }
+            }
+        }
+
+        private void bp(object sender, EventArgs e)
+        {
+            eej.Focus();
+            A();
+        }
+
+        private void A(ICCChart chart = null)
+        {
+        }
+
+        private void bQ(object sender, EventArgs e)
+        {
+            eej.Focus();
+
+            eaz.Evaportation = (double)(ecn.Value * 0.01m);
+            SelectDataForm2.Apply(eaz, true, false, true);
+            i();
+        }
+
+        private bool D(string name)
+        {
+            foreach (ICCChart c in egm.Items)
+            {
+                if (name.ToUpper() == c.Name.ToUpper())
+                    return true;
+            }
+            return false;
+        }
+
+        private ICCChart d(string name)
+        {
+            foreach (ICCChart c in egm.Items)
+            {
+                if (name.ToUpper() == c.Name.ToUpper())
+                    return c;
+            }
+
+            if (egm.Items.Count <= 0)
+                egm.Items.Add(ICCChart.GetChartIceCream());
+
+            ICCChart first = egm.Items[0] as ICCChart;
+            ChartName = first.Name;
+            return first;
+        }
+
+        private void bq(object sender, EventArgs e)
+        {
+            eej.Focus();
+            string folder = ICEAPI.DataFolder;
+            string input = egm.Text;
+            while (InputStringForm.Apply(LTF.Name, ref input, false) == true)
+            {
+                if (D(input) == true)
+                {
+                    MessageBox.Show(LTF.NameAlreadyExists, LTF.Info);
+                    continue;
+                }
+
+                ICCChart mine = egm.SelectedItem as ICCChart;
+                mine = new ICCChart(mine);
+                mine.Name = input;
+                mine.SaveToFile(folder + R.DataFolder() + input + R.CSVFileMask());
+                mine.FileName = folder + R.DataFolder() + input + R.CSVFileMask();
+                ChartName = input;
+                int index = egm.Items.Add(mine);
+                egm.SelectedIndex = index;
+                DesignChartForm.Apply(mine, eaz);
+                i();
+                break;
+            }
+        }
+
+        private void bR(object sender, EventArgs e)
+        {
+            eej.Focus();
+
+            if (egm.SelectedIndex < 0)
+                return;
+
+            if (MessageBox.Show(LTF.AreYouSureQ, LTF.Delete, MessageBoxButtons.YesNo,
+                MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+            {
+                ICCChart mine = egm.SelectedItem as ICCChart;
+                if (mine != null && File.Exists(mine.FileName))
+                    File.Delete(mine.FileName);
+
+                int index = egm.SelectedIndex;
+                egm.Items.RemoveAt(index);
+                if (index >= egm.Items.Count)
+                    index--;
+                egm.SelectedIndex = index;
+                if (egm.Items.Count <= 0)
+                {
+                    d(LTF.E);
+                    egm.SelectedIndex = 0;
+                }
+            }
+        }
+
+        private void br(object sender, EventArgs e)
+        {
+            eej.Focus();
+
+            DesignChartForm.Apply(egm.SelectedItem as ICCChart, eaz);
+            i();
+        }
+
+        private void bS(object sender, EventArgs e)
+        {
+            eej.Focus();
+            ICCChart downloaded = ChartsOnline.Apply(egm.SelectedItem as ICCChart);
+            if (downloaded == null)
+                return;
+
+            string input = downloaded.Name;
+            string file = ICEAPI.DataFolder + R.DataFolder() + input + R.CSVFileMask();
+
+            while (IsPlainFileName(input + R.CSVFileMask()) == false || File.Exists(file) == true)
+            {
+                if (IsPlainFileName(input + R.CSVFileMask()) == false)
+                {
+                    if (InputStringForm.Apply(LTF.Name, ref input, false) == false)
+                        return;
+                }
+                else if (MessageBox.Show(input + " " + LTF.AlreadyExists + " " + LTF.DoYouWantToReplaceItQ,
+                    LTF.Replace, MessageBoxButtons.YesNo, MessageBoxIcon.Question,
+                    MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+                {
+                    int found = -1;
+                    for (int index = 0; index < egm.Items.Count; index++)
+                    {
+                        if ((egm.Items[index] as ICCChart).Name.ToUpper() == input.ToUpper())
+                        {
+                            found = index;
+                            break;
+                        }
+                    }
+
+                    if (found < 0)
+                        break;
+
+                    egm.Items.RemoveAt(found);
+                    break;
+                }
+                else if (InputStringForm.Apply(LTF.Name, ref input, false) == false)
+                {
+                    return;
+                }
+
+                file = ICEAPI.DataFolder + R.DataFolder() + input + R.CSVFileMask();
+            }
+
+            foreach (Formula f in downloaded.formulas)
+            {
+                Formulas.Add(f);
+            }
+
+            downloaded.Name = input;
+            downloaded.SaveToFile(file);
+            ChartName = input;
+            int position = egm.Items.Add(downloaded);
+            egm.SelectedIndex = position;
+        }
+
+        private static bool IsPlainFileName(string fileName)
+        {
+            return !string.IsNullOrEmpty(fileName) && Path.GetFileName(fileName) == fileName;
+        }
+
+        private void K(object sender, MouseEventArgs e) { }
+
+        private void bs(object sender, EventArgs e) { }
+
+        private void bT(object sender, EventArgs e) { }
+
+        private void bt(object sender, EventArgs e)
+        {
+            int selRowIndex = ecp.SelectedCells[0].RowIndex;
+            Ingredient2 ing = eaz.ingredients[selRowIndex];
+            double kg;
+            if (ConvertForm.Convert(ing.Name, ing.Weight, ing.GramPermL, out kg))
+            {
+                ing.Weight = kg;
+                L();
+                A(selRowIndex);
+                eaz.NeedSave = true;
+                eaz.AddUndo();
+                i();
+                w();
+            }
+        }
+
+        private void k(object sender, MouseEventArgs e)
+        {
+            eej.Focus();
+
+            ContextMenuStrip menu = new ContextMenuStrip();
+            menu.MinimumSize = new Size(egx.Width, 0);
+            menu.ShowCheckMargin = false;
+            menu.ShowImageMargin = false;
+            menu.Items.Add(LTF.MixVolume, null, bw);
+            menu.Items[menu.Items.Count - 1].ToolTipText = LTF.RescaleMixVolume;
+            menu.Items.Add(LTF.FinalWeight, null, bW);
+            menu.Items[menu.Items.Count - 1].ToolTipText = LTF.RescaleFinalWeight;
+            menu.Items.Add(LTF.FinalWaterP, null, bv);
+            menu.Items[menu.Items.Count - 1].ToolTipText = LTF.RescaleFinalWaterP;
+            menu.Items.Add(LTF.EvaporationCalculator, null, bU);
+            menu.Items[menu.Items.Count - 1].ToolTipText = LTF.EvaporationCalculator;
+            menu.Show(egx, new Point(0, egx.Height), ToolStripDropDownDirection.Default);
+        }
+
+        private void bU(object sender, EventArgs e)
+        {
+            if (EvaporationForm.Apply(eaz))
+            {
+                ecn.Value = (decimal)(eaz.Evaportation * 100);
+                i();
+            }
+        }
+
+        private void bu(object sender, EventArgs e)
+        {
+            A(4, false);
+        }
+
+        private void bV(object sender, EventArgs e)
+        {
+            A(4, true);
+        }
+
+        private void bv(object sender, EventArgs e)
+        {
+            RecipeInfo2 info = eaz.Calc(true, 4);
+            double weightStart = info.I.Weight;
+            double waterStart = info.I.Water.WVal;
+            double limit = 100.0 * waterStart / weightStart;
+            double waterP = 100.0 * info.I.FinalWater / info.I.FinalWeight;
+            if (InputStringForm.GetDouble(R.Water, ref waterP, 0, limit))
+            {
+                waterP *= 0.01;
+                double waterToRemove = (waterP * weightStart - waterStart) / (waterP - 1.0);
+                double result = weightStart - waterToRemove;
+                ecq.Text = result.ToString("0.###", CultureInfo.InvariantCulture);
+                ecn.Value = (decimal)(100.0 - result / weightStart * 100);
+                eaz.NeedSave = true;
+                i();
+            }
+        }
+
+        private void bW(object sender, EventArgs e)
+        {
+            double finalWeight = ICEAPI.GetWeight(ecq.Text);
+            if (InputStringForm.GetDouble(LTF.Weight, ref finalWeight))
+            {
+                double evp = (double)(ecn.Value * 0.01m);
+                eaz.BalanceWeight(finalWeight / (1 - evp), -1);
+                eaz.NeedSave = true;
+                j();
+                eaz.AddUndo();
+                i();
+            }
+        }
+
+        private void bw(object sender, EventArgs e)
+        {
+            RecipeInfo2 info = eaz.Calc(true, 4);
+            double volume = info.VolumeMix;
+            if (InputStringForm.GetDouble(LTF.MixVolume + " L:", ref volume))
+            {
+                double weightInGram = info.WeightFromVolume(volume) * 1000.0;
+                eaz.BalanceWeight(weightInGram, -1);
+                eaz.NeedSave = true;
+                j();
+                eaz.AddUndo();
+                i();
+            }
+        }
+
+        private void bX(object sender, EventArgs e)
+        {
+            if (RescaleForm.Apply(eaz))
+                H();
+        }
+
+        private void b(object sender, PaintEventArgs e) { }
+
+        private void bx(object sender, EventArgs e)
+        {
+            eej.Focus();
+
+            var f = egm.SelectedItem as ICCChart;
+            if (f != null)
+            {
+                MessageBox.Show(f.Description, f.Name);
+            }
+        }
+
+        private void X()
+        {
+            int bestIndex = egm.SelectedIndex;
+            Dictionary<string, RecipeData> dict = eaz.Calc(true, true ? 4 : 4).GetDataDict(true);
+
+            double best, bestSecondary;
+            best = A(dict, egm.Items[bestIndex] as ICCChart, out bestSecondary);
+
+            for (int index = 0; index < egm.Items.Count; index++)
+            {
+                double score, secondary;
+                score = A(dict, egm.Items[index] as ICCChart, out secondary);
+
+                if (score < best || (score == best && secondary < bestSecondary))
+                {
+                    best = score;
+                    bestSecondary = secondary;
+                    bestIndex = index;
+                }
+            }
+
+            egm.SelectedIndex = bestIndex;
+        }
+    }
+}

@@ -1,0 +1,540 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace IceCreamCalculator
+{
+	public partial class Form1 : Form
+	{
+		[DllImport("user32.dll", EntryPoint = "SendMessage")]
+		private static extern int SendMessage(IntPtr hWnd, int wMsg, bool wParam, int lParam);
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && ecl != null)
+			{
+				ecl.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private double CalculateChartDeviation(Dictionary<string, RecipeData> recipeData, ICCChart chart, out double centerDeviation)
+		{
+			centerDeviation = 0.0;
+			double rangeDeviation = 0.0;
+			foreach (DataItem item in chart.Data)
+			{
+				if (!recipeData.ContainsKey(item.DataName))
+				{
+					rangeDeviation += 2.0;
+					centerDeviation += 2.0;
+				}
+				else
+				{
+					double value = recipeData[item.DataName].V;
+					int range = item.CheckRange(value, 1);
+					if (range < 0)
+					{
+						double outside = 0.0;
+						if (value > item.Max)
+						{
+							outside = value - item.Max;
+						}
+						else if (value < item.Min)
+						{
+							outside = item.Min - value;
+						}
+						outside *= item.Scale;
+						rangeDeviation += Math.Abs(outside);
+					}
+					else if (range > 0 && item.UseMin && item.UseMax)
+					{
+						double offCenter = value - (item.Min + item.Max) * 0.5;
+						offCenter *= item.Scale;
+						centerDeviation += Math.Abs(offCenter);
+					}
+				}
+			}
+			return rangeDeviation;
+		}
+
+		private void ResetTableSize_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			eaz.AutoSizeTable = -1;
+			J();
+		}
+
+		private void FirmnessPanel_Paint(object sender, PaintEventArgs e)
+		{
+			using LinearGradientBrush linearGradientBrush = new LinearGradientBrush(ehb.ClientRectangle, Color.FromArgb(255, 255, 100, 100), Color.FromArgb(255, 100, 255, 100), 0f);
+			Blend blend = new Blend();
+			float[] factors;
+			float[] positions;
+			if (!FreezeCurveStandard)
+			{
+				factors = new float[6] { 0f, 0f, 1f, 1f, 0f, 0f };
+				positions = new float[6] { 0f, 0.55f, 0.6f, 0.7f, 0.75f, 1f };
+				blend.Factors = factors;
+				blend.Positions = positions;
+				linearGradientBrush.Blend = blend;
+			}
+			else
+			{
+				factors = new float[7] { 0f, 0f, 1f, 1f, 1f, 0f, 0f };
+				positions = new float[7] { 0f, 0.3f, 0.45f, 0.5f, 0.625f, 0.825f, 1f };
+				blend.Factors = factors;
+				blend.Positions = positions;
+				linearGradientBrush.Blend = blend;
+			}
+			e.Graphics.FillRectangle(linearGradientBrush, ehb.ClientRectangle);
+			e.Graphics.DrawRectangle(Pens.DarkGray, 0, 0, e.ClipRectangle.Width - 1, e.ClipRectangle.Height - 1);
+			double softPosition = 0.0;
+			if (ebs > 90.0)
+			{
+				softPosition = 1.0;
+			}
+			else if (ebs < 50.0)
+			{
+				softPosition = 0.0;
+			}
+			else
+			{
+				softPosition = ICEAPI.Map(ebs, 50.0, 90.0, 0.0, 1.0);
+			}
+			double hardPosition = 0.0;
+			if (ebt > 90.0)
+			{
+				hardPosition = 1.0;
+			}
+			else if (ebt < 50.0)
+			{
+				hardPosition = 0.0;
+			}
+			else
+			{
+				hardPosition = ICEAPI.Map(ebt, 50.0, 90.0, 0.0, 1.0);
+			}
+			int x1 = (int)Math.Round(ehb.ClientRectangle.Width * softPosition);
+			int x2 = (int)Math.Round(ehb.ClientRectangle.Width * hardPosition);
+			int middleY = ehb.ClientRectangle.Height / 2;
+			int shadowOffset = 2;
+			Pen pen = new Pen(Color.FromArgb(40, Color.Black));
+			if (Math.Min(x1, x2) > ehb.ClientRectangle.Width - 3)
+			{
+				x1 = ehb.ClientRectangle.Width;
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 3, shadowOffset, shadowOffset + x1 - 3, shadowOffset + ehb.ClientRectangle.Height);
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 2, shadowOffset, shadowOffset + x1 - 2, shadowOffset + ehb.ClientRectangle.Height);
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 1, shadowOffset, shadowOffset + x1 - 1, shadowOffset + ehb.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 3, 0, x1 - 3, ehb.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 2, 0, x1 - 2, ehb.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 1, 0, x1 - 1, ehb.ClientRectangle.Height);
+			}
+			else if (Math.Max(x1, x2) < 3)
+			{
+				x1 = 4;
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 3, shadowOffset, shadowOffset + x1 - 3, shadowOffset + ehb.ClientRectangle.Height);
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 2, shadowOffset, shadowOffset + x1 - 2, shadowOffset + ehb.ClientRectangle.Height);
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 1, shadowOffset, shadowOffset + x1 - 1, shadowOffset + ehb.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 3, 0, x1 - 3, ehb.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 2, 0, x1 - 2, ehb.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 1, 0, x1 - 1, ehb.ClientRectangle.Height);
+			}
+			else
+			{
+				e.Graphics.DrawLine(pen, shadowOffset + x1, shadowOffset + middleY - 1, shadowOffset + x2, shadowOffset + middleY - 1);
+				e.Graphics.DrawLine(pen, shadowOffset + x1, shadowOffset + middleY, shadowOffset + x2, shadowOffset + middleY);
+				e.Graphics.DrawLine(pen, shadowOffset + x1, shadowOffset + middleY + 1, shadowOffset + x2, shadowOffset + middleY + 1);
+				e.Graphics.DrawLine(pen, shadowOffset + x1, shadowOffset + middleY - 4, shadowOffset + x1, shadowOffset + middleY + 4);
+				e.Graphics.DrawLine(pen, shadowOffset + x2, shadowOffset + middleY - 4, shadowOffset + x2, shadowOffset + middleY + 4);
+				e.Graphics.DrawLine(Pens.Black, x1, middleY - 1, x2, middleY - 1);
+				e.Graphics.DrawLine(Pens.Black, x1, middleY, x2, middleY);
+				e.Graphics.DrawLine(Pens.Black, x1, middleY + 1, x2, middleY + 1);
+				e.Graphics.DrawLine(Pens.Black, x1, middleY - 4, x1, middleY + 4);
+				e.Graphics.DrawLine(Pens.Black, x2, middleY - 4, x2, middleY + 4);
+			}
+			using Font font = new Font(baa.bgt.Do(), 8f, FontStyle.Bold);
+			Rectangle rectangle = new Rectangle(ehb.ClientRectangle.X + 2, ehb.ClientRectangle.Y, ehb.ClientRectangle.Width - 5, ehb.ClientRectangle.Height - 2);
+			StringFormat stringFormat = new StringFormat();
+			stringFormat.Alignment = StringAlignment.Near;
+			stringFormat.LineAlignment = StringAlignment.Far;
+			e.Graphics.DrawString(LTF.Soft, font, Brushes.White, rectangle, stringFormat);
+			stringFormat.Alignment = StringAlignment.Far;
+			e.Graphics.DrawString(LTF.Hard, font, Brushes.White, rectangle, stringFormat);
+		}
+
+		private void UpdateTableButton_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			n();
+		}
+
+		private void StringsTable_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Right)
+			{
+				eel.ClearSelection();
+				eel.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
+				ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
+				contextMenuStrip.ShowCheckMargin = false;
+				contextMenuStrip.ShowImageMargin = false;
+				_ = ICEAPI.DataFolder;
+				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Add, null, new EventHandler(ai)));
+				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Delete + baa.bgt.lL() + eel.Rows[e.RowIndex].Cells[0].Value.ToString() + baa.bgt.bY(), null, new EventHandler(aI)));
+				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Rearrange, null, new EventHandler(RearrangeStringsMenuItem_Click)));
+				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Default, null, new EventHandler(aJ)));
+				contextMenuStrip.Show(Cursor.Position);
+			}
+		}
+
+		private void RearrangeStringsMenuItem_Click(object sender, EventArgs e)
+		{
+			if (RearrangeStringsForm.Apply(g2))
+			{
+				i();
+			}
+		}
+
+		private void IngredientsTable_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
+		{
+			if (e.RowIndex >= 0 && e.ColumnIndex == 0 && e.RowIndex < ecp.Rows.Count - 2 && !ecp.Rows[e.RowIndex].ReadOnly)
+			{
+				if (ecp.Rows[e.RowIndex].Tag is Ingredient2 ingredient)
+				{
+					Rectangle rect = new Rectangle(e.CellBounds.X + e.CellBounds.Width - 15, e.CellBounds.Y + 1, 10, e.CellBounds.Height - 4);
+					e.PaintBackground(e.ClipBounds, cellsPaintSelectionBackground: true);
+					e.PaintContent(e.ClipBounds);
+					e.Graphics.FillRectangle(ingredient.Balance ? Brushes.Green : Brushes.Red, rect);
+					e.Graphics.DrawRectangle(Pens.DarkGray, rect);
+					e.Handled = true;
+				}
+			}
+			else if (e.RowIndex >= 0 && e.ColumnIndex == 1 && e.RowIndex < ecp.Rows.Count - 2 && ecp.Rows[e.RowIndex].Tag is Ingredient2 ingredient2 && ingredient2.Calc != baa.bgt.E())
+			{
+				e.PaintBackground(e.ClipBounds, cellsPaintSelectionBackground: true);
+				e.PaintContent(e.ClipBounds);
+				Rectangle cellBounds = e.CellBounds;
+				StringFormat stringFormat = new StringFormat();
+				stringFormat.Alignment = StringAlignment.Far;
+				stringFormat.LineAlignment = StringAlignment.Center;
+				e.Graphics.DrawString(baa.bgt.RY(), Font, Brushes.Black, cellBounds, stringFormat);
+				e.Handled = true;
+			}
+		}
+
+		private void IngredientsTable_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			if (e.RowIndex < 0 || e.RowIndex > ecp.Rows.Count - 2)
+			{
+				return;
+			}
+			if (e.ColumnIndex == 0)
+			{
+				if (e.X > ecp.Rows[e.RowIndex].Cells[0].Size.Width - 17)
+				{
+					return;
+				}
+				if (ICEAPI.IsControlDown())
+				{
+					if (ModifyIngredientWeightForm.Apply(eaz, eaz.ingredients[e.RowIndex]))
+					{
+						eaz.NeedSave = true;
+						eaz.AddUndo();
+						H();
+					}
+				}
+				else
+				{
+					l();
+				}
+			}
+			else if (e.ColumnIndex == ecp.Columns[baa.bgt.IP()].Index)
+			{
+				bt(null, null);
+			}
+		}
+
+		private void IngredientsTable_CurrentCellChanged(object sender, EventArgs e)
+		{
+			int rowIndex = ecp.CurrentCell.RowIndex;
+			int columnIndex = ecp.CurrentCell.ColumnIndex;
+			if (columnIndex == 1 || columnIndex == 2 || columnIndex == ecp.Columns[baa.bgt.pl()].Index || columnIndex == ecp.Columns[baa.bgt.pM()].Index)
+			{
+				ecp.EndEdit();
+				ecp.Rows[rowIndex].Cells[0].Selected = true;
+			}
+		}
+
+		private void ChartComboBox_ListItemSelectionChanged(object sender, ComboBoxListEx.ListItemSelectionChangedEventArgs e)
+		{
+		}
+
+		private void NutrientBalanceButton_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			if (NutrientBalanceForm.Apply(new Ingredient2(eaz.Calc(true, 4).I)
+			{
+				guid = baa.bgt.E(),
+				Name = eaz.Name + baa.bgt.Ry()
+			}, out ICCChart chart) != null)
+			{
+				ChartName = chart.Name;
+				int index = egm.Items.Add(chart);
+				((ListControl)egm).SelectedIndex = index;
+				i();
+			}
+		}
+
+		private void AmountRange_ValueChanged(object sender, EventArgs e)
+		{
+			int rowIndex = ecp.SelectedCells[0].RowIndex;
+			Ingredient2 ingredient = eaz.ingredients[rowIndex];
+			double ratio = (double)ehg.Value / (double)ehg.Max;
+			if (ratio >= 1.0)
+			{
+				ratio = 0.9999;
+			}
+			double amountMin = (double)ehg.SelectedMin / (double)ehg.Max;
+			double amountMax = (double)ehg.SelectedMax / (double)ehg.Max;
+			double otherWeight = eaz.Weight(rowIndex);
+			double newWeight = ratio * otherWeight / (1.0 - ratio);
+			ingredient.Weight = newWeight;
+			L();
+			ingredient.AmountMin.Val = amountMin;
+			ingredient.AmountMax.Val = amountMax;
+			SendMessage(eeb.SelectedTab.Handle, 11, false, 0);
+			this.A(rowIndex);
+			ecj = newWeight;
+			egc.Value = 500;
+			Refresh();
+			SendMessage(eeb.SelectedTab.Handle, 11, true, 0);
+		}
+
+		private void OverrunTrackBar_Scroll(object sender, EventArgs e)
+		{
+			if (eaz != null && eaz.UseOverrun)
+			{
+				double overrun = eaz.Overrun;
+				eaz.Overrun = ehh.Value;
+				if (overrun != eaz.Overrun)
+				{
+					eaz.NeedSave = true;
+				}
+			}
+			else
+			{
+				GlobalOverrun = ehh.Value;
+			}
+			i();
+		}
+
+		private void IgnoredEvent_Handler(object sender, EventArgs e)
+		{
+		}
+
+		private void PanelsButton_MouseDown(object sender, MouseEventArgs e)
+		{
+			ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
+			List<string> panelFiles = ICEAPI.GetPanelFiles();
+			contextMenuStrip.ShowCheckMargin = false;
+			contextMenuStrip.ShowImageMargin = false;
+			ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem(LTF.Default, null, new EventHandler(aQ));
+			if (PanelName == baa.bgt.E())
+			{
+				toolStripMenuItem.ForeColor = Color.Red;
+			}
+			contextMenuStrip.Items.Add(toolStripMenuItem);
+			if (panelFiles.Count > 0)
+			{
+				foreach (string current in panelFiles)
+				{
+					ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem(current, null, new EventHandler(ao));
+					if (current == PanelName)
+					{
+						toolStripMenuItem2.ForeColor = Color.Red;
+					}
+					contextMenuStrip.Items.Add(toolStripMenuItem2);
+				}
+			}
+			contextMenuStrip.Show(Cursor.Position);
+		}
+
+		private void RecipeButton_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			B(eaz);
+		}
+
+		private void ResetAmountRangeButton_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			int rowIndex = ecp.SelectedCells[0].RowIndex;
+			eaz.ingredients[rowIndex].AmountMin.Val = 0.0;
+			eaz.ingredients[rowIndex].AmountMax.Val = 1.0;
+			ehg.SelectedMin = 0;
+			ehg.SelectedMax = 1000;
+			this.A(rowIndex);
+			i();
+		}
+
+		private void FocusMainPanel_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+		}
+
+		private void Splitter_SplitterMoved(object sender, SplitterEventArgs e)
+		{
+			if (!ebo)
+			{
+				S();
+			}
+			eej.Focus();
+		}
+
+		private void SummaryTextBox_TextChanged(object sender, EventArgs e)
+		{
+			eaz.Rtf = eht.Rtf;
+			if (!ebr)
+			{
+				eaz.NeedSave = true;
+			}
+		}
+
+		private void InventoryMenuItem_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			InventoryForm.Apply(false);
+		}
+
+		private void StepFourUp_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			this.A(4, true);
+		}
+
+		private void StepFourDown_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			this.A(4, false);
+		}
+
+		private void StepTwoUp_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			this.A(2, true);
+		}
+
+		private void StepTwoDown_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			this.A(2, false);
+		}
+
+		private void ActionMenuItem_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			X();
+		}
+
+		private void SummaryTextBox_ContentsChanged(object sender, EventArgs e)
+		{
+			eaz.Rtf = eht.Rtf;
+			if (!ebr)
+			{
+				eaz.NeedSave = true;
+			}
+		}
+
+		private void ModifyWeightMenuItem_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			int rowIndex = ecp.SelectedCells[0].RowIndex;
+			Ingredient2 ingredient = eaz.ingredients[rowIndex];
+			if (ModifyIngredientWeightForm.Apply(eaz, ingredient))
+			{
+				eaz.NeedSave = true;
+				eaz.AddUndo();
+				H();
+			}
+		}
+
+		private void Recalculate_Changed(object sender, EventArgs e)
+		{
+			i();
+		}
+
+		private void IngredientsTable_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			if (e.RowIndex >= 0)
+			{
+				ecp.Rows[e.RowIndex].Cells[0].Selected = true;
+				i();
+			}
+		}
+
+		private void IngredientsTable_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
+		{
+			if (e.RowIndex >= 0 && ecp.SelectedCells != null && ecp.SelectedCells.Count > 0)
+			{
+				Rectangle rowBounds = e.RowBounds;
+				if (ecp.SelectedCells[0].RowIndex == e.RowIndex)
+				{
+					using SolidBrush brush = new SolidBrush(Color.FromArgb(25, Color.Blue));
+					e.Graphics.FillRectangle(brush, rowBounds.Left, rowBounds.Top, rowBounds.Width - 1, rowBounds.Height - 1);
+				}
+			}
+		}
+
+		private void EvaporationButton_Click(object sender, EventArgs e)
+		{
+			if (EvaporationForm.Apply(eaz))
+			{
+				ecn.Value = (decimal)(eaz.Evaportation * 100.0);
+				i();
+			}
+		}
+
+		private void SummaryTextBox_MouseDown(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Right)
+			{
+				ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
+				contextMenuStrip.ShowCheckMargin = false;
+				contextMenuStrip.ShowImageMargin = false;
+				contextMenuStrip.Items.Add(new ToolStripMenuItem(baa.bgt.RZ(), null, new EventHandler(SummaryFontMenuItem_Click)));
+				contextMenuStrip.Show(eht, e.Location, ToolStripDropDownDirection.Default);
+			}
+		}
+
+		private void SummaryFontMenuItem_Click(object sender, EventArgs e)
+		{
+			FontDialog fontDialog = new FontDialog();
+			fontDialog.Font = DefFont;
+			if (fontDialog.ShowDialog() == DialogResult.OK)
+			{
+				DefFont = fontDialog.Font;
+				eht.Font = DefFont;
+			}
+		}
+
+		private void ShowRecipeHtmlMenuItem_Click(object sender, EventArgs e)
+		{
+			eej.Focus();
+			try
+			{
+				WebBrowserForm.Apply(CreateHtmlFromRecipe(eaz));
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+			}
+		}
+
+		private void Splitter_SplitterMoving(object sender, SplitterCancelEventArgs e)
+		{
+		}
+	}
+}

@@ -1,0 +1,580 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace IceCreamCalculator
+{
+	public partial class Form1 : Form
+	{
+		[DllImport("user32.dll")]
+		private static extern int SendMessage(IntPtr hWnd, int wMsg, bool wParam, int lParam);
+	
+		DataGridViewCellStyle DataGridViewCellStyle1;
+		DataGridViewCellStyle DataGridViewCellStyle3;
+		DataGridViewCellStyle DataGridViewCellStyle4;
+		DataGridViewCellStyle DataGridViewCellStyle7;
+		DataGridViewCellStyle DataGridViewCellStyle8;
+		DataGridViewCellStyle DataGridViewCellStyle9;
+		private bool CancelSelIndexChanged = true;
+		private Recipe2 _recipe = new Recipe2();
+		private List<string> _qp = new List<string>();
+		private List<int> _CompNumberOfDecimals = new List<int>();
+		private string _prevFileName = Resources.sDefaultFileName;
+		private RecipeInfo2 _RecipeInfo = null;
+		private Recipe2 _SelRecipe = null;
+		private List<Control> panels = new List<Control>();
+		private Button FButton;
+		private const int MaxRecipes = 11;
+		private bool _firstRun = true;
+		private bool _LayoutEditorMode;
+		bool _ContrlAlt;
+		private bool _AddingPanels;
+		private bool _RecAddEditCompPending;
+		private double _StoreRecAmount;
+		private double _storedValue2;
+		private double _storedValue3;
+		private double _storedValue4;
+		private TabPage _storedTabPage1;
+		private TabPage _storedTabPage2;
+		List<Control> _leftPanel;
+		public static System.Drawing.Image CurChartBitmap;
+		DataPanel _drag = null;
+		ChartPanel _chdrag = null;
+		Point _start_point = new Point(0, 0);
+		int _start_index = 0;
+		bool _AddingData = false;
+		bool _isChanging = false;
+		private Dictionary<Control, Control> _dataPanelChilds = new Dictionary<Control, Control>();
+
+		string _clipText = Resources.sEmpty;
+		string _clipU1 = Resources.sEmpty;
+		string _clipU2 = Resources.sEmpty;
+		double _CurPrice = -1;
+
+		private IContainer components;
+		private Label label1;
+		private NumericUpDown numericUpDown1;
+		private Label label2;
+		private DataGridView dGRecipes;
+		private TextBox textBox1;
+		private Label label3;
+		private Label label4;
+		private Button button1;
+		private Button button2;
+		private Button button3;
+		private Button button4;
+		private Button button5;
+		private Button button6;
+		private Button button7;
+		private Button button8;
+		private Button button9;
+		private ToolTip toolTip1;
+		private Button button10;
+		private Button button11;
+		private Button button12;
+		private Button button13;
+		private Button button14;
+		private DataGridViewTextBoxColumn column1;
+		private DataGridViewTextBoxColumn column2;
+		private DataGridViewTextBoxColumn column3;
+		private DataGridViewTextBoxColumn column4;
+		private DataGridViewTextBoxColumn column5;
+		private DataGridViewTextBoxColumn column6;
+		private DataGridViewTextBoxColumn column7;
+		private DataGridViewTextBoxColumn column8;
+		private DataGridViewTextBoxColumn column9;
+		private DataGridViewTextBoxColumn column10;
+		private DataGridViewTextBoxColumn column11;
+		private DataGridViewTextBoxColumn column12;
+		private DataGridViewTextBoxColumn column13;
+		private DataGridViewTextBoxColumn column14;
+		private DataGridViewTextBoxColumn column15;
+		private DataGridViewTextBoxColumn column16;
+		private DataGridViewTextBoxColumn column17;
+		private Button button15;
+		private PrintPreviewDialog printPreviewDialog1;
+		private DraggableTabControl tabControlEditRecipes;
+		private TabPage tabPage1;
+		private TabPage tabPage2;
+		private ImageList imageList1;
+		private Button button16;
+		private Button button17;
+		private Panel panel4;
+		private Button button18;
+		private Panel panel3;
+		private CustomControl customControl1;
+		private DataGridView dGComponents;
+		private Button cmnuRestoreChangedRecipes;
+		private Button button19;
+		private Panel panel1;
+		private Panel panel6;
+		private Panel panel2;
+		private Panel panel5;
+		private Panel panel7;
+		private Button button20;
+		private Button button21;
+		private CheckBox checkBox1;
+		private Button button22;
+		private Button button23;
+		private Button button24;
+		private PrintDialog printDialog1;
+		private Button button25;
+		private Button button26;
+		private Button BLayoutEditor;
+		private Panel panel8;
+		private Button button27;
+		private Button button28;
+		private Button cActiveButton;
+		private Button button29;
+		private Button button30;
+		private Button button31;
+		private Panel panel9;
+		private Panel panel10;
+		private Button button32;
+		private Button button33;
+		private Button button34;
+		private Button button35;
+		private Button button36;
+		private Button button37;
+		private Button button38;
+		private Panel panel11;
+		private Button button39;
+		private Button button40;
+		private Panel panel12;
+		private Button button41;
+		private Timer timer1;
+		private Button button42;
+		private Panel panel13;
+		private TextBox textBox2;
+		private TrackBar trackBarZoom;
+		private Label label5;
+		private Button button43;
+		private Button button44;
+		private Button button45;
+		private TextBox textBox3;
+		private Label label6;
+		private Label label7;
+		private Button button46;
+		private Label label8;
+		private ComboBoxListEx comboBoxListEx1;
+		private Panel panel14;
+		private Panel panel15;
+		private Button button47;
+		private Button button48;
+		private Button button49;
+		private Button button50;
+		private Button button51;
+		private Button button52;
+		private Button button53;
+		private Button button54;
+		private Button button55;
+		private Button button56;
+		private Button button57;
+		private Label label9;
+		private Panel panel16;
+		private Button button58;
+		private DataGridViewTextBoxColumn column18;
+		private DataGridViewTextBoxColumn column19;
+		private Button button59;
+		private RangeControl rangeControl1;
+		private TrackBar trackBar1;
+		private Label label10;
+		private Label label11;
+		private Label label12;
+		private Button button60;
+		private WindowsFormsApp7.ChartControl chartControl1;
+		private Button button61;
+		private Button button62;
+		private Label label13;
+		private SplitContainer PanelRecipeEdit;
+		private Button button63;
+		private Panel panel17;
+		private RichTextBox PanelChartHeader;
+		private Button button64;
+		private Button button65;
+		private Button button66;
+		private Button button67;
+		private Button button68;
+		private Label label14;
+		private Label label15;
+		private Button button69;
+		private System.Windows.Forms.DataVisualization.Charting.Chart chart1;
+		private Button button70;
+
+		public Form1()
+		{
+			InitializeComponent();
+			using (IniFile ini = new IniFile(ICEAPI.SettingsFileName()))
+			{
+				DataFolder = ini.ReadString(Resources.sGeneralSection, Resources.sDataFolder, ICEAPI.DefaultDataFolder());
+				DataSameAsExe = ini.ReadBool(Resources.sGeneralSection, Resources.sDataFolderIsExe, false);
+			}
+
+			if (!DataSameAsExe)
+			{
+				if (File.Exists(System.Windows.Forms.Application.StartupPath + "\\DataFolderIsExeFolder.txt"))
+					DataSameAsExe = true;
+			}
+
+			PanelChartHeader.GotFocus += new EventHandler(PanelChartHeader_GotFocus);		
+			dGComponents.GotFocus += new EventHandler(dGComponents_GotFocus);
+			PanelRecipeEdit.GotFocus += new EventHandler(PanelRecipe_GotFocus);
+			
+			Translator.detectLanguageAndTranslate();
+			Translator.TranslateControl(this);
+			cmnuRestoreChangedRecipes.Text = cmnuRestoreChangedRecipes.Text + Resources.s3Dots;
+			MainForm = this;
+			InitDoubleSettings();
+			AppPaths.GetAppDataDir();
+			AppPaths.GetAppDataDir(Resources.sDataFolderName);
+			AppPaths.GetAppDataDir(Resources.sJournalFolderName);
+			AppPaths.GetAppDataDir(Resources.sNoCopyFolderName);
+			AppPaths.GetAppDataDir(Resources.sFormulasFolderName);
+			AppPaths.GetAppDataDir(Resources.sCanMixesFolderName);
+			AppPaths.GetAppDataDir(Resources.sUnmixedFolderName);
+			AppPaths.GetAppDataDir(Resources.sPastMixesFolderName);
+			AppPaths.GetAppDataDir(Resources.sOptionsFolderName);
+			AppPaths.GetAppDataDir(Resources.sPanelsFolderName);
+			AppPaths.GetAppDataDir(Resources.sChartsFolderName);
+			AppPaths.GetAppDataDir(Resources.sEndOfDay);
+			AppPaths.GetAppDataDir(Resources.sImportOptions);
+			AppPaths.GetAppDataDir(Resources.sAppDataSubFolder13);
+			AppPaths.GetAppDataDir(Resources.sAppDataSubFolder14);
+			AppPaths.GetAppDataDir(Resources.sAppDataSubFolder15);
+			AppPaths.GetAppDataDir(Resources.sAppDataSubFolder16);
+			AppPaths.GetAppDataDir(Resources.sAppDataSubFolder17);
+			AppPaths.GetAppDataDir(Resources.sAppDataSubFolder18);
+			AppPaths.GetAppDataDir(Resources.sAppDataSubFolder19);
+			AppPaths.GetAppDataDir(Resources.sAppDataSubFolder20);
+			using (IniFile ini = new IniFile(ICEAPI.SettingsFileName()))
+			{
+				User1 = ini.ReadString(Resources.sGeneralSection, Resources.sUser1, Resources.sUser1Default);
+				User2 = ini.ReadString(Resources.sGeneralSection, Resources.sUser2, Resources.sUser2Default);
+				User3 = ini.ReadString(Resources.sGeneralSection, Resources.sUser3, Resources.sUser3Default);
+				User4 = ini.ReadString(Resources.sGeneralSection, Resources.sUser4, Resources.sUser4Default);
+				User5 = ini.ReadString(Resources.sGeneralSection, Resources.sUser5, Resources.sUser5Default);
+				User6 = ini.ReadString(Resources.sGeneralSection, Resources.sUser6, Resources.sUser6Default);
+				if (User1 == Resources.sEmpty)
+					User1 = Resources.sUser1Default;
+				if (User2 == Resources.sEmpty)
+					User2 = Resources.sUser2Default;
+				if (User3 == Resources.sEmpty)
+					User3 = Resources.sUser3Default;
+				if (User4 == Resources.sEmpty)
+					User4 = Resources.sUser4Default;
+				if (User5 == Resources.sEmpty)
+					User5 = Resources.sUser5Default;
+				if (User6 == Resources.sEmpty)
+					User6 = Resources.sUser6Default;
+			}
+
+			VolumeUnits.Add(new KeyValuePair<string, double>(Resources.sGrams, 1));		
+			VolumeUnits.Add(new KeyValuePair<string, double>(Resources.sKilograms, 1000));		
+			VolumeUnits.Add(new KeyValuePair<string, double>(Resources.sQuart, 4.22675284));
+			VolumeUnits.Add(new KeyValuePair<string, double>(Resources.sOunce, 33.8140227));
+			VolumeUnits.Add(new KeyValuePair<string, double>(Resources.sOunce, 35.1950652));
+			VolumeUnits.Add(new KeyValuePair<string, double>(Resources.sLiters, 2.11337642));
+			VolumeUnits.Add(new KeyValuePair<string, double>(Resources.sPounds, 1.05668821));
+			VolumeUnits.Add(new KeyValuePair<string, double>(Resources.sGallon, 0.264172052));
+
+			AddLinkButtons();
+			SetButtonsSize();
+			SetEvents();
+
+			
+			var prop = dGRecipes.GetType().GetProperty("DoubleBuffered",
+		BindingFlags.Instance | BindingFlags.NonPublic);
+			prop.SetValue(dGRecipes, true, null);
+
+			prop.SetValue(dGComponents, true, null);
+			prop.SetValue(panel3, true, null);
+			prop.SetValue(tabControlEditRecipes, true, null);
+			prop.SetValue(trackBarZoom, true, null);
+			prop.SetValue(PanelRecipeEdit, true, null);
+			
+			
+
+			DataGridViewCellStyle1 = new DataGridViewCellStyle();
+			this.DataGridViewCellStyle1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
+			this.DataGridViewCellStyle1.Font = new Font(Resources.sSysDefaultSanSerifFont, 9F, System.Drawing.FontStyle.Bold);
+			DataGridViewCellStyle7 = new DataGridViewCellStyle();
+			this.DataGridViewCellStyle7.Font = new Font(Resources.sSysDefaultSanSerifFont, 8.25F, System.Drawing.FontStyle.Regular);
+			this.DataGridViewCellStyle7.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
+			this.DataGridViewCellStyle7.ForeColor = System.Drawing.Color.Black;
+			this.DataGridViewCellStyle7.SelectionForeColor = System.Drawing.Color.White;
+			DataGridViewCellStyle8 = new DataGridViewCellStyle();
+			this.DataGridViewCellStyle8.Font = new Font(Resources.sSysDefaultSanSerifFont, 8.25F, System.Drawing.FontStyle.Bold);
+			this.DataGridViewCellStyle8.ForeColor = System.Drawing.Color.Red;
+            this.DataGridViewCellStyle8.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
+            this.DataGridViewCellStyle8.SelectionForeColor = System.Drawing.Color.Red;
+			DataGridViewCellStyle9 = new DataGridViewCellStyle();
+			this.DataGridViewCellStyle9.Font = new Font(Resources.sSysDefaultSanSerifFont, 8.25F, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic);
+			this.DataGridViewCellStyle9.ForeColor = System.Drawing.Color.Black;
+            this.DataGridViewCellStyle9.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(245)))), ((int)(((byte)(220)))), ((int)(((byte)(255)))));
+            this.DataGridViewCellStyle9.SelectionForeColor = System.Drawing.Color.White;
+			DataGridViewCellStyle3 = new DataGridViewCellStyle();
+			this.DataGridViewCellStyle3.Font = new Font(Resources.sSysDefaultSanSerifFont, 8.25F, System.Drawing.FontStyle.Bold);
+			this.DataGridViewCellStyle3.ForeColor = System.Drawing.Color.Indigo;
+			DataGridViewCellStyle4 = new DataGridViewCellStyle();
+			this.DataGridViewCellStyle4.Font = new Font(Resources.sSysDefaultSanSerifFont, 8.25F, System.Drawing.FontStyle.Italic);
+			this.DataGridViewCellStyle4.ForeColor = System.Drawing.Color.Red;
+		}
+
+		private void PanelRecipe_GotFocus(object sender, EventArgs e)
+		{
+		}
+
+		private void dGComponents_GotFocus(object sender, EventArgs e)
+		{
+		}
+
+		private void PanelChartHeader_GotFocus(object sender, EventArgs e)
+		{
+		}
+
+		private void AddLinkButtons()
+		{
+			using (IniFile ini = new IniFile(ICEAPI.LinkButtonsFileName()))
+			{
+				foreach (string sSection in ini.Sections)
+				{
+					string AFileName = ini.ReadString(sSection, Resources.sText, Resources.sEmpty);
+					string AText = ini.ReadString(sSection, Resources.sProperty, Resources.sEmpty);
+					if ((AFileName != Resources.sEmpty)
+						&& (AText != Resources.sEmpty))
+						AddLinkButton(AFileName, AText);
+				}
+			}
+		}
+
+
+		private void AddLinkButton(string AFileName, string AText)
+		{
+			Button button = new Button();
+			button.Text = AText;
+			button.ForeColor = System.Drawing.SystemColors.Highlight;
+			button.Tag =AFileName;
+			button.FlatStyle = FlatStyle.Flat;
+			button.FlatAppearance.BorderSize = 0;		
+			button.Click += new System.EventHandler(this.LinkButtonClick);
+			button.MouseDown += new MouseEventHandler(button1_MouseDown);
+			button.Dock = DockStyle.Right;
+			
+			panel4.Controls.Add(button);
+			cActiveButton.SendToBack();
+		}
+
+		void button1_MouseDown(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Right)
+			{
+				Button button = sender as Button;
+				ContextMenuStrip menu = new ContextMenuStrip();
+				menu.ShowCheckMargin = false;
+				menu.ShowImageMargin = false;
+				FButton = button;
+				menu.Items.Add(new ToolStripMenuItem(LTF.Delete, null, OneMenuItem_Click));
+				
+				menu.Show(button, e.Location, ToolStripDropDownDirection.Default);
+			}
+		}
+
+		void OneMenuItem_Click(object sender, EventArgs e)
+		{
+			if (FButton!=null)
+			panel4.Controls.Remove(FButton);
+		}
+
+		void LinkButtonClick(object sender, EventArgs e)
+		{
+			Button button = sender as Button;
+			if (button!=null && button.Tag != null)
+				ICEAPI.ProcessStart(button.Tag as String, Resources.sEmpty);
+		}
+
+
+		private void SetButtonsSize()
+		{
+			foreach (Control ctrl in panel4.Controls)
+			{
+				if (ctrl is Button)
+				{
+					Button button = ctrl as Button;
+					Size r = TextRenderer.MeasureText(button.Text, button.Font);
+					button.Width = Math.Max(49, r.Width+12);
+				}
+			}
+
+			foreach (Control ctrl in panel3.Controls)
+			{
+				if (ctrl is Button && ctrl!=BLayoutEditor)
+				{
+					Button button = ctrl as Button;
+					if (button.Dock == DockStyle.Left)
+					{
+						Size r = TextRenderer.MeasureText(button.Text, button.Font);
+						button.Width = Math.Max(49, r.Width+12);
+					}
+				}
+			}
+		}
+
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if (keyData == (Keys.Control | Keys.S))
+				BSettings();
+			else if (keyData == (Keys.Control | Keys.Z))
+				BExpectation();
+			else if (keyData == (Keys.Control | Keys.Y))
+				BDB();
+			else if (keyData == (Keys.Control | Keys.N))
+				BPriceUpdate();
+			else if (keyData == (Keys.Control | Keys.O))
+				BAnalyze();
+			else if (keyData == (Keys.Control | Keys.P))
+				BToSellArea();
+			else if (keyData == (Keys.Control | Keys.W))
+				this.BCompensation(tabControlEditRecipes.SelectedTab);
+			else if (keyData == (Keys.Control | Keys.A))
+				TSGenerateRecipe();
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
+		private void LoadPanels(string SavedFile)
+		{
+			if (!File.Exists(SavedFile))
+			{
+				AddDefaultPanels();
+				return;
+			}
+
+			using (IniFile ini = new IniFile(SavedFile))
+			{
+				foreach (string Section in ini.Sections)
+				{
+					if (ini.ReadBool(Section, Resources.sIsChartPanel, false))
+					{
+						ChartPanel cPanel = new ChartPanel();
+						cPanel.Pos = ini.ReadInt(Section, Resources.sPosition, 1);
+						cPanel.Left = ini.ReadInt(Section, Resources.sLeftProperty, -1);
+						cPanel.Top = ini.ReadInt(Section, Resources.sTopProperty, -1);
+						cPanel.PanelSize = ini.ReadInt(Section, Resources.sPanelSize, 0);
+						int ChartDataCount = ini.ReadInt(Section, Resources.sDataCount, 0);
+						List<ChartPanelData> Data = new List<ChartPanelData>();
+						for (int i = 0; i < ChartDataCount; i++)
+						{
+							Data.Add(new ChartPanelData(ini.ReadString(Section, Resources.sCaption + i.ToString(), Resources.sEmpty),
+								ini.ReadString(Section, Resources.sDataName + i.ToString(), Resources.sEmpty), Resources.sEmpty, 0));
+						}
+						cPanel.InitData(Data);
+						AddPanel(cPanel);
+					}
+					else
+					{
+						DataPanel data = new DataPanel();
+						data.DataName = ini.ReadString(Section, Resources.sDataName, Resources.sEmpty);
+						data.Caption = ini.ReadString(Section, Resources.sCaption, Resources.sEmpty);
+						data.Pos = ini.ReadInt(Section, Resources.sPosition, 1);
+						data.EnableMin = ini.ReadBool(Section, Resources.sEnableMin, false);
+						data.EnableMax = ini.ReadBool(Section, Resources.sEnableMax, false);
+						data.MinValue = ini.ReadFloat(Section, Resources.sMinValue, 0);
+						data.MaxValue = ini.ReadFloat(Section, Resources.sMaxValue, 100);
+						data.UseFormula = ini.ReadBool(Section, Resources.sUseFormula, false);
+						data.Formula = ini.ReadString(Section, Resources.sFormula, Resources.sEmpty);
+						data.Left = ini.ReadInt(Section, Resources.sLeftProperty, -1);
+						data.Top = ini.ReadInt(Section, Resources.sTopProperty, -1);
+						AddPanel(data);
+					}
+
+				}
+			}
+
+		}
+
+		private void AddDefaultPanels()
+		{
+			PanelName = Resources.sEmpty;
+			panel6.Controls.Clear();
+			panels.Clear();
+			_dataPanelChilds.Clear();
+			DataPanel data1 = new DataPanel(Resources.sServingTempName, LTF.ServingTemp, 0);
+			DataPanel data4 = new DataPanel(Resources.sServingTempGelatoName, LTF.ServingTempGelato, 1);		
+			
+			
+			DataPanel pod = new DataPanel(Resources.sPODName, LTF.POD, 3);
+			DataPanel data2 = new DataPanel(Resources.sYieldName, LTF.Makes, 2);
+			data1.IsTemp = true;
+			data4.IsTemp = true;
+
+			AddPanel(data1);
+			AddPanel(data4);
+			AddPanel(pod);
+			AddPanel(data2);
+		}
+
+		public void SavePanels(List<Control> panels)
+		{
+			string filename = ICEAPI.PanelsFileName(PanelName);
+			if (!File.Exists(filename))
+			{
+				BSaveAs();
+				return;
+			}
+			Form wd = ICEAPI.ShowInfoMessage(LTF.Saving + Resources.s3Dots, false);
+			SavePanels(filename, panels);
+			System.Threading.Thread.Sleep(300);
+			wd.Dispose();			
+		}
+
+
+		public static void SavePanels(string fname, List<Control> panels)
+		{
+			using (IniFile ini = new IniFile(fname))
+			{
+				ini.Clear();
+
+				foreach (Control panel in panels)
+				{
+					if (panel is DataPanel)
+					{
+						DataPanel dpanel = panel as DataPanel;
+						ini.Write(dpanel.Pos.ToString(), Resources.sDataName, dpanel.DataName);
+						ini.Write(dpanel.Pos.ToString(), Resources.sCaption, dpanel.Caption);
+						ini.Write(dpanel.Pos.ToString(), Resources.sPosition, dpanel.Pos);
+						ini.Write(dpanel.Pos.ToString(), Resources.sEnableMin, dpanel.EnableMin);
+						ini.Write(dpanel.Pos.ToString(), Resources.sEnableMax, dpanel.EnableMax);
+						ini.Write(dpanel.Pos.ToString(), Resources.sMinValue, dpanel.MinValue);
+						ini.Write(dpanel.Pos.ToString(), Resources.sMaxValue, dpanel.MaxValue);
+						ini.Write(dpanel.Pos.ToString(), Resources.sUseFormula, dpanel.UseFormula);
+						ini.Write(dpanel.Pos.ToString(), Resources.sFormula, dpanel.Formula);
+						ini.Write(dpanel.Pos.ToString(), Resources.sLeftProperty, dpanel.Left);
+						ini.Write(dpanel.Pos.ToString(), Resources.sTopProperty, dpanel.Top);
+					}
+					else if (panel is ChartPanel)
+					{
+						ChartPanel cpanel = panel as ChartPanel;
+						ini.Write(cpanel.Pos.ToString(), Resources.sIsChartPanel, true);
+						ini.Write(cpanel.Pos.ToString(), Resources.sPosition, cpanel.Pos);
+						ini.Write(cpanel.Pos.ToString(), Resources.sPanelSize, cpanel.PanelSize);
+						ini.Write(cpanel.Pos.ToString(), Resources.sLeftProperty, cpanel.Left);
+						ini.Write(cpanel.Pos.ToString(), Resources.sTopProperty, cpanel.Top);
+						ini.Write(cpanel.Pos.ToString(), Resources.sDataCount, cpanel.data.Count);
+						for (int i = 0; i < cpanel.data.Count; i++)
+						{
+							ini.Write(cpanel.Pos.ToString(), Resources.sDataName + i.ToString(), cpanel.data[i].DataName);
+							ini.Write(cpanel.Pos.ToString(), Resources.sCaption + i.ToString(), cpanel.data[i].Caption);
+						}
+					}
+				}
+			}
+		}
+
+
+	}
+}

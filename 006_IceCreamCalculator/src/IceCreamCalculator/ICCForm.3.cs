@@ -1,0 +1,694 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Web;
+using System.Windows.Forms;
+using SkiaSharp;
+using IceCreamCalculator;
+using System.Drawing.Printing;
+using TheArtOfDev.HtmlRenderer.Core.Entities;
+using TheArtOfDev.HtmlRenderer.PdfSharp;
+
+namespace IceCreamCalculator
+{
+    public partial class ICCForm : Form
+    {
+        [DllImport("user32.dll")]
+        static extern int SendMessage(IntPtr hWnd, int uMsg, bool wParam, int lParam);
+
+        private void AddRecipeTab(Recipe recipe = null)
+        {
+            eyt.Focus();
+            if (recipe == null)
+                recipe = new Recipe();
+            recipe.ResetUndo();
+            MyTabButton tb = new MyTabButton(recipe.Name);
+            tb.Tag = recipe;
+            euu.SelectedIndex = euu.AddButton(tb);
+        }
+
+        private void toolStripButtonAdd_Click(object sender, EventArgs e)
+        {
+            eyt.Focus();
+            var qw = RecipeDBForm.Apply(true);
+            if (qw != null && qw.Count > 0)
+            {
+                var z = qw[0];
+                double w1 = z.Weight();
+                if (InputStringForm.GetDouble(LTF.Weight, ref w1))
+                {
+                    z.BalanceWeight(w1);
+                    foreach (var ih in z.Ingredients)
+                        etn.Ingredients.Add(new Ingredient(ih));
+                    foreach (var ih in z.AddIns)
+                        etn.AddIns.Add(new Ingredient(ih));
+                    etn.NeedSave = true;
+                    etn.AddUndo();
+                    AddRecipeTab();
+                }
+            }
+        }
+
+        private void toolStripButtonBakers_Click(object sender, EventArgs e)
+        {
+            BakersPercentageForm.Apply(etn);
+        }
+
+        private void toolStripButtonOr_Click(object sender, EventArgs e)
+        {
+            eyt.Focus();
+
+            OverrunForm.Apply(etn);
+
+            AddRecipeTab();
+        }
+        private void toolStripButtonPP_Click(object sender, EventArgs e)
+        {
+            eyt.Focus();
+            var recipe = etn;
+            double w1;
+            if (ProductionProcessForm.Apply(recipe, out w1))
+            {
+                if (recipe.ID >= 0)
+                {
+                    Production prod = new Production(-1, recipe.ID, DateTime.Now, baa.bgt.E(), recipe.Weight(), 0, -1);
+                    prod.weight = w1;
+                    prod.Save();
+                    bool deleted;
+                    if (EditProdPanel.Apply(prod, Control.MousePosition, out deleted, false)
+                        && !deleted)
+                        toolStripButtonProd_Click(null, null);
+                }
+                else
+                {
+                    Recipe r = new Recipe(recipe);
+                    r.BalanceWeight(w1);
+                    r.A();
+                    CloseProductionForm.Apply(r, null);
+                }
+            }
+        }
+        private void toolStripButtonEvap_Click(object sender, EventArgs e)
+        {
+            eyt.Focus();
+            if (eve.SelectedCells.Count != 1)
+                return;
+            int i = eve.SelectedCells[0].RowIndex;
+            if (i >= eve.Rows.Count - 2)
+                return;
+            Ingredient ing = null;
+            ing = EvapIngredientForm.Apply(etn.Ingredients[i], out var NeedProd);
+            if (ing == null)
+                return;
+            if (!NeedProd)
+                ing.Weight = etn.Ingredients[i].Weight;
+            etn.Ingredients[i] = ing;
+            eve.Rows[i].Tag = ing;
+
+            etn.NeedSave = true;
+            etn.AddUndo();
+            AddRecipeTab();
+
+            // only for showing the cursor
+            eve.ClearSelection();
+            eve.Rows[i].Cells[1].Selected = true;
+        }
+
+        private void toolStripButtonSubStandard_Click(object sender, EventArgs e)
+        {
+            eyt.Focus();
+            if (etn.Ingredients.Count <= 0)
+                return;
+            string recipeName = etn.Name;
+            if (!InputStringForm.Apply(LTF.Name, ref recipeName, false))
+                return;
+            recipeName = recipeName.Trim();
+            if (recipeName == baa.bgt.E())
+                return;
+
+            Ingredient ing = etn.AsIngredient();
+            ing.RecipeID = -1;
+            ing.AmountMin.Val = 0;
+            ing.AmountMax.Val = 0;
+            ing.Name = recipeName;
+            ing.Info = baa.bgt.E();
+            foreach (var ih in etn.Ingredients)
+                ing.Info += ih.Name + baa.bgt.ad() + ih.WeightStr + baa.bgt.NH();
+            if (etn.Evaporation > 0)
+                ing.Info += baa.bgt.qt() + (100 * etn.Evaporation).ToString(baa.bgt.ax(), CultureInfo.InvariantCulture) + baa.bgt.HV();
+            if (EditIngredientForm.Apply(ing))
+            {
+                ing.Weight = 0;
+                ing.Save();
+            }
+        }
+
+        private void toolStripButtonSquare_Click(object sender, EventArgs e)
+        {
+            eyt.Focus();
+            if (etn.Ingredients.Count <= 0)
+                return;
+            Ingredient mi, ci;
+            if (!MilkCreamSelectorForm.Apply(etn, out mi, out ci))
+                return;
+            if (ParsonSquareForm.Apply(etn, mi, ci))
+            {
+                etn.NeedSave = true;
+                etn.AddUndo();
+                AddRecipeTab();
+            }
+        }
+
+
+        private void toolStripButtonExportPDF_Click(object sender, EventArgs e)
+        {
+            eyt.Focus();
+            SaveFileDialog sfd = new SaveFileDialog();
+            if (etn.Name == baa.bgt.E())
+                sfd.FileName = baa.bgt.RQ();
+            else
+                sfd.FileName = etn.Name + baa.bgt.Rq();
+            sfd.Filter = baa.bgt.Ep();
+            if (sfd.ShowDialog() == DialogResult.OK)
+            {
+                string s = CreateHtmlFromRecipe(etn);
+
+
+
+                System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+
+
+                var pdf = PdfGenerator.GeneratePdf(s, PdfSharp.PageSize.A4, 20);
+                pdf.Save(sfd.FileName);
+
+
+
+
+            }
+        }
+
+        private void toolStripButtonPDFexp_Click(object sender, EventArgs e)
+        {
+            WebBrowserForm.PrintingBL ret = new WebBrowserForm.PrintingBL();
+            eyt.Focus();
+            ret.Copies = baa.bgt.E();
+            ret.Copies += etn.Name + baa.bgt.qu();
+            foreach (var i in etn.GetIngredients())
+                ret.Copies += i.Value1 + baa.bgt.qV() + i.Name + baa.bgt.af();
+            if (etn.AddIns.Count > 0)
+            {
+                ret.Copies += baa.bgt.af() + LTF.AddIns + baa.bgt.af();
+                foreach (var i in etn.AddIns)
+                    ret.Copies += i.Name + baa.bgt.nF() + i.WeightStr + baa.bgt.qV() + i.Info + baa.bgt.af();
+            }
+            ret.Copies += baa.bgt.aDF() + etn.GetDataDict(true)[baa.bgt.acy()].Value1;
+
+            ret.P = new PrintDocument();
+            ezb.AllowSomePages = true;
+            ezb.ShowHelp = true;
+            ezb.Document = ret.P;
+            if (LastPrinterName != baa.bgt.E())
+                ezb.PrinterSettings.PrinterName = LastPrinterName;
+            if (ezb.ShowDialog() == DialogResult.OK)
+            {
+                LastPrinterName = ezb.PrinterSettings.PrinterName;
+                ret.P.PrintPage +=
+                    new PrintPageEventHandler(ret.CreateDocument_PrintPage);
+                try
+                {
+                    ret.P.Print();
+                }
+                catch (Exception ex)
+                {
+                    throw new Exception(baa.bgt.qv(), ex);
+                }
+            }
+        }
+
+        private void toolStripButtonBrowser_Click(object sender, EventArgs e)
+        {
+            toolStripButtonBrowserWork();
+        }
+        private void toolStripButtonBrowserWork()
+        {
+            eyt.Focus();
+            try
+            {
+                WebBrowserForm.Apply(CreateHtmlFromRecipe(etn));
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+        private void toolStripButtonBrowserD_Click(object sender, EventArgs e)
+        {
+            eyt.Focus();
+            if (DesignPrintForm.Apply())
+                WebBrowserForm.Apply(CreateHtmlFromRecipe(etn));
+        }
+        public static string TxtToHtml(string txt)
+        {
+            txt = HttpUtility.HtmlEncode(txt).Replace(baa.bgt.af(), baa.bgt.QO());
+            return System.Text.RegularExpressions.Regex.Replace(txt, baa.bgt.Qo(), baa.bgt.QP());
+        }
+
+        public static string HTMLStart() =>
+            baa.bgt.Qp() +
+            baa.bgt.QQ() +
+            baa.bgt.Qq() +
+            baa.bgt.QR() +
+            baa.bgt.Qr() +
+            baa.bgt.QS() +
+            baa.bgt.Qs() +
+            baa.bgt.QT() +
+            baa.bgt.Qt() +
+            baa.bgt.QU() +
+            baa.bgt.Qu() +
+            baa.bgt.QV() +
+            baa.bgt.Qv() +
+            baa.bgt.QW() +
+            baa.bgt.Qw() +
+            baa.bgt.QX() +
+            baa.bgt.Qx() +
+            baa.bgt.QY() +
+            baa.bgt.Qy();
+
+        public static string RtfToText(string rtf)
+        {
+            using (RichTextBox rtfBox = new RichTextBox())
+            {
+                rtfBox.Rtf = rtf;
+                return rtfBox.Text;
+            }
+        }
+        public static string HTMLEnd() =>
+            baa.bgt.QZ();
+
+        public static string HTMLRecipe(Recipe standard, DataGridView dataGridView1,
+            int defidx = -1, bool printdata = true)
+        {
+            string text = baa.bgt.E();
+
+            List<string> elems = DesignPrintForm.GetPrint(out var iidx,
+                out var doRecipe, out var doBaseRecipe, out var bakersWater,
+                out var bakersMF, out var bakersOther, out var doBarcode,
+                out var doMemo, out var doQR);
+            if (!printdata)
+                elems.Clear();
+            if (defidx >= 0)
+                iidx = defidx;
+            text += baa.bgt.Qz() + standard.Name + baa.bgt.qA();
+
+            if (doBarcode && standard.Barcode != baa.bgt.E())
+            {
+                var img = ICEAPI.CreateBarcodeImage(standard.Barcode, 40);
+
+                string barType = baa.bgt.qa();
+
+                string base64String = Convert.ToBase64String(
+#pragma warning disable CS0618 // Type or member is obsolete
+                    global::a.g.A(img));
+#pragma warning restore CS0618 // Type or member is obsolete
+
+                string imgTxt2 = baa.bgt.qB() + barType.ToLower() + baa.bgt.qb() + base64String + baa.bgt.qC();
+
+                text += imgTxt2;
+            }
+
+            if (doBaseRecipe && standard.Rtf != baa.bgt.E())
+                text += baa.bgt.qd() + TxtToHtml(RtfToText(standard.Rtf)) + baa.bgt.qE();
+
+            text += baa.bgt.qe();
+
+            if (iidx == 0)
+            {
+                text += baa.bgt.qF() + LTF.Ingredient + baa.bgt.qf() +
+                    LTF.Weight + baa.bgt.qG() +
+                    LTF.Amount + baa.bgt.qg();
+            }
+            else if (iidx == 1)
+            {
+                text += baa.bgt.qF() + LTF.Ingredient + baa.bgt.qf() +
+                    LTF.Weight + baa.bgt.qG() +
+                LTF.Amount + baa.bgt.qH() +
+                    LTF.Cost + baa.bgt.qh();
+
+            }
+            else if (iidx == 2)
+            {
+                text += baa.bgt.qF() + LTF.Ingredient + baa.bgt.qf() +
+                    LTF.Weight + baa.bgt.qG() +
+                LTF.Cost + baa.bgt.qh();
+            }
+            else if (iidx == 3)
+            {
+                text += baa.bgt.qF() + LTF.Ingredient + baa.bgt.qf() +
+                    LTF.Weight + baa.bgt.qI();
+            }
+            else if (iidx == 4)
+            {
+                text += baa.bgt.qi();
+                foreach (DataGridViewColumn dgw in dataGridView1.Columns)
+                    if (dgw.Visible)
+                        text += baa.bgt.qJ() + dgw.HeaderText + baa.bgt.qj();
+                text += baa.bgt.qK();
+            }
+            else if (iidx == 5)
+            {
+                text += baa.bgt.qF() + LTF.Ingredient + baa.bgt.qf() +
+                    bakersWater.ToString(baa.bgt.Dx()) + baa.bgt.qk();
+            }
+            else if (iidx == 6)
+            {
+                text += baa.bgt.qF() + LTF.Ingredient + baa.bgt.qf() +
+                    bakersWater.ToString(baa.bgt.Dx()) + baa.bgt.qL() + 
+                    bakersMF.ToString(baa.bgt.Dx()) + baa.bgt.qk();
+            }
+             else if (iidx == 7)
+            {
+                text += baa.bgt.qF() + LTF.Ingredient + baa.bgt.qf() +
+                    bakersWater.ToString(baa.bgt.Dx()) + baa.bgt.qL() + 
+                    bakersMF.ToString(baa.bgt.Dx()) + baa.bgt.qL() + bakersOther.ToString
+                    (baa.bgt.Dx()) + baa.bgt.qk();
+            }
+
+            int counter = 0;
+            double totalWeight = standard.Weight();
+            double bakersW = bakersWater / totalWeight;
+            double bakersM = bakersMF / totalWeight;
+            double bakersO = bakersOther / totalWeight;
+
+            if (iidx == 5 || iidx == 6 || iidx == 7)
+            {
+                foreach (var ii in standard.Ingredients)
+                {
+                    // they must be floating point
+                    // because of localization we need to force it
+                    string w1, w2, w3;
+                    w1 = (ii.Weight * bakersW).ToString(baa.bgt.ax(),
+                        System.Globalization.CultureInfo.InvariantCulture);
+                    w2 = (ii.Weight * bakersM).ToString(baa.bgt.ax(),
+                        System.Globalization.CultureInfo.InvariantCulture);
+                    w3 = (ii.Weight * bakersO).ToString(baa.bgt.ax(),
+                        System.Globalization.CultureInfo.InvariantCulture);
+                    if (iidx == 5)
+                        text += baa.bgt.ql() + ii.Name + baa.bgt.qM() + w1 + baa.bgt.qm();
+                    else if (iidx == 6)
+                        text += baa.bgt.ql() + ii.Name + baa.bgt.qM() + w1 + baa.bgt.qM() + w2 + baa.bgt.qm();
+                    else if (iidx == 7)
+                        text += baa.bgt.ql() + ii.Name + baa.bgt.qM() + w1 + baa.bgt.qM() + w2 + baa.bgt.qM() + 
+                            w3 + baa.bgt.qm();
+                }
+
+            }
+            else
+            {
+                foreach (var rec in standard.GetIngredients())
+                {
+                    if (iidx == 0)
+                        text += baa.bgt.ql() + rec.Name + baa.bgt.qM() + rec.Value1 + baa.bgt.qM()
+                            + rec.Value2 + baa.bgt.qm();
+                    else if (iidx == 1)
+                        text += baa.bgt.ql() + rec.Name + baa.bgt.qM() + rec.Value1 + baa.bgt.qM()
+                            + rec.Value2 + baa.bgt.qM() + rec.Cost + baa.bgt.qm();
+                    else if (iidx == 2)
+                        text += baa.bgt.ql() + rec.Name + baa.bgt.qM() + rec.Value1 + baa.bgt.qM()
+                            + rec.Cost + baa.bgt.qm();
+                    else if (iidx == 3)
+                        text += baa.bgt.ql() + rec.Name + baa.bgt.qM() + rec.Value1 + baa.bgt.qm();
+                    else if (iidx == 4)
+                    {
+                        text += baa.bgt.qN();
+                        for (int i1 = 0; i1 < dataGridView1.Columns.Count; i1++)
+                            if (dataGridView1.Columns[i1].Visible)
+                                text += baa.bgt.qn() + dataGridView1.Rows[counter].Cells[i1].Value
+                                    .ToString() + baa.bgt.qO();
+                        text += baa.bgt.qK();
+                        ++counter;
+                    }
+                }
+            }
+            text += baa.bgt.qo();
+
+
+            if (doRecipe && standard.AddIns.Count > 0)
+            {
+                text += baa.bgt.qF() + LTF.AddIns + baa.bgt.qf() +
+                    LTF.Weight + baa.bgt.qP();
+                foreach (var rec in standard.AddIns)
+                    text += baa.bgt.ql() + rec.Name + baa.bgt.qM() +
+                        rec.WeightStr + baa.bgt.qM() + rec.Info + baa.bgt.qm();
+                text += baa.bgt.qo();
+            }
+
+            if (elems.Count > 0)
+            {
+                text += baa.bgt.qF() + LTF.Name + baa.bgt.qf() +
+                    LTF.Amount + baa.bgt.qh();
+
+                var lst = standard.GetData(true);
+                foreach (var elem in elems)
+                {
+                    foreach (var dat in lst)
+                    {
+                        string name = Translator.GetString(dat.Name);
+                        if (name == elem)
+                        {
+                            text += baa.bgt.ql() + name + baa.bgt.qM() + dat.Value1 + baa.bgt.qm();
+                            break;
+                        }
+                    }
+                }
+            }
+            text += baa.bgt.qp();
+
+            if (doMemo)
+            {
+                QRCoder.QRCodeGenerator qrGenerator = new QRCoder.QRCodeGenerator();
+                QRCoder.QRCodeData qrCodeData = qrGenerator.CreateQrCode(standard.QR,
+                    QRCoder.QRCodeGenerator.ECCLevel.Q);
+                
+
+                QRCoder.Base64QRCode.ImageType barType = QRCoder.Base64QRCode.ImageType.Jpeg;
+
+                var qrCode = new QRCoder.Base64QRCode(qrCodeData).
+                    GetGraphic(20, Color.Black, Color.White, true, barType);
+
+
+                string imgTxt2 = baa.bgt.qB() + barType.ToString().ToLower() + baa.bgt.qb() + qrCode + baa.bgt.qC();
+
+                text += imgTxt2;
+
+
+            }
+            return text;
+        }
+        public string CreateHtmlFromRecipe(Recipe standard)
+        {
+            List<Recipe> la = standard.GetAllNestedRecipes(true);
+            string text = HTMLStart() + HTMLRecipe(standard, eve) ;
+            if (PrintNested)
+                foreach (var lr in la)
+                    text += HTMLRecipe(lr, eve);
+            text += HTMLEnd();
+            return text;
+        }
+
+        private void toolStripButtonExportHTML_Click(object sender, EventArgs e)
+        {
+            eyt.Focus();
+            SaveFileDialog sfd = new SaveFileDialog();
+            sfd.FileName = etn.Name + baa.bgt.RC();
+            sfd.Filter = baa.bgt.Rc();
+            if (etn.Name == baa.bgt.E())
+                sfd.FileName = baa.bgt.RD();
+            if (sfd.ShowDialog() == DialogResult.OK)
+                ExportHTML(eve, sfd.FileName);
+        }
+
+        private void ExportHTML(DataGridView dataGridView1, string file1)
+        {
+            StringBuilder text = new StringBuilder();
+            if (etn.Name == baa.bgt.E())
+                text.AppendLine(baa.bgt.qW());
+            else
+                text.AppendLine(baa.bgt.qw() + etn.Name);
+            text.AppendLine(baa.bgt.qX() + (100 * etn.IMix.Energy.Val)
+                .ToString(baa.bgt.Dx()) + baa.bgt.qx());
+            text.AppendLine(baa.bgt.qY() + etn.RateOverall.ToString());
+            text.AppendLine(baa.bgt.qy());
+            foreach (Ingredient i1 in etn.Ingredients)
+                text.AppendLine(baa.bgt.ad() + i1.Weight.ToString(baa.bgt.ax())
+                    + baa.bgt.qZ() + i1.Name);
+            text.AppendLine(baa.bgt.qz());
+
+            File.WriteAllText(file1, text.ToString(), Encoding.UTF8);
+        }
+
+        private void toolStripButtonExportCSV_Click(object sender, EventArgs e)
+        {
+            eyt.Focus();
+            SaveFileDialog sfd = new SaveFileDialog();
+            if (etn.Name == baa.bgt.E())
+                sfd.FileName = baa.bgt.Rd();
+            else
+                sfd.FileName = etn.Name + baa.bgt.RE();
+            sfd.Filter = baa.bgt.Nz();
+            if (sfd.ShowDialog() == DialogResult.OK)
+                ICEAPI.ExportToCSV(eve, sfd.FileName);
+        }
+
+
+        private void toolStripButtonExportXLSX_Click(object sender, EventArgs e)
+        {
+            eyt.Focus();
+            string file1 = ICEAPI.ExcelFileName() + baa.bgt.by();
+            if (ICEAPI.ExportToExcel(etn.Name, eve, file1))
+                ICEAPI.ProcessStart(file1, baa.bgt.E());
+        }
+
+        private void toolStripButton1_Click(object sender, EventArgs e)
+        {
+            WeightGridForm.Apply(etn);
+        }
+
+        void dataGridView1_CellMouseDown(object sender,
+                        DataGridViewCellMouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Right)
+            {
+                if (e.RowIndex >= 0)
+                {
+                    eve.ClearSelection();
+                    eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
+                }
+                List<TableLayout> lt = new List<TableLayout>();
+                foreach (TableLayout t in global::A.y.erl.Values
+                    .Where(l => l.Name != TableLayout.SIMPLE
+                    && l.Name != TableLayout.DEFAULT).ToList())
+                    lt.Add(t);
+                ContextMenuStrip cm;
+                cm = new ContextMenuStrip();
+                cm.ShowCheckMargin = false;
+                cm.ShowImageMargin = false;
+                if (e.RowIndex >= 0 && e.ColumnIndex == 0 &&
+                    e.RowIndex < eve.Rows.Count - 2)
+                {
+                    Ingredient ing = eve.Rows[e.RowIndex].Tag as Ingredient;
+                    if (ing != null && ing.RecipeID >= 0)
+                    {
+                        ToolStripMenuItem tsi = new ToolStripMenuItem(LTF.Open, null, configD1_Click);
+                        tsi.Tag = ing;
+                        cm.Items.Add(tsi);
+                        tsi = new ToolStripMenuItem(LTF.OpenScaled, null, configD2_Click);
+                        tsi.Tag = ing;
+                        cm.Items.Add(tsi);
+                        cm.Items.Add(new ToolStripSeparator());
+                    }
+                    else if(ing != null )
+                    {
+                        cm.Items.Add(new ToolStripMenuItem(LTF.Edit, null, editI));
+                        cm.Items.Add(new ToolStripSeparator());
+                    }
+                }
+                cm.Items.Add(new ToolStripMenuItem(LTF.VisibleColumns, null, configcolumns_Click));
+
+                cm.Items.Add(new ToolStripMenuItem(LTF.SelectFont, null, fontcell_Click));
+                cm.Items.Add(new ToolStripMenuItem(LTF.SaveTable, null, savetable_Click));
+                cm.Items.Add(new ToolStripMenuItem(LTF.RestoreDefault, null, resettables_Click));
+                if (lt.Count > 0)
+                {
+                    ToolStripMenuItem t1 = new ToolStripMenuItem(LTF.Delete);
+                    foreach (TableLayout t in lt)
+                    {
+                        var t2 = new ToolStripMenuItem(t.Name, null, delTable_Click);
+                        t2.Tag = t;
+                        if (GridName == t.Name)
+                            t2.ForeColor = Color.Red;
+                        t1.DropDownItems.Add(t2);
+                    }
+                    cm.Items.Add(t1);
+                }
+
+                if (lt.Count > 0)
+                {
+                    cm.Items.Add(new ToolStripSeparator());
+                    foreach (TableLayout t in lt)
+                    {
+                        var t2 = new ToolStripMenuItem(t.Name, null, configtablel3_Click);
+                        t2.Tag = t;
+                        if (GridName == t.Name)
+                            t2.ForeColor = Color.Red;
+                        cm.Items.Add(t2);
+                    }
+                }
+                cm.Show(Cursor.Position);
+            }
+            else if (e.Button == MouseButtons.Left &&
+                e.RowIndex >= 0 && e.ColumnIndex == 0 &&
+                e.RowIndex<eve.Rows.Count - 2)
+            {
+                Ingredient ing = eve.Rows[e.RowIndex].Tag as Ingredient;
+                if(ing != null )
+                {
+                    int w1 = eve.Rows[e.RowIndex].Cells[0].Size.Width;
+                    if (e.X > w1 - 17)
+                    {
+                        ing.Locked = !ing.Locked;
+                        eve.Refresh();
+                    }
+                }
+            }
+        }
+        private void resettables_Click(object sender, EventArgs e)
+        {
+            if (MessageBox.Show(LTF.AreYouSureQ, LTF.RestoreDefault, MessageBoxButtons.YesNo,
+                MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.Yes)
+                return;
+            ResetDDs();
+        }
+
+        void ResetDDs()
+        {
+            var list1 = global::A.y.erl.Values.Where(l => l.Name != TableLayout.SIMPLE
+               && l.Name != TableLayout.DEFAULT).ToList();
+            foreach (var l in list1)
+                l.DeleteSQL();
+            TableLayout.DefaultTable().Save();
+
+
+            var list2 = global::A.y.erl.Values.Where(l => l.Name != TableLayout.DEFAULT && l.Name != TableLayout.SIMPLE).ToList();
+            foreach (var l in list2)
+                l.DeleteSQL();
+            TableLayout.SimpleTable().Save();
+
+            A(baa.bgt.gR());
+        }
+
+        private void editI(object sender, EventArgs e)
+        {
+            editIng();
+        }
+
+        private void delTable_Click(object sender, EventArgs e)
+        {
+            if (!(sender is ToolStripMenuItem t3))
+                return;
+            TableLayout t = t3.Tag as TableLayout;
+            if (t != null)
+            {
+                SaveCurrentGrid();
+                t.DeleteSQL();
+                if (GridName == t.Name)
+                    A(baa.bgt.gR());
+            }
+        }
+    }
+}

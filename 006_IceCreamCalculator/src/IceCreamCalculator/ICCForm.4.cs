@@ -1,0 +1,831 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace IceCreamCalculator;
+
+public partial class ICCForm : Form
+{
+    [DllImport("User32.dll")]
+    private static extern int SendMessage(nint h, int m, bool p, int f);
+
+    private void SaveGridLayoutAs_Click(object sender, EventArgs e)
+    {
+        var name = GridName;
+        if (!InputStringForm.Apply(LTF.Name, ref name, false))
+            return;
+        name = name.Trim();
+        if (name == Strings.Empty)
+            return;
+
+        if (A.y.erl.Values.Where(t => t.Name == name).ToList().Count > 0)
+        {
+            if (MessageBox.Show(name + " " + LTF.AlreadyExists + ".  " + LTF.DoYouWantToReplaceItQ,
+                    LTF.Replace, MessageBoxButtons.YesNo, MessageBoxIcon.Question,
+                    MessageBoxDefaultButton.Button2) != DialogResult.Yes)
+                return;
+        }
+
+        SaveCurrentGrid();
+        var table = new TableLayout();
+        table.Name = name;
+        table.TableName = ICEAPI.obj13;
+        table.Expand = eve.Columns[0].AutoSizeMode == DataGridViewAutoSizeColumnMode.Fill;
+        foreach (DataGridViewColumn column in eve.Columns)
+            table.Items.Add(new TableItem(column.Name, column.Width, column.DisplayIndex, column.Visible));
+        table.Save();
+        GridName = name;
+    }
+
+    private void LoadGridLayout_Click(object sender, EventArgs e)
+    {
+        SaveCurrentGrid();
+        var item = sender as ToolStripMenuItem;
+        ApplyGridLayout(item.Tag as TableLayout);
+    }
+
+    private void ApplyGridLayout(TableLayout layout)
+    {
+        foreach (DataGridViewColumn column in eve.Columns)
+            column.Visible = false;
+
+        GridName = layout.Name;
+        layout.Items.Sort((i, j) => i.DisplayIndex.CompareTo(j.DisplayIndex));
+        for (var n = 0; n < layout.Items.Count; n++)
+            if (eve.Columns.Contains(layout.Items[n].Column))
+                eve.Columns[layout.Items[n].Column].DisplayIndex = n;
+
+        var vis = 0;
+        foreach (var item in layout.Items)
+            try
+            {
+                if (!layout.Expand)
+                    eve.Columns[item.Column].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+                if (eve.Columns.Contains(item.Column))
+                {
+                    eve.Columns[item.Column].Width = item.Width;
+                    eve.Columns[item.Column].Visible = item.Visible;
+                    if (item.Visible)
+                        vis++;
+                }
+            }
+            catch
+            {
+            }
+
+        if (vis <= 0)
+            ShowDefaultColumns();
+
+        if (layout.Expand)
+            FitColumnWidths();
+        Refresh();
+    }
+
+    private void OpenSubRecipeScaled_Click(object sender, EventArgs e)
+    {
+        var item = sender as ToolStripMenuItem;
+        if (item is not null && item.Tag is not null)
+        {
+            var ing = item.Tag as Ingredient;
+
+            if (A.y.erh.ContainsKey(ing.RecipeID))
+            {
+                var parent = new Recipe(A.y.erh[ing.RecipeID]);
+                var iweight = ing.Weight;
+                var scale = ing.Scale;
+                var need = etn.Moulds * etn.Cavities * iweight * scale / (1.0 - parent.Evaporation);
+
+                parent.BalanceWeight(need, -1);
+                OpenRecipe(parent);
+            }
+        }
+    }
+
+    private void OpenSubRecipe_Click(object sender, EventArgs e)
+    {
+        var item = sender as ToolStripMenuItem;
+        if (item is not null && item.Tag is not null)
+        {
+            var ing = item.Tag as Ingredient;
+
+            if (A.y.erh.ContainsKey(ing.RecipeID))
+                OpenRecipe(new Recipe(A.y.erh[ing.RecipeID]));
+        }
+    }
+
+    private void SelectGridColumns_Click(object sender, EventArgs e)
+    {
+        if (GridSelectForm.Apply(eve))
+            SaveCurrentGrid();
+        var table = FindGridLayout(GridName);
+        if (table is not null && table.Expand)
+            FitColumnWidths();
+    }
+
+    private void AutoSizeTable_Click(object sender, EventArgs e)
+    {
+        eyt.Focus();
+
+        etn.AutoSizeTable = -1;
+        Recalc();
+    }
+
+    private void AutoResizeColumns_Click(object sender, EventArgs e)
+    {
+        foreach (DataGridViewColumn dc in eve.Columns)
+            dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+        eve.AutoResizeColumns();
+    }
+
+    private void FitColumns_Click(object sender, EventArgs e)
+    {
+        FitColumnWidths();
+    }
+
+    private void FitColumnWidths()
+    {
+        foreach (DataGridViewColumn column in eve.Columns)
+        {
+            column.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+            column.MinimumWidth = 50;
+            column.FillWeight = 100;
+            column.Width = column.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true);
+        }
+
+        eve.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
+    }
+
+    private void IngredientGrid_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+    {
+        euc = Strings.Empty;
+        if (e.ColumnIndex == 2)
+            euc = eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+        if (e.ColumnIndex == 1 && (e.RowIndex >= 0) && (e.RowIndex < eve.Rows.Count - 2) &&
+            etn.Ingredients[e.RowIndex].Calc != Strings.Empty)
+            eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value =
+                etn.Ingredients[e.RowIndex].Calc;
+    }
+
+    private void IngredientGrid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+    {
+        if (e.ColumnIndex == 1 && e.RowIndex == eve.Rows.Count - 1 && etn.Ingredients.Count > 0)
+        {
+            eyt.Focus();
+            if (RescaleForm.Apply(etn))
+                UpdateRecipeIngredientDataGridView();
+        }
+    }
+
+    private void IngredientGrid_CellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
+    {
+        if (e.RowIndex < 0 || e.RowIndex > eve.Rows.Count - 2)
+            return;
+
+        var i = e.RowIndex;
+        var isIng =
+            i >= 0 &&
+            i < etn.Ingredients.Count; // we might click on addins, total, weight and so need to distinguish
+        if (e.ColumnIndex == 0)
+        {
+            var cellwidth = eve.Rows[e.RowIndex].Cells[0].Size.Width;
+            if (e.X > cellwidth - 17) return;
+
+            if (ICEAPI.IsControlDown() & isIng)
+            {
+                if (ModifyIngredientWeightForm.Apply(etn, etn.Ingredients[e.RowIndex]))
+                {
+                    etn.NeedSave = true;
+                    etn.AddUndo();
+                    UpdateRecipeIngredientDataGridView();
+                }
+            }
+            else
+            {
+                EditSelectedIngredient();
+            }
+        }
+        else if (e.ColumnIndex == eve.Columns[ING_CONVERT].Index)
+        {
+            if (isIng)
+                ConvertIngredient_Click(null, null);
+        }
+        else if (e.ColumnIndex == eve.Columns[ING_SCALE].Index)
+        {
+            if (isIng)
+                EditIngredientScale();
+        }
+        else if (e.ColumnIndex == eve.Columns[ING_WEIGHT].Index)
+        {
+            if (!isIng) return;
+            if (etn.Ingredients[i].Calc == Strings.Empty)
+                if (ModifyIngredientWeightForm.Apply(etn, etn.Ingredients[i]))
+                {
+                    etn.NeedSave = true;
+                    etn.AddUndo();
+                    UpdateRecipeIngredientDataGridView();
+                }
+        }
+    }
+
+    private void EditIngredientScale()
+    {
+        var i = eve.SelectedCells[0].RowIndex;
+
+        if (i < 0 || i >= etn.Ingredients.Count)
+            return;
+        var ing = etn.Ingredients[i];
+        var prevWeight = ing.Weight;
+        var prevScale = ing.Scale;
+        var numMoulds = etn.Moulds;
+        var numCavities = etn.Cavities;
+        if (MouldScaleForm.Apply(ref numMoulds, ref numCavities, ref prevWeight, ref prevScale))
+        {
+            etn.Moulds = numMoulds;
+            etn.Cavities = numCavities;
+            ing.Scale = prevScale;
+            etn.needsave = true;
+            TriggerRecalc();
+        }
+    }
+
+    private void ConvertIngredient_Click(object sender, EventArgs e)
+    {
+        int row;
+        row = eve.SelectedCells[0].RowIndex;
+        var si = etn.Ingredients[row];
+        if (ConvertForm.Convert(si.Name, si.Weight, si.GramPermL, out var newweight))
+        {
+            si.Weight = newweight;
+            UpdateIngredientFormulasAndDataGridView();
+            UpdateIngredientRow(row);
+            etn.NeedSave = true;
+            etn.AddUndo();
+            TriggerRecalc();
+            UpdateIngredientUserDefinedControls();
+        }
+    }
+
+    private void EditSelectedIngredient()
+    {
+        if (eve.SelectedCells.Count <= 0)
+            return;
+
+        var row = eve.SelectedCells[0].RowIndex;
+        if (row >= eve.Rows.Count - 2)
+            return;
+        if (row < 0 || row >= etn.Ingredients.Count)
+        {
+            if (row >= etn.Ingredients.Count)
+            {
+                if (AddinsForm.Apply(etn))
+                {
+                    etn.NeedSave = true;
+                    UpdateRecipeIngredientDataGridView();
+                }
+            }
+
+            return;
+        }
+
+        var ingredient = etn.Ingredients[row];
+        if (ingredient.RecipeID >= 0)
+        {
+            if (A.y.erh.ContainsKey(ingredient.RecipeID))
+                OpenRecipe(new Recipe(A.y.erh[ingredient.RecipeID]));
+            return;
+        }
+
+        var save_weight = ingredient.Weight;
+        var newing = new Ingredient(ingredient);
+        if (EditIngredientForm.Apply(newing))
+        {
+            newing.Save();
+            etn.Ingredients[row].CopyFrom(newing);
+            etn.Ingredients[row].Weight = save_weight;
+            etn.NeedSave = true;
+            UpdateRecipeIngredientDataGridView();
+        }
+    }
+
+    private void IngredientGrid_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
+    {
+        if (e.RowIndex >= 0 && e.ColumnIndex == 0 &&
+            e.RowIndex < eve.Rows.Count - 2 && !eve.Rows[e.RowIndex].ReadOnly)
+        {
+            // draw filled boolean
+            var ing = eve.Rows[e.RowIndex].Tag as Ingredient;
+
+            if (ing is not null)
+            {
+                var rect = new Rectangle(e.CellBounds.X + e.CellBounds.Width - 15, e.CellBounds.Y + 1, 10,
+                    e.CellBounds.Height - 4);
+                e.PaintBackground(e.ClipBounds, true);
+                e.PaintContent(e.ClipBounds);
+                e.Graphics.FillRectangle(ing.Locked ? Brushes.Red : Brushes.Green, rect);
+                e.Graphics.DrawRectangle(Pens.DarkGray, rect);
+                e.Handled = true;
+            }
+        }
+        else if (e.RowIndex >= 0 && e.ColumnIndex == 1 &&
+                 e.RowIndex < eve.Rows.Count - 2)
+        {
+            var ing = eve.Rows[e.RowIndex].Tag as Ingredient;
+
+            if (ing is not null && ing.Calc != Strings.Empty)
+            {
+                e.PaintBackground(e.ClipBounds, true);
+                e.PaintContent(e.ClipBounds);
+                var rect = e.CellBounds;
+                var fmt = new StringFormat();
+                fmt.Alignment = StringAlignment.Far;
+                fmt.LineAlignment = StringAlignment.Center;
+                e.Graphics.DrawString(ICEAPI.obj20, Font, Brushes.Black, rect, fmt);
+                e.Handled = true;
+            }
+        }
+    }
+
+    private void UpdateIngredientCells()
+    {
+        for (var i = 0; i < etn.Ingredients.Count; i++)
+        {
+            var ingredient = etn.Ingredients[i];
+            SetIngredientCells(ingredient, i);
+        }
+
+        if (ShowAddins)
+            ShowAddinRows();
+    }
+
+    private void ShowAddinRows()
+    {
+        for (var j = 0; j < etn.AddIns.Count; j++)
+        {
+            var row = etn.Ingredients.Count;
+            var ing = etn.AddIns[j];
+            eve.Rows[row].Cells[ING_NAME].Value = ing.NameMilkFat;
+            eve.Rows[row].Cells[ING_NAME].ToolTipText = LTF.AddInPressTheAddInsButtonToEdit;
+            eve.Rows[row].Cells[ING_WEIGHT].Value = ICEAPI.obj21 + ing.WeightStr + ICEAPI.obj22;
+            eve.Rows[row].Cells[ING_COST].Value = ing.CostStr;
+            eve.Rows[row].Cells[ING_COSTKG].Value = ing.CostPerKgStr;
+            eve.Rows[row].ReadOnly = true;
+            eve.Rows[row].DefaultCellStyle = etj;
+        }
+    }
+
+    private void UpdateIngredientRow(int j)
+    {
+        eud = true;
+        var ingredient = etn.Ingredients[j];
+        SetIngredientCells(ingredient, j);
+        TriggerRecalc();
+        eud = false;
+    }
+
+    private void UpdateIngredientFormulasAndDataGridView()
+    {
+        ICEAPI.UpdateFormulas(etn);
+        for (var j = 0; j < etn.Ingredients.Count; j++)
+            if (etn.Ingredients[j].Calc != Strings.Empty)
+                SetIngredientCells(etn.Ingredients[j], j);
+    }
+
+    private void IngredientGrid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+    {
+        if (e.RowIndex < 0 || e.ColumnIndex < 0)
+            return;
+        if (etq || eud || eve.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly)
+            return;
+        if (e.RowIndex >= eve.Rows.Count - 2)
+        {
+            if (e.ColumnIndex == 1 && e.RowIndex == eve.Rows.Count - 2)
+            {
+                var value = Strings.Empty;
+                if (eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
+                    value = eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                ICEAPI.GetWeight(value, out var newweight);
+                if (etn.Weight() != newweight)
+                {
+                    etn.BalanceWeight(newweight, -1);
+                    etn.NeedSave = true;
+                    UpdateIngredientCells();
+                    etn.AddUndo();
+                    TriggerRecalc();
+                }
+            }
+
+            return;
+        }
+
+        if (e.ColumnIndex == 1)
+        {
+            var value = Strings.Empty;
+            if (eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
+                value = eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+            var si = etn.Ingredients[e.RowIndex];
+            var curweight = si.Weight;
+            var gotit = ICEAPI.GetWeight(value, out var newweight);
+            if (!gotit)
+            {
+                foreach (var ingredient in etn.Ingredients)
+                    ingredient._evaluated = false;
+
+                si.Calc = value;
+                if (!ICEAPI.EvaluateFormula(si, etn, out newweight, out var error))
+                {
+                    var names = Strings.Empty;
+                    foreach (var ing in etn.Ingredients)
+                        if (ing != si)
+                            names = names + Environment.NewLine + ing.Name + ICEAPI.obj16;
+                    MessageBox.Show(LTF.SyntaxError + ICEAPI.obj14 + error + ICEAPI.obj15 + names, si.Calc);
+                }
+
+                etn.Ingredients[e.RowIndex].Weight = newweight;
+                eud = true;
+                SetIngredientCells(si, e.RowIndex);
+                eud = false;
+            }
+            else
+            {
+                // clear formula if number entered
+                si.Calc = Strings.Empty;
+            }
+
+            if (Math.Abs(newweight - curweight) > 0.01)
+            {
+                etn.Ingredients[e.RowIndex].Weight = newweight;
+                eud = true;
+                SetIngredientCells(si, e.RowIndex);
+                eud = false;
+                UpdateIngredientFormulasAndDataGridView();
+                etn.NeedSave = true;
+                etn.AddUndo();
+                eyn.Enabled = etn.U.CanUndo();
+                eym.Enabled = etn.U.CanRedo();
+                eud = true;
+                TriggerRecalc();
+                eud = false;
+            }
+        }
+        else if (e.ColumnIndex == 2)
+        {
+            var value = eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+            if (value == euc)
+                return;
+
+            ICEAPI.GetWeight(value, out var newweight);
+            newweight *= 0.01;
+            if (newweight >= 1.0)
+                newweight = 0.9999;
+
+            var ing = etn.Ingredients[e.RowIndex];
+            eud = true;
+            if (etn.Ingredients.Count > 1)
+            {
+                var total = ICEAPI.GetWeight(exp.Text);
+                etn.Ingredients[e.RowIndex].Weight = total * newweight;
+                var locked = new List<int>();
+                var lockedWeight = total;
+                for (var i = 0; i < etn.Ingredients.Count; i++)
+                {
+                    var ingredient = etn.Ingredients[i];
+
+                    if (ingredient.Locked || ingredient == ing)
+                    {
+                        if (ingredient != ing)
+                            lockedWeight -= ingredient.Weight;
+                        locked.Add(i);
+                    }
+                }
+
+                if (ing.Weight > lockedWeight)
+                    ing.Weight = lockedWeight - 0.000001;
+                etn.BalanceWeight(total, locked);
+            }
+
+            UpdateIngredientFormulasAndDataGridView();
+
+            UpdateIngredientRow(e.RowIndex);
+            eud = false;
+            etn.NeedSave = true;
+            etn.AddUndo();
+            eyn.Enabled = etn.U.CanUndo();
+            eym.Enabled = etn.U.CanRedo();
+        }
+        else if (e.ColumnIndex == eve.Columns[ING_MINVAL].Index)
+        {
+            ICEAPI.GetWeight(eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out var newweight);
+            newweight *= 0.01;
+            if (etn.Ingredients[e.RowIndex].MinVal != newweight)
+            {
+                etn.Ingredients[e.RowIndex].MinVal = newweight;
+                UpdateIngredientRow(e.RowIndex);
+                etn.NeedSave = true;
+                etn.AddUndo();
+                eyn.Enabled = etn.U.CanUndo();
+                eym.Enabled = etn.U.CanRedo();
+            }
+        }
+        else if (e.ColumnIndex == eve.Columns[ING_MAXVAL].Index)
+        {
+            ICEAPI.GetWeight(eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out var newweight);
+            newweight *= 0.01;
+            if (etn.Ingredients[e.RowIndex].MaxVal != newweight)
+            {
+                etn.Ingredients[e.RowIndex].MaxVal = newweight;
+                UpdateIngredientRow(e.RowIndex);
+                etn.NeedSave = true;
+                etn.AddUndo();
+                eyn.Enabled = etn.U.CanUndo();
+                eym.Enabled = etn.U.CanRedo();
+            }
+        }
+    }
+
+    private void NumericTextBox_Validating(object sender, CancelEventArgs e)
+    {
+        ICEAPI.A(sender, e, null, null);
+    }
+
+    private void SetWeight_Click(object sender, EventArgs e)
+    {
+        var total = ICEAPI.GetWeight(evc.Text);
+        var index = eve.SelectedCells[0].RowIndex;
+        etn.Ingredients[index].Weight = total;
+        UpdateIngredientFormulasAndDataGridView();
+        etn.NeedSave = true;
+        etn.AddUndo();
+        UpdateIngredientRow(index);
+        TriggerRecalc();
+        Refresh();
+        UpdateIngredientUserDefinedControls();
+    }
+
+    private void UpdateIngredientUserDefinedControls()
+    {
+        if (eve.SelectedCells.Count > 0)
+        {
+            var row = eve.SelectedCells[0].RowIndex;
+            if (row < eve.Rows.Count - 2 && row >= 0 && row < etn.Ingredients.Count)
+            {
+                evd.Visible = true;
+                euw.Visible = true;
+                eux.Visible = true;
+                evc.Visible = true;
+                evb.Visible = true;
+
+                euz.Visible = euy.Visible = etn.Ingredients.Count > 0;
+                euz.Enabled = etn.Ingredients.Count > 1;
+                eva.Visible = true;
+                var ing = etn.Ingredients[row];
+                var weight = ing.Weight;
+                eue = weight;
+                evd.Text = ing.Name;
+                evc.Text = ing.WeightStr;
+                euf = true;
+                evb.Value = 500;
+                euf = false;
+                var weight_ratio = ing.Weight / etn.Weight();
+                euz.Value = (int)(weight_ratio * 1000);
+                euz.SelectedMin = (int)(ing.MinVal * 1000);
+                euz.SelectedMax = (int)(ing.MaxVal * 1000);
+
+                var isIng = ing.Calc == Strings.Empty;
+                evd.Enabled = isIng;
+                evc.Enabled = isIng;
+                evb.Enabled = isIng;
+                eva.Enabled = isIng;
+                euz.EnableTracking = isIng;
+                euz.Refresh();
+
+                eve.Rows[row].Cells[ING_WEIGHT].ReadOnly = !isIng;
+                return;
+            }
+        }
+
+        evd.Visible = false;
+        euw.Visible = false;
+        eux.Visible = false;
+        evc.Visible = false;
+        evb.Visible = false;
+        eva.Visible = false;
+        euz.Visible = euy.Visible = false;
+    }
+
+    protected override CreateParams CreateParams
+    {
+        get
+        {
+            var cp = base.CreateParams;
+            cp.ExStyle |= 0x02000000; // WS_EX_COMPOSITED 
+            return cp;
+        }
+    }
+
+    private void DeleteSelectedIngredient()
+    {
+        if (eve.SelectedCells.Count <= 0)
+            return;
+
+        var row = eve.SelectedCells[0].RowIndex;
+        if (row > etn.Ingredients.Count - 1)
+            return;
+
+        etn.NeedSave = true;
+
+        if (row >= 0 && row < etn.Ingredients.Count)
+            etn.Ingredients.RemoveAt(row);
+        if (row >= etn.Ingredients.Count)
+            row = etn.Ingredients.Count - 1;
+
+        etn.AddUndo();
+        UpdateRecipeIngredientDataGridView();
+
+        if (row >= 0)
+        {
+            eve.ClearSelection();
+            eve.Rows[row].Cells[0].Selected = true;
+        }
+
+        eve.Focus();
+    }
+
+    private void IngredientGrid_KeyDown(object sender, KeyEventArgs e)
+    {
+        if (e.KeyCode == Keys.Delete) DeleteSelectedIngredient();
+    }
+
+    private void IngredientGrid_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+    {
+        if (e.RowIndex < 0)
+            return;
+
+        eve.Rows[e.RowIndex].Cells[0].Selected = true;
+        TriggerRecalc();
+    }
+
+    private void IngredientGrid_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
+    {
+        if (e.RowIndex >= 0 && eve.SelectedCells != null && eve.SelectedCells.Count > 0)
+        {
+            var rect = e.RowBounds;
+
+            if (eve.SelectedCells[0].RowIndex == e.RowIndex)
+                using (var lightBlueBrush = new SolidBrush(Color.FromArgb(25, Color.Blue)))
+                {
+                    e.Graphics.FillRectangle(lightBlueBrush, rect.Left, rect.Top, rect.Width - 1, rect.Height - 1);
+                }
+        }
+    }
+
+    private void IngredientGrid_SelectionChanged(object sender, EventArgs e)
+    {
+        UpdateIngredientUserDefinedControls();
+        eve.Refresh();
+    }
+
+    private void IngredientGrid_SortCompare(object sender, DataGridViewSortCompareEventArgs e)
+    {
+        eug = true;
+        var ing1_calc = eve.Rows[e.RowIndex1].Tag as string;
+        var ing2_calc = eve.Rows[e.RowIndex2].Tag as string;
+
+        if (ing1_calc == ICEAPI.obj12)
+        {
+            e.SortResult = eve.SortOrder == SortOrder.Ascending ? 1 : -1;
+            e.Handled = true;
+            return;
+        }
+
+        if (ing2_calc == ICEAPI.obj12)
+        {
+            e.SortResult = eve.SortOrder == SortOrder.Ascending ? -1 : 1;
+            e.Handled = true;
+            return;
+        }
+
+        if (ing1_calc == ICEAPI.obj8)
+        {
+            e.SortResult = eve.SortOrder == SortOrder.Ascending ? 1 : -1;
+            e.Handled = true;
+            return;
+        }
+
+        if (ing2_calc == ICEAPI.obj8)
+        {
+            e.SortResult = eve.SortOrder == SortOrder.Ascending ? -1 : 1;
+            e.Handled = true;
+            return;
+        }
+
+        if (ing1_calc is not null && ing2_calc is not null)
+        {
+            var i1 = int.Parse(ing1_calc);
+            var i2 = int.Parse(ing2_calc);
+            var a = i1.CompareTo(i2);
+            e.SortResult = eve.SortOrder == SortOrder.Ascending ? a : -a;
+            e.Handled = true;
+            return;
+        }
+
+        if (ing1_calc is not null)
+        {
+            e.SortResult = eve.SortOrder == SortOrder.Ascending ? 1 : -1;
+            e.Handled = true;
+            return;
+        }
+
+        if (ing2_calc is not null)
+        {
+            e.SortResult = eve.SortOrder == SortOrder.Ascending ? -1 : 1;
+            e.Handled = true;
+            return;
+        }
+
+        double obj2;
+        if (ICEAPI.GetWeightForSorting(e.CellValue1.ToString(), out var obj1) &&
+            ICEAPI.GetWeightForSorting(e.CellValue2.ToString(), out obj2))
+        {
+            if (e.Column.Name == ING_WEIGHT)
+            {
+                if (obj1 < 0 && obj2 < 0)
+                    e.SortResult = obj1.CompareTo(obj2);
+                else if (obj1 < 0)
+                    e.SortResult = 1;
+                else if (obj2 < 0)
+                    e.SortResult = -1;
+                else
+                    e.SortResult = obj1.CompareTo(obj2);
+            }
+            else
+            {
+                e.SortResult = obj1.CompareTo(obj2);
+            }
+
+            e.Handled = true;
+        }
+    }
+
+    private void IngredientGrid_Sorted(object sender, EventArgs e)
+    {
+        etn.Ingredients.Clear();
+
+        for (var i = 0; i < eve.Rows.Count - 2; i++)
+        {
+            var ingredient = eve.Rows[i].Tag as Ingredient;
+
+            if (ingredient is not null)
+                etn.Ingredients.Add(ingredient);
+        }
+
+        eug = false;
+    }
+
+    private void CommitCellEdit(object sender, EventArgs e)
+    {
+        var row = eve.CurrentCell.RowIndex;
+        var col = eve.CurrentCell.ColumnIndex;
+
+        if (col == 1 || col == 2 || col == eve.Columns[ING_MINVAL].Index ||
+            col == eve.Columns[ING_MAXVAL].Index)
+        {
+            eve.EndEdit();
+            eve.Rows[row].Cells[0].Selected = true;
+        }
+    }
+
+    private void IngredientGrid_MouseUp(object sender, MouseEventArgs e)
+    {
+        etn.AddUndo();
+        eyn.Enabled = etn.U.CanUndo();
+        eym.Enabled = etn.U.CanRedo();
+        UpdateIngredientUserDefinedControls();
+        eve.Refresh();
+    }
+
+    private void WeightTrackBar_ValueChanged(object sender, EventArgs e)
+    {
+        var row = eve.SelectedCells[0].RowIndex;
+        var ing = etn.Ingredients[row];
+        var pos = evb.Value / 1000.0 * 2.0;
+        var weight = eue * pos;
+
+        ing.Weight = weight;
+        if (ing.Weight != eue)
+        {
+            UpdateIngredientFormulasAndDataGridView();
+            etn.NeedSave = true;
+        }
+
+        evc.Text = ing.WeightStr;
+        if (!euf)
+            UpdateIngredientRow(row);
+        var weight_ratio = ing.Weight / etn.Weight();
+        euz.Value = (int)(weight_ratio * 1000);
+        Refresh();
+    }
+}

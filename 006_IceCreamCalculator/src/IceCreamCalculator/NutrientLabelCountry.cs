@@ -1,0 +1,3 @@
+namespace IceCreamCalculator;
+
+public enum NutrientLabelCountry { EU, US }

@@ -1,0 +1,44 @@
+namespace IceCreamCalculator
+{
+    using System;
+    using System.Threading;
+    using System.Windows.Forms;
+
+    /// <summary>
+    ///  The main entry point for the application.
+    /// </summary>
+    static class Program
+    {
+        public static ICCForm iccForm;
+        static Mutex mutex;
+
+        [STAThread]
+        static void Main()
+        {
+            // To customize application configuration such as set high DPI settings or default font,
+            // see https://aka.ms/applicationconfiguration.
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.SetHighDpiMode(HighDpiMode.DpiUnaware);
+            Application.SetDefaultFont(new System.Drawing.Font(new System.Drawing.FontFamily("Segoe UI"),
+                                        8.25F, System.Drawing.FontStyle.Regular,
+                                        System.Drawing.GraphicsUnit.Point));
+            if (!CheckMutex())
+                // if another process is already running
+                return;
+
+            iccForm = new ICCForm();
+            Application.Run(iccForm);
+        }
+
+        private static bool CheckMutex()
+        {
+            bool createdNew;
+            mutex = new Mutex(true, "Ice_Cream_Calculator_Single_Process_Mutex", out createdNew);
+            if (!createdNew)
+                // if security error or another process is already running
+                return false;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,148 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace IceCreamCalculator;
+
+partial class RadarChartForm
+{
+    private System.ComponentModel.IContainer? components = null;
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing && (components != null))
+        {
+            components.Dispose();
+        }
+        base.Dispose(disposing);
+    }
+
+    private void InitializeComponent()
+    {
+        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RadarChartForm));
+        pnlTitle = new Panel();
+        autoAdjust = new CheckBox();
+        clampMax = new CheckBox();
+        showLegend = new CheckBox();
+        btnEdit = new Button();
+        btnDel = new Button();
+        btnAdd = new Button();
+        lblCombination = new Label();
+        cbCombination = new ComboBox();
+        radarChart = new RadarChart();
+        pnlTitle.SuspendLayout();
+        SuspendLayout();
+        // 
+        // pnlTitle
+        // 
+        pnlTitle.Controls.Add(autoAdjust);
+        pnlTitle.Controls.Add(clampMax);
+        pnlTitle.Controls.Add(showLegend);
+        pnlTitle.Controls.Add(btnEdit);
+        pnlTitle.Controls.Add(btnDel);
+        pnlTitle.Controls.Add(btnAdd);
+        pnlTitle.Controls.Add(lblCombination);
+        pnlTitle.Controls.Add(cbCombination);
+        resources.ApplyResources(pnlTitle, SP.T());
+        pnlTitle.Name = SP.T();
+        // 
+        // autoAdjust
+        // 
+        resources.ApplyResources(autoAdjust, SP.lu());
+        autoAdjust.Name = SP.lu();
+        autoAdjust.UseVisualStyleBackColor = true;
+        autoAdjust.CheckedChanged += AutoAdjustChanged;
+        // 
+        // clampMax
+        // 
+        resources.ApplyResources(clampMax, SP.CU());
+        clampMax.Checked = true;
+        clampMax.CheckState = CheckState.Checked;
+        clampMax.Name = SP.CU();
+        clampMax.UseVisualStyleBackColor = true;
+        clampMax.CheckedChanged += ClampMaxChanged;
+        // 
+        // showLegend
+        // 
+        resources.ApplyResources(showLegend, SP.aSv());
+        showLegend.Checked = true;
+        showLegend.CheckState = CheckState.Checked;
+        showLegend.Name = SP.aSv();
+        showLegend.UseVisualStyleBackColor = true;
+        showLegend.CheckedChanged += ShowLegendCheckChanged;
+        // 
+        // btnEdit
+        // 
+        btnEdit.FlatAppearance.BorderSize = 0;
+        resources.ApplyResources(btnEdit, SP.TM());
+        btnEdit.Name = SP.TM();
+        btnEdit.UseVisualStyleBackColor = true;
+        btnEdit.Click += btnEdit_Click;
+        // 
+        // btnDel
+        // 
+        btnDel.FlatAppearance.BorderSize = 0;
+        resources.ApplyResources(btnDel, SP.Ne());
+        btnDel.Name = SP.Ne();
+        btnDel.UseVisualStyleBackColor = true;
+        btnDel.Click += btnDel_Click;
+        // 
+        // btnAdd
+        // 
+        btnAdd.FlatAppearance.BorderSize = 0;
+        resources.ApplyResources(btnAdd, SP.lg());
+        btnAdd.Name = SP.lg();
+        btnAdd.UseVisualStyleBackColor = true;
+        btnAdd.Click += btnAdd_Click;
+        // 
+        // lblCombination
+        // 
+        resources.ApplyResources(lblCombination, SP.CV());
+        lblCombination.Name = SP.CV();
+        // 
+        // cbCombination
+        // 
+        cbCombination.DropDownStyle = ComboBoxStyle.DropDownList;
+        cbCombination.FormattingEnabled = true;
+        resources.ApplyResources(cbCombination, SP.Cw());
+        cbCombination.Name = SP.Cw();
+        cbCombination.SelectedIndexChanged += CombinationChanged;
+        // 
+        // radarChart
+        // 
+        radarChart.AutoAdjust = false;
+        radarChart.BackColor = Color.White;
+        radarChart.ClampMax = true;
+        resources.ApplyResources(radarChart, SP.aSW());
+        radarChart.Name = SP.aSW();
+        radarChart.ShowLegend = true;
+        // 
+        // RadarChartForm
+        // 
+        resources.ApplyResources(this, SP.u());
+        AutoScaleMode = AutoScaleMode.Font;
+        Controls.Add(radarChart);
+        Controls.Add(pnlTitle);
+        HelpButton = true;
+        MaximizeBox = false;
+        MinimizeBox = false;
+        Name = SP.aSw();
+        ShowIcon = false;
+        ShowInTaskbar = false;
+        HelpButtonClicked += RadarChartForm_HelpButtonClicked;
+        Load += RadarChartForm_Load;
+        pnlTitle.ResumeLayout(false);
+        pnlTitle.PerformLayout();
+        ResumeLayout(false);
+    }
+
+    private RadarChart radarChart;
+    private Panel pnlTitle;
+    private CheckBox showLegend;
+    private Button btnEdit;
+    private Button btnDel;
+    private Button btnAdd;
+    private Label lblCombination;
+    private ComboBox cbCombination;
+    private CheckBox clampMax;
+    private CheckBox autoAdjust;
+}
