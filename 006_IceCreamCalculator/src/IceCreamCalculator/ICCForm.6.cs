@@ -1,19 +1,9 @@
-using AI;
-using Aga.Controls.Tree;
-using AltaPointCloud;
-using AltaPointCloud.UI;
-using Checkbox_Control;
-using Handoff_Button_Control;
-using IceCreamCalculator.Utility.TriCubicInterpolation;
 using IceCreamCalculatorOpenAI;
-using ioplot;
 using SkiaSharp;
-using ST.Library.UI.NodeEditor;
 using System.Buffers;
 using System.Drawing.Printing;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Json;
-using TableLayout = PrintTableLayout.TableLayout;
 
 namespace IceCreamCalculator
 {

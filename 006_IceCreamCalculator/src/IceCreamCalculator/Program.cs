@@ -19,15 +19,14 @@ namespace IceCreamCalculator
             // see https://aka.ms/applicationconfiguration.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.SetHighDpiMode(HighDpiMode.DpiUnaware);
-            Application.SetDefaultFont(new System.Drawing.Font(new System.Drawing.FontFamily("Segoe UI"),
-                                        8.25F, System.Drawing.FontStyle.Regular,
-                                        System.Drawing.GraphicsUnit.Point));
             if (!CheckMutex())
                 // if another process is already running
                 return;
 
             iccForm = new ICCForm();
+            iccForm.Font = new System.Drawing.Font(new System.Drawing.FontFamily("Segoe UI"),
+                                        8.25F, System.Drawing.FontStyle.Regular,
+                                        System.Drawing.GraphicsUnit.Point);
             Application.Run(iccForm);
         }
 

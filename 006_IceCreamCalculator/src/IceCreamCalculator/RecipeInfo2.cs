@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Veldevik.Common.Python.Core;
 using Veldevik.Syntax;
 using System.IO.Compression;
 using static IceCreamCalculator.Form1;

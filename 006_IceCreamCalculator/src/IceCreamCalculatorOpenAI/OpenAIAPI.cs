@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using DocumentFormat.OpenXml.Wordprocessing;
 using IceCreamCalculator;
 using System.Net.Http.Headers;
-using System.Reflection.Metadata;
 namespace IceCreamCalculatorOpenAI
 {
 	public class IngredientEstimationRequest

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using DALVEREX.Common;
 using System.Xml.Serialization;
 
 namespace DALVEREX.DORROTRA

@@ -1,4 +1,3 @@
-using DALVEREX.Vidia9;
 using System;
 using System.Collections.Generic;
 

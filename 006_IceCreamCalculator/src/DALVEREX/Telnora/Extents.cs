@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BAA;
 using A;
 using DALVEREX.Telnora;
 using System.IO;
