@@ -1,0 +1,6 @@
+namespace IceCreamCalculator
+{
+  public static class AppPaths
+  {
+  }
+}

@@ -1,0 +1,8 @@
+namespace IceCreamCalculator
+{
+  public class IniFile : IDisposable
+  {
+    public IniFile(string file) { }
+    public void Dispose() { }
+  }
+}
