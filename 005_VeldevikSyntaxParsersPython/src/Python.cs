@@ -534,6 +534,10 @@ namespace Veldevik.Syntax.Parsers.Python
         /// Custom identifier literal.
         /// </summary>
         CustomIdentifier_Literal,
+
+        // Names the parser uses for the tokens above.
+        Identifier_Qualified = CustomIdentifier_Literal,
+        SingleLineComment_Literal = Comment_Literal,
     }
 
     /// <summary>
@@ -1000,5 +1004,77 @@ namespace Veldevik.Syntax.Parsers.Python
         /// MemberAccessExpression.
         /// </summary>
         MemberAccessExpression,
+
+        // Other names for the kinds above, as the parser, the semantic model and the code explorer use them.
+        Root = Unit, CompilationUnit = Unit,
+        ImportStatement = UsingList, Import = UsingList,
+        ImportKeyValue = Using, ImportExpressions = Using,
+        ImportAliasKeyValue = UsingAlias, DottedName = UsingAlias,
+        NamespaceDeclaration = Namespace,
+        ClassDeclaration = Class, ClassDef = Class, ClassStatement = Class,
+        StructDeclaration = Struct, StructBody = Struct,
+        InterfaceDeclaration = Interface, InterfaceBody = Interface,
+        LocalVariableExpression = LocalVariable, VariableName = LocalVariable,
+        MethodDeclaration = Method, Function = Method, FunctionStatement = Method,
+        ParameterDeclaration = Parameter, MemberName = Parameter,
+        Parameters = ParameterList, MemberNameList = ParameterList,
+        LambdaFunction = LambdaExpression,
+        TypedParameter = LambdaParameter,
+        LambdaParameters = LambdaParameterList,
+        ArgList = ArgumentList,
+        LocalVariableDeclaration = VariableInitializer,
+        QualifiedIdentifier = Identifier,
+        InheritanceSpecifierList = TypeList, BaseClassList = TypeList, ClassBases = TypeList,
+        TupleDeclaration = TupleMembersList, TupleExpression = TupleMembersList, TupleFreeVariables = TupleMembersList,
+        ValueName = TupleMember,
+        InheritanceSpecifier = BaseType,
+        X_Assignment = AssignmentStatement, VariableDeclaratorStatement = AssignmentStatement,
+        BranchStatement = IfStatement,
+        Statement = TryStatement,
+        ForInitializer = ForInitializerStatement, ForTargetList = ForInitializerStatement,
+        ExceptStatement = CatchStatement,
+        MethodBody = BlockStatement, Suite = BlockStatement, ScopeStatement = BlockStatement,
+        WithItem = WithStatementMember,
+        GlobalVariableList = ExpressionList, VariableDeclaratorList = ExpressionList,
+        OrExpression = ConditionalOrExpression, LogicalOrExpression = ConditionalOrExpression,
+        BitwiseOrExpression = InclusiveOrExpression,
+        BitwiseXorExpression = ExclusiveOrExpression,
+        LogicalAndExpression = AndExpression,
+        LogicalNotExpression = NotExpression,
+        NotEquivalentExpression = EqualityExpression,
+        RelationalOpExpression = RelationalExpression,
+        IsExpression = AsIsExpression,
+        UnaryOpExpression = PrefixedUnaryExpression,
+        Literal = PrimaryExpression,
+        Attribute = AttributeRefExpression,
+        ElementAccess = SubscriptionExpression,
+        IndexedExpression = SlicingExpression,
+        Call = InvocationExpression,
+        ParensExpression = ParenthesizedExpression,
+        ListExpression = ListDisplayExpression,
+        SetExpression = SetDisplayExpression,
+        DynamicTypeDeclaration = YieldExpression,
+
+        // Literal types: the parser keeps a literal's lexer token as its "Type Specifier".
+        Int = (int)PythonLexerToken.Integer_Literal,
+        Float = (int)PythonLexerToken.Float_Literal,
+        Double = (int)PythonLexerToken.Double_Literal,
+        Char = (int)PythonLexerToken.Character_Literal,
+        String = (int)PythonLexerToken.String_Literal,
+
+        // Kinds of their own (the parser emits only MapDisplayExpression and BitwiseAndExpression of these).
+        Block = 110,
+        Const,
+        BitwiseAndExpression,
+        MapDisplayExpression,
+        DictGeneratorExpression = MapDisplayExpression,
+        Boolean = 114,
+        ClassDefn,
+        ModuleAndMembers,
+        PowerExpression,
+        SuperReference,
+        ThisReference,
+        VariableList,
+        X_ElementAccess,
     }
 }

@@ -49,7 +49,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
             {
                 foreach (var variable in globalList.ChildList)
                 {
-                    if ((variable.Options & (int)SyntaxNodeOptions.Declared) != 0)
+                    if ((variable.Options & SyntaxNodeOptions.Declared) != 0)
                     {
                         var symbol = new PythonLocalVariableSymbol(variable.Name, moduleSymbol);
                         if (symbol != null)
@@ -137,10 +137,10 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
                 IPythonSymbol symbol = null;
                 if (member.NodeType == (int)PythonNodeType.ValueName)
                 {
-                    if (member.HasChildren && (member.Options & (int)SyntaxNodeOptions.Assigned) != 0)
+                    if (member.HasChildren && (member.Options & SyntaxNodeOptions.Assigned) != 0)
                     {
                         var nameNode = member.ChildList[0];
-                        if ((nameNode.Options & (int)SyntaxNodeOptions.Declared) != 0)
+                        if ((nameNode.Options & SyntaxNodeOptions.Declared) != 0)
                         {
                             symbol = new PythonLocalVariableSymbol(nameNode.Name, blockSymbol);
                             symbol.Location = nameNode.Position;
@@ -161,7 +161,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
             foreach (var variable in node.ChildList)
             {
                 IPythonSymbol symbol = null;
-                if (variable.NodeType == (int)PythonNodeType.Name)
+                if (variable.NodeType == (int)PythonNodeType.LocalVariableExpression)
                     symbol = new PythonLocalVariableSymbol(variable.Name, blockSymbol);
                 if (symbol != null)
                 {

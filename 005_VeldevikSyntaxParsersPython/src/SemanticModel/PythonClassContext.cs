@@ -178,7 +178,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
                 IPythonSymbol symbol = null;
                 switch (variable.NodeType)
                 {
-                    case (int)PythonNodeType.Name:
+                    case (int)PythonNodeType.LocalVariableExpression:
                         symbol = new PythonLocalVariableSymbol(variable.Name, blockSymbol);
                         symbol.Description = GetDescription(variable);
                         break;
@@ -203,7 +203,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
             IPythonSymbol symbol = null;
             switch (node.NodeType)
             {
-                case (int)PythonNodeType.Name:
+                case (int)PythonNodeType.LocalVariableExpression:
                     symbol = new PythonLocalVariableSymbol(node.Name, blockSymbol);
                     symbol.Description = GetDescription(node);
                     break;
@@ -233,10 +233,10 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
                 IPythonSymbol symbol = null;
                 if (member.NodeType == (int)PythonNodeType.ValueName)
                 {
-                    if (member.HasChildren && (member.Options & (int)SyntaxNodeOptions.Assigned) != 0)
+                    if (member.HasChildren && (member.Options & SyntaxNodeOptions.Assigned) != 0)
                     {
                         var nameNode = member.ChildList[0];
-                        if ((nameNode.Options & (int)SyntaxNodeOptions.Declared) != 0)
+                        if ((nameNode.Options & SyntaxNodeOptions.Declared) != 0)
                         {
                             symbol = new PythonLocalVariableSymbol(nameNode.Name, blockSymbol);
                             symbol.Location = nameNode.Position;
@@ -260,7 +260,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
             {
                 switch (variable.NodeType)
                 {
-                    case (int)PythonNodeType.Name:
+                    case (int)PythonNodeType.LocalVariableExpression:
                         LoadLocalVariable(variable);
                         break;
                     case (int)PythonNodeType.GlobalVariableList:

@@ -593,7 +593,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
         /// <param name="node">The node.</param>
         protected virtual bool IsValidReference(ISyntaxNode node)
         {
-            if ((node.Options & 32) == 0)
+            if ((node.Options & SyntaxNodeOptions.IsReference) == 0)
             {
                 return false;
             }

@@ -112,7 +112,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
             if (candidates.Count == 1)
                 return latestCandidate;
 
-            if ((reference.Options & (int)SyntaxNodeOptions.Assigned) != 0)
+            if ((reference.Options & SyntaxNodeOptions.Assigned) != 0)
             {
                 for (int i = candidates.Count - 1; i >= 0; i--)
                 {

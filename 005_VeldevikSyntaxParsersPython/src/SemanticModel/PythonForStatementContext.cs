@@ -25,7 +25,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
 
             foreach (ISyntaxNode child in node.ChildList)
             {
-                if (child.NodeType == (int)PythonNodeType.ExpressionList)
+                if (child.NodeType == (int)PythonNodeType.ForTargetList)
                     LoadLocalVariables(child);
             }
         }

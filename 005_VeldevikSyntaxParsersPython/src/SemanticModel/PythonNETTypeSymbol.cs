@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Veldevik.Syntax.Parsers.Python;
+using Veldevik.Common.Python;
 #nullable disable warnings
 #nullable disable annotations
 

@@ -692,7 +692,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
                 for (var i = 0; i < exprListNode.ChildCount; i++)
                 {
                     var node1 = exprListNode.ChildList[i];
-                    if (node1.NodeType == (int)PythonNodeType.Name)
+                    if (node1.NodeType == (int)PythonNodeType.LocalVariableExpression)
                     {
                         var symbol = GetSymbol(node1) as IPythonLocalVariableSymbol;
                         if (symbol != null)
@@ -1403,7 +1403,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
                 case (int)PythonNodeType.ClassDef:
                 case (int)PythonNodeType.ClassDefn:
                 case (int)PythonNodeType.Identifier:
-                case (int)PythonNodeType.Name:
+                case (int)PythonNodeType.LocalVariableExpression:
                 case (int)PythonNodeType.Function:
                 case (int)PythonNodeType.Parameter:
                     return true;

@@ -121,7 +121,7 @@ namespace IceCreamCalculator
                 return ICCChart.LoadFromFile(filename);
             else
             {
-                Form1.ChartName = "Ice Cream";
+                ICCForm.ChartName = "Ice Cream";
                 return ICCChart.GetChartIceCream();
             }
         }

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace IceCreamCalculator
 {
-    public partial class Form1 : Form
+    public partial class ICCForm : Form
     {
         private void Form1_Load(object sender, EventArgs e)
         {

@@ -10,7 +10,7 @@ using static IceCreamCalculator.ICEAPI;
 
 namespace IceCreamCalculator
 {
-    public partial class Form1 : Form
+    public partial class ICCForm : Form
     {/// <summary>
      /// Загрузка базы ингредиентов
      /// </summary>

@@ -14,7 +14,7 @@ using System.Windows.Forms;
 namespace IceCreamCalculator
 {
 
-    public partial class Form1 : Form
+    public partial class ICCForm : Form
     {
         [DllImport("user32.dll", EntryPoint = "SendMessage")]
         private static extern int SendMessage(IntPtr hWnd, int msg, bool wParam, int lParam);
@@ -174,7 +174,7 @@ namespace IceCreamCalculator
         {
             var chart_data = ch.ChartData();
             ehm.Clear();
-            ehm.ChartName = Translator.GetString(Form1.ChartName);
+            ehm.ChartName = Translator.GetString(ICCForm.ChartName);
             var graphs = egm.SelectedItem as ICCChart;
             if (graphs == null)
                 return;
@@ -262,7 +262,7 @@ namespace IceCreamCalculator
 
         double cvtemp(double tempF)
         {
-            if (Form1.Celsius == false)
+            if (ICCForm.Celsius == false)
                 return tempF * 1.8 + 32;
             else
                 return tempF;
@@ -623,13 +623,13 @@ namespace IceCreamCalculator
             Ingredient2 ii = eaz.ingredients[row];
             var oldweight = ii.Weight;
             Ingredient2 ingr;
-            if (!Form1.DB.ContainsKey(ii.guid))
+            if (!ICCForm.DB.ContainsKey(ii.guid))
             {
                 ingr = new Ingredient2(ii);
             }
             else
             {
-                ingr = Form1.DB[ii.guid];
+                ingr = ICCForm.DB[ii.guid];
                 ingr.AmountMin.Val = ii.AmountMin.Val;
                 ingr.AmountMax.Val = ii.AmountMax.Val;
             }
@@ -640,15 +640,15 @@ namespace IceCreamCalculator
                 eaz.ingredients[row].Weight = oldweight;
                 if ((ii.guid != orig_ingr.guid) && (orig_ingr.guid != Translator.GetString(LTF.Empty)))
                 {
-                    for (var i = 0; i < Form1.database.Count; i++)
+                    for (var i = 0; i < ICCForm.database.Count; i++)
                     {
-                        if (Form1.database[i] == ingr)
+                        if (ICCForm.database[i] == ingr)
                         {
-                            Form1.database[i] = orig_ingr;
+                            ICCForm.database[i] = orig_ingr;
                             break;
                         }
                     }
-                    Form1.DB[orig_ingr.guid] = orig_ingr;
+                    ICCForm.DB[orig_ingr.guid] = orig_ingr;
                 }
                 H();
 			}

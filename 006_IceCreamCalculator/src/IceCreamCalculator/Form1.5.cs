@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace IceCreamCalculator
 {
-    public partial class Form1
+    public partial class ICCForm
     {
         void AddRecentID(int id)
         {

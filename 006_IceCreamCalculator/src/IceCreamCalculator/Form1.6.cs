@@ -20,7 +20,7 @@ using Veldevik.Syntax.Parsers.Advanced.Python;
 /// <summary>
 /// Main form of the application.
 /// </summary>
-public partial class Form1 : Form
+public partial class ICCForm : Form
 {
     void PictureBoxBindedControl_CellBeginEdit(object s, DataGridViewCellCancelEventArgs e)
     {

@@ -9,7 +9,7 @@ using System.Threading;
 namespace IceCreamCalculator
 {
 
-    public partial class Form1 : Form
+    public partial class ICCForm : Form
     {
         [DllImport("user32.dll", EntryPoint = "SendMessage")]
         private static extern int SendMessage(IntPtr hWnd, int msg, bool wParam, int lParam);

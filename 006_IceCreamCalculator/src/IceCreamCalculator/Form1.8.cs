@@ -13,7 +13,7 @@ namespace IceCreamCalculator
 	/// <summary>
 	/// Main form for the application.
 	/// </summary>
-	public partial class Form1 : Form
+	public partial class ICCForm : Form
 	{
 		private void AddIngredientsButton_Click(object sender, EventArgs e)
 		{

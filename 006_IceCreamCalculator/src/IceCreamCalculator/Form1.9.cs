@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;
 
 namespace IceCreamCalculator
 {
-    public partial class Form1 : Form
+    public partial class ICCForm : Form
     {
         [DllImport("user32.dll", EntryPoint = "SendMessage")]
         private static extern int A(IntPtr hWnd, int msg, bool wParam, int lParam);

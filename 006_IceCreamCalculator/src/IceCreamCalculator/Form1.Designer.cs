@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace IceCreamCalculator
 {
-	public partial class Form1 : Form
+	public partial class ICCForm : Form
 	{
 		[DllImport("user32.dll", EntryPoint = "SendMessage")]
 		private static extern int SendMessage(IntPtr hWnd, int wMsg, bool wParam, int lParam);

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace IceCreamCalculator
 {
-	public partial class Form1 : Form
+	public partial class ICCForm : Form
 	{
 		[DllImport("user32.dll")]
 		private static extern int SendMessage(IntPtr hWnd, int wMsg, bool wParam, int lParam);
@@ -57,157 +57,157 @@ namespace IceCreamCalculator
 		string _clipU2 = Resources.sEmpty;
 		double _CurPrice = -1;
 
-		private IContainer components;
-		private Label label1;
-		private NumericUpDown numericUpDown1;
-		private Label label2;
-		private DataGridView dGRecipes;
-		private TextBox textBox1;
-		private Label label3;
-		private Label label4;
-		private Button button1;
-		private Button button2;
-		private Button button3;
-		private Button button4;
-		private Button button5;
-		private Button button6;
-		private Button button7;
-		private Button button8;
-		private Button button9;
-		private ToolTip toolTip1;
-		private Button button10;
-		private Button button11;
-		private Button button12;
-		private Button button13;
-		private Button button14;
-		private DataGridViewTextBoxColumn column1;
-		private DataGridViewTextBoxColumn column2;
-		private DataGridViewTextBoxColumn column3;
-		private DataGridViewTextBoxColumn column4;
-		private DataGridViewTextBoxColumn column5;
-		private DataGridViewTextBoxColumn column6;
-		private DataGridViewTextBoxColumn column7;
-		private DataGridViewTextBoxColumn column8;
-		private DataGridViewTextBoxColumn column9;
-		private DataGridViewTextBoxColumn column10;
-		private DataGridViewTextBoxColumn column11;
-		private DataGridViewTextBoxColumn column12;
-		private DataGridViewTextBoxColumn column13;
-		private DataGridViewTextBoxColumn column14;
-		private DataGridViewTextBoxColumn column15;
-		private DataGridViewTextBoxColumn column16;
-		private DataGridViewTextBoxColumn column17;
-		private Button button15;
-		private PrintPreviewDialog printPreviewDialog1;
-		private DraggableTabControl tabControlEditRecipes;
-		private TabPage tabPage1;
-		private TabPage tabPage2;
-		private ImageList imageList1;
-		private Button button16;
-		private Button button17;
-		private Panel panel4;
-		private Button button18;
-		private Panel panel3;
-		private CustomControl customControl1;
-		private DataGridView dGComponents;
-		private Button cmnuRestoreChangedRecipes;
-		private Button button19;
-		private Panel panel1;
-		private Panel panel6;
-		private Panel panel2;
-		private Panel panel5;
-		private Panel panel7;
-		private Button button20;
-		private Button button21;
-		private CheckBox checkBox1;
-		private Button button22;
-		private Button button23;
-		private Button button24;
-		private PrintDialog printDialog1;
-		private Button button25;
-		private Button button26;
-		private Button BLayoutEditor;
-		private Panel panel8;
-		private Button button27;
-		private Button button28;
-		private Button cActiveButton;
-		private Button button29;
-		private Button button30;
-		private Button button31;
-		private Panel panel9;
-		private Panel panel10;
-		private Button button32;
-		private Button button33;
-		private Button button34;
-		private Button button35;
-		private Button button36;
-		private Button button37;
-		private Button button38;
-		private Panel panel11;
-		private Button button39;
-		private Button button40;
-		private Panel panel12;
-		private Button button41;
-		private Timer timer1;
-		private Button button42;
-		private Panel panel13;
-		private TextBox textBox2;
-		private TrackBar trackBarZoom;
-		private Label label5;
-		private Button button43;
-		private Button button44;
-		private Button button45;
-		private TextBox textBox3;
-		private Label label6;
-		private Label label7;
-		private Button button46;
-		private Label label8;
-		private ComboBoxListEx comboBoxListEx1;
-		private Panel panel14;
-		private Panel panel15;
-		private Button button47;
-		private Button button48;
-		private Button button49;
-		private Button button50;
-		private Button button51;
-		private Button button52;
-		private Button button53;
-		private Button button54;
-		private Button button55;
-		private Button button56;
-		private Button button57;
-		private Label label9;
-		private Panel panel16;
-		private Button button58;
-		private DataGridViewTextBoxColumn column18;
-		private DataGridViewTextBoxColumn column19;
-		private Button button59;
-		private RangeControl rangeControl1;
-		private TrackBar trackBar1;
-		private Label label10;
-		private Label label11;
-		private Label label12;
-		private Button button60;
-		private WindowsFormsApp7.ChartControl chartControl1;
-		private Button button61;
-		private Button button62;
-		private Label label13;
-		private SplitContainer PanelRecipeEdit;
-		private Button button63;
-		private Panel panel17;
-		private RichTextBox PanelChartHeader;
-		private Button button64;
-		private Button button65;
-		private Button button66;
-		private Button button67;
-		private Button button68;
-		private Label label14;
-		private Label label15;
-		private Button button69;
-		private System.Windows.Forms.DataVisualization.Charting.Chart chart1;
-		private Button button70;
+		private IContainer ecl;
+		private Label ecm;
+		private NumericUpDown ecn;
+		private Label eco;
+		private DataGridView ecp;
+		private TextBox ecq;
+		private Label ecr;
+		private Label ecs;
+		private Button ect;
+		private Button ecu;
+		private Button ecv;
+		private Button ecw;
+		private Button ecx;
+		private Button ecy;
+		private Button ecz;
+		private Button eda;
+		private Button edb;
+		private ToolTip edc;
+		private Button edd;
+		private Button ede;
+		private Button edf;
+		private Button edg;
+		private Button edh;
+		private DataGridViewTextBoxColumn edi;
+		private DataGridViewTextBoxColumn edj;
+		private DataGridViewTextBoxColumn edk;
+		private DataGridViewTextBoxColumn edl;
+		private DataGridViewTextBoxColumn edm;
+		private DataGridViewTextBoxColumn edn;
+		private DataGridViewTextBoxColumn edo;
+		private DataGridViewTextBoxColumn edp;
+		private DataGridViewTextBoxColumn edq;
+		private DataGridViewTextBoxColumn edr;
+		private DataGridViewTextBoxColumn eds;
+		private DataGridViewTextBoxColumn edt;
+		private DataGridViewTextBoxColumn edu;
+		private DataGridViewTextBoxColumn edv;
+		private DataGridViewTextBoxColumn edw;
+		private DataGridViewTextBoxColumn edx;
+		private DataGridViewTextBoxColumn edy;
+		private Button edz;
+		private PrintPreviewDialog eea;
+		private DraggableTabControl eeb;
+		private TabPage eec;
+		private TabPage eed;
+		private ImageList eee;
+		private Button eef;
+		private Button eeg;
+		private Panel eeh;
+		private Button eei;
+		private Panel eej;
+		private A.Y eek;
+		private DataGridView eel;
+		private Button eem;
+		private Button een;
+		private Panel eeo;
+		private Panel eep;
+		private Panel eeq;
+		private Panel eer;
+		private Panel ees;
+		private Button eet;
+		private Button eeu;
+		private CheckBox eev;
+		private Button eew;
+		private Button eex;
+		private Button eey;
+		private PrintDialog eez;
+		private Button efa;
+		private Button efb;
+		private Button efc;
+		private Panel efd;
+		private Button efe;
+		private Button eff;
+		private Button efg;
+		private Button efh;
+		private Button efi;
+		private Button efj;
+		private Panel efk;
+		private Panel efl;
+		private Button efm;
+		private Button efn;
+		private Button efo;
+		private Button efp;
+		private Button efq;
+		private Button efr;
+		private Button efs;
+		private Panel eft;
+		private Button efu;
+		private Button efv;
+		private Panel efw;
+		private Button efx;
+		private Timer efy;
+		private Button efz;
+		private Panel ega;
+		private TextBox egb;
+		private TrackBar egc;
+		private Label egd;
+		private Button ege;
+		private Button egf;
+		private Button egg;
+		private TextBox egh;
+		private Label egi;
+		private Label egj;
+		private Button egk;
+		private Label egl;
+		private ComboBoxListEx egm;
+		private Panel egn;
+		private Panel ego;
+		private Button egp;
+		private Button egq;
+		private Button egr;
+		private Button egs;
+		private Button egt;
+		private Button egu;
+		private Button egv;
+		private Button egw;
+		private Button egx;
+		private Button egy;
+		private Button egz;
+		private Label eha;
+		private Panel ehb;
+		private Button ehc;
+		private DataGridViewTextBoxColumn ehd;
+		private DataGridViewTextBoxColumn ehe;
+		private Button ehf;
+		private RangeControl ehg;
+		private TrackBar ehh;
+		private Label ehi;
+		private Label ehj;
+		private Label ehk;
+		private Button ehl;
+		private WindowsFormsApp7.ChartControl ehm;
+		private Button ehn;
+		private Button eho;
+		private Label ehp;
+		private SplitContainer ehq;
+		private Button ehr;
+		private Panel ehs;
+		private RichTextBox eht;
+		private Button ehu;
+		private Button ehv;
+		private Button ehw;
+		private Button ehx;
+		private Button ehy;
+		private Label ehz;
+		private Label eia;
+		private Button eib;
+		private System.Windows.Forms.DataVisualization.Charting.Chart eic;
+		private Button eid;
 
-		public Form1()
+		public ICCForm()
 		{
 			InitializeComponent();
 			using (IniFile ini = new IniFile(ICEAPI.SettingsFileName()))
@@ -222,13 +222,13 @@ namespace IceCreamCalculator
 					DataSameAsExe = true;
 			}
 
-			PanelChartHeader.GotFocus += new EventHandler(PanelChartHeader_GotFocus);		
-			dGComponents.GotFocus += new EventHandler(dGComponents_GotFocus);
-			PanelRecipeEdit.GotFocus += new EventHandler(PanelRecipe_GotFocus);
+			eht.GotFocus += new EventHandler(PanelChartHeader_GotFocus);		
+			eel.GotFocus += new EventHandler(dGComponents_GotFocus);
+			ehq.GotFocus += new EventHandler(PanelRecipe_GotFocus);
 			
 			Translator.detectLanguageAndTranslate();
 			Translator.TranslateControl(this);
-			cmnuRestoreChangedRecipes.Text = cmnuRestoreChangedRecipes.Text + Resources.s3Dots;
+			eem.Text = eem.Text + Resources.s3Dots;
 			MainForm = this;
 			InitDoubleSettings();
 			AppPaths.GetAppDataDir();
@@ -288,15 +288,15 @@ namespace IceCreamCalculator
 			SetEvents();
 
 			
-			var prop = dGRecipes.GetType().GetProperty("DoubleBuffered",
+			var prop = ecp.GetType().GetProperty("DoubleBuffered",
 		BindingFlags.Instance | BindingFlags.NonPublic);
-			prop.SetValue(dGRecipes, true, null);
+			prop.SetValue(ecp, true, null);
 
-			prop.SetValue(dGComponents, true, null);
-			prop.SetValue(panel3, true, null);
-			prop.SetValue(tabControlEditRecipes, true, null);
-			prop.SetValue(trackBarZoom, true, null);
-			prop.SetValue(PanelRecipeEdit, true, null);
+			prop.SetValue(eel, true, null);
+			prop.SetValue(eej, true, null);
+			prop.SetValue(eeb, true, null);
+			prop.SetValue(egc, true, null);
+			prop.SetValue(ehq, true, null);
 			
 			
 
@@ -366,8 +366,8 @@ namespace IceCreamCalculator
 			button.MouseDown += new MouseEventHandler(button1_MouseDown);
 			button.Dock = DockStyle.Right;
 			
-			panel4.Controls.Add(button);
-			cActiveButton.SendToBack();
+			eeh.Controls.Add(button);
+			efg.SendToBack();
 		}
 
 		void button1_MouseDown(object sender, MouseEventArgs e)
@@ -388,7 +388,7 @@ namespace IceCreamCalculator
 		void OneMenuItem_Click(object sender, EventArgs e)
 		{
 			if (FButton!=null)
-			panel4.Controls.Remove(FButton);
+			eeh.Controls.Remove(FButton);
 		}
 
 		void LinkButtonClick(object sender, EventArgs e)
@@ -401,7 +401,7 @@ namespace IceCreamCalculator
 
 		private void SetButtonsSize()
 		{
-			foreach (Control ctrl in panel4.Controls)
+			foreach (Control ctrl in eeh.Controls)
 			{
 				if (ctrl is Button)
 				{
@@ -411,9 +411,9 @@ namespace IceCreamCalculator
 				}
 			}
 
-			foreach (Control ctrl in panel3.Controls)
+			foreach (Control ctrl in eej.Controls)
 			{
-				if (ctrl is Button && ctrl!=BLayoutEditor)
+				if (ctrl is Button && ctrl!=efc)
 				{
 					Button button = ctrl as Button;
 					if (button.Dock == DockStyle.Left)
@@ -440,7 +440,7 @@ namespace IceCreamCalculator
 			else if (keyData == (Keys.Control | Keys.P))
 				BToSellArea();
 			else if (keyData == (Keys.Control | Keys.W))
-				this.BCompensation(tabControlEditRecipes.SelectedTab);
+				this.BCompensation(eeb.SelectedTab);
 			else if (keyData == (Keys.Control | Keys.A))
 				TSGenerateRecipe();
 			return base.ProcessCmdKey(ref msg, keyData);
@@ -500,7 +500,7 @@ namespace IceCreamCalculator
 		private void AddDefaultPanels()
 		{
 			PanelName = Resources.sEmpty;
-			panel6.Controls.Clear();
+			eep.Controls.Clear();
 			panels.Clear();
 			_dataPanelChilds.Clear();
 			DataPanel data1 = new DataPanel(Resources.sServingTempName, LTF.ServingTemp, 0);

@@ -66,7 +66,7 @@ namespace IceCreamCalculator
 
             _FillForm();
 
-            alternativeCurveCheckBox.Checked = !Form1.FreezeCurveStandard;
+            alternativeCurveCheckBox.Checked = !ICCForm.FreezeCurveStandard;
             showFreezingCurveCheckBox.Checked = ICCForm.ShowFreezingCurve;
         }
 
@@ -429,7 +429,7 @@ namespace IceCreamCalculator
 
         void alternativeCurveCheckBox_CheckedChanged( object sender, EventArgs e )
         {
-            Form1.FreezeCurveStandard = !alternativeCurveCheckBox.Checked;
+            ICCForm.FreezeCurveStandard = !alternativeCurveCheckBox.Checked;
 
             _FillForm();
         }

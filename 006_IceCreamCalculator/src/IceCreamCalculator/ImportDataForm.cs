@@ -24,7 +24,7 @@ namespace IceCreamCalculator
 			// Form translation
 			Translator.TranslateControl(this);
 
-			this.label1.Text = LTF.ImportingFrom + " " + Form1.DataFolder;
+			this.label1.Text = LTF.ImportingFrom + " " + ICCForm.DataFolder;
 		}
 
 		#endregion
@@ -74,7 +74,7 @@ namespace IceCreamCalculator
 					allIngredients.AddRange(ICEAPI.LoadDB(db));
 				}
 
-				Form1.LoadCostStandard();
+				ICCForm.LoadCostStandard();
 
 				foreach (Ingredient2 ai in allIngredients)
 				{
@@ -82,11 +82,11 @@ namespace IceCreamCalculator
 					{
 						ai.guid = Guid.NewGuid().ToString();
 					}
-					Form1.DB[ai.guid] = ai;
-					if (Form1.CostStandard.ContainsKey(ai.guid))
-						ai.CostPerKg.Val = Form1.CostStandard[ai.guid];
-					if (Form1.DensityStandard.ContainsKey(ai.guid))
-						ai.GramPermL = Form1.DensityStandard[ai.guid];
+					ICCForm.DB[ai.guid] = ai;
+					if (ICCForm.CostStandard.ContainsKey(ai.guid))
+						ai.CostPerKg.Val = ICCForm.CostStandard[ai.guid];
+					if (ICCForm.DensityStandard.ContainsKey(ai.guid))
+						ai.GramPermL = ICCForm.DensityStandard[ai.guid];
 
 					ai.NameUntranslated = ai.Name;
 

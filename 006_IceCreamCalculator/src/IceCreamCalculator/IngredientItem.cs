@@ -243,7 +243,7 @@ namespace IceCreamCalculator
         /// <param name="val"></param>
         /// <param name="afterPoint"></param>
         /// <returns></returns>
-        internal string MC(double wpercent, double val, int afterPoint)  
+        internal string Amount(double wpercent, double val, int afterPoint)  
         {
             return (val * wpercent * Weight / FinalWeight).ToString("F" + afterPoint.ToString(), System.Globalization.CultureInfo.InvariantCulture);
         }
@@ -255,7 +255,7 @@ namespace IceCreamCalculator
         /// </summary>
         /// <param name="wpercent"></param>
         /// <param name="val"></param>
-        internal double MC(double wpercent, double val)  
+        internal double Amount(double wpercent, double val)  
         {
             return val * wpercent * Weight / FinalWeight;
         }
@@ -289,7 +289,7 @@ namespace IceCreamCalculator
         /// <param name="afterPoint"></param>
         /// <param name="eslash">e/,</param>
         /// <returns></returns>
-        internal string MC(double wpercent, double per, double val, int afterPoint, bool eslash = false)
+        internal string Amount(double wpercent, double per, double val, int afterPoint, bool eslash = false)
         {
             if (per < 0)
                 return String.Empty;
@@ -307,7 +307,7 @@ namespace IceCreamCalculator
         /// <param name="per"></param>
         /// <param name="val"></param>
         /// <returns></returns>
-        internal double MC(double wpercent, double per, double val)
+        internal double Amount(double wpercent, double per, double val)
         {
             if (per < 0)
                 return 0;
@@ -325,7 +325,7 @@ namespace IceCreamCalculator
         /// <param name="afterPoint"></param>
         /// <param name="eslash">mg/,</param>
         /// <returns></returns>
-        internal string mg(double wpercent, double per, double val, int afterPoint, bool eslash = false)
+        internal string AmountMg(double wpercent, double per, double val, int afterPoint, bool eslash = false)
         {
             if (per < 0)
                 return String.Empty;
@@ -343,7 +343,7 @@ namespace IceCreamCalculator
         /// <param name="per"></param>
         /// <param name="val"></param>
         /// <returns></returns>
-        internal double mg(double wpercent, double per, double val)
+        internal double AmountMg(double wpercent, double per, double val)
         {
             if (per < 0)
                 return 0;
@@ -361,7 +361,7 @@ namespace IceCreamCalculator
         /// <param name="afterPoint"></param>
         /// <param name="eslash">mg/,</param>
         /// <returns></returns>
-        internal string mmg(double wpercent, double per, double val, int afterPoint, bool eslash = false)
+        internal string AmountMcg(double wpercent, double per, double val, int afterPoint, bool eslash = false)
         {
             if (per < 0)
                 return String.Empty;
@@ -379,14 +379,14 @@ namespace IceCreamCalculator
         /// <param name="per"></param>
         /// <param name="val"></param>
         /// <returns></returns>
-        internal double mmg(double wpercent, double per, double val)
+        internal double AmountMcg(double wpercent, double per, double val)
         {
             if (per < 0)
                 return 0;
             return 100000000 * val * wpercent * Weight / FinalWeight / per;
         }
 
-        internal void FromHex(string hex)
+        internal void A(string hex)
         {
             Val = ICEAPI.GetWeight(hex) * 0.01 / GramToUnit;
         }

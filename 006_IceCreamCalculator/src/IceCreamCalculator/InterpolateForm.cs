@@ -118,7 +118,7 @@ namespace IceCreamCalculator
 		{
 			Dictionary<string, double> ingrDict = info.ChartData();
 
-			chart.Titles[0].Text = Translator.GetString(Form1.ChartName);
+			chart.Titles[0].Text = Translator.GetString(ICCForm.ChartName);
 			chart.Series["Data"].Points.Clear();
 
 			foreach (var item in DesignChartForm.GetChart().Data)

@@ -3404,5 +3404,443 @@ namespace IceCreamCalculator
         {
             return Translator.GetString(str);
         }
+        public static string E
+        {
+            get
+            {
+                return "";
+            }
+        }
+        public static string LineSeparator
+        {
+            get
+            {
+                return "\r\n";
+            }
+        }
+        public static string WeightIngrSeparator
+        {
+            get
+            {
+                return " ";
+            }
+        }
+        public static string FreezingCurve
+        {
+            get
+            {
+                return "Series1";
+            }
+        }
+        public static string HardnessCurve
+        {
+            get
+            {
+                return "Series2";
+            }
+        }
+        public static string P1
+        {
+            get
+            {
+                return "Series3";
+            }
+        }
+        public static string P2
+        {
+            get
+            {
+                return "Series4";
+            }
+        }
+        public static string P3
+        {
+            get
+            {
+                return "Series5";
+            }
+        }
+        public static string P4
+        {
+            get
+            {
+                return "Series6";
+            }
+        }
+        public static string NewInput
+        {
+            get
+            {
+                return T("New input");
+            }
+        }
+        public static string NewAction
+        {
+            get
+            {
+                return T("New action");
+            }
+        }
+        public static string toLbl
+        {
+            get
+            {
+                return T(" to ");
+            }
+        }
+        public static string minLbl
+        {
+            get
+            {
+                return T("Min. ");
+            }
+        }
+        public static string maxLbl
+        {
+            get
+            {
+                return T("Max. ");
+            }
+        }
+        public static string cMilk
+        {
+            get
+            {
+                return "Milk";
+            }
+        }
+        public static string Sum
+        {
+            get
+            {
+                return T("Sum");
+            }
+        }
+        public static string Balance
+        {
+            get
+            {
+                return T("Balance");
+            }
+        }
+        public static string Recipe_ID
+        {
+            get
+            {
+                return T("Recipe ID");
+            }
+        }
+        public static string CreatedDate
+        {
+            get
+            {
+                return T("Created");
+            }
+        }
+        public static string ChangedDate
+        {
+            get
+            {
+                return T("Changed");
+            }
+        }
+        public static string ClickToSeeDescription
+        {
+            get
+            {
+                return T("Click to see the description");
+            }
+        }
+        public static string Untitled
+        {
+            get
+            {
+                return T("Untitled");
+            }
+        }
+        public static string UntitledIngredient
+        {
+            get
+            {
+                return T("Untitled ingredient ");
+            }
+        }
+        public static string ClickToEditAmountMinMaxParameters
+        {
+            get
+            {
+                return T("Click to edit the amount, min and max parameters");
+            }
+        }
+        public static string PACvalue1
+        {
+            get
+            {
+                return T("PAC value");
+            }
+        }
+        public static string PortionSizeCannotBeZero
+        {
+            get
+            {
+                return T("The portion size can not be zero");
+            }
+        }
+        public static string DoubleBuffered
+        {
+            get
+            {
+                return "DoubleBuffered";
+            }
+        }
+        public static string CantFindIngredientInYourDatabase
+        {
+            get
+            {
+                return T("Can't find the ingredient in your database: ");
+            }
+        }
+        public static string PleaseChooseAnIngredientReplacementFromIngredientDatabase
+        {
+            get
+            {
+                return T("\r\nPlease choose a replacement from the ingredient database");
+            }
+        }
+        public static string E_186
+        {
+            get
+            {
+                return T(" can not be written");
+            }
+        }
+        public static string ProductName
+        {
+            get
+            {
+                return T("Product name");
+            }
+        }
+        public static string Vendor
+        {
+            get
+            {
+                return T("Vendor");
+            }
+        }
+        public static string Location
+        {
+            get
+            {
+                return T("Location");
+            }
+        }
+        public static string UPC
+        {
+            get
+            {
+                return T("UPC");
+            }
+        }
+        public static string UID
+        {
+            get
+            {
+                return T("UID");
+            }
+        }
+        public static string Quantity
+        {
+            get
+            {
+                return T("Quantity");
+            }
+        }
+        public static string MinimumLevel
+        {
+            get
+            {
+                return T("Minimum level");
+            }
+        }
+        public static string ListOfInventoryProducts
+        {
+            get
+            {
+                return T("List of inventory products");
+            }
+        }
+        public static string E_188
+        {
+            get
+            {
+                return T("No prices were changed");
+            }
+        }
+        public static string PricesWereChangedQ
+        {
+            get
+            {
+                return T("Prices were changed. Update the ingredient costs?\r\n");
+            }
+        }
+        public static string PricesWereChanged
+        {
+            get
+            {
+                return T(" prices were changed");
+            }
+        }
+        public static string CurrentRecipe
+        {
+            get
+            {
+                return T("Current recipe");
+            }
+        }
+        public static string Scoopability
+        {
+            get
+            {
+                return T("Scoopability");
+            }
+        }
+        public static string ChargeFree
+        {
+            get
+            {
+                return T("Charge free");
+            }
+        }
+        public static string PACcharge
+        {
+            get
+            {
+                return T("PAC charge");
+            }
+        }
+        public static string PACwater
+        {
+            get
+            {
+                return T("PAC water");
+            }
+        }
+        public static string PODcharge
+        {
+            get
+            {
+                return T("POD charge");
+            }
+        }
+        public static string PODwater
+        {
+            get
+            {
+                return T("POD water");
+            }
+        }
+        public static string HardnessCharge
+        {
+            get
+            {
+                return T("Hardness charge");
+            }
+        }
+        public static string HardnessWater
+        {
+            get
+            {
+                return T("Hardness water");
+            }
+        }
+        public static string OverrunCharge
+        {
+            get
+            {
+                return T("Overrun charge");
+            }
+        }
+        public static string AddRescaleIngredient
+        {
+            get
+            {
+                return T("Add rescale ingredient");
+            }
+        }
+        public static string RescaleRecipe
+        {
+            get
+            {
+                return T("Rescale recipe");
+            }
+        }
+        public static string Batch
+        {
+            get
+            {
+                return T("Batch");
+            }
+        }
+        public static string GramsPerLiter
+        {
+            get
+            {
+                return T("Grams per liter");
+            }
+        }
+        public static string clickToEd
+        {
+            get
+            {
+                return T("Click to edit");
+            }
+        }
+        public static string none
+        {
+            get
+            {
+                return T("none");
+            }
+        }
+        public static string ChkAmountPrc
+        {
+            get
+            {
+                return T("Check %");
+            }
+        }
+        public static string scalebase
+        {
+            get
+            {
+                return T("Scale base");
+            }
+        }
+        public static string Available
+        {
+            get
+            {
+                return T("Available:");
+            }
+        }
+        public static string SimpleCSVFileName
+        {
+            get
+            {
+                return "Default";
+            }
+        }
+        public static string Simple2CSVFileName
+        {
+            get
+            {
+                return "Simple";
+            }
+        }
+        public static string CSVFileMask()
+        {
+            return "*.csv";
+        }
     }
 }

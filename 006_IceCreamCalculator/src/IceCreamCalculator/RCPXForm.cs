@@ -266,7 +266,7 @@ namespace IceCreamCalculator
             }
             foreach (var x in OpenRecipes)
             {
-                Form1.MainForm.OpenRecipe(x);
+                ICCForm.MainForm.OpenRecipe(x);
             }
         }
 
@@ -442,13 +442,13 @@ namespace IceCreamCalculator
                     if (ing.ingredients.Count == 1)
                     {
                         Ingredient2 i = ing.ingredients[0];
-                        if (Form1.DB.ContainsKey(i.guid))
+                        if (ICCForm.DB.ContainsKey(i.guid))
                         {
                             if (EditIngredientForm.Apply(i, false))
                             {
-                                if (Form1.DB.ContainsKey(i.guid))
+                                if (ICCForm.DB.ContainsKey(i.guid))
                                 {
-                                    Form1.DB[i.guid].Name = i.Name;
+                                    ICCForm.DB[i.guid].Name = i.Name;
                                 }
                                 ing.Name = i.Name;
 
@@ -574,7 +574,7 @@ namespace IceCreamCalculator
             }
             foreach (var x in OpenRecipes)
             {
-                Form1.MainForm.OpenRecipe(x);
+                ICCForm.MainForm.OpenRecipe(x);
             }
         }
     }

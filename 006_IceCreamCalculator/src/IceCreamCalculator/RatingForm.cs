@@ -51,7 +51,7 @@ namespace IceCreamCalculator
             int index = int.Parse((sender as Button).Tag as string);
             Graphics g = e.Graphics;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            PointF[] rs = Form1.Calculate5StarPoints(new PointF(11.5f, 11.5f), 9.0f, 4.0f);
+            PointF[] rs = ICCForm.Calculate5StarPoints(new PointF(11.5f, 11.5f), 9.0f, 4.0f);
             if (index < overall) g.FillPolygon(yellow, rs);
             g.DrawPolygon(new Pen(Color.Black, 1), rs);
         }
@@ -70,7 +70,7 @@ namespace IceCreamCalculator
             int index = int.Parse((sender as Button).Tag as string);
             Graphics g = e.Graphics;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            PointF[] rs = Form1.Calculate5StarPoints(new PointF(11.5f, 11.5f), 9.0f, 4.0f);
+            PointF[] rs = ICCForm.Calculate5StarPoints(new PointF(11.5f, 11.5f), 9.0f, 4.0f);
             if (index < texture) g.FillPolygon(yellow, rs);
             g.DrawPolygon(new Pen(Color.Black, 1), rs);
         }
@@ -89,7 +89,7 @@ namespace IceCreamCalculator
             int index = int.Parse((sender as Button).Tag as string);
             Graphics g = e.Graphics;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            PointF[] rs = Form1.Calculate5StarPoints(new PointF(11.5f, 11.5f), 9.0f, 4.0f);
+            PointF[] rs = ICCForm.Calculate5StarPoints(new PointF(11.5f, 11.5f), 9.0f, 4.0f);
             if (index < body) g.FillPolygon(yellow, rs);
             g.DrawPolygon(new Pen(Color.Black, 1), rs);
         }
@@ -108,7 +108,7 @@ namespace IceCreamCalculator
             int index = int.Parse((sender as Button).Tag as string);
             Graphics g = e.Graphics;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            PointF[] rs = Form1.Calculate5StarPoints(new PointF(11.5f, 11.5f), 9.0f, 4.0f);
+            PointF[] rs = ICCForm.Calculate5StarPoints(new PointF(11.5f, 11.5f), 9.0f, 4.0f);
             if (index < taste) g.FillPolygon(yellow, rs);
             g.DrawPolygon(new Pen(Color.Black, 1), rs);
         }
@@ -127,7 +127,7 @@ namespace IceCreamCalculator
             int index = int.Parse((sender as Button).Tag as string);
             Graphics g = e.Graphics;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            PointF[] rs = Form1.Calculate5StarPoints(new PointF(11.5f, 11.5f), 9.0f, 4.0f);
+            PointF[] rs = ICCForm.Calculate5StarPoints(new PointF(11.5f, 11.5f), 9.0f, 4.0f);
             if (index < color) g.FillPolygon(yellow, rs);
             g.DrawPolygon(new Pen(Color.Black, 1), rs);
         }

@@ -24,17 +24,17 @@ public class RecipeData
         string name,
         string display,
         double val,
-        string info,
-        bool istemp = false,
-        Formula? f = null)
+        string info = "",
+        bool useInEval = false,
+        Formula? formula = null)
     {
         Name = name;
         Value1 = display;
         V = val;
         Value2 = string.Empty;
         Info = info;
-        this.istemp = istemp;
-        formula = f;
+        this.istemp = useInEval;
+        this.formula = formula;
     }
 
     public RecipeData(string name, string v1, string i = "", string v2 = "", string cost = "")

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using Veldevik.Syntax;
 using System.IO.Compression;
-using static IceCreamCalculator.Form1;
+using static IceCreamCalculator.ICCForm;
 using System.Security.Policy;
 using System.Data.SqlTypes;
 using System.Diagnostics.Metrics;
@@ -178,7 +178,7 @@ namespace IceCreamCalculator
    get
    {
     if (Recipe == null)
-     return VolumeMix * (1 + Form1.GlobalOverrun/100.0);
+     return VolumeMix * (1 + ICCForm.GlobalOverrun/100.0);
     return VolumeMix * (1 + Recipe.GetOverrun/100.0);
    }
   }
@@ -204,7 +204,7 @@ namespace IceCreamCalculator
 
 
    if (ChartName == ICEAPI.GetString(296))
-    d.Add(new RecipeData(ICEAPI.GetString(1504), Form1.ChartName, 0, ICEAPI.GetString(296)));
+    d.Add(new RecipeData(ICEAPI.GetString(1504), ICCForm.ChartName, 0, ICEAPI.GetString(296)));
    else
     d.Add(new RecipeData(ICEAPI.GetString(1504), ChartName, 0, ICEAPI.GetString(296)));
    d.Add(new RecipeData(ICEAPI.GetString(256), I.MilkFat.PWStr + ICEAPI.GetString(32), I.MilkFat.PW, ICEAPI.GetString(296)));
@@ -267,8 +267,8 @@ namespace IceCreamCalculator
    d.Add(new RecipeData(ICEAPI.GetString(1075), (I.CostPerKg.WVal).ToString("f2", CultureInfo.InvariantCulture), I.CostPerKg.WVal, ICEAPI.GetString(2112)));
    d.Add(new RecipeData(ICEAPI.GetString(1658), (I.Weight - I.FinalWeight).ToString("f2", CultureInfo.InvariantCulture) + ICEAPI.GetString(1436), (I.Weight - I.FinalWeight), ICEAPI.GetString(2104)));
    d.Add(new RecipeData(ICEAPI.GetString(853), (Evaporation * 100).ToString("f3", CultureInfo.InvariantCulture) + ICEAPI.GetString(32), Evaporation * 100, ICEAPI.GetString(296)));
-   d.Add(new RecipeData(ICEAPI.GetString(1236), (VolumeMix * Form1.VolumeUnits[Form1.VolumeIdx].Value).ToString("f2", System.Globalization.CultureInfo.InvariantCulture) + " " + Form1.VolumeUnits[Form1.VolumeIdx].Key, VolumeMix * Form1.VolumeUnits[Form1.VolumeIdx].Value, ICEAPI.GetString(2113)));
-   d.Add(new RecipeData(ICEAPI.GetString(1623), (VolumeIceCream * Form1.VolumeUnits[Form1.VolumeIdx].Value).ToString("f2", System.Globalization.CultureInfo.InvariantCulture) + " " + Form1.VolumeUnits[Form1.VolumeIdx].Key, VolumeIceCream * Form1.VolumeUnits[Form1.VolumeIdx].Value, ICEAPI.GetString(2095)));
+   d.Add(new RecipeData(ICEAPI.GetString(1236), (VolumeMix * ICCForm.VolumeUnits[ICCForm.VolumeIdx].Value).ToString("f2", System.Globalization.CultureInfo.InvariantCulture) + " " + ICCForm.VolumeUnits[ICCForm.VolumeIdx].Key, VolumeMix * ICCForm.VolumeUnits[ICCForm.VolumeIdx].Value, ICEAPI.GetString(2113)));
+   d.Add(new RecipeData(ICEAPI.GetString(1623), (VolumeIceCream * ICCForm.VolumeUnits[ICCForm.VolumeIdx].Value).ToString("f2", System.Globalization.CultureInfo.InvariantCulture) + " " + ICCForm.VolumeUnits[ICCForm.VolumeIdx].Key, VolumeIceCream * ICCForm.VolumeUnits[ICCForm.VolumeIdx].Value, ICEAPI.GetString(2095)));
    d.Add(new RecipeData(ICEAPI.GetString(2086), (I.FinalWeight/(1000*VolumeIceCream)).ToString("f2", CultureInfo.InvariantCulture) + ICEAPI.GetString(1323), I.FinalWeight / (1000 * VolumeIceCream), ICEAPI.GetString(2094)));
    d.Add(new RecipeData(ICEAPI.GetString(2087), (I.FinalWater/I.FinalWeight*100).ToString("f2", CultureInfo.InvariantCulture) + ICEAPI.GetString(32), I.FinalWater / I.FinalWeight * 100, ICEAPI.GetString(296)));
 
@@ -277,8 +277,8 @@ namespace IceCreamCalculator
    d.Add(new RecipeData(ICEAPI.GetString(1387), this.PACn.ToString("f3", System.Globalization.CultureInfo.InvariantCulture), PACn, ICEAPI.GetString(2115)));
    d.Add(new RecipeData(ICEAPI.GetString(1696), this.PACtot.ToString("f3", System.Globalization.CultureInfo.InvariantCulture), PACtot, ICEAPI.GetString(2203)));
    d.Add(new RecipeData(ICEAPI.GetString(1697), this.PACtotn.ToString("f3", System.Globalization.CultureInfo.InvariantCulture), PACtotn, ICEAPI.GetString(296)));
-   d.Add(new RecipeData(ICEAPI.GetString(2114), Form1.ServingTempIceCream.ToString("f0", CultureInfo.InvariantCulture) + ICEAPI.GetString(32), Form1.ServingTempIceCream, ICEAPI.GetString(2116)));
-   d.Add(new RecipeData(ICEAPI.GetString(2204), Form1.ServingTempGelato.ToString("f0", CultureInfo.InvariantCulture) + ICEAPI.GetString(32), Form1.ServingTempGelato, ICEAPI.GetString(2117)));
+   d.Add(new RecipeData(ICEAPI.GetString(2114), ICCForm.ServingTempIceCream.ToString("f0", CultureInfo.InvariantCulture) + ICEAPI.GetString(32), ICCForm.ServingTempIceCream, ICEAPI.GetString(2116)));
+   d.Add(new RecipeData(ICEAPI.GetString(2204), ICCForm.ServingTempGelato.ToString("f0", CultureInfo.InvariantCulture) + ICEAPI.GetString(32), ICCForm.ServingTempGelato, ICEAPI.GetString(2117)));
    if (Recipe != null)
     d.Add(new RecipeData(ICEAPI.GetString(2088), Recipe.GetOverrun.ToString("f0", CultureInfo.InvariantCulture) + ICEAPI.GetString(32), Recipe.GetOverrun, ICEAPI.GetString(296)));
    else
@@ -325,12 +325,12 @@ namespace IceCreamCalculator
    d.AddRange(ItemData(I.Potassium,     I.TotalSolids,   ICEAPI.GetString(296)));
    d.AddRange(ItemData(I.Calcium,       I.TotalSolids,   ICEAPI.GetString(296)));
    d.AddRange(ItemData(I.Alcohol,       I.TotalSolids,   ICEAPI.GetString(296)));
-   d.AddRange(NamedItemData(I.User1,         I.TotalSolids,   Form1.User1));
-   d.AddRange(NamedItemData(I.User2,         I.TotalSolids,   Form1.User2));
-   d.AddRange(NamedItemData(I.User3,         I.TotalSolids,   Form1.User3));
-   d.AddRange(NamedItemData(I.User4,         I.TotalSolids,   Form1.User4));
-   d.AddRange(NamedItemData(I.User5,         I.TotalSolids,   Form1.User5));
-   d.AddRange(NamedItemData(I.User6,         I.TotalSolids,   Form1.User6));
+   d.AddRange(NamedItemData(I.User1,         I.TotalSolids,   ICCForm.User1));
+   d.AddRange(NamedItemData(I.User2,         I.TotalSolids,   ICCForm.User2));
+   d.AddRange(NamedItemData(I.User3,         I.TotalSolids,   ICCForm.User3));
+   d.AddRange(NamedItemData(I.User4,         I.TotalSolids,   ICCForm.User4));
+   d.AddRange(NamedItemData(I.User5,         I.TotalSolids,   ICCForm.User5));
+   d.AddRange(NamedItemData(I.User6,         I.TotalSolids,   ICCForm.User6));
 
    double voltipless = 0;
    if (VolumeMix > 0)
@@ -383,7 +383,7 @@ namespace IceCreamCalculator
    d.Add(new RecipeData(ICEAPI.GetString(2184), infusc.I.GramPermL.ToString("f2", CultureInfo.InvariantCulture) + ICEAPI.GetString(746), infusc.I.GramPermL, ICEAPI.GetString(2186)));
    d.Add(new RecipeData(ICEAPI.GetString(2205), costmix.ToString("f2", CultureInfo.InvariantCulture), costmix, ICEAPI.GetString(2201)));
    d.Add(new RecipeData(ICEAPI.GetString(2069), volAdded.ToString("f2", CultureInfo.InvariantCulture) + ICEAPI.GetString(2189), volAdded, ICEAPI.GetString(2187)));
-   d.Add(new RecipeData(ICEAPI.GetString(2190), (volMix * Form1.VolumeUnits[Form1.VolumeIdx].Value).ToString("f2", System.Globalization.CultureInfo.InvariantCulture) + " " + Form1.VolumeUnits[Form1.VolumeIdx].Key, volMix * Form1.VolumeUnits[Form1.VolumeIdx].Value, ICEAPI.GetString(2188)));
+   d.Add(new RecipeData(ICEAPI.GetString(2190), (volMix * ICCForm.VolumeUnits[ICCForm.VolumeIdx].Value).ToString("f2", System.Globalization.CultureInfo.InvariantCulture) + " " + ICCForm.VolumeUnits[ICCForm.VolumeIdx].Key, volMix * ICCForm.VolumeUnits[ICCForm.VolumeIdx].Value, ICEAPI.GetString(2188)));
    d.Add(new RecipeData(ICEAPI.GetString(2191), (wMix / (1000 * volMix)).ToString("f2", CultureInfo.InvariantCulture) + ICEAPI.GetString(1323), wMix / (1000 * volMix), ICEAPI.GetString(2196)));
    d.Add(new RecipeData(ICEAPI.GetString(2192), costMixLitres.ToString("f2", CultureInfo.InvariantCulture), costMixLitres, ICEAPI.GetString(2193)));
 
@@ -406,7 +406,7 @@ namespace IceCreamCalculator
     Var[dd.Name] = dd.V;
    }
 
-   foreach (Formula f in Form1.Formulas)
+   foreach (Formula f in ICCForm.Formulas)
    {
     f.Eval(Var, out string info, out string err);
     string hint = f.info;
@@ -420,10 +420,10 @@ namespace IceCreamCalculator
     return a.Name.CompareTo(b.Name);
    });
 
-   if ( Form1.EnableScripts & runscript )
+   if ( ICCForm.EnableScripts & runscript )
     {
     RunScripts rs = new RunScripts(d);
-    d = rs.EvalLUA(Form1.LUAScript);
+    d = rs.EvalLUA(ICCForm.LUAScript);
    }
 
    return d;
@@ -457,7 +457,7 @@ namespace IceCreamCalculator
   Dictionary<string, double> EmptyCategoryTotals()
   {
    Dictionary<string, double> ret = new Dictionary<string, double>();
-   foreach (Ingredient2 i in Form1.database)
+   foreach (Ingredient2 i in ICCForm.database)
    {
     ret[i.Category] = 0;
    }

@@ -16,7 +16,7 @@ public class RecipeItem
     public string Calc = "";
     public string Comment = "";
 
-    internal void Save()
+    internal void Add()
     {
         var SQL = ICEAPI.ConnectionString();
         var con = new System.Data.SQLite.SQLiteConnection("Data Source=" + SQL);

@@ -12,7 +12,7 @@ public class RegisterRecipe : System.Windows.Forms.Form
         dv.Name = txtName.Text;
         dv.Info = txtInfo.Text;
         dv.IsPrivate = cbPrivate.Checked;
-        dv.Author = Form1.UserName;
+        dv.Author = ICCForm.UserName;
         dv.Date = DateTime.Now;
         return dv;
     }
@@ -64,7 +64,7 @@ public class RegisterRecipe : System.Windows.Forms.Form
             DialogResult = DialogResult.None;
             return;
         }
-        if (Form1.UserName.Trim()=="")
+        if (ICCForm.UserName.Trim()=="")
         {
             MessageBox.Show(LTF.PleaseEnterAuthorName);
             DialogResult = DialogResult.None;

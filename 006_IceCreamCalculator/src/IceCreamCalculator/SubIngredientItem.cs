@@ -106,8 +106,8 @@ namespace IceCreamCalculator
                 myConnection.Open();
                 SQLiteCommand myCommand = myConnection.CreateCommand();
                 
-                myCommand.CommandText = @"INSERT INTO ProdCompos(ParentProductID, ProductID, Direction, Amount) 
-                                                VALUES(@ParentProductID, @ProductID, @Direction, @Amount);";
+                myCommand.CommandText = @"INSERT INTO ProdCompos(ParentProductID, Name, Direction, Highlight, Amount) 
+                                                VALUES(@ParentProductID, @Name, @Direction, @Highlight, @Amount);";
                 myCommand.Parameters.Add(new SQLiteParameter(SaleConsts.DB_COL_NAME, Name));
                 myCommand.Parameters.Add(new SQLiteParameter(SaleConsts.DB_COL_PARENTID, this.IngredientID));
                 myCommand.Parameters.Add(new SQLiteParameter(SaleConsts.DB_COL_DIRECTION, this.Category));

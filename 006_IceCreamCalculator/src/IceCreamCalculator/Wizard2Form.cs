@@ -1164,7 +1164,7 @@ namespace IceCreamCalculator
                         }
                         if (this.instructionsCheckBox.Checked)
                         {
-                            this.OptimizerRecipe.Rtf = Form1.TextToRtf(addInText + this.GetInstructions(selectedItem.Name), 12f);
+                            this.OptimizerRecipe.Rtf = ICCForm.TextToRtf(addInText + this.GetInstructions(selectedItem.Name), 12f);
                         }
                         this.result = this.OptimizerRecipe;
                         if (!this.loadChartsCheckBox.Checked)

@@ -33,7 +33,7 @@ namespace DALVEREX.Telnora
             }
         }
 
-        public static double Distance(List<Poly2d> moving, List<Poly2d> stationary, double angle, double maxdist, DrawArcDelegate drawarc)
+        public static double Distance(List<Poly2d> moving, List<Poly2d> stationary, double angle, double maxdist, DrawArcDelegate drawarc = null)
         {
             draw = drawarc;
             Extents2d extentsm = new Extents2d();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using A;
 using DALVEREX.Telnora;
 using System.IO;
 
@@ -343,8 +342,8 @@ namespace DALVEREX.Telnora
 		{
 			sw.WriteLine(CommandList.COLOR+colorindex.ToString());
 			sw.WriteLine(CommandList.POLY);
-			sw.WriteLine(q.A(BottomLeft));
-			sw.WriteLine(q.A(TopRight));
+			sw.WriteLine(InvariantFormat.Format(BottomLeft));
+			sw.WriteLine(InvariantFormat.Format(TopRight));
 		}
 		public bool Valid
 		{
@@ -352,7 +351,7 @@ namespace DALVEREX.Telnora
 		}
 		public override string ToString()
 		{
-			return q.A(left)+","+q.A(bottom)+" "+q.A(right)+","+q.A(top);
+			return InvariantFormat.Format(left)+","+InvariantFormat.Format(bottom)+" "+InvariantFormat.Format(right)+","+InvariantFormat.Format(top);
 		}	
 		public double Distance(Point2d pt,bool insidezero)
 		{
@@ -651,7 +650,7 @@ namespace DALVEREX.Telnora
 		{
   			if (!valid)
    				return "0,0,0";
-   			return q.A(left)+" "+q.A(right);
+   			return InvariantFormat.Format(left)+" "+InvariantFormat.Format(right);
   		}
 		public bool Overlaps(Extents3d ext)
 		{

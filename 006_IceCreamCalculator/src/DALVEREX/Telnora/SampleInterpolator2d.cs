@@ -283,6 +283,10 @@ namespace DALVEREX.Telnora
                 items.Remove(element);
             }
         }
+        public void RemoveAll(Predicate<T> match)
+        {
+            foreach (T item in ToList()) if (match(item)) items.Remove(item);
+        }
         public IEnumerator<T> GetEnumerator()
         {
             return items.Keys.GetEnumerator();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Strings = baa.bgt;
 
 namespace DALVEREX.Telnora
 {
@@ -28,7 +27,7 @@ namespace DALVEREX.Telnora
 
 		public override string ToString()
 		{
-			return string.Format(Strings.Bj(), reverseDictionary.Keys.Count, typeof (K).Name, typeof (V).Name);
+			return string.Format(baa.bgt.Bj(), reverseDictionary.Keys.Count, typeof (K).Name, typeof (V).Name);
 		}
 
 		public int Count
@@ -55,7 +54,7 @@ namespace DALVEREX.Telnora
 		public K FindKey(V value)
 		{
 			if (!reverseDictionary.ContainsKey(value))
-				throw new System.Exception(Strings.BK());
+				throw new System.Exception(baa.bgt.BK());
 
 			return reverseDictionary[value];
 		}
@@ -63,9 +62,9 @@ namespace DALVEREX.Telnora
 		private void Add(K k, V v)
 		{
 			if (forwardDictionary.ContainsKey(k)) 
-				throw new System.Exception(Strings.Bk());
+				throw new System.Exception(baa.bgt.Bk());
 			if (forwardDictionary.ContainsValue(v))
-				throw new System.Exception(Strings.BL());
+				throw new System.Exception(baa.bgt.BL());
 			forwardDictionary[k] = v;
 			reverseDictionary[v] = k;
 		}

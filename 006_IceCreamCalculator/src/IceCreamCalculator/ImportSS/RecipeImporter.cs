@@ -26,7 +26,7 @@ namespace IceCreamCalculator.ImportSS
                 Recipe x = new Recipe()
                 {
                     Name = imported.Name,
-                    Rtf = Form1.TextToRtf(imported.Instructions, 12f)
+                    Rtf = ICCForm.TextToRtf(imported.Instructions, 12f)
                 };
 
                 foreach (var ing in imported.Ingredients)

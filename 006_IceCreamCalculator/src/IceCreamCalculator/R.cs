@@ -1,0 +1,10 @@
+namespace IceCreamCalculator;
+
+// Chart file names of Form1.9 (DataFolder + separator + name + ".chart", as LTF.CSVFileMask() finds them) and texts of Form1.9, RegisterRecipe.
+internal static class R
+{
+    public static string DataFolder() => baa.bgt.Ng();
+    public static string CSVFileMask() => ".chart";
+    public static string Water => LTF.Water;
+    public const string BetrugsGemeinschaftOnline = "https://icecream.example/software/icecream/registerrecipe.html";
+}

@@ -1,0 +1,97 @@
+namespace IceCreamCalculator;
+
+// Texts of DailyValueForm, ICCForm.4, ListRCPXForm, ListIngredientsForm and RatingForm.
+// Daily values: the four presets (standard label, male, female, pregnant) as the buttons fill them in.
+internal static class Strings
+{
+    public const string Empty = "";
+    public const string E = "";
+    public const string Help = "";
+    public const string Mixed = "Mixed";
+    public const string Select = "Select the replacing ingredient";
+    public const string ReplacingText = "Replace ";
+    public const string with = " with ";
+    public const string replaceAll = " in all listed recipes?";
+    public const string recipesUpdated = " recipes updated";
+    public const string helpReplaceIngredientsHtm = "https://icecream.example/software/icecream/replaceingredients.html";
+    public const string AboutMenu_Rating2 = "https://icecream.example/software/icecream/rating.html";
+
+    public static string NotApplicable() => "N/A";
+    public static string DailyValueFormat() => "0.##";
+    public static string StandardTotalFat() => "78";
+    public static string StandardSaturatedFatAndVitaminD() => "20";
+    public static string StandardCholesterolAndCarbs() => "300";
+    public static string StandardSodium() => "2300";
+    public static string StandardCarbs() => "275";
+    public static string StandardFiber() => "28";
+    public static string StandardAddedSugarsAndProtein() => "50";
+    public static string StandardCalcium() => "1300";
+    public static string StandardIron() => "18";
+    public static string StandardPotassium() => "4700";
+    public static string MaleTotalFat() => "95";
+    public static string MaleTotalSugars() => "120";
+    public static string FemaleTotalFat() => "70";
+    public static string FemaleSalt() => "6";
+    public static string FemaleCarbs() => "230";
+    public static string FemaleFiber() => "25";
+    public static string FemaleVitaminD() => "15";
+    public static string FemaleCalcium() => "1000";
+    public static string FemaleIron() => "14.8";
+    public static string FemalePotassium() => "2600";
+    public static string PregnantTotalFat() => "85";
+    public static string PregnantFiber() => "30";
+    public static string PregnantTotalSugars() => "100";
+    public static string PregnantPotassium() => "2900";
+
+    public static string FormResourceName() => "$this";
+    public static string DailyValueFormName() => "DailyValueForm";
+    public static string PnlFocusName() => "pnlFocus";
+    public static string BtnStandardName() => "btnStandard";
+    public static string BtnMaleName() => "btnMale";
+    public static string BtnFemaleName() => "btnFemale";
+    public static string BtnPregnantName() => "btnPregnant";
+    public static string BtnApplyName() => "btnApply";
+    public static string BtnCancelName() => "btnCancel";
+    public static string LblTotalFatName() => "lblTotalFat";
+    public static string EdtTotalFatDVName() => "edtTotalFatDV";
+    public static string LblTotalFatUnitName() => "lblTotalFatUnit";
+    public static string LblSaturatedFatName() => "lblSaturatedFat";
+    public static string EdtSaturatedFatDVName() => "edtSaturatedFatDV";
+    public static string LblSaturatedFatUnitName() => "lblSaturatedFatUnit";
+    public static string LblCholesterolName() => "lblCholesterol";
+    public static string EdtCholesterolDVName() => "edtCholesterolDV";
+    public static string LblCholesterolUnitName() => "lblCholesterolUnit";
+    public static string LblSodiumName() => "lblSodium";
+    public static string EdtSodiumDVName() => "edtSodiumDV";
+    public static string LblSodiumUnitName() => "lblSodiumUnit";
+    public static string LblSaltName() => "lblSalt";
+    public static string EdtSaltDVName() => "edtSaltDV";
+    public static string LblSaltUnitName() => "lblSaltUnit";
+    public static string LblCarbsName() => "lblCarbs";
+    public static string EdtCarbsDVName() => "edtCarbsDV";
+    public static string LblCarbsUnitName() => "lblCarbsUnit";
+    public static string LblFiberName() => "lblFiber";
+    public static string EdtFiberDVName() => "edtFiberDV";
+    public static string LblFiberUnitName() => "lblFiberUnit";
+    public static string LblTotalSugarsName() => "lblTotalSugars";
+    public static string EdtTotalSugarsDVName() => "edtTotalSugarsDV";
+    public static string LblTotalSugarsUnitName() => "lblTotalSugarsUnit";
+    public static string LblAddedSugarsName() => "lblAddedSugars";
+    public static string EdtAddedSugarsDVName() => "edtAddedSugarsDV";
+    public static string LblAddedSugarsUnitName() => "lblAddedSugarsUnit";
+    public static string LblProteinName() => "lblProtein";
+    public static string EdtProteinDVName() => "edtProteinDV";
+    public static string LblProteinUnitName() => "lblProteinUnit";
+    public static string LblVitaminDName() => "lblVitaminD";
+    public static string EdtVitaminDDVName() => "edtVitaminDDV";
+    public static string LblVitaminDUnitName() => "lblVitaminDUnit";
+    public static string LblCalciumName() => "lblCalcium";
+    public static string EdtCalciumDVName() => "edtCalciumDV";
+    public static string LblCalciumUnitName() => "lblCalciumUnit";
+    public static string LblIronName() => "lblIron";
+    public static string EdtIronDVName() => "edtIronDV";
+    public static string LblIronUnitName() => "lblIronUnit";
+    public static string LblPotassiumName() => "lblPotassium";
+    public static string EdtPotassiumDVName() => "edtPotassiumDV";
+    public static string LblPotassiumUnitName() => "lblPotassiumUnit";
+}
