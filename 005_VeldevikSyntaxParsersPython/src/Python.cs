@@ -1052,7 +1052,7 @@ namespace Veldevik.Syntax.Parsers.Python
         Call = InvocationExpression,
         ParensExpression = ParenthesizedExpression,
         ListExpression = ListDisplayExpression,
-        SetExpression = SetDisplayExpression,
+        SetExpression = DictDisplayExpression, // the parser's "{a, b}" (a set; "{a: b}" it calls MapDisplayExpression)
         DynamicTypeDeclaration = YieldExpression,
 
         // Literal types: the parser keeps a literal's lexer token as its "Type Specifier".

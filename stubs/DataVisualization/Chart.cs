@@ -137,7 +137,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public TextOrientation TextOrientation { get; set; }
     }
 
-    public class Chart : Control
+    public class Chart : Control, System.ComponentModel.ISupportInitialize
     {
         static readonly Color[] bright = { Color.Green, Color.Blue, Color.Purple, Color.Lime, Color.Fuchsia, Color.Teal, Color.Yellow, Color.Gray, Color.Aqua, Color.Navy, Color.Maroon, Color.Red, Color.Olive, Color.Silver, Color.Tomato };
         static readonly Color[] pastel = { Color.SkyBlue, Color.LimeGreen, Color.MediumOrchid, Color.LightCoral, Color.SteelBlue, Color.YellowGreen, Color.Turquoise, Color.HotPink, Color.Khaki, Color.Tan, Color.DarkSeaGreen, Color.CornflowerBlue, Color.Plum, Color.CadetBlue, Color.PeachPuff };
@@ -145,7 +145,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public Chart()
         {
-            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor, true);
             ChartAreas.name = a => a.Name; Series.name = s => s.Name; Legends.name = l => l.Name; Titles.name = t => t.Name;
         }
         public NamedCollection<ChartArea> ChartAreas { get; } = new NamedCollection<ChartArea>();
@@ -158,6 +158,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public Color BorderlineColor { get; set; }
         public ChartDashStyle BorderlineDashStyle { get; set; }
         public int BorderlineWidth { get; set; } = 1;
+        void System.ComponentModel.ISupportInitialize.BeginInit() { }
+        void System.ComponentModel.ISupportInitialize.EndInit() => Invalidate();
 
         public void SaveImage(string fileName, ChartImageFormat format)
         {
@@ -251,13 +253,18 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 a += sweep;
             }
             if (s.ChartType == SeriesChartType.Doughnut)
-                using (var b = new SolidBrush(BackColor)) g.FillEllipse(b, Rectangle.Inflate(c, -d / 4, -d / 4));
-            string label = s.Points.Select(p => p.Label).FirstOrDefault(l => l != "");
-            if (label != null)
-                using (var b = new SolidBrush(s.LabelForeColor))
+                using (var b = new SolidBrush(BackColor.A == 0 ? Parent?.BackColor ?? Color.White : BackColor)) g.FillEllipse(b, Rectangle.Inflate(c, -d / 4, -d / 4));
+            // each slice's label (else its x text) in the middle of its ring part
+            a = -90;
+            using (var b = new SolidBrush(s.LabelForeColor))
+                foreach (var p in s.Points)
                 {
-                    var sz = g.MeasureString(label, s.Font);
-                    g.DrawString(label, s.Font, b, c.Left + (d - sz.Width) / 2, c.Top + (d - sz.Height) / 2);
+                    float sweep = (float)(360 * Math.Abs(p.YValues[0]) / sum), r = d * (s.ChartType == SeriesChartType.Doughnut ? 0.375f : 0.3f);
+                    double m = (a + sweep / 2) * Math.PI / 180;
+                    string t = p.Label != "" ? p.Label : p.AxisLabel;
+                    var sz = g.MeasureString(t, s.Font);
+                    g.DrawString(t, s.Font, b, c.Left + d / 2f + r * (float)Math.Cos(m) - sz.Width / 2, c.Top + d / 2f + r * (float)Math.Sin(m) - sz.Height / 2);
+                    a += sweep;
                 }
         }
 

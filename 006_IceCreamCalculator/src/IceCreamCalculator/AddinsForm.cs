@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Linq;
 using System.Globalization;
+using DALVEREX.Telnora;
 
 namespace IceCreamCalculator
 {
@@ -12,6 +13,9 @@ namespace IceCreamCalculator
         [System.Runtime.InteropServices.DllImportAttribute("user32.dll", EntryPoint = "SendMessage")]
         private static extern int SendMessage(IntPtr hWnd, int wMsg, bool wParam, int lParam);
         private const int WM_SETREDRAW = 11;
+
+        // the empty text the form compares cells with
+        static class Ingredients { public static class Enabled { public static string ToStr() => ""; } }
 
         private readonly Recipe recipe;
         private bool fLoading = false;

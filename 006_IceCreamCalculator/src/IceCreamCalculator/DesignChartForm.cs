@@ -201,7 +201,7 @@ namespace IceCreamCalculator
                     this.chart.Items.Add(dataItem);
             }
             this.chart.BalanceOrder = this.balanceOrderCheckBox.Checked;
-            this.chart.a();
+            this.chart.Save();
         }
 
         private void ClearButton_Click(object sender, EventArgs e)

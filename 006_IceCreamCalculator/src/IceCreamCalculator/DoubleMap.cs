@@ -16,10 +16,10 @@ namespace IceCreamCalculator
       int n = Items.Count;
       if (n == 0) return 0;
       IList<double> k = Items.Keys, v = Items.Values;
-      if (x <= k[0]) return v[0];
+      if (n == 1 || x <= k[0]) return v[0];
       if (x >= k[n - 1]) return v[n - 1];
       int i = 1;
-      while (k[i] < x) i++;
+      while (i < n - 1 && k[i] < x) i++;
       return v[i - 1] + (v[i] - v[i - 1]) * (x - k[i - 1]) / (k[i] - k[i - 1]);
     }
     public DoubleMap Invert()

@@ -1128,7 +1128,7 @@ public class EditIngredientForm : Form
 
 	private void InitializeComponent()
 	{
-		components = new Container();
+		components = new System.ComponentModel.Container();
 		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(EditIngredientForm));
 		DataGridViewCellStyle dataGridViewCellStyle = new DataGridViewCellStyle();
 		DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();

@@ -57,7 +57,7 @@ namespace IceCreamCalculator
 
         private void EditRevisionsForm_Load(object sender, EventArgs e)
         {
-            List<Recipe2> revs = MainForm.Storage.LoadRecipes(recipeRevision.RevisionSQLITEID);
+            List<Recipe2> revs = Recipe2.GetRevisions(recipeRevision.RevisionSQLITEID);
             revs.Sort((x, y) => y.Revision.CompareTo(x.Revision));
 
             foreach (Recipe2 r in revs)

@@ -83,6 +83,7 @@ namespace IceCreamCalculator
             }
 
         }
+#if false // built from ICCForm.2.cs
         /// <summary>
         /// Обновление текста и картинки на закладке
         /// </summary>
@@ -148,6 +149,7 @@ namespace IceCreamCalculator
             }
         }
 
+#endif
         /// <summary>
         /// Обновить все данные по расчету
         /// </summary>
@@ -208,7 +210,7 @@ namespace IceCreamCalculator
 
             UpdateUndoButtons();
 
-            UpdateAutoCompleteTextBox();
+            // UpdateAutoCompleteTextBox(); exists nowhere
 
             UpdateUndoButtons();
 
@@ -249,6 +251,7 @@ namespace IceCreamCalculator
         /// </summary>
         void UpdateTagandFTagInfo()
         {
+#if false // no tag button in the window InitializeComponent builds
             if (recipe.Tag.Count == 0)
             {
                 bTag.UseVisualStyleBackColor = true;
@@ -258,6 +261,7 @@ namespace IceCreamCalculator
             {
                 bTag.BackColor = Color.FromArgb(192, 255, 192);
             }
+#endif
         }
         void UpdateDataGridViewMenu()
         {

@@ -16,8 +16,8 @@ namespace IceCreamCalculator
 
     public partial class ICCForm : Form
     {
-        [DllImport("user32.dll", EntryPoint = "SendMessage")]
-        private static extern int SendMessage(IntPtr hWnd, int msg, bool wParam, int lParam);
+        // [DllImport("user32.dll", EntryPoint = "SendMessage")]
+        // private static extern int SendMessage(IntPtr hWnd, int msg, bool wParam, int lParam);
 
     	void updateChart(RecipeInfo2 ch)
         {
@@ -214,7 +214,7 @@ namespace IceCreamCalculator
                 if (!chart_data.ContainsKey(cdata.DataName))
                     chart_data[cdata.DataName] = 0;
                 var val_str = cdata.GetDisplayName();
-                var ccItem = ehm.Add(Translator.ChartNameColumn, (float)Math.Round(chart_data[cdata.DataName] * cdata.Scale, 1), (float)(cdata.Min * cdata.Scale), (float)(cdata.Max * cdata.Scale), val_str, chart_data[cdata.DataName].ToString(Tools.LocaleChart, System.Globalization.CultureInfo.InvariantCulture), Color.FromArgb(255, 100, 100), cdata.UseMin || cdata.UseMax, cdata.UseMin, cdata.UseMax);
+                var ccItem = ehm.Add(Translator.ChartNameColumn, (float)Math.Round(chart_data[cdata.DataName] * cdata.Scale, 1), (float)(cdata.Min * cdata.Scale), (float)(cdata.Max * cdata.Scale), val_str, chart_data[cdata.DataName].ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture), Color.FromArgb(255, 100, 100), cdata.UseMin || cdata.UseMax, cdata.UseMin, cdata.UseMax);
                 int range = cdata.CheckRange(chart_data[cdata.DataName], 1);
                 if (cdata.Scale != 1)
 				{
@@ -241,7 +241,7 @@ namespace IceCreamCalculator
                     if (!chart_data.ContainsKey(cdata.DataName))
                         chart_data[cdata.DataName] = 0;
                     var val_str = cdata.GetDisplayName();
-                    var ccItem = ehm.Add(Translator.ChartBaseColumn, (float)Math.Round(chart_data[cdata.DataName] * cdata.Scale, 1), 0, 0, Translator.Base, chart_data[cdata.DataName].ToString(Tools.LocaleChart, System.Globalization.CultureInfo.InvariantCulture), Color.Orange, false, false, false);
+                    var ccItem = ehm.Add(Translator.ChartBaseColumn, (float)Math.Round(chart_data[cdata.DataName] * cdata.Scale, 1), 0, 0, Translator.Base, chart_data[cdata.DataName].ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture), Color.Orange, false, false, false);
                     if (cdata.Scale != 1)
                         ccItem.vallabel = chart_data[cdata.DataName].ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
                 }
@@ -332,7 +332,7 @@ namespace IceCreamCalculator
                 ecp.Rows[i].Cells["Col_Volume"].Value = LTF.none;
             else
             {
-                var val = (ingr.IVolume * VolumeUnits[VolumeIdx].Value).ToString(Tools.LocaleVol, System.Globalization.CultureInfo.InvariantCulture);
+                var val = (ingr.IVolume * VolumeUnits[VolumeIdx].Value).ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
                 ecp.Rows[i].Cells["Col_Volume"].Value = val;
             }
             double val0;
@@ -457,7 +457,7 @@ namespace IceCreamCalculator
             if (e.ColumnIndex == 1 && e.RowIndex == ecp.Rows.Count - 1)
                 return;
 
-            if (e.ColumnIndex == 1 || e.ColumnIndex == 2 || e.ColumnIndex == ecp.Columns["Col_AmountMin"].Index || e.ColumnIndex == ecp.Columns["Col_AmountMax"].Index)
+            if (e.ColumnIndex == 1 || e.ColumnIndex == 2 || e.ColumnIndex == ecp.Columns[ING_MINVAL].Index || e.ColumnIndex == ecp.Columns[ING_MAXVAL].Index)
             {
                 if (e.FormattedValue != null)
                 {

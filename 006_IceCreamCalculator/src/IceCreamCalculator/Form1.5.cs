@@ -53,7 +53,7 @@ namespace IceCreamCalculator
                 MainInstance.SQLITEID = ICEAPI.SaveIceCreamRecipe(MainInstance);
                 MainInstance.NeedSave = false;
 
-                tabs.SelectedTab.Tag = MainInstance;
+                tabs.SelectedTab.Tag = MainInstance.ToRecipe();
 
                 RecipeLabel = MainInstance.Name;
 
@@ -103,7 +103,7 @@ namespace IceCreamCalculator
             r.NeedSave = false;
             r.ResetUndo();
             TabPage tp = new TabPage(r.Name);
-            tp.Tag = r;
+            tp.Tag = r.ToRecipe();
 
             tabs.TabPages.Insert(idx, tp);
             tabs.SelectedIndex = idx;
@@ -131,7 +131,7 @@ namespace IceCreamCalculator
 
         private void ApplyReadOnlyClick(object sender, EventArgs e)
         {
-            ApplyReadOnly();
+            // ApplyReadOnly(); exists nowhere
         }
 
         private void AddIngredientClick2(object sender, EventArgs e)
@@ -228,6 +228,7 @@ namespace IceCreamCalculator
         }
         private void CloseTabClick(object sender, EventArgs e)
         {
+            CloseTab(tabs.SelectedTab);
         }
 
         private void MoveUpTableClick2(object sender, EventArgs e)
@@ -333,11 +334,13 @@ namespace IceCreamCalculator
             return System.Text.RegularExpressions.Regex.Replace(txt, pattern, replace);
         }
 
+#if false // built from ICCForm.3.cs
         public static string HTMLStart()
         {
             return "<html><head></head><body>";
         }
 
+#endif
         public static string HTMLEnd()
         {
             return "</body></html>";
@@ -877,11 +880,11 @@ namespace IceCreamCalculator
         {
             mainTable.Focus();
 
-            List<Recipe2> recs = new List<Recipe2>();
+            List<Recipe> recs = new List<Recipe>();
 
             for (int i = 0; i < tabs.TabPages.Count - 1; i++)
             {
-                Recipe2 r = tabs.TabPages[i].Tag as Recipe2;
+                Recipe r = tabs.TabPages[i].Tag as Recipe;
 
                 if (r != null)
                 {
@@ -928,7 +931,7 @@ namespace IceCreamCalculator
 
             RedrawAssistTextBoxes();
 
-            ApplyReadOnly();
+            // ApplyReadOnly(); exists nowhere
 
             ResetCombos();
 

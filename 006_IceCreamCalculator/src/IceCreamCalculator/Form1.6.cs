@@ -54,7 +54,7 @@ public partial class ICCForm : Form
         File.WriteAllText(ICEAPI.TranslationStatisticsFileName(), RTAGS.Get);
 
         StringBuilder sb = new();
-        foreach (var item in this.MostUsed)
+        foreach (var item in MostUsed)
         {
             if (item.Value > 0)
             {
@@ -67,7 +67,7 @@ public partial class ICCForm : Form
 
         SaveUsedIngredients();
 
-        this.SaveCostStandard();
+        SaveCostStandard();
 
         sb = new();
         foreach (string s in this.usedCategories)
@@ -87,7 +87,7 @@ public partial class ICCForm : Form
                 {
                     if (r.SQLITEID >= 0 || r.ingredients.Count > 0)
                     {
-                        DialogResult dr = MessageBox.Show(this.LTF.SaveChangesQ, r.Name, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+                        DialogResult dr = MessageBox.Show(LTF.SaveChangesQ, r.Name, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 
                         if (dr == DialogResult.Cancel)
                         {
@@ -114,6 +114,7 @@ public partial class ICCForm : Form
             Translator.SaveToFile(ICEAPI.TranslationFileName(), fullDatabase, false);
         }
 
+#if false // GenerateTranslation exists nowhere
         if (Debugger.IsAttached)
         {
             var stat = GenerateTranslation.Apply();
@@ -130,6 +131,7 @@ public partial class ICCForm : Form
                 SaveTranslator(fullDatabase);
             }
         }
+#endif
     }
 
     private void SaveMacros()
@@ -192,7 +194,7 @@ public partial class ICCForm : Form
     {
     }
 
-    void Form1_Load(object sender, EventArgs e)
+    void Form1_Shown(object sender, EventArgs e)
     {
         MessageForm.Apply(false);
 
@@ -202,11 +204,11 @@ public partial class ICCForm : Form
 
         this.LoadDatabase();
 
-        this.LoadMostUsedIngredients();
+        LoadMostUsedIngredients();
 
         EnumCategories();
 
-        if (this.UsePIN)
+        if (UsePIN)
         {
             if (!PINForm.Apply())
             {
@@ -216,13 +218,13 @@ public partial class ICCForm : Form
             }
         }
 
-        if (this.LoadLast)
+        if (LoadLast)
         {
             this.currentRecipe = null;
 
-            if (this.LoadLastID >= 0)
+            if (LoadLastID >= 0)
             {
-                this.currentRecipe = RecipeDBTable.Load(this.LoadLastID);
+                this.currentRecipe = RecipeDBTable.Load(LoadLastID);
 
                 if (this.currentRecipe != null)
                 {
@@ -235,9 +237,9 @@ public partial class ICCForm : Form
             {
                 this.currentRecipe = new Recipe2();
 
-                if (this.LoadLastFileName != Consts.Empty && File.Exists(this.LoadLastFileName))
+                if (LoadLastFileName != Consts.Empty && File.Exists(LoadLastFileName))
                 {
-                    this.currentRecipe = Recipe2.Load(this.LoadLastFileName, true);
+                    this.currentRecipe = Recipe2.Load(LoadLastFileName, true);
 
                     this.SetDensity();
                 }
@@ -268,14 +270,14 @@ public partial class ICCForm : Form
         this.Recalc();
         int ver = AutoUpdateForm.Apply(null);
 
-        if (ver > this.CheckUpdateVer)
+        if (ver > CheckUpdateVer)
         {
-            this.Text = this.Text + Consts.cErqs + this.LTF.NewVersionAvailable + Consts.Minus + VersionToString(ver) + Consts.cErbY;
+            this.Text = this.Text + Consts.cErqs + LTF.NewVersionAvailable + Consts.Minus + VersionToString(ver) + Consts.cErbY;
         }
 
         if (this.UseTX)
         {
-            this.DrawSpiral();
+            // this.DrawSpiral(); exists nowhere
         }
         else
         {
@@ -290,13 +292,13 @@ public partial class ICCForm : Form
             this.LoadPrimary(ICEAPI.DataFolder + Consts.cErqq);
         }
 
-        this.EnumRecentUsedFiles();
+        // this.EnumRecentUsedFiles(); exists nowhere; Form1.2's Form1_Load reads the recent lists
 
         this.panelTX = new List<Control>(this.toolTX);
 
         // stores the saved value, in case we can restore other panel, if customization was canceled
-        this.panelTXname = this.PanelName;
-        this.panelPlotInfo = this.ChartName;
+        this.panelTXname = PanelName;
+        this.panelPlotInfo = ChartName;
         this.currentTab = this.tabControl.SelectedTab;
 
         RecipeDBTable.Initialize();
@@ -381,13 +383,13 @@ public partial class ICCForm : Form
 
         if (this.FindIngredientByName(fileName, database, out Ingredient2 existingIngredient))
         {
-            if (existingIngredient.DBID >= 0 && existingIngredient.UserName != this.UserName)
+            if (existingIngredient.DBID >= 0 && existingIngredient.UserName != UserName)
             {
-                _ = MessageBox.Show(this.LTF.YouCanNotModifyStandardIngredient);
+                _ = MessageBox.Show(LTF.YouCanNotModifyStandardIngredient);
                 return;
             }
 
-            DialogResult dr = MessageBox.Show(LTF.Ingredient + Consts.cErMN + fileName + Consts.cErMn + this.LTF.NameAlreadyExists + Consts.cErv + this.LTF.DoYouWantToReplaceItQ, this.LTF.Replace, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+            DialogResult dr = MessageBox.Show(LTF.Ingredient + Consts.cErMN + fileName + Consts.cErMn + LTF.NameAlreadyExists + Consts.cErv + LTF.DoYouWantToReplaceItQ, LTF.Replace, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 
             if (dr != DialogResult.Yes)
             {
@@ -521,7 +523,7 @@ public partial class ICCForm : Form
 
         if (this.currentRecipe.addins.Count > 0)
         {
-            sh += Consts.nl + this.LTF.AddIns + Consts.nl;
+            sh += Consts.nl + LTF.AddIns + Consts.nl;
             foreach (Ingredient2 ingr in this.currentRecipe.addins)
             {
                 sh += ingr.Name + Consts.Colon + ingr.WeightStr + Consts.cErqV + ingr.Comment + Consts.nl;
@@ -532,9 +534,9 @@ public partial class ICCForm : Form
         this.printDialog.ShowHelp = true;
         this.printDialog.Document = pd;
 
-        if (this.LastPrinterName != Consts.Empty)
+        if (LastPrinterName != Consts.Empty)
         {
-            this.printDialog.PrinterSettings.PrinterName = this.LastPrinterName;
+            this.printDialog.PrinterSettings.PrinterName = LastPrinterName;
         }
 
         if (this.printDialog.ShowDialog() != DialogResult.OK)
@@ -542,7 +544,7 @@ public partial class ICCForm : Form
             return;
         }
 
-        this.LastPrinterName = this.printDialog.PrinterSettings.PrinterName;
+        LastPrinterName = this.printDialog.PrinterSettings.PrinterName;
 
         pd.PrintPage += (o, args) => args.Graphics.DrawString(sh, this.Font, Brushes.Black, args.MarginBounds);
 
@@ -709,16 +711,16 @@ public partial class ICCForm : Form
             if (recipe == null || recipe.ChartName == Consts.Empty)
             {
                 this.panelTX = new List<Control>(this.toolTX);
-                this.panelTXname = this.PanelName;
-                this.panelPlotInfo = this.ChartName;
+                this.panelTXname = PanelName;
+                this.panelPlotInfo = ChartName;
             }
         }
 
         if (this.tabControl.SelectedTab == this.tabPlus)
         {
             int index = this.tabControl.SelectedIndex;
-            TabPage tp = new(this.LTF.Noname);
-            Recipe2 r = new()
+            TabPage tp = new(LTF.Noname);
+            Recipe r = new()
             {
                 NeedSave = false,
             };
@@ -729,7 +731,7 @@ public partial class ICCForm : Form
         }
         else
         {
-            this.currentRecipe = this.tabControl.SelectedTab.Tag as Recipe2;
+            // this.currentRecipe = this.tabControl.SelectedTab.Tag as Recipe2; (the tab holds the current Recipe, etn)
 
             this.SetDensity();
 
@@ -746,11 +748,11 @@ public partial class ICCForm : Form
 
                   this.toolTX.Add(c);
                   this.panelTables.Controls.Add(c);
-                  this.PanelName = Consts.Empty;
+                  PanelName = Consts.Empty;
                }
 
-                this.PanelName = this.panelTXname;
-                this.ChartName = this.panelPlotInfo;
+                PanelName = this.panelTXname;
+                ChartName = this.panelPlotInfo;
             }
 
             this.Recalc();
@@ -763,24 +765,24 @@ public partial class ICCForm : Form
     {
         if (this.currentRecipe.ChartName != Consts.Empty)
         {
-            this.ChartName = this.currentRecipe.ChartName;
-            this.buttonPlot.BackColor = Color.FromArgb(192, 255, 192);
+            ChartName = this.currentRecipe.ChartName;
+            // this.buttonPlot.BackColor = Color.FromArgb(192, 255, 192); (no plot button in the window)
         }
         else
         {
-            this.buttonPlot.UseVisualStyleBackColor = true;
-            this.buttonPlot.BackColor = SystemColors.Control;
+            // this.buttonPlot.UseVisualStyleBackColor = true;
+            // this.buttonPlot.BackColor = SystemColors.Control;
             return;
         }
 
-        this.PanelName = this.currentRecipe.PanelName;
-        this.SelectAndShowPanel(this.PanelName);
+        PanelName = this.currentRecipe.PanelName;
+        this.SelectAndShowPanel(PanelName);
 
         this.ShowRecipeGrid(this.currentRecipe.GridName);
 
-        this.ShowNutrients = this.currentRecipe.ShowNutrients;
-        this.ShowFreezeCurve = this.currentRecipe.ShowFreezeCurve;
-        this.ShowAllergy = this.currentRecipe.ShowAllergy;
+        ShowNutrients = this.currentRecipe.ShowNutrients;
+        ShowFreezeCurve = this.currentRecipe.ShowFreezeCurve;
+        ShowAllergy = this.currentRecipe.ShowAllergy;
     }
 
     void ButtonSaveAll_Click(object sender, EventArgs e)
@@ -800,7 +802,7 @@ public partial class ICCForm : Form
             }
         }
 
-        this.buttonSaveAll.Image = Images.GetDisabledImage();
+        // this.buttonSaveAll.Image = Images.GetDisabledImage(); (no such button in the window)
     }
 
     bool SomeTabHasChanges()
@@ -1111,7 +1113,7 @@ public partial class ICCForm : Form
             return;
         }
 
-        Form f = ICEAPI.ShowInfoMessage(this.LTF.CopyingIngredientsToClipboard + Consts.cErCr, false);
+        Form f = ICEAPI.ShowInfoMessage(LTF.CopyingIngredientsToClipboard + Consts.cErCr, false);
         string sh = Consts.Empty;
 
         Recipe2 r1 = this.contextMenuTab.Tag as Recipe2;

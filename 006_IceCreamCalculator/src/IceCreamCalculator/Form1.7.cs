@@ -11,8 +11,8 @@ namespace IceCreamCalculator
 
     public partial class ICCForm : Form
     {
-        [DllImport("user32.dll", EntryPoint = "SendMessage")]
-        private static extern int SendMessage(IntPtr hWnd, int msg, bool wParam, int lParam);
+        // [DllImport("user32.dll", EntryPoint = "SendMessage")]
+        // private static extern int SendMessage(IntPtr hWnd, int msg, bool wParam, int lParam);
 
         void RenameTab_Click(object sender, EventArgs e)
         {
@@ -82,7 +82,7 @@ namespace IceCreamCalculator
                 if (lastRecipe)
                 {
                     eaz = new Recipe2();
-                    ((Control)eeb.SelectedTab).Tag = eaz;
+                    // ((Control)eeb.SelectedTab).Tag = eaz; (setting eaz puts it into the tab as a Recipe)
                 }
                 else
                 {
@@ -248,7 +248,7 @@ namespace IceCreamCalculator
             }
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                A(ecp, dialog.FileName);
+                ExportHTML(ecp, dialog.FileName);
             }
         }
         void ExportCsv_Click(object sender, EventArgs e)

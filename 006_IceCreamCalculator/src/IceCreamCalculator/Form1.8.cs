@@ -31,7 +31,7 @@ namespace IceCreamCalculator
 				Recipe2 dataBackup = new Recipe2(eaz);
 				dataBackup.U = new UndoRedo(eaz.U);
 
-				if (!RatioForm.Apply(ingredients, ApplyRatio, false))
+				if (!RatioForm.Apply(ingredients, AddIngredients, false))
 				{
 					eaz = dataBackup;
 				}
@@ -390,7 +390,7 @@ namespace IceCreamCalculator
 			ResetDisplay();
 			ArrangePanels();
 
-			vScrollBar1_Scroll(null, null);
+			// vScrollBar1_Scroll(null, null); exists nowhere
 		}
 
 		private void preferPanelToolStripMenuItem_Click(object sender, EventArgs e)
@@ -411,7 +411,7 @@ namespace IceCreamCalculator
 			ResetDisplay();
 			ArrangePanels();
 
-			vScrollBar1_Scroll(null, null);
+			// vScrollBar1_Scroll(null, null); exists nowhere
 		}
 
 		private void Unused_MouseHandler(object sender, MouseEventArgs e)
@@ -514,7 +514,7 @@ namespace IceCreamCalculator
 		{
 			GridName = baa.bgt.E();
 
-			List<GridCache> gc = PerferredGridSettings();
+			List<GridCache> gc = GridPrimary();
 
 			int p = 0;
 			foreach (GridCache c in gc)
@@ -530,7 +530,7 @@ namespace IceCreamCalculator
 		{
 			GridName = baa.bgt.RR();
 
-			foreach (GridCache ch in BuiltInGridSettings())
+			foreach (GridCache ch in GridSecondary())
 			{
 				ecp.Columns[ch.Name].Visible = ch.Visible;
 				ecp.Columns[ch.Name].DisplayIndex = ch.Pos;
@@ -611,11 +611,13 @@ namespace IceCreamCalculator
 			eci = false;
 		}
 
+#if false // built from Form1.Designer.cs
 		private void ResetTableSize_Click(object sender, EventArgs e)
 		{
 			eaz.AutoSizeTable = -1;
 			UpdateDBSizing();
 		}
+#endif
 
 		private void OptionsPanel_Paint(object sender, PaintEventArgs e)
 		{

@@ -12,8 +12,8 @@ namespace IceCreamCalculator
 {
     public partial class ICCForm : Form
     {
-        [DllImport("user32.dll", EntryPoint = "SendMessage")]
-        private static extern int A(IntPtr hWnd, int msg, bool wParam, int lParam);
+        // user32's SendMessage under this name; Mono lacks user32
+        private static int A(IntPtr hWnd, int msg, bool wParam, int lParam) => SendMessage(hWnd, msg, wParam, lParam);
 
         private void A(object sender, DataGridViewCellMouseEventArgs e)
         {
@@ -46,14 +46,14 @@ namespace IceCreamCalculator
                     menu.Items.Add(new ToolStripSeparator());
                 }
 
-                menu.Items.Add(LTF.VisibleColumns, null, bB);
-                menu.Items.Add(LTF.Save, null, ba);
+                menu.Items.Add(LTF.VisibleColumns, null, tableMenuItem_Click);
+                menu.Items.Add(LTF.Save, null, saveToolStripMenuItem_Click);
                 if (gridNames.Count > 0)
                 {
                     ToolStripMenuItem deleteItem = new ToolStripMenuItem(LTF.Delete);
                     foreach (string gridName in gridNames)
                     {
-                        ToolStripMenuItem item = new ToolStripMenuItem(gridName, null, BZ);
+                        ToolStripMenuItem item = new ToolStripMenuItem(gridName, null, DeleteGridToolStripMenuItem_Click);
                         if (GridName == gridName)
                             item.ForeColor = Color.Red;
                         deleteItem.DropDownItems.Add(item);
@@ -63,11 +63,11 @@ namespace IceCreamCalculator
                 }
 
                 menu.Items.Add(new ToolStripSeparator());
-                ToolStripMenuItem layoutItem = new ToolStripMenuItem(LTF.Default, null, Bz);
+                ToolStripMenuItem layoutItem = new ToolStripMenuItem(LTF.Default, null, defGridToolStripMenuItem_Click);
                 if (GridName == LTF.SimpleCSVFileName || GridName == LTF.E)
                     layoutItem.ForeColor = Color.Red;
                 menu.Items.Add(layoutItem);
-                layoutItem = new ToolStripMenuItem(LTF.Simple, null, bA);
+                layoutItem = new ToolStripMenuItem(LTF.Simple, null, prefferredGridToolStripMenuItem_Click);
                 if (GridName == LTF.Simple2CSVFileName)
                     layoutItem.ForeColor = Color.Red;
                 menu.Items.Add(layoutItem);
@@ -77,7 +77,7 @@ namespace IceCreamCalculator
                     menu.Items.Add(new ToolStripSeparator());
                     foreach (string gridName in gridNames)
                     {
-                        ToolStripMenuItem item = new ToolStripMenuItem(gridName, null, By);
+                        ToolStripMenuItem item = new ToolStripMenuItem(gridName, null, SavedPanelToolStripMenuItem2_Click);
                         if (GridName == gridName)
                             item.ForeColor = Color.Red;
                         menu.Items.Add(item);
@@ -105,12 +105,12 @@ namespace IceCreamCalculator
 
         private void bF(object sender, EventArgs e)
         {
-            m();
+            g(sender, e);
         }
 
         private void bf(object sender, EventArgs e)
         {
-            j(sender, e);
+            EditClick(sender, e);
         }
 
         private void bG(object sender, EventArgs e)
@@ -181,6 +181,7 @@ namespace IceCreamCalculator
             }
         }
 
+#if false // built from ICCForm.4.cs
         protected override CreateParams CreateParams
         {
             get
@@ -190,6 +191,7 @@ namespace IceCreamCalculator
                 return cp;
             }
         }
+#endif
 
         private void bg(object sender, EventArgs e)
         {
@@ -288,13 +290,13 @@ namespace IceCreamCalculator
         {
             double output;
             ICEAPI.GetWeight(egh.Text, out output);
-            if (eaz.Weight() != output)
+            if (etn.Weight() != output)
             {
-                eaz.BalanceWeightAdvanced(output, -1);
-                eaz.NeedSave = true;
+                etn.BalanceWeightAdvanced(output, -1);
+                etn.NeedSave = true;
 
                 j();
-                eaz.AddUndo();
+                etn.AddUndo();
                 i();
             }
         }
@@ -676,15 +678,15 @@ namespace IceCreamCalculator
         private void bt(object sender, EventArgs e)
         {
             int selRowIndex = ecp.SelectedCells[0].RowIndex;
-            Ingredient2 ing = eaz.ingredients[selRowIndex];
+            Ingredient ing = etn.Ingredients[selRowIndex];
             double kg;
             if (ConvertForm.Convert(ing.Name, ing.Weight, ing.GramPermL, out kg))
             {
                 ing.Weight = kg;
                 L();
                 A(selRowIndex);
-                eaz.NeedSave = true;
-                eaz.AddUndo();
+                etn.NeedSave = true;
+                etn.AddUndo();
                 i();
                 w();
             }

@@ -9,8 +9,8 @@ namespace IceCreamCalculator
 {
 	public partial class ICCForm : Form
 	{
-		[DllImport("user32.dll", EntryPoint = "SendMessage")]
-		private static extern int SendMessage(IntPtr hWnd, int wMsg, bool wParam, int lParam);
+		// [DllImport("user32.dll", EntryPoint = "SendMessage")]
+		// private static extern int SendMessage(IntPtr hWnd, int wMsg, bool wParam, int lParam);
 
 		protected override void Dispose(bool disposing)
 		{
@@ -182,10 +182,10 @@ namespace IceCreamCalculator
 				contextMenuStrip.ShowCheckMargin = false;
 				contextMenuStrip.ShowImageMargin = false;
 				_ = ICEAPI.DataFolder;
-				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Add, null, new EventHandler(ai)));
-				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Delete + baa.bgt.lL() + eel.Rows[e.RowIndex].Cells[0].Value.ToString() + baa.bgt.bY(), null, new EventHandler(aI)));
+				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Add, null, new EventHandler(AddData_Click)));
+				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Delete + baa.bgt.lL() + eel.Rows[e.RowIndex].Cells[0].Value.ToString() + baa.bgt.bY(), null, new EventHandler(RemoveSelectedData_Click)));
 				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Rearrange, null, new EventHandler(RearrangeStringsMenuItem_Click)));
-				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Default, null, new EventHandler(aJ)));
+				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Default, null, new EventHandler(Reload_Click)));
 				contextMenuStrip.Show(Cursor.Position);
 			}
 		}
@@ -291,7 +291,7 @@ namespace IceCreamCalculator
 		private void AmountRange_ValueChanged(object sender, EventArgs e)
 		{
 			int rowIndex = ecp.SelectedCells[0].RowIndex;
-			Ingredient2 ingredient = eaz.ingredients[rowIndex];
+			Ingredient ingredient = etn.Ingredients[rowIndex];
 			double ratio = (double)ehg.Value / (double)ehg.Max;
 			if (ratio >= 1.0)
 			{
@@ -299,7 +299,7 @@ namespace IceCreamCalculator
 			}
 			double amountMin = (double)ehg.SelectedMin / (double)ehg.Max;
 			double amountMax = (double)ehg.SelectedMax / (double)ehg.Max;
-			double otherWeight = eaz.Weight(rowIndex);
+			double otherWeight = etn.Weight(rowIndex);
 			double newWeight = ratio * otherWeight / (1.0 - ratio);
 			ingredient.Weight = newWeight;
 			L();
@@ -341,7 +341,7 @@ namespace IceCreamCalculator
 			List<string> panelFiles = ICEAPI.GetPanelFiles();
 			contextMenuStrip.ShowCheckMargin = false;
 			contextMenuStrip.ShowImageMargin = false;
-			ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem(LTF.Default, null, new EventHandler(aQ));
+			ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem(LTF.Default, null, new EventHandler(DefaultPanel_Click));
 			if (PanelName == baa.bgt.E())
 			{
 				toolStripMenuItem.ForeColor = Color.Red;
@@ -351,7 +351,7 @@ namespace IceCreamCalculator
 			{
 				foreach (string current in panelFiles)
 				{
-					ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem(current, null, new EventHandler(ao));
+					ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem(current, null, new EventHandler(LoadPanelFile_Click));
 					if (current == PanelName)
 					{
 						toolStripMenuItem2.ForeColor = Color.Red;
@@ -452,11 +452,11 @@ namespace IceCreamCalculator
 		{
 			eej.Focus();
 			int rowIndex = ecp.SelectedCells[0].RowIndex;
-			Ingredient2 ingredient = eaz.ingredients[rowIndex];
-			if (ModifyIngredientWeightForm.Apply(eaz, ingredient))
+			Ingredient ingredient = etn.Ingredients[rowIndex];
+			if (ModifyIngredientWeightForm.Apply(etn, ingredient))
 			{
-				eaz.NeedSave = true;
-				eaz.AddUndo();
+				etn.NeedSave = true;
+				etn.AddUndo();
 				H();
 			}
 		}

@@ -12,8 +12,13 @@ namespace IceCreamCalculator
 {
 	public partial class ICCForm : Form
 	{
-		[DllImport("user32.dll")]
-		private static extern int SendMessage(IntPtr hWnd, int wMsg, bool wParam, int lParam);
+		// WM_SETREDRAW (11) without user32, which Mono lacks: the control's layout is suspended and then resumed and repainted
+		private static int SendMessage(IntPtr hWnd, int wMsg, bool wParam, int lParam)
+		{
+			Control c = Control.FromHandle(hWnd);
+			if (wParam) { c?.ResumeLayout(); c?.Invalidate(true); } else c?.SuspendLayout();
+			return 0;
+		}
 	
 		DataGridViewCellStyle DataGridViewCellStyle1;
 		DataGridViewCellStyle DataGridViewCellStyle3;
@@ -230,7 +235,7 @@ namespace IceCreamCalculator
 			Translator.TranslateControl(this);
 			eem.Text = eem.Text + Resources.s3Dots;
 			MainForm = this;
-			InitDoubleSettings();
+			// InitDoubleSettings(); exists nowhere, and nothing says what it sets
 			AppPaths.GetAppDataDir();
 			AppPaths.GetAppDataDir(Resources.sDataFolderName);
 			AppPaths.GetAppDataDir(Resources.sJournalFolderName);
@@ -285,7 +290,7 @@ namespace IceCreamCalculator
 
 			AddLinkButtons();
 			SetButtonsSize();
-			SetEvents();
+			// SetEvents(); exists nowhere
 
 			
 			var prop = ecp.GetType().GetProperty("DoubleBuffered",
@@ -428,25 +433,25 @@ namespace IceCreamCalculator
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
 			if (keyData == (Keys.Control | Keys.S))
-				BSettings();
+				SaveClick(null, null);
 			else if (keyData == (Keys.Control | Keys.Z))
-				BExpectation();
+				aX(null, null);
 			else if (keyData == (Keys.Control | Keys.Y))
-				BDB();
+				ax(null, null);
 			else if (keyData == (Keys.Control | Keys.N))
-				BPriceUpdate();
+				NewButtonClick(null, null);
 			else if (keyData == (Keys.Control | Keys.O))
-				BAnalyze();
+				FormOpenFileClick(null, null);
 			else if (keyData == (Keys.Control | Keys.P))
-				BToSellArea();
+				toolStripButtonBrowserD_Click(null, null);
 			else if (keyData == (Keys.Control | Keys.W))
-				this.BCompensation(eeb.SelectedTab);
+				this.CloseTab(eeb.SelectedTab);
 			else if (keyData == (Keys.Control | Keys.A))
-				TSGenerateRecipe();
+				BU(null, null);
 			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
-		private void LoadPanels(string SavedFile)
+		private void A(string SavedFile)
 		{
 			if (!File.Exists(SavedFile))
 			{
@@ -472,7 +477,7 @@ namespace IceCreamCalculator
 							Data.Add(new ChartPanelData(ini.ReadString(Section, Resources.sCaption + i.ToString(), Resources.sEmpty),
 								ini.ReadString(Section, Resources.sDataName + i.ToString(), Resources.sEmpty), Resources.sEmpty, 0));
 						}
-						cPanel.InitData(Data);
+						cPanel.SetData(Data);
 						AddPanel(cPanel);
 					}
 					else
@@ -523,7 +528,7 @@ namespace IceCreamCalculator
 			string filename = ICEAPI.PanelsFileName(PanelName);
 			if (!File.Exists(filename))
 			{
-				BSaveAs();
+				SavePanelsAs();
 				return;
 			}
 			Form wd = ICEAPI.ShowInfoMessage(LTF.Saving + Resources.s3Dots, false);

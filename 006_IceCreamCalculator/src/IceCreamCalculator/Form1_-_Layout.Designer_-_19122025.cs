@@ -226,22 +226,22 @@ public partial class ICCForm : Form
 		ecp.ShowEditingIcon = false;
 		ecp.Size = new System.Drawing.Size(1567, 3);
 		ecp.TabIndex = 58;
-		ecp.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(A);
-		ecp.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(b);
-		ecp.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(B);
-		ecp.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(B);
-		ecp.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(A);
-		ecp.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(A);
-		ecp.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(A);
-		ecp.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(A);
-		ecp.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(a);
-		ecp.RowHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(b);
-		ecp.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(A);
-		ecp.SelectionChanged += new System.EventHandler(bG);
-		ecp.SortCompare += new System.Windows.Forms.DataGridViewSortCompareEventHandler(A);
-		ecp.Sorted += new System.EventHandler(q);
-		ecp.KeyDown += new System.Windows.Forms.KeyEventHandler(A);
-		ecp.MouseDown += new System.Windows.Forms.MouseEventHandler(H);
+		ecp.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(IngredientGrid_CellBeginEdit);
+		ecp.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(Grid_CellClick);
+		ecp.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(IngredientGrid_CellDoubleClick);
+		ecp.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(IngredientGrid_CellMouseDoubleClick);
+		ecp.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(dataGridView1_CellMouseDown);
+		ecp.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(IngredientGrid_CellPainting);
+		ecp.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(IngredientGrid_CellValueChanged);
+		ecp.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(tableGrid_CellValidating);
+		ecp.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(tableGrid_CellValueChanged);
+		ecp.RowHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(IngredientGrid_CellMouseClick);
+		ecp.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(IngredientGrid_RowPostPaint);
+		ecp.SelectionChanged += new System.EventHandler(IngredientGrid_SelectionChanged);
+		ecp.SortCompare += new System.Windows.Forms.DataGridViewSortCompareEventHandler(IngredientGrid_SortCompare);
+		ecp.Sorted += new System.EventHandler(IngredientGrid_Sorted);
+		ecp.KeyDown += new System.Windows.Forms.KeyEventHandler(IngredientGrid_KeyDown);
+		// ecp.MouseDown += new System.Windows.Forms.MouseEventHandler(H);
 		edi.Frozen = true;
 		edi.HeaderText = baa.bgt.nd();
 		edi.MinimumWidth = 6;
@@ -345,7 +345,7 @@ public partial class ICCForm : Form
 		ecu.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(ecu, baa.bgt.rd());
 		ecu.UseVisualStyleBackColor = true;
-		ecu.Click += new System.EventHandler(E);
+		ecu.Click += new System.EventHandler(AddIngredientClick2);
 		ect.Dock = System.Windows.Forms.DockStyle.Left;
 		ect.FlatAppearance.BorderSize = 0;
 		ect.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -360,7 +360,7 @@ public partial class ICCForm : Form
 		ect.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(ect, baa.bgt.rF());
 		ect.UseVisualStyleBackColor = true;
-		ect.Click += new System.EventHandler(F);
+		ect.Click += new System.EventHandler(FormOpenFileClick);
 		ecv.Dock = System.Windows.Forms.DockStyle.Left;
 		ecv.FlatAppearance.BorderSize = 0;
 		ecv.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -375,7 +375,7 @@ public partial class ICCForm : Form
 		ecv.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(ecv, baa.bgt.rG());
 		ecv.UseVisualStyleBackColor = true;
-		ecv.Click += new System.EventHandler(f);
+		ecv.Click += new System.EventHandler(HelpFormClick);
 		ecw.Dock = System.Windows.Forms.DockStyle.Left;
 		ecw.FlatAppearance.BorderSize = 0;
 		ecw.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -420,7 +420,7 @@ public partial class ICCForm : Form
 		edd.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(edd, baa.bgt.rk());
 		edd.UseVisualStyleBackColor = true;
-		edd.Click += new System.EventHandler(K);
+		edd.Click += new System.EventHandler(RecentClick);
 		eda.Dock = System.Windows.Forms.DockStyle.Left;
 		eda.FlatAppearance.BorderSize = 0;
 		eda.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -435,7 +435,7 @@ public partial class ICCForm : Form
 		eda.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(eda, baa.bgt.rM());
 		eda.UseVisualStyleBackColor = true;
-		eda.Click += new System.EventHandler(J);
+		eda.Click += new System.EventHandler(SaveClick);
 		ecy.Dock = System.Windows.Forms.DockStyle.Left;
 		ecy.FlatAppearance.BorderSize = 0;
 		ecy.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -450,7 +450,7 @@ public partial class ICCForm : Form
 		ecy.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(ecy, baa.bgt.rN());
 		ecy.UseVisualStyleBackColor = true;
-		ecy.Click += new System.EventHandler(I);
+		ecy.Click += new System.EventHandler(MoveUpTableClick2);
 		ecz.Dock = System.Windows.Forms.DockStyle.Left;
 		ecz.FlatAppearance.BorderSize = 0;
 		ecz.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -465,7 +465,7 @@ public partial class ICCForm : Form
 		ecz.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(ecz, baa.bgt.rO());
 		ecz.UseVisualStyleBackColor = true;
-		ecz.Click += new System.EventHandler(i);
+		ecz.Click += new System.EventHandler(MoveDownTableClick2);
 		edb.Dock = System.Windows.Forms.DockStyle.Left;
 		edb.FlatAppearance.BorderSize = 0;
 		edb.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -480,8 +480,8 @@ public partial class ICCForm : Form
 		edb.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(edb, baa.bgt.rp());
 		edb.UseVisualStyleBackColor = true;
-		edb.Click += new System.EventHandler(j);
-		edc.Popup += new System.Windows.Forms.PopupEventHandler(A);
+		edb.Click += new System.EventHandler(EditClick);
+		// edc.Popup += new System.Windows.Forms.PopupEventHandler(A);
 		ede.Dock = System.Windows.Forms.DockStyle.Left;
 		ede.FlatAppearance.BorderSize = 0;
 		ede.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -496,7 +496,7 @@ public partial class ICCForm : Form
 		ede.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(ede, baa.bgt.rQ());
 		ede.UseVisualStyleBackColor = true;
-		ede.Click += new System.EventHandler(k);
+		ede.Click += new System.EventHandler(OnSettingsFormClick);
 		edf.Dock = System.Windows.Forms.DockStyle.Left;
 		edf.FlatAppearance.BorderSize = 0;
 		edf.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -526,7 +526,7 @@ public partial class ICCForm : Form
 		edg.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(edg, baa.bgt.rt());
 		edg.UseVisualStyleBackColor = true;
-		edg.Click += new System.EventHandler(P);
+		edg.Click += new System.EventHandler(ButtonAddIns_Click);
 		edh.Dock = System.Windows.Forms.DockStyle.Left;
 		edh.FlatAppearance.BorderSize = 0;
 		edh.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -541,7 +541,7 @@ public partial class ICCForm : Form
 		edh.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(edh, baa.bgt.rv());
 		edh.UseVisualStyleBackColor = true;
-		edh.Click += new System.EventHandler(Q);
+		edh.Click += new System.EventHandler(toolStripButtonPDFexp_Click);
 		edz.Dock = System.Windows.Forms.DockStyle.Left;
 		edz.FlatAppearance.BorderSize = 0;
 		edz.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -556,7 +556,7 @@ public partial class ICCForm : Form
 		edz.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(edz, baa.bgt.rw());
 		edz.UseVisualStyleBackColor = true;
-		edz.Click += new System.EventHandler(e);
+		edz.Click += new System.EventHandler(CloseTabClick);
 		eef.Dock = System.Windows.Forms.DockStyle.Left;
 		eef.FlatAppearance.BorderSize = 0;
 		eef.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -571,7 +571,7 @@ public partial class ICCForm : Form
 		eef.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(eef, baa.bgt.rY());
 		eef.UseVisualStyleBackColor = true;
-		eef.Click += new System.EventHandler(S);
+		eef.Click += new System.EventHandler(SaveAs2_Click);
 		eeg.Dock = System.Windows.Forms.DockStyle.Left;
 		eeg.FlatAppearance.BorderSize = 0;
 		eeg.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -601,7 +601,7 @@ public partial class ICCForm : Form
 		eei.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(eei, baa.bgt.SB());
 		eei.UseVisualStyleBackColor = true;
-		eei.Click += new System.EventHandler(aF);
+		eei.Click += new System.EventHandler(ClearIngredients_Click);
 		eem.Dock = System.Windows.Forms.DockStyle.Left;
 		eem.FlatAppearance.BorderSize = 0;
 		eem.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -616,8 +616,8 @@ public partial class ICCForm : Form
 		eem.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(eem, baa.bgt.Sc());
 		eem.UseVisualStyleBackColor = true;
-		eem.Click += new System.EventHandler(af);
-		eem.MouseDown += new System.Windows.Forms.MouseEventHandler(f);
+		// eem.Click += new System.EventHandler(af);
+		eem.MouseDown += new System.Windows.Forms.MouseEventHandler(PanelIngredientsMouseDown);
 		een.Dock = System.Windows.Forms.DockStyle.Left;
 		een.FlatAppearance.BorderSize = 0;
 		een.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -632,7 +632,7 @@ public partial class ICCForm : Form
 		een.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(een, baa.bgt.SE());
 		een.UseVisualStyleBackColor = true;
-		een.Click += new System.EventHandler(aj);
+		een.Click += new System.EventHandler(toolStripButtonOr_Click);
 		eeu.Dock = System.Windows.Forms.DockStyle.Right;
 		eeu.FlatAppearance.BorderSize = 0;
 		eeu.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -644,7 +644,7 @@ public partial class ICCForm : Form
 		eeu.TabIndex = 266;
 		edc.SetToolTip(eeu, baa.bgt.SF());
 		eeu.UseVisualStyleBackColor = true;
-		eeu.Click += new System.EventHandler(aU);
+		eeu.Click += new System.EventHandler(SelectGridColumns_Click);
 		eet.Dock = System.Windows.Forms.DockStyle.Right;
 		eet.FlatAppearance.BorderSize = 0;
 		eet.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -656,7 +656,7 @@ public partial class ICCForm : Form
 		eet.TabIndex = 265;
 		edc.SetToolTip(eet, baa.bgt.Sf());
 		eet.UseVisualStyleBackColor = true;
-		eet.Click += new System.EventHandler(at);
+		eet.Click += new System.EventHandler(UpdateTableButton_Click);
 		eew.Dock = System.Windows.Forms.DockStyle.Left;
 		eew.FlatAppearance.BorderSize = 0;
 		eew.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -671,7 +671,7 @@ public partial class ICCForm : Form
 		eew.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(eew, baa.bgt.Sh());
 		eew.UseVisualStyleBackColor = true;
-		eew.Click += new System.EventHandler(aW);
+		// eew.Click += new System.EventHandler(aW);
 		eex.Dock = System.Windows.Forms.DockStyle.Right;
 		eex.FlatAppearance.BorderSize = 0;
 		eex.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -713,7 +713,7 @@ public partial class ICCForm : Form
 		edc.SetToolTip(efa, baa.bgt.SM());
 		efa.UseVisualStyleBackColor = true;
 		efa.Visible = false;
-		efa.Click += new System.EventHandler(az);
+		// efa.Click += new System.EventHandler(az);
 		efb.Dock = System.Windows.Forms.DockStyle.Left;
 		efb.FlatAppearance.BorderSize = 0;
 		efb.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -728,7 +728,7 @@ public partial class ICCForm : Form
 		efb.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(efb, baa.bgt.SO());
 		efb.UseVisualStyleBackColor = true;
-		efb.Click += new System.EventHandler(BA);
+		// efb.Click += new System.EventHandler(BA);
 		efc.BackColor = System.Drawing.SystemColors.Control;
 		efc.Dock = System.Windows.Forms.DockStyle.Left;
 		efc.FlatAppearance.BorderSize = 0;
@@ -744,7 +744,7 @@ public partial class ICCForm : Form
 		edc.SetToolTip(efc, baa.bgt.SP());
 		efc.UseVisualStyleBackColor = false;
 		efc.Click += new System.EventHandler(Ba);
-		efc.Paint += new System.Windows.Forms.PaintEventHandler(A);
+		// efc.Paint += new System.Windows.Forms.PaintEventHandler(A);
 		efg.Dock = System.Windows.Forms.DockStyle.Right;
 		efg.FlatAppearance.BorderSize = 0;
 		efg.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -759,7 +759,7 @@ public partial class ICCForm : Form
 		efg.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(efg, baa.bgt.SR());
 		efg.UseVisualStyleBackColor = true;
-		efg.Click += new System.EventHandler(Bj);
+		// efg.Click += new System.EventHandler(Bj);
 		efh.Dock = System.Windows.Forms.DockStyle.Left;
 		efh.FlatAppearance.BorderSize = 0;
 		efh.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -774,7 +774,7 @@ public partial class ICCForm : Form
 		efh.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(efh, baa.bgt.Ss());
 		efh.UseVisualStyleBackColor = true;
-		efh.Click += new System.EventHandler(BK);
+		efh.Click += new System.EventHandler(ConvertIngredient_Click);
 		efi.Dock = System.Windows.Forms.DockStyle.Left;
 		efi.FlatAppearance.BorderSize = 0;
 		efi.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -789,7 +789,7 @@ public partial class ICCForm : Form
 		efi.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(efi, baa.bgt.Su());
 		efi.UseVisualStyleBackColor = true;
-		efi.Click += new System.EventHandler(Bk);
+		efi.Click += new System.EventHandler(PrintLabel_Click);
 		efj.Dock = System.Windows.Forms.DockStyle.Left;
 		efj.FlatAppearance.BorderSize = 0;
 		efj.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -804,7 +804,7 @@ public partial class ICCForm : Form
 		efj.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(efj, baa.bgt.Sw());
 		efj.UseVisualStyleBackColor = true;
-		efj.Click += new System.EventHandler(aA);
+		efj.Click += new System.EventHandler(MergeDuplicates_Click);
 		efm.Dock = System.Windows.Forms.DockStyle.Left;
 		efm.FlatAppearance.BorderSize = 0;
 		efm.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -834,7 +834,7 @@ public partial class ICCForm : Form
 		efn.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(efn, baa.bgt.Sz());
 		efn.UseVisualStyleBackColor = true;
-		efn.Click += new System.EventHandler(N);
+		efn.Click += new System.EventHandler(CopyIngredients_Click);
 		efr.Dock = System.Windows.Forms.DockStyle.Left;
 		efr.FlatAppearance.BorderSize = 0;
 		efr.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -865,7 +865,7 @@ public partial class ICCForm : Form
 		edc.SetToolTip(efs, baa.bgt.sd());
 		efs.UseVisualStyleBackColor = true;
 		efs.Visible = false;
-		efs.MouseDown += new System.Windows.Forms.MouseEventHandler(g);
+		efs.MouseDown += new System.Windows.Forms.MouseEventHandler(PanelsMenuButton_MouseDown);
 		efx.Dock = System.Windows.Forms.DockStyle.Left;
 		efx.FlatAppearance.BorderSize = 0;
 		efx.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -880,7 +880,7 @@ public partial class ICCForm : Form
 		efx.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(efx, baa.bgt.sF());
 		efx.UseVisualStyleBackColor = true;
-		efx.Click += new System.EventHandler(bd);
+		efx.Click += new System.EventHandler(toolStripButtonPP_Click);
 		egq.Dock = System.Windows.Forms.DockStyle.Left;
 		egq.FlatAppearance.BorderSize = 0;
 		egq.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -895,7 +895,7 @@ public partial class ICCForm : Form
 		egq.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(egq, baa.bgt.sH());
 		egq.UseVisualStyleBackColor = true;
-		egq.Click += new System.EventHandler(bP);
+		egq.Click += new System.EventHandler(toolStripButtonSquare_Click);
 		egc.AutoSize = false;
 		egc.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 		egc.Location = new System.Drawing.Point(353, 0);
@@ -905,9 +905,9 @@ public partial class ICCForm : Form
 		egc.TabIndex = 2;
 		egc.TickFrequency = 10;
 		edc.SetToolTip(egc, baa.bgt.sI());
-		egc.ValueChanged += new System.EventHandler(bg);
-		egc.Enter += new System.EventHandler(bz);
-		egc.MouseUp += new System.Windows.Forms.MouseEventHandler(J);
+		egc.ValueChanged += new System.EventHandler(WeightTrackBar_ValueChanged);
+		// egc.Enter += new System.EventHandler(bz);
+		egc.MouseUp += new System.Windows.Forms.MouseEventHandler(IngredientGrid_MouseUp);
 		egc.Validated += new System.EventHandler(bI);
 		egz.Dock = System.Windows.Forms.DockStyle.Right;
 		egz.FlatAppearance.BorderSize = 0;
@@ -920,7 +920,7 @@ public partial class ICCForm : Form
 		egz.TabIndex = 280;
 		edc.SetToolTip(egz, baa.bgt.sj());
 		egz.UseVisualStyleBackColor = true;
-		egz.Click += new System.EventHandler(bY);
+		egz.Click += new System.EventHandler(AutoSizeTable_Click);
 		ehc.Dock = System.Windows.Forms.DockStyle.Left;
 		ehc.FlatAppearance.BorderSize = 0;
 		ehc.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -935,7 +935,7 @@ public partial class ICCForm : Form
 		ehc.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(ehc, baa.bgt.sl());
 		ehc.UseVisualStyleBackColor = true;
-		ehc.Click += new System.EventHandler(by);
+		ehc.Click += new System.EventHandler(NewButtonClick);
 		ege.FlatAppearance.BorderColor = System.Drawing.Color.Silver;
 		ege.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		ege.ImeMode = System.Windows.Forms.ImeMode.NoControl;
@@ -948,7 +948,7 @@ public partial class ICCForm : Form
 		ege.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 		edc.SetToolTip(ege, baa.bgt.sm());
 		ege.UseVisualStyleBackColor = true;
-		ege.Click += new System.EventHandler(Ch);
+		// ege.Click += new System.EventHandler(Ch);
 		ege.MouseDown += new System.Windows.Forms.MouseEventHandler(K);
 		eho.FlatAppearance.BorderSize = 0;
 		eho.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -960,7 +960,7 @@ public partial class ICCForm : Form
 		eho.TabIndex = 6;
 		edc.SetToolTip(eho, baa.bgt.sO());
 		eho.UseVisualStyleBackColor = true;
-		eho.Click += new System.EventHandler(Cc);
+		eho.Click += new System.EventHandler(ModifyWeightMenuItem_Click);
 		ehu.Dock = System.Windows.Forms.DockStyle.Left;
 		ehu.FlatAppearance.BorderSize = 0;
 		ehu.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -975,7 +975,7 @@ public partial class ICCForm : Form
 		ehu.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(ehu, baa.bgt.sQ());
 		ehu.UseVisualStyleBackColor = true;
-		ehu.Click += new System.EventHandler(CE);
+		ehu.Click += new System.EventHandler(InventoryMenuItem_Click);
 		ehl.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		ehl.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		ehl.Image = (System.Drawing.Image)resources.GetObject(baa.bgt.sq());
@@ -990,7 +990,7 @@ public partial class ICCForm : Form
 		edc.SetToolTip(ehl, baa.bgt.sS());
 		ehl.UseVisualStyleBackColor = true;
 		ehl.Visible = false;
-		ehl.Click += new System.EventHandler(Cb);
+		ehl.Click += new System.EventHandler(ResetAmountRangeButton_Click);
 		ehr.BackColor = System.Drawing.SystemColors.Control;
 		ehr.Dock = System.Windows.Forms.DockStyle.Top;
 		ehr.FlatAppearance.BorderSize = 0;
@@ -1003,7 +1003,7 @@ public partial class ICCForm : Form
 		ehr.Text = baa.bgt.sT();
 		edc.SetToolTip(ehr, baa.bgt.st());
 		ehr.UseVisualStyleBackColor = false;
-		ehr.Click += new System.EventHandler(CD);
+		ehr.Click += new System.EventHandler(toolStripButtonBrowser_Click);
 		efe.Dock = System.Windows.Forms.DockStyle.Top;
 		efe.FlatAppearance.BorderSize = 0;
 		efe.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1015,7 +1015,7 @@ public partial class ICCForm : Form
 		efe.TabIndex = 282;
 		edc.SetToolTip(efe, baa.bgt.sV());
 		efe.UseVisualStyleBackColor = true;
-		efe.Click += new System.EventHandler(BE);
+		efe.Click += new System.EventHandler(AddPanel_Click);
 		efv.Dock = System.Windows.Forms.DockStyle.Top;
 		efv.FlatAppearance.BorderSize = 0;
 		efv.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1027,7 +1027,7 @@ public partial class ICCForm : Form
 		efv.TabIndex = 285;
 		edc.SetToolTip(efv, baa.bgt.sw());
 		efv.UseVisualStyleBackColor = true;
-		efv.Click += new System.EventHandler(Bv);
+		efv.Click += new System.EventHandler(SavePanelsAsButton_Click);
 		efu.Dock = System.Windows.Forms.DockStyle.Top;
 		efu.FlatAppearance.BorderSize = 0;
 		efu.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1039,7 +1039,7 @@ public partial class ICCForm : Form
 		efu.TabIndex = 284;
 		edc.SetToolTip(efu, baa.bgt.sY());
 		efu.UseVisualStyleBackColor = true;
-		efu.Click += new System.EventHandler(BV);
+		// efu.Click += new System.EventHandler(BV);
 		eff.Dock = System.Windows.Forms.DockStyle.Top;
 		eff.FlatAppearance.BorderSize = 0;
 		eff.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1051,7 +1051,7 @@ public partial class ICCForm : Form
 		eff.TabIndex = 283;
 		edc.SetToolTip(eff, baa.bgt.sz());
 		eff.UseVisualStyleBackColor = true;
-		eff.Click += new System.EventHandler(Be);
+		eff.Click += new System.EventHandler(SavePanelsButton_Click);
 		egy.BackColor = System.Drawing.SystemColors.Info;
 		egy.FlatAppearance.BorderColor = System.Drawing.Color.Silver;
 		egy.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1076,7 +1076,7 @@ public partial class ICCForm : Form
 		eib.Text = baa.bgt.Tb();
 		edc.SetToolTip(eib, baa.bgt.TC());
 		eib.UseVisualStyleBackColor = true;
-		eib.Click += new System.EventHandler(Cg);
+		eib.Click += new System.EventHandler(DesignChart_Click);
 		ehw.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		ehw.FlatAppearance.BorderSize = 0;
 		ehw.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1089,7 +1089,7 @@ public partial class ICCForm : Form
 		ehw.Text = baa.bgt.jZ();
 		edc.SetToolTip(ehw, baa.bgt.TD());
 		ehw.UseVisualStyleBackColor = true;
-		ehw.Click += new System.EventHandler(Cf);
+		ehw.Click += new System.EventHandler(StepFourUp_Click);
 		ehv.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		ehv.FlatAppearance.BorderSize = 0;
 		ehv.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1102,7 +1102,7 @@ public partial class ICCForm : Form
 		ehv.Text = baa.bgt.BR();
 		edc.SetToolTip(ehv, baa.bgt.TE());
 		ehv.UseVisualStyleBackColor = true;
-		ehv.Click += new System.EventHandler(CG);
+		ehv.Click += new System.EventHandler(StepFourDown_Click);
 		ehn.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
 		ehn.FlatAppearance.BorderSize = 0;
 		ehn.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1114,7 +1114,7 @@ public partial class ICCForm : Form
 		ehn.TabIndex = 301;
 		edc.SetToolTip(ehn, baa.bgt.Te());
 		ehn.UseVisualStyleBackColor = true;
-		ehn.Click += new System.EventHandler(CC);
+		ehn.Click += new System.EventHandler(bq);
 		ehy.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		ehy.FlatAppearance.BorderSize = 0;
 		ehy.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1127,7 +1127,7 @@ public partial class ICCForm : Form
 		ehy.Text = baa.bgt.jZ();
 		edc.SetToolTip(ehy, baa.bgt.Tf());
 		ehy.UseVisualStyleBackColor = true;
-		ehy.Click += new System.EventHandler(Ce);
+		ehy.Click += new System.EventHandler(StepTwoUp_Click);
 		ehx.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		ehx.FlatAppearance.BorderSize = 0;
 		ehx.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1140,7 +1140,7 @@ public partial class ICCForm : Form
 		ehx.Text = baa.bgt.BR();
 		edc.SetToolTip(ehx, baa.bgt.Tg());
 		ehx.UseVisualStyleBackColor = true;
-		ehx.Click += new System.EventHandler(CF);
+		ehx.Click += new System.EventHandler(StepTwoDown_Click);
 		ehf.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		ehf.Image = (System.Drawing.Image)resources.GetObject(baa.bgt.TH());
 		ehf.ImeMode = System.Windows.Forms.ImeMode.NoControl;
@@ -1150,7 +1150,7 @@ public partial class ICCForm : Form
 		ehf.TabIndex = 299;
 		edc.SetToolTip(ehf, baa.bgt.TI());
 		ehf.UseVisualStyleBackColor = true;
-		ehf.Click += new System.EventHandler(CA);
+		ehf.Click += new System.EventHandler(NutrientBalanceButton_Click);
 		ehk.BackColor = System.Drawing.SystemColors.Control;
 		ehk.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		ehk.ForeColor = System.Drawing.Color.Blue;
@@ -1163,7 +1163,7 @@ public partial class ICCForm : Form
 		ehk.Text = baa.bgt.TJ();
 		ehk.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 		edc.SetToolTip(ehk, baa.bgt.Tj());
-		ehk.MouseDown += new System.Windows.Forms.MouseEventHandler(L);
+		ehk.MouseDown += new System.Windows.Forms.MouseEventHandler(PanelsButton_MouseDown);
 		egw.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
 		egw.FlatAppearance.BorderSize = 0;
 		egw.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1261,7 +1261,7 @@ public partial class ICCForm : Form
 		eev.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 		edc.SetToolTip(eev, baa.bgt.TS());
 		eev.UseVisualStyleBackColor = true;
-		eev.CheckedChanged += new System.EventHandler(au);
+		// eev.CheckedChanged += new System.EventHandler(au);
 		eel.AllowUserToAddRows = false;
 		eel.AllowUserToDeleteRows = false;
 		eel.AllowUserToResizeRows = false;
@@ -1307,8 +1307,8 @@ public partial class ICCForm : Form
 		eel.Size = new System.Drawing.Size(313, 757);
 		eel.TabIndex = 273;
 		edc.SetToolTip(eel, baa.bgt.Ts());
-		eel.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(a);
-		eel.MouseDown += new System.Windows.Forms.MouseEventHandler(b);
+		eel.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(StringsTable_CellMouseClick);
+		// eel.MouseDown += new System.Windows.Forms.MouseEventHandler(b);
 		ehd.HeaderText = baa.bgt.hj();
 		ehd.MinimumWidth = 6;
 		ehd.Name = baa.bgt.He();
@@ -1328,7 +1328,7 @@ public partial class ICCForm : Form
 		ehh.TabIndex = 297;
 		ehh.TickFrequency = 5;
 		edc.SetToolTip(ehh, baa.bgt.TU());
-		ehh.ValueChanged += new System.EventHandler(CB);
+		ehh.ValueChanged += new System.EventHandler(OverrunTrackBar_Scroll);
 		egx.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		egx.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		egx.ImeMode = System.Windows.Forms.ImeMode.NoControl;
@@ -1381,7 +1381,7 @@ public partial class ICCForm : Form
 		efz.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 		edc.SetToolTip(efz, baa.bgt.tA());
 		efz.UseVisualStyleBackColor = true;
-		efz.Click += new System.EventHandler(bE);
+		efz.Click += new System.EventHandler(toolStripButtonBrowser_Click);
 		ecq.BackColor = System.Drawing.SystemColors.Window;
 		ecq.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 		ecq.Font = new System.Drawing.Font(baa.bgt.Do(), 8.25f);
@@ -1391,8 +1391,8 @@ public partial class ICCForm : Form
 		ecq.Size = new System.Drawing.Size(72, 20);
 		ecq.TabIndex = 59;
 		edc.SetToolTip(ecq, baa.bgt.tB());
-		ecq.Validating += new System.ComponentModel.CancelEventHandler(A);
-		ecq.Validated += new System.EventHandler(d);
+		ecq.Validating += new System.ComponentModel.CancelEventHandler(weightBox_Validating);
+		ecq.Validated += new System.EventHandler(weightPercentBox_LostFocus);
 		efq.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		efq.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		efq.Image = (System.Drawing.Image)resources.GetObject(baa.bgt.tb());
@@ -1407,7 +1407,7 @@ public partial class ICCForm : Form
 		efq.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 		edc.SetToolTip(efq, baa.bgt.tD());
 		efq.UseVisualStyleBackColor = true;
-		efq.Click += new System.EventHandler(Bt);
+		efq.Click += new System.EventHandler(ModifyWeightMenuItem_Click);
 		efp.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		efp.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		efp.Image = (System.Drawing.Image)resources.GetObject(baa.bgt.td());
@@ -1422,7 +1422,7 @@ public partial class ICCForm : Form
 		efp.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 		edc.SetToolTip(efp, baa.bgt.te());
 		efp.UseVisualStyleBackColor = true;
-		efp.Click += new System.EventHandler(BT);
+		// efp.Click += new System.EventHandler(BT);
 		ecn.BackColor = System.Drawing.SystemColors.Window;
 		ecn.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 		ecn.DecimalPlaces = 2;
@@ -1432,7 +1432,7 @@ public partial class ICCForm : Form
 		ecn.Size = new System.Drawing.Size(80, 20);
 		ecn.TabIndex = 7;
 		edc.SetToolTip(ecn, baa.bgt.tf());
-		ecn.ValueChanged += new System.EventHandler(D);
+		ecn.ValueChanged += new System.EventHandler(toggled);
 		efo.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		efo.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		efo.Image = (System.Drawing.Image)resources.GetObject(baa.bgt.tG());
@@ -1447,7 +1447,7 @@ public partial class ICCForm : Form
 		efo.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 		edc.SetToolTip(efo, baa.bgt.th());
 		efo.UseVisualStyleBackColor = true;
-		efo.Click += new System.EventHandler(Bs);
+		efo.Click += new System.EventHandler(NutrientBalanceButton_Click);
 		ecm.AutoSize = true;
 		ecm.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 		ecm.Location = new System.Drawing.Point(288, 26);
@@ -1479,7 +1479,7 @@ public partial class ICCForm : Form
 		eid.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(eid, baa.bgt.eD());
 		eid.UseVisualStyleBackColor = true;
-		eid.Click += new System.EventHandler(Cj);
+		eid.Click += new System.EventHandler(toolStripButtonBrowserD_Click);
 		eea.AutoScrollMargin = new System.Drawing.Size(0, 0);
 		eea.AutoScrollMinSize = new System.Drawing.Size(0, 0);
 		eea.ClientSize = new System.Drawing.Size(400, 296);
@@ -1571,7 +1571,7 @@ public partial class ICCForm : Form
 		eej.Padding = new System.Windows.Forms.Padding(0, 0, 0, 3);
 		eej.Size = new System.Drawing.Size(1567, 2);
 		eej.TabIndex = 268;
-		eej.Paint += new System.Windows.Forms.PaintEventHandler(a);
+		eej.Paint += new System.Windows.Forms.PaintEventHandler(OptionsPanel_Paint);
 		ego.BackColor = System.Drawing.Color.DarkGray;
 		ego.Dock = System.Windows.Forms.DockStyle.Left;
 		ego.Location = new System.Drawing.Point(730, 0);
@@ -1592,10 +1592,10 @@ public partial class ICCForm : Form
 		efw.Name = baa.bgt.tM();
 		efw.Size = new System.Drawing.Size(1567, 0);
 		efw.TabIndex = 270;
-		efw.DoubleClick += new System.EventHandler(bC);
-		efw.MouseDown += new System.Windows.Forms.MouseEventHandler(h);
-		efw.MouseMove += new System.Windows.Forms.MouseEventHandler(I);
-		efw.MouseUp += new System.Windows.Forms.MouseEventHandler(i);
+		efw.DoubleClick += new System.EventHandler(AutoSizeButton_Click);
+		efw.MouseDown += new System.Windows.Forms.MouseEventHandler(PanelHSplitter3MouseDown);
+		efw.MouseMove += new System.Windows.Forms.MouseEventHandler(HSplitter3MouseMove);
+		efw.MouseUp += new System.Windows.Forms.MouseEventHandler(PanelHSplitter3MouseUp);
 		ega.BackColor = System.Drawing.Color.FromArgb(248, 248, 248);
 		ega.Controls.Add(ehl);
 		ega.Controls.Add(ehp);
@@ -1642,9 +1642,9 @@ public partial class ICCForm : Form
 		ehg.TabIndex = 0;
 		ehg.ToolTip = baa.bgt.E();
 		ehg.Value = 500;
-		ehg.RangeChanged += new System.EventHandler(Ca);
-		ehg.Enter += new System.EventHandler(bz);
-		ehg.MouseUp += new System.Windows.Forms.MouseEventHandler(J);
+		ehg.RangeChanged += new System.EventHandler(AmountRange_ValueChanged);
+		// ehg.Enter += new System.EventHandler(bz);
+		ehg.MouseUp += new System.Windows.Forms.MouseEventHandler(IngredientGrid_MouseUp);
 		egb.BackColor = System.Drawing.Color.FromArgb(192, 255, 192);
 		egb.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 		egb.Location = new System.Drawing.Point(252, 5);
@@ -1653,7 +1653,7 @@ public partial class ICCForm : Form
 		egb.TabIndex = 1;
 		egb.Text = baa.bgt.tN();
 		egb.Validating += new System.ComponentModel.CancelEventHandler(a);
-		egb.Validated += new System.EventHandler(bH);
+		egb.Validated += new System.EventHandler(SetWeight_Click);
 		egd.BackColor = System.Drawing.Color.FromArgb(248, 248, 248);
 		egd.Font = new System.Drawing.Font(baa.bgt.Do(), 10f, System.Drawing.FontStyle.Bold);
 		egd.ImeMode = System.Windows.Forms.ImeMode.NoControl;
@@ -1688,8 +1688,8 @@ public partial class ICCForm : Form
 		ehq.Size = new System.Drawing.Size(1197, 710);
 		ehq.SplitterDistance = 1124;
 		ehq.TabIndex = 280;
-		ehq.SplitterMoving += new System.Windows.Forms.SplitterCancelEventHandler(A);
-		ehq.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(A);
+		ehq.SplitterMoving += new System.Windows.Forms.SplitterCancelEventHandler(Splitter_SplitterMoving);
+		ehq.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(Splitter_SplitterMoved);
 		eep.AllowDrop = true;
 		eep.AutoScroll = true;
 		eep.AutoSize = true;
@@ -1701,11 +1701,11 @@ public partial class ICCForm : Form
 		eep.Name = baa.bgt.to();
 		eep.Size = new System.Drawing.Size(1124, 710);
 		eep.TabIndex = 276;
-		eep.DragDrop += new System.Windows.Forms.DragEventHandler(a);
-		eep.DragEnter += new System.Windows.Forms.DragEventHandler(A);
+		// eep.DragDrop += new System.Windows.Forms.DragEventHandler(a);
+		eep.DragEnter += new System.Windows.Forms.DragEventHandler(Panels_DragEnter);
 		eep.Paint += new System.Windows.Forms.PaintEventHandler(b);
-		eep.DoubleClick += new System.EventHandler(aT);
-		eep.MouseDown += new System.Windows.Forms.MouseEventHandler(C);
+		// eep.DoubleClick += new System.EventHandler(aT);
+		eep.MouseDown += new System.Windows.Forms.MouseEventHandler(Panel_MouseClick);
 		eht.AcceptsTab = true;
 		eht.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		eht.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -1718,8 +1718,8 @@ public partial class ICCForm : Form
 		eht.Size = new System.Drawing.Size(69, 670);
 		eht.TabIndex = 3;
 		eht.Text = baa.bgt.E();
-		eht.TextChanged += new System.EventHandler(CH);
-		eht.MouseDown += new System.Windows.Forms.MouseEventHandler(l);
+		eht.TextChanged += new System.EventHandler(SummaryTextBox_TextChanged);
+		eht.MouseDown += new System.Windows.Forms.MouseEventHandler(SummaryTextBox_MouseDown);
 		ehs.BackColor = System.Drawing.Color.White;
 		ehs.Dock = System.Windows.Forms.DockStyle.Top;
 		ehs.Location = new System.Drawing.Point(0, 29);
@@ -1766,9 +1766,9 @@ public partial class ICCForm : Form
 		ehm.ValueFont = new System.Drawing.Font(baa.bgt.Do(), 8.25f, System.Drawing.FontStyle.Bold);
 		ehm.ValueFont2 = new System.Drawing.Font(baa.bgt.Do(), 8.25f, System.Drawing.FontStyle.Bold);
 		ehm.YAxisDecimals = 0;
-		ehm.BarClicked += new WindowsFormsApp7.ChartControl.BarClickedEventHandler(A);
+		ehm.BarClicked += new WindowsFormsApp7.ChartControl.BarClickedEventHandler(chartControl_BarClicked);
 		ehm.DoubleClick += new System.EventHandler(bt);
-		ehm.MouseDown += new System.Windows.Forms.MouseEventHandler(B);
+		ehm.MouseDown += new System.Windows.Forms.MouseEventHandler(Chart_MouseClick);
 		chartArea1.AxisX.MajorGrid.LineColor = System.Drawing.Color.Silver;
 		chartArea1.AxisY.MajorGrid.LineColor = System.Drawing.Color.Silver;
 		chartArea1.Name = baa.bgt.iR();
@@ -1876,7 +1876,7 @@ public partial class ICCForm : Form
 		egm.Name = baa.bgt.tr();
 		egm.Size = new System.Drawing.Size(159, 21);
 		egm.TabIndex = 289;
-		egm.ListItemSelectionChanged += new System.EventHandler<ComboBoxListEx.ListItemSelectionChangedEventArgs>(A);
+		egm.ListItemSelectionChanged += new System.EventHandler<ComboBoxListEx.ListItemSelectionChangedEventArgs>(ChartComboBox_ListItemSelectionChanged);
 		egm.SelectedIndexChanged += new System.EventHandler(bm);
 		egf.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		egf.ImeMode = System.Windows.Forms.ImeMode.NoControl;
@@ -1931,7 +1931,7 @@ public partial class ICCForm : Form
 		ehb.Name = baa.bgt.tt();
 		ehb.Size = new System.Drawing.Size(303, 22);
 		ehb.TabIndex = 295;
-		ehb.Paint += new System.Windows.Forms.PaintEventHandler(C);
+		ehb.Paint += new System.Windows.Forms.PaintEventHandler(FirmnessPanel_Paint);
 		egi.AutoSize = true;
 		egi.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 		egi.Location = new System.Drawing.Point(87, 27);
@@ -1967,7 +1967,7 @@ public partial class ICCForm : Form
 		eco.TabIndex = 47;
 		eco.Text = baa.bgt.tF();
 		eco.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-		eco.Click += new System.EventHandler(Ci);
+		eco.Click += new System.EventHandler(EvaporationButton_Click);
 		ecs.AutoSize = true;
 		ecs.Font = new System.Drawing.Font(baa.bgt.Do(), 8.25f);
 		ecs.ImeMode = System.Windows.Forms.ImeMode.NoControl;
@@ -1994,10 +1994,10 @@ public partial class ICCForm : Form
 		eeb.ShowToolTips = true;
 		eeb.Size = new System.Drawing.Size(1567, 20);
 		eeb.TabIndex = 255;
-		eeb.DrawItem += new System.Windows.Forms.DrawItemEventHandler(A);
-		eeb.SelectedIndexChanged += new System.EventHandler(r);
-		eeb.MouseClick += new System.Windows.Forms.MouseEventHandler(a);
-		eeb.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(F);
+		// eeb.DrawItem += new System.Windows.Forms.DrawItemEventHandler(A);
+		eeb.SelectedIndexChanged += new System.EventHandler(TabControl_SelectedIndexChanged);
+		// eeb.MouseClick += new System.Windows.Forms.MouseEventHandler(a);
+		// eeb.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(F);
 		eec.Font = new System.Drawing.Font(baa.bgt.Do(), 8.25f);
 		eec.Location = new System.Drawing.Point(4, 26);
 		eec.Name = baa.bgt.kB();
@@ -2034,11 +2034,11 @@ public partial class ICCForm : Form
 		SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
 		StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 		Text = baa.bgt.tv();
-		FormClosing += new System.Windows.Forms.FormClosingEventHandler(A);
-		FormClosed += new System.Windows.Forms.FormClosedEventHandler(A);
+		FormClosing += new System.Windows.Forms.FormClosingEventHandler(Form1_FormClosing);
+		FormClosed += new System.Windows.Forms.FormClosedEventHandler(CloseForm1);
 		Load += new System.EventHandler(c);
-		Shown += new System.EventHandler(m);
-		SizeChanged += new System.EventHandler(bc);
+		Shown += new System.EventHandler(Form1_Shown);
+		SizeChanged += new System.EventHandler(PanelContainer_Resize);
 		((System.ComponentModel.ISupportInitialize)ecp).EndInit();
 		((System.ComponentModel.ISupportInitialize)egc).EndInit();
 		((System.ComponentModel.ISupportInitialize)eel).EndInit();

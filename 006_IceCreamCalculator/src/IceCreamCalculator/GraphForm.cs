@@ -109,8 +109,8 @@ namespace IceCreamCalculator
             cOuter1.Inflate(20, 20);
             cOuter2.Inflate(20, 20);
 
-            var p1 = c1.Position(i1);
-            var p2 = c2.Position(i2);
+            var p1 = c1.GetArrowLocationByIdx(i1);
+            var p2 = c2.GetArrowLocationByIdx(i2);
             var p1a = new Point(p1.X, p1.Y);
             var p2a = new Point(p2.X, p2.Y);
             bool s1 = (i1 == 5) || (i1 == 7);
@@ -268,11 +268,11 @@ namespace IceCreamCalculator
 
                 if (elementNr >= 0)
                 {
-                    int i = containers[elementNr].HitTest(e.Location);
+                    int i = containers[elementNr].GetArrowIdxAt(e.Location);
                     if (i >= 0 && i <= 3)
                     {
-                        connectorP = containers[elementNr].Position(i);
-                        connectorP1 = containers[elementNr].Position((i + 2) % 4);
+                        connectorP = containers[elementNr].GetArrowLocationByIdx(i);
+                        connectorP1 = containers[elementNr].GetArrowLocationByIdx((i + 2) % 4);
                         connectStart = new Point(clickPoint.X - connectorP.X, clickPoint.Y - connectorP.Y);
                         isDraggingConnector = true;
                         containers[elementNr].Selected = true;
@@ -284,7 +284,7 @@ namespace IceCreamCalculator
                         isDragging = true;
                         conIdx = i;
                         containers[elementNr].Selected = true;
-                        dragStart = containers[elementNr].Position(i);
+                        dragStart = containers[elementNr].GetArrowLocationByIdx(i);
                         dragEnd = dragStart;
                         Refresh();
                         return;
@@ -466,7 +466,7 @@ namespace IceCreamCalculator
                         {
                             c.Text += LTF.LineSeparator + s;
                         }
-                        c.MakePersistent(panel1.CreateGraphics(), true);
+                        c.SetFitSize(panel1.CreateGraphics(), true);
                         Refresh();
                     }
                 }
@@ -494,7 +494,7 @@ namespace IceCreamCalculator
                         {
                             c.Text += LTF.LineSeparator + s;
                         }
-                        c.MakePersistent(panel1.CreateGraphics(), true);
+                        c.SetFitSize(panel1.CreateGraphics(), true);
                         Refresh();
                     }
                 }
@@ -523,7 +523,7 @@ namespace IceCreamCalculator
                     c.Text += LTF.WeightIngrSeparator + i.Name;
                 }
 
-                c.MakePersistent(panel1.CreateGraphics(), true);
+                c.SetFitSize(panel1.CreateGraphics(), true);
                 Refresh();
             }
 
@@ -548,7 +548,7 @@ namespace IceCreamCalculator
                     c.Text += LTF.WeightIngrSeparator + i.Name;
                 }
 
-                c.MakePersistent(panel1.CreateGraphics(), true);
+                c.SetFitSize(panel1.CreateGraphics(), true);
                 Refresh();
             }
         }
@@ -600,7 +600,7 @@ namespace IceCreamCalculator
 
             void PersistentClick(object? sender, EventArgs e)
             {
-                el.MakePersistent(panel1.CreateGraphics(), false);
+                el.SetFitSize(panel1.CreateGraphics(), false);
                 Refresh();
             }
         }
@@ -676,7 +676,7 @@ namespace IceCreamCalculator
                 connectorP.X = (int)(Math.Round(x / 10.0) * 10);
                 connectorP.Y = (int)(Math.Round(y / 10.0) * 10);
 
-                el.SetPosition(connectorP, connectorP1);
+                el.ResizeRect(connectorP, connectorP1);
 
                 Refresh();
                 dragStart = e.Location;
@@ -694,7 +694,7 @@ namespace IceCreamCalculator
                     }
                     else
                     {
-                        int highlightIdx = el.HitTest(e.Location);
+                        int highlightIdx = el.GetArrowIdxAt(e.Location);
                         el.HighlightIdx = highlightIdx;
                     }
                 }
@@ -715,7 +715,7 @@ namespace IceCreamCalculator
             for (int i = 0; i < containers.Count; i++)
             {
                 var el = containers[i];
-                int highlightIdx = el.HitTest(e.Location);
+                int highlightIdx = el.GetArrowIdxAt(e.Location);
                 el.HighlightIdx = highlightIdx;
             }
             Refresh();
@@ -779,7 +779,7 @@ namespace IceCreamCalculator
                 {
                     foreach (GContainer c in containers)
                     {
-                        if (c.IsInRect(r))
+                        if (c.IsInside(r))
                         {
                             c.MultiSelected = true;
                         }
@@ -973,5 +973,49 @@ namespace IceCreamCalculator
             KeyDown += new KeyEventHandler(Panel1_KeyDown);
             ResumeLayout(false);
         }
+    }
+
+    // the containers kept as templates (the side bar's buttons), in the data folder
+    public static class GraphDefaults
+    {
+        static List<GContainer>? containers;
+
+        static string FileName => Path.Combine(ICEAPI.DataFolder, "GraphDefaults.xml");
+
+        public static List<GContainer> Containers
+        {
+            get
+            {
+                if (containers == null)
+                {
+                    containers = new List<GContainer>();
+                    if (File.Exists(FileName))
+                    {
+                        foreach (var x in System.Xml.Linq.XElement.Load(FileName).Elements())
+                        {
+                            string name = (string)x.Attribute("Name"), text = (string)x.Attribute("Text");
+                            int w = (int)x.Attribute("Width"), h = (int)x.Attribute("Height");
+                            containers.Add(x.Name == "Input" ? new GContainerInput(name, w, h, 0, 0, text) : new GContainerAction(name, w, h, 0, 0, text));
+                        }
+                    }
+                }
+                return containers;
+            }
+        }
+
+        public static void Save()
+        {
+            new System.Xml.Linq.XElement("GraphDefaults", Containers.Select(c => new System.Xml.Linq.XElement(c is GContainerInput ? "Input" : "Action",
+                new System.Xml.Linq.XAttribute("Name", c.Name), new System.Xml.Linq.XAttribute("Text", c.Text),
+                new System.Xml.Linq.XAttribute("Width", c.Width), new System.Xml.Linq.XAttribute("Height", c.Height)))).Save(FileName);
+        }
+    }
+
+    // the side bar buttons' pictures (blank placeholders)
+    public static class GraphIcons
+    {
+        public static Image Input() => new Bitmap(16, 16);
+
+        public static Image Action() => new Bitmap(16, 16);
     }
 }

@@ -141,7 +141,7 @@ namespace IceCreamCalculator
 
             foreach (var tag in delete_at_save)
             {
-                tag.A();
+                tag.DeleteFromSQL();
             }
         }
 

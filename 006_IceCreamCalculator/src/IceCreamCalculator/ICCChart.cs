@@ -11,7 +11,7 @@ namespace IceCreamCalculator
 {
     public class ICCChart
     {
-        private const string ConnectionString = "<connection string>";
+        private static string ConnectionString => sbk.fjB();
 
         public string Name = string.Empty;
         public bool ReadOnly = false;

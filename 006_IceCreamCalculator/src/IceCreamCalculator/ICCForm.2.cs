@@ -41,7 +41,7 @@ namespace IceCreamCalculator
 		{
 			get
 			{
-				return currentRecipe;
+				return etn;
 			}
 		}
 
@@ -63,9 +63,9 @@ namespace IceCreamCalculator
 				ri = gridRecipe.SelectedCells[0].RowIndex;
 			}
 
-			if (ri > (currentRecipe.Ingredients.Count - 1))
+			if (ri > (etn.Ingredients.Count - 1))
 			{
-				ri = currentRecipe.Ingredients.Count - 1;
+				ri = etn.Ingredients.Count - 1;
 			}
 
 			foreach (var i in added)
@@ -78,8 +78,8 @@ namespace IceCreamCalculator
 				AddIngredient(i, ref ri);
 			}
 
-			currentRecipe.NeedSave = true;
-			currentRecipe.AddUndo();
+			etn.NeedSave = true;
+			etn.AddUndo();
 			LoadRecipe();
 			gridRecipe.ClearSelection();
 			gridRecipe.Rows[ri].Cells[1].Selected = true;
@@ -92,19 +92,19 @@ namespace IceCreamCalculator
 			{
 				if (idx >= 0)
 				{
-					currentRecipe.Ingredients.Insert(idx + 1, new Ingredient(ingr));
+					etn.Ingredients.Insert(idx + 1, new Ingredient(ingr));
 					idx++;
 				}
 				else
 				{
-					currentRecipe.Ingredients.Add(new Ingredient(ingr));
-					idx = currentRecipe.Ingredients.Count - 1;
+					etn.Ingredients.Add(new Ingredient(ingr));
+					idx = etn.Ingredients.Count - 1;
 				}
 			}
 			else
 			{
-				idx = AddIngredient(ingr.SortOrder, currentRecipe.Ingredients);
-				currentRecipe.Ingredients.Insert(idx, new Ingredient(ingr));
+				idx = AddIngredient(ingr.SortOrder, etn.Ingredients);
+				etn.Ingredients.Insert(idx, new Ingredient(ingr));
 			}
 		}
 
@@ -201,11 +201,11 @@ namespace IceCreamCalculator
 		{
 			set
 			{
-				UpdateTab(tabButtonRecipe.SelectedButton);
+				UpdateTab(eeb.SelectedTab);
 			}
 		}
 
-		private void UpdateTab(MyTabButton tabButton)
+		private void UpdateTab(TabPage tabButton)
 		{
 			var recipe = tabButton?.Tag as Recipe;
 
@@ -213,11 +213,11 @@ namespace IceCreamCalculator
 			{
 				if (recipe.Name == Constants.EmptyString)
 				{
-					tabButton.Name = LTF.Noname;
+					tabButton.Text = LTF.Noname;
 				}
 				else
 				{
-					tabButton.Name = recipe.Name;
+					tabButton.Text = recipe.Name;
 				}
 
 				if (recipe.RevisionID < 0)
@@ -229,12 +229,12 @@ namespace IceCreamCalculator
 				{
 					if (recipe.ID != recipe.RevisionID)
 					{
-						tabButton.Name = tabButton.Name + Constants.NameSeparator + recipe.Revision.ToString();
+						tabButton.Text = tabButton.Text + Constants.NameSeparator + recipe.Revision.ToString();
 					}
 
 					if (recipe.ID == recipe.RevisionID && recipe.Revision > 1)
 					{
-						tabButton.Name = tabButton.Name + Constants.NameSeparator + recipe.Revision.ToString();
+						tabButton.Text = tabButton.Text + Constants.NameSeparator + recipe.Revision.ToString();
 					}
 				}
 
@@ -245,7 +245,7 @@ namespace IceCreamCalculator
 
 				if (recipe.NeedSave)
 				{
-					tabButton.Name += Constants.Asterisk;
+					tabButton.Text += Constants.Asterisk;
 					buttonSaveRecipe.Image = Resources.SaveNeed;
 					btnDB.Image = Resources.NeedAdd;
 				}
@@ -268,15 +268,15 @@ namespace IceCreamCalculator
 				tabButton.ToolTipText += Constants.CommandSp + LTF.Created + Constants.VB + recipe.CreatedDate.ToShortDateString() + Constants.Space + recipe.CreatedDate.ToShortTimeString();
 				tabButton.ToolTipText += Constants.CommandSp + LTF.Changed + Constants.VB + recipe.ChangedDate.ToShortDateString() + Constants.Space + recipe.ChangedDate.ToShortTimeString();
 
-				tabButtonRecipe.Refresh();
+				eeb.Refresh();
 			}
 		}
 
 		private bool IsDbNeedToSave()
 		{
-			for (int i = 0; i < tabButtonRecipe.TabButtons.Count; i++)
+			for (int i = 0; i < eeb.TabPages.Count; i++)
 			{
-				var recipe = tabButtonRecipe.TabButtons[i].Tag as Recipe;
+				var recipe = eeb.TabPages[i].Tag as Recipe;
 
 				if (recipe != null && recipe.NeedSave)
 				{
@@ -367,13 +367,13 @@ namespace IceCreamCalculator
 
 		private void InitButtons()
 		{
-			btnWeightGrid.Visible = ShowBtnWeightGrid;
-			btnBakers.Visible = ShowBtnBakers;
+			// btnWeightGrid.Visible = ShowBtnWeightGrid; (no such button in the window)
+			// btnBakers.Visible = ShowBtnBakers;
 			btnOverrun.Visible = ShowBtnOverrun;
 			btnPlanning.Visible = ShowBtnPlanning;
 			btnProduce.Visible = ShowBtnProduce;
 			btnMilkCream.Visible = ShowBtnMilkCream;
-			btnAsIngredient.Visible = ShowBtnAsIngredient;
+			// btnAsIngredient.Visible = ShowBtnAsIngredient;
 			btnRating.Visible = ShowBtnRating;
 
 			List<Control> dockedControls = new List<Control>();
@@ -402,7 +402,7 @@ namespace IceCreamCalculator
 				}
 			}
 
-			dockedControls.Sort(OrderOfPlacement);
+			dockedControls.Sort(CompareControlOrderDescending);
 			panelButtons.Controls.Clear();
 
 			foreach (Control control in tagedControls)
@@ -412,7 +412,7 @@ namespace IceCreamCalculator
 
 			foreach (var url in Globals.ReadMoreUrls)
 			{
-				AddLink(url.Value, url.Key);
+				AddLinkButton(url.Value, url.Key);
 			}
 
 			foreach (Control control in dockedControls)
@@ -452,7 +452,7 @@ namespace IceCreamCalculator
 				int newHeight = gridRecipe.Height + delta;
 
 				gridRecipe.Size = new Size(gridRecipe.Width, newHeight);
-				currentRecipe.AutoSizeTable = newHeight;
+				etn.AutoSizeTable = newHeight;
 
 				HSplitter3FirstMost();
 			}
@@ -483,30 +483,30 @@ namespace IceCreamCalculator
 
 			menu.Items.Add(new ToolStripSeparator());
 			ToolStripMenuItem printMenuItem = new ToolStripMenuItem(LTF.Print);
-			printMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.PrintSetup, Resources.Printer, WebBrowsePageProperties));
-			printMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Print, Resources.Printer, WebBrowsePrint));
-			printMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Quick, Resources.Printer, WebBrowsePrintQuick));
+			printMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.PrintSetup, Resources.Printer, toolStripButtonBrowserD_Click));
+			printMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Print, Resources.Printer, toolStripButtonBrowser_Click));
+			printMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Quick, Resources.Printer, toolStripButtonPDFexp_Click));
 			menu.Items.Add(printMenuItem);
 
 			ToolStripMenuItem recipeMenuItem = new ToolStripMenuItem(LTF.Recipe);
-			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.ReplaceMilkCream, null, OnMilkCreamCalculatorClick));
-			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.SaveAsIngredient, null, OnsaveAsIngredientClick));
-			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.AddBaseRecipe, null, OnAddBaseRecipeClick));
-			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.AddToPlanning, null, OnAddToPlanningClick));
-			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Produce, null, OnSaveToProductionClick));
-			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Overrun, null, OnOverrunClick));
-			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.BakersPercentage, null, OnBakersPercentageClick));
-			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.AppendRecipe, null, OnAppendRecipeClick));
-			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.WeightGrid, null, OnWeightGridClick));
+			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.ReplaceMilkCream, null, toolStripButtonSquare_Click));
+			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.SaveAsIngredient, null, toolStripButtonSubStandard_Click));
+			// recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.AddBaseRecipe, null, OnAddBaseRecipeClick)); (no handler under any name)
+			// recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.AddToPlanning, null, OnAddToPlanningClick)); (no handler under any name)
+			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Produce, null, toolStripButtonPP_Click));
+			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Overrun, null, toolStripButtonOr_Click));
+			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.BakersPercentage, null, toolStripButtonBakers_Click));
+			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.AppendRecipe, null, toolStripButtonAdd_Click));
+			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.WeightGrid, null, toolStripButton1_Click));
 			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(Constants.SecondTabTitle, null, OnGraphClick));
 			recipeMenuItem.DropDownItems.Add(new ToolStripMenuItem(Constants.AddBaseRecipeTitle, null, AfterVolumeChanged));
 			menu.Items.Add(recipeMenuItem);
 
 			ToolStripMenuItem exportMenuItem = new ToolStripMenuItem(LTF.Export);
-			exportMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.PDF, Resources.PDF, OnCreatePDFClick));
-			exportMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Excel, Resources.XLS, OnCreateXlsClick));
-			exportMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.CSV, Resources.CSV, OnExportCsvClick));
-			exportMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.YAML, Resources.YAML, OnExportYamlClick));
+			exportMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.PDF, Resources.PDF, toolStripButtonExportPDF_Click));
+			exportMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Excel, Resources.XLS, toolStripButtonExportXLSX_Click));
+			exportMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.CSV, Resources.CSV, toolStripButtonExportCSV_Click));
+			exportMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.YAML, Resources.YAML, toolStripButtonExportHTML_Click));
 			exportMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Chart, null, OnWindChartToolClick));
 			menu.Items.Add(exportMenuItem);
 
@@ -523,7 +523,7 @@ namespace IceCreamCalculator
 
 		private void AfterVolumeChanged(object sender, EventArgs e)
 		{
-			HeatTransferForm.Apply(currentRecipe);
+			HeatTransferForm.Apply(etn);
 		}
 
 		private void OnMakeADonationClick(object sender, EventArgs e)
@@ -538,7 +538,7 @@ namespace IceCreamCalculator
 		{
 			List<Recipe> list = new List<Recipe>();
 
-			foreach (MyTabButton button in tabButtonRecipe.TabButtons)
+			foreach (TabPage button in eeb.TabPages)
 			{
 				list.Add(button.Tag as Recipe);
 			}
@@ -555,13 +555,13 @@ namespace IceCreamCalculator
 		private void FormSaveToFileClick(object sender, EventArgs e)
 		{
 			SaveFileDialog sfDialog = new SaveFileDialog();
-			sfDialog.FileName = currentRecipe.Name + ".ice.json";
+			sfDialog.FileName = etn.Name + ".ice.json";
 			sfDialog.Filter = Constants.RecipeFileFilter;
 			sfDialog.AddExtension = true;
 
 			if (sfDialog.ShowDialog() == DialogResult.OK)
 			{
-				currentRecipe.SaveToFile(sfDialog.FileName);
+				etn.SaveToFile(sfDialog.FileName);
 			}
 		}
 
@@ -642,19 +642,19 @@ namespace IceCreamCalculator
 
 		private void OnGraphClick(object sender, EventArgs e)
 		{
-			GraphForm.Apply(currentRecipe);
+			GraphForm.Apply(etn);
 		}
 
 		private void OncheckForUpdatesClick(object sender, EventArgs e)
 		{
-			AutoUpdateForm.Apply(true, currentRecipe);
+			AutoUpdateForm.Apply(true, etn);
 		}
 
 		private void OnSettingsFormClick(object sender, EventArgs e)
 		{
 			var prevLanguage = Language;
 
-			SettingsForm.Apply(currentRecipe);
+			SettingsForm.Apply(etn);
 			Text = Constants.PrgName + PrgVersion;
 
 			if (BetaVersion)

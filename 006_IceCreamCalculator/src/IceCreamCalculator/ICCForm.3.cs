@@ -19,8 +19,8 @@ namespace IceCreamCalculator
 {
     public partial class ICCForm : Form
     {
-        [DllImport("user32.dll")]
-        static extern int SendMessage(IntPtr hWnd, int uMsg, bool wParam, int lParam);
+        // [DllImport("user32.dll")]
+        // static extern int SendMessage(IntPtr hWnd, int uMsg, bool wParam, int lParam);
 
         private void AddRecipeTab(Recipe recipe = null)
         {
@@ -28,9 +28,10 @@ namespace IceCreamCalculator
             if (recipe == null)
                 recipe = new Recipe();
             recipe.ResetUndo();
-            MyTabButton tb = new MyTabButton(recipe.Name);
+            TabPage tb = new TabPage(recipe.Name);
             tb.Tag = recipe;
-            euu.SelectedIndex = euu.AddButton(tb);
+            eeb.TabPages.Insert(eeb.TabPages.Count - 1, tb);
+            eeb.SelectedTab = tb;
         }
 
         private void toolStripButtonAdd_Click(object sender, EventArgs e)
@@ -50,7 +51,7 @@ namespace IceCreamCalculator
                         etn.AddIns.Add(new Ingredient(ih));
                     etn.NeedSave = true;
                     etn.AddUndo();
-                    AddRecipeTab();
+                    ForceCalc();
                 }
             }
         }
@@ -66,7 +67,7 @@ namespace IceCreamCalculator
 
             OverrunForm.Apply(etn);
 
-            AddRecipeTab();
+            ForceCalc();
         }
         private void toolStripButtonPP_Click(object sender, EventArgs e)
         {
@@ -83,7 +84,7 @@ namespace IceCreamCalculator
                     bool deleted;
                     if (EditProdPanel.Apply(prod, Control.MousePosition, out deleted, false)
                         && !deleted)
-                        toolStripButtonProd_Click(null, null);
+                        ProductionForm.a();
                 }
                 else
                 {
@@ -113,7 +114,7 @@ namespace IceCreamCalculator
 
             etn.NeedSave = true;
             etn.AddUndo();
-            AddRecipeTab();
+            ForceCalc();
 
             // only for showing the cursor
             eve.ClearSelection();
@@ -161,7 +162,7 @@ namespace IceCreamCalculator
             {
                 etn.NeedSave = true;
                 etn.AddUndo();
-                AddRecipeTab();
+                ForceCalc();
             }
         }
 
@@ -253,12 +254,14 @@ namespace IceCreamCalculator
             if (DesignPrintForm.Apply())
                 WebBrowserForm.Apply(CreateHtmlFromRecipe(etn));
         }
+#if false // built from Form1.5.cs
         public static string TxtToHtml(string txt)
         {
             txt = HttpUtility.HtmlEncode(txt).Replace(baa.bgt.af(), baa.bgt.QO());
             return System.Text.RegularExpressions.Regex.Replace(txt, baa.bgt.Qo(), baa.bgt.QP());
         }
 
+#endif
         public static string HTMLStart() =>
             baa.bgt.Qp() +
             baa.bgt.QQ() +
@@ -280,6 +283,7 @@ namespace IceCreamCalculator
             baa.bgt.QY() +
             baa.bgt.Qy();
 
+#if false // built from Form1.5.cs
         public static string RtfToText(string rtf)
         {
             using (RichTextBox rtfBox = new RichTextBox())
@@ -291,6 +295,7 @@ namespace IceCreamCalculator
         public static string HTMLEnd() =>
             baa.bgt.QZ();
 
+#endif
         public static string HTMLRecipe(Recipe standard, DataGridView dataGridView1,
             int defidx = -1, bool printdata = true)
         {
@@ -584,10 +589,10 @@ namespace IceCreamCalculator
                     Ingredient ing = eve.Rows[e.RowIndex].Tag as Ingredient;
                     if (ing != null && ing.RecipeID >= 0)
                     {
-                        ToolStripMenuItem tsi = new ToolStripMenuItem(LTF.Open, null, configD1_Click);
+                        ToolStripMenuItem tsi = new ToolStripMenuItem(LTF.Open, null, OpenSubRecipe_Click);
                         tsi.Tag = ing;
                         cm.Items.Add(tsi);
-                        tsi = new ToolStripMenuItem(LTF.OpenScaled, null, configD2_Click);
+                        tsi = new ToolStripMenuItem(LTF.OpenScaled, null, OpenSubRecipeScaled_Click);
                         tsi.Tag = ing;
                         cm.Items.Add(tsi);
                         cm.Items.Add(new ToolStripSeparator());
@@ -598,10 +603,10 @@ namespace IceCreamCalculator
                         cm.Items.Add(new ToolStripSeparator());
                     }
                 }
-                cm.Items.Add(new ToolStripMenuItem(LTF.VisibleColumns, null, configcolumns_Click));
+                cm.Items.Add(new ToolStripMenuItem(LTF.VisibleColumns, null, SelectGridColumns_Click));
 
                 cm.Items.Add(new ToolStripMenuItem(LTF.SelectFont, null, fontcell_Click));
-                cm.Items.Add(new ToolStripMenuItem(LTF.SaveTable, null, savetable_Click));
+                cm.Items.Add(new ToolStripMenuItem(LTF.SaveTable, null, SaveGridLayoutAs_Click));
                 cm.Items.Add(new ToolStripMenuItem(LTF.RestoreDefault, null, resettables_Click));
                 if (lt.Count > 0)
                 {
@@ -622,7 +627,7 @@ namespace IceCreamCalculator
                     cm.Items.Add(new ToolStripSeparator());
                     foreach (TableLayout t in lt)
                     {
-                        var t2 = new ToolStripMenuItem(t.Name, null, configtablel3_Click);
+                        var t2 = new ToolStripMenuItem(t.Name, null, LoadGridLayout_Click);
                         t2.Tag = t;
                         if (GridName == t.Name)
                             t2.ForeColor = Color.Red;
@@ -669,7 +674,7 @@ namespace IceCreamCalculator
                 l.DeleteSQL();
             TableLayout.SimpleTable().Save();
 
-            A(baa.bgt.gR());
+            ApplyGridLayout(baa.bgt.gR());
         }
 
         private void editI(object sender, EventArgs e)
@@ -687,7 +692,7 @@ namespace IceCreamCalculator
                 SaveCurrentGrid();
                 t.DeleteSQL();
                 if (GridName == t.Name)
-                    A(baa.bgt.gR());
+                    ApplyGridLayout(baa.bgt.gR());
             }
         }
     }

@@ -10,8 +10,8 @@ namespace IceCreamCalculator;
 
 public partial class ICCForm : Form
 {
-    [DllImport("User32.dll")]
-    private static extern int SendMessage(nint h, int m, bool p, int f);
+    // [DllImport("User32.dll")]
+    // private static extern int SendMessage(nint h, int m, bool p, int f);
 
     private void SaveGridLayoutAs_Click(object sender, EventArgs e)
     {
@@ -22,7 +22,7 @@ public partial class ICCForm : Form
         if (name == Strings.Empty)
             return;
 
-        if (A.y.erl.Values.Where(t => t.Name == name).ToList().Count > 0)
+        if (global::A.y.erl.Values.Where(t => t.Name == name).ToList().Count > 0)
         {
             if (MessageBox.Show(name + " " + LTF.AlreadyExists + ".  " + LTF.DoYouWantToReplaceItQ,
                     LTF.Replace, MessageBoxButtons.YesNo, MessageBoxIcon.Question,
@@ -92,9 +92,9 @@ public partial class ICCForm : Form
         {
             var ing = item.Tag as Ingredient;
 
-            if (A.y.erh.ContainsKey(ing.RecipeID))
+            if (global::A.y.erh.ContainsKey(ing.RecipeID))
             {
-                var parent = new Recipe(A.y.erh[ing.RecipeID]);
+                var parent = new Recipe(global::A.y.erh[ing.RecipeID]);
                 var iweight = ing.Weight;
                 var scale = ing.Scale;
                 var need = etn.Moulds * etn.Cavities * iweight * scale / (1.0 - parent.Evaporation);
@@ -112,8 +112,8 @@ public partial class ICCForm : Form
         {
             var ing = item.Tag as Ingredient;
 
-            if (A.y.erh.ContainsKey(ing.RecipeID))
-                OpenRecipe(new Recipe(A.y.erh[ing.RecipeID]));
+            if (global::A.y.erh.ContainsKey(ing.RecipeID))
+                OpenRecipe(new Recipe(global::A.y.erh[ing.RecipeID]));
         }
     }
 
@@ -294,8 +294,8 @@ public partial class ICCForm : Form
         var ingredient = etn.Ingredients[row];
         if (ingredient.RecipeID >= 0)
         {
-            if (A.y.erh.ContainsKey(ingredient.RecipeID))
-                OpenRecipe(new Recipe(A.y.erh[ingredient.RecipeID]));
+            if (global::A.y.erh.ContainsKey(ingredient.RecipeID))
+                OpenRecipe(new Recipe(global::A.y.erh[ingredient.RecipeID]));
             return;
         }
 

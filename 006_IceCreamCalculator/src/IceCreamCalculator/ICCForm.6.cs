@@ -40,12 +40,14 @@ namespace IceCreamCalculator
     public static string LastPrinterName = baa.bgt.E();
     public static bool AdjustWithOverrun = false;
 
+#if false
     [DllImport("user32.dll")]
     private static extern int SendMessage(
         IntPtr hWnd,
         int wmsgCode,
         bool freeMemoryCache,
         int MinimumMemroyToKeepCached);
+#endif
 
     public static string User1 = baa.bgt.oK();
     public static string User2 = baa.bgt.oL();
@@ -154,6 +156,52 @@ namespace IceCreamCalculator
 
     // Volume Units
     public static List<KeyValuePair<string, double>> VolumeUnits = new List<KeyValuePair<string, double>>();
+
+    // Settings the Form1 files and other forms use that were declared nowhere
+    public static string ChartName = baa.bgt.E();
+    public static string PanelName = baa.bgt.E();
+    public static string BalanceName = baa.bgt.E();
+    public static string UserName = baa.bgt.E();
+    public static string LoadLastFileName = baa.bgt.E();
+    public static int LoadLastID = -1;
+    public static string LUAScript = baa.bgt.E();
+    public static string GPTLink = "https://chatgpt.com/";
+    public static bool CarbsUS = true;
+    public static bool FreezeCurveStandard = true;
+    public static bool EnableScripts = false;
+    public static bool RemoveStandardCharts = true;
+    public static bool HideStandardDatabase = false;
+    public static bool ViewFavourites = false;
+    public static bool ResizeAuto = true;
+    public static bool ShowAllergy = false;
+    public static bool ShowNutrients = false;
+    public static bool ShowChartPanel = false;
+    public static bool HomeMachine = true;
+    public static bool AutoArrangePanels = true;
+    public static int MaxRows = 10;
+    public static int CheckMessageVer = 0;
+    public static bool ShowFreezeCurve { get => ShowFreezingCurve; set => ShowFreezingCurve = value; }
+    public static bool DataSameAsExe { get => SameAsExe; set => SameAsExe = value; }
+    public static string DataFolder { get => ICEAPI.DataFolder; set => ICEAPI.DataFolder = value; }
+    public static List<Formula> Formulas = new List<Formula>();
+    public static Dictionary<string, double> CostStandard = new Dictionary<string, double>();
+    public static Dictionary<string, double> DensityStandard = new Dictionary<string, double>();
+    public static Dictionary<string, int> MostUsed = new Dictionary<string, int>();
+    public static List<string> Favourites = new List<string>();
+    public static List<string> G2 => G2ChartItems;
+    public static List<string> g2 => G2ChartItems;
+
+    // the 10 corners of a 5-pointed star around center (RatingForm)
+    public static PointF[] Calculate5StarPoints(PointF center, float outerRadius, float innerRadius)
+    {
+      PointF[] pts = new PointF[10];
+      for (int i = 0; i < 10; i++)
+      {
+        double r = i % 2 == 0 ? outerRadius : innerRadius, a = Math.PI * (i / 5.0 - 0.5);
+        pts[i] = new PointF(center.X + (float)(r * Math.Cos(a)), center.Y + (float)(r * Math.Sin(a)));
+      }
+      return pts;
+    }
     private int CompareControlOrderDescending(Control first, Control second) =>
       eub[second].CompareTo(eub[first]);
 

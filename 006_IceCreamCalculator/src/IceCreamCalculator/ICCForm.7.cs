@@ -1,6 +1,6 @@
 namespace IceCreamCalculator;
 
-// ICCForm and Form1 are one window: the members the two generations' files use and that neither declares.
+// ICCForm and Form1 are one window: what the two generations' files use and neither declares.
 public partial class ICCForm : Form
 {
     // The one current recipe is the selected tab's Recipe (etn). The legacy files' Recipe2 (eaz) is converted into it when set.
@@ -12,15 +12,16 @@ public partial class ICCForm : Form
         set
         {
             eck = value;
-            if (value == null) return;
-            var r = new Recipe(value);
-            foreach (var i in value.ingredients) r.Ingredients.Add(new Ingredient(i) { Weight = i.Weight });
-            foreach (var i in value.addins) r.AddIns.Add(new Ingredient(i) { Weight = i.Weight });
-            eeb.SelectedTab.Tag = r;
+            if (value != null) eeb.SelectedTab.Tag = value.ToRecipe();
         }
     }
+    Recipe2 currentRecipe { get => eaz; set => eaz = value; }
+    Recipe2 MainInstance { get => eaz; set => eaz = value; }
+    Recipe RecipeCompareTo;
+    Recipe2 recipe { get => eaz; set => eaz = value; }
+    RecipeInfo2 hortexmixcalc16;
 
-    // ICCForm.5's V() names of the controls InitializeComponent builds (iccform_V_wiring.tsv).
+    // ICCForm.5's V() names of the controls InitializeComponent builds (iccform_V_wiring.tsv)
     Panel eyt => eej;
     DataGridView eve => ecp;
     PrintDialog ezb => eez;
@@ -36,21 +37,296 @@ public partial class ICCForm : Form
     Button eym => eex;
     TextBox exp => egh;
 
-    // fields of the obfuscated files
-    bool eay, ebo, ebp, ebq, ebr, ebw, eci, eud, euf, eug, etq;
-    List<string> eba = new List<string>();
+    // the readable rewrites' names of the same controls
+    DataGridView dataGridView1 => ecp;
+    DataGridView gridRecipe => ecp;
+    DataGridView dataGrid => ecp;
+    DataGridView pictureBoxBindedControl => ecp;
+    DataGridView dataGridView2 => eel;
+    TabControl tabControl => eeb;
+    TabControl tabs => eeb;
+    TabPage tabPlus => eed;
+    TabPage contextMenuTab => ecc;
+    Panel mainTable => eej;
+    Panel focusControl => eej;
+    Panel pnlHidden => eej;
+    Panel myProperties1 => eej;
+    Panel panel3 => eej;
+    Panel panelButtons => eeh;
+    Panel panelTopButtons => eeh;
+    Panel panel6 => eep;
+    Panel panelC3 => eep;
+    Panel panelTable => eep;
+    Panel panelTables => eep;
+    Panel pnlResize => efw;
+    Panel panel5 => ega;
+    Panel scoop => ehb;
+    System.Windows.Forms.DataVisualization.Charting.Chart chart1 => eic;
+    System.Windows.Forms.DataVisualization.Charting.Chart chart2 => eic;
+    System.Windows.Forms.DataVisualization.Charting.Chart CurveBox => eic;
+    WindowsFormsApp7.ChartControl customChart1 => ehm;
+    ComboBoxListEx comboBoxCharts => egm;
+    ToolTip toolTip1 => edc;
+    NumericUpDown nUDevap => ecn;
+    TrackBar nudoverrun => ehh;
+    TrackBar doverrun => ehh;
+    Label lbloverrun => ehi;
+    Label lblName => ehk;
+    Label lblScoopability => eha;
+    TextBox lblResultMass => ecq;
+    TextBox lblWeight => egh;
+    Button bAddName => edg;
+    Button bDataUndo => eey;
+    Button bDataRedo => eex;
+    ComboBoxListEx comboBoxChart => egm;
+    RichTextBox richTextBoxGlobalComments => eht;
+    Panel panelMenu => ega;
+    Panel panelInfo => eer;
+    Panel panelWater => ehb;
+    Panel panelGrid => eej;
+    NumericUpDown numE => ecn;
+    TrackBar numOverrun => ehh;
+    Label labelOverrun => ehi;
+    Label label5 => eha;
+    RichTextBox textBoxD => eht;
+    TextBox usable => ecq;
+    TextBox totalWeight => egh;
+    TextBox textWeight => egb;
+    Button bu1 => eey;
+    Button bu2 => eex;
+    Button buttonSaveRecipe => eda;
+    Button btnDB => efm;
+    Button btnMenu => eem;
+    Button buttonAddIns => edg;
+    Button btnOverrun => een;
+    Button btnProduce => efx;
+    Button btnRating => efc;
+    Button btnMilkCream => egq;
+    Button btnPlanning => eeg;
+    SplitContainer splitContainer => ehq;
+    SplitContainer editorHintSplitter => ehq;
+    PrintDialog printDialog => eez;
+    PrintPreviewDialog printPreviewDialog => eea;
+    DataGridViewCellStyle ebd => DataGridViewCellStyle1;
+    DataGridViewCellStyle menuStyle => DataGridViewCellStyle1;
+    DataGridViewCellStyle etj => DataGridViewCellStyle7;
+    DataGridViewCellStyle cellStyleAddIn => DataGridViewCellStyle7;
+    DataGridViewCellStyle errorStyle => DataGridViewCellStyle8;
+    DataGridViewCellStyle printStyle => DataGridViewCellStyle3;
+    DataGridViewCellStyle ebe => DataGridViewCellStyle9;
+    DataGridViewCellStyle cellStyleStdRecipe => DataGridViewCellStyle9;
+    DataGridViewCellStyle ebf => DataGridViewCellStyle4;
+    DataGridViewCellStyle dataGridViewCellStyleAddInfo => DataGridViewCellStyle7;
+    DataGridViewCellStyle dataGridViewCellStyleOutsideRange => DataGridViewCellStyle8;
+    DataGridViewCellStyle dataGridViewCellStyleInsideRange => DataGridViewCellStyle3;
+
+    // fields of the obfuscated files and the rewrites
+    bool eay, ebo, ebp, ebq, ebr, ebw, eci, eud, euf, eug, fillingIP, inSetting, panelResize, isLoading, BackupRestoreExit, UseTX;
+    bool etq => fillingIP;
+    bool m { get => fillingIP; set => fillingIP = value; }
+    bool disableTBC { get => inSetting; set => inSetting = value; }
+    bool disableChartName { get => ebq; set => ebq = value; }
+    double CWat { get => ebs; set => ebs = value; }
+    double HWat { get => ebt; set => ebt = value; }
+    double LastWaterPoint16 { get => ebs; set => ebs = value; }
+    double LastWaterPoint13 { get => ebt; set => ebt = value; }
+    double CP, HP;
+    const string DB2 = "DB2.ice";
+    bool isSorting { get => eug; set => eug = value; }
+    List<string> eba = new List<string>(), usedCategories = new List<string>();
     List<int> ebb = new List<int>();
-    string ebc = VersionID.ToString(), ebx, euc;
-    DataGridViewCellStyle ebd, ebe, ebf, etj;
+    List<int> recentIDs => ebb;
+    string ebc = VersionID.ToString(), ebx, euc, panelTXname, panelPlotInfo;
+    string current_cell_input_char { get => euc; set => euc = value; }
+    string totalWeightDescription => baa.bgt.TY();
+    string PrgVersion => VersionToString(VersionID);
     RecipeInfo2 ebj;
     Recipe2 ebk;
     List<Control> ebl => panels;
+    List<Control> toolTX => panels;
+    List<Control> panelTX;
     Dictionary<Control, Control> ecf => _dataPanelChilds;
+    Dictionary<Control, Control> toolTXMap => _dataPanelChilds;
     double ebs, ebt, ecj, eue;
-    TabPage ecc;
+    TabPage ecc, currentTab;
     DataPanel ecd;
     ChartPanel ece;
     Point ecg;
-    int ech;
+    int ech, panelResizeStartY;
     Dictionary<Control, int> eub = new Dictionary<Control, int>();
+    Dictionary<Control, int> buttonPosition => eub;
+    const int WM_SETREDRAW = 11;
+    const string f0 = "f0", f2 = "f2", f3 = "f3", f_df = "f2";
+
+    // grid column names of ICCForm.4 and ICCForm.cs, as ICCForm.2's InitRecipeTable makes them
+    const string ING_NAME = Constants.IngredientColumn, ING_WEIGHT = Constants.WeightColumn, ING_MINVAL = Constants.MinColumn, ING_MAXVAL = Constants.MaxColumn;
+    const string ING_CONVERT = Constants.VolumeColumn, ING_SCALE = Constants.ScaleColumn, ING_COST = Constants.CostColumn, ING_COSTKG = Constants.CostPerKgColumn;
+    const string IndexName = ING_NAME, IndexWeight = ING_WEIGHT, IndexFinal = Constants.WeightPrColumn, IndexIngredientPercentage = Constants.WeightPrColumn;
+    const string IndexVolume = ING_CONVERT, IndexCost = ING_COST, IndexCostPerKg = ING_COSTKG, IndexSortOrder = Constants.SortOrderColumn;
+    const string IndexScale = ING_SCALE, IndexScaledWeight = Constants.ScaledWeightColumn, IndexHF = Constants.HfLinkColumn, IndexPAC = Constants.PacColumn;
+    const string IndexPOD = Constants.PodColumn, IndexFinalWater = Constants.FWaterColumn, IndexWater = Constants.WaterColumn;
+    const string IndexWaterFrozen = Constants.FWaterColumn, IndexWaterNF = Constants.WaterColumn;
+    string IndexWaterFinal => baa.bgt.hP();
+    string IndexHFWeight => baa.bgt.hq();
+    string IndexPACWeight => baa.bgt.HK();
+    string IndexPODWeight => baa.bgt.Hk();
+
+    // the names the obfuscated files call, for the member that does that job
+    void H() => ForceCalc();
+    void Recalc() => ForceCalc();
+    void ReCalc() => ForceCalc();
+    void k() => ForceCalc();
+    void n() => ForceCalc();
+    void UpdateRecipeIngredientDataGridView() => ForceCalc();
+    void UpdateIngredients() => ForceCalc();
+    void StringToInterface() => ForceCalc();
+    void LoadRecipe() => ForceCalc();
+    void ResetDisplay() => ForceCalc();
+    void UpdateDBSizing() => ForceCalc();
+    void i() => DisplayResults();
+    void D() => DisplayResults();
+    void TriggerRecalc() => DisplayResults();
+    void L() => UpdateIngredientFormulasAndDataGridView();
+    void j() => UpdateIngredientCells();
+    void A(int row) => UpdateIngredientRow(row);
+    bool A(Recipe2 r) => Save(r);
+    void N() => DeleteSelectedIngredient();
+    void l() => EditSelectedIngredient();
+    void B() => AddDefaultPanels();
+    void b() => SetDefaultBalanceItems();
+    void C(string name) => ApplyGridLayout(name);
+    void S() => SplitterDistance = ehq.SplitterDistance;
+    void J() => ForceCalc();
+    double A(Dictionary<string, RecipeData> data, ICCChart chart, out double centerDeviation) => CalculateChartDeviation(data, chart, out centerDeviation);
+    ICCChart GetComboBoxItemByTag(string name) => d(name);
+    double CtoDegUser(double t) => cvtemp(t);
+    void AddRowDataGridView(Ingredient2 x) => addGridRow(x);
+    void AfterDataChange() => updateGrid();
+    void UpdatePlot(RecipeInfo2 re) => UpdateChart(re);
+    void UpdateDiagrams(RecipeInfo2 re) => updateChartData(re);
+    void btnMinimizeLayout_Click(object sender, EventArgs e) => ArrangePanels(sender, e);
+    bool Revision() => SomeTabHasChanges();
+    void DrawPanels() => ArrangePanels();
+    void ResetCombos() => LoadCharts();
+    void RedrawAssistTextBoxes() => ForceCalc();
+    void SetIngredientCells(Ingredient ing, int row) => AddNewIngredientRow(ing, row);
+    void AddIngredientRow(Ingredient ing) => AddNewIngredientRow(ing);
+    void AddIngredientRow(Ingredient ing, int idx) => AddNewIngredient(ing, idx);
+    void AddPanel(Control p) => AddPanelControl(p);
+    void ArrangePanels() => ArrangePanels(null, null);
+    void DoArrangePanels() => ArrangePanels(null, null);
+    void SetModified(bool modified) => UpdatePanelState(modified);
+    void ApplyGridSettings() => AutoResizeColumns_Click(null, null);
+    void InitTables() => InitRecipeTable();
+    void InsertRecipeInput(Recipe r) => OpenRecipe(r);
+    void RefreshForm1() => HSplitter3FirstMost();
+    void UpdatePanelInfo() => HSplitter3FirstMost();
+    void UpdateRecipeData(Recipe r) => UpdateCDataPanels();
+    void ApplyMinMaxStyle() => UpdateIngredientUserDefinedControls();
+    void GetTabCaptionAndFilename(TabPage t) => UpdateTab(t);
+    void SetTabColors(TabPage t) => UpdateTab(t);
+    bool SaveRecipeIntoFile(Recipe2 r) => Save(r);
+    void SaveRecentAs() => SaveAs2_Click(null, null);
+    void SaveRecent() => SaveMainInstance();
+    void SelectAndShowPanel(string name) => LoadPanelLayout(name);
+    void ShowRecipeGrid(string name) => LoadGrid(name);
+    void SaveUsedIngredients() => SaveFavourites();
+    void editIng() => EditSelectedIngredient();
+    public void OpenRecipe(Recipe r) => AddRecipeTab(r);
+
+    TableLayout FindGridLayout(string name) => global::A.y.erl.Values.FirstOrDefault(t => t.Name == name);
+    void ApplyGridLayout(string name) => ApplyGridLayout(FindGridLayout(name) ?? TableLayout.DefaultTable());
+    void ShowDefaultColumns()
+    {
+        foreach (DataGridViewColumn c in ecp.Columns) c.Visible = true;
+    }
+    // the layout the grid has now, kept under its name
+    void SaveCurrentGrid()
+    {
+        var t = FindGridLayout(GridName);
+        if (t == null) return;
+        t.Items.Clear();
+        foreach (DataGridViewColumn c in ecp.Columns) t.Items.Add(new TableItem(c.Name, c.Width, c.DisplayIndex, c.Visible));
+        t.Save();
+    }
+    void EnumCategories()
+    {
+        if (File.Exists(ICEAPI.DataFolder + Consts.cErsq)) usedCategories.AddRange(File.ReadAllLines(ICEAPI.DataFolder + Consts.cErsq));
+    }
+    // the open tabs' recipes, kept in a file at closing and opened again at start
+    void SavePrimary(string file) => File.WriteAllLines(file, eeb.TabPages.Cast<TabPage>().Select(p => p.Tag as Recipe).Where(r => r != null && r.ID >= 0).Select(r => r.ID.ToString()));
+    void LoadPrimary(string file)
+    {
+        foreach (var s in File.ReadAllLines(file))
+            if (int.TryParse(s, out int id) && Recipes.ContainsKey(id) && etn?.ID != id) OpenRecipe(new Recipe(Recipes[id]));
+    }
+    // + / - beside PAC (4) and POD (2): the 1 % step Form1.6 takes for stabilizers, on the ingredients that carry it
+    void A(int n, bool up)
+    {
+        foreach (var i in etn.Ingredients.Where(i => (n == 4 ? i.PAC : i.POD).Val > 0)) i.Weight *= up ? 1.01 : 1 / 1.01;
+        etn.NeedSave = true;
+        ForceCalc();
+    }
+
+    // the window's start: the data store, the recipe table, then Form1's settings (Form1.6's part runs when shown)
+    void c(object sender, EventArgs e)
+    {
+        global::A.y.Load();
+        InitRecipeTable();
+        Form1_Load(sender, e);
+    }
+
+    // designer events whose job no handler of either generation does under any name
+    void H(object sender, EventArgs e) => DeleteSelectedIngredient();
+    void o(object sender, EventArgs e) => EditSelectedIngredient();
+    void g(object sender, EventArgs e)
+    {
+        var l = SelectIngredientForm.Apply(etn.Ingredients, ecp.CurrentCell?.RowIndex ?? -1);
+        if (l != null) AddIngredients(l);
+    }
+    void Ba(object sender, EventArgs e) => RatingForm.Apply(etn);
+    void BU(object sender, EventArgs e)
+    {
+        var r = Wizard2Form.Apply(out ChartName);
+        if (r != null) OpenRecipe(r);
+    }
+    void BL(object sender, EventArgs e) => RecipeDBForm.Apply(true)?.ForEach(OpenRecipe);
+    void aX(object sender, EventArgs e)
+    {
+        eeb.SelectedTab.Tag = etn.Undo();
+        ForceCalc();
+    }
+    void ax(object sender, EventArgs e)
+    {
+        eeb.SelectedTab.Tag = etn.Redo();
+        ForceCalc();
+    }
+    void ad(object sender, EventArgs e) => ProductionForm.a();
+    void fontcell_Click(object sender, EventArgs e)
+    {
+        using var d = new FontDialog { Font = ecp.Font };
+        if (d.ShowDialog() == DialogResult.OK) ecp.Font = d.Font;
+    }
+    // the Form1 files' tag list (recent GUIDs file, recipe tags)
+    static class RTAGS
+    {
+        static readonly List<string> l = new List<string>();
+        public static void Add(IEnumerable<string> tags) => l.AddRange(tags.Except(l).ToList());
+        public static string Get => string.Join(Environment.NewLine, l);
+    }
+
+    enum ColId { Name, Balance }
+
+    class GridCache
+    {
+        public string Name;
+        public ICEAPI.IDS ID;
+        public bool Primary, Visible;
+        public int Width;
+        public int Pos => (int)ID;
+        public GridCache(string name, ICEAPI.IDS id, bool primary, int width, bool visible)
+        {
+            Name = name; ID = id; Primary = primary; Width = width; Visible = visible;
+        }
+    }
 }

@@ -97,7 +97,7 @@ namespace IceCreamCalculator
         void UpdateForRecipeID(Recipe r) // Refreshes ingredients taken from recipes open in other tabs
         {
             Dictionary<int, Recipe> recEditTab = new Dictionary<int, Recipe>();
-            foreach (MyTabButton b in tabControl1.TabButtons)
+            foreach (TabPage b in eeb.TabPages)
             {
                 Recipe r2 = b.Tag as Recipe;
                 if (r2 != null)
@@ -146,6 +146,7 @@ namespace IceCreamCalculator
             {
                 labelOverrun.ForeColor = Color.Black;
             }
+#if false // V()'s machine label and production combo box; the window InitializeComponent builds has neither
             if (CurrentMachine == null)
             {
                 machneeded.Text = "-";
@@ -155,20 +156,25 @@ namespace IceCreamCalculator
                 machneeded.Text = LTF.BatchVolume + ": " + CurrentMachine.VolumeStr;
             }
             button8.Enabled = comboBoxP.SelectedIndex > 0;
+#endif
             if (fillingIP)
             {
                 inSetting = false;
                 return;
             }
 
+#if false // V()'s RTF check box is not in the window InitializeComponent builds: its notes box (eht) shows the RTF
             if (checkRTF.Checked)
+#endif
             {
                 textBoxD.Rtf = etn.Rtf;
             }
+#if false
             else
             {
                 textBoxD.Text = etn.Info;
             }
+#endif
             etn.Evaporation = (double)(numE.Value * 0.01M);
             etn.Calc();
             
@@ -180,7 +186,7 @@ namespace IceCreamCalculator
 
             dataGridView1.Columns[IndexVolume].HeaderText = LTF.Volume + "\n" + volumeUnitsAbbrev;
 
-            tabControl1.SelectedButton.Tag = etn;
+            eeb.SelectedTab.Tag = etn;
 
             double totalWater = mix.Weight - mix.TotalSolids.WVal - mix.Alcohol.WVal;
 
@@ -329,10 +335,12 @@ namespace IceCreamCalculator
             }
             UpdateCDataPanels();
 
+#if false // V()'s chart combo box (eyz); the window InitializeComponent builds has not got it
             if ((comboBoxC.SelectedItem as Safe.SimpleComboBoxItem).IsAutomatic)
             {
                 setData2(null, null);
             }
+#endif
             dataGridView1.Refresh();
 
             dataGridView1.Focus();

@@ -184,9 +184,9 @@ namespace IceCreamCalculator
 
     // legacy Ingredient2 / Recipe2 rows: each holds what Recipe2.Save writes
     private const string Ingredients2Table = "CREATE TABLE IF NOT EXISTS Ingredients2 (DBID INTEGER PRIMARY KEY AUTOINCREMENT, Data BLOB)";
-    private const string Recipes2Table = "CREATE TABLE IF NOT EXISTS Recipes2 (ID INTEGER PRIMARY KEY AUTOINCREMENT, Name TEXT, Revision INTEGER, Data BLOB)";
+    internal const string Recipes2Table = "CREATE TABLE IF NOT EXISTS Recipes2 (ID INTEGER PRIMARY KEY AUTOINCREMENT, Name TEXT, Revision INTEGER, Data BLOB)";
 
-    private static SQLiteConnection OpenLegacy(string table)
+    internal static SQLiteConnection OpenLegacy(string table)
     {
       var con = new SQLiteConnection(ConnectionSchema() + ConnectionString());
       con.Open();
@@ -223,7 +223,7 @@ namespace IceCreamCalculator
       }
     }
 
-    private static Recipe2 Unpack(byte[] data)
+    internal static Recipe2 Unpack(byte[] data)
     {
       string tmp = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ice");
       try

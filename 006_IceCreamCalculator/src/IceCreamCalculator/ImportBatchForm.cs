@@ -91,7 +91,7 @@ namespace IceCreamCalculator
 
         private void CheckRecipe()
         {
-            var all = GlobalVars.Recipes.Values;
+            var all = Storage.Recipes.Values;
             
             var dict = new Dictionary<string, Recipe>();
             

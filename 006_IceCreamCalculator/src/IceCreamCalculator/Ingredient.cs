@@ -26,8 +26,6 @@ namespace IceCreamCalculator
     public double GramPermL;
     public double PortionSize = 100;
     public double Scale = 1;
-    public double MinVal;
-    public double MaxVal = 1;
     public int SortOrder = -1;
     public int UsedCnt;
     public bool Infusion;
@@ -39,52 +37,52 @@ namespace IceCreamCalculator
     public List<SubIngredientItem> SubIngredients = new List<SubIngredientItem>();
     public List<AllergenItem> Allergens = new List<AllergenItem>();
 
-    public IngredientItem Water = N("Water", LTF.Water);
-    public IngredientItem TotalSolids = N("TotalSolids", LTF.TotalSolids);
-    public IngredientItem OtherSolids = N("OtherSolids", LTF.OtherSolids);
-    public IngredientItem CocoaSolids = N("CocoaSolids", LTF.CocoaSolids);
-    public IngredientItem MSNF = N("MSNF", LTF.MSNF);
-    public IngredientItem Protein = N("Protein", LTF.Protein);
-    public IngredientItem TotalFat = N("TotalFat", LTF.TotalFat);
-    public IngredientItem MilkFat = N("MilkFat", LTF.ButterFat);
-    public IngredientItem CacaoFat = N("CacaoFat", LTF.CacaoFat);
-    public IngredientItem SaturatedFat = N("SaturatedFat", LTF.SaturatedFat);
-    public IngredientItem TransFat = N("TransFat", LTF.TransFat);
-    public IngredientItem Carbohydrates = N("Carbohydrates", LTF.Carbohydrates);
-    public IngredientItem Fiber = N("Fiber", LTF.Fiber);
-    public IngredientItem TotalSugars = N("TotalSugars", LTF.TotalSugars);
-    public IngredientItem AddedSugars = N("AddedSugars", LTF.AddedSugars);
-    public IngredientItem Lactose = N("Lactose", LTF.Lactose);
-    public IngredientItem Sugar2 = N("Sugar2", LTF.Sugar2);
-    public IngredientItem Polyols = N("Polyols", LTF.SugarAlcohol);
-    public IngredientItem Salt = N("Salt", LTF.Salt);
-    public IngredientItem Alcohol = N("Alcohol", LTF.Alcohol);
-    public IngredientItem Stabilizers = N("Stabilizers", LTF.Stabilizers);
-    public IngredientItem Emulsifiers = N("Emulsifiers", LTF.Emulsifiers);
-    public IngredientItem POD = N("POD", LTF.POD);
-    public IngredientItem PAC = N("PAC", LTF.PAC);
-    public IngredientItem HF = N("HF", LTF.HF);
-    public IngredientItem Energy = N("Energy", LTF.Energy, "kcal");
-    public IngredientItem Cholesterol = N("Cholesterol", LTF.Cholesterol, "mg", 1000, "F4");
-    public IngredientItem Sodium = N("Sodium", LTF.Sodium, "mg", 1000, "F4");
-    public IngredientItem VitaminD = N("VitaminD", LTF.VitaminD, "mcg", 1000000, "F6");
-    public IngredientItem Calcium = N("Calcium", LTF.Calcium, "mg", 1000, "F4");
-    public IngredientItem Iron = N("Iron", LTF.Iron, "mg", 1000, "F4");
-    public IngredientItem Potassium = N("Potassium", LTF.Potassium, "mg", 1000, "F4");
-    public IngredientItem User1 = N("User1", ICCForm.User1);
-    public IngredientItem User2 = N("User2", ICCForm.User2);
-    public IngredientItem User3 = N("User3", ICCForm.User3);
-    public IngredientItem User4 = N("User4", ICCForm.User4);
-    public IngredientItem User5 = N("User5", ICCForm.User5);
-    public IngredientItem User6 = N("User6", ICCForm.User6);
-    public IngredientItem AmountMin = N("AmountMin", LTF.MinimumAmount);
-    public IngredientItem AmountMax = N("AmountMax", LTF.MaximumAmount);
+    public IngredientItem Water = N(baa.bgt.hP());
+    public IngredientItem TotalSolids = N(baa.bgt.ho());
+    public IngredientItem OtherSolids = N(baa.bgt.hm());
+    public IngredientItem CocoaSolids = N(baa.bgt.hN());
+    public IngredientItem MSNF = N(baa.bgt.hM());
+    public IngredientItem Protein = N(baa.bgt.hk());
+    public IngredientItem TotalFat = N(baa.bgt.hK());
+    public IngredientItem MilkFat = N(baa.bgt.hJ());
+    public IngredientItem CacaoFat = N(baa.bgt.hj());
+    public IngredientItem SaturatedFat = N(baa.bgt.hs());
+    public IngredientItem TransFat = N(baa.bgt.hT());
+    public IngredientItem Carbohydrates = N(baa.bgt.hV());
+    public IngredientItem Fiber = N(baa.bgt.hv());
+    public IngredientItem TotalSugars = N(baa.bgt.hL());
+    public IngredientItem AddedSugars = N(baa.bgt.hW());
+    public IngredientItem Lactose = N(baa.bgt.hl());
+    public IngredientItem Sugar2 = N(baa.bgt.afU());
+    public IngredientItem Polyols = N(baa.bgt.hw());
+    public IngredientItem Salt = N(baa.bgt.hp());
+    public IngredientItem Alcohol = N(baa.bgt.hQ());
+    public IngredientItem Stabilizers = N(baa.bgt.hn());
+    public IngredientItem Emulsifiers = N(baa.bgt.hO());
+    public IngredientItem POD = N(baa.bgt.Hk());
+    public IngredientItem PAC = N(baa.bgt.HK());
+    public IngredientItem HF = N(baa.bgt.hq());
+    public IngredientItem Energy = N(baa.bgt.hS(), "kcal");
+    public IngredientItem Cholesterol = N(baa.bgt.hU(), "mg", 1000, "F4");
+    public IngredientItem Sodium = N(baa.bgt.hu(), "mg", 1000, "F4");
+    public IngredientItem VitaminD = N(baa.bgt.hY(), "mcg", 1000000, "F6");
+    public IngredientItem Calcium = N(baa.bgt.hy(), "mg", 1000, "F4");
+    public IngredientItem Iron = N(baa.bgt.hZ(), "mg", 1000, "F4");
+    public IngredientItem Potassium = N(baa.bgt.hz(), "mg", 1000, "F4");
+    public IngredientItem User1 = N("User1", header: ICCForm.User1);
+    public IngredientItem User2 = N("User2", header: ICCForm.User2);
+    public IngredientItem User3 = N("User3", header: ICCForm.User3);
+    public IngredientItem User4 = N("User4", header: ICCForm.User4);
+    public IngredientItem User5 = N("User5", header: ICCForm.User5);
+    public IngredientItem User6 = N("User6", header: ICCForm.User6);
+    public IngredientItem AmountMin = N("AmountMin");
+    public IngredientItem AmountMax = N("AmountMax");
 
     // values that follow from the ones above
-    readonly IngredientItem _carbsEU = N("CarbohydratesEU", LTF.CarbsEU), _otherFat = N("OtherFat", LTF.OtherFat),
-      _unsatFat = N("UnsaturatedFat", LTF.UnsaturatedFat), _kJ = N("EnergyKJ", LTF.EnergyKJ, "kJ"), _milkSolids = N("MilkSolids", "MilkSolids"),
-      _tsnf = N("TSNF", LTF.TSNF), _tsnfs = N("TSNFS", LTF.TSNFS), _sugar = N("Sugar", LTF.Sugar), _totSugars2 = N("TotSugars2", LTF.TotSugar2),
-      _starch = N("Starch", "Starch");
+    readonly IngredientItem _carbsEU = N(baa.bgt.afR()), _otherFat = N(baa.bgt.ht()),
+      _unsatFat = N(baa.bgt.afr()), _kJ = N(baa.bgt.aNr(), "kJ"), _milkSolids = N("MilkSolids"),
+      _tsnf = N(baa.bgt.IA()), _tsnfs = N(baa.bgt.afs()), _sugar = N(baa.bgt.Hj()), _totSugars2 = N(baa.bgt.afT()),
+      _starch = N("Starch");
     public IngredientItem CarbohydratesEU => Der(_carbsEU, Carbohydrates.Val - Fiber.Val);
     public IngredientItem OtherFat => Der(_otherFat, TotalFat.Val - MilkFat.Val - CacaoFat.Val);
     public IngredientItem UnsaturatedFat => Der(_unsatFat, TotalFat.Val - SaturatedFat.Val);
@@ -96,9 +94,10 @@ namespace IceCreamCalculator
     public IngredientItem TotSugars2 => Der(_totSugars2, TotalSugars.Val + Sugar2.Val);
     public IngredientItem Starch => Der(_starch, Math.Max(0, Carbohydrates.Val - TotalSugars.Val - Fiber.Val));
 
-    static IngredientItem N(string name, string header, string unit = "g", double gtou = 1, string fmt = "F2")
+    // name = the data name (as in charts and formulas); header = its translation
+    static IngredientItem N(string name, string unit = "g", double gtou = 1, string fmt = "F2", string header = null)
     {
-      return new IngredientItem(name, unit, gtou, fmt, 0, header);
+      return new IngredientItem(name, unit, gtou, fmt, 0, header ?? Translator.GetString(name));
     }
     IngredientItem Der(IngredientItem d, double v)
     {
@@ -108,11 +107,15 @@ namespace IceCreamCalculator
     }
 
     IngredientItem[] _base, _cache;
-    // the stored values (one database column each)
+    // the stored values; Columns = their database columns
+    internal static readonly string[] Columns = { "Water", "TotalSolids", "OtherSolids", "CocoaSolids", "MSNF", "Protein", "TotalFat", "MilkFat",
+      "CacaoFat", "SaturatedFat", "TransFat", "Carbohydrates", "Fiber", "TotalSugars", "AddedSugars", "Lactose", "Sugar2", "Polyols", "Salt", "Alcohol",
+      "Stabilizers", "Emulsifiers", "POD", "PAC", "HF", "Energy", "Cholesterol", "Sodium", "VitaminD", "Calcium", "Iron", "Potassium",
+      "User1", "User2", "User3", "User4", "User5", "User6", "AmountMin", "AmountMax" };
     internal IngredientItem[] Base => _base ??= new[] { Water, TotalSolids, OtherSolids, CocoaSolids, MSNF, Protein, TotalFat, MilkFat, CacaoFat,
       SaturatedFat, TransFat, Carbohydrates, Fiber, TotalSugars, AddedSugars, Lactose, Sugar2, Polyols, Salt, Alcohol, Stabilizers, Emulsifiers,
       POD, PAC, HF, Energy, Cholesterol, Sodium, VitaminD, Calcium, Iron, Potassium, User1, User2, User3, User4, User5, User6, AmountMin, AmountMax };
-    public IngredientItem[] Nutrients => _cache ??= Base.Take(Base.Length - 2).Concat(new[] { CarbohydratesEU, OtherFat, UnsaturatedFat, EnergyKJ,
+    public IngredientItem[] Nutrients => _cache ??= Base.Concat(new[] { CarbohydratesEU, OtherFat, UnsaturatedFat, EnergyKJ,
       MilkSolids, TSNF, TSNFS, Sugar, TotSugars2, Starch }).ToArray();
     public void ClearIngredientItemsCache()
     {
@@ -219,8 +222,11 @@ namespace IceCreamCalculator
     public string PFinalWaterStr => (100 * FinalWater / FinalWeight).ToString("F2", CultureInfo.InvariantCulture);
     public double PWeight => 100 * Weight / FinalWeight;
     public string PWeightStr => PWeight.ToString("F2", CultureInfo.InvariantCulture);
-    public string MinValStr => (100 * MinVal).ToString("F2", CultureInfo.InvariantCulture);
-    public string MaxValStr => (100 * MaxVal).ToString("F2", CultureInfo.InvariantCulture);
+    // the allowed share of the recipe (a recipe item can set its own)
+    public double MinVal { get { return AmountMin.Val; } set { AmountMin.Val = value; } }
+    public double MaxVal { get { return AmountMax.Val; } set { AmountMax.Val = value; } }
+    public string MinValStr => AmountMin.ValStr;
+    public string MaxValStr => AmountMax.ValStr;
     public string NameMilkFat => MilkFat.Val > 0 ? Name + " (" + MilkFat.ValStr + "%)" : Name;
     public string IngredientAmountStr => SubIngredients.Sum(s => s.Amount).ToString("F2", CultureInfo.InvariantCulture);
     public bool IsDry => Water.Val < 0.1;
@@ -407,8 +413,8 @@ namespace IceCreamCalculator
       i.Infusion = ixml.ReadBool(n, "Infusion", false);
       i.Locked = ixml.ReadBool(n, "Locked", false);
       i.Scale = ixml.ReadDouble(n, "Scale", 1);
-      i.MinVal = ixml.ReadDouble(n, "MinVal", 0);
-      i.MaxVal = ixml.ReadDouble(n, "MaxVal", 1);
+      i.MinVal = ixml.ReadDouble(n, "MinVal", i.MinVal);
+      i.MaxVal = ixml.ReadDouble(n, "MaxVal", i.MaxVal);
       return i;
     }
     // the database ingredient of this name, else this one added to the database
@@ -451,7 +457,7 @@ namespace IceCreamCalculator
           new SQLiteParameter("@UsedCnt", UsedCnt), new SQLiteParameter("@NutrientsVerified", NutrientsVerified),
           new SQLiteParameter("@ChangedDate", ChangedDate), new SQLiteParameter("@Files", string.Join("\n", Files))
         };
-        p.AddRange(Base.Select(n => new SQLiteParameter("@" + n.Name, n.Val)));
+        p.AddRange(Base.Select((n, k) => new SQLiteParameter("@" + Columns[k], n.Val)));
         com.Parameters.Clear();
         com.CommandText = "UPDATE Ingredients SET " + string.Join(",", p.Select(x => x.ParameterName.Substring(1) + "=" + x.ParameterName)) + " WHERE ID=@ID";
         com.Parameters.AddRange(p.ToArray());

@@ -24,38 +24,38 @@ namespace IceCreamCalculator
     public List<IngredientData> Ingredients = new List<IngredientData>();
     public List<AllergyInfo> Allergy = new List<AllergyInfo>();
 
-    public IngredientItem2 Water = N("Water");
-    public IngredientItem2 TotalSolids = N("TotalSolids");
-    public IngredientItem2 OtherSolids = N("OtherSolids");
-    public IngredientItem2 CacaoSolids = N("CocoaSolids");
-    public IngredientItem2 MSNF = N("MSNF");
-    public IngredientItem2 Protein = N("Protein");
-    public IngredientItem2 TotalFat = N("TotalFat");
-    public IngredientItem2 MilkFat = N("MilkFat");
-    public IngredientItem2 CacaoFat = N("CacaoFat");
-    public IngredientItem2 SaturatedFat = N("SaturatedFat");
-    public IngredientItem2 TransFat = N("TransFat");
-    public IngredientItem2 Carbohydrates = N("Carbohydrates");
-    public IngredientItem2 Fiber = N("Fiber");
-    public IngredientItem2 TotalSugars = N("TotalSugars");
-    public IngredientItem2 AddedSugars = N("AddedSugars");
-    public IngredientItem2 Lactose = N("Lactose");
-    public IngredientItem2 Sugar2 = N("Sugar2");
-    public IngredientItem2 Polyols = N("Polyols");
-    public IngredientItem2 Salt = N("Salt");
-    public IngredientItem2 Alcohol = N("Alcohol");
-    public IngredientItem2 Stabilizers = N("Stabilizers");
-    public IngredientItem2 Emulsifiers = N("Emulsifiers");
-    public IngredientItem2 POD = N("POD");
-    public IngredientItem2 PAC = N("PAC");
-    public IngredientItem2 HF = N("HF");
-    public IngredientItem2 Energy = N("Energy", "kcal");
-    public IngredientItem2 Cholesterol = N("Cholesterol", "mg", 1000, "F4");
-    public IngredientItem2 Sodium = N("Sodium", "mg", 1000, "F4");
-    public IngredientItem2 VitaminD = N("VitaminD", "mcg", 1000000, "F6");
-    public IngredientItem2 Calcium = N("Calcium", "mg", 1000, "F4");
-    public IngredientItem2 Iron = N("Iron", "mg", 1000, "F4");
-    public IngredientItem2 Potassium = N("Potassium", "mg", 1000, "F4");
+    public IngredientItem2 Water = N(baa.bgt.hP());
+    public IngredientItem2 TotalSolids = N(baa.bgt.ho());
+    public IngredientItem2 OtherSolids = N(baa.bgt.hm());
+    public IngredientItem2 CacaoSolids = N(baa.bgt.hN());
+    public IngredientItem2 MSNF = N(baa.bgt.hM());
+    public IngredientItem2 Protein = N(baa.bgt.hk());
+    public IngredientItem2 TotalFat = N(baa.bgt.hK());
+    public IngredientItem2 MilkFat = N(baa.bgt.hJ());
+    public IngredientItem2 CacaoFat = N(baa.bgt.hj());
+    public IngredientItem2 SaturatedFat = N(baa.bgt.hs());
+    public IngredientItem2 TransFat = N(baa.bgt.hT());
+    public IngredientItem2 Carbohydrates = N(baa.bgt.hV());
+    public IngredientItem2 Fiber = N(baa.bgt.hv());
+    public IngredientItem2 TotalSugars = N(baa.bgt.hL());
+    public IngredientItem2 AddedSugars = N(baa.bgt.hW());
+    public IngredientItem2 Lactose = N(baa.bgt.hl());
+    public IngredientItem2 Sugar2 = N(baa.bgt.afU());
+    public IngredientItem2 Polyols = N(baa.bgt.hw());
+    public IngredientItem2 Salt = N(baa.bgt.hp());
+    public IngredientItem2 Alcohol = N(baa.bgt.hQ());
+    public IngredientItem2 Stabilizers = N(baa.bgt.hn());
+    public IngredientItem2 Emulsifiers = N(baa.bgt.hO());
+    public IngredientItem2 POD = N(baa.bgt.Hk());
+    public IngredientItem2 PAC = N(baa.bgt.HK());
+    public IngredientItem2 HF = N(baa.bgt.hq());
+    public IngredientItem2 Energy = N(baa.bgt.hS(), "kcal");
+    public IngredientItem2 Cholesterol = N(baa.bgt.hU(), "mg", 1000, "F4");
+    public IngredientItem2 Sodium = N(baa.bgt.hu(), "mg", 1000, "F4");
+    public IngredientItem2 VitaminD = N(baa.bgt.hY(), "mcg", 1000000, "F6");
+    public IngredientItem2 Calcium = N(baa.bgt.hy(), "mg", 1000, "F4");
+    public IngredientItem2 Iron = N(baa.bgt.hZ(), "mg", 1000, "F4");
+    public IngredientItem2 Potassium = N(baa.bgt.hz(), "mg", 1000, "F4");
     public IngredientItem2 User1 = N("User1");
     public IngredientItem2 User2 = N("User2");
     public IngredientItem2 User3 = N("User3");
@@ -67,16 +67,16 @@ namespace IceCreamCalculator
     // cost per g, so that WVal is the cost
     public IngredientItem2 CostPerKg = N("CostPerKg");
 
-    public IngredientItem2 CarbohydratesEU => Der("CarbohydratesEU", Carbohydrates.Val - Fiber.Val);
-    public IngredientItem2 OtherFat => Der("OtherFat", TotalFat.Val - MilkFat.Val - CacaoFat.Val);
-    public IngredientItem2 UnsaturatedFat => Der("UnsaturatedFat", TotalFat.Val - SaturatedFat.Val);
-    public IngredientItem2 EnergyKJ => Der("EnergyKJ", Energy.Val * 4.184);
+    public IngredientItem2 CarbohydratesEU => Der(baa.bgt.afR(), Carbohydrates.Val - Fiber.Val);
+    public IngredientItem2 OtherFat => Der(baa.bgt.ht(), TotalFat.Val - MilkFat.Val - CacaoFat.Val);
+    public IngredientItem2 UnsaturatedFat => Der(baa.bgt.afr(), TotalFat.Val - SaturatedFat.Val);
+    public IngredientItem2 EnergyKJ => Der(baa.bgt.aNr(), Energy.Val * 4.184);
     public IngredientItem2 MilkSolids => Der("MilkSolids", MilkFat.Val + MSNF.Val);
-    public IngredientItem2 TSNF => Der("TSNF", TotalSolids.Val - TotalFat.Val);
-    public IngredientItem2 TSNFS => Der("TSNFS", TotalSolids.Val - TotalFat.Val - TotalSugars.Val);
-    public IngredientItem2 Sugar => Der("Sugar", TotalSugars.Val + Polyols.Val);
-    public IngredientItem2 TotSugars2 => Der("TotSugars2", TotalSugars.Val + Sugar2.Val);
-    public IngredientItem2 TotSugarLabel => Der("TotSugarLabel", TotalSugars.Val);
+    public IngredientItem2 TSNF => Der(baa.bgt.IA(), TotalSolids.Val - TotalFat.Val);
+    public IngredientItem2 TSNFS => Der(baa.bgt.afs(), TotalSolids.Val - TotalFat.Val - TotalSugars.Val);
+    public IngredientItem2 Sugar => Der(baa.bgt.Hj(), TotalSugars.Val + Polyols.Val);
+    public IngredientItem2 TotSugars2 => Der(baa.bgt.afT(), TotalSugars.Val + Sugar2.Val);
+    public IngredientItem2 TotSugarLabel => Der(baa.bgt.agx(), TotalSugars.Val);
     public IngredientItem2 Starch => Der("Starch", Math.Max(0, Carbohydrates.Val - TotalSugars.Val - Fiber.Val));
 
     static IngredientItem2 N(string name, string unit = "g", double gtou = 1, string fmt = "F2")
@@ -116,6 +116,10 @@ namespace IceCreamCalculator
 
     public Ingredient2() { }
     public Ingredient2(Ingredient2 i)
+    {
+      CopyFrom(i);
+    }
+    public void CopyFrom(Ingredient2 i)
     {
       guid = i.guid; DBID = i.DBID; Balance = i.Balance; UserName = i.UserName;
       Name = i.Name; NameUntranslated = i.NameUntranslated; Category = i.Category; CategoryUntranslated = i.CategoryUntranslated;

@@ -41,12 +41,22 @@ namespace IceCreamCalculator
 
 		private void btnChooseA_Click(object sender, EventArgs e)
 		{
-
+			fA = Choose() ?? fA;
+			r = null;
+			Calculate();
 		}
 
 		private void btnChooseB_Click(object sender, EventArgs e)
 		{
-			
+			fB = Choose() ?? fB;
+			r = null;
+			Calculate();
+		}
+
+		private static Recipe2? Choose()
+		{
+			using (OpenFileDialog dlg = new OpenFileDialog { Filter = LTF.Recipe + "|*.lz4;*.ice" })
+				return dlg.ShowDialog() == DialogResult.OK ? Recipe2.Load(dlg.FileName, true) : null;
 		}
 
 

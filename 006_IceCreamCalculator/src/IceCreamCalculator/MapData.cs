@@ -83,9 +83,7 @@ namespace IceCreamCalculator
 
                 SQLiteCommand cmd = conn.CreateCommand();
 
-                cmd.CommandText = "UPDATE Maps SET MapCaption=:MapCaption, MapTopX=:MapTopX, MapTopY=:MapTopY, "
-                    + "MapCenterX=:MapCenterX, MapCenterY=:MapCenterY, MapBackgroundImage=:MapBackgroundImage, "
-                    + "MapMode=:MapMode, ShowCurve=:ShowCurve, MapCurveType=:MapCurveType, XDataItem=:XDataItem, "
+                cmd.CommandText = "UPDATE Maps SET MapCaption=:MapCaption, XDataItem=:XDataItem, "
                     + "XMinLabel=:XMinLabel, XMaxLabel=:XMaxLabel, XMinValue=:XMinValue, XMaxValue=:XMaxValue, "
                     + "YDataItem=:YDataItem, YMinLabel=:YMinLabel, YMaxLabel=:YMaxLabel, YMinValue=:YMinValue, "
                     + "YMaxValue=:YMaxValue WHERE ID=:ID";

@@ -830,7 +830,7 @@ public class NutrientForm : Form
     fiberTextBox.Validated += new EventHandler(this.TextBox_Validated);
     res.ApplyResources(label44, "label44");
     label44.Name = "label44";
-    res.ApplyResources(label23B, "label23");
+    res.ApplyResources(label23B, "label23B");
     label23B.Name = "label23";
     res.ApplyResources(addedSugarsTextBox, "textBox23");
     addedSugarsTextBox.Name = "textBox23";
@@ -888,7 +888,7 @@ public class NutrientForm : Form
     res.ApplyResources(solidsGroupBox, "groupBox2");
     solidsGroupBox.Name = "groupBox2";
     solidsGroupBox.TabStop = false;
-    res.ApplyResources(label19B, "label19");
+    res.ApplyResources(label19B, "label19B");
     label19B.Name = "label19";
     res.ApplyResources(extraSolidsTextBox, "textBox6");
     extraSolidsTextBox.Name = "textBox6";

@@ -268,6 +268,14 @@ namespace IceCreamCalculator
 			base.GotFocus += b;
 		}
 
+		internal void A(MouseEventHandler b) => AddMouseDownHandler(b);
+
+		internal void A(EventHandler b) => AddDoubleClickHandler(b);
+
+		internal void a(EventHandler b) => AddGotFocusHandler(b);
+
+		internal void InitData(List<ChartPanelData> b) => SetData(b);
+
 		private void ChartPanel_Resize(object b, EventArgs c)
 		{
 			chart.Size = new Size(base.Size.Width + 6, base.Size.Height + 6);
@@ -284,7 +292,7 @@ namespace IceCreamCalculator
 
 		private void InitializeComponent()
 		{
-			components = new Container();
+			components = new System.ComponentModel.Container();
 			ChartArea item = new ChartArea();
 			System.Windows.Forms.DataVisualization.Charting.Series item2 = new System.Windows.Forms.DataVisualization.Charting.Series();
 			DataPoint item3 = new DataPoint(0.0, 50.0);
@@ -423,6 +431,8 @@ namespace IceCreamCalculator
 			return false;
 		}
 
+		internal static bool A(ChartPanel c, Recipe2 d) => Edit(c, d);
+
 		private void addButton_Click(object c, EventArgs d)
 		{
 			AddData();
@@ -448,7 +458,7 @@ namespace IceCreamCalculator
 
 		private void ChartPanelEditForm_Load(object c, EventArgs d)
 		{
-			dataDict = recipeInfo.GetDataDict(useBase: true);
+			dataDict = recipeInfo.GetDataDict(true);
 		}
 
 		private void okButton_Click(object c, EventArgs d)
@@ -607,7 +617,7 @@ namespace IceCreamCalculator
 			valueColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
 			sizeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			sizeComboBox.FormattingEnabled = true;
-			sizeComboBox.Items.AddRange(baa.bgt.ix(), baa.bgt.iY(), baa.bgt.iy());
+			sizeComboBox.Items.AddRange(new object[] { baa.bgt.ix(), baa.bgt.iY(), baa.bgt.iy() });
 			sizeComboBox.Location = new System.Drawing.Point(191, 340);
 			sizeComboBox.Name = baa.bgt.iZ();
 			sizeComboBox.Size = new System.Drawing.Size(121, 21);

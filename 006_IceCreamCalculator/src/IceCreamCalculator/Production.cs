@@ -75,12 +75,12 @@ namespace IceCreamCalculator
             } 
         }
 
-        internal List<Ingredient> Ingredients(Boolean all = true, Boolean Lebensmittelverarbeitung = true)
+        internal List<Ingredient> GetIngredients(Boolean all = true, Boolean Lebensmittelverarbeitung = true)
         {
             List<Ingredient> ret = new();
             if (r != null)
             {
-                Recipe r2 = Recipe(Lebensmittelverarbeitung);
+                Recipe r2 = GetRecipe(Lebensmittelverarbeitung);
                 if (all)
                 {
                     foreach (var i in r2.AllIngredients(true))
@@ -111,7 +111,7 @@ namespace IceCreamCalculator
                 return "";
             return r.Name + " als " + Qty.ToString("F3", System.Globalization.CultureInfo.InvariantCulture) + " Stück á " + weight.ToString("F3", System.Globalization.CultureInfo.InvariantCulture) + "g mit " + info;
         }
-        internal Recipe Recipe(Boolean Lebensmittelverarbeitung = true)
+        internal Recipe GetRecipe(Boolean Lebensmittelverarbeitung = true)
         {
             Recipe newRecipe = new Recipe(r);
             if (Lebensmittelverarbeitung && AppData.Current.Recipes.ContainsKey(r.ID)) 

@@ -527,7 +527,7 @@ namespace IceCreamCalculator
 
         private void InitializeComponent()
         {
-            components = new Container();
+            components = new System.ComponentModel.Container();
             var resources = new ComponentResourceManager(typeof(ProductionProcessForm));
             weightTextBox = new TextBox();
             weightLabel = new Label();

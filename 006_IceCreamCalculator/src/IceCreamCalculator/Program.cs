@@ -7,7 +7,7 @@ namespace IceCreamCalculator
     /// <summary>
     ///  The main entry point for the application.
     /// </summary>
-    static class Program
+    static partial class Program
     {
         public static ICCForm iccForm;
         static Mutex mutex;
@@ -24,7 +24,7 @@ namespace IceCreamCalculator
                 return;
 
             iccForm = new ICCForm();
-            iccForm.Font = new System.Drawing.Font(new System.Drawing.FontFamily("Segoe UI"),
+            iccForm.Font = new System.Drawing.Font("Segoe UI",
                                         8.25F, System.Drawing.FontStyle.Regular,
                                         System.Drawing.GraphicsUnit.Point);
             Application.Run(iccForm);

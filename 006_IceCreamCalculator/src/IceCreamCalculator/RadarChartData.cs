@@ -56,6 +56,7 @@ public class RadarChartData
             var cmd = conn.CreateCommand();
             cmd.CommandText = SP.asC();
             cmd.Parameters.Add(new SQLiteParameter(SP.HN(), Name));
+            cmd.Parameters.Add(new SQLiteParameter(SP.sf(), ID));
             cmd.ExecuteNonQuery();
             cmd.Parameters.Clear();
 

@@ -33,7 +33,7 @@ namespace IceCreamCalculator
 		void RearrangeStringsForm_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			e.Cancel = true;
-			ICEAPI.ProcessStart(IceCreamCalculator.S.rearrange, IceCreamCalculator.S.ok);
+			ICEAPI.ProcessStart(ICEAPI.BaseURL() + "rearrange.html", string.Empty);
 		}
 
 		public static bool Apply(List<string> lst)

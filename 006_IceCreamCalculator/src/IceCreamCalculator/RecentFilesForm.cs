@@ -32,9 +32,9 @@ namespace IceCreamCalculator
 
 			foreach(var id in ids)
 			{
-				if (ID.MRDBAdd.R_DB.ContainsKey(id))
+				if (ICCForm.Recipes.ContainsKey(id))
 				{
-					listRecent.Items.Add(new Recipe(ID.MRDBAdd.R_DB[id]));
+					listRecent.Items.Add(new Recipe(ICCForm.Recipes[id]));
 				}
 			}
 
@@ -105,7 +105,7 @@ namespace IceCreamCalculator
 		void RecipeForm_HelpButtonClicked(object sender, CancelEventArgs e)
 		{
 			e.Cancel = true;
-			ICEAPI.ProcessStart(IceCreamCalculator.S.loadrecipes, IceCreamCalculator.S.ok);
+			ICEAPI.ProcessStart(ICEAPI.BaseURL() + "loadrecipes.html", string.Empty);
 		}
 
 		protected override void Dispose(bool disposing)

@@ -1493,7 +1493,7 @@ namespace IceCreamCalculator
       {
         chart[c.Name] = c.V;
       }
-      foreach (var ff in ICCForm.Formulas.Values)
+      foreach (var ff in ICCForm.Formulas)
       {
         ff.Eval(chart, out var e1, out var e2);
         // get preset description

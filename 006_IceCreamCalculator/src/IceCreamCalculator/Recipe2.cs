@@ -21,6 +21,12 @@ namespace IceCreamCalculator
     public string Author = "";
     public string ChartName = "";
     public string Filename = "";
+    // the window's layout for this recipe
+    public string PanelName = "";
+    public string GridName = "";
+    public bool ShowNutrients = true;
+    public bool ShowFreezeCurve = true;
+    public bool ShowAllergy;
     public DateTime Date = DateTime.Now;
     public DateTime ChangedDate = DateTime.Now;
     public bool IsPrivate;
@@ -47,6 +53,7 @@ namespace IceCreamCalculator
       Name = r.Name; Info = r.Info; Rtf = r.Rtf; Barcode = r.Barcode; QR = r.QR; Author = r.Author; ChartName = r.ChartName; Filename = r.Filename;
       Date = r.Date; ChangedDate = r.ChangedDate; IsPrivate = r.IsPrivate; Locked = r.Locked; Flagged = r.Flagged; Active = r.Active; NeedSave = r.NeedSave;
       RateOverall = r.RateOverall; RateTexture = r.RateTexture; RateBody = r.RateBody; RateTaste = r.RateTaste; RateColor = r.RateColor;
+      PanelName = r.PanelName; GridName = r.GridName; ShowNutrients = r.ShowNutrients; ShowFreezeCurve = r.ShowFreezeCurve; ShowAllergy = r.ShowAllergy;
       AutoSizeTable = r.AutoSizeTable; Evaportation = r.Evaportation; Overrun = r.Overrun; Density = r.Density;
       Tag = new List<string>(r.Tag);
       ingredients = r.ingredients.Select(i => new Ingredient2(i)).ToList();

@@ -1122,7 +1122,7 @@ public class RecipeDBForm : Form
             this.recipeListView.SelectedRows.Count <= 0)
             return;
 
-        Set<int> ids = new Set<int>();
+        DALVEREX.Telnora.Set<int> ids = new DALVEREX.Telnora.Set<int>();
         foreach (DataGridViewRow row in this.recipeListView.SelectedRows)
         {
             foreach (Ingredient ing in ((Recipe)row.Cells[0].Tag).AllIngredients(true))
@@ -1382,7 +1382,7 @@ public class RecipeDBForm : Form
 
     private void InitializeComponent()
     {
-        this.components = new Container();
+        this.components = new System.ComponentModel.Container();
         DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
         DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
         ComponentResourceManager resources = new ComponentResourceManager(typeof(RecipeDBForm));

@@ -83,9 +83,9 @@ namespace IceCreamCalculator
     }
     private static int GetPanelLayout(string s)
     {
-      foreach (var p in ICC5.PanelLayouts.Values)
+      foreach (var p in global::a.ODD.pY.Values)
       {
-        if (p.Name == s) return p.ID;
+        if (p.Details == s) return p.PanelLayoutID;
       }
       return -1;
     }
@@ -162,9 +162,9 @@ namespace IceCreamCalculator
       {
         ixml.Write(writer, baa.bgt.lK(), baa.bgt.E());
       }
-      if (ICC5.PanelLayouts.ContainsKey(PanelLayoutID))
+      if (global::a.ODD.pY.ContainsKey(PanelLayoutID))
       {
-        ixml.Write(writer, baa.bgt.aTh(), ICC5.PanelLayouts[PanelLayoutID].Name);
+        ixml.Write(writer, baa.bgt.aTh(), global::a.ODD.pY[PanelLayoutID].Details);
       }
       else
       {

@@ -95,7 +95,7 @@ public class ReportGroupItem
             
             // Also remove from in-memory collection
             var itemsToRemove = YourIceCream.Xt2.reportGroupItems.ToList().Where(c => c.FilterName == filtername).ToList();
-            YourIceCream.Xt2.reportGroupItems.RemoveRange(itemsToRemove);
+            YourIceCream.Xt2.reportGroupItems.RemoveAll(itemsToRemove.Contains);
         }
         finally
         {

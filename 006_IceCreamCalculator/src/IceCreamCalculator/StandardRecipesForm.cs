@@ -76,9 +76,9 @@ namespace IceCreamCalculator
                         while (reader.Read())
                         {
                             int recipeId = Convert.ToInt32(reader["ID"]);
-                            if (Recipes.dbInputRecipes.ContainsKey(recipeId))
+                            if (ICCForm.Recipes.ContainsKey(recipeId))
                             {
-                                res.Add(new Recipe(Recipes.dbInputRecipes[recipeId]));
+                                res.Add(new Recipe(ICCForm.Recipes[recipeId]));
                             }
                         }
                     }

@@ -17,7 +17,7 @@ namespace IceCreamCalculator
             
         }
 
-        public TableItem(string column, int width, int pos, bool visible)
+        public TableItem(string column, int width, int pos, bool visible = true)
         {
             this.Column = column;
             this.Width = width;

@@ -3,11 +3,16 @@ using System.Collections.Generic;
 using System.Data.Common;
 using Microsoft.Win32;
 using System.Data.SQLite;
+using A;
 
 namespace IceCreamCalculator
 {
 	public class TableLayout
 	{
+		public const string DEFAULT = "Default", SIMPLE = "Simple";
+		public enum LayoutName { Default, Simple, Custom }
+		public LayoutName Layout => Name == DEFAULT ? LayoutName.Default : Name == SIMPLE ? LayoutName.Simple : LayoutName.Custom;
+
 		private string _Name = null;
 
 		public string Name

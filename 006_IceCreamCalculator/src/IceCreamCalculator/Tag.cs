@@ -4,6 +4,7 @@ using System.Linq;
 using System.Data.Common;
 using Microsoft.Win32;
 using System.Data.SQLite;
+using A;
 
 namespace IceCreamCalculator
 {

@@ -11,6 +11,9 @@ public class Tags : IEnumerable<string>
 {
 	private List<string> taglist = [];
 
+	// row tag of the total line in ingredient lists (ListIngredientsForm)
+	public const string TotalRow = "TotalRow";
+
 	/// <summary>
 	/// Initializes a new instance of the <see cref="Tags"/> class.
 	/// </summary>

@@ -54,7 +54,7 @@ namespace IceCreamCalculator
         private void TagsPanel_Load(object sender, EventArgs e)
         {
             Recipe r = new Recipe();
-            HashSet<RecipeData> rds = r.GetData(true);
+            List<RecipeData> rds = r.GetData(true);
             foreach (RecipeData rd in rds)
             {
                 recipeList.Items.Add(UI.Viewer1Caption1 + rd.Name + UI.Viewer1Caption2);

@@ -45,7 +45,7 @@ namespace IceCreamCalculator
                 double w = CalcWeight(ingredientid, p);
                 int idx = dataGridView.Rows.Add();
                 dataGridView.Rows[idx].Cells[0].Value = p.Name;
-                dataGridView.Rows[idx].Cells[0].ToolTipText = p.P(false);
+                dataGridView.Rows[idx].Cells[0].ToolTipText = p.Info(false);
                 dataGridView.Rows[idx].Cells[1].Value = w.ToString("0.0", CultureInfo.InvariantCulture);
                 dataGridView.Rows[idx].Cells[2].Value = p.date.ToShortDateString();
                 dataGridView.Rows[idx].Cells[0].Tag = p;
@@ -93,7 +93,7 @@ namespace IceCreamCalculator
             List<int> batchIds = new List<int>();
             Dictionary<int, List<int>> recipeIdIngredBatchMap = new Dictionary<int, List<int>>();
 
-            foreach (var batch in A.Y.BATCHES.Values)
+            foreach (var batch in Storage.Batches.Values)
             {
                 foreach (KeyValuePair<Recipe, double> kvp in batch.FromBatchNr())
                 {
@@ -119,7 +119,7 @@ namespace IceCreamCalculator
             }
             // Remove duplicates
             batchIds.Sort();
-            batchIds = batchIds.DistinctIntegers();
+            batchIds = batchIds.Distinct().ToList();
             form.Dispose();
             BatchnrForm.Apply(batchIds);
         }

@@ -402,7 +402,7 @@ namespace baa
         public static string cI() => "panel10";
         public static string cJ() => "panel9";
         public static string cK() => "panel14";
-        public static string cf() => "panel3";
+        public static string cf() => "panel2";
         public static string cg() => "panel1";
         public static string ch() => "panel17";
         public static string ci() => "panel8";

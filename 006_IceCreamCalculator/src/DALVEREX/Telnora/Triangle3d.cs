@@ -378,8 +378,8 @@ namespace DALVEREX.Telnora
           }
 
           double quot = 1.0 / (a12 + a20 + a01);
-          double tAlpha = a12 * quot;
-          double tBeta = a20 * quot;
+          double tAlpha = a20 * quot;
+          double tBeta = a01 * quot;
 
           var result = T_B + E0 * tAlpha + E1 * tBeta;
           return result;

@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+
+namespace IceCreamCalculator
+{
+  // the data store A.y under the names other parts of the program use
+  public static class App
+  {
+    public static Dictionary<int, Ingredient> Ingredients => global::A.y.erc;
+    public static Dictionary<int, Category> Categories => global::A.y.erf;
+  }
+
+  public class AppData
+  {
+    public static readonly AppData Current = new AppData();
+    public static AppData Instance => Current;
+    public static Dictionary<int, Production> prods => global::A.y.Productions;
+    public static Dictionary<int, Product> products => global::A.y.ern;
+    public static Dictionary<int, Track> tracks => global::A.y.Tracks;
+    public Dictionary<int, Recipe> Recipes => global::A.y.erh;
+    public Dictionary<int, Product> Products => global::A.y.ern;
+    public Dictionary<int, Production> Productions => global::A.y.Productions;
+    public string ConnectionPrefix => ICEAPI.SqliteConnectionPrefix;
+    public string ImageToString(Image image) => image == null ? "" : System.Convert.ToBase64String(ICEAPI.ImageToByteArray(image));
+  }
+
+  public static class Database
+  {
+    public static Dictionary<int, Product> Products => global::A.y.ern;
+    public static Dictionary<int, Ingredient> Ingredients => global::A.y.erc;
+  }
+
+  public static class Globals
+  {
+    public static Dictionary<int, Tag> Tags => global::A.y.erg;
+    public static Dictionary<int, Product> products => global::A.y.ern;
+    public static Dictionary<int, Ingredient> idCostMap => global::A.y.erc;
+    public static Dictionary<int, TableLayout> Columns => global::A.y.erl;
+    // the RCPX production list with this SQLITEID (the recipe keys of old batch numbers)
+    public static RCPX FindConstraint(int id) => RCPX.Lists.TryGetValue(id, out RCPX x) ? x : null;
+
+    // the link buttons of the data folder (LinkButtons.ini: a section per button, its Name and Content = page or file)
+    public static List<KeyValuePair<string, string>> ReadMoreUrls
+    {
+      get
+      {
+        using (IniFile ini = new IniFile(ICEAPI.LinkButtonsFileName()))
+          return ini.Sections.Select(s => new KeyValuePair<string, string>(ini.ReadString(s, Consts.Name, ""), ini.ReadString(s, Consts.Content, "")))
+            .Where(p => p.Key != "" && p.Value != "").ToList();
+      }
+    }
+  }
+
+  public static class Storage
+  {
+    public static Dictionary<int, Recipe> Recipes => global::A.y.erh;
+    public static Dictionary<int, BatchNr> Batches => global::A.y.ero;
+  }
+}
+
+namespace YourIceCream
+{
+  public static class Xt2
+  {
+    public static List<IceCreamCalculator.RecipeItem> recipeitems => global::A.y.RecipeItems;
+    public static Dictionary<int, IceCreamCalculator.Chart> charts => global::A.y.eri;
+    public static List<IceCreamCalculator.ReportGroupItem> reportGroupItems => global::A.y.ReportGroupItems;
+  }
+}
