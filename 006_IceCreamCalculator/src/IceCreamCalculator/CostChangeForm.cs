@@ -21,10 +21,10 @@ namespace IceCreamCalculator
       grid.Columns[0].ReadOnly = true;
       grid.Columns[1].ReadOnly = readOnly;
       foreach (Ingredient i in ingredients) grid.Rows[grid.Rows.Add(i.Name, i.CostPerKgStr)].Tag = i;
-      Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 36 };
-      Button ok = new Button { Text = LTF.OK, DialogResult = DialogResult.OK, Location = new Point(292, 6), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-      Button cancel = new Button { Text = Translator._("Cancel"), DialogResult = DialogResult.Cancel, Location = new Point(374, 6), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-      buttons.Controls.AddRange(new Control[] { ok, cancel });
+      FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
+      Button ok = new Button { Text = LTF.OK, DialogResult = DialogResult.OK };
+      Button cancel = new Button { Text = Translator._("Cancel"), DialogResult = DialogResult.Cancel };
+      buttons.Controls.AddRange(new Control[] { cancel, ok });
       Controls.Add(grid);
       Controls.Add(buttons);
       CancelButton = cancel;

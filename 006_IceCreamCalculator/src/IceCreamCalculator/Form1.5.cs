@@ -633,7 +633,8 @@ namespace IceCreamCalculator
 
         private void SaveClick(object sender, EventArgs e)
         {
-            SaveMainInstance();
+            etn.Save();
+            RecipeLabel = etn.Name;
         }
 
         private void SaveMainInstance()

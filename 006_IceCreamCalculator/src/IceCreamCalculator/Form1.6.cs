@@ -459,13 +459,13 @@ public partial class ICCForm : Form
     {
         this.focusControl.Focus();
 
-        if (AddinsForm.Apply(this.currentRecipe))
+        if (AddinsForm.Apply(etn))
         {
-            this.currentRecipe.NeedSave = true;
+            etn.NeedSave = true;
             this.Recalc();
         }
 
-        if (this.currentRecipe.addins.Count > 0)
+        if (etn.AddIns.Count > 0)
         {
             this.buttonAddIns.BackColor = Color.FromArgb(192, 255, 192);
         }

@@ -229,7 +229,7 @@ namespace IceCreamCalculator
         void ClearIngredients_Click(object sender, EventArgs e)
         {
             eej.Focus();
-            eaz.ingredients.Clear();
+            etn.Ingredients.Clear();
             H();
         }
         void MenuItem3_Click(object sender, EventArgs e)

@@ -263,14 +263,14 @@ namespace IceCreamCalculator
         private void bj(object sender, EventArgs e)
         {
             eej.Focus();
-            NutrientsForm.Apply(eaz);
+            NutrientsForm.Apply(etn);
         }
 
         private void bK(object sender, EventArgs e)
         {
             eej.Focus();
 
-            FreezingCurveForm.Apply(eaz, ebk);
+            FreezingCurveForm.Apply(etn, RecipeCompareTo);
             H();
         }
 
@@ -308,7 +308,7 @@ namespace IceCreamCalculator
             eej.Focus();
 
             int count = 0;
-            foreach (Ingredient2 ingredient in eaz.ingredients)
+            foreach (Ingredient ingredient in etn.Ingredients)
             {
                 if (ingredient.Stabilizers.Val > 0)
                     count++;
@@ -317,10 +317,10 @@ namespace IceCreamCalculator
             if (count <= 0)
                 return;
 
-            if (StabilizerRatioForm.Apply(eaz))
+            if (StabilizerRatioForm.Apply(etn))
             {
-                eaz.AddUndo();
-                eaz.NeedSave = true;
+                etn.AddUndo();
+                etn.NeedSave = true;
                 H();
             }
         }

@@ -571,7 +571,7 @@ public partial class ICCForm : Form
 		eef.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(eef, baa.bgt.rY());
 		eef.UseVisualStyleBackColor = true;
-		eef.Click += new System.EventHandler(SaveAs2_Click);
+		eef.Click += new System.EventHandler(FormSaveToFileClick);
 		eeg.Dock = System.Windows.Forms.DockStyle.Left;
 		eeg.FlatAppearance.BorderSize = 0;
 		eeg.FlatStyle = System.Windows.Forms.FlatStyle.Flat;

@@ -17,7 +17,7 @@ namespace IceCreamCalculator
         Recipe _compare;
         Bitmap _printBitmap;
         System.ComponentModel.IContainer components;
-        Chart chart;
+        System.Windows.Forms.DataVisualization.Charting.Chart chart;
         ListBox listBox;
         Button dumpButton;
         Button printButton;
@@ -504,7 +504,7 @@ namespace IceCreamCalculator
             Series series7 = new Series();
             Series series8 = new Series();
             Series series9 = new Series();
-            chart = new Chart();
+            chart = new System.Windows.Forms.DataVisualization.Charting.Chart();
             listBox = new ListBox();
             dumpButton = new Button();
             printButton = new Button();

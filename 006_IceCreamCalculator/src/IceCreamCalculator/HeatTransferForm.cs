@@ -1244,7 +1244,7 @@ half4 main(float2 coord) {
     private Label boxVolumeCaption;
     private Label cylinderVolumeLabel;
     private Label cylinderVolumeCaption;
-    private Chart chart1;
+    private System.Windows.Forms.DataVisualization.Charting.Chart chart1;
     private TabControl resultsTabControl;
     private TabPage viewTabPage;
     private TabPage chartTabPage;

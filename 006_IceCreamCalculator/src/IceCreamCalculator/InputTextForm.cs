@@ -15,10 +15,10 @@ namespace IceCreamCalculator
       StartPosition = FormStartPosition.CenterParent;
       ClientSize = new Size(420, 260);
       textBox.Text = text;
-      Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 36 };
-      Button ok = new Button { Text = LTF.OK, DialogResult = DialogResult.OK, Location = new Point(252, 6), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-      Button cancel = new Button { Text = Translator._("Cancel"), DialogResult = DialogResult.Cancel, Location = new Point(334, 6), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-      buttons.Controls.AddRange(new Control[] { ok, cancel });
+      FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
+      Button ok = new Button { Text = LTF.OK, DialogResult = DialogResult.OK };
+      Button cancel = new Button { Text = Translator._("Cancel"), DialogResult = DialogResult.Cancel };
+      buttons.Controls.AddRange(new Control[] { cancel, ok });
       Controls.Add(textBox);
       Controls.Add(buttons);
       CancelButton = cancel;

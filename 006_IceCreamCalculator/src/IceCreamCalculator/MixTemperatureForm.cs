@@ -143,7 +143,7 @@ public partial class MixTemperatureForm : Form
         {
             // Only part of the fat melts
             double meltedFat = energyAfterWarming > 0 ? energyAfterWarming / latentHeatC : 0.0;
-            meltedFat = Math.Clamp(meltedFat, 0.0, fatContent);
+            meltedFat = Math.Min(Math.Max(meltedFat, 0.0), fatContent);
 
             double usedEnergy = extraEnergyJ + meltedFat * latentHeatC;
             double leftEnergy = energyAvailable - usedEnergy;
@@ -227,7 +227,7 @@ public partial class MixTemperatureForm : Form
                 }
 
                 meltedMass = availableEnergy / latentHeat;
-                meltedMass = Math.Clamp(meltedMass, 0, sample1Fat);
+                meltedMass = Math.Min(Math.Max(meltedMass, 0), sample1Fat);
 
 // Calculate actual final temperature
                 actualFinalTempC = meltingPoint;

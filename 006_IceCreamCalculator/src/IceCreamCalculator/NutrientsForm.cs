@@ -59,20 +59,20 @@ public partial class NutrientsForm : Form
         _labelCholesterolmg.Text = (_recipeAutoVerified.IMix.Cholesterol.PW * k * 1000).ToString(ax(), CultureInfo.InvariantCulture) + apn();
         _labelAddedSugarsValg.Text = (_recipeAutoVerified.IMix.AddedSugars.PW * k).ToString(ax(), CultureInfo.InvariantCulture) + Hu();
 
-        _labelValueFatp.Text = _recipeAutoVerified.IMix.TotalFat.A(_recipeAutoVerified.IMix.TotalFat.Val, ICCForm.DVTotalFat, ICCForm.NutrientsPer, 0, true);
-        _labelSatFatp.Text = _recipeAutoVerified.IMix.SaturatedFat.A(_recipeAutoVerified.IMix.SaturatedFat.Val, ICCForm.DVSaturatedFat, ICCForm.NutrientsPer, 0, true);
-        _labelCholesterolp.Text = _recipeAutoVerified.IMix.Cholesterol.a(_recipeAutoVerified.IMix.Cholesterol.Val, ICCForm.DVCholesterol, ICCForm.NutrientsPer, 0, true);
-        _labelVaSodiump.Text = _recipeAutoVerified.IMix.Sodium.a(_recipeAutoVerified.IMix.Sodium.Val, ICCForm.DVSodium, ICCForm.NutrientsPer, 0, true);
-        _labelSaltVp.Text = _recipeAutoVerified.IMix.Sodium.A(_recipeAutoVerified.IMix.Salt.Val, ICCForm.DVSalt, ICCForm.NutrientsPer, 0, true);
-        _labelCarboVp.Text = _recipeAutoVerified.IMix.Carbohydrates.A(_recipeAutoVerified.IMix.Carbohydrates.Val, ICCForm.DVCarbs, ICCForm.NutrientsPer, 0, true);
-        _labelFibVp.Text = _recipeAutoVerified.IMix.Fiber.A(_recipeAutoVerified.IMix.Fiber.Val, ICCForm.DVFiber, ICCForm.NutrientsPer, 0, true);
-        _labelSugarsVp.Text = _recipeAutoVerified.IMix.AddedSugars.A(_recipeAutoVerified.IMix.AddedSugars.Val, ICCForm.DVAddedSugars, ICCForm.NutrientsPer, 0, true);
-        _labelSugarVp.Text = _recipeAutoVerified.IMix.TotalSugars.A(_recipeAutoVerified.IMix.TotalSugars.Val, ICCForm.DVTotalSugars, ICCForm.NutrientsPer, 0, true);
-        _labelProtVp.Text = _recipeAutoVerified.IMix.Protein.A(_recipeAutoVerified.IMix.Protein.Val, ICCForm.DVProtein, ICCForm.NutrientsPer, 0, true);
-        _labelVitDp.Text = _recipeAutoVerified.IMix.VitaminD.B(_recipeAutoVerified.IMix.VitaminD.Val, ICCForm.DVVitaminD, ICCForm.NutrientsPer, 0, true);
-        _labelCalciump.Text = _recipeAutoVerified.IMix.Calcium.a(_recipeAutoVerified.IMix.Calcium.Val, ICCForm.DVCalcium, ICCForm.NutrientsPer, 0, true);
-        _labelIronp.Text = _recipeAutoVerified.IMix.Iron.a(_recipeAutoVerified.IMix.Iron.Val, ICCForm.DVIron, ICCForm.NutrientsPer, 0, true);
-        _labelPotasiump.Text = _recipeAutoVerified.IMix.Potassium.a(_recipeAutoVerified.IMix.Potassium.Val, ICCForm.DVPotassium, ICCForm.NutrientsPer, 0, true);
+        _labelValueFatp.Text = _recipeAutoVerified.IMix.TotalFat.Amount(_recipeAutoVerified.IMix.TotalFat.Val, ICCForm.DVTotalFat, ICCForm.NutrientsPer, 0, true);
+        _labelSatFatp.Text = _recipeAutoVerified.IMix.SaturatedFat.Amount(_recipeAutoVerified.IMix.SaturatedFat.Val, ICCForm.DVSaturatedFat, ICCForm.NutrientsPer, 0, true);
+        _labelCholesterolp.Text = _recipeAutoVerified.IMix.Cholesterol.AmountMg(_recipeAutoVerified.IMix.Cholesterol.Val, ICCForm.DVCholesterol, ICCForm.NutrientsPer, 0, true);
+        _labelVaSodiump.Text = _recipeAutoVerified.IMix.Sodium.AmountMg(_recipeAutoVerified.IMix.Sodium.Val, ICCForm.DVSodium, ICCForm.NutrientsPer, 0, true);
+        _labelSaltVp.Text = _recipeAutoVerified.IMix.Sodium.Amount(_recipeAutoVerified.IMix.Salt.Val, ICCForm.DVSalt, ICCForm.NutrientsPer, 0, true);
+        _labelCarboVp.Text = _recipeAutoVerified.IMix.Carbohydrates.Amount(_recipeAutoVerified.IMix.Carbohydrates.Val, ICCForm.DVCarbs, ICCForm.NutrientsPer, 0, true);
+        _labelFibVp.Text = _recipeAutoVerified.IMix.Fiber.Amount(_recipeAutoVerified.IMix.Fiber.Val, ICCForm.DVFiber, ICCForm.NutrientsPer, 0, true);
+        _labelSugarsVp.Text = _recipeAutoVerified.IMix.AddedSugars.Amount(_recipeAutoVerified.IMix.AddedSugars.Val, ICCForm.DVAddedSugars, ICCForm.NutrientsPer, 0, true);
+        _labelSugarVp.Text = _recipeAutoVerified.IMix.TotalSugars.Amount(_recipeAutoVerified.IMix.TotalSugars.Val, ICCForm.DVTotalSugars, ICCForm.NutrientsPer, 0, true);
+        _labelProtVp.Text = _recipeAutoVerified.IMix.Protein.Amount(_recipeAutoVerified.IMix.Protein.Val, ICCForm.DVProtein, ICCForm.NutrientsPer, 0, true);
+        _labelVitDp.Text = _recipeAutoVerified.IMix.VitaminD.AmountMcg(_recipeAutoVerified.IMix.VitaminD.Val, ICCForm.DVVitaminD, ICCForm.NutrientsPer, 0, true);
+        _labelCalciump.Text = _recipeAutoVerified.IMix.Calcium.AmountMg(_recipeAutoVerified.IMix.Calcium.Val, ICCForm.DVCalcium, ICCForm.NutrientsPer, 0, true);
+        _labelIronp.Text = _recipeAutoVerified.IMix.Iron.AmountMg(_recipeAutoVerified.IMix.Iron.Val, ICCForm.DVIron, ICCForm.NutrientsPer, 0, true);
+        _labelPotasiump.Text = _recipeAutoVerified.IMix.Potassium.AmountMg(_recipeAutoVerified.IMix.Potassium.Val, ICCForm.DVPotassium, ICCForm.NutrientsPer, 0, true);
 
         bool haveAll = true;
 

@@ -16,11 +16,11 @@ namespace IceCreamCalculator
       StartPosition = FormStartPosition.CenterParent;
       ClientSize = new Size(480, 300);
       textBox.Text = base64.EncodeRecipe(r);
-      Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 36 };
-      Button copy = new Button { Text = LTF.Copy, Location = new Point(8, 6) };
-      Button paste = new Button { Text = LTF.Paste, Location = new Point(90, 6) };
-      Button ok = new Button { Text = LTF.Open, DialogResult = DialogResult.OK, Location = new Point(312, 6), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-      Button cancel = new Button { Text = LTF.Close, DialogResult = DialogResult.Cancel, Location = new Point(394, 6), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+      FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
+      Button copy = new Button { Text = LTF.Copy };
+      Button paste = new Button { Text = LTF.Paste };
+      Button ok = new Button { Text = LTF.Open, DialogResult = DialogResult.OK };
+      Button cancel = new Button { Text = LTF.Close, DialogResult = DialogResult.Cancel };
       copy.Click += (s, e) => Clipboard.SetText(textBox.Text);
       paste.Click += (s, e) => textBox.Text = Clipboard.GetText();
       ok.Click += (s, e) =>
@@ -32,7 +32,7 @@ namespace IceCreamCalculator
           DialogResult = DialogResult.None;
         }
       };
-      buttons.Controls.AddRange(new Control[] { copy, paste, ok, cancel });
+      buttons.Controls.AddRange(new Control[] { cancel, ok, paste, copy });
       Controls.Add(textBox);
       Controls.Add(buttons);
       CancelButton = cancel;

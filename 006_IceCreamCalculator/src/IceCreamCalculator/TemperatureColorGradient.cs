@@ -57,8 +57,8 @@ namespace IceCreamCalculator
             // Handle temperatures outside the defined range
             if (temperature <= gradientPoints[0].temp)
                 return gradientPoints[0].color; // Use color of first stop
-            if (temperature >= gradientPoints[^1].temp)
-                return gradientPoints[^1].color; // Use color of last stop
+            if (temperature >= gradientPoints[gradientPoints.Length - 1].temp)
+                return gradientPoints[gradientPoints.Length - 1].color; // Use color of last stop
 
             // Find the interval containing the temperature
             for (int i = 0; i < gradientPoints.Length - 1; i++)

@@ -1425,6 +1425,7 @@ namespace IceCreamCalculator
             Dictionary<string, RecipeData> data = this.OptimizerRecipe.GetDataDict(false);
             foreach (KeyValuePair<string, c> pair in this.targets)
             {
+                if (!data.ContainsKey(pair.Key)) continue; // a target named by a chart formula the user has not got
                 double value = data[pair.Key].V;
                 double min = pair.Value.A;
                 double max = pair.Value.a;
@@ -1916,7 +1917,7 @@ namespace IceCreamCalculator
 
         private void InitializeComponent()
         {
-            this.components = new Container();
+            this.components = new System.ComponentModel.Container();
             ComponentResourceManager resources = new ComponentResourceManager(typeof(Wizard2Form));
             this.flavorLabel = new Label();
             this.flavorComboBox = new ComboBox();
