@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using Veldevik.Common;
 using System.Drawing.Design;
-using Veldevik.Design;
 using Veldevik.Scripter.Debugger;
 using System.Windows.Forms;
 

@@ -397,7 +397,7 @@ public class EvaluateDialog : Form, EvaluationCodeCompletionControllerBase.ISite
             var node = TreeViewHelper.GetNodeAtMouseCursor(this.resultsTreeView);
 
             if (!(node?.Tag is ValueEvaluationResult) ||
-                (Debugger.Capabilities & ExpressionEvaluatorCapabilities.SetValueByExpressionName) == 0)
+                (Debugger.Capabilities & DebuggerCapabilities.SetValueByExpressionName) == 0)
             {
                 e.Cancel = true;
                 return;

@@ -9,7 +9,6 @@ using Veldevik.Scripter.Debugger;
 using Veldevik.Scripter.Debugger.UI;
 using static Veldevik.Scripter.Debugger.UI.EvaluateDialog;
 using Veldevik.Scripter.Debugger.UI.Evaluation.CodeCompletion;
-using Veldevik.Scripter.Debugger.UI.Evaluation.VisualWatch;
 
 #pragma warning disable CA1416, CA1717, SA1124, SA1615, SA1629, SA1649
 // .NET 8.0 version preview
@@ -524,7 +523,7 @@ namespace Veldevik.Scripter.Integration
 
                 if (panels.IsPanelActive(DebuggerPanelKinds.Threads) &&
                     debugger!.IsStarted &&
-                    debugger.Capabilities.HasFlag(IrDebuggerCapabilities.Threads))
+                    debugger.Capabilities.HasFlag(DebuggerCapabilities.Threads))
                 {
                     Threads threads = DebuggerPanels.Threads;
                     ThreadsRetrievalResult result = await debugger!.GetThreadsAsync(default);

@@ -21,6 +21,7 @@ class DataTipPopup : Popup, IDataTipInternal, IDataTip
     const int CloseOnMouseLeaveRegionPadding = 30;
 
     bool evaluated;
+    bool closed;
     readonly CancellationTokenSource evaluationCancellationTokenSource = new CancellationTokenSource();
     MouseHookListener hookListener;
     DataTipPopup expandedItemPopup;
@@ -54,7 +55,7 @@ class DataTipPopup : Popup, IDataTipInternal, IDataTip
             if (!evaluated)
                 return DataTipState.Evaluating;
             if (!Visible)
-                return DataTipState.Hidden;
+                return closed ? DataTipState.Closed : DataTipState.Hidden;
             return DataTipState.Visible;
         }
     } /* State */
@@ -170,6 +171,7 @@ class DataTipPopup : Popup, IDataTipInternal, IDataTip
             ((IDataTipInternal)this).CollapseExpandedItem();
 
         InputSpy.UnregisterListener(hookListener);
+        closed = true;
 
         DataTipPopup popup = (DataTipPopup)Parameters.OwnerDataTip;
         if (popup != null)

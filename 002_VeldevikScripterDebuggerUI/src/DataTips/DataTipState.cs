@@ -5,5 +5,6 @@ namespace Veldevik.Scripter.Debugger.UI.DataTips
         Evaluating,
         Visible,
         Hidden,
+        Closed,
     }
 }

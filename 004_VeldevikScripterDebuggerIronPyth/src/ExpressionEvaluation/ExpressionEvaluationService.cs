@@ -250,13 +250,13 @@ internal class ExpressionEvaluationService
             return "{" + str + "}";
         }
 
+        if (obj is string)
+            return "\"" + (string)obj + "\"";
+
         if (!obj.GetType().IsPrimitive)
         {
             return "{" + obj?.ToString() + "}";
         }
-
-        if (obj is string)
-            return "\"" + (string)obj + "\"";
 
         return obj.ToString();
     }

@@ -47,15 +47,16 @@ namespace IceCreamCalculator
             }
         }
 
+        // the start-up check: the server's version, nothing shown
         [Obsolete]
         public static int Apply(Recipe2 standard)
         {
-            return 0;
+            return global::a.B.A();
         }
 
         public static int Apply(bool force = false, Recipe? standard = null)
         {
-            int serverVer = AutoUpdate.GetServerVersion();
+            int serverVer = global::a.B.A();
             if (force && serverVer < 0)
             {
                 MessageBox.Show(LTF.CanNotConnectToServer);
@@ -84,7 +85,7 @@ namespace IceCreamCalculator
                     standard.Save();
             var infomsg = ICEAPI.ShowInfoMessage(LTF.DownloadingLatestVersion + ArgForUpdate, false);
             var localPath = Path.Combine(Path.GetTempPath(), UpdateFileNameWin);
-            AutoUpdate.Download(localPath);
+            global::a.B.A(localPath);
             infomsg.Dispose();
             if (!File.Exists(localPath))
             {

@@ -45,7 +45,6 @@ namespace IceCreamCalculator
         r.Info = f.infoBox.Text;
         for (int k = 0; k < f.items.Count; k++)
           if (ICEAPI.GetWeight(f.grid.Rows[k].Cells[1].Value?.ToString(), out double w)) f.items[k].Weight = w;
-        r.NeedSave = true;
         return true;
       }
     }

@@ -54,6 +54,7 @@ namespace IceCreamCalculator
                 DataSameAsExe = ini.ReadBool(baa.bgt.Ox(), baa.bgt.Oy(), false);
 
                 UserName = ini.ReadString(baa.bgt.Ox(), baa.bgt.oZ(), "").Trim();
+                GPTModel = ini.ReadString(baa.bgt.Ox(), "GPTModel", GPTModel);
                 RemoveStandardCharts = ini.ReadBool(baa.bgt.Ox(), baa.bgt.oz(), true);
                 ebp = true;
                 ebp = false;

@@ -109,15 +109,15 @@ namespace IceCreamCalculator
             tabs.SelectedIndex = idx;
         }
 
-        public void UpdateTabRec(Recipe2 r)
+        public void UpdateTabRec(Recipe r)
         {
             for (int i = 0; i < tabs.TabPages.Count - 1; i++)
             {
-                Recipe2 rec = tabs.TabPages[i].Tag as Recipe2;
-                if (rec.SQLITEID == r.SQLITEID)
+                Recipe rec = tabs.TabPages[i].Tag as Recipe;
+                if (rec != null && rec.ID == r.ID)
                 {
                     rec.Revision = r.Revision;
-                    rec.RevisionSQLITEID = r.RevisionSQLITEID;
+                    rec.RevisionID = r.RevisionID;
                     SetTabColors(tabs.TabPages[i]);
                 }
             }
@@ -328,7 +328,7 @@ namespace IceCreamCalculator
 
         public static string TxtToHtml(string txt)
         {
-            txt = HttpUtility.HtmlEncode(txt).Replace("\n", "<br />");
+            txt = HttpUtility.HtmlEncode(txt).Replace("\n", "<br/>");
             const string pattern = @"\s";
             const string replace = @"<span style=""letter-spacing:-2px;"">&thinsp;</span>";
             return System.Text.RegularExpressions.Regex.Replace(txt, pattern, replace);
@@ -720,7 +720,7 @@ namespace IceCreamCalculator
 
                 ini.Write("Settings", "Max rows", MaxRows);
 
-                ini.Write("Settings", "Auto size table", AutoSizeT);
+                ini.Write("Settings", baa.bgt.Pm(), AutoSizeT);
 
                 ini.Write("Settings", "Show Locked Warning", ShowLockedWarning);
 
@@ -730,11 +730,11 @@ namespace IceCreamCalculator
 
                 ini.Write("Settings", "Fixed Size", ResizeAuto);
 
-                ini.Write("Settings", "ServingTempIceCream", ServingTempIceCream);
+                ini.Write("Settings", baa.bgt.hq(), ServingTempIceCream);
 
                 ini.Write("Settings", "ServingTempGelato", ServingTempGelato);
 
-                ini.Write("Settings", "GlobalOverrun", GlobalOverrun);
+                ini.Write("Settings", baa.bgt.NL(), GlobalOverrun);
                 ini.Write("Settings", "NutrientsPer", NutrientsPer);
                 ini.Write("Settings", "EggWeight", EggWeight);
 
@@ -767,7 +767,8 @@ namespace IceCreamCalculator
 
                 ini.Write("Settings", "CheckUpdateVer", CheckUpdateVer);
 
-                ini.Write("Settings", "abc", UserName);
+                ini.Write("Settings", baa.bgt.oZ(), UserName);
+                ini.Write("Settings", "GPTModel", GPTModel);
 
                 ini.Write("Settings", "Main_form_x_maximized", WindowState ==
                     FormWindowState.Maximized);

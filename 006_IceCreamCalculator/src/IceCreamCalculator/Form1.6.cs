@@ -11,10 +11,8 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Veldevik.Scripter.Common;
 using Veldevik.Scripter.Debugger.UI;
 using Veldevik.Scripter.Integration;
-using Veldevik.Scripter.IronPython.Debugger;
 using Veldevik.Syntax.Parsers.Advanced.Python;
 
 /// <summary>

@@ -455,17 +455,17 @@ namespace IceCreamCalculator
 
         private void bO(object sender, EventArgs e)
         {
-            List<Recipe2> list = new List<Recipe2>();
+            List<Recipe> list = new List<Recipe>();
             for (int index = 0; index < eeb.TabPages.Count - 1; index++)
             {
-                Recipe2 rec = eeb.TabPages[index].Tag as Recipe2;
-                if (rec != null && rec != eaz)
+                Recipe rec = eeb.TabPages[index].Tag as Recipe;
+                if (rec != null && rec != etn)
                 {
                     list.Add(rec);
                 }
             }
-            list.Insert(0, eaz);
-            CompareChart.Apply(list);
+            list.Insert(0, etn);
+            CompareChart.Apply(list, egm.SelectedItem as ICCChart);
         }
 
         private void bo(object sender, EventArgs e)
@@ -713,9 +713,9 @@ namespace IceCreamCalculator
 
         private void bU(object sender, EventArgs e)
         {
-            if (EvaporationForm.Apply(eaz))
+            if (EvaporationForm.Apply(etn))
             {
-                ecn.Value = (decimal)(eaz.Evaportation * 100);
+                ecn.Value = (decimal)(etn.Evaporation * 100);
                 i();
             }
         }

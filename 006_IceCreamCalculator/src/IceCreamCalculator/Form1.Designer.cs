@@ -490,9 +490,9 @@ namespace IceCreamCalculator
 
 		private void EvaporationButton_Click(object sender, EventArgs e)
 		{
-			if (EvaporationForm.Apply(eaz))
+			if (EvaporationForm.Apply(etn))
 			{
-				ecn.Value = (decimal)(eaz.Evaportation * 100.0);
+				ecn.Value = (decimal)(etn.Evaporation * 100.0);
 				i();
 			}
 		}

@@ -159,6 +159,9 @@ namespace IceCreamCalculator
 
         #endregion
 
+        // the recipe JSON the prompts ask for (ImportedRecipe), as a recipe of the database's ingredients
+        static class A { public static Recipe FromPublicJSON(string json) => ImportSS.RecipeImporter.ImportRecipe(json); }
+
         #region Designer
 
         protected override void Dispose(bool disposing)

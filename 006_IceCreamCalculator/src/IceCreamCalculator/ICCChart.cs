@@ -28,6 +28,8 @@ namespace IceCreamCalculator
         {
         }
 
+        public int CompareTo(ICCChart other) => string.Compare(Name, other.Name, StringComparison.CurrentCulture);
+
         // Copy ctor
         public ICCChart(ICCChart from)
         {

@@ -571,7 +571,7 @@ namespace IceCreamCalculator
 			{
 				string filter = Constants.EmptyString;
 
-				filter += "|ICCRecipeFile|*.ice.json";
+				filter += "ICCRecipeFile|*.ice.json|ICC V1|*.V1.LZ4";
 
 				dlg.Filter = filter;
 				dlg.DefaultExt = ".json";

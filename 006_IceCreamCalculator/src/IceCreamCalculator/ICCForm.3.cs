@@ -223,7 +223,7 @@ namespace IceCreamCalculator
                     new PrintPageEventHandler(ret.CreateDocument_PrintPage);
                 try
                 {
-                    ret.P.Print();
+                    ret.Print();
                 }
                 catch (Exception ex)
                 {

@@ -459,7 +459,7 @@ namespace IceCreamCalculator
         void UpdateDataChart(Recipe r)
         {
             Chart chart = comboBoxCharts.SelectedItem as Chart;
-            if (chart == null) chart = Chart.Default();
+            if (chart == null) chart = Chart.CreateDefault();
 
             Dictionary<string, double> datasources = r.ChartData();
 

@@ -55,7 +55,7 @@ namespace IceCreamCalculator
 
 		private static Recipe2? Choose()
 		{
-			using (OpenFileDialog dlg = new OpenFileDialog { Filter = LTF.Recipe + "|*.lz4;*.ice" })
+			using (OpenFileDialog dlg = new OpenFileDialog { Filter = LTF.Recipe + "|*.lz4;*.LZ4;*.ice" })
 				return dlg.ShowDialog() == DialogResult.OK ? Recipe2.Load(dlg.FileName, true) : null;
 		}
 

@@ -127,6 +127,10 @@ namespace IceCreamCalculator
                 if (tbxName.Text.Trim().ToUpperInvariant() == Lang.E() || prd.Name.ToUpperInvariant().Contains(tbxName.Text.Trim().ToUpperInvariant()))
                 {
                     string[] tgs = tbxTags.Text.Trim().ToUpperInvariant().Split(',');
+                    if (!Search(IceCreamCalculator.Tag.ToString(prd.Tags).ToUpperInvariant(), tgs, false))
+                    {
+                        continue;
+                    }
                     if (cbxBelowMinimum.Checked && prd.Quantity > prd.MinLevel)
                     {
                         continue;
@@ -440,10 +444,10 @@ namespace IceCreamCalculator
                 object sender,
                 EventArgs e)
         {
-            Tags t = new Tags(tbxTags.Text.Replace(Lang.Comma(), Lang.Semi()).Trim());
-            if (HashTagForm.Apply(t, null) == true)
+            List<Tag> t = Globals.Tags.Values.Where(x => tbxTags.Text.ToUpperInvariant().Split(',').Any(w => w.Trim() == x.Name.ToUpperInvariant())).ToList();
+            if (HashTagForm.Apply(t) == true)
             {
-                tbxTags.Text = t.Display;
+                tbxTags.Text = IceCreamCalculator.Tag.ToString(t);
             }
             else
             {
@@ -516,7 +520,7 @@ namespace IceCreamCalculator
                 EventArgs e)
         {
             panelTop.Focus();
-            _ = StocktakingForm.Apply();
+            StocktakingForm.Apply();
             Refresh(null);
         }
 
@@ -986,7 +990,7 @@ namespace IceCreamCalculator
             buttonNew.Text = "New";
             toolTip.SetToolTip(buttonNew, "Create product from recipe");
             buttonNew.UseVisualStyleBackColor = true;
-            buttonNew.Click += BtnFromIngredient_Click;
+            buttonNew.Click += BtnNew_Click;
             // 
             // button5
             // 
@@ -999,7 +1003,7 @@ namespace IceCreamCalculator
             button5.Text = "Export";
             toolTip.SetToolTip(button5, "Export to Excel");
             button5.UseVisualStyleBackColor = true;
-            button5.Click += BtnNew_Click;
+            button5.Click += BtnExport_Click;
             // 
             // btnAdd
             // 
@@ -1041,7 +1045,7 @@ namespace IceCreamCalculator
             button3.Text = "Reset";
             toolTip.SetToolTip(button3, "Reset product quantity");
             button3.UseVisualStyleBackColor = true;
-            button3.Click += BtnExport_Click;
+            button3.Click += Reset_Click;
             // 
             // btnPrices
             // 
@@ -1066,7 +1070,7 @@ namespace IceCreamCalculator
             btnFindProduct.Text = "Read";
             toolTip.SetToolTip(btnFindProduct, "Find the saved product in database");
             btnFindProduct.UseVisualStyleBackColor = true;
-            btnFindProduct.Click += Reset_Click;
+            btnFindProduct.Click += BtnFindProduct_Click;
             // 
             // BtnFromIngredient
             // 
@@ -1079,7 +1083,7 @@ namespace IceCreamCalculator
             BtnFromIngredient.Text = "To select";
             toolTip.SetToolTip(BtnFromIngredient, "Edit ingredient");
             BtnFromIngredient.UseVisualStyleBackColor = true;
-            BtnFromIngredient.Click += BtnDelete_Click;
+            BtnFromIngredient.Click += BtnFromIngredient_Click;
             // 
             // btnDelete
             // 
@@ -1092,7 +1096,7 @@ namespace IceCreamCalculator
             btnDelete.Text = "Delete";
             toolTip.SetToolTip(btnDelete, "Delete product");
             btnDelete.UseVisualStyleBackColor = true;
-            btnDelete.Click += BtnFindProduct_Click;
+            btnDelete.Click += BtnDelete_Click;
             // 
             // toolTip
             // 

@@ -93,7 +93,7 @@ namespace IceCreamCalculator
 
 		private void FormNote_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			var r = MessageBox.Show(Translator.GetString("SaveAndClose"), Menu.PName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+			var r = MessageBox.Show(Translator.GetString("SaveAndClose"), recipe.Name, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
 			if (r == DialogResult.Cancel)
 			{
 				e.Cancel = true;

@@ -166,7 +166,7 @@ namespace IceCreamCalculator
 				return;
 			}
 
-			var file = ICEAPI.DataFolder + @"\" + txtName.Text + ".xml";
+			var file = System.IO.Path.Combine(ICEAPI.DataFolder, txtName.Text + ".xml");
 
 			if (System.IO.File.Exists(file))
 			{
@@ -218,7 +218,7 @@ namespace IceCreamCalculator
 			{
 				var value = newIngredient.Energy.PW;
 
-				chart.Items.Add(new DataItem("Energy", LTF.Calories,
+				chart.Items.Add(new DataItem(baa.bgt.aLX(), LTF.Calories,
 					value - (value * deviation),
 					value + (value * deviation),
 					true, true, 0.1, false, false, true));
@@ -228,7 +228,7 @@ namespace IceCreamCalculator
 			{
 				var value = newIngredient.TotalFat.PW;
 
-				chart.Items.Add(new DataItem("TotalFat", LTF.TotalFat,
+				chart.Items.Add(new DataItem(baa.bgt.hK(), LTF.TotalFat,
 					value - (value * deviation),
 					value + (value * deviation),
 					true, true, 1, false, false, true));
@@ -238,7 +238,7 @@ namespace IceCreamCalculator
 			{
 				var value = newIngredient.SaturatedFat.PW;
 
-				chart.Items.Add(new DataItem("SaturatedFat", LTF.SaturatedFat,
+				chart.Items.Add(new DataItem(baa.bgt.hs(), LTF.SaturatedFat,
 					value - (value * deviation),
 					value + (value * deviation),
 					true, true, 1, false, false, true));
@@ -269,7 +269,7 @@ namespace IceCreamCalculator
 				{
 					var value = newIngredient.CarbohydratesEU.PW;
 
-					chart.Items.Add(new DataItem("CarbohydratesEU", LTF.CarbsEU,
+					chart.Items.Add(new DataItem(baa.bgt.afR(), LTF.CarbsEU,
 						value - (value * deviation),
 						value + (value * deviation),
 						true, true, 1, false, false, true));
@@ -290,7 +290,7 @@ namespace IceCreamCalculator
 			{
 				var value = newIngredient.TotalSugars.PW;
 
-				chart.Items.Add(new DataItem("TotalSugars", LTF.TotalSugars,
+				chart.Items.Add(new DataItem(baa.bgt.hL(), LTF.TotalSugars,
 					value - (value * deviation),
 					value + (value * deviation),
 					true, true, 1, false, false, true));
@@ -307,7 +307,6 @@ namespace IceCreamCalculator
 			}
 
 			chart.BalanceOrder = cbBalanceOrder.Checked;
-			chart.RecalculateResult();
 		}
 
 		private void OnTextBoxValidating(object sender, CancelEventArgs e)

@@ -140,11 +140,19 @@ namespace IceCreamCalculator
 
         private void Label_Paint(object sender, PaintEventArgs e)
         {
+            Draw(e.Graphics);
+        }
 
+        // title and nutrient table; returns where the table ends (LabelForm draws the rest of the label below it)
+        internal float Draw(Graphics graphics)
+        {
+            PaintLabel(graphics);
+            return PaintNutrientBasis(graphics);
         }
 
         // Fonts for labels
         private Font font_title = new Font("Arial", 22, FontStyle.Bold);
+        private Font font_row = new Font("Arial", 10), font_bold = new Font("Arial", 10, FontStyle.Bold);
 
         private void PaintLabel(Graphics graphics)
         {
@@ -153,9 +161,56 @@ namespace IceCreamCalculator
             graphics.DrawLine(new Pen(Color.Black, 3), LabelRegion.Left + 10, LabelRegion.Top + 40, 
                 LabelRegion.Right - 10, LabelRegion.Top + 40);
         }
-        private void PaintNutrientBasis(Graphics graphics)
+        // the values per 100 g: EU (energy, fat, carbohydrate, sugars, fibre, protein, salt) or US with % of the daily values (ICCForm.DV*)
+        private float PaintNutrientBasis(Graphics graphics)
         {
-
+            var inv = System.Globalization.CultureInfo.InvariantCulture;
+            var right = new StringFormat { Alignment = StringAlignment.Far };
+            bool us = Label_Country == NutrientLabelCountry.US;
+            float x = LabelRegion.Left + 10, xv = LabelRegion.Left + LabelRegion.Width * 0.55f, xr = LabelRegion.Right - 10, y = LabelRegion.Top + 46;
+            void Row(string name, string value, double dv, bool bold = true, int indent = 0)
+            {
+                graphics.DrawString(name, bold ? font_bold : font_row, Brushes.Black, x + indent * 14, y);
+                graphics.DrawString(value, font_row, Brushes.Black, xv, y);
+                if (dv >= 0)
+                    graphics.DrawString(dv.ToString("0", inv) + " %", font_bold, Brushes.Black, xr, y, right);
+                y += 20;
+                graphics.DrawLine(Pens.Black, x, y - 2, xr, y - 2);
+            }
+            string G(double v) => v.ToString("0.0", inv) + " g";
+            string Mg(double v) => (v * 1000).ToString("0", inv) + " mg";
+            double P(double v, double dv) => dv > 0 ? 100 * v / dv : -1;
+            graphics.DrawString(LTF.Per + " 100 g", font_bold, Brushes.Black, x, y);
+            if (us) graphics.DrawString("% " + LTF.DailyValue, font_bold, Brushes.Black, xr, y, right);
+            Row("", "", -1);
+            if (!us)
+            {
+                Row(LTF.Energy, Label_EnergykJ.ToString("0", inv) + " kJ / " + Label_Energykcal.ToString("0", inv) + " kcal", -1);
+                Row(LTF.Fat, G(Label_Fat), -1);
+                Row(LTF.SaturatedFat, G(Label_FatSaturated), -1, false, 1);
+                Row(LTF.Carbohydrates, G(Label_Carbohydrates), -1);
+                Row(LTF.TotalSugars, G(Label_Sugars), -1, false, 1);
+                Row(LTF.Fiber, G(Label_Fiber), -1);
+                Row(LTF.Protein, G(Label_Protein), -1);
+                Row(LTF.Salt, G(Label_Salt), -1);
+                return y;
+            }
+            Row(LTF.Calories, Label_Energykcal.ToString("0", inv), -1);
+            Row(LTF.TotalFat, G(Label_Fat), P(Label_Fat, ICCForm.DVTotalFat));
+            Row(LTF.SaturatedFat, G(Label_FatSaturated), P(Label_FatSaturated, ICCForm.DVSaturatedFat), false, 1);
+            Row(LTF.TransFat, G(Label_FatTrans), -1, false, 1);
+            Row(LTF.Cholesterol, Mg(Label_Cholesterol), P(Label_Cholesterol * 1000, ICCForm.DVCholesterol));
+            Row(LTF.Sodium, Mg(Label_Sodium), P(Label_Sodium * 1000, ICCForm.DVSodium));
+            Row(LTF.Carbohydrates, G(Label_Carbohydrates), P(Label_Carbohydrates, ICCForm.DVCarbs));
+            Row(LTF.Fiber, G(Label_Fiber), P(Label_Fiber, ICCForm.DVFiber), false, 1);
+            Row(LTF.TotalSugars, G(Label_Sugars), P(Label_Sugars, ICCForm.DVTotalSugars), false, 1);
+            Row(LTF.AddedSugars, G(Label_SugarsAdded), P(Label_SugarsAdded, ICCForm.DVAddedSugars), false, 2);
+            Row(LTF.Protein, G(Label_Protein), P(Label_Protein, ICCForm.DVProtein));
+            Row(LTF.VitaminD, (Label_VitaminD * 1000000).ToString("0.0", inv) + " \u00b5g", P(Label_VitaminD * 1000000, ICCForm.DVVitaminD), false);
+            Row(LTF.Calcium, Mg(Label_Calcium), P(Label_Calcium * 1000, ICCForm.DVCalcium), false);
+            Row(LTF.Iron, Mg(Label_Iron), P(Label_Iron * 1000, ICCForm.DVIron), false);
+            Row(LTF.Potassium, Mg(Label_Potassium), P(Label_Potassium * 1000, ICCForm.DVPotassium), false);
+            return y;
         }
 
         private void Label_SizeChanged(object sender, EventArgs e)

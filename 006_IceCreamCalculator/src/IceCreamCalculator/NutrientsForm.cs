@@ -111,9 +111,9 @@ public partial class NutrientsForm : Form
     {
     }
 
-    public static void Apply(Recipe r, bool showaddincheckbox = true)
+    public static void Apply(Recipe r, bool only_recipe = true)
     {
-        using var form = new NutrientsForm(r, showaddincheckbox);
+        using var form = new NutrientsForm(r, only_recipe);
         form.ShowDialog();
     }
 

@@ -45,7 +45,7 @@ internal class OpenXmlHelper
             .AppendChild(new Paragraph())
             .AppendChild(new Run())
             .AppendChild(new Text(text));
-        docx.Close();
+        docx.Dispose();
     }
 
     public static void CopyStream(Stream source, Stream target)
@@ -79,7 +79,7 @@ internal class OpenXmlHelper
                     StringValue? id = ed.Id;
                     var embeddedPackagePart = (EmbeddedPackagePart)part.Parts
                         .Where(idPartPair => idPartPair.RelationshipId == id)
-                        .FirstOrDefault()?.OpenXmlPart;
+                        .FirstOrDefault().OpenXmlPart;
 
                     // Set the value of the "Class" row in the embedded chart data.
                     using (Stream partStream = embeddedPackagePart.GetStream())
@@ -95,7 +95,7 @@ internal class OpenXmlHelper
 
                                 WorksheetPart worksheetPart = (WorksheetPart)spreadsheetDocument.WorkbookPart.Parts
                                     .Where(idPartPair => idPartPair.RelationshipId == relationshipId)
-                                    .FirstOrDefault()?.OpenXmlPart;
+                                    .FirstOrDefault().OpenXmlPart;
                                 foreach (Row row in worksheetPart.Worksheet.Elements<SheetData>().FirstOrDefault().Elements<Row>())
                                 {
                                     var cells = row.Elements<Cell>();

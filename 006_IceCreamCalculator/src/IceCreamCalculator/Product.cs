@@ -332,6 +332,18 @@ namespace IceCreamCalculator
                 return Items[Items.Count - 1].PurchaseDate;
             return DateTime.Now; 
         }
+        // products of one ingredient are used up oldest stock first
+        public DateTime SortKey()
+        {
+            return FirstPurchaseDate();
+        }
+        // as StockTaking.Type: 2 Flavour (made from a recipe), 3 Ready Made (bought)
+        public int GetProductType()
+        {
+            if (RecipeId >= 0)
+                return 2;
+            return 3;
+        }
         public void Save()
         {
             if (ID < 0)
@@ -445,7 +457,7 @@ namespace IceCreamCalculator
             {
                 con.Open();
                 SQLiteCommand cmd = con.CreateCommand();
-                cmd.CommandText = "DELETE FROM ProductItems WHERE productId = @productId";
+                cmd.CommandText = "DELETE FROM BuyDB WHERE ProductId = @productId";
                 cmd.Parameters.Add(new SQLiteParameter("@productId", ID));
                 int result = cmd.ExecuteNonQuery();
                 cmd.CommandText = "DELETE FROM ProductTags WHERE productId = @productId";

@@ -142,9 +142,9 @@ namespace IceCreamCalculator
 
             CreateLabel(LTF.Ingredient, 0, 0, true).TextAlign = ContentAlignment.MiddleCenter;
             CreateLabel(LTF.Weight, 0, 1, true).TextAlign = ContentAlignment.MiddleCenter;
-            CreateLabel(Translator._("Добавить"), 0, 2, true).TextAlign = ContentAlignment.MiddleCenter;
-            CreateLabel(Translator._("Выбрать"), 0, 3, true).TextAlign = ContentAlignment.MiddleCenter;
-            CreateLabel(Translator._("Вода"), 0, 4, true).TextAlign = ContentAlignment.MiddleCenter;
+            CreateLabel(Lang._("Добавить", "Add"), 0, 2, true).TextAlign = ContentAlignment.MiddleCenter;
+            CreateLabel(Lang._("Выбрать", "Select"), 0, 3, true).TextAlign = ContentAlignment.MiddleCenter;
+            CreateLabel(Lang._("Вода", "Water"), 0, 4, true).TextAlign = ContentAlignment.MiddleCenter;
 
             var rows = new List<ProcRow>();
             for (var i = 0; i < recipe.Ingredients.Count; i++)
@@ -174,10 +174,10 @@ namespace IceCreamCalculator
                     weightstr = weightstr + " = " + count + " x " + weight.ToString("0.###", CultureInfo.InvariantCulture) + " " + Lang._("г", "g");
                 CreateLabel(weightstr, r, 1).TextAlign = ContentAlignment.MiddleRight;
 
-                CreateLabel(Translator._("Выбрать"), r, 2).TextAlign = ContentAlignment.MiddleRight;
+                CreateLabel(Lang._("Выбрать", "Select"), r, 2).TextAlign = ContentAlignment.MiddleRight;
 
                 var addButton = CreateButton(ingr.WeightStr, r, 3);
-                toolTip.SetToolTip(addButton, Translator._("Добавить ингредиент в равновесную смесь"));
+                toolTip.SetToolTip(addButton, Lang._("Добавить ингредиент в равновесную смесь", "Add the ingredient to the balanced mix"));
 
                 var weightButton = CreateButton("", r, 4);
                 weightButton.Image = Properties.Resources.i24;
@@ -185,7 +185,7 @@ namespace IceCreamCalculator
                 addButton.Tag = procRow;
                 weightButton.Tag = procRow;
 
-                toolTip.SetToolTip(weightButton, Translator._("Выбрать количество") + " " + ingr.WeightStr);
+                toolTip.SetToolTip(weightButton, Lang._("Выбрать количество", "Select the amount") + " " + ingr.WeightStr);
 
                 addButton.Click += AddButtonClick;
                 weightButton.Click += WeightButtonClick;
@@ -234,7 +234,7 @@ namespace IceCreamCalculator
             addButton.Text = procRow.Remains.ToString("0.###", CultureInfo.InvariantCulture);
 
             var weightButton = (Button)ingredientsTable.GetControlFromPosition(4, row);
-            toolTip.SetToolTip(weightButton, Translator._("Выбрать количество") + " " + procRow.Remains.ToString("0.###", CultureInfo.InvariantCulture));
+            toolTip.SetToolTip(weightButton, Lang._("Выбрать количество", "Select the amount") + " " + procRow.Remains.ToString("0.###", CultureInfo.InvariantCulture));
         }
 
         private void AddButtonClick(object m, EventArgs n)
@@ -388,7 +388,7 @@ namespace IceCreamCalculator
                 listOfOutputData.Add(data);
             }
 
-            listOfOutputData.Add(new List<string> { Translator._("Уравновесить смесь до"), weightTextBox.Text });
+            listOfOutputData.Add(new List<string> { Lang._("Уравновесить смесь до", "Balance the mix to"), weightTextBox.Text });
 
             var w = recipe.Weight() / count;
             if (count > 1)

@@ -1790,6 +1790,11 @@ namespace IceCreamCalculator
       }
       return false;
     }
+    // the names the obfuscated and the readable callers use for the methods beside
+    internal void A() => RoundWeights();
+    internal void A(Ingredient ing, double d) => AddIngredient(ing, d);
+    internal void CheckChange() => RefreshIngredients();
+    internal List<Recipe> GetAllNestedRecipes(bool recursive) => GetSubRecipes(recursive);
     internal List<Recipe> GetSubRecipes(bool recursive)
     {
       List<Recipe> r = new List<Recipe>();

@@ -149,7 +149,7 @@ public static class RecipeWebExportExtensions
             
             if (flattenSubRecipes && preparedRecipe.HasSubRecipes())
             {
-                preparedRecipe.FlattenSubRecipes();
+                preparedRecipe.Flatten();
             }
             
             preparedRecipes.Add(preparedRecipe);

@@ -81,7 +81,7 @@ namespace IceCreamCalculator
         {
             var s = new System.Text.StringBuilder();
             foreach (double c in gridColumns)
-                s.AppendLine(c.ToString(@"R\0", CultureInfo.InvariantCulture));
+                s.AppendLine(c.ToString("R\0", CultureInfo.InvariantCulture));
             File.WriteAllText(ICEAPI.WeightListFileName(), s.ToString());
         }
 

@@ -32,7 +32,7 @@ namespace IceCreamCalculatorOpenAI
 				parameters = new FunctionParameters
 				{
 					properties = BuildOpenAIFunctionProperties<IngredientMacroEstimationResult>(),
-					required = new[] { "Protein", "TotalFat", "TotalSugars", "Alcohol", "Confidence", "Solubility", "macro_rationale" }
+					required = new[] { "Protein", "TotalFat", "TotalSugars", "Alcohol", "Confidence", "macro_rationale" }
 				}
 			};
 

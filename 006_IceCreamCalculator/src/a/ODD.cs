@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.Linq;
 using IceCreamCalculator;
 
@@ -11,11 +13,17 @@ namespace a
 
     public static Dictionary<int, PanelLayout> pE => pY;
 
-    // after a layout changed or was deleted: the recipes whose layout is gone fall back to the standard one (-1)
+    // after a layout changed or was deleted: the recipes whose layout is no longer in the database fall back to the standard one (-1)
     public static void UpdateCachedRecipePanel(int chartId, int panelLayoutId)
     {
-      global::A.y.a(chartId, -1);
-      if (panelLayoutId < 0 || pY.ContainsKey(panelLayoutId)) return;
+      if (panelLayoutId < 0) return;
+      using (SQLiteConnection con = new SQLiteConnection(baa.bgt.HM() + ICEAPI.ConnectionString()))
+      {
+        con.Open();
+        SQLiteCommand cmd = new SQLiteCommand("SELECT COUNT(*) FROM PanelLayouts WHERE ID=@ID", con);
+        cmd.Parameters.AddWithValue(baa.bgt.ha(), panelLayoutId);
+        if (Convert.ToInt32(cmd.ExecuteScalar()) > 0) return;
+      }
       foreach (Recipe r in global::A.y.erh.Values.Where(r => r.PanelLayoutID == panelLayoutId)) r.PanelLayoutID = -1;
     }
   }

@@ -458,8 +458,8 @@ namespace baa
     public static string ur() => "https://docs.example/icecreamcalculator/help/chatgpt-online-recipe.html";
     public static string uS() => "GPTOnlineRecipe";
     public static string UY() => " (with milk and cream, about 10% fat)";
-    public static string Uy() => "Sorbet";
-    public static string UZ() => " (no dairy, based on fruit, sugar and water)";
+    public static string Uy() => "Vegan";
+    public static string UZ() => " (no dairy and no eggs, with plant-based milk)";
     public static string Uz() => "Create a recipe for ";
     public static string v() => "\r\n";
     public static string VN() => "https://docs.example/icecreamcalculator/help/allergens.html";

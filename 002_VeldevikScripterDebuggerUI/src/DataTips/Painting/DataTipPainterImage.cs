@@ -22,6 +22,21 @@ namespace Veldevik.Scripter.Debugger.UI.DataTips.Painting
         ScrollButtonArrowUpNormal,
         ScrollButtonArrowDownNormal,
         ScrollButtonArrowUpHighlighted,
-        ScrollButtonArrowDownHighlighted
+        ScrollButtonArrowDownHighlighted,
+
+        DropDownCollapsed,
+        DropDownExpanded,
+        DropDownNone,
+        ExpandPlus,
+        ExpandMinus,
+        ExpandPlusActive,
+        ExpandMinusActive,
+
+        UnknownType,
+        NilType,
+        SimpleClassType,
+        ComplexClassType,
+        SimpleFunctionType,
+        ComplexFunctionType
     }
 }

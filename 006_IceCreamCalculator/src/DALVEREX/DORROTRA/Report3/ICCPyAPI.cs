@@ -19,5 +19,19 @@ namespace DALVEREX.DORROTRA.Report3
             _data = data;
             clx = frm;
         }
+
+        // what a report script reaches as `icc`: the report's data, its window, the recipe database
+        public DataSet Data => _data;
+        public Report3Form Report => clx;
+        public DataTable Table(string name) => _data.Tables[name];
+        public void Quit() => clx.QuitAfterScript = true;
+
+        public DataTable Query(string sql)
+        {
+            var t = new DataTable();
+            using (var a = new SQLiteDataAdapter(sql, baa.bgt.HM() + global::IceCreamCalculator.ICEAPI.ConnectionString()))
+                a.Fill(t);
+            return t;
+        }
     }
 }
