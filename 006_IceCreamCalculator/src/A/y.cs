@@ -71,7 +71,7 @@ namespace A
             i.SubIngredients.Add(new SubIngredientItem(S(d, "Name"), D(d, "Amount"), B(d, "Highlight"), S(d, "Direction")) { ID = I(d, "ID"), IngredientID = i.ID });
         });
         Rows(con, "SELECT * FROM Charts", d => eri[I(d, "ID")] = new Chart { ID = I(d, "ID"), Name = S(d, "Name"), Info = S(d, "Info"), BalanceOrder = B(d, "BalanceOrder") });
-        Rows(con, "SELECT * FROM DataItems WHERE ChartID >= 0 ORDER BY Pos", d =>
+        Rows(con, "SELECT * FROM DataItems WHERE ChartID >= 0 ORDER BY Pos, ID", d =>
         {
           if (eri.TryGetValue(I(d, "ChartID"), out Chart c))
             c.Items.Add(new DataItem(S(d, "DataName"), S(d, "Caption"), D(d, "Min"), D(d, "Max"), B(d, "UseMin"), B(d, "UseMax"), D(d, "Scale"),
@@ -126,10 +126,14 @@ namespace A
         Rows(con, "SELECT * FROM Production ORDER BY position", d => Productions[I(d, "id")] =
           new Production(I(d, "id"), I(d, "recipeId"), T(d, "date"), S(d, "note"), D(d, "weight"), I(d, "produced"), I(d, "position")));
         Rows(con, "SELECT * FROM Machines", d => esc[I(d, "ID")] = new Machine(I(d, "ID"), S(d, "Name"), S(d, "Info"), D(d, "Optimal"), D(d, "MinVol"), D(d, "MaxVol")));
+        Rows(con, "SELECT * FROM Tracks", d => Tracks[I(d, "ID")] = new Track { ID = I(d, "ID"), ProductionId = I(d, "ProductionId"), ProductItem = I(d, "ProductItem") });
+        Rows(con, "SELECT * FROM Stocktakings", d => ICEAPI.erp[I(d, "ID")] = new StockTaking { ID = I(d, "ID"), Name = S(d, "Name"), Type = I(d, "Type"), Created = T(d, "Created"), Changed = T(d, "Changed") });
+        Rows(con, "SELECT * FROM StocktakingLines ORDER BY ID", d => { if (ICEAPI.erp.TryGetValue(I(d, "StocktakingId"), out StockTaking s)) s.Items.Add(new StockTakingItem(I(d, "ProductID"), s.ID, S(d, "Name"), D(d, "Qty"), D(d, "Price"))); });
         Rows(con, "SELECT * FROM GPTPrompts ORDER BY ID", d => esf.Add(S(d, "Prompt")));
         Rows(con, "SELECT * FROM ReportGroupItems ORDER BY ID", d =>
           ReportGroupItems.Add(new ReportGroupItem(S(d, "FilterName"), I(d, "RecipeID"), D(d, "Qty"), erh.TryGetValue(I(d, "RecipeID"), out Recipe r) ? r : null) { ID = I(d, "ID") }));
       }
+      RCPX.Load();
       esd.AddRange(erh.Values.Select(r => r.DBGroup).Where(g => g != "").Distinct().OrderBy(g => g));
       if (eri.Count == 0) Chart.CreateDefault().Save();
     }
@@ -178,7 +182,7 @@ namespace A
     static void Clear()
     {
       erc.Clear(); erf.Clear(); erg.Clear(); erh.Clear(); eri.Clear(); erl.Clear(); ern.Clear(); ero.Clear(); esc.Clear(); esd.Clear(); esf.Clear();
-      Productions.Clear(); RecipeItems.Clear(); ReportGroupItems.Clear();
+      Productions.Clear(); RecipeItems.Clear(); ReportGroupItems.Clear(); Tracks.Clear(); ICEAPI.erp.Clear();
     }
 
     static Ingredient ReadIngredient(SQLiteDataReader d)

@@ -2,7 +2,7 @@
 // optimizer's type C that Wizard2Form reaches through `using a;`.
 internal static class C
 {
-    public const string calculator_volume_unit = " g";
+    public const string calculator_volume_unit = " ml";
     public const string url_HelpIngredientList = "https://icecream.example/software/icecream/addins.html";
     public const string msg_cant_insert_self = "A recipe can not be added to itself: ";
     public const string msg_cant_insert_self_loop = "This would add the recipe to itself through another recipe: ";

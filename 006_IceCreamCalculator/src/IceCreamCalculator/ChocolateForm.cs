@@ -44,7 +44,7 @@ namespace IceCreamCalculator
     }
 
     // the blend (Val = % of each ingredient) as an ingredient: values as fractions, its ingredients as sub-ingredients
-    internal static Ingredient ToIngredient(string name, double kcal, List<ChocolateIngredient> blend)
+    public static Ingredient ToIngredient(string name, double kcal, List<ChocolateIngredient> blend)
     {
       var i = new Ingredient { Name = name, NameUntranslated = name };
       double lactose = 0;
@@ -105,21 +105,21 @@ namespace IceCreamCalculator
       return list;
     }
 
+    // rows left without a name are not kept
     public static void SaveChocolateIngredients(List<ChocolateIngredient> list)
     {
-      File.WriteAllLines(FileName, list.Select(c => string.Join("\t", c.Name, F(c.Fat), F(c.FatMin), F(c.FatMax), F(c.Carbs), F(c.CarbsMin),
+      File.WriteAllLines(FileName, list.Where(c => (c.Name ?? "").Trim() != "").Select(c => string.Join("\t", c.Name, F(c.Fat), F(c.FatMin), F(c.FatMax), F(c.Carbs), F(c.CarbsMin),
         F(c.CarbsMax), F(c.Sugar), F(c.SugarMin), F(c.SugarMax), F(c.Protein), F(c.ProteinMin), F(c.ProteinMax),
         c.Cocoa ? "1" : "0", c.Dairy ? "1" : "0", c.Emulsifier ? "1" : "0", c.Additive ? "1" : "0")));
     }
 
+    // label order (largest share first): ChocolateOptimze keeps the shares in this order
     static readonly string[] Defaults =
     {
+      "Sugar\t0\t0\t0\t100\t100\t100\t100\t100\t100\t0\t0\t0\t0\t0\t0\t0",
       "Cocoa mass\t54\t50\t58\t28\t24\t32\t1\t0\t2\t12\t10\t14\t1\t0\t0\t0",
       "Cocoa butter\t100\t99\t100\t0\t0\t0\t0\t0\t0\t0\t0\t0\t1\t0\t0\t0",
-      "Cocoa powder\t21\t10\t24\t55\t50\t60\t1\t0\t2\t20\t18\t22\t1\t0\t0\t0",
-      "Sugar\t0\t0\t0\t100\t100\t100\t100\t100\t100\t0\t0\t0\t0\t0\t0\t0",
       "Whole milk powder\t26\t25\t28\t38\t36\t40\t38\t36\t40\t26\t24\t27\t0\t1\t0\t0",
-      "Skimmed milk powder\t1\t0.5\t1.5\t52\t50\t54\t52\t50\t54\t35\t33\t37\t0\t1\t0\t0",
       "Lecithin\t90\t85\t100\t0\t0\t5\t0\t0\t0\t0\t0\t0\t0\t0\t1\t0",
       "Vanilla\t0\t0\t0\t0\t0\t0\t0\t0\t0\t0\t0\t0\t0\t0\t0\t1"
     };

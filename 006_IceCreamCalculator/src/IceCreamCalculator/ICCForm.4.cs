@@ -54,7 +54,7 @@ public partial class ICCForm : Form
             column.Visible = false;
 
         GridName = layout.Name;
-        layout.Items.Sort((i, j) => i.DisplayIndex.CompareTo(j.DisplayIndex));
+        layout.Items.Sort((i, j) => i.Pos.CompareTo(j.Pos));
         for (var n = 0; n < layout.Items.Count; n++)
             if (eve.Columns.Contains(layout.Items[n].Column))
                 eve.Columns[layout.Items[n].Column].DisplayIndex = n;

@@ -349,6 +349,7 @@ namespace IceCreamCalculator
 		void DataGridViewCellValidated(object sender, DataGridViewCellEventArgs e)
 		{
 			DataGridViewRow row = dataGridView.Rows[e.RowIndex];
+			if (row.IsNewRow) return; // Mono validates the empty new row when the grid is made
 			ChocolateIngredient ing = row.Tag as ChocolateIngredient;
 			if (ing == null)
 			{

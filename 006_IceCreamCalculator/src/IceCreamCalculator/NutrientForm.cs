@@ -400,25 +400,26 @@ public class NutrientForm : Form
     object? sender, 
     EventArgs ev)
   {
-    portionSizeTextBox.Text = "ex_value";
-    energyTextBox.Text = "ex_value";
-    totalFatTextBox.Text = "ex_value";
-    saturatedFatTextBox.Text = "ex_value";
-    transFatTextBox.Text = "ex_value";
-    cholesterolTextBox.Text = "ex_value";
-    sodiumTextBox.Text = "ex_value";
-    saltTextBox.Text = "ex_value";
-    carbohydratesTextBox.Text = "ex_value";
-    carbohydratesEuTextBox.Text = "ex_value";
-    fiberTextBox.Text = "ex_value";
-    totalSugarsTextBox.Text = "ex_value";
-    addedSugarsTextBox.Text = "ex_value";
-    proteinTextBox.Text = "ex_value";
+    // whole milk 3.25 %, per 100 g (USDA)
+    portionSizeTextBox.Text = "100";
+    energyTextBox.Text = "61";
+    totalFatTextBox.Text = "3.25";
+    saturatedFatTextBox.Text = "1.86";
+    transFatTextBox.Text = "0";
+    cholesterolTextBox.Text = "10";
+    sodiumTextBox.Text = "43";
+    saltTextBox.Text = "0.11";
+    carbohydratesTextBox.Text = "4.8";
+    carbohydratesEuTextBox.Text = "4.8";
+    fiberTextBox.Text = "0";
+    totalSugarsTextBox.Text = "4.8";
+    addedSugarsTextBox.Text = "0";
+    proteinTextBox.Text = "3.15";
 
-    vitaminDTextBox.Text = "ex_value";
-    calciumTextBox.Text = "ex_value";
-    ironTextBox.Text = "ex_value";
-    potassiumTextBox.Text = "ex_value";
+    vitaminDTextBox.Text = "1.3";
+    calciumTextBox.Text = "113";
+    ironTextBox.Text = "0.03";
+    potassiumTextBox.Text = "132";
 
     Recalculate();
   }
@@ -492,8 +493,8 @@ public class NutrientForm : Form
   private void NutrientForm_HelpButtonClicked(object? sender, CancelEventArgs e)
   {
     e.Cancel = true;
-    ICEAPI.ProcessStart("TranslatorURL",
-      "ProgramWebSite");
+    ICEAPI.ProcessStart(ICEAPI.BaseURL() + "nutrients.html",
+      "");
   }
 
   private void KilojouleButton_Click(object? sender, EventArgs e)
@@ -502,7 +503,7 @@ public class NutrientForm : Form
     var val = ICEAPI.GetWeight(energyTextBox.Text) * 4.184;
 
     if (InputStringForm.GetDouble(
-      "value_in_kj",
+      LTF.Energy + " (kJ)",
       ref val))
     {
       energyTextBox.Text = (val / 4.184).ToString("G", CultureInfo.InvariantCulture);
@@ -530,7 +531,7 @@ public class NutrientForm : Form
       }
 
       var tt = new USDAItem(
-        "ProgramWebSite");
+        st);
 
       tt.KCAL = values.Energy!.Val;
       tt.TotalFat = values.TotalFat!.Val * 100;
@@ -562,8 +563,8 @@ public class NutrientForm : Form
       {
         DialogResult = DialogResult.None;
         MessageBox.Show(
-          "F82YqEwRUn3QLA1k",
-          "ai_ice_cream",
+          Translator.NoResultsRetrieved,
+          Translator.AIServiceError,
           MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
 

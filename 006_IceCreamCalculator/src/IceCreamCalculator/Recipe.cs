@@ -1793,8 +1793,11 @@ namespace IceCreamCalculator
     // the names the obfuscated and the readable callers use for the methods beside
     internal void A() => RoundWeights();
     internal void A(Ingredient ing, double d) => AddIngredient(ing, d);
+    internal bool A(Ingredient x) => ContainsIngredient(x);
     internal void CheckChange() => RefreshIngredients();
+    internal void Normalize() { Flatten(); Combine(); }
     internal List<Recipe> GetAllNestedRecipes(bool recursive) => GetSubRecipes(recursive);
+    internal static List<ReportGroupItem> GetFiltersByReport(int id) => global::A.y.ReportGroupItems.Where(g => g.RecipeID == id).ToList();
     internal List<Recipe> GetSubRecipes(bool recursive)
     {
       List<Recipe> r = new List<Recipe>();

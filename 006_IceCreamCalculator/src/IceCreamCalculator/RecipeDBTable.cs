@@ -53,7 +53,7 @@ namespace IceCreamCalculator
       Update(last, false);
     }
 
-    static List<Recipe2> All()
+    internal static List<Recipe2> All()
     {
       List<Recipe2> list = new List<Recipe2>();
       using (SQLiteConnection con = ICEAPI.OpenLegacy(ICEAPI.Recipes2Table))

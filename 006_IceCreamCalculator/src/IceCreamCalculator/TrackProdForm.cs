@@ -56,7 +56,7 @@ namespace IceCreamCalculator
         private double CalcWeight(int id, Production p)
         {
             Recipe r = p.GetRecipe(true);
-            r.RestoreRecipe();
+            r.Flatten();
             double w = 0.0;
             foreach (Ingredient i in r.Ingredients)
             {

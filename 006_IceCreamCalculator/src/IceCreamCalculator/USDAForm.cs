@@ -55,7 +55,7 @@ namespace IceCreamCalculator
     }
 
     // the foods of a search answer, by FDC nutrient number
-    internal static List<USDAItem> Parse(string json)
+    public static List<USDAItem> Parse(string json)
     {
       var res = new List<USDAItem>();
       using (var doc = JsonDocument.Parse(json))
@@ -109,7 +109,7 @@ namespace IceCreamCalculator
     static string Str(JsonElement e, string name) =>
       e.TryGetProperty(name, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : "";
 
-    internal static Ingredient ToIngredient(USDAItem u)
+    public static Ingredient ToIngredient(USDAItem u)
     {
       var i = new Ingredient { Name = u.Name, NameUntranslated = u.Name };
       i.Info = u.ToString() + Environment.NewLine + "FDC " + u.fdcId + (u.Ingredients == "" ? "" : Environment.NewLine + u.Ingredients);
