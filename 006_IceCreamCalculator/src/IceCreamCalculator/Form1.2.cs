@@ -51,7 +51,7 @@ namespace IceCreamCalculator
             {
                 Celsius = ini.ReadBool(baa.bgt.Ox(), baa.bgt.oy(), true);
 
-                DataSameAsExe = ini.ReadBool(baa.bgt.Ox(), baa.bgt.Oy(), false);
+                DataSameAsExe = ini.ReadBool(baa.bgt.Ox(), baa.bgt.Oy(), DataSameAsExe);
 
                 UserName = ini.ReadString(baa.bgt.Ox(), baa.bgt.oZ(), "").Trim();
                 GPTModel = ini.ReadString(baa.bgt.Ox(), "GPTModel", GPTModel);

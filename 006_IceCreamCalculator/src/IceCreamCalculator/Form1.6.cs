@@ -166,6 +166,7 @@ public partial class ICCForm : Form
         Translator.SaveToFile(part + Consts.Slash + DateTime.Now.ToShortDateString() + Consts.cErqS, fullDatabase, false);
     }
 
+#if false // the same job as toolStripButtonSquare_Click (ICCForm.3.cs), which is built
     void ButtonParsonSquare_Click(object sender, EventArgs e)
     {
         this.focusControl.Focus();
@@ -187,6 +188,7 @@ public partial class ICCForm : Form
             this.Recalc();
         }
     }
+#endif
 
     void NoAction_Click(object sender, EventArgs e)
     {

@@ -481,6 +481,7 @@ namespace IceCreamCalculator
             }
         }
 
+#if false // the same job as toolStripButtonSquare_Click (ICCForm.3.cs), which is built
         private void bP(object sender, EventArgs e)
         {
             eej.Focus();
@@ -499,6 +500,7 @@ namespace IceCreamCalculator
                 }
             }
         }
+#endif
 
         private void bp(object sender, EventArgs e)
         {

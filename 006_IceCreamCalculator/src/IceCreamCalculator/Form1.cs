@@ -223,7 +223,7 @@ namespace IceCreamCalculator
 
 			if (!DataSameAsExe)
 			{
-				if (File.Exists(System.Windows.Forms.Application.StartupPath + "\\DataFolderIsExeFolder.txt"))
+				if (File.Exists(Path.Combine(System.Windows.Forms.Application.StartupPath, "DataFolderIsExeFolder.txt")))
 					DataSameAsExe = true;
 			}
 

@@ -103,6 +103,8 @@ namespace IceCreamCalculator
     {
       get
       {
+        if (ICCForm.DataSameAsExe)
+          return AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
         if (dataFolder == null)
         {
           string exe = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);

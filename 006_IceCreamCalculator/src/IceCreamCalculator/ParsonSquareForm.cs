@@ -344,7 +344,7 @@ namespace IceCreamCalculator
 
 			foreach (var a in lst)
 			{
-				r.AddIng(new Ingredient(a), 100);
+				r.AddIngredient(new Ingredient(a), 100);
 			}
 
 			if (SimpleRecipeForm.Apply(r, original_string))

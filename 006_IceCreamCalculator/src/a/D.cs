@@ -36,9 +36,11 @@ namespace a
         public void A(bfi score, int iterations, bool mapped)
         {
             Random rnd = new Random();
+            System.IO.File.AppendAllText("/tmp/calc_trace.txt", "start\n");
             double best = score(ged, mapped);
             for (int k = 0; k < iterations; k++)
             {
+                if (k % 100 == 0) System.IO.File.AppendAllText("/tmp/calc_trace.txt", "it " + k + " " + best + " " + string.Join(",", ged.ConvertAll(x => x.gdz.ToString("0.####"))) + "\n");
                 C v = ged[rnd.Next(ged.Count)];
                 double old = v.gdz;
                 double step = (v.geb - v.gea) * 0.2 * (1.0 - (double)k / iterations);
