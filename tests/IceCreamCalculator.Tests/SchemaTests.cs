@@ -1,0 +1,41 @@
+using System.Data.SQLite;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace IceCreamCalculator.Tests
+{
+    public class SchemaTests
+    {
+        // A.y.CreateSchema on a new file gives the tables and columns that the program's own statements use.
+        [Fact]
+        public void CreateSchemaLetsTheProgramsStatementsRun()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".db");
+            try
+            {
+                A.y.CreateSchema(file);
+                A.y.CreateSchema(file);
+                using (var con = new SQLiteConnection(baa.bgt.HM() + file))
+                {
+                    con.Open();
+                    foreach (string sql in new[] { baa.bgt.aTo(), baa.bgt.aTQ(), baa.bgt.ate(), baa.bgt.atF(), baa.bgt.atg(), baa.bgt.atJ(),
+                        baa.bgt.iQ(), baa.bgt.ip(), baa.bgt.aqD(), Module1.SQL_TABLE_F_INSERT(), Module1.SQL_TAG_I_DELETE(), SP.asF(), SP.asT(),
+                        "INSERT INTO RecipeItems(OwnerID,RecipeID,IngredientID,Weight,Calc,Comment,AddIn,Infusion,Locked,Scale,MinVal,MaxVal) VALUES(@OwnerID,@RecipeID,@IngredientID,@Weight,@Calc,@Comment,@AddIn,@Infusion,@Locked,@Scale,@MinVal,@MaxVal)",
+                        "select * from InputRecipes where isStandard=1 order by ID" })
+                    using (var cmd = new SQLiteCommand(sql, con))
+                    {
+                        foreach (Match m in Regex.Matches(sql, @"@\w+"))
+                            if (!cmd.Parameters.Contains(m.Value)) cmd.Parameters.AddWithValue(m.Value, 1);
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+            }
+            finally
+            {
+                SQLiteConnection.ClearAllPools();
+                File.Delete(file);
+            }
+        }
+    }
+}
