@@ -73,7 +73,7 @@ namespace IceCreamCalculator
             this.ingredientList.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
             this.ingredientList.ShowEditingIcon = false;
             this.ingredientList.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.IngredientList_CellMouseDoubleClick);
-            this.ingredientList.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(this.ingredientList_CellValidated);
+            this.ingredientList.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.ingredientList_CellValidated);
             this.ingredientList.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this.IngredientList_CellValidating);
             this.ingredientList.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.IngredientList_CellValueChanged);
             this.ingredientList.CurrentCellDirtyStateChanged += new System.EventHandler(this.ingredientList_CurrentCellDirtyStateChanged);

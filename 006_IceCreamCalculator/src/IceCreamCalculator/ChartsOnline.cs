@@ -42,7 +42,15 @@ namespace IceCreamCalculator
 		[Obsolete]
 		public static ICCChart Apply(ICCChart current)
 		{
-			return current;
+			// the window's chart file shared as a chart; the chosen online chart comes back as a chart file
+			using (ChartsOnline form = new ChartsOnline(current == null ? null : new Chart(current)))
+			{
+				if (form.ShowDialog() == DialogResult.OK)
+				{
+					return form.dataGridView1.CurrentRow?.Tag as ICCChart;
+				}
+			}
+			return null;
 		}
 
 		public static List<Chart> Apply(Chart current)

@@ -41,6 +41,12 @@ internal static class Constants
     public const string LinkHint = "\nCtrl+click opens the linked recipe";
     public const string SecondTabTitle = "Graph";
     public const string AddBaseRecipeTitle = "Heat transfer";
+    // the Tools menu: the titles of the forms it opens
+    public const string MachinesTitle = "Machines";
+    public const string MapTitle = "Map";
+    public const string GPTCreateTitle = "Create a recipe with ChatGPT";
+    public const string GPTOnlineTitle = "Gelato recipe from ChatGPT";
+    public const string GPTPromptsTitle = "ChatGPT prompts";
     public const string ThankYouForSupport = "Thank you for supporting Ice Cream Calculator! Open the donation page?";
     public const string DonationLink = "https://icecream.example/software/icecream/donate.html";
     public const string HelpUrl = "https://icecream.example/software/icecream/help.html";

@@ -41,6 +41,7 @@ namespace IceCreamCalculator
       DataName = dataName;
       Caption = caption;
       Pos = pos;
+      Width = CalcWidth;
     }
 
     public DataPanel(DataPanel d)

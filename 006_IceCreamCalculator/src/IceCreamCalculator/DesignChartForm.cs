@@ -52,7 +52,17 @@ namespace IceCreamCalculator
         [Obsolete("Apply is deprecated, please use Recipe instead of Recipe2.")]
         public static bool Apply(ICCChart chart, Recipe2 r)
         {
-            return false;
+            // the window's chart file: designed as its database twin (same name), then written back to its file
+            if (chart == null)
+                return false;
+            Chart c = new Chart(chart) { ID = global::A.y.eri.Values.FirstOrDefault(x => x.Name == chart.Name)?.ID ?? -1 };
+            if (!Apply(c, r?.ToRecipe()))
+                return false;
+            chart.Data = c.Items;
+            chart.Description = c.Info;
+            chart.BalanceOrder = c.BalanceOrder;
+            chart.SaveToFile(chart.FileName);
+            return true;
         }
 
         public static bool Apply(Chart chart, Recipe r)

@@ -1303,7 +1303,7 @@ public class EditIngredientForm : Form
 		nutrientsGrid.SelectionMode = DataGridViewSelectionMode.CellSelect;
 		nutrientsGrid.ShowEditingIcon = false;
 		nutrientsGrid.CellContentClick += nutrientsGrid_CellContentClick;
-		nutrientsGrid.CellValidated += nutrientsGrid_CellValidated;
+		nutrientsGrid.CellEndEdit += nutrientsGrid_CellValidated;
 		nutrientsGrid.CellValidating += nutrientsGrid_CellValidating;
 		nameColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 		componentResourceManager.ApplyResources(nameColumn, bgt.ev());

@@ -583,7 +583,7 @@ namespace IceCreamCalculator
         {
             panelGrid.Focus();
 
-            int height = dataGridView1.Rows.GetRowsHeight(DataGridViewElementStates.None) + dataGridView1.ColumnHeadersHeight + 2;
+            int height = dataGridView1.Rows.GetRowsHeight(DataGridViewElementStates.Visible) + dataGridView1.ColumnHeadersHeight + 2;
             if (dataGridView1.Controls.OfType<HScrollBar>().First().Visible)
             {
                 height += 17;

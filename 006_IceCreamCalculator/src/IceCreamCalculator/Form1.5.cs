@@ -142,7 +142,7 @@ namespace IceCreamCalculator
 
         private void AddIngredient()
         {
-            IngredientDatabaseForm.Apply2(true, string.Empty, null, true);
+            IngredientDatabaseForm.Apply(true, string.Empty, null, true);
         }
 
         public void AddIngredients(List<Ingredient2> added)
@@ -634,6 +634,7 @@ namespace IceCreamCalculator
         private void SaveClick(object sender, EventArgs e)
         {
             etn.Save();
+            AddRecentID(etn.ID);
             RecipeLabel = etn.Name;
         }
 
@@ -649,11 +650,11 @@ namespace IceCreamCalculator
 
             if (DataSameAsExe)
             {
-                File.WriteAllText(Application.StartupPath + "\\datasame.txt", string.Empty);
+                File.WriteAllText(Path.Combine(Application.StartupPath, "datasame.txt"), string.Empty);
             }
             else
             {
-                File.Delete(Application.StartupPath + "\\datasame.txt");
+                File.Delete(Path.Combine(Application.StartupPath, "datasame.txt"));
             }
 
             using (IniFile ini = new IniFile(ICEAPI.FormulasFileName()))
@@ -818,8 +819,8 @@ namespace IceCreamCalculator
                 }
             }
 
-            myRecipe.Save(folder + "\\" + "myrecipe2.ice");
-            storedRecipe.Save(folder + "\\" + "storedrecipe.ice");
+            myRecipe.Save(Path.Combine(folder, "myrecipe2.ice"));
+            storedRecipe.Save(Path.Combine(folder, "storedrecipe.ice"));
         }
 
         private void DeleteExistingDataFiles()
@@ -844,25 +845,25 @@ namespace IceCreamCalculator
                 return;
 
             int idx = dataGrid.SelectedCells[0].RowIndex;
-            if (idx > (MainInstance.ingredients.Count - 1))
+            if (idx > (etn.Ingredients.Count - 1))
                 return;
 
-            var i1 = MainInstance.ingredients[idx];
+            var i1 = etn.Ingredients[idx];
 
-            var r = IngredientDatabaseForm.Apply2(true, i1.Name, null, false);
+            var r = IngredientDatabaseForm.Apply(true, i1.Name, null, false);
             if (r.Count != 1)
                 return;
 
-            MainInstance.NeedSave = true;
+            etn.NeedSave = true;
 
-            Ingredient2 i2 = r[0];
-            AddIngredientToMostUsed(i2);
-            i2.Weight = MainInstance.ingredients[idx].Weight;
-            MainInstance.ingredients[idx] = i2;
+            Ingredient i2 = r[0];
+            AddIngredient(i2);
+            i2.Weight = etn.Ingredients[idx].Weight;
+            etn.Ingredients[idx] = i2;
 
             dataGrid.Rows[idx].Tag = i2;
 
-            MainInstance.AddUndo();
+            etn.AddUndo();
             ReCalc();
 
             dataGrid.ClearSelection();

@@ -77,13 +77,13 @@ public partial class ICCForm : Form
 
         for (int i = 0; i < this.tabControl.TabPages.Count - 1; i++)
         {
-            Recipe2 r = this.tabControl.TabPages[i].Tag as Recipe2;
+            Recipe r = this.tabControl.TabPages[i].Tag as Recipe;
 
             if (r.NeedSave)
             {
                 if (r.Name != Consts.Empty)
                 {
-                    if (r.SQLITEID >= 0 || r.ingredients.Count > 0)
+                    if (r.ID >= 0 || r.Ingredients.Count > 0)
                     {
                         DialogResult dr = MessageBox.Show(LTF.SaveChangesQ, r.Name, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 
@@ -95,7 +95,7 @@ public partial class ICCForm : Form
 
                         if (dr == DialogResult.Yes)
                         {
-                            SaveRecipeIntoFile(r);
+                            r.Save();
                         }
                     }
                 }

@@ -209,7 +209,7 @@ namespace IceCreamCalculator
             eej.Focus();
             CurChartBitmap = CaptureChartImage();
             List<Recipe2> recipes = new List<Recipe2>();
-            LabelForm.Apply(eaz, recipes);
+            LabelForm.Apply(etn, recipes);
             if (recipes.Count > 0)
             {
                 foreach (Recipe2 recipe in recipes)
@@ -797,7 +797,7 @@ namespace IceCreamCalculator
 
         bool EditDataPanel(DataPanel panel)
         {
-            return false;
+            return DataPanelEditForm.Apply(panel, etn);
         }
 
         void Panels_DragEnter(object sender, DragEventArgs e)

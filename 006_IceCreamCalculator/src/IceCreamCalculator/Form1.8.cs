@@ -657,11 +657,11 @@ namespace IceCreamCalculator
 
 		private void Grid_CellClick(object sender, DataGridViewCellEventArgs e)
 		{
-			if ((e.ColumnIndex == 1) && (e.RowIndex == ecp.Rows.Count - 1) && eaz.ingredients.Count > 0)
+			if ((e.ColumnIndex == 1) && (e.RowIndex == ecp.Rows.Count - 1) && etn.Ingredients.Count > 0)
 			{
 				eej.Focus();
 
-				if (RescaleForm.Apply(eaz))
+				if (RescaleForm.Apply(etn))
 				{
 					UpdateIngredients();
 				}

@@ -275,12 +275,11 @@ namespace IceCreamCalculator
 		private void NutrientBalanceButton_Click(object sender, EventArgs e)
 		{
 			eej.Focus();
-			if (NutrientBalanceForm.Apply(new Ingredient2(eaz.Calc(true, 4).I)
+			Ingredient mix = etn.AsIngredient();
+			mix.Name = etn.Name + baa.bgt.Ry();
+			if (NutrientBalanceForm.Apply(mix, out Chart c) != null)
 			{
-				guid = baa.bgt.E(),
-				Name = eaz.Name + baa.bgt.Ry()
-			}, out ICCChart chart) != null)
-			{
+				ICCChart chart = new ICCChart { Name = c.Name, BalanceOrder = c.BalanceOrder, Data = c.Items };
 				ChartName = chart.Name;
 				int index = egm.Items.Add(chart);
 				((ListControl)egm).SelectedIndex = index;

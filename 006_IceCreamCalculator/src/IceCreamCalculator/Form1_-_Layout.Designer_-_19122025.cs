@@ -232,7 +232,7 @@ public partial class ICCForm : Form
 		ecp.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(IngredientGrid_CellMouseDoubleClick);
 		ecp.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(dataGridView1_CellMouseDown);
 		ecp.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(IngredientGrid_CellPainting);
-		ecp.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(IngredientGrid_CellValueChanged);
+		ecp.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(IngredientGrid_CellValueChanged);
 		ecp.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(tableGrid_CellValidating);
 		ecp.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(tableGrid_CellValueChanged);
 		ecp.RowHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(IngredientGrid_CellMouseClick);
@@ -713,7 +713,7 @@ public partial class ICCForm : Form
 		edc.SetToolTip(efa, baa.bgt.SM());
 		efa.UseVisualStyleBackColor = true;
 		efa.Visible = false;
-		// efa.Click += new System.EventHandler(az);
+		efa.Click += new System.EventHandler(az);
 		efb.Dock = System.Windows.Forms.DockStyle.Left;
 		efb.FlatAppearance.BorderSize = 0;
 		efb.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1540,7 +1540,7 @@ public partial class ICCForm : Form
 		efl.Name = baa.bgt.cI();
 		efl.Size = new System.Drawing.Size(2, 61);
 		efl.TabIndex = 275;
-		eej.AutoScroll = true;
+		eej.AutoScroll = false;
 		eej.BackColor = System.Drawing.SystemColors.Control;
 		eej.Controls.Add(eew);
 		eej.Controls.Add(eey);
@@ -1569,7 +1569,7 @@ public partial class ICCForm : Form
 		eej.Location = new System.Drawing.Point(0, 63);
 		eej.Name = baa.bgt.cf();
 		eej.Padding = new System.Windows.Forms.Padding(0, 0, 0, 3);
-		eej.Size = new System.Drawing.Size(1567, 2);
+		eej.Size = new System.Drawing.Size(1567, 30);
 		eej.TabIndex = 268;
 		eej.Paint += new System.Windows.Forms.PaintEventHandler(OptionsPanel_Paint);
 		ego.BackColor = System.Drawing.Color.DarkGray;
@@ -1590,7 +1590,7 @@ public partial class ICCForm : Form
 		efw.Location = new System.Drawing.Point(0, 89);
 		efw.Margin = new System.Windows.Forms.Padding(0);
 		efw.Name = baa.bgt.tM();
-		efw.Size = new System.Drawing.Size(1567, 0);
+		efw.Size = new System.Drawing.Size(1567, 5);
 		efw.TabIndex = 270;
 		efw.DoubleClick += new System.EventHandler(AutoSizeButton_Click);
 		efw.MouseDown += new System.Windows.Forms.MouseEventHandler(PanelHSplitter3MouseDown);
@@ -1609,7 +1609,7 @@ public partial class ICCForm : Form
 		ega.Dock = System.Windows.Forms.DockStyle.Top;
 		ega.Location = new System.Drawing.Point(0, 85);
 		ega.Name = baa.bgt.cH();
-		ega.Size = new System.Drawing.Size(1567, 1);
+		ega.Size = new System.Drawing.Size(1567, 30);
 		ega.TabIndex = 271;
 		ehp.AutoSize = true;
 		ehp.ImeMode = System.Windows.Forms.ImeMode.NoControl;

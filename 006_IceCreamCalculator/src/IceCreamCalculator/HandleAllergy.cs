@@ -333,7 +333,7 @@ namespace IceCreamCalculator
             this.dataGridView1.SelectionMode = DataGridViewSelectionMode.CellSelect;
             this.dataGridView1.ShowEditingIcon = false;
             this.dataGridView1.CellContentClick += new DataGridViewCellEventHandler(this.dataGridView1_CellContentClick);
-            this.dataGridView1.CellValidated += new DataGridViewCellEventHandler(this.dataGridView1_CellValidated);
+            this.dataGridView1.CellEndEdit += new DataGridViewCellEventHandler(this.dataGridView1_CellValidated);
             // columnName
             this.columnName.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             this.columnName.Name = baa.bgt.Vn();

@@ -145,7 +145,7 @@ namespace IceCreamCalculator
             chart.ReadOnly = true;
             chart.Description = "Recommended ingredients for balanced ice-cream";
             chart.Author = "Unknown";
-            chart.FileName = ICEAPI.DataFolder + "\\" + chart.Name + ".chart";
+            chart.FileName = Path.Combine(ICEAPI.DataFolder, chart.Name + ".chart");
             return chart;
         }
 
@@ -171,7 +171,7 @@ namespace IceCreamCalculator
             chart.ReadOnly = true;
             chart.Description = "Recommended ingredients for gelato";
             chart.Author = "Unknown";
-            chart.FileName = ICEAPI.DataFolder + "\\" + chart.Name + ".chart";
+            chart.FileName = Path.Combine(ICEAPI.DataFolder, chart.Name + ".chart");
             return chart;
         }
 
@@ -193,7 +193,7 @@ namespace IceCreamCalculator
             chart.ReadOnly = true;
             chart.Description = "Recommended ingredients for sorbet";
             chart.Author = "Unknown";
-            chart.FileName = ICEAPI.DataFolder + "\\" + chart.Name + ".chart";
+            chart.FileName = Path.Combine(ICEAPI.DataFolder, chart.Name + ".chart");
             return chart;
         }
 

@@ -510,6 +510,18 @@ namespace IceCreamCalculator
 			exportMenuItem.DropDownItems.Add(new ToolStripMenuItem(LTF.Chart, null, OnWindChartToolClick));
 			menu.Items.Add(exportMenuItem);
 
+			// the tools nothing else opens
+			ToolStripMenuItem toolsMenuItem = new ToolStripMenuItem(LTF.Tools);
+			toolsMenuItem.DropDownItems.Add(LTF.Interpolate, null, (s, a) => { if (InterpolateForm.Apply() is Recipe2 r) OpenRecipe(r); });
+			toolsMenuItem.DropDownItems.Add(LTF.BatchNumbers, null, (s, a) => BatchnrForm.Apply());
+			toolsMenuItem.DropDownItems.Add(Constants.MachinesTitle, null, (s, a) => CurrentMachine = MachineForm.Apply(CurrentMachine) ?? CurrentMachine);
+			toolsMenuItem.DropDownItems.Add(efa.Text, null, az);
+			toolsMenuItem.DropDownItems.Add(Constants.MapTitle, null, (s, a) => { var m = new MapData("", "", "", "", 0, 100, "", "", "", 0, 100); if (EditMapForm.Apply(m, etn)) m.Save(); });
+			toolsMenuItem.DropDownItems.Add(Constants.GPTCreateTitle, null, (s, a) => { if (GPTCreateRecipe.Apply() is Recipe r) OpenRecipe(r); });
+			toolsMenuItem.DropDownItems.Add(Constants.GPTOnlineTitle, null, (s, a) => { if (GPTOnlineRecipe.Apply() is Recipe r) OpenRecipe(r); });
+			toolsMenuItem.DropDownItems.Add(Constants.GPTPromptsTitle, null, (s, a) => ManageGPTPromptsForm.Apply());
+			menu.Items.Add(toolsMenuItem);
+
 			menu.Items.Add(new ToolStripSeparator());
 
 			menu.Items.Add(new ToolStripMenuItem(LTF.Exit, null, OnClickExit));

@@ -323,8 +323,7 @@ public partial class ICCForm : Form
             {
                 var rect = new Rectangle(e.CellBounds.X + e.CellBounds.Width - 15, e.CellBounds.Y + 1, 10,
                     e.CellBounds.Height - 4);
-                e.PaintBackground(e.ClipBounds, true);
-                e.PaintContent(e.ClipBounds);
+                e.Paint(e.ClipBounds, DataGridViewPaintParts.All); // Mono's PaintBackground leaves out the selection
                 e.Graphics.FillRectangle(ing.Locked ? Brushes.Red : Brushes.Green, rect);
                 e.Graphics.DrawRectangle(Pens.DarkGray, rect);
                 e.Handled = true;
@@ -337,8 +336,7 @@ public partial class ICCForm : Form
 
             if (ing is not null && ing.Calc != Strings.Empty)
             {
-                e.PaintBackground(e.ClipBounds, true);
-                e.PaintContent(e.ClipBounds);
+                e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
                 var rect = e.CellBounds;
                 var fmt = new StringFormat();
                 fmt.Alignment = StringAlignment.Far;

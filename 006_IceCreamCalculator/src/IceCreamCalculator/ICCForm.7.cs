@@ -232,10 +232,18 @@ public partial class ICCForm : Form
     void ShowRecipeGrid(string name) => LoadGrid(name);
     void SaveUsedIngredients() => SaveFavourites();
     void editIng() => EditSelectedIngredient();
-    public void OpenRecipe(Recipe r) => AddRecipeTab(r);
+    public void OpenRecipe(Recipe r)
+    {
+        if (r.ID >= 0) AddRecentID(r.ID);
+        AddRecipeTab(r);
+    }
 
-    TableLayout FindGridLayout(string name) => global::A.y.erl.Values.FirstOrDefault(t => t.Name == name);
-    void ApplyGridLayout(string name) => ApplyGridLayout(FindGridLayout(name) ?? TableLayout.DefaultTable());
+    TableLayout FindGridLayout(string name) => global::A.y.erl.Values.FirstOrDefault(t => t.TableName == ICEAPI.obj13 && t.Name == name);
+    void ApplyGridLayout(string name)
+    {
+        if (FindGridLayout(name) is TableLayout t) ApplyGridLayout(t);
+        else ShowDefaultColumns();
+    }
     void ShowDefaultColumns()
     {
         foreach (DataGridViewColumn c in ecp.Columns) c.Visible = true;
@@ -302,6 +310,12 @@ public partial class ICCForm : Form
         ForceCalc();
     }
     void ad(object sender, EventArgs e) => ProductionForm.a();
+    // RCPX: the production list kept (the first) or a new one; its form opens the recipes chosen in it
+    void az(object sender, EventArgs e)
+    {
+        var rx = RCPX.Lists.Values.FirstOrDefault() ?? new RCPX();
+        if (RCPXForm.Apply(rx, new List<Recipe2>())) rx.Save();
+    }
     void fontcell_Click(object sender, EventArgs e)
     {
         using var d = new FontDialog { Font = ecp.Font };

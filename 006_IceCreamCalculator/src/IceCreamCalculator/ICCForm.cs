@@ -458,7 +458,7 @@ namespace IceCreamCalculator
 
         void UpdateDataChart(Recipe r)
         {
-            Chart chart = comboBoxCharts.SelectedItem as Chart;
+            Chart chart = comboBoxCharts.SelectedItem is ICCChart ic ? new Chart(ic) : comboBoxCharts.SelectedItem as Chart;
             if (chart == null) chart = Chart.CreateDefault();
 
             Dictionary<string, double> datasources = r.ChartData();
@@ -660,7 +660,7 @@ namespace IceCreamCalculator
         void AutoSetSize()
         {
             myProperties1.Focus();
-            int newsize = dataGridView1.Rows.GetRowsHeight(DataGridViewElementStates.None) + dataGridView1.ColumnHeadersHeight + 2;
+            int newsize = dataGridView1.Rows.GetRowsHeight(DataGridViewElementStates.Visible) + dataGridView1.ColumnHeadersHeight + 2;
             if (dataGridView1.Controls.OfType<HScrollBar>().First().Visible)
             {
                 newsize += 17;

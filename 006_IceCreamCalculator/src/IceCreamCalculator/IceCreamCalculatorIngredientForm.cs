@@ -527,7 +527,7 @@ namespace IceCreamCalculator
 			this.dataGridView.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.AutoSizeToDisplayedHeaders;
 			this.dataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
 			this.dataGridView.ShowEditingIcon = false;
-			this.dataGridView.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridViewCellValidated);
+			this.dataGridView.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridViewCellValidated);
 			this.dataGridView.RowsAdded += new System.Windows.Forms.DataGridViewRowsAddedEventHandler(this.DataGridViewRowsAdded);
 			//
 			// nameColumn

@@ -36,6 +36,7 @@ namespace IceCreamCalculator
       Controls.Add(buttons);
       AcceptButton = ok;
       CancelButton = cancel;
+      ActiveControl = filter;
       Translator.TranslateControl(this);
       Fill();
     }
@@ -62,6 +63,7 @@ namespace IceCreamCalculator
       if (!EditIngredientForm.Apply(i)) return;
       all.Add(i);
       filter.Text = i.Name;
+      Fill();
       list.ClearSelected();
       list.SelectedItem = i;
     }

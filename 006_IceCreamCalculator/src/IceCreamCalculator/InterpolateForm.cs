@@ -55,8 +55,22 @@ namespace IceCreamCalculator
 
 		private static Recipe2? Choose()
 		{
-			using (OpenFileDialog dlg = new OpenFileDialog { Filter = LTF.Recipe + "|*.lz4;*.LZ4;*.ice" })
-				return dlg.ShowDialog() == DialogResult.OK ? Recipe2.Load(dlg.FileName, true) : null;
+			using (OpenFileDialog dlg = new OpenFileDialog { Filter = LTF.Recipe + "|*.ice.json;*.V1.LZ4;*.v1.lz4" })
+			{
+				if (dlg.ShowDialog() != DialogResult.OK) return null;
+				if (dlg.FileName.ToUpperInvariant().EndsWith(".LZ4")) return Recipe2.Load(dlg.FileName, true);
+				// the window's recipe file (.ice.json): its ingredients as older ones, matched by name
+				Recipe rec = Recipe.Open(dlg.FileName);
+				Recipe2 res = new Recipe2 { Name = rec.Name };
+				foreach (Ingredient i in rec.Ingredients)
+				{
+					Ingredient2 d = new Ingredient2 { guid = i.NameUntranslated, Name = i.Name, NameUntranslated = i.NameUntranslated };
+					foreach (var n in d.Base) n.Val = i.Item(n.Name)?.Val ?? n.Val;
+					d.Weight = i.Weight;
+					res.ingredients.Add(d);
+				}
+				return res;
+			}
 		}
 
 

@@ -81,7 +81,7 @@ namespace IceCreamCalculator
             _DataGridView.ShowEditingIcon = false;
             _DataGridView.Size = new System.Drawing.Size(800, 582);
             _DataGridView.TabIndex = 212;
-            _DataGridView.CellValidated += _DataGridView_CellValidated;
+            _DataGridView.CellEndEdit += _DataGridView_CellValidated;
             _DataGridView.CellValidating += _DataGridView_CellValidating;
             // 
             // _panelButtons

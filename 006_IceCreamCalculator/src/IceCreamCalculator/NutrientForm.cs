@@ -533,7 +533,7 @@ public class NutrientForm : Form
       var tt = new USDAItem(
         st);
 
-      tt.KCAL = values.Energy!.Val;
+      tt.KCAL = values.Energy!.Val * 100;
       tt.TotalFat = values.TotalFat!.Val * 100;
       tt.SaturatedFat = values.SaturatedFat!.Val * 100;
       tt.TransFat = values.TransFat!.Val * 100;

@@ -136,7 +136,7 @@ namespace IceCreamCalculator
             }
 
             mixVolumeLabel.Text = LTF.MixVolume + " " + (r.VolumeMix * ICCForm.VolumeUnits[ICCForm.VolumeIdx].Value).ToString("N1", System.Globalization.CultureInfo.InvariantCulture) + " " + ICCForm.VolumeUnits[ICCForm.VolumeIdx].Key;
-            mixVolumeLabel.Text += " (" + data["AddInsVol"].Value1;
+            mixVolumeLabel.Text += " (" + data[baa.bgt.aQk()].Value1;
 
             var maxOverrun = (r.IMix.TotalFat.Val + r.IMix.TotalSolids.Val + r.IMix.MSNF.Val) * 200;
             maxOverrunLabel.Text = LTF.EstimatedMaxOverrun + " " + maxOverrun.ToString("N1", System.Globalization.CultureInfo.InvariantCulture) + "%";
@@ -430,7 +430,7 @@ namespace IceCreamCalculator
             // 
             // volumeWeightCaptionLabel1
             // 
-            resources.ApplyResources(volumeWeightCaptionLabel1, "E");
+            resources.ApplyResources(volumeWeightCaptionLabel1, "E_");
             volumeWeightCaptionLabel1.Name = "E";
             // 
             // volumeUnitComboBox
@@ -522,7 +522,7 @@ namespace IceCreamCalculator
             // 
             // sampleCaptionLabel1
             // 
-            resources.ApplyResources(sampleCaptionLabel1, "F");
+            resources.ApplyResources(sampleCaptionLabel1, "F_");
             sampleCaptionLabel1.Name = "F";
             // 
             // sampleWeightTextBox
@@ -546,7 +546,7 @@ namespace IceCreamCalculator
             // 
             // sampleCaptionLabel3
             // 
-            resources.ApplyResources(sampleCaptionLabel3, "G");
+            resources.ApplyResources(sampleCaptionLabel3, "G_");
             sampleCaptionLabel3.Name = "G";
             // 
             // volumeGroupBox
@@ -571,7 +571,7 @@ namespace IceCreamCalculator
             // 
             // volumeCaptionLabel1
             // 
-            resources.ApplyResources(volumeCaptionLabel1, "H");
+            resources.ApplyResources(volumeCaptionLabel1, "H_");
             volumeCaptionLabel1.Name = "H";
             // 
             // mixVolumeUnitComboBox
@@ -628,7 +628,7 @@ namespace IceCreamCalculator
             // 
             // volumeCaptionLabel3
             // 
-            resources.ApplyResources(volumeCaptionLabel3, "I");
+            resources.ApplyResources(volumeCaptionLabel3, "I_");
             volumeCaptionLabel3.Name = "I";
             // 
             // maxOverrunLabel
@@ -638,7 +638,7 @@ namespace IceCreamCalculator
             // 
             // mixVolumeLabel
             // 
-            resources.ApplyResources(mixVolumeLabel, "J");
+            resources.ApplyResources(mixVolumeLabel, "J_");
             mixVolumeLabel.Name = "J";
             // 
             // addInsGroupBox
@@ -671,7 +671,7 @@ namespace IceCreamCalculator
             // 
             // addInsCaptionLabel1
             // 
-            resources.ApplyResources(addInsCaptionLabel1, "K");
+            resources.ApplyResources(addInsCaptionLabel1, "K_");
             addInsCaptionLabel1.Name = "K";
             // 
             // addInsVolumeUnitComboBox
@@ -721,7 +721,7 @@ namespace IceCreamCalculator
             // 
             // addInsCaptionLabel3
             // 
-            resources.ApplyResources(addInsCaptionLabel3, "L");
+            resources.ApplyResources(addInsCaptionLabel3, "L_");
             addInsCaptionLabel3.Name = "L";
             // 
             // addInsPercentageLabel

@@ -81,7 +81,7 @@ namespace IceCreamCalculator
             format.LineAlignment = StringAlignment.Center;
 
             String weig = prod.weight.ToString("F3", System.Globalization.CultureInfo.InvariantCulture) + " g";
-            String q = "x" + String.Format(System.Globalization.CultureInfo.InvariantCulture, "stk.", Math.Round(prod.Qty, 2));
+            String q = "x" + String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} stk.", Math.Round(prod.Qty, 2));
             if (prod.r == null)
             {
                 e.Graphics.DrawString(prod.info, this.Font, Brushes.Black, this.ClientRectangle, format);

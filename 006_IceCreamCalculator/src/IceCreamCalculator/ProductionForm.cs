@@ -1,28 +1,37 @@
 using System.Drawing;
-using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
 namespace IceCreamCalculator
 {
-  // the planned and done productions by date
+  // the planned and done productions by date, each a ProdPanel; a click edits or closes it (EditProdPanel)
   public class ProductionForm : Form
   {
+    FlowLayoutPanel panels = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true, FlowDirection = FlowDirection.TopDown, WrapContents = false };
+
     public ProductionForm()
     {
       Text = LTF.Produce;
       MinimizeBox = ShowInTaskbar = false;
       StartPosition = FormStartPosition.CenterParent;
       ClientSize = new Size(560, 400);
-      DataGridView grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, RowHeadersVisible = false,
-        AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
-      grid.Columns.Add("date", LTF.Date);
-      grid.Columns.Add("name", LTF.Recipe);
-      grid.Columns.Add("weight", LTF.Weight);
-      grid.Columns.Add("produced", LTF.Produced);
-      foreach (Production p in AppData.prods.Values.OrderBy(p => p.date).ThenBy(p => p.pos))
-        grid.Rows.Add(p.date.ToShortDateString(), p.Name, p.weight.ToString(ICEAPI.DoubleToStrFormat, CultureInfo.InvariantCulture), p.produced > 0 ? LTF.Produced : "");
-      Controls.Add(grid);
+      Controls.Add(panels);
+      Fill();
+    }
+
+    void Fill()
+    {
+      panels.Controls.Clear();
+      foreach (var day in AppData.prods.Values.OrderBy(p => p.date).ThenBy(p => p.pos).GroupBy(p => p.date.Date))
+      {
+        panels.Controls.Add(new Label { Text = day.Key.ToShortDateString(), AutoSize = true, Font = new Font(Font, FontStyle.Bold) });
+        foreach (Production p in day)
+        {
+          ProdPanel pp = new ProdPanel(p) { Width = 520, Height = 30 };
+          pp.Click += (s, e) => { if (EditProdPanel.Apply(p, Control.MousePosition, out bool deleted, false)) Fill(); };
+          panels.Controls.Add(pp);
+        }
+      }
     }
 
     // shows the productions

@@ -59,9 +59,18 @@ namespace IceCreamCalculator
       ingredients = r.ingredients.Select(i => new Ingredient2(i)).ToList();
       addins = r.addins.Select(i => new Ingredient2(i)).ToList();
     }
+    // the standard base mix (1000 g), from the starter ingredients the user's database has
     public static Recipe2 Standard()
     {
-      return new Recipe2 { Name = LTF.Standard };
+      Recipe2 r = new Recipe2 { Name = LTF.Standard };
+      List<Ingredient2> db = ICCForm.database.Count > 0 ? ICCForm.database : ICEAPI.SQLIngredients2();
+      foreach (var (n, w) in new[] { ("Whole milk 3.5%", 600.0), ("Cream 35%", 200.0), ("Skim milk powder", 40.0), ("Sucrose", 140.0),
+        ("Dextrose monohydrate", 15.0), ("Stabilizer (locust bean gum and guar)", 3.0), ("Emulsifier (mono- and diglycerides)", 2.0) })
+      {
+        Ingredient2 i = db.FirstOrDefault(x => x.NameUntranslated == n || x.Name == n);
+        if (i != null) r.ingredients.Add(new Ingredient2(i) { Weight = w });
+      }
+      return r;
     }
 
     public bool UseOverrun => Overrun > 0;
@@ -84,9 +93,18 @@ namespace IceCreamCalculator
       Recipe r = new Recipe(this);
       r._Overrun = Overrun;
       r._Density = Density;
-      foreach (var i in ingredients) r.Ingredients.Add(new Ingredient(i));
-      foreach (var i in addins) r.AddIns.Add(new Ingredient(i));
+      foreach (var i in ingredients) r.Ingredients.Add(Linked(new Ingredient(i)));
+      foreach (var i in addins) r.AddIns.Add(Linked(new Ingredient(i)));
       return r;
+    }
+    // the database's ingredient of that name (as Ingredient.FindOrAdd finds it; Recipe.RefreshIngredients keeps only those) with this one's amounts
+    static Ingredient Linked(Ingredient i)
+    {
+      Ingredient f = global::A.y.erc.Values.FirstOrDefault(x => x.NameUntranslated.ToUpperInvariant() == i.NameUntranslated.ToUpperInvariant());
+      if (f == null) return i;
+      f = new Ingredient(f);
+      f.CopyRecipeItemsFrom(i);
+      return f;
     }
     void TakeWeights(Recipe r)
     {

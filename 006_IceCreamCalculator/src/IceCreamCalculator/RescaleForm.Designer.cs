@@ -92,7 +92,7 @@ namespace IceCreamCalculator
             dataGridView1.SelectionMode = DataGridViewSelectionMode.CellSelect;
             dataGridView1.ShowEditingIcon = false;
             dataGridView1.CellContentClick += dataGridView_CellContentClick;
-            dataGridView1.CellValidated += dataGridView_CellValidated;
+            dataGridView1.CellEndEdit += dataGridView_CellValidated;
             dataGridView1.CellValidating += dataGridView_CellValidating;
             dataGridView1.CellValueChanged += dataGridView_CellValueChanged;
             dataGridView1.CurrentCellChanged += dataGridView_CurrentCellChanged;

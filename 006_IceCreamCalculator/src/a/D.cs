@@ -18,7 +18,7 @@ namespace a
         public delegate double bfi(List<C> values, bool mapped);
 
         public List<C> ged = new List<C>();
-        double total;
+        double total, scale = 1;
 
         public void A(string name, double value, double min, double max)
         {
@@ -32,15 +32,15 @@ namespace a
             ged[i].gdz /= total;
         }
 
-        // random search, one variable at a time, with steps narrowing to the end; the score function last sees the best values
+        // random search on the shares, one variable at a time, with steps narrowing to the end;
+        // the score function last sees the best values, back on the scale of the start values (grams)
         public void A(bfi score, int iterations, bool mapped)
         {
+            ged.ForEach(v => v.gdz /= scale);
             Random rnd = new Random();
-            System.IO.File.AppendAllText("/tmp/calc_trace.txt", "start\n");
             double best = score(ged, mapped);
             for (int k = 0; k < iterations; k++)
             {
-                if (k % 100 == 0) System.IO.File.AppendAllText("/tmp/calc_trace.txt", "it " + k + " " + best + " " + string.Join(",", ged.ConvertAll(x => x.gdz.ToString("0.####"))) + "\n");
                 C v = ged[rnd.Next(ged.Count)];
                 double old = v.gdz;
                 double step = (v.geb - v.gea) * 0.2 * (1.0 - (double)k / iterations);
@@ -51,6 +51,8 @@ namespace a
                 else
                     v.gdz = old;
             }
+            scale = total;
+            ged.ForEach(v => v.gdz *= scale);
             score(ged, mapped);
         }
     }
