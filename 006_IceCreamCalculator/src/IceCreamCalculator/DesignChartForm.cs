@@ -49,14 +49,14 @@ namespace IceCreamCalculator
 
         #region Apply
 
-        [Obsolete("Apply is deprecated, please use Recipe instead of Recipe2.")]
-        public static bool Apply(ICCChart chart, Recipe2 r)
+        [Obsolete("Apply is deprecated, please use Chart instead of ICCChart.")]
+        public static bool Apply(ICCChart chart, Recipe r)
         {
             // the window's chart file: designed as its database twin (same name), then written back to its file
             if (chart == null)
                 return false;
             Chart c = new Chart(chart) { ID = global::A.y.eri.Values.FirstOrDefault(x => x.Name == chart.Name)?.ID ?? -1 };
-            if (!Apply(c, r?.ToRecipe()))
+            if (!Apply(c, r))
                 return false;
             chart.Data = c.Items;
             chart.Description = c.Info;

@@ -288,6 +288,9 @@ namespace IceCreamCalculator
             {
                 egm.Items.Add(ic);
             }
+            ebq = true;
+            egm.SelectedItem = d(ChartName);
+            ebq = false;
            
            
         }

@@ -251,7 +251,7 @@ namespace IceCreamCalculator
         void chartControl_BarClicked(object sender, WindowsFormsApp7.BarClickedEventArg e)
         {
             var curGraph = egm.SelectedItem as ICCChart;
-            if (DataPanelEditForm.Apply(curGraph.Data[e.Index], eaz))
+            if (DataPanelEditForm.Apply(curGraph.Data[e.Index], etn))
             {
                 if (File.Exists(curGraph.FileName))
                     curGraph.SaveToFile(curGraph.FileName);

@@ -286,12 +286,6 @@ public partial class ICCForm : Form
 
         this.splitContainer.Visible = true;
 
-        if (File.Exists(ICEAPI.DataFolder + Consts.cErqq))
-        {
-            // loads all opened recipes
-            this.LoadPrimary(ICEAPI.DataFolder + Consts.cErqq);
-        }
-
         // this.EnumRecentUsedFiles(); exists nowhere; Form1.2's Form1_Load reads the recent lists
 
         this.panelTX = new List<Control>(this.toolTX);
@@ -299,6 +293,13 @@ public partial class ICCForm : Form
         // stores the saved value, in case we can restore other panel, if customization was canceled
         this.panelTXname = PanelName;
         this.panelPlotInfo = ChartName;
+
+        if (File.Exists(ICEAPI.DataFolder + Consts.cErqq))
+        {
+            // loads all opened recipes (after panelTX is kept: opening a tab restores it)
+            this.LoadPrimary(ICEAPI.DataFolder + Consts.cErqq);
+        }
+
         this.currentTab = this.tabControl.SelectedTab;
 
         RecipeDBTable.Initialize();
@@ -728,6 +729,7 @@ public partial class ICCForm : Form
             tp.Tag = r;
             this.tabControl.TabPages.Insert(index, tp);
             this.tabControl.SelectedIndex = index;
+            this.Recalc(); // the new page takes the index already selected: no second SelectedIndexChanged
         }
         else
         {

@@ -147,7 +147,7 @@ namespace IceCreamCalculator
         }
         void DesignChart_Click(object sender, EventArgs e)
         {
-            DesignChartForm.Apply((egm.SelectedItem as ICCChart), eaz);
+            DesignChartForm.Apply((egm.SelectedItem as ICCChart), etn);
             i();
         }
         void DeleteChartData_Click(object sender, EventArgs e)
@@ -316,7 +316,7 @@ namespace IceCreamCalculator
         void AddData_Click(object sender, EventArgs e)
         {
             eej.Focus();
-            var selected = SelectDataForm2.Apply(eaz , true, true, true);
+            var selected = SelectDataForm2.Apply(etn, true, true, true);
             if (selected.Count != 1)
             {
                 return;
@@ -686,7 +686,7 @@ namespace IceCreamCalculator
         }
         void AddPanel_Click(object sender, EventArgs e)
         {
-            List<string> selected = SelectDataForm2.Apply(eaz, true, false, true);
+            List<string> selected = SelectDataForm2.Apply(etn, true, false, true);
             if (selected.Count <= 0)
             {
                 return;

@@ -517,7 +517,7 @@ namespace IceCreamCalculator
             eej.Focus();
 
             eaz.Evaportation = (double)(ecn.Value * 0.01m);
-            SelectDataForm2.Apply(eaz, true, false, true);
+            SelectDataForm2.Apply(etn, true, false, true);
             i();
         }
 
@@ -568,7 +568,7 @@ namespace IceCreamCalculator
                 ChartName = input;
                 int index = egm.Items.Add(mine);
                 egm.SelectedIndex = index;
-                DesignChartForm.Apply(mine, eaz);
+                DesignChartForm.Apply(mine, etn);
                 i();
                 break;
             }
@@ -589,7 +589,9 @@ namespace IceCreamCalculator
                     File.Delete(mine.FileName);
 
                 int index = egm.SelectedIndex;
+                ebq = true; // removing the selected chart leaves none selected for a moment
                 egm.Items.RemoveAt(index);
+                ebq = false;
                 if (index >= egm.Items.Count)
                     index--;
                 egm.SelectedIndex = index;
@@ -605,7 +607,7 @@ namespace IceCreamCalculator
         {
             eej.Focus();
 
-            DesignChartForm.Apply(egm.SelectedItem as ICCChart, eaz);
+            DesignChartForm.Apply(egm.SelectedItem as ICCChart, etn);
             i();
         }
 
@@ -643,7 +645,9 @@ namespace IceCreamCalculator
                     if (found < 0)
                         break;
 
+                    ebq = true;
                     egm.Items.RemoveAt(found);
+                    ebq = false;
                     break;
                 }
                 else if (InputStringForm.Apply(LTF.Name, ref input, false) == false)
@@ -734,11 +738,12 @@ namespace IceCreamCalculator
 
         private void bv(object sender, EventArgs e)
         {
-            RecipeInfo2 info = eaz.Calc(true, 4);
-            double weightStart = info.I.Weight;
-            double waterStart = info.I.Water.WVal;
+            etn.Calc();
+            Ingredient I = etn.IMix;
+            double weightStart = I.Weight;
+            double waterStart = I.Water.WVal;
             double limit = 100.0 * waterStart / weightStart;
-            double waterP = 100.0 * info.I.FinalWater / info.I.FinalWeight;
+            double waterP = 100.0 * I.FinalWater / I.FinalWeight;
             if (InputStringForm.GetDouble(R.Water, ref waterP, 0, limit))
             {
                 waterP *= 0.01;
@@ -746,7 +751,7 @@ namespace IceCreamCalculator
                 double result = weightStart - waterToRemove;
                 ecq.Text = result.ToString("0.###", CultureInfo.InvariantCulture);
                 ecn.Value = (decimal)(100.0 - result / weightStart * 100);
-                eaz.NeedSave = true;
+                etn.NeedSave = true;
                 i();
             }
         }
@@ -757,25 +762,25 @@ namespace IceCreamCalculator
             if (InputStringForm.GetDouble(LTF.Weight, ref finalWeight))
             {
                 double evp = (double)(ecn.Value * 0.01m);
-                eaz.BalanceWeight(finalWeight / (1 - evp), -1);
-                eaz.NeedSave = true;
+                etn.BalanceWeight(finalWeight / (1 - evp), -1);
+                etn.NeedSave = true;
                 j();
-                eaz.AddUndo();
+                etn.AddUndo();
                 i();
             }
         }
 
         private void bw(object sender, EventArgs e)
         {
-            RecipeInfo2 info = eaz.Calc(true, 4);
-            double volume = info.VolumeMix;
+            etn.Calc();
+            double volume = etn.VolumeMix;
             if (InputStringForm.GetDouble(LTF.MixVolume + " L:", ref volume))
             {
-                double weightInGram = info.WeightFromVolume(volume) * 1000.0;
-                eaz.BalanceWeight(weightInGram, -1);
-                eaz.NeedSave = true;
+                double weightInGram = etn.WeightFromVolume(volume) * 1000.0;
+                etn.BalanceWeight(weightInGram, -1);
+                etn.NeedSave = true;
                 j();
-                eaz.AddUndo();
+                etn.AddUndo();
                 i();
             }
         }

@@ -88,7 +88,7 @@ namespace IceCreamCalculator
 			LabelForm.W1Text = weight1TextBox.Text;
 			LabelForm.W2Text = weight2TextBox.Text;
 			LabelForm.W3Text = weight3TextBox.Text;
-			LabelForm.BestBefore = int.Parse(bestBeforeTextBox.Text);
+			LabelForm.BestBefore = (int)ICEAPI.GetWeight(bestBeforeTextBox.Text);
 		}
 
 		private void okButton_Click(object sender, EventArgs e)
