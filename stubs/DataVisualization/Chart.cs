@@ -28,6 +28,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
         internal Func<T, string> name;
         public T this[string key] => this.FirstOrDefault(x => name(x) == key) ?? throw new ArgumentException(key);
         public int IndexOf(string key) { for (int i = 0; i < Count; i++) if (name(this[i]) == key) return i; return -1; }
+        internal Action<T> added;
+        protected override void InsertItem(int index, T item) { base.InsertItem(index, item); added?.Invoke(item); }
     }
 
     public class Grid { public bool Enabled { get; set; } = true; public double Interval { get; set; } public Color LineColor { get; set; } = Color.Black; }
@@ -91,6 +93,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
             return Count - 1;
         }
         public int AddY(params object[] y) => AddXY(Count + 1, y);
+        // the chart redraws when its points change
+        internal Control owner;
+        protected override void InsertItem(int index, DataPoint item) { base.InsertItem(index, item); owner?.Invalidate(); }
+        protected override void ClearItems() { base.ClearItems(); owner?.Invalidate(); }
     }
 
     public class Series
@@ -146,7 +152,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public Chart()
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor, true);
-            ChartAreas.name = a => a.Name; Series.name = s => s.Name; Legends.name = l => l.Name; Titles.name = t => t.Name;
+            ChartAreas.name = a => a.Name; Series.name = s => s.Name; Series.added = s => s.Points.owner = this; Legends.name = l => l.Name; Titles.name = t => t.Name;
         }
         public NamedCollection<ChartArea> ChartAreas { get; } = new NamedCollection<ChartArea>();
         public NamedCollection<Series> Series { get; } = new NamedCollection<Series>();

@@ -39,7 +39,7 @@ namespace IceCreamCalculator
             grid.Columns[0].ReadOnly = true;
             grid.Columns[0].FillWeight = 300;
             grid.CellValidating += Grid_CellValidating;
-            grid.CellValidated += Grid_CellValidated;
+            grid.CellEndEdit += Grid_CellValidated; // Mono raises CellValidated before the edit is in the cell
             Controls.Add(grid);
             foreach (StockTakingItem it in inv.Items)
                 AddLine(new StockTakingItem(it.ProdId, it.StocktakingId, it.Name, it.Qty, it.Price));

@@ -244,14 +244,14 @@ namespace IceCreamCalculator
             if (idx >= (dataGrid.Rows.Count - 2))
                 return;
 
-            if ((idx < 1) || idx >= MainInstance.ingredients.Count)
+            if ((idx < 1) || idx >= etn.Ingredients.Count)
                 return;
 
-            MainInstance.NeedSave = true;
+            etn.NeedSave = true;
 
-            var r = MainInstance.ingredients[idx - 1];
-            MainInstance.ingredients[idx - 1] = MainInstance.ingredients[idx];
-            MainInstance.ingredients[idx] = r;
+            var r = etn.Ingredients[idx - 1];
+            etn.Ingredients[idx - 1] = etn.Ingredients[idx];
+            etn.Ingredients[idx] = r;
             ReCalc();
 
             dataGrid.ClearSelection();
@@ -271,14 +271,14 @@ namespace IceCreamCalculator
             if (idx >= (dataGrid.Rows.Count - 2))
                 return;
 
-            if ((idx < 0) || idx >= (MainInstance.ingredients.Count - 1))
+            if ((idx < 0) || idx >= (etn.Ingredients.Count - 1))
                 return;
 
-            MainInstance.NeedSave = true;
+            etn.NeedSave = true;
 
-            var r = MainInstance.ingredients[idx + 1];
-            MainInstance.ingredients[idx + 1] = MainInstance.ingredients[idx];
-            MainInstance.ingredients[idx] = r;
+            var r = etn.Ingredients[idx + 1];
+            etn.Ingredients[idx + 1] = etn.Ingredients[idx];
+            etn.Ingredients[idx] = r;
             ReCalc();
 
             dataGrid.ClearSelection();

@@ -1110,19 +1110,14 @@ public partial class ICCForm : Form
 
     void CopyIngredients_Click(object sender, EventArgs e)
     {
-        if (this.contextMenuTab == null)
-        {
-            return;
-        }
-
         Form f = ICEAPI.ShowInfoMessage(LTF.CopyingIngredientsToClipboard + Consts.cErCr, false);
         string sh = Consts.Empty;
 
-        Recipe2 r1 = this.contextMenuTab.Tag as Recipe2;
+        Recipe r1 = (this.contextMenuTab ?? this.tabControl.SelectedTab).Tag as Recipe; // the Copy button: the current tab
 
         sh = sh + r1.Name + Consts.cErqu;
 
-        foreach (Ingredient2 ingr in r1.ingredients)
+        foreach (Ingredient ingr in r1.Ingredients)
         {
             sh = sh + ingr.WeightStr + Consts.cErqV + ingr.Name + Consts.nl;
         }

@@ -371,8 +371,8 @@ namespace IceCreamCalculator
 		{
 			eej.Focus();
 			int rowIndex = ecp.SelectedCells[0].RowIndex;
-			eaz.ingredients[rowIndex].AmountMin.Val = 0.0;
-			eaz.ingredients[rowIndex].AmountMax.Val = 1.0;
+			etn.Ingredients[rowIndex].MinVal = 0.0;
+			etn.Ingredients[rowIndex].MaxVal = 1.0;
 			ehg.SelectedMin = 0;
 			ehg.SelectedMax = 1000;
 			this.A(rowIndex);
@@ -395,10 +395,10 @@ namespace IceCreamCalculator
 
 		private void SummaryTextBox_TextChanged(object sender, EventArgs e)
 		{
-			eaz.Rtf = eht.Rtf;
-			if (!ebr)
+			etn.Rtf = eht.Rtf;
+			if (!inSetting)
 			{
-				eaz.NeedSave = true;
+				etn.NeedSave = true;
 			}
 		}
 

@@ -279,6 +279,7 @@ namespace IceCreamCalculator
 					User6 = Resources.sUser6Default;
 			}
 
+			VolumeUnits.Clear(); // a static list: a second window would add the units again
 			VolumeUnits.Add(new KeyValuePair<string, double>(Resources.sGrams, 1));		
 			VolumeUnits.Add(new KeyValuePair<string, double>(Resources.sKilograms, 1000));		
 			VolumeUnits.Add(new KeyValuePair<string, double>(Resources.sQuart, 4.22675284));

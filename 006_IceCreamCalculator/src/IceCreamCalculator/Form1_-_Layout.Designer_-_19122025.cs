@@ -1422,7 +1422,7 @@ public partial class ICCForm : Form
 		efp.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 		edc.SetToolTip(efp, baa.bgt.te());
 		efp.UseVisualStyleBackColor = true;
-		// efp.Click += new System.EventHandler(BT);
+		efp.Click += new System.EventHandler(toolStripButtonOr_Click);
 		ecn.BackColor = System.Drawing.SystemColors.Window;
 		ecn.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 		ecn.DecimalPlaces = 2;

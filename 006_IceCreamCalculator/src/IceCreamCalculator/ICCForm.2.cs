@@ -520,6 +520,9 @@ namespace IceCreamCalculator
 			toolsMenuItem.DropDownItems.Add(Constants.GPTCreateTitle, null, (s, a) => { if (GPTCreateRecipe.Apply() is Recipe r) OpenRecipe(r); });
 			toolsMenuItem.DropDownItems.Add(Constants.GPTOnlineTitle, null, (s, a) => { if (GPTOnlineRecipe.Apply() is Recipe r) OpenRecipe(r); });
 			toolsMenuItem.DropDownItems.Add(Constants.GPTPromptsTitle, null, (s, a) => ManageGPTPromptsForm.Apply());
+			// mix temperature: the selected rows (mix 1) poured into the others (mix 2)
+			toolsMenuItem.DropDownItems.Add("Mix temperature", null, (s, a) => { var sel = eve.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).ToList(); MixTemperatureForm.Apply(etn.Ingredients.Where((g, i) => sel.Contains(i)).ToList(), etn.Ingredients.Where((g, i) => !sel.Contains(i)).ToList()); });
+			toolsMenuItem.DropDownItems.Add(LTF.EvaporateIngredient, null, toolStripButtonEvap_Click);
 			menu.Items.Add(toolsMenuItem);
 
 			menu.Items.Add(new ToolStripSeparator());

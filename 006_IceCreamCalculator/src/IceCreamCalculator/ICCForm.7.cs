@@ -131,7 +131,7 @@ public partial class ICCForm : Form
     double LastWaterPoint16 { get => ebs; set => ebs = value; }
     double LastWaterPoint13 { get => ebt; set => ebt = value; }
     double CP, HP;
-    const string DB2 = "DB2.ice";
+    const string DB2 = "/DB2.ice";
     bool isSorting { get => eug; set => eug = value; }
     List<string> eba = new List<string>(), usedCategories = new List<string>();
     List<int> ebb = new List<int>();
@@ -251,8 +251,7 @@ public partial class ICCForm : Form
     // the layout the grid has now, kept under its name
     void SaveCurrentGrid()
     {
-        var t = FindGridLayout(GridName);
-        if (t == null) return;
+        var t = FindGridLayout(GridName) ?? new TableLayout { Name = GridName, TableName = ICEAPI.obj13 };
         t.Items.Clear();
         foreach (DataGridViewColumn c in ecp.Columns) t.Items.Add(new TableItem(c.Name, c.Width, c.DisplayIndex, c.Visible));
         t.Save();

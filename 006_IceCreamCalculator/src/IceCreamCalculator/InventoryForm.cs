@@ -572,6 +572,7 @@ namespace IceCreamCalculator
                 object sender,
                 EventArgs e)
         {
+            Location = new Point(Math.Max(Left, 0), Math.Max(Top, 0)); // Mono's CenterParent may leave it off the screen
             tbxName.SelectAll();
             tbxName.Focus();
         }
@@ -794,7 +795,7 @@ namespace IceCreamCalculator
             inventory.Size = new Size(1280, 465);
             inventory.TabIndex = 220;
             inventory.CellMouseDoubleClick += Inventory_CellMouseDoubleClick;
-            inventory.CellValidated += inventory_CellValidated;
+            inventory.CellEndEdit += inventory_CellValidated; // Mono raises CellValidated before the edit is in the cell
             inventory.CellValidating += inventory_ValidatingCell;
             // 
             // panelButtons

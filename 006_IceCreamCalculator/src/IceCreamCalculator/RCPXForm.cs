@@ -266,7 +266,7 @@ namespace IceCreamCalculator
             }
             foreach (var x in OpenRecipes)
             {
-                ICCForm.MainForm.OpenRecipe(x);
+                ICCForm.MainForm.OpenRecipe(x.ToRecipe()); // a tab each (the Recipe2 overload replaces the current tab when IDs are -1)
             }
         }
 
@@ -574,7 +574,7 @@ namespace IceCreamCalculator
             }
             foreach (var x in OpenRecipes)
             {
-                ICCForm.MainForm.OpenRecipe(x);
+                ICCForm.MainForm.OpenRecipe(x.ToRecipe()); // a tab each (the Recipe2 overload replaces the current tab when IDs are -1)
             }
         }
     }

@@ -1297,7 +1297,7 @@ public class RecipeDBForm : Form
         {
             Recipe rec = recipes[i];
 
-            foreach (var pair in ingCommon)
+            foreach (var pair in ingCommon.ToList())
             {
                 double minWeight = double.MaxValue;
                 foreach (Ingredient ing in rec.Ingredients)

@@ -32,7 +32,8 @@ namespace a
             ged[i].gdz /= total;
         }
 
-        // random search on the shares, one variable at a time, with steps narrowing to the end;
+        // random search on the shares, one variable at a time, with steps narrowing to the end, keeping only a step that
+        // scores better (what no target weighs stays as it started);
         // the score function last sees the best values, back on the scale of the start values (grams)
         public void A(bfi score, int iterations, bool mapped)
         {
@@ -46,7 +47,7 @@ namespace a
                 double step = (v.geb - v.gea) * 0.2 * (1.0 - (double)k / iterations);
                 v.gdz = Math.Min(v.geb, Math.Max(v.gea, old + (2 * rnd.NextDouble() - 1) * step));
                 double s = score(ged, mapped);
-                if (s <= best)
+                if (s < best)
                     best = s;
                 else
                     v.gdz = old;
