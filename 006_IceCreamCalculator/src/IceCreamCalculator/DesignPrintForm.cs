@@ -31,7 +31,7 @@ namespace IceCreamCalculator
             var row = new FlowLayoutPanel { AutoSize = true, WrapContents = false };
             for (int i = 0; i < 3; i++)
             {
-                numbers[i] = new NumericUpDown { Maximum = 100000, DecimalPlaces = 1, Value = percent[i], Width = 90 };
+                numbers[i] = new NumericUpDown { Maximum = 100000, DecimalPlaces = 1, Value = percent[i], Width = 70 };
                 row.Controls.Add(numbers[i]);
                 row.Controls.Add(new Label { Text = Translator.Percent(), AutoSize = true, Padding = new Padding(0, 5, 8, 0) });
             }

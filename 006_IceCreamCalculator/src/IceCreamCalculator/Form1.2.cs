@@ -96,6 +96,12 @@ namespace IceCreamCalculator
                 }
 
                 EnableScripts = ini.ReadBool(baa.bgt.Ox(), baa.bgt.PL(), false);
+                ShowBtnOverrun = ini.ReadBool(baa.bgt.Ox(), "ShowBtnOverrun", true);
+                ShowBtnPlanning = ini.ReadBool(baa.bgt.Ox(), "ShowBtnPlanning", true);
+                ShowBtnProduce = ini.ReadBool(baa.bgt.Ox(), "ShowBtnProduce", true);
+                ShowBtnMilkCream = ini.ReadBool(baa.bgt.Ox(), "ShowBtnMilkCream", true);
+                ShowBtnRating = ini.ReadBool(baa.bgt.Ox(), "ShowBtnRating", true);
+                InitButtons();
 
                 VolumeIdx = ini.ReadInt(baa.bgt.Ox(), baa.bgt.Pl(), 0);
 

@@ -435,7 +435,6 @@ namespace IceCreamCalculator
         private void weightPercentBox_LostFocus(object sender, EventArgs e)
         {
             double sa = sweetAmount();
-            if (sa <= 0) return; // an empty recipe (Mono validates every box when the window closes)
             double sampleWeight;
             ICEAPI.GetWeight(ecq.Text, out sampleWeight);
             ecq.Text = sampleWeight.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);

@@ -650,11 +650,11 @@ namespace IceCreamCalculator
 
             if (DataSameAsExe)
             {
-                File.WriteAllText(Path.Combine(Application.StartupPath, "datasame.txt"), string.Empty);
+                File.WriteAllText(Path.Combine(Application.StartupPath, "DataFolderIsExeFolder.txt"), string.Empty);
             }
             else
             {
-                File.Delete(Path.Combine(Application.StartupPath, "datasame.txt"));
+                File.Delete(Path.Combine(Application.StartupPath, "DataFolderIsExeFolder.txt"));
             }
 
             using (IniFile ini = new IniFile(ICEAPI.FormulasFileName()))
@@ -716,6 +716,11 @@ namespace IceCreamCalculator
                 ini.Write("Settings", "Show Nutrients Table", ShowNutrients);
 
                 ini.Write("Settings", "Enable scripts", EnableScripts);
+                ini.Write("Settings", "ShowBtnOverrun", ShowBtnOverrun);
+                ini.Write("Settings", "ShowBtnPlanning", ShowBtnPlanning);
+                ini.Write("Settings", "ShowBtnProduce", ShowBtnProduce);
+                ini.Write("Settings", "ShowBtnMilkCream", ShowBtnMilkCream);
+                ini.Write("Settings", "ShowBtnRating", ShowBtnRating);
 
                 ini.Write("Settings", "Volume Idx", VolumeIdx);
 

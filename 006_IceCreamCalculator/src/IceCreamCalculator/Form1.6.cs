@@ -547,11 +547,12 @@ public partial class ICCForm : Form
 
         LastPrinterName = this.printDialog.PrinterSettings.PrinterName;
 
-        pd.PrintPage += (o, args) => args.Graphics.DrawString(sh, this.Font, Brushes.Black, args.MarginBounds);
+        var ret = new WebBrowserForm.PrintingBL { Copies = sh, P = pd }; // with no printer the pages go to a file
+        pd.PrintPage += ret.CreateDocument_PrintPage;
 
         try
         {
-            pd.Print();
+            ret.Print();
         }
         catch (Exception ex)
         {

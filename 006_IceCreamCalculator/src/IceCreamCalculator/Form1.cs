@@ -19,6 +19,9 @@ namespace IceCreamCalculator
 			if (wParam) { c?.ResumeLayout(); c?.Invalidate(true); } else c?.SuspendLayout();
 			return 0;
 		}
+
+		// Mono's WM_CLOSE validates every box of the window (firing their Validated handlers); Windows only the one being left
+		public override bool ValidateChildren() => Validate();
 	
 		DataGridViewCellStyle DataGridViewCellStyle1;
 		DataGridViewCellStyle DataGridViewCellStyle3;

@@ -691,6 +691,7 @@ namespace IceCreamCalculator
 			InitButtons();
 
 			LocateJddButtons();
+			ForceCalc();
 		}
 
 		private void HSplitter3FirstMost()

@@ -37,6 +37,12 @@ namespace IceCreamCalculator
       CheckRow("TranslateIngredients", "Translate ingredients", ICCForm.TranslateIngredients, v => ICCForm.TranslateIngredients = v);
       CheckRow("ShowLockedWarning", "Warn when a recipe is locked", ICCForm.ShowLockedWarning, v => ICCForm.ShowLockedWarning = v);
       CheckRow("EnableScripts", "Run the data script (" + Path.GetFileName(ICEAPI.LUADataScript()) + ")", ICCForm.EnableScripts, v => ICCForm.EnableScripts = v);
+      // the main window's optional buttons (ICCForm InitButtons)
+      CheckRow("ShowBtnOverrun", "Show button: " + baa.bgt.NL(), ICCForm.ShowBtnOverrun, v => ICCForm.ShowBtnOverrun = v);
+      CheckRow("ShowBtnPlanning", "Show button: " + baa.bgt.rz(), ICCForm.ShowBtnPlanning, v => ICCForm.ShowBtnPlanning = v);
+      CheckRow("ShowBtnProduce", "Show button: " + baa.bgt.se(), ICCForm.ShowBtnProduce, v => ICCForm.ShowBtnProduce = v);
+      CheckRow("ShowBtnMilkCream", "Show button: " + baa.bgt.sg(), ICCForm.ShowBtnMilkCream, v => ICCForm.ShowBtnMilkCream = v);
+      CheckRow("ShowBtnRating", "Show button: " + baa.bgt.So(), ICCForm.ShowBtnRating, v => ICCForm.ShowBtnRating = v);
 
       Page("Units");
       ComboRow("Celsius", "Temperature", new List<string> { "°C", "°F" }, ICCForm.Celsius ? 0 : 1, i => ICCForm.Celsius = i == 0);

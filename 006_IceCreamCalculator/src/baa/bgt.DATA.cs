@@ -29,7 +29,7 @@ namespace baa
     public static string aqc() => "DELETE FROM DataItems WHERE PanelLayoutID=@ID";
     public static string aqD() => "INSERT INTO PanelLayouts(Name, Avail) VALUES(@Name, @Avail)";
     public static string aqd() => "DELETE FROM PanelLayouts WHERE ID=@ID";
-    public static string aQk() => "AddInsVol";
+    public static string aQk() => "Add-ins volume";
     public static string aR() => "1";
     public static string aRM() => "@DelID";
     public static string aRs() => " kg/l";
