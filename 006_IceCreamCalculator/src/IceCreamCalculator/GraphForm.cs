@@ -23,6 +23,8 @@ namespace IceCreamCalculator
         private List<GConnector> connectors = new List<GConnector>();
         private int conIdx = -1;
         private int elementNr = -1;
+        // an ingredient line of an input: its weight, then its name (LTF.Weight is the column caption)
+        private const string WeightFormat = "{0:0.##} g";
 
         public GraphForm(Recipe r)
         {
@@ -452,7 +454,7 @@ namespace IceCreamCalculator
                 foreach (var i in recipe.Ingredients)
                 {
                     string name = i.Name;
-                    string s = string.Format(LTF.Weight, i.Weight);
+                    string s = string.Format(WeightFormat, i.Weight);
                     s = s + LTF.WeightIngrSeparator + name;
                     menu.Items.Add(new ToolStripMenuItem(name, null, Add));
 
@@ -480,7 +482,7 @@ namespace IceCreamCalculator
                 foreach (var i in recipe.AddIns)
                 {
                     string name = i.Name;
-                    string s = string.Format(LTF.Weight, i.Weight);
+                    string s = string.Format(WeightFormat, i.Weight);
                     s = s + LTF.WeightIngrSeparator + name;
                     menu.Items.Add(new ToolStripMenuItem(name, null, Add));
 
@@ -513,11 +515,11 @@ namespace IceCreamCalculator
                     }
                     if (c.Text == "")
                     {
-                        c.Text = string.Format(LTF.Weight, i.Weight);
+                        c.Text = string.Format(WeightFormat, i.Weight);
                     }
                     else
                     {
-                        c.Text += LTF.LineSeparator + string.Format(LTF.Weight, i.Weight);
+                        c.Text += LTF.LineSeparator + string.Format(WeightFormat, i.Weight);
                     }
 
                     c.Text += LTF.WeightIngrSeparator + i.Name;
@@ -538,11 +540,11 @@ namespace IceCreamCalculator
                     }
                     if (c.Text == "")
                     {
-                        c.Text = string.Format(LTF.Weight, i.Weight);
+                        c.Text = string.Format(WeightFormat, i.Weight);
                     }
                     else
                     {
-                        c.Text += LTF.LineSeparator + string.Format(LTF.Weight, i.Weight);
+                        c.Text += LTF.LineSeparator + string.Format(WeightFormat, i.Weight);
                     }
 
                     c.Text += LTF.WeightIngrSeparator + i.Name;

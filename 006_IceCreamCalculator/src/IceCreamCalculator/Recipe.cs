@@ -1508,6 +1508,8 @@ namespace IceCreamCalculator
       {
         return c.Name.CompareTo(x.Name);
       });
+      if (ICCForm.EnableScripts & runscript)
+        r = new RunScripts(r).EvalLUA(ICCForm.LUAScript);
       return r;
     }
     public double ServingWeight(double ml)
