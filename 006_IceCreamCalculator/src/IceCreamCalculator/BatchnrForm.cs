@@ -225,6 +225,7 @@ namespace IceCreamCalculator
 			}
 			SendMessage(batchGrid.Handle, 11, wParam: true, 0);
 			batchGrid.Refresh();
+			BatchGrid_SelectionChanged(null, null); // Mono raises no SelectionChanged for the rows refilled
 		}
 
 		private void DeleteButton_Click(object sender, EventArgs e)

@@ -105,11 +105,12 @@ namespace IceCreamCalculator
         void MergeDuplicates_Click(object sender, EventArgs e)
         {
             eej.Focus();
-            if (MessageBox.Show(LTF.MergeDuplicateIngredientsQ, eaz.Name, MessageBoxButtons.YesNo,
+            if (MessageBox.Show(LTF.MergeDuplicateIngredientsQ, etn.Name, MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
-                eaz.A();
-                eaz.AddUndo();
+                etn.Combine();
+                etn.NeedSave = true;
+                etn.AddUndo();
                 H();
             }
         }

@@ -314,13 +314,13 @@ namespace IceCreamCalculator
 
 		private void OverrunTrackBar_Scroll(object sender, EventArgs e)
 		{
-			if (eaz != null && eaz.UseOverrun)
+			if (etn != null && etn.UseOverrun)
 			{
-				double overrun = eaz.Overrun;
-				eaz.Overrun = ehh.Value;
-				if (overrun != eaz.Overrun)
+				double overrun = etn.Overrun;
+				etn.Overrun = ehh.Value;
+				if (overrun != etn.Overrun)
 				{
-					eaz.NeedSave = true;
+					etn.NeedSave = true;
 				}
 			}
 			else

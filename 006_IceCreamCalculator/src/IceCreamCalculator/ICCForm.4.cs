@@ -770,17 +770,34 @@ public partial class ICCForm : Form
 
     private void IngredientGrid_Sorted(object sender, EventArgs e)
     {
+        // Mono sorts the rows by their text and raises no SortCompare: order them through it, then show that order
+        var rows = eve.Rows.Cast<DataGridViewRow>().ToList();
+        var mono = !eug && eve.SortedColumn is not null;
+        if (mono)
+        {
+            var c = eve.SortedColumn;
+            var order = eve.SortOrder;
+            rows.Sort((x, y) =>
+            {
+                var a = new DataGridViewSortCompareEventArgs(c, x.Cells[c.Index].Value, y.Cells[c.Index].Value, x.Index, y.Index);
+                IngredientGrid_SortCompare(eve, a);
+                var r = a.Handled ? a.SortResult : string.Compare(x.Cells[c.Index].Value?.ToString(), y.Cells[c.Index].Value?.ToString());
+                return order == SortOrder.Descending ? -r : r;
+            });
+        }
+
         etn.Ingredients.Clear();
 
-        for (var i = 0; i < eve.Rows.Count - 2; i++)
+        for (var i = 0; i < rows.Count - 2; i++)
         {
-            var ingredient = eve.Rows[i].Tag as Ingredient;
+            var ingredient = rows[i].Tag as Ingredient;
 
             if (ingredient is not null)
                 etn.Ingredients.Add(ingredient);
         }
 
         eug = false;
+        if (mono) ForceCalc();
     }
 
     private void CommitCellEdit(object sender, EventArgs e)

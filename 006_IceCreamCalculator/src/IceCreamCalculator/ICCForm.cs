@@ -675,8 +675,8 @@ namespace IceCreamCalculator
             int rowrescale = dataGridView1.Rows.Add();
             dataGridView1.Rows[rowadd].DefaultCellStyle = menuStyle;
             dataGridView1.Rows[rowrescale].DefaultCellStyle = menuStyle;
-            dataGridView1.Rows[rowadd].Tag = LTF.AddRescaleIngredient;
-            dataGridView1.Rows[rowrescale].Tag = LTF.Rescale;
+            dataGridView1.Rows[rowadd].Tag = ICEAPI.obj8; // the tags IngredientGrid_SortCompare keeps at the bottom, in this order
+            dataGridView1.Rows[rowrescale].Tag = ICEAPI.obj12;
             dataGridView1.Rows[rowadd].Cells[IndexName].Value = LTF.Add;
             dataGridView1.Rows[rowrescale].Cells[IndexName].Value = LTF.RescaleRecipe;
             dataGridView1.Rows[rowadd].Cells[IndexFinal].ReadOnly = true;

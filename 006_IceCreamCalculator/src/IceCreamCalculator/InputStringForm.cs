@@ -23,7 +23,7 @@ namespace IceCreamCalculator
       StartPosition = FormStartPosition.CenterParent;
       ClientSize = new Size(324, 96);
       textBox.Text = value;
-      Button ok = new Button { Text = LTF.OK, DialogResult = DialogResult.OK, Location = new Point(156, 62) };
+      Button ok = new Button { Text = LTF.OK, Location = new Point(156, 62) };
       Button cancel = new Button { Text = Translator._("Cancel"), DialogResult = DialogResult.Cancel, Location = new Point(237, 62) };
       ok.Click += OkClick;
       Controls.AddRange(new Control[] { new Label { Text = caption, Location = new Point(12, 10), AutoSize = true }, textBox, ok, cancel });
@@ -38,8 +38,9 @@ namespace IceCreamCalculator
       if (number && !(ICEAPI.GetWeight(textBox.Text, out double v) && ICEAPI.IsWithin(v, min, max)))
       {
         MessageBox.Show(LTF.InvalidValue + ": " + textBox.Text, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-        DialogResult = DialogResult.None;
+        return;
       }
+      DialogResult = DialogResult.OK; // set only when valid: under Mono a dialog whose OK result is reset to None still closes
     }
 
     static bool Ask(string caption, ref string value, bool number, double min, double max)
