@@ -601,7 +601,7 @@ namespace IceCreamCalculator
 			dataGridView.ShowEditingIcon = false;
 			dataGridView.Size = new System.Drawing.Size(446, 317);
 			dataGridView.TabIndex = 297;
-			dataGridView.CellValidated += new DataGridViewCellEventHandler(dataGridView_CellValidated);
+			dataGridView.CellEndEdit += new DataGridViewCellEventHandler(dataGridView_CellValidated); // Mono raises CellValidated before the edit is in the cell
 			dataNameColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 			dataNameColumn.HeaderText = baa.bgt.iw();
 			dataNameColumn.Name = baa.bgt.hE();

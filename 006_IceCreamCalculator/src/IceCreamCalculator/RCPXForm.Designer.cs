@@ -85,7 +85,7 @@ namespace IceCreamCalculator
             this.dg.TabIndex = 2;
             this.dg.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dg_CellDoubleClick);
             this.dg.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dg_CellMouseDown);
-            this.dg.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(this.dg_CellValidated);
+            this.dg.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dg_CellValidated); // Mono raises CellValidated before the edit is in the cell
             this.dg.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this.dg_CellValidating);
             // 
             // Col0

@@ -492,7 +492,7 @@ namespace IceCreamCalculator
             dgvStabilizers.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToDisplayedHeaders;
             dgvStabilizers.SelectionMode = DataGridViewSelectionMode.CellSelect;
             dgvStabilizers.ShowEditingIcon = false;
-            dgvStabilizers.CellValidated += new DataGridViewCellEventHandler(dgvStabilizers_CellValidated);
+            dgvStabilizers.CellEndEdit += new DataGridViewCellEventHandler(dgvStabilizers_CellValidated); // Mono raises CellValidated before the edit is in the cell
             dgvStabilizers.CellValidating += new DataGridViewCellValidatingEventHandler(dgvStabilizers_CellValidating);
             // 
             // colName
