@@ -15,7 +15,7 @@ using Sheet = DocumentFormat.OpenXml.Spreadsheet.Sheet;
 
 // The production jobs (issue 13) through the program's own forms, each on a fresh database: a production's weights for the
 // machine's batch volume exported to Excel, planned productions closed with batch numbers and found again by them, an RCPX list
-// of two recipes in moulds, a machine added and the current one deleted, and a bowl capacity that is no number.
+// of two recipes in moulds, the recipes that use an ingredient, a machine added and the current one deleted, and a bowl capacity that is no number.
 // A dialog the code opens modally is answered by When<T>, as a user would.
 public class ProductionTests
 {
@@ -249,6 +249,37 @@ public class ProductionTests
     Assert.Equal(new[] { "Chocolate mix", "Coating" }, kept.recipes.Select(r => r.Name));
     Assert.Equal(new[] { 80.0, 20.0 }, kept.weights);
     Assert.Equal(new[] { 1.0, 0.5 }, kept.scale);
+  }
+
+  // the recipes that use an ingredient (the ingredient editor's Used in), listed, and the ingredient replaced in them all
+  [Fact]
+  public void TheRecipesUsingAnIngredientAreListedAndItIsReplacedInThem()
+  {
+    Db();
+    Saved("Fior di latte", (milk, 700), (sugar, 150));
+    Saved("Sorbet", (sugar, 300));
+    List<string> listed = null;
+    string message = null;
+    When<EditIngredientForm>(e =>
+    {
+      When<ListRCPXForm>(l =>
+      {
+        listed = F<ListBox>(l, "recipeListBox").Items.Cast<Recipe>().Select(r => r.Name).ToList();
+        When<IngredientDatabaseForm>(d => { var b = Find<ListBox>(d).Single(); b.SelectedItem = b.Items.Cast<object>().First(o => o.ToString() == "Cream" || (o as Ingredient)?.Name == "Cream"); Ok(d).PerformClick(); });
+        When<Form>(yes => { When<Form>(msg => { message = F<string>(msg, "msgbox_text"); msg.Close(); }); yes.DialogResult = DialogResult.Yes; });
+        Click(l, "replaceButton");
+        l.Close();
+      });
+      e.GetType().GetMethod("UsedIn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(e, new object[] { null, null });
+      e.Close();
+    });
+    EditIngredientForm.Apply(milk);
+    Check();
+    Assert.Equal(new[] { "Fior di latte" }, listed);
+    Assert.StartsWith("1", message);
+    A.y.Load();
+    var kept = A.y.erh.Values.Single(r => r.Name == "Fior di latte");
+    Assert.Equal(new[] { ("Cream", 700.0), ("Sucrose", 150.0) }, kept.Ingredients.Select(i => (i.Name, i.Weight)));
   }
 
   [Fact]
