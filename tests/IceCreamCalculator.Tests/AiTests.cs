@@ -3,6 +3,7 @@ using System.Threading;
 using IceCreamCalculator;
 using OpenAIServer;
 using Xunit;
+using static Dialogs;
 
 // The AI jobs (issue 16) through the program's forms, against the OpenAI stand-in (stubs/OpenAIServer) that the
 // settings' [OpenAI] ChatURL points at: an ingredient named in the AI form filled into the ingredient editor and saved;
@@ -42,8 +43,6 @@ public class AiTests : IDisposable
     }
   }
 
-  static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-  static void Click(Form f, string button) => F<Button>(f, button).PerformClick();
 
   // awaits in the forms continue on the thread of the form (Mono's own context posts to the process's first UI thread)
   class Here : SynchronizationContext

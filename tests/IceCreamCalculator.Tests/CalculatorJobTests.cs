@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using IceCreamCalculator;
 using Xunit;
+using static Dialogs;
 
 // The calculator jobs (issue 12) through the program's own forms, on a data folder started from the shipped ingredient list.
 public class CalculatorJobTests
@@ -43,23 +44,8 @@ public class CalculatorJobTests
         return r;
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
     static object Call(object o, string name, params object[] a) => o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, a);
     static double D(string s) => double.Parse(s.TrimEnd('%'), CultureInfo.InvariantCulture);
-
-    // acts on the dialog T (or a message box) once the window shows it modally
-    static void WhenShown<T>(Action<T> act) where T : Form
-    {
-        var timer = new Timer { Interval = 50 };
-        timer.Tick += (s, e) =>
-        {
-            var f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
-            if (f == null) return;
-            timer.Stop();
-            act(f);
-        };
-        timer.Start();
-    }
 
     static void Validate(TextBox box, string text, string handler, Form f, bool refused)
     {

@@ -1,11 +1,12 @@
 using System.Reflection;
 using IceCreamCalculator;
 using Xunit;
+using static Dialogs;
 
 // The ingredient and grid jobs (issue 9) through the program's own forms and the main window's handlers: an ingredient
 // created with nutrients, cost and an allergen and found again in the list; added to a recipe and replaced; its weight
 // changed by hand and through the grid; the recipe rescaled to a total and to moulds; a weight typed as text refused.
-// A dialog the code opens modally is answered by When<T>, as a user would.
+// A dialog the code opens modally is answered by WhenShown<T>, as a user would.
 public class IngredientJobTests
 {
   static ICCForm main;
@@ -41,27 +42,11 @@ public class IngredientJobTests
     return i;
   }
 
-  static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
   static object Call(object o, string name, params object[] a) =>
     o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).First(m => m.Name == name && m.GetParameters().Length == a.Length).Invoke(o, a);
-  static void Click(Form f, string button) => F<Button>(f, button).PerformClick();
   static Recipe Current => main.CurrentRecipe;
   static DataGridView Grid => F<DataGridView>(main, "ecp");
   static string Total => (string)Grid.Rows[Grid.Rows.Count - 2].Cells["Weight"].Value;
-
-  // answers the next dialog of type T once it is shown
-  static void When<T>(Action<T> answer) where T : Form
-  {
-    var t = new Timer { Interval = 50 };
-    t.Tick += (s, e) =>
-    {
-      var f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
-      if (f == null) return;
-      t.Stop();
-      answer(f);
-    };
-    t.Start();
-  }
 
   // a value typed into a grid cell and the cell left, as the user does
   static bool Type(DataGridView g, int row, int col, string text)
@@ -72,23 +57,23 @@ public class IngredientJobTests
     return g.EndEdit();
   }
 
-  static void Pick(string filter) => When<IngredientDatabaseForm>(f => { F<TextBox>(f, "filter").Text = filter; f.AcceptButton.PerformClick(); });
+  static void Pick(string filter) => WhenShown<IngredientDatabaseForm>(f => { F<TextBox>(f, "filter").Text = filter; f.AcceptButton.PerformClick(); });
 
   [Fact]
   public void IngredientCreatedWithNutrientsCostAndAllergenIsSavedAndListed()
   {
     Window();
-    When<IngredientDatabaseForm>(f =>
+    WhenShown<IngredientDatabaseForm>(f =>
     {
       F<TextBox>(f, "filter").Text = "Hazelnut paste";
-      When<EditIngredientForm>(e =>
+      WhenShown<EditIngredientForm>(e =>
       {
         var g = F<DataGridView>(e, "nutrientsGrid");
         Type(g, 1, 1, "98");
         Type(g, 6, 1, "55");
-        When<CostForm>(c => { F<TextBox>(c, "price").Text = "9.25"; F<TextBox>(c, "weight").Text = "0.5"; c.AcceptButton.PerformClick(); });
+        WhenShown<CostForm>(c => { F<TextBox>(c, "price").Text = "9.25"; F<TextBox>(c, "weight").Text = "0.5"; c.AcceptButton.PerformClick(); });
         Click(e, "costButton");
-        When<IngredientInfoForm>(i =>
+        WhenShown<IngredientInfoForm>(i =>
         {
           var a = F<DataGridView>(i, "allergyGrid");
           a.Rows.Add("Nuts", true, false, false);
@@ -132,7 +117,7 @@ public class IngredientJobTests
     Assert.True(Type(Grid, 0, 1, "650"));
     Assert.Equal(650, Current.Ingredients[0].Weight);
     Assert.Equal("900.00", Total);
-    When<ModifyIngredientWeightForm>(f => { F<TextBox>(f, "m_Weight").Text = "150"; Click(f, "m_AdjustOthers"); });
+    WhenShown<ModifyIngredientWeightForm>(f => { F<TextBox>(f, "m_Weight").Text = "150"; Click(f, "m_AdjustOthers"); });
     Call(main, "IngredientGrid_CellMouseDoubleClick", Grid, new DataGridViewCellMouseEventArgs(1, 1, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0)));
     Assert.Equal(new[] { 750.0, 150.0 }, Current.Ingredients.Select(i => Math.Round(i.Weight, 6)));
     Assert.Equal("900.00", Total);
@@ -142,11 +127,11 @@ public class IngredientJobTests
   public void RecipeRescaledToANewTotalAndToMoulds()
   {
     Window((null, 600), (cream, 250));
-    When<RescaleForm>(f => { F<TextBox>(f, "textWeight").Text = "1700"; Call(f, "AllChecked", f, EventArgs.Empty); Click(f, "okButton"); });
+    WhenShown<RescaleForm>(f => { F<TextBox>(f, "textWeight").Text = "1700"; Call(f, "AllChecked", f, EventArgs.Empty); Click(f, "okButton"); });
     Call(main, "Grid_CellClick", Grid, new DataGridViewCellEventArgs(1, Grid.Rows.Count - 1));
     Assert.Equal(new[] { 1200.0, 500.0 }, Current.Ingredients.Select(i => Math.Round(i.Weight, 6)));
     Assert.Equal("1700.00", Total);
-    When<MouldScaleForm>(f =>
+    WhenShown<MouldScaleForm>(f =>
     {
       F<TextBox>(f, "_TextBoxMoulds").Text = "10"; Call(f, "_TextBoxMoulds_Validated", f, EventArgs.Empty);
       F<TextBox>(f, "_TextBoxCavitites").Text = "12"; Call(f, "_TextBoxCavitites_Validated", f, EventArgs.Empty);
@@ -176,7 +161,7 @@ public class IngredientJobTests
   {
     Window((null, 600), (cream, 250));
     Grid.CurrentCell = Grid.Rows[0].Cells[0];
-    When<ConvertForm>(f =>
+    WhenShown<ConvertForm>(f =>
     {
       F<TabControl>(f, "tabs").SelectedIndex = 0;
       F<ComboBox>(f, "cbUnits").SelectedIndex = (int)VolumeConverter.VUnit.CUP;

@@ -6,6 +6,7 @@ using Row = DocumentFormat.OpenXml.Spreadsheet.Row;
 using Cell = DocumentFormat.OpenXml.Spreadsheet.Cell;
 using IceCreamCalculator;
 using Xunit;
+using static Dialogs;
 
 // The inventory jobs (issue 14) from the inventory window the main window's Inventory button opens (InventoryForm.Apply(false)),
 // on a fresh database: a product of an ingredient with two purchases found by name, a stocktaking count saved, a scanned code
@@ -26,7 +27,6 @@ public class InventoryTests
     cream = A.y.erc.Values.Single();
   }
 
-  static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
   static object Call(object o, string name) => o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(o, null);
   static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
   static void Press(Form f, string text) => All(f).OfType<Button>().First(b => b.Text == text).PerformClick();
@@ -45,23 +45,6 @@ public class InventoryTests
     return p;
   }
 
-  static Exception failed;
-
-  // answers the next dialog of type T shown (a message box: T = Form, its text in msgbox_text); a failed answer closes the dialogs
-  static void When<T>(Action<T> answer) where T : Form
-  {
-    var open = Application.OpenForms.Cast<Form>().ToList();
-    var t = new Timer { Interval = 50 };
-    t.Tick += (s, e) =>
-    {
-      T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && !open.Contains(x) && (typeof(T) != typeof(Form) || x.GetType().Name == "MessageBoxForm"));
-      if (f == null) return;
-      t.Stop();
-      try { answer(f); }
-      catch (Exception ex) { failed = failed ?? ex; foreach (Form o in Application.OpenForms.Cast<Form>().Reverse().ToList()) o.Close(); }
-    };
-    t.Start();
-  }
 
   // the inventory window as the main window opens it
   static void Inventory(Action<InventoryForm> answer)
@@ -69,13 +52,6 @@ public class InventoryTests
     When(answer);
     InventoryForm.Apply(false);
     Check();
-  }
-
-  static void Check()
-  {
-    Exception e = failed;
-    failed = null;
-    if (e != null) throw new Exception("in a dialog: " + e.Message, e);
   }
 
   static void Purchase(Form src, string qty, string price)

@@ -5,11 +5,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using IceCreamCalculator;
 using Xunit;
+using static Dialogs;
 
 // Issue 7: the main window starts on a new data folder with the standard recipe in its grid; a weight typed into the grid recomputes the total and the data panels.
 public class MainWindowTests
 {
-    static T F<T>(ICCForm f, string name) => (T)typeof(ICCForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
 
     static void Pump()
     {

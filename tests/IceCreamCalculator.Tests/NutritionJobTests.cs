@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using IceCreamCalculator;
 using Xunit;
+using static Dialogs;
 
 // The nutrition jobs (issue 10) through the program's own forms: nutrients table, daily values, nutrient balance, label.
 public class NutritionJobTests
@@ -29,7 +30,6 @@ public class NutritionJobTests
         return r;
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
     static object Call(object o, string name, params object[] a) => o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, a);
 
     [Fact]

@@ -10,6 +10,7 @@ using TheArtOfDev.HtmlRenderer.PdfSharp;
 using TheArtOfDev.HtmlRenderer.WinForms;
 using Xunit;
 using S = DocumentFormat.OpenXml.Spreadsheet;
+using static Dialogs;
 
 // The output jobs (issue 15) through the main window's own handlers and forms, on a recipe of three ingredients: the
 // browser window with the data chosen in the print setup, HTML, PDF, CSV, Excel and web exports, printing with no
@@ -21,7 +22,6 @@ public class OutputJobTests
   static Recipe Current => main.CurrentRecipe;
   static DataGridView Grid => F<DataGridView>(main, "ecp");
 
-  static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
   static object Call(object o, string name, params object[] a) =>
     o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).First(m => m.Name == name && m.GetParameters().Length == a.Length).Invoke(o, a);
   static string Temp(string name) => Path.Combine(ICEAPI.DataFolder, name);

@@ -12,6 +12,7 @@ using Xunit;
 using Cell = DocumentFormat.OpenXml.Spreadsheet.Cell;
 using Row = DocumentFormat.OpenXml.Spreadsheet.Row;
 using Sheet = DocumentFormat.OpenXml.Spreadsheet.Sheet;
+using static Dialogs;
 
 // The production jobs (issue 13) through the program's own forms, each on a fresh database: a production's weights for the
 // machine's batch volume exported to Excel, planned productions closed with batch numbers and found again by them, an RCPX list
@@ -21,7 +22,6 @@ public class ProductionTests
 {
   static readonly ICCForm main = new ICCForm();
   static Ingredient milk, cream, sugar;
-  static Exception failed;
 
   static void Db()
   {
@@ -54,8 +54,6 @@ public class ProductionTests
     return r;
   }
 
-  static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-  static void Click(Form f, string button) => F<Button>(f, button).PerformClick();
   static Button Ok(Form f) => Find<Button>(f).First(b => b.DialogResult == DialogResult.OK || b == f.AcceptButton);
   static IEnumerable<T> Find<T>(Control c) => c.Controls.Cast<Control>().SelectMany(x => (x is T t ? new[] { t } : new T[0]).Concat(Find<T>(x)));
   static long Scalar(string sql)
@@ -65,29 +63,6 @@ public class ProductionTests
       con.Open();
       return Convert.ToInt64(new SQLiteCommand(sql, con).ExecuteScalar());
     }
-  }
-
-  // answers the next dialog of type T shown (a message box: T = Form, its text in msgbox_text); a failed answer closes the dialogs
-  static void When<T>(Action<T> answer) where T : Form
-  {
-    var open = Application.OpenForms.Cast<Form>().ToList();
-    var t = new Timer { Interval = 50 };
-    t.Tick += (s, e) =>
-    {
-      T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && !open.Contains(x) && (typeof(T) != typeof(Form) || x.GetType().Name == "MessageBoxForm"));
-      if (f == null) return;
-      t.Stop();
-      try { answer(f); }
-      catch (Exception ex) { failed = failed ?? ex; foreach (Form o in Application.OpenForms.Cast<Form>().Reverse().Where(o => o != main).ToList()) o.Close(); }
-    };
-    t.Start();
-  }
-
-  static void Check()
-  {
-    Exception e = failed;
-    failed = null;
-    if (e != null) throw new Exception("in a dialog: " + e.Message, e);
   }
 
   static void Type(string text) => When<InputStringForm>(i => { i.Controls.OfType<TextBox>().First().Text = text; i.AcceptButton.PerformClick(); });

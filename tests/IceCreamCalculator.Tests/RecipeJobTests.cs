@@ -6,10 +6,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using IceCreamCalculator;
 using Xunit;
+using static Dialogs;
 
 // The recipe jobs (issue 8) through the program's own forms: new from a standard base, file save/open, recent,
 // the recipe database list, a second revision, a tag found again, a rating, and an empty name answered as the code does.
-// A dialog the code opens modally is answered by When<T>, as a user would.
+// A dialog the code opens modally is answered by WhenShown<T>, as a user would.
 public class RecipeJobTests
 {
   static readonly ICCForm main = new ICCForm();
@@ -48,26 +49,10 @@ public class RecipeJobTests
     return r;
   }
 
-  static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-  static void Click(Form f, string button) => F<Button>(f, button).PerformClick();
   static DataGridView Grid(RecipeDBForm f) => F<DataGridView>(f, "recipeListView");
   static string[] Names(RecipeDBForm f) => Grid(f).Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
 
-  // answers the next dialog of type T once it is shown
-  static void When<T>(Action<T> answer) where T : Form
-  {
-    var t = new Timer { Interval = 50 };
-    t.Tick += (s, e) =>
-    {
-      var f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
-      if (f == null) return;
-      t.Stop();
-      answer(f);
-    };
-    t.Start();
-  }
-
-  static void Type(string text) => When<InputStringForm>(i => { i.Controls.OfType<TextBox>().First().Text = text; i.AcceptButton.PerformClick(); });
+  static void Type(string text) => WhenShown<InputStringForm>(i => { i.Controls.OfType<TextBox>().First().Text = text; i.AcceptButton.PerformClick(); });
 
   static RecipeDBForm List(params int[] selected)
   {
@@ -83,9 +68,9 @@ public class RecipeJobTests
   {
     Db();
     var b = Saved("Vanilla base", (milk, 600), (cream, 250));
-    When<StandardRecipesForm>(f =>
+    WhenShown<StandardRecipesForm>(f =>
     {
-      When<RecipeDBForm>(d => { Grid(d).Rows[0].Selected = true; Click(d, "btnOK"); });
+      WhenShown<RecipeDBForm>(d => { Grid(d).Rows[0].Selected = true; Click(d, "btnOK"); });
       Click(f, "btCopy");
       Click(f, "btOk");
     });
@@ -93,7 +78,7 @@ public class RecipeJobTests
     Assert.Equal((-1, LTF.Noname), (n.ID, n.Name));
     Assert.Equal(new[] { 600.0, 250.0 }, n.Ingredients.Select(i => i.Weight));
     string[] bases = null;
-    When<StandardRecipesForm>(f => { bases = F<ListBox>(f, "listBox").Items.Cast<Recipe>().Select(r => r.Name).ToArray(); f.Close(); });
+    WhenShown<StandardRecipesForm>(f => { bases = F<ListBox>(f, "listBox").Items.Cast<Recipe>().Select(r => r.Name).ToArray(); f.Close(); });
     Assert.Null(StandardRecipesForm.Apply());
     Assert.Equal(new[] { LTF.Empty, "Vanilla base" }, bases);
   }
@@ -120,7 +105,7 @@ public class RecipeJobTests
     Db();
     var a = Saved("Lemon", (milk, 500));
     var b = Saved("Vanilla", (milk, 600), (cream, 250), (sugar, 150));
-    When<RecentFilesForm>(f => { F<ListBox>(f, "listRecent").ClearSelected(); F<ListBox>(f, "listRecent").SelectedIndex = 1; Click(f, "buttonOK"); });
+    WhenShown<RecentFilesForm>(f => { F<ListBox>(f, "listRecent").ClearSelected(); F<ListBox>(f, "listRecent").SelectedIndex = 1; Click(f, "buttonOK"); });
     var res = RecentFilesForm.Apply(new List<int> { a.ID, b.ID }, new List<Recipe>());
     Assert.Equal(new[] { "Vanilla" }, res.Select(r => r.Name));
     Assert.Equal(1000, res[0].TotalWeight, 6);
@@ -166,7 +151,7 @@ public class RecipeJobTests
     Saved("Lemon", (milk, 800), (sugar, 200));
     using (var f = List(0, 1))
     {
-      When<CreateBaseForm>(c => Click(c, "cmdOk"));
+      WhenShown<CreateBaseForm>(c => Click(c, "cmdOk"));
       Click(f, "btnBalanceST");
       var b = Assert.Single(f.OpenRecipes);
       Assert.Equal(new[] { "Milk 800", "Sugar 200" }, b.Ingredients.Select(i => i.Name + " " + Math.Round(i.Weight, 6)).OrderBy(s => s));
@@ -182,7 +167,7 @@ public class RecipeJobTests
     using (var f = List(0))
     {
       string tagged = Names(f)[0];
-      When<HashTagForm>(h =>
+      WhenShown<HashTagForm>(h =>
       {
         Type("Classic");
         Click(h, "button4");
@@ -190,7 +175,7 @@ public class RecipeJobTests
       });
       Click(f, "btnTags");
       Assert.Equal("Classic", Grid(f).Rows[0].Cells[5].Value);
-      When<HashTagForm>(h => { F<CheckedListBox>(h, "listBox1").SetItemChecked(0, true); Click(h, "button2"); });
+      WhenShown<HashTagForm>(h => { F<CheckedListBox>(h, "listBox1").SetItemChecked(0, true); Click(h, "button2"); });
       Click(f, "btnSelectTags");
       Assert.Equal(new[] { tagged }, Names(f));
     }
@@ -203,7 +188,7 @@ public class RecipeJobTests
     var r = Saved("Vanilla", (milk, 600));
     using (var f = List(0))
     {
-      When<RatingForm>(g =>
+      WhenShown<RatingForm>(g =>
       {
         typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
           .Invoke(F<Button>(g, "oallStar4"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });

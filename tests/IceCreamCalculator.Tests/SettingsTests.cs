@@ -7,12 +7,12 @@ using System.Windows.Forms;
 using IceCreamCalculator;
 using UpdateServer;
 using Xunit;
+using static Dialogs;
 
 // Issue 17: settings that change what the main window shows and survive a restart, the PIN asked at start, the update
 // check against the update server's stand-in, the recipe data script, and a PIN repeated wrongly.
 public class SettingsTests
 {
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
     static T Find<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true).Single();
 
     static void Pump()
