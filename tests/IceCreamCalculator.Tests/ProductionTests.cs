@@ -240,7 +240,7 @@ public class ProductionTests
       When<ListRCPXForm>(l =>
       {
         listed = F<ListBox>(l, "recipeListBox").Items.Cast<Recipe>().Select(r => r.Name).ToList();
-        When<IngredientDatabaseForm>(d => { var b = Find<ListBox>(d).Single(); b.SelectedItem = b.Items.Cast<object>().First(o => o.ToString() == "Cream" || (o as Ingredient)?.Name == "Cream"); Ok(d).PerformClick(); });
+        When<IngredientDatabaseForm>(d => { F<TextBox>(d, "filter").Text = "Cream"; d.AcceptButton.PerformClick(); });
         When<Form>(yes => { When<Form>(msg => { message = F<string>(msg, "msgbox_text"); msg.Close(); }); yes.DialogResult = DialogResult.Yes; });
         Click(l, "replaceButton");
         l.Close();
