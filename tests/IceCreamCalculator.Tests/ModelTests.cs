@@ -54,7 +54,12 @@ public class ModelTests
       i2.Weight = i.Weight;
       r2.ingredients.Add(i2);
     }
-    var info = r2.Calc(true, 4);
+    var other = new Ingredient { Name = "Milk" }; // the store's own Milk, of other values, is not the recipe's
+    other.TotalFat.Val = 0.035;
+    A.y.erc[-7] = other;
+    RecipeInfo2 info;
+    try { info = r2.Calc(true, 4); }
+    finally { A.y.erc.Remove(-7); }
     var r = new Recipe(r2);
     foreach (var i2 in r2.ingredients) r.Ingredients.Add(new Ingredient(i2));
     r.Calc();

@@ -87,14 +87,14 @@ namespace IceCreamCalculator
       return ingredients.Where((i, k) => k != exclude).Sum(i => i.Weight);
     }
 
-    // the same recipe in the newer model
-    internal Recipe ToRecipe()
+    // the same recipe in the newer model; linked: each ingredient is the database's of that name
+    internal Recipe ToRecipe(bool linked = true)
     {
       Recipe r = new Recipe(this);
       r._Overrun = Overrun;
       r._Density = Density;
-      foreach (var i in ingredients) r.Ingredients.Add(Linked(new Ingredient(i)));
-      foreach (var i in addins) r.AddIns.Add(Linked(new Ingredient(i)));
+      foreach (var i in ingredients) r.Ingredients.Add(linked ? Linked(new Ingredient(i)) : new Ingredient(i));
+      foreach (var i in addins) r.AddIns.Add(linked ? Linked(new Ingredient(i)) : new Ingredient(i));
       return r;
     }
     // the database's ingredient of that name (as Ingredient.FindOrAdd finds it; Recipe.RefreshIngredients keeps only those) with this one's amounts
@@ -144,7 +144,7 @@ namespace IceCreamCalculator
       TakeWeights(r);
     }
 
-    // the mix and the data the older code shows; freezing curves and PAC values come from Recipe.Calc
+    // the mix and the data the older code shows; freezing curves and PAC values come from Recipe.Calc of the same ingredients
     public RecipeInfo2 Calc(bool useBaseAndSelf, int decimals)
     {
       RecipeInfo2 info = new RecipeInfo2 { Recipe = this, Evaporation = Evaportation, ChartName = ChartName };
@@ -157,7 +157,7 @@ namespace IceCreamCalculator
         i.FinalWeight = info.I.FinalWeight;
         i.FinalWater = info.I.FinalWater;
       }
-      Recipe r = ToRecipe();
+      Recipe r = ToRecipe(false);
       r.Calc();
       info.FreezingCurve = r.FreezingCurve;
       info.HardnessCurve = r.HardnessCurve;
