@@ -241,7 +241,8 @@ namespace Veldevik.Scripter.Debugger.IronPython
                 if (reason != null)
                     Pause(f, reason.Value, null);
             }
-            else if (result == "exception" && options.BreakOnExceptions && payload is PythonTuple t && t[1] != exception)
+            else if (result == "exception" && options.BreakOnExceptions && payload is PythonTuple t && t[1] != exception
+                && (string)f.f_code.co_filename == ScriptRun.ScriptSource.FileName)
             {
                 exception = t[1];
                 var ops = ((IronPythonScriptHost)ScriptRun.ScriptHost).Engine.Operations;

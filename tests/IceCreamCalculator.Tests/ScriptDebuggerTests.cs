@@ -177,6 +177,25 @@ public class ScriptDebuggerTests
     }
 
     [Fact]
+    public void ExceptionsCaughtWhileImportingArePassedOwnExceptionStopsOnce()
+    {
+        const string code = "from System.Text import StringBuilder\ndef check(sb):\n    raise ValueError(sb.ToString())\ncheck(StringBuilder('melted'))\n";
+        using (var s = new Session(code))
+        {
+            s.Debugger.Breakpoints.AddBreakpoint(Session.FileName, 4);
+            s.Debugger.StartDebugging();
+            Assert.Equal(ExecutionStopReason.Breakpoint, s.NextStop().StopReason);
+
+            s.Debugger.Continue();
+            var stop = s.NextStop();
+            Assert.Equal(3, stop.Position.Line);
+            Assert.Equal("ValueError", stop.Exception.ExceptionType);
+            s.Debugger.Continue();
+            s.WaitForEnd();
+        }
+    }
+
+    [Fact]
     public void StopEndsAStoppedScript()
     {
         using (var s = new Session(Script))
