@@ -10,6 +10,7 @@ using Veldevik.Scripter.Debugger.IronPython;
 using Veldevik.Scripter.Debugger.UI;
 using Veldevik.Scripter.Integration;
 using Veldevik.Scripter.IronPython;
+using Veldevik.Syntax;
 
 namespace ScriptDebuggerHost
 {
@@ -23,6 +24,7 @@ namespace ScriptDebuggerHost
         private readonly DebugCodeEdit edit = new DebugCodeEdit { Dock = DockStyle.Fill };
         private readonly Dictionary<DebuggerPanelKinds, TabPage> pages = new Dictionary<DebuggerPanelKinds, TabPage>();
         private readonly DebuggerUIController controller;
+        private readonly CodeExplorer outline = new CodeExplorer { ExplorerTree = new TreeView { Dock = DockStyle.Right, Width = 250 } };
 
         public HostForm(string fileName)
         {
@@ -58,6 +60,7 @@ namespace ScriptDebuggerHost
             bottom.Panel2.Controls.Add(bottomRight);
             var main = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
             main.Panel1.Controls.Add(edit);
+            main.Panel1.Controls.Add(outline.ExplorerTree);
             main.Panel2.Controls.Add(bottom);
             Controls.Add(main);
             Controls.Add(toolbar);
@@ -71,6 +74,12 @@ namespace ScriptDebuggerHost
 
             edit.InitSyntax();
             edit.TextChanged += (s, e) => scriptRun.ScriptSource.Text = edit.Text;
+            edit.TextChanged += (s, e) =>
+            {
+                var parser = (SyntaxParser)edit.Lexer;
+                parser.ReparseText();
+                outline.UpdateExplorer(parser.SyntaxTree);
+            };
             edit.GotoDefinition += (s, e) => RaiseCommand(DebugEditCommand.GotoDefinition);
             edit.FindAllReferences += (s, e) => RaiseCommand(DebugEditCommand.FindReferences);
             edit.FindAllImplementations += (s, e) => RaiseCommand(DebugEditCommand.FindImplementations);
@@ -153,6 +162,7 @@ namespace ScriptDebuggerHost
             scriptRun.ScriptSource.FileName = fileName;
             edit.FileName = fileName;
             edit.Text = File.ReadAllText(fileName);
+            outline.ExplorerTree.ExpandAll();
             Text = "Script Debugger - " + Path.GetFileName(fileName);
         }
 
