@@ -15,6 +15,7 @@ public class ICEAPITests : IDisposable
         Directory.CreateDirectory(home);
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home); // the user's app-data folder under Mono
         ICEAPI.DataFolder = null;
+        ICCForm.Celsius = true; // the default, whatever an earlier test chose
     }
 
     public void Dispose()
