@@ -7,7 +7,7 @@ internal static class Constants
     public const string IngredientColumn = "Ingredient";
     public const string WeightColumn = "Weight";
     public const string WeightPrColumn = "WeightP";
-    public const string FatColumn = "Fat%";
+    public const string FatColumn = "Baker's %"; // the weight as a percentage of the first ingredient's (IndexIngredientPercentage)
     public const string WaterColumn = "WWater";
     public const string CategoryColumn = "Category";
     public const string HfLinkColumn = "HFLink";

@@ -241,7 +241,7 @@ public partial class ICCForm : Form
 		ecp.SortCompare += new System.Windows.Forms.DataGridViewSortCompareEventHandler(IngredientGrid_SortCompare);
 		ecp.Sorted += new System.EventHandler(IngredientGrid_Sorted);
 		ecp.KeyDown += new System.Windows.Forms.KeyEventHandler(IngredientGrid_KeyDown);
-		// ecp.MouseDown += new System.Windows.Forms.MouseEventHandler(H);
+		ecp.MouseDown += new System.Windows.Forms.MouseEventHandler(H);
 		edi.Frozen = true;
 		edi.HeaderText = baa.bgt.nd();
 		edi.MinimumWidth = 6;
@@ -481,7 +481,7 @@ public partial class ICCForm : Form
 		edc.SetToolTip(edb, baa.bgt.rp());
 		edb.UseVisualStyleBackColor = true;
 		edb.Click += new System.EventHandler(EditClick);
-		// edc.Popup += new System.Windows.Forms.PopupEventHandler(A);
+		edc.Popup += new System.Windows.Forms.PopupEventHandler(A);
 		ede.Dock = System.Windows.Forms.DockStyle.Left;
 		ede.FlatAppearance.BorderSize = 0;
 		ede.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -616,7 +616,7 @@ public partial class ICCForm : Form
 		eem.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(eem, baa.bgt.Sc());
 		eem.UseVisualStyleBackColor = true;
-		// eem.Click += new System.EventHandler(af);
+		eem.Click += new System.EventHandler(af);
 		eem.MouseDown += new System.Windows.Forms.MouseEventHandler(PanelIngredientsMouseDown);
 		een.Dock = System.Windows.Forms.DockStyle.Left;
 		een.FlatAppearance.BorderSize = 0;
@@ -671,7 +671,7 @@ public partial class ICCForm : Form
 		eew.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(eew, baa.bgt.Sh());
 		eew.UseVisualStyleBackColor = true;
-		// eew.Click += new System.EventHandler(aW);
+		eew.Click += new System.EventHandler(aW);
 		eex.Dock = System.Windows.Forms.DockStyle.Right;
 		eex.FlatAppearance.BorderSize = 0;
 		eex.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -728,7 +728,7 @@ public partial class ICCForm : Form
 		efb.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(efb, baa.bgt.SO());
 		efb.UseVisualStyleBackColor = true;
-		// efb.Click += new System.EventHandler(BA);
+		efb.Click += new System.EventHandler(BA);
 		efc.BackColor = System.Drawing.SystemColors.Control;
 		efc.Dock = System.Windows.Forms.DockStyle.Left;
 		efc.FlatAppearance.BorderSize = 0;
@@ -744,7 +744,7 @@ public partial class ICCForm : Form
 		edc.SetToolTip(efc, baa.bgt.SP());
 		efc.UseVisualStyleBackColor = false;
 		efc.Click += new System.EventHandler(Ba);
-		// efc.Paint += new System.Windows.Forms.PaintEventHandler(A);
+		efc.Paint += new System.Windows.Forms.PaintEventHandler(A);
 		efg.Dock = System.Windows.Forms.DockStyle.Right;
 		efg.FlatAppearance.BorderSize = 0;
 		efg.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -759,7 +759,7 @@ public partial class ICCForm : Form
 		efg.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		edc.SetToolTip(efg, baa.bgt.SR());
 		efg.UseVisualStyleBackColor = true;
-		// efg.Click += new System.EventHandler(Bj);
+		efg.Click += new System.EventHandler(Bj);
 		efh.Dock = System.Windows.Forms.DockStyle.Left;
 		efh.FlatAppearance.BorderSize = 0;
 		efh.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -906,7 +906,7 @@ public partial class ICCForm : Form
 		egc.TickFrequency = 10;
 		edc.SetToolTip(egc, baa.bgt.sI());
 		egc.ValueChanged += new System.EventHandler(WeightTrackBar_ValueChanged);
-		// egc.Enter += new System.EventHandler(bz);
+		egc.Enter += new System.EventHandler(bz);
 		egc.MouseUp += new System.Windows.Forms.MouseEventHandler(IngredientGrid_MouseUp);
 		egc.Validated += new System.EventHandler(bI);
 		egz.Dock = System.Windows.Forms.DockStyle.Right;
@@ -1308,7 +1308,7 @@ public partial class ICCForm : Form
 		eel.TabIndex = 273;
 		edc.SetToolTip(eel, baa.bgt.Ts());
 		eel.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(StringsTable_CellMouseClick);
-		// eel.MouseDown += new System.Windows.Forms.MouseEventHandler(b);
+		eel.MouseDown += new System.Windows.Forms.MouseEventHandler(b);
 		ehd.HeaderText = baa.bgt.hj();
 		ehd.MinimumWidth = 6;
 		ehd.Name = baa.bgt.He();
@@ -1643,7 +1643,7 @@ public partial class ICCForm : Form
 		ehg.ToolTip = baa.bgt.E();
 		ehg.Value = 500;
 		ehg.RangeChanged += new System.EventHandler(AmountRange_ValueChanged);
-		// ehg.Enter += new System.EventHandler(bz);
+		ehg.Enter += new System.EventHandler(bz);
 		ehg.MouseUp += new System.Windows.Forms.MouseEventHandler(IngredientGrid_MouseUp);
 		egb.BackColor = System.Drawing.Color.FromArgb(192, 255, 192);
 		egb.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;

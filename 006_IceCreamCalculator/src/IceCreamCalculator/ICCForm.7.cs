@@ -161,7 +161,7 @@ public partial class ICCForm : Form
     // grid column names of ICCForm.4 and ICCForm.cs, as ICCForm.2's InitRecipeTable makes them
     const string ING_NAME = Constants.IngredientColumn, ING_WEIGHT = Constants.WeightColumn, ING_MINVAL = Constants.MinColumn, ING_MAXVAL = Constants.MaxColumn;
     const string ING_CONVERT = Constants.VolumeColumn, ING_SCALE = Constants.ScaleColumn, ING_COST = Constants.CostColumn, ING_COSTKG = Constants.CostPerKgColumn;
-    const string IndexName = ING_NAME, IndexWeight = ING_WEIGHT, IndexFinal = Constants.WeightPrColumn, IndexIngredientPercentage = Constants.WeightPrColumn;
+    const string IndexName = ING_NAME, IndexWeight = ING_WEIGHT, IndexFinal = Constants.WeightPrColumn, IndexIngredientPercentage = Constants.FatColumn;
     const string IndexVolume = ING_CONVERT, IndexCost = ING_COST, IndexCostPerKg = ING_COSTKG, IndexSortOrder = Constants.SortOrderColumn;
     const string IndexScale = ING_SCALE, IndexScaledWeight = Constants.ScaledWeightColumn, IndexHF = Constants.HfLinkColumn, IndexPAC = Constants.PacColumn;
     const string IndexPOD = Constants.PodColumn, IndexFinalWater = Constants.FWaterColumn, IndexWater = Constants.WaterColumn;
@@ -267,11 +267,22 @@ public partial class ICCForm : Form
         foreach (var s in File.ReadAllLines(file))
             if (int.TryParse(s, out int id) && Recipes.ContainsKey(id) && etn?.ID != id) OpenRecipe(new Recipe(Recipes[id]));
     }
-    // + / - beside PAC (4) and POD (2): the 1 % step Form1.6 takes for stabilizers, on the ingredients that carry it
+    // + / - beside PAC (4) and POD (2): the 1 % step Form1.6 takes for stabilizers, on the ingredients that carry more of it
+    // per gram than the mix; the others balanced to keep the total weight, the locked ones kept
     void A(int n, bool up)
     {
-        foreach (var i in etn.Ingredients.Where(i => (n == 4 ? i.PAC : i.POD).Val > 0)) i.Weight *= up ? 1.01 : 1 / 1.01;
+        Func<Ingredient, double> v = i => (n == 4 ? i.PAC : i.POD).Val;
+        double mix = v(etn.IMix), total = etn.Weight();
+        var kept = new List<int>();
+        for (int k = 0; k < etn.Ingredients.Count; k++)
+        {
+            var i = etn.Ingredients[k];
+            if (!i.Locked && v(i) > mix) i.Weight *= up ? 1.01 : 1 / 1.01;
+            if (i.Locked || v(i) > mix) kept.Add(k);
+        }
+        etn.BalanceWeight(total, kept);
         etn.NeedSave = true;
+        etn.AddUndo();
         ForceCalc();
     }
 
@@ -286,12 +297,81 @@ public partial class ICCForm : Form
     // designer events whose job no handler of either generation does under any name
     void H(object sender, EventArgs e) => DeleteSelectedIngredient();
     void o(object sender, EventArgs e) => EditSelectedIngredient();
-    void g(object sender, EventArgs e)
+    void g(object sender, EventArgs e) => AddIngredientClick2(sender, e);
+    void Ba(object sender, EventArgs e)
     {
-        var l = SelectIngredientForm.Apply(etn.Ingredients, ecp.CurrentCell?.RowIndex ?? -1);
-        if (l != null) AddIngredients(l);
+        if (RatingForm.Apply(etn)) efc.Invalidate();
     }
-    void Ba(object sender, EventArgs e) => RatingForm.Apply(etn);
+    // the Rating button shows the recipe's overall rating as five stars, filled up to it, as RatingForm draws them
+    void A(object sender, PaintEventArgs e)
+    {
+        if (etn == null) return;
+        e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+        float r = Math.Min(7, (efc.Height - efc.Font.Height - 2) / 2f); // above the caption
+        for (int i = 0; i < 5; i++)
+        {
+            var star = Calculate5StarPoints(new PointF(efc.Width / 2 + (i - 2) * (2 * r + 2), r + 1), r, r * 0.45f);
+            if (i < etn.RateOverall) e.Graphics.FillPolygon(Brushes.Gold, star);
+            e.Graphics.DrawPolygon(Pens.Black, star);
+        }
+    }
+    // the tooltips are translated as they pop up, as DesignChartForm's and InventoryForm's are
+    void A(object sender, PopupEventArgs e)
+    {
+        edc.Popup -= A;
+        edc.SetToolTip(e.AssociatedControl, Translator.GetString(edc.GetToolTip(e.AssociatedControl)));
+        edc.Popup += A;
+    }
+    // Lock: the selected ingredient's weight stays when the others are balanced (its mark in the grid turns red)
+    void aW(object sender, EventArgs e)
+    {
+        eej.Focus();
+        if (ecp.SelectedCells.Count == 0 || !(ecp.Rows[ecp.SelectedCells[0].RowIndex].Tag is Ingredient ing)) return;
+        ing.Locked = !ing.Locked;
+        etn.NeedSave = true;
+        ecp.Refresh();
+    }
+    // Sort: the ingredients that have a Sort order first, in it, as AddIngredient places them; the others after them
+    void BA(object sender, EventArgs e)
+    {
+        eej.Focus();
+        etn.Ingredients = etn.Ingredients.OrderBy(i => i.SortOrder < 0 ? int.MaxValue : i.SortOrder).ToList();
+        etn.NeedSave = true;
+        etn.AddUndo();
+        ForceCalc();
+    }
+    // Active: the recipe set active or not, kept in the database as RecipeDBForm keeps it (there and on the button: red if not)
+    void Bj(object sender, EventArgs e)
+    {
+        eej.Focus();
+        etn.Active = !etn.Active;
+        if (Recipes.TryGetValue(etn.ID, out var r))
+        {
+            r.Active = etn.Active;
+            r.UpdateSQL(false, false);
+        }
+        else etn.NeedSave = true;
+        DisplayResults();
+    }
+    // Tools: its menu opens on the mouse's press; the click leaves the focus on the main panel, as the other buttons do
+    void af(object sender, EventArgs e) => FocusMainPanel_Click(sender, e);
+    // entering the weight bar or the range control ends the grid's edit first
+    void bz(object sender, EventArgs e) => CommitCellEdit(sender, e);
+    // a right click on the grids beside their rows: the menu their cells give (the data strings': without Delete)
+    void H(object sender, MouseEventArgs e)
+    {
+        if (e.Button == MouseButtons.Right && ecp.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.None)
+            dataGridView1_CellMouseDown(ecp, new DataGridViewCellMouseEventArgs(-1, -1, e.X, e.Y, e));
+    }
+    void b(object sender, MouseEventArgs e)
+    {
+        if (e.Button != MouseButtons.Right || eel.HitTest(e.X, e.Y).Type != DataGridViewHitTestType.None) return;
+        var m = new ContextMenuStrip { ShowCheckMargin = false, ShowImageMargin = false };
+        m.Items.Add(LTF.Add, null, AddData_Click);
+        m.Items.Add(LTF.Rearrange, null, RearrangeStringsMenuItem_Click);
+        m.Items.Add(LTF.Default, null, Reload_Click);
+        m.Show(Cursor.Position);
+    }
     void BU(object sender, EventArgs e)
     {
         var r = Wizard2Form.Apply(out ChartName);
@@ -300,11 +380,13 @@ public partial class ICCForm : Form
     void BL(object sender, EventArgs e) => RecipeDBForm.Apply(true)?.ForEach(OpenRecipe);
     void aX(object sender, EventArgs e)
     {
+        if (!etn.U.CanUndo()) return;
         eeb.SelectedTab.Tag = etn.Undo();
         ForceCalc();
     }
     void ax(object sender, EventArgs e)
     {
+        if (!etn.U.CanRedo()) return;
         eeb.SelectedTab.Tag = etn.Redo();
         ForceCalc();
     }

@@ -134,6 +134,8 @@ namespace IceCreamCalculator
 
             bu1.Enabled = etn.U.CanUndo();
             bu2.Enabled = etn.U.CanRedo();
+            efg.ForeColor = etn.Active ? Color.Black : Color.Red; // the Active button; the Rating button draws the rating
+            efc.Invalidate();
 
             double orun = etn.Overrun;
             numOverrun.Value = (int)orun;
