@@ -15,7 +15,8 @@ public class ICEAPITests : IDisposable
         Directory.CreateDirectory(home);
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home); // the user's app-data folder under Mono
         ICEAPI.DataFolder = null;
-        ICCForm.Celsius = true; // the default, whatever an earlier test chose
+        ICCForm.Celsius = true; // the defaults, whatever an earlier test chose
+        ICCForm.DataSameAsExe = false;
     }
 
     public void Dispose()
@@ -79,7 +80,7 @@ public class ICEAPITests : IDisposable
     public void DataFolderIsTheSettingOrTheDefaultOrTheExeFolderWhenMarked()
     {
         string exe = AppDomain.CurrentDomain.BaseDirectory;
-        File.Delete(Path.Combine(exe, "DataFolderIsExeFolder.txt")); // shipped beside the program, and so beside the tests
+        File.Delete(Path.Combine(exe, "DataFolderIsExeFolder.txt")); // shipped beside the program, not beside the tests (their build leaves it out)
         ICEAPI.DataFolder = null;
         string data = ICEAPI.DataFolder;
         Assert.StartsWith(home, data);
@@ -110,6 +111,7 @@ public class ICEAPITests : IDisposable
         var button = new Button { Text = "Save" };
         var form = new Form { Text = "Recipe" };
         form.Controls.Add(button);
+        ICEAPI.DataFolder = home; // the file is written there, not beside the tests
         Translator.InitLanguage("Deutsch");
         Translator.TranslateControl(form);
         Assert.Equal("Save", button.Text);
