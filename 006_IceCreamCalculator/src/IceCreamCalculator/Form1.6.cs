@@ -850,25 +850,24 @@ public partial class ICCForm : Form
             return;
         }
 
-        Recipe2 r = this.contextMenuTab.Tag as Recipe2;
+        Recipe r = this.contextMenuTab.Tag as Recipe;
 
         using SaveFileDialog sfd = new();
         string filter = Consts.Empty;
-        filter += Consts.cErRA;
+        filter += Constants.RecipeFileFilter; // the file Open reads (*.ice.json)
         sfd.Filter = filter;
-        sfd.DefaultExt = Consts.cErRa;
-        sfd.FileName = r.Name + Consts.cErRB;
+        sfd.DefaultExt = ".ice.json";
+        sfd.FileName = r.Name + ".ice.json";
 
         if (sfd.ShowDialog() == DialogResult.OK)
         {
-            Recipe2 r2 = new(r)
+            Recipe r2 = new(r)
             {
-                Name = Path.GetFileNameWithoutExtension(sfd.FileName),
-                Filename = sfd.FileName,
-                SQLITEID = -1,
+                Name = Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(sfd.FileName)),
+                ID = -1,
             };
 
-            _ = r2.Save(sfd.FileName);
+            r2.SaveToFile(sfd.FileName);
         }
     }
 
@@ -890,7 +889,7 @@ public partial class ICCForm : Form
 
     void CloseAllTabs_Click(object sender, EventArgs e)
     {
-        foreach (TabPage tabPage in this.tabControl.TabPages)
+        foreach (TabPage tabPage in this.tabControl.TabPages.Cast<TabPage>().ToList()) // a copy: closing a tab changes the pages
         {
             if (tabPage != this.tabPlus)
             {
@@ -912,18 +911,16 @@ public partial class ICCForm : Form
 
         Thread.Sleep(300);
 
-        Recipe2 r = this.contextMenuTab.Tag as Recipe2;
+        Recipe r = this.contextMenuTab.Tag as Recipe;
 
-        int revisionSQLITEID = r.RevisionSQLITEID;
-
-        _ = RecipeDBTable.LoadRevisions(revisionSQLITEID);
+        int revisionSQLITEID = r.RevisionID;
 
         foreach (TabPage t in this.tabControl.TabPages)
         {
             this.GetTabCaptionAndFilename(t);
         }
 
-        RecipeDBTable.Delete(r);
+        r.DeleteSQL();
 
         r.NeedSave = false;
 
@@ -931,31 +928,18 @@ public partial class ICCForm : Form
 
         f.Dispose();
 
-        if (r.SQLITEID == revisionSQLITEID)
+        if (r.ID == revisionSQLITEID)
         {
-            // We pick the first revision now as a main recipe
-            List<Recipe2> records = RecipeDBTable.LoadRevisions(revisionSQLITEID);
-            records.Sort(delegate(Recipe2 a, Recipe2 b)
+            // We pick the last revision now as a main recipe (the main recipe carries the highest revision)
+            List<Recipe> records = Revisions(revisionSQLITEID);
+            records.Sort(delegate(Recipe a, Recipe b)
             {
-                return a.Revision.CompareTo(b.Revision);
+                return b.Revision.CompareTo(a.Revision);
             });
 
             if (records.Count > 0)
             {
-                RecipeDBTable.ReplaceRevisionSQLITEID(revisionSQLITEID, records[0].SQLITEID);
-
-                for (int i = 0; i < this.tabControl.TabPages.Count - 1; i++)
-                {
-                    Recipe2 r2 = this.tabControl.TabPages[i].Tag as Recipe2;
-                    if (r2.RevisionSQLITEID == revisionSQLITEID)
-                    {
-                        r2.RevisionSQLITEID = records[0].SQLITEID;
-                    }
-
-                    this.GetTabCaptionAndFilename(this.tabControl.TabPages[i]);
-                }
-
-                RecipeDBTable.ChangeMainRevision(revisionSQLITEID, records[0].SQLITEID);
+                ReplaceRevisionID(revisionSQLITEID, records[0].ID);
             }
         }
     }
@@ -972,10 +956,10 @@ public partial class ICCForm : Form
             return;
         }
 
-        Recipe2 r = this.contextMenuTab.Tag as Recipe2;
+        Recipe r = this.contextMenuTab.Tag as Recipe;
 
-        List<Recipe2> records = RecipeDBTable.LoadRevisions(r.SQLITEID);
-        records.Sort(delegate(Recipe2 a, Recipe2 b)
+        List<Recipe> records = Revisions(r.RevisionID);
+        records.Sort(delegate(Recipe a, Recipe b)
         {
             return a.Revision.CompareTo(b.Revision);
         });
@@ -984,33 +968,26 @@ public partial class ICCForm : Form
         for (int i = 0; i < records.Count; i++)
         {
             records[i].Revision = i + 1;
-            RecipeDBTable.Update(records[i], true);
+            records[i].UpdateSQL(false);
         }
-
-        r.Revision = records[records.Count - 1].Revision;
-
-        this.GetTabCaptionAndFilename(this.contextMenuTab);
 
         for (int i = 0; i < this.tabControl.TabPages.Count - 1; i++)
         {
-            if (this.contextMenuTab != this.tabControl.TabPages[i])
-            {
-                Recipe2 r2 = this.tabControl.TabPages[i].Tag as Recipe2;
+            Recipe r2 = this.tabControl.TabPages[i].Tag as Recipe;
 
-                if (r2.RevisionSQLITEID == r.SQLITEID)
+            if (r2.RevisionID == r.RevisionID)
+            {
+                foreach (Recipe r3 in records)
                 {
-                    foreach (Recipe2 r3 in records)
+                    if (r3.ID == r2.ID)
                     {
-                        if (r3.SQLITEID == r2.SQLITEID)
-                        {
-                            r2.Revision = r3.Revision;
-                            break;
-                        }
+                        r2.Revision = r3.Revision;
+                        break;
                     }
                 }
-
-                this.GetTabCaptionAndFilename(this.tabControl.TabPages[i]);
             }
+
+            this.GetTabCaptionAndFilename(this.tabControl.TabPages[i]);
         }
     }
 
@@ -1021,42 +998,23 @@ public partial class ICCForm : Form
             return;
         }
 
-        Recipe2 r = this.contextMenuTab.Tag as Recipe2;
-        int oldSQLITEID = r.RevisionSQLITEID;
+        Recipe r = this.contextMenuTab.Tag as Recipe;
+        int oldSQLITEID = r.RevisionID;
 
-        Recipe2 r2 = new(r)
+        Recipe r2 = new(r)
         {
-            Date = DateTime.Now,
-            SQLITEID = -1,
+            ID = -1,
             NeedSave = false,
         };
 
-        Recipe2 r3 = RecipeDBTable.Load(oldSQLITEID);
+        Recipe r3 = Recipes[oldSQLITEID];
 
-        r2.SQLITEID = RecipeDBTable.Insert(r2);
+        r2.InsertSQL();
         r2.Revision = r3.Revision + 1;
-        r2.RevisionSQLITEID = r2.SQLITEID;
-        RecipeDBTable.Update(r2, true);
-
-        r.RevisionSQLITEID = r2.SQLITEID;
-        RecipeDBTable.Update(r, true);
+        r2.UpdateSQL(false);
 
         // We may need to update all tabs
-        RecipeDBTable.ReplaceRevisionSQLITEID(oldSQLITEID, r2.SQLITEID);
-        for (int i = 0; i < this.tabControl.TabPages.Count - 1; i++)
-        {
-            if (this.contextMenuTab != this.tabControl.TabPages[i])
-            {
-                Recipe2 r5 = this.tabControl.TabPages[i].Tag as Recipe2;
-
-                if (r5.RevisionSQLITEID == oldSQLITEID)
-                {
-                    r5.RevisionSQLITEID = r2.RevisionSQLITEID;
-                }
-
-                this.GetTabCaptionAndFilename(this.tabControl.TabPages[i]);
-            }
-        }
+        ReplaceRevisionID(oldSQLITEID, r2.ID);
 
         this.OpenRecipe(r2);
     }
@@ -1068,21 +1026,38 @@ public partial class ICCForm : Form
             return;
         }
 
-        Recipe2 r1 = this.contextMenuTab.Tag as Recipe2;
-        Recipe2 r2 = RecipeDBTable.Load(r1.SQLITEID);
+        Recipe r1 = this.contextMenuTab.Tag as Recipe;
 
-        if (r2 != null)
+        if (Recipes.TryGetValue(r1.ID, out Recipe r2)) // the store keeps each recipe as last saved
         {
-            r2.NeedSave = false;
+            r2 = new Recipe(r2) { NeedSave = false };
             this.contextMenuTab.Text = r2.Name;
             this.contextMenuTab.Tag = r2;
 
-            if (r1 == this.currentRecipe)
+            this.Recalc();
+        }
+    }
+
+    // the recipes of the database whose main revision is id
+    static List<Recipe> Revisions(int id) => Recipes.Values.Where(x => x.RevisionID == id).ToList();
+
+    // the revisions of main recipe oldID, in the database and the tabs, get newID as their main recipe
+    void ReplaceRevisionID(int oldID, int newID)
+    {
+        foreach (Recipe x in Revisions(oldID))
+        {
+            x.RevisionID = newID;
+            x.UpdateSQL(false, false);
+        }
+
+        foreach (TabPage t in this.tabControl.TabPages)
+        {
+            if (t.Tag is Recipe x && x.RevisionID == oldID)
             {
-                this.currentRecipe = r2;
+                x.RevisionID = newID;
             }
 
-            this.Recalc();
+            this.GetTabCaptionAndFilename(t);
         }
     }
 
@@ -1098,7 +1073,7 @@ public partial class ICCForm : Form
             return;
         }
 
-        foreach (TabPage tabPage in this.tabControl.TabPages)
+        foreach (TabPage tabPage in this.tabControl.TabPages.Cast<TabPage>().ToList()) // a copy: closing a tab changes the pages
         {
             if (tabPage != this.tabPlus && tabPage != this.contextMenuTab)
             {

@@ -20,7 +20,7 @@ namespace IceCreamCalculator
             {
                 return;
             }
-            Recipe2 recipe = ecc.Tag as Recipe2;
+            Recipe recipe = ecc.Tag as Recipe;
             string name = recipe.Name;
             if (InputStringForm.Apply(LTF.Name, ref name, false))
             {
@@ -40,14 +40,13 @@ namespace IceCreamCalculator
             {
                 return;
             }
-            Recipe2 recipe = ecc.Tag as Recipe2;
-            recipe = new Recipe2(recipe);
-            recipe.Filename = baa.bgt.E();
+            Recipe recipe = ecc.Tag as Recipe;
+            recipe = new Recipe(recipe);
             if (recipe.Name != baa.bgt.E())
             {
                 recipe.Name = recipe.Name + baa.bgt.bE() + LTF.Copy;
             }
-            recipe.SQLITEID = -1;
+            recipe.ID = -1;
             int index = eeb.TabPages.Count - 1;
             recipe.NeedSave = true;
             TabPage page = new TabPage(recipe.Name);
@@ -57,7 +56,7 @@ namespace IceCreamCalculator
         }
         void CloseTab(TabPage page)
         {
-            Recipe2 recipe = page.Tag as Recipe2;
+            Recipe recipe = page.Tag as Recipe;
             if (recipe != null && recipe.NeedSave)
             {
                 DialogResult result = MessageBox.Show(LTF.SaveChangesQ, recipe.Name, MessageBoxButtons.YesNoCancel,
@@ -68,7 +67,7 @@ namespace IceCreamCalculator
                 }
                 if (result == DialogResult.Yes)
                 {
-                    A(recipe);
+                    recipe.Save();
                 }
             }
             int index = eeb.TabPages.IndexOf(page);
@@ -81,6 +80,10 @@ namespace IceCreamCalculator
             {
                 if (lastRecipe)
                 {
+                    if (eeb.SelectedTab == eed)
+                    {
+                        AddRecipeTab(); // Mono selects the new-tab tab without raising SelectedIndexChanged
+                    }
                     eaz = new Recipe2();
                     // ((Control)eeb.SelectedTab).Tag = eaz; (setting eaz puts it into the tab as a Recipe)
                 }
@@ -94,6 +97,53 @@ namespace IceCreamCalculator
                 }
             }
             H();
+        }
+        // the recipe tabs: a right click opens the clicked tab's menu, a double click renames the tab
+        void a(object sender, MouseEventArgs e)
+        {
+            ecc = TabAt(e.Location);
+            if (e.Button != MouseButtons.Right || ecc == null)
+            {
+                return;
+            }
+            bool saved = (ecc.Tag as Recipe).ID >= 0;
+            ContextMenuStrip menu = new ContextMenuStrip();
+            menu.ShowImageMargin = false;
+            menu.Items.Add(LTF.Rename, null, RenameTab_Click);
+            menu.Items.Add(LTF.Copy, null, DuplicateTab_Click);
+            menu.Items.Add(baa.bgt.rY(), null, SaveTabAs_Click);
+            menu.Items.Add(new ToolStripSeparator());
+            menu.Items.Add(LTF.Reload, null, ReloadRecipe_Click).Enabled = saved;
+            menu.Items.Add(LTF.NewRevision, null, NewRevision_Click).Enabled = saved;
+            menu.Items.Add("Renumber revisions", null, RenumberRevisions_Click).Enabled = saved;
+            menu.Items.Add(LTF.DeleteRevision, null, DeleteRecipe_Click).Enabled = saved;
+            menu.Items.Add(new ToolStripSeparator());
+            menu.Items.Add(LTF.CloseTab, null, CloseTab_Click);
+            menu.Items.Add(LTF.CloseAllButThis, null, CloseOtherTabs_Click);
+            menu.Items.Add(LTF.CloseAll, null, CloseAllTabs_Click);
+            menu.Show(eeb, e.Location);
+        }
+        void F(object sender, MouseEventArgs e)
+        {
+            ecc = TabAt(e.Location);
+            RenameTab_Click(sender, e);
+        }
+        // the recipe tab at a point of the tab strip (not the new-tab tab)
+        TabPage TabAt(Point p)
+        {
+            for (int i = 0; i < eeb.TabCount - 1; i++)
+            {
+                if (eeb.GetTabRect(i).Contains(p))
+                {
+                    return eeb.TabPages[i];
+                }
+            }
+            return null;
+        }
+        // a tab's caption when the tabs are drawn by the window
+        void A(object sender, DrawItemEventArgs e)
+        {
+            TextRenderer.DrawText(e.Graphics, eeb.TabPages[e.Index].Text, e.Font, e.Bounds, e.ForeColor);
         }
         void Ingredients_KeyDown(object sender, KeyEventArgs e)
         {
@@ -805,6 +855,24 @@ namespace IceCreamCalculator
         {
             e.Effect = DragDropEffects.Move;
         }
+        // a chart panel dragged by its frame (ChartPanel_MouseDown hands on its name) lands where it is let go
+        void a(object sender, DragEventArgs e)
+        {
+            Control panel = ebl.FirstOrDefault(p => p.Name == e.Data.GetData(typeof(string)) as string);
+            if (panel == null)
+            {
+                return;
+            }
+            panel.Location = eep.PointToClient(new Point(e.X, e.Y));
+            if (AutoArrangePanels)
+            {
+                ArrangePanels(null, null);
+            }
+            UpdatePanelState(true);
+        }
+        // a double click on the panels' area adds a panel; Edit panel layout opens the layouts' menu
+        void aT(object sender, EventArgs e) => AddPanel_Click(sender, e);
+        void BV(object sender, EventArgs e) => ShowPanelMenu(sender);
         void ChartPanel_EditRequested(object sender, EventArgs e)
         {
             ChartPanel chartPanel = sender as ChartPanel;

@@ -470,15 +470,53 @@ namespace IceCreamCalculator
 
         private void bo(object sender, EventArgs e)
         {
-            List<Recipe2> list = new List<Recipe2>();
+            List<Recipe> list = new List<Recipe>();
             for (int index = 0; index < eeb.TabPages.Count - 1; index++)
             {
-                Recipe2 rec = eeb.TabPages[index].Tag as Recipe2;
-                if (rec != null && rec != eaz)
+                Recipe rec = eeb.TabPages[index].Tag as Recipe;
+                if (rec != null && rec != etn)
                 {
                     list.Add(rec);
                 }
             }
+            list.Insert(0, etn);
+            RadarChartForm.Apply(list);
+        }
+
+        // Compare: checked, the recipe to compare with is picked from the other open tabs or the database; unchecked, none
+        private void au(object sender, EventArgs e)
+        {
+            RecipeCompareTo = null;
+            if (eev.Checked)
+            {
+                ContextMenuStrip menu = new ContextMenuStrip();
+                menu.ShowImageMargin = false;
+                foreach (TabPage page in eeb.TabPages)
+                {
+                    Recipe rec = page.Tag as Recipe;
+                    if (rec != null && rec != etn)
+                    {
+                        menu.Items.Add(page.Text, null, (s, a) => CompareTo(rec));
+                    }
+                }
+                menu.Items.Add(LTF.Database + "...", null, (s, a) => CompareTo(RecipeDBForm.Apply(true)?.FirstOrDefault()));
+                menu.Closed += (s, a) =>
+                {
+                    if (a.CloseReason != ToolStripDropDownCloseReason.ItemClicked)
+                        eev.Checked = false;
+                };
+                menu.Show(eev, new Point(0, eev.Height));
+            }
+            i();
+        }
+
+        // the recipe the panels and the chart show beside the current one (none: Compare unchecked)
+        private void CompareTo(Recipe recipe)
+        {
+            recipe?.Calc();
+            RecipeCompareTo = recipe;
+            eev.Checked = recipe != null;
+            i();
         }
 
 #if false // the same job as toolStripButtonSquare_Click (ICCForm.3.cs), which is built
@@ -508,8 +546,67 @@ namespace IceCreamCalculator
             A();
         }
 
+        // Balance: the weights of the unlocked ingredients are shifted among them (their total stays) until the recipe's
+        // figures lie inside the chart's min/max, or as near as the ingredients allow: a step is kept only when it brings
+        // them nearer, and the search ends when no step of any size does, so that a second Balance changes nothing
         private void A(ICCChart chart = null)
         {
+            chart = chart ?? egm.SelectedItem as ICCChart;
+            List<Ingredient> free = etn.Ingredients.Where(x => !x.Locked && x.Calc == LTF.E).ToList();
+            if (chart == null || free.Count < 2)
+                return;
+
+            ICCChart limits = new ICCChart { Data = chart.Data.Where(d => d.UseInBalancing).ToList() };
+            Func<double> deviation = () =>
+            {
+                ICEAPI.UpdateFormulas(etn);
+                etn.Calc();
+                return A(etn.GetDataDict(false), limits, out _);
+            };
+            double best = deviation(), start = best, all = etn.Weight();
+            bool moved = true;
+            while (moved && best > 0)
+            {
+                moved = false;
+                for (double step = 0.5; step > 0.0001 && best > 0; step /= 2)
+                {
+                    bool better = true;
+                    while (better)
+                    {
+                        better = false;
+                        foreach (Ingredient x in free)
+                        {
+                            foreach (double factor in new[] { 1 + step, 1 / (1 + step) })
+                            {
+                                double[] weights = free.Select(y => y.Weight).ToArray();
+                                double total = weights.Sum(), others = total - x.Weight, grown = x.Weight * factor;
+                                if (others <= 0 || grown >= total || (factor > 1 && x.MaxVal > 0 && grown / all > x.MaxVal) || (factor < 1 && grown / all < x.MinVal))
+                                    continue; // no more than all, nor past the ingredient's min/max share set in the grid
+                                foreach (Ingredient y in free)
+                                    y.Weight = y == x ? grown : y.Weight * (total - grown) / others;
+                                double d = deviation();
+                                if (d < best - 1e-9)
+                                {
+                                    best = d;
+                                    better = moved = true;
+                                }
+                                else
+                                {
+                                    for (int k = 0; k < free.Count; k++)
+                                        free[k].Weight = weights[k];
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            if (best < start)
+            {
+                etn.NeedSave = true;
+                etn.AddUndo();
+            }
+            H();
         }
 
         private void bQ(object sender, EventArgs e)
@@ -676,6 +773,17 @@ namespace IceCreamCalculator
         }
 
         private void K(object sender, MouseEventArgs e) { }
+
+        // More options of the selected ingredient (the "..." beside its weight)
+        private void Ch(object sender, EventArgs e)
+        {
+            ContextMenuStrip menu = new ContextMenuStrip();
+            menu.ShowImageMargin = false;
+            menu.Items.Add(LTF.Convert, null, bt);
+            menu.Items.Add(LTF.Edit, null, o);
+            menu.Items.Add(LTF.Replace, null, bf);
+            menu.Show(ege, new Point(0, ege.Height));
+        }
 
         private void bs(object sender, EventArgs e) { }
 

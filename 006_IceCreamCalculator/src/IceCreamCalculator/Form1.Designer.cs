@@ -284,6 +284,7 @@ namespace IceCreamCalculator
 				int index = egm.Items.Add(chart);
 				((ListControl)egm).SelectedIndex = index;
 				i();
+				A(chart); // the recipe balanced to the nutrition asked for
 			}
 		}
 

@@ -948,7 +948,7 @@ public partial class ICCForm : Form
 		ege.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 		edc.SetToolTip(ege, baa.bgt.sm());
 		ege.UseVisualStyleBackColor = true;
-		// ege.Click += new System.EventHandler(Ch);
+		ege.Click += new System.EventHandler(Ch);
 		ege.MouseDown += new System.Windows.Forms.MouseEventHandler(K);
 		eho.FlatAppearance.BorderSize = 0;
 		eho.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1039,7 +1039,7 @@ public partial class ICCForm : Form
 		efu.TabIndex = 284;
 		edc.SetToolTip(efu, baa.bgt.sY());
 		efu.UseVisualStyleBackColor = true;
-		// efu.Click += new System.EventHandler(BV);
+		efu.Click += new System.EventHandler(BV);
 		eff.Dock = System.Windows.Forms.DockStyle.Top;
 		eff.FlatAppearance.BorderSize = 0;
 		eff.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1261,7 +1261,7 @@ public partial class ICCForm : Form
 		eev.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 		edc.SetToolTip(eev, baa.bgt.TS());
 		eev.UseVisualStyleBackColor = true;
-		// eev.CheckedChanged += new System.EventHandler(au);
+		eev.CheckedChanged += new System.EventHandler(au);
 		eel.AllowUserToAddRows = false;
 		eel.AllowUserToDeleteRows = false;
 		eel.AllowUserToResizeRows = false;
@@ -1701,10 +1701,10 @@ public partial class ICCForm : Form
 		eep.Name = baa.bgt.to();
 		eep.Size = new System.Drawing.Size(1124, 710);
 		eep.TabIndex = 276;
-		// eep.DragDrop += new System.Windows.Forms.DragEventHandler(a);
+		eep.DragDrop += new System.Windows.Forms.DragEventHandler(a);
 		eep.DragEnter += new System.Windows.Forms.DragEventHandler(Panels_DragEnter);
 		eep.Paint += new System.Windows.Forms.PaintEventHandler(b);
-		// eep.DoubleClick += new System.EventHandler(aT);
+		eep.DoubleClick += new System.EventHandler(aT);
 		eep.MouseDown += new System.Windows.Forms.MouseEventHandler(Panel_MouseClick);
 		eht.AcceptsTab = true;
 		eht.BorderStyle = System.Windows.Forms.BorderStyle.None;
@@ -1994,10 +1994,10 @@ public partial class ICCForm : Form
 		eeb.ShowToolTips = true;
 		eeb.Size = new System.Drawing.Size(1567, 20);
 		eeb.TabIndex = 255;
-		// eeb.DrawItem += new System.Windows.Forms.DrawItemEventHandler(A);
+		eeb.DrawItem += new System.Windows.Forms.DrawItemEventHandler(A);
 		eeb.SelectedIndexChanged += new System.EventHandler(TabControl_SelectedIndexChanged);
-		// eeb.MouseClick += new System.Windows.Forms.MouseEventHandler(a);
-		// eeb.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(F);
+		eeb.MouseClick += new System.Windows.Forms.MouseEventHandler(a);
+		eeb.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(F);
 		eec.Font = new System.Drawing.Font(baa.bgt.Do(), 8.25f);
 		eec.Location = new System.Drawing.Point(4, 26);
 		eec.Name = baa.bgt.kB();
