@@ -8,8 +8,32 @@ using Xunit;
 using static Dialogs;
 
 // Issue 7: the main window starts on a new data folder with the standard recipe in its grid; a weight typed into the grid recomputes the total and the data panels.
+// Issue 28: the recipe tabs' menu, Compare, Compare data, Balance and the data panels' area, on two open recipes.
 public class MainWindowTests
 {
+    static object Call(object o, string name, params object[] a) =>
+        o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic, null, a.Select(x => x?.GetType() ?? typeof(EventArgs)).ToArray(), null).Invoke(o, a);
+
+    // the shown main window with two recipes open: the standard one and "Rich", the same with twice the cream (the current one)
+    static void WithWindow(Action<ICCForm> test) => Window((form, recipe, grid) =>
+    {
+        var rich = new Recipe(recipe) { Name = "Rich" };
+        rich.Ingredients[1].Weight *= 2;
+        form.OpenRecipe(rich);
+        Pump();
+        test(form);
+        Check();
+    });
+
+    static TabControl Tabs(ICCForm f) => F<TabControl>(f, "eeb");
+    static Recipe[] Open(ICCForm f) => Tabs(f).TabPages.Cast<TabPage>().Select(p => p.Tag as Recipe).Where(r => r != null).ToArray();
+    // a click of the mouse on tab i of the tab strip
+    static MouseEventArgs On(ICCForm f, int i, MouseButtons b, int clicks = 1)
+    {
+        Rectangle r = Tabs(f).GetTabRect(i);
+        return new MouseEventArgs(b, clicks, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+    }
+    static Dictionary<string, double> Figures(Recipe r) => r.GetDataDict(false).ToDictionary(d => d.Key, d => d.Value.V);
 
     static void Pump()
     {
@@ -168,6 +192,124 @@ public class MainWindowTests
                 m.Invoke(form, new object[] { new Message(), k });
             Assert.Same(recipe, form.CurrentRecipe);
             Assert.Equal(1000, recipe.Weight(), 6);
+        });
+    }
+
+
+    // The tab menu: a double click renames the tab, the right-clicked tab's New revision saves its copy as revision 2 of
+    // it, and Close all but this closes the others, asking first to save the one that changed (answered No).
+    [Fact]
+    public void TabMenuRenamesMakesANewRevisionAndClosesTheOtherTabs()
+    {
+        WithWindow(form =>
+        {
+            When<InputStringForm>(d => { d.Controls.OfType<TextBox>().First().Text = "Plain"; d.AcceptButton.PerformClick(); });
+            Call(form, "F", Tabs(form), On(form, 0, MouseButtons.Left, 2));
+            Assert.Equal(new[] { "Plain", "Rich" }, Open(form).Select(r => r.Name));
+            Assert.StartsWith("Plain", Tabs(form).TabPages[0].Text);
+
+            Recipe rich = Open(form)[1];
+            rich.Save();
+            Call(form, "a", Tabs(form), On(form, 1, MouseButtons.Right));
+            Call(form, "NewRevision_Click", null, EventArgs.Empty);
+            Recipe revision = Open(form)[2];
+            Assert.Equal(("Rich", 2, revision.ID), (revision.Name, ICCForm.Recipes[revision.ID].Revision, ICCForm.Recipes[rich.ID].RevisionID));
+            Assert.NotEqual(rich.ID, revision.ID);
+
+            string asked = null;
+            When<Form>(msg => { asked = F<string>(msg, "msgbox_text"); msg.DialogResult = DialogResult.No; });
+            Call(form, "a", Tabs(form), On(form, 2, MouseButtons.Right));
+            Call(form, "CloseOtherTabs_Click", null, EventArgs.Empty);
+            Assert.Equal(LTF.SaveChangesQ, asked);
+            Assert.Equal(new[] { revision }, Open(form));
+        });
+    }
+
+    // Compare: the recipe picked (here the other tab's) shows its values under the current ones in the data panels and
+    // as a second bar beside each of the chart's; unchecked, they are gone.
+    [Fact]
+    public void CompareShowsTheOtherRecipeBesideTheCurrentOne()
+    {
+        WithWindow(form =>
+        {
+            Recipe plain = Open(form)[0];
+            var compare = F<CheckBox>(form, "eev");
+            compare.Checked = true; // the menu of the recipes to compare with opens
+            Call(form, "CompareTo", plain);
+            DataPanel pod = F<Panel>(form, "eep").Controls.OfType<DataPanel>().Single(p => p.Caption == LTF.POD);
+            Assert.Equal(plain.GetDataDict(false)["POD"].Value1, pod.CompareValue);
+            Assert.NotEqual(pod.DataValue, pod.CompareValue);
+            var bars = F<List<WindowsFormsApp7.ChartControlItem>>(F<WindowsFormsApp7.ChartControl>(form, "ehm"), "items");
+            Assert.Equal(bars.Count / 2, bars.Count(b => b.column == LTF.CurrentRecipe));
+
+            compare.Checked = false;
+            Assert.Equal("-", pod.CompareValue);
+            Assert.All(bars, b => Assert.Equal(LTF.CurrentRecipe, b.column));
+        });
+    }
+
+    // Compare data: the radar chart shows the figures of the open recipes, the current one first.
+    [Fact]
+    public void CompareDataShowsTheOpenRecipesFigures()
+    {
+        WithWindow(form =>
+        {
+            string[] shown = null;
+            When<RadarChartForm>(d => { shown = F<List<RadarItem>>(F<RadarChart>(d, "radarChart"), "FItems").Select(i => i.Name).ToArray(); d.Close(); });
+            Call(form, "bo", null, EventArgs.Empty);
+            Check();
+            Assert.Equal(new[] { "Rich", LTF.Standard }, shown);
+        });
+    }
+
+    // Balance: a recipe outside the chart's limits comes inside them with its total weight kept; a second press changes
+    // nothing more.
+    [Fact]
+    public void BalanceBringsTheRecipeInsideTheChartAndASecondPressChangesNothing()
+    {
+        WithWindow(form =>
+        {
+            Recipe rich = form.CurrentRecipe;
+            var chart = (ICCChart)F<ComboBox>(form, "egm").SelectedItem;
+            bool Inside() => chart.Data.All(d => d.CheckRange(Figures(rich)[d.DataName], 1) >= 0);
+            double total = rich.Weight();
+            Assert.False(Inside());
+
+            Click(form, "egp");
+            Assert.True(Inside());
+            Assert.Equal(total, rich.Weight(), 6);
+            double[] weights = rich.Ingredients.Select(i => i.Weight).ToArray();
+            Click(form, "egp");
+            Assert.Equal(weights, rich.Ingredients.Select(i => i.Weight));
+        });
+    }
+
+    // The data panels' area: a double click adds the panel of the figure picked; a chart panel dropped at its top left
+    // comes first in the arranged panels.
+    [Fact]
+    public void PanelsAreaAddsAPanelOnADoubleClickAndTakesADroppedChartPanel()
+    {
+        WithWindow(form =>
+        {
+            Panel area = F<Panel>(form, "eep");
+            When<SelectDataForm2>(d =>
+            {
+                var grid = d.Controls.OfType<DataGridView>().Single();
+                grid.ClearSelection();
+                grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Tag == "Sugar").Selected = true;
+                When<DataPanelEditForm>(p => p.AcceptButton.PerformClick());
+                d.AcceptButton.PerformClick();
+            });
+            Call(form, "aT", area, EventArgs.Empty);
+            Check();
+            Assert.Contains(area.Controls.OfType<DataPanel>(), p => p.DataName == "Sugar");
+
+            var chart = new ChartPanel { Left = -1 };
+            Call(form, "AddPanelControl", chart);
+            Assert.NotEqual(new Point(10, 10), chart.Location);
+            Point corner = area.PointToScreen(new Point(1, 1));
+            Call(form, "a", area, new DragEventArgs(new DataObject(chart.Name), 0, corner.X, corner.Y, DragDropEffects.Move, DragDropEffects.Move));
+            Assert.Equal(new Point(10, 10), chart.Location);
         });
     }
 }

@@ -510,12 +510,16 @@ namespace IceCreamCalculator
             i();
         }
 
-        // the recipe the panels and the chart show beside the current one (none: Compare unchecked)
+        // the recipe picked to show beside the current one in the panels and the chart (none: Compare is unchecked)
         private void CompareTo(Recipe recipe)
         {
-            recipe?.Calc();
+            if (recipe == null)
+            {
+                eev.Checked = false;
+                return;
+            }
+            recipe.Calc();
             RecipeCompareTo = recipe;
-            eev.Checked = recipe != null;
             i();
         }
 
