@@ -1027,8 +1027,9 @@ public partial class ICCForm : Form
         }
 
         Recipe r1 = this.contextMenuTab.Tag as Recipe;
+        global::A.y.Load(); // the recipes as the database holds them
 
-        if (Recipes.TryGetValue(r1.ID, out Recipe r2)) // the store keeps each recipe as last saved
+        if (Recipes.TryGetValue(r1.ID, out Recipe r2))
         {
             r2 = new Recipe(r2) { NeedSave = false };
             this.contextMenuTab.Text = r2.Name;
