@@ -189,6 +189,40 @@ public class ProductionTests
     Assert.Equal(new[] { batch.ID.ToString() }, batches);
   }
 
+  // closing a planned production uses its ingredient's stock: the purchase that stock came from lists the production under Tracks
+  [Fact]
+  public void APurchaseTracksTheProductionThatUsedIt()
+  {
+    Db();
+    var can = new Product { Name = "Cream 1 kg", IngredientId = cream.ID, Weight = 1, Quantity = 4 };
+    can.Items.Add(new ProductItem { Quantity = 2, PurchaseDate = DateTime.Today.AddDays(-7), BestBefore = DateTime.Today });
+    can.Items.Add(new ProductItem { Quantity = 2, PurchaseDate = DateTime.Today, BestBefore = DateTime.Today });
+    can.Save();
+    Recipe vanilla = Saved("Vanilla", (milk, 650), (cream, 200), (sugar, 150));
+    var made = new Production(-1, vanilla.ID, DateTime.Now, "", vanilla.Weight(), 0, -1) { weight = 2000 };
+    made.Save();
+    When<EditProdPanel>(p =>
+    {
+      When<InputTextForm>(n => { When<BatchnrForm>(b => Click(b, "okButton")); Ok(n).PerformClick(); });
+      F<CheckBox>(p, "produced").Checked = true;
+      Ok(p).PerformClick();
+    });
+    EditProdPanel.Apply(made, Point.Empty, out _, false);
+    Check();
+    Assert.Equal(made.ID, A.y.Tracks.Values.Single().ProductionId); // else the window would say "Not found"
+    string[] listed = null;
+    When<ProductItemForm>(f =>
+    {
+      When<TrackProdForm>(t => { listed = F<DataGridView>(t, "dataGridView").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + " " + r.Cells[1].Value).ToArray(); Click(t, "closeButton"); });
+      Click(f, "buttonTracks");
+      Click(f, "button1");
+    });
+    ProductItemForm.Apply(A.y.ern[can.ID].Items[1]);
+    Check();
+    Assert.Equal(new[] { "Vanilla 400.0" }, listed);
+    Assert.Equal(3.6, A.y.ern[can.ID].Quantity, 6);
+  }
+
   [Fact]
   public void AnRCPXListOfTwoRecipesInMouldsIsMadeOpenedAndKept()
   {

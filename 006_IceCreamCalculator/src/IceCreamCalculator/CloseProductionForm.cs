@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace IceCreamCalculator
 {
   // closes a production: the recipe made (at its production weight) gets a batch number with a note, shown in the batch list;
-  // a planned production is marked produced with it. A recipe not in the database is stored first: batch numbers name recipes by ID.
+  // a planned production is marked produced with it and uses its ingredients' stock. A recipe not in the database is stored first: batch numbers name recipes by ID.
   public static class CloseProductionForm
   {
     public static BatchNr Apply(Recipe r, Production p)
@@ -19,6 +19,15 @@ namespace IceCreamCalculator
       {
         p.produced = b.ID;
         p.Save();
+        // each ingredient's stock is used, and the purchases it came from are tracked (the purchase window's Tracks)
+        foreach (KeyValuePair<Product, double> c in r.StockChanges().Where(c => c.Value < 0))
+        {
+          double q = c.Key.Quantity;
+          c.Key.Quantity += c.Value / (c.Key.Weight * 1000);
+          c.Key.Save();
+          foreach (ProductItem it in c.Key.GetUsedItems(q, c.Key.Quantity))
+            new Track { ProductionId = p.ID, ProductItem = it.ID }.Save();
+        }
       }
       BatchnrForm.Apply(b.DBID);
       return b;
