@@ -319,6 +319,27 @@ public class ProductionTests
     Assert.Equal(1, Scalar("SELECT COUNT(*) FROM Machines"));
   }
 
+  // under Mono the added row's first cell is being edited at once: the first machine of an empty list still keeps its name
+  [Fact]
+  public void TheFirstMachineAddedKeepsItsName()
+  {
+    Db();
+    When<MachineForm>(f =>
+    {
+      var dg = F<DataGridView>(f, "dgvMT");
+      dg.Focus();
+      Type("Batch freezer");
+      Type("10");
+      Click(f, "LAdd");
+      dg.EndEdit(); // leaving the grid for OK
+      Click(f, "bOK");
+    });
+    MachineForm.Apply(null);
+    Check();
+    Assert.Equal("Batch freezer", A.y.esc.Values.Single().Name);
+    Assert.Equal(1, Scalar("SELECT COUNT(*) FROM Machines WHERE Name = 'Batch freezer'"));
+  }
+
   // a bowl capacity that is no number is refused with the code's message, asked again, and the corrected one taken
   [Fact]
   public void ABowlCapacityThatIsNoNumberIsRefusedAndAskedAgain()

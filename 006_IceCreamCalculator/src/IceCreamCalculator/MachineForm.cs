@@ -93,6 +93,7 @@ namespace IceCreamCalculator
 			Machine m = new Machine(-1, name, bgt.E(), optimalVolume, minimalVolume, maximalVolume);
 
 			int n = dgvMT.Rows.Add();
+			dgvMT.EndEdit(); // under Mono the new row's first cell is being edited at once, with an empty box
 			dgvMT.Rows[n].Cells[0].Value = m.Name;
 			dgvMT.Rows[n].Cells[1].Value = m.OptimalStr;
 			dgvMT.Rows[n].Cells[2].Value = m.MinStr;
