@@ -110,6 +110,20 @@ public class IngredientJobTests
     Assert.Equal(0.35, Current.IMix.TotalFat.Val, 6);
   }
 
+  // an ingredient edited in the ingredient editor (the grid's Edit) still names itself in the nutrients window's INGREDIENTS line
+  [Fact]
+  public void IngredientEditedInTheEditorStaysInTheIngredientsLine()
+  {
+    Window((null, 600));
+    WhenShown<EditIngredientForm>(e => Click(e, "okButton"));
+    Call(main, "EditSelectedIngredient");
+    using (var f = new NutrientsForm(Current, true))
+    {
+      f.Show();
+      Assert.StartsWith("INGREDIENTS: Whole milk", F<TextBox>(f, "_textNutrientMain").Text);
+    }
+  }
+
   [Fact]
   public void WeightChangedInTheGridAndThroughItsDialogMovesTheTotal()
   {

@@ -368,7 +368,7 @@ namespace IceCreamCalculator
     // category -> its sub-ingredients, largest first
     public Dictionary<string, string> IngredientsStringsCategory()
     {
-      return SubIngredients.Where(s => s.ID > -2).GroupBy(s => s.Category)
+      return SubIngredients.GroupBy(s => s.Category)
         .ToDictionary(g => g.Key, g => string.Join(", ", g.OrderByDescending(s => s.Amount).Select(s => s.Name)));
     }
 
