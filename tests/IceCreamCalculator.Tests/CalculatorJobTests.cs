@@ -214,6 +214,36 @@ public class CalculatorJobTests
         }
     }
 
+    // the data folder's Formulas.ini (read as the main window reads it on start) defines each figure the wizard aims at:
+    // its ice cream meets most of its targets
+    [Fact]
+    public void Wizard_TheShippedFormulasLetAnIceCreamMeetItsTargets()
+    {
+        using (var ini = new IniFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Formulas.ini")))
+            foreach (string s in ini.Sections)
+                ICCForm.Formulas.Add(new Formula(s, ini.ReadString(s, baa.bgt.MB(), ""), 2, "", ""));
+        try
+        {
+            using (var w = Wizard())
+            {
+                F<RadioButton>(w, "iceCreamRadioButton").Checked = true;
+                var flavor = F<ComboBox>(w, "flavorComboBox");
+                flavor.SelectedItem = flavor.Items.Cast<WizRecipe>().First(x => x.Count == 0);
+                Call(w, "CreateButton_Click", w, EventArgs.Empty);
+                var data = w.result.GetDataDict(false);
+                var targets = F<System.Collections.IDictionary>(w, "targets");
+                Func<object, string, double> bound = (c, f) => (double)c.GetType().GetField(f).GetValue(c);
+                Assert.All(targets.Keys.Cast<string>(), k => Assert.True(data.ContainsKey(k), k));
+                int met = targets.Keys.Cast<string>().Count(k => data[k].V >= bound(targets[k], "A") && data[k].V <= bound(targets[k], "a"));
+                Assert.True(met >= 7, met + " of " + targets.Count);
+            }
+        }
+        finally
+        {
+            ICCForm.Formulas.Clear();
+        }
+    }
+
     [Fact]
     public void Wizard_DoesNothingWithoutAFlavour()
     {

@@ -662,7 +662,7 @@ namespace IceCreamCalculator
                 ini.Clear();
                 foreach (var f in Formulas)
                 {
-                    ini.Write(f.name, "f", f.f);
+                    ini.Write(f.name, baa.bgt.MB(), f.f);
                     ini.Write(f.name, "suffix", f.suffix);
                     ini.Write(f.name, "decimals", f.decimals);
                     ini.Write(f.name, "info", f.info);

@@ -23,7 +23,7 @@ namespace IceCreamCalculator
         if (line.Length == 0 || line[0] == ';' || line[0] == '#')
           continue;
         if (line[0] == '[' && line[line.Length - 1] == ']')
-          sect = Section(line.Substring(1, line.Length - 2).Trim());
+          sect = Section(line.Substring(1, line.Length - 2));
         else if (sect != null && line.IndexOf('=') > 0)
           sect[line.Substring(0, line.IndexOf('=')).Trim()] = Unescape(line.Substring(line.IndexOf('=') + 1).Trim());
       }
