@@ -65,7 +65,13 @@ public class ProductionTests
     }
   }
 
-  static void Type(string text) => When<InputStringForm>(i => { i.Controls.OfType<TextBox>().First().Text = text; i.AcceptButton.PerformClick(); });
+  // then: what answers the box after this one, waiting only once this one is open (two waiting at once race for the first)
+  static void Type(string text, Action then = null) => When<InputStringForm>(i =>
+  {
+    then?.Invoke();
+    i.Controls.OfType<TextBox>().First().Text = text;
+    i.AcceptButton.PerformClick();
+  });
 
   [Fact]
   public void WeightsForTheMachinesBatchVolumeAreExportedAsShown()
@@ -300,8 +306,7 @@ public class ProductionTests
     ICCForm.CurrentMachine = small;
     When<MachineForm>(f =>
     {
-      Type("Batch freezer");
-      Type("10");
+      Type("Batch freezer", () => Type("10"));
       Click(f, "LAdd");
       var dg = F<DataGridView>(f, "dgvMT");
       Assert.Equal(new[] { "Small freezer|1.5", "Batch freezer|5" }, dg.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + "|" + r.Cells[1].Value));
@@ -328,8 +333,7 @@ public class ProductionTests
     {
       var dg = F<DataGridView>(f, "dgvMT");
       dg.Focus();
-      Type("Batch freezer");
-      Type("10");
+      Type("Batch freezer", () => Type("10"));
       Click(f, "LAdd");
       dg.EndEdit(); // leaving the grid for OK
       Click(f, "bOK");
@@ -348,8 +352,7 @@ public class ProductionTests
     string message = null;
     When<MachineForm>(f =>
     {
-      Type("Batch freezer");
-      When<InputStringForm>(i =>
+      Type("Batch freezer", () => When<InputStringForm>(i =>
       {
         var box = i.Controls.OfType<TextBox>().First();
         box.Text = "ten";
@@ -358,7 +361,7 @@ public class ProductionTests
         var later = new Timer { Interval = 100 }; // the user corrects it once the message is gone
         later.Tick += (s, e) => { later.Stop(); if (i.Visible) { box.Text = "10"; i.AcceptButton.PerformClick(); } };
         later.Start();
-      });
+      }));
       Click(f, "LAdd");
       var dg = F<DataGridView>(f, "dgvMT");
       dg.CurrentCell = dg.Rows[0].Cells[0];
