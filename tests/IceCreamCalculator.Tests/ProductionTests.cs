@@ -162,13 +162,10 @@ public class ProductionTests
     Assert.Equal(2, Scalar("SELECT COUNT(*) FROM stored_batches"));
   }
 
-  // what a purchase of an ingredient went into (the inventory's Tracks button): the productions with that ingredient's weight, their batches
-  [Fact]
-  public void ProductionsAreTrackedByTheIngredientTheyUsed()
+  // a planned production of 2 kg of r, closed in its panel as produced (with a batch note and its batch number)
+  static Production Produced(Recipe r)
   {
-    Db();
-    Recipe vanilla = Saved("Vanilla", (milk, 650), (cream, 200), (sugar, 150));
-    var made = new Production(-1, vanilla.ID, DateTime.Now, "", vanilla.Weight(), 0, -1) { weight = 2000 };
+    var made = new Production(-1, r.ID, DateTime.Now, "", r.Weight(), 0, -1) { weight = 2000 };
     made.Save();
     When<EditProdPanel>(p =>
     {
@@ -178,6 +175,16 @@ public class ProductionTests
     });
     EditProdPanel.Apply(made, Point.Empty, out _, false);
     Check();
+    return made;
+  }
+
+  // what a purchase of an ingredient went into (the inventory's Tracks button): the productions with that ingredient's weight, their batches
+  [Fact]
+  public void ProductionsAreTrackedByTheIngredientTheyUsed()
+  {
+    Db();
+    Recipe vanilla = Saved("Vanilla", (milk, 650), (cream, 200), (sugar, 150));
+    Produced(vanilla);
     BatchNr batch = A.y.ero.Values.Single();
     string[] row = null, batches = null;
     When<TrackProdForm>(f =>
@@ -205,16 +212,7 @@ public class ProductionTests
     can.Items.Add(new ProductItem { Quantity = 2, PurchaseDate = DateTime.Today, BestBefore = DateTime.Today });
     can.Save();
     Recipe vanilla = Saved("Vanilla", (milk, 650), (cream, 200), (sugar, 150));
-    var made = new Production(-1, vanilla.ID, DateTime.Now, "", vanilla.Weight(), 0, -1) { weight = 2000 };
-    made.Save();
-    When<EditProdPanel>(p =>
-    {
-      When<InputTextForm>(n => { When<BatchnrForm>(b => Click(b, "okButton")); Ok(n).PerformClick(); });
-      F<CheckBox>(p, "produced").Checked = true;
-      Ok(p).PerformClick();
-    });
-    EditProdPanel.Apply(made, Point.Empty, out _, false);
-    Check();
+    Production made = Produced(vanilla);
     Assert.Equal(made.ID, A.y.Tracks.Values.Single().ProductionId); // else the window would say "Not found"
     string[] listed = null;
     When<ProductItemForm>(f =>
