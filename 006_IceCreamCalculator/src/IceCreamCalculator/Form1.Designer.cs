@@ -176,14 +176,18 @@ namespace IceCreamCalculator
 		{
 			if (e.Button == MouseButtons.Right)
 			{
-				eel.ClearSelection();
-				eel.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
+				if (e.RowIndex >= 0) // below the rows (the grid's MouseDown): no row to select or delete
+				{
+					eel.ClearSelection();
+					eel.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
+				}
 				ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
 				contextMenuStrip.ShowCheckMargin = false;
 				contextMenuStrip.ShowImageMargin = false;
 				_ = ICEAPI.DataFolder;
 				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Add, null, new EventHandler(AddData_Click)));
-				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Delete + baa.bgt.lL() + eel.Rows[e.RowIndex].Cells[0].Value.ToString() + baa.bgt.bY(), null, new EventHandler(RemoveSelectedData_Click)));
+				if (e.RowIndex >= 0)
+					contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Delete + baa.bgt.lL() + eel.Rows[e.RowIndex].Cells[0].Value.ToString() + baa.bgt.bY(), null, new EventHandler(RemoveSelectedData_Click)));
 				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Rearrange, null, new EventHandler(RearrangeStringsMenuItem_Click)));
 				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Default, null, new EventHandler(Reload_Click)));
 				contextMenuStrip.Show(Cursor.Position);

@@ -365,12 +365,8 @@ public partial class ICCForm : Form
     }
     void b(object sender, MouseEventArgs e)
     {
-        if (e.Button != MouseButtons.Right || eel.HitTest(e.X, e.Y).Type != DataGridViewHitTestType.None) return;
-        var m = new ContextMenuStrip { ShowCheckMargin = false, ShowImageMargin = false };
-        m.Items.Add(LTF.Add, null, AddData_Click);
-        m.Items.Add(LTF.Rearrange, null, RearrangeStringsMenuItem_Click);
-        m.Items.Add(LTF.Default, null, Reload_Click);
-        m.Show(Cursor.Position);
+        if (e.Button == MouseButtons.Right && eel.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.None)
+            StringsTable_CellMouseClick(eel, new DataGridViewCellMouseEventArgs(-1, -1, e.X, e.Y, e));
     }
     void BU(object sender, EventArgs e)
     {
