@@ -182,8 +182,9 @@ public class MainWindowTests
         });
     }
 
+    // Issue 33: the recipe a tab starts with is the first undo step
     [Fact]
-    public void CtrlZAndCtrlYWithNothingToUndoOrRedoDoNothing()
+    public void CtrlZAndCtrlYWithNothingToUndoOrRedoDoNothing_CtrlZUndoesTheFirstEdit()
     {
         Window((form, recipe, grid) =>
         {
@@ -192,6 +193,39 @@ public class MainWindowTests
                 m.Invoke(form, new object[] { new Message(), k });
             Assert.Same(recipe, form.CurrentRecipe);
             Assert.Equal(1000, recipe.Weight(), 6);
+
+            Type(grid, 0, 1, "700");
+            m.Invoke(form, new object[] { new Message(), Keys.Control | Keys.Z });
+            Assert.Equal(600, form.CurrentRecipe.Ingredients[0].Weight, 6);
+        });
+    }
+
+    // Issue 33: a right click on a column header opens the grid's menu and keeps the order (Mono sorts on a header's
+    // click by any button); a left click sorts the recipe's ingredients
+    [Fact]
+    public void RightClickOnAHeaderOpensTheMenuWithoutSorting_LeftClickSorts()
+    {
+        Window((form, recipe, grid) =>
+        {
+            var strips = (List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            ContextMenuStrip Menu() => strips.Select(w => w.Target).OfType<ContextMenuStrip>().FirstOrDefault(c => c.Visible && c.Items.Cast<ToolStripItem>().Any(i => i.Text == LTF.VisibleColumns));
+            string[] names = recipe.Ingredients.Select(i => i.Name).ToArray();
+            Rectangle header = grid.GetCellDisplayRectangle(grid.Columns["Category"].Index, -1, false);
+            void Press(MouseButtons b)
+            {
+                var e = new MouseEventArgs(b, 1, header.X + header.Width / 2, header.Y + header.Height / 2, 0);
+                foreach (string on in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+                    typeof(DataGridView).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null).Invoke(grid, new object[] { e });
+                Pump();
+            }
+
+            Press(MouseButtons.Right);
+            Assert.NotNull(Menu());
+            Menu().Close();
+            Assert.Equal(names, form.CurrentRecipe.Ingredients.Select(i => i.Name));
+
+            Press(MouseButtons.Left);
+            Assert.NotEqual(names, form.CurrentRecipe.Ingredients.Select(i => i.Name));
         });
     }
 
@@ -281,6 +315,33 @@ public class MainWindowTests
             double[] weights = rich.Ingredients.Select(i => i.Weight).ToArray();
             Click(form, "egp");
             Assert.Equal(weights, rich.Ingredients.Select(i => i.Weight));
+        });
+    }
+
+    // Issue 33: a chart panel added through its editor shows the current tab's figure and follows the tab
+    [Fact]
+    public void ChartPanelShowsTheCurrentTabsFigures()
+    {
+        WithWindow(form =>
+        {
+            Recipe[] open = Open(form);
+            When<SelectDataForm2>(d =>
+            {
+                var grid = d.Controls.OfType<DataGridView>().Single();
+                grid.ClearSelection();
+                grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Tag == "Butter fat").Selected = true;
+                d.AcceptButton.PerformClick();
+                WhenShown<ChartPanelEditForm>(p => Click(p, "okButton"));
+            });
+            Call(form, "AddChart_Click", null, EventArgs.Empty);
+            Check();
+            ChartPanelData bar = F<Panel>(form, "eep").Controls.OfType<ChartPanel>().Single().data.Single();
+            Assert.Equal(Figures(open[1])["Butter fat"], bar.Val, 6);
+
+            Tabs(form).SelectedIndex = 0;
+            Pump();
+            Assert.Equal(Figures(open[0])["Butter fat"], bar.Val, 6);
+            Assert.NotEqual(Figures(open[1])["Butter fat"], bar.Val, 6);
         });
     }
 

@@ -98,28 +98,32 @@ namespace IceCreamCalculator
                 }
                 else if (control is ChartPanel)
                 {
-                    var cp = control as ChartPanel;
-                    try
-                    {
-                        foreach (var cd in cp.data)
-                        {
-                            if (dict.ContainsKey(cd.DataName))
-                            {
-                                cd.DataVal = dict[cd.DataName];
-                                cd.Val = dictd[cd.DataName];
-                            }
-                            else
-                                cd.Val = 0;
-                        }
-                        cp.Refresh();
-                    }
-                    catch(Exception)
-                    {
-                    }
+                    UpdateChartPanel(control as ChartPanel, dict, dictd);
                 }
             }
             edc = new ToolTip();
 		}
+        // a chart panel's bars show the recipe's figures of their data names
+        void UpdateChartPanel(ChartPanel cp, Dictionary<string, string> dict, Dictionary<string, double> dictd)
+        {
+            try
+            {
+                foreach (var cd in cp.data)
+                {
+                    if (dict.ContainsKey(cd.DataName))
+                    {
+                        cd.DataVal = dict[cd.DataName];
+                        cd.Val = dictd[cd.DataName];
+                    }
+                    else
+                        cd.Val = 0;
+                }
+                cp.Refresh();
+            }
+            catch(Exception)
+            {
+            }
+        }
         void recalcLayout(Control main)
         {
         }

@@ -104,6 +104,7 @@ namespace IceCreamCalculator
             r.ResetUndo();
             TabPage tp = new TabPage(r.Name);
             tp.Tag = r.ToRecipe();
+            ((Recipe)tp.Tag).ResetUndo();
 
             tabs.TabPages.Insert(idx, tp);
             tabs.SelectedIndex = idx;

@@ -897,8 +897,7 @@ namespace IceCreamCalculator
         }
         bool EditChart(ChartPanel chartPanel)
         {
-            eaz.Calc(true, 4);
-            if (ChartPanelEditForm.A(chartPanel, eaz))
+            if (ChartPanelEditForm.A(chartPanel, etn))
             {
                 return true;
             }

@@ -12,7 +12,9 @@ public partial class ICCForm : Form
         set
         {
             eck = value;
-            if (value != null) eeb.SelectedTab.Tag = value.ToRecipe();
+            if (value == null) return;
+            eeb.SelectedTab.Tag = value.ToRecipe();
+            etn.ResetUndo();
         }
     }
     Recipe2 currentRecipe { get => eaz; set => eaz = value; }
@@ -357,11 +359,16 @@ public partial class ICCForm : Form
     void af(object sender, EventArgs e) => FocusMainPanel_Click(sender, e);
     // entering the weight bar or the range control ends the grid's edit first
     void bz(object sender, EventArgs e) => CommitCellEdit(sender, e);
-    // a right click on the grids beside their rows: the menu their cells give (the data strings': without Delete)
+    // a right click on the grids beside their rows: the menu their cells give (the data strings': without Delete);
+    // on the ingredients' column headers too, for which Mono raises no CellMouseDown; as it sorts by a header's click of
+    // any button, a right-clicked column sorts again only by a left click
     void H(object sender, MouseEventArgs e)
     {
-        if (e.Button == MouseButtons.Right && ecp.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.None)
-            dataGridView1_CellMouseDown(ecp, new DataGridViewCellMouseEventArgs(-1, -1, e.X, e.Y, e));
+        var hit = ecp.HitTest(e.X, e.Y);
+        if (hit.Type == DataGridViewHitTestType.ColumnHeader && ecp.Columns[hit.ColumnIndex].SortMode != DataGridViewColumnSortMode.NotSortable)
+            ecp.Columns[hit.ColumnIndex].SortMode = e.Button == MouseButtons.Right ? DataGridViewColumnSortMode.Programmatic : DataGridViewColumnSortMode.Automatic;
+        if (e.Button == MouseButtons.Right && hit.Type is DataGridViewHitTestType.None or DataGridViewHitTestType.ColumnHeader)
+            dataGridView1_CellMouseDown(ecp, new DataGridViewCellMouseEventArgs(hit.ColumnIndex, -1, e.X, e.Y, e));
     }
     void b(object sender, MouseEventArgs e)
     {

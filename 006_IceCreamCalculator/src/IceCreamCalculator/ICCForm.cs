@@ -454,6 +454,10 @@ namespace IceCreamCalculator
                     }
                     catch { }
                 }
+                else if (co is ChartPanel)
+                {
+                    UpdateChartPanel(co as ChartPanel, dataNamesToValues, dataNamesToValues2);
+                }
             }
 
         }

@@ -378,7 +378,7 @@ namespace IceCreamCalculator
 
 		private RecipeInfo2 recipeInfo;
 
-		private Recipe2 recipe;
+		private Recipe recipe;
 
 		private Dictionary<string, RecipeData> dataDict;
 
@@ -404,13 +404,13 @@ namespace IceCreamCalculator
 
 		private ComboBox sizeComboBox;
 
-		public ChartPanelEditForm(ChartPanel dp, Recipe2 r)
+		public ChartPanelEditForm(ChartPanel dp, Recipe r)
 		{
 			InitializeComponent();
 			Translator.TranslateControl(this);
 			targetPanel = dp;
 			recipe = r;
-			recipeInfo = r.Calc(useBaseAndSelf: true, 4);
+			r.Calc();
 			foreach (ChartPanelData datum in dp.data)
 			{
 				panelData.Add(datum);
@@ -421,7 +421,7 @@ namespace IceCreamCalculator
 			UpdatePreview();
 		}
 
-		internal static bool Edit(ChartPanel c, Recipe2 d)
+		internal static bool Edit(ChartPanel c, Recipe d)
 		{
 			using ChartPanelEditForm chartPanelEditForm = new ChartPanelEditForm(c, d);
 			if (chartPanelEditForm.ShowDialog() == DialogResult.OK)
@@ -431,7 +431,7 @@ namespace IceCreamCalculator
 			return false;
 		}
 
-		internal static bool A(ChartPanel c, Recipe2 d) => Edit(c, d);
+		internal static bool A(ChartPanel c, Recipe d) => Edit(c, d);
 
 		private void addButton_Click(object c, EventArgs d)
 		{
@@ -458,7 +458,7 @@ namespace IceCreamCalculator
 
 		private void ChartPanelEditForm_Load(object c, EventArgs d)
 		{
-			dataDict = recipeInfo.GetDataDict(true);
+			dataDict = recipe.GetDataDict(true);
 		}
 
 		private void okButton_Click(object c, EventArgs d)
