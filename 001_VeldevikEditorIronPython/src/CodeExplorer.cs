@@ -197,6 +197,7 @@ namespace Veldevik.Editor.IronPython
 
             try
             {
+                treeView.SelectedNode = null; // Mono keeps a cleared node selected
                 treeView.Nodes.Clear();
 
                 if (tree != null)

@@ -69,6 +69,30 @@ public class PythonParserTests
         Assert.Equal(new[] { "__init__", "bar", "make" }, top["Foo"].Nodes.Cast<TreeNode>().Select(n => ((ISyntaxNode)n.Tag).Name));
     }
 
+    // Issue 34: an edit that changes the selected outline item (renamed, or a syntax error above it) rebuilds the outline
+    // without it; the selected item stays selected while it exists
+    [Fact]
+    public void OutlineFollowsEditsOfItsSelectedItem()
+    {
+        var tree = new TreeView();
+        using (var form = new Form { Controls = { tree } })
+        {
+            form.Show();
+            var outline = new CodeExplorer { ExplorerTree = tree };
+            IEnumerable<TreeNode> All(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+            string Selected() => ((ISyntaxNode)tree.SelectedNode?.Tag)?.Name;
+            outline.UpdateExplorer(Parse(Script).SyntaxTree);
+            tree.SelectedNode = All(tree.Nodes).First(n => ((ISyntaxNode)n.Tag).Name == "bar");
+
+            outline.UpdateExplorer(Parse(Script.Replace("helper", "help")).SyntaxTree);
+            Assert.Equal("bar", Selected());
+            outline.UpdateExplorer(Parse(Script.Replace("bar", "bars")).SyntaxTree);
+            outline.UpdateExplorer(Parse("x = (\n" + Script.Replace("bar", "bars")).SyntaxTree);
+            outline.UpdateExplorer(Parse(Script.Replace("bar", "bars")).SyntaxTree);
+            Assert.Contains(All(tree.Nodes), n => ((ISyntaxNode)n.Tag).Name == "bars");
+        }
+    }
+
     [Fact]
     public void MethodComboListsTheMethodsOfTheClassAtTheCaret()
     {
