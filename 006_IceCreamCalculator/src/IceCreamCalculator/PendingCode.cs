@@ -376,8 +376,6 @@ namespace IceCreamCalculator
 
 		private List<ChartPanelData> panelData = new List<ChartPanelData>();
 
-		private RecipeInfo2 recipeInfo;
-
 		private Recipe recipe;
 
 		private Dictionary<string, RecipeData> dataDict;
