@@ -325,23 +325,75 @@ public class MainWindowTests
         WithWindow(form =>
         {
             Recipe[] open = Open(form);
-            When<SelectDataForm2>(d =>
-            {
-                var grid = d.Controls.OfType<DataGridView>().Single();
-                grid.ClearSelection();
-                grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Tag == "Butter fat").Selected = true;
-                d.AcceptButton.PerformClick();
-                WhenShown<ChartPanelEditForm>(p => Click(p, "okButton"));
-            });
-            Call(form, "AddChart_Click", null, EventArgs.Empty);
-            Check();
-            ChartPanelData bar = F<Panel>(form, "eep").Controls.OfType<ChartPanel>().Single().data.Single();
+            ChartPanelData bar = AddChart(form).data.Single();
             Assert.Equal(Figures(open[1])["Butter fat"], bar.Val, 6);
 
             Tabs(form).SelectedIndex = 0;
             Pump();
             Assert.Equal(Figures(open[0])["Butter fat"], bar.Val, 6);
             Assert.NotEqual(Figures(open[1])["Butter fat"], bar.Val, 6);
+        });
+    }
+
+    // the figure named picked in the data picker
+    static void Pick(SelectDataForm2 d, string name)
+    {
+        var grid = d.Controls.OfType<DataGridView>().Single();
+        grid.ClearSelection();
+        grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Tag == name).Selected = true;
+        d.AcceptButton.PerformClick();
+    }
+
+    // a chart panel of the butter fat, added from the panels' menu
+    static ChartPanel AddChart(ICCForm form)
+    {
+        When<SelectDataForm2>(d => { Pick(d, "Butter fat"); WhenShown<ChartPanelEditForm>(p => Click(p, "okButton")); });
+        Call(form, "AddChart_Click", null, EventArgs.Empty);
+        Check();
+        return F<Panel>(form, "eep").Controls.OfType<ChartPanel>().Single();
+    }
+
+    static void Raise(Control c, string on, EventArgs e) =>
+        typeof(Control).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
+
+    // Issue 37: after two tab switches a click on a chart panel's chart keeps the program running, and a double click
+    // opens the panel's editor on the current tab's figures
+    [Fact]
+    public void ChartPanelClickedAfterTabSwitchesOpensItsEditor()
+    {
+        WithWindow(form =>
+        {
+            Recipe[] open = Open(form);
+            Control chart = AddChart(form).Controls[0];
+            Tabs(form).SelectedIndex = 0;
+            Pump();
+            Tabs(form).SelectedIndex = 1;
+            Pump();
+            Raise(chart, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            double shown = 0;
+            When<ChartPanelEditForm>(p => { shown = F<ChartPanel>(p, "previewPanel").data.Single().Val; Click(p, "cancelButton"); });
+            Raise(chart, "OnDoubleClick", EventArgs.Empty);
+            Check();
+            Assert.Equal(Figures(open[1])["Butter fat"], shown, 6);
+        });
+    }
+
+    // Issue 37: right click on a chart panel > Edit chart opens its editor; a figure added there shows in the panel
+    [Fact]
+    public void ChartPanelsEditChartAddsAFigureToThePanel()
+    {
+        WithWindow(form =>
+        {
+            var strips = (List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            ChartPanel panel = AddChart(form);
+            Raise(panel.Controls[0], "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+            Pump();
+            ContextMenuStrip menu = strips.Select(w => w.Target).OfType<ContextMenuStrip>().Last(c => c.Visible && c.Items.Cast<ToolStripItem>().Any(i => i.Text == LTF.EditChart));
+            When<ChartPanelEditForm>(p => { When<SelectDataForm2>(d => Pick(d, "Sugar")); Click(p, "addButton"); Click(p, "okButton"); });
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == LTF.EditChart).PerformClick();
+            menu.Close();
+            Check();
+            Assert.Equal(Figures(form.CurrentRecipe)["Sugar"], panel.data[1].Val, 6);
         });
     }
 
@@ -355,11 +407,8 @@ public class MainWindowTests
             Panel area = F<Panel>(form, "eep");
             When<SelectDataForm2>(d =>
             {
-                var grid = d.Controls.OfType<DataGridView>().Single();
-                grid.ClearSelection();
-                grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Tag == "Sugar").Selected = true;
                 When<DataPanelEditForm>(p => p.AcceptButton.PerformClick());
-                d.AcceptButton.PerformClick();
+                Pick(d, "Sugar");
             });
             Call(form, "aT", area, EventArgs.Empty);
             Check();

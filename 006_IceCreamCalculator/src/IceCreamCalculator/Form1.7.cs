@@ -540,7 +540,11 @@ namespace IceCreamCalculator
         }
         void EditChartPanel_Click(object sender, EventArgs e)
         {
-
+            if (EditChart(ece))
+            {
+                i();
+                UpdatePanelState(true);
+            }
         }
         void AddChart_Click(object sender, EventArgs e)
         {

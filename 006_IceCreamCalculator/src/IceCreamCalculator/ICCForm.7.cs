@@ -148,7 +148,7 @@ public partial class ICCForm : Form
     List<Control> toolTX => panels;
     List<Control> panelTX;
     Dictionary<Control, Control> ecf => _dataPanelChilds;
-    Dictionary<Control, Control> toolTXMap => _dataPanelChilds;
+    Dictionary<Control, Control> toolTXMap = new Dictionary<Control, Control>(); // the tab switch's own map of its panels; the drag map (ecf) keeps a chart panel's children
     double ebs, ebt, ecj, eue;
     TabPage ecc, currentTab;
     DataPanel ecd;
