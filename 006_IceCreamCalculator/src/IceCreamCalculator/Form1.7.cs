@@ -538,14 +538,7 @@ namespace IceCreamCalculator
             eep.Controls.Remove(ece);
             UpdatePanelState(true);
         }
-        void EditChartPanel_Click(object sender, EventArgs e)
-        {
-            if (EditChart(ece))
-            {
-                i();
-                UpdatePanelState(true);
-            }
-        }
+        void EditChartPanel_Click(object sender, EventArgs e) => ChartPanel_EditRequested(ece, e);
         void AddChart_Click(object sender, EventArgs e)
         {
             ChartPanel chartPanel = new ChartPanel();
