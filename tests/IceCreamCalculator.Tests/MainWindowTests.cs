@@ -35,6 +35,15 @@ public class MainWindowTests
     }
     static Dictionary<string, double> Figures(Recipe r) => r.GetDataDict(false).ToDictionary(d => d.Key, d => d.Value.V);
 
+    // the event `on` (OnMouseDown, OnDoubleClick...) raised on c, as the user's mouse does
+    static void Raise(Control c, string on, EventArgs e) =>
+        typeof(Control).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
+
+    // the last shown right-click menu that holds the item (Mono's private list of tool strips)
+    static ContextMenuStrip ShownMenu(string item) =>
+        ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))
+        .Select(w => w.Target).OfType<ContextMenuStrip>().LastOrDefault(c => c.Visible && c.Items.Cast<ToolStripItem>().Any(i => i.Text == item));
+
     static void Pump()
     {
         for (int i = 0; i < 10; i++) Application.DoEvents();
@@ -207,15 +216,14 @@ public class MainWindowTests
     {
         Window((form, recipe, grid) =>
         {
-            var strips = (List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            ContextMenuStrip Menu() => strips.Select(w => w.Target).OfType<ContextMenuStrip>().FirstOrDefault(c => c.Visible && c.Items.Cast<ToolStripItem>().Any(i => i.Text == LTF.VisibleColumns));
+            ContextMenuStrip Menu() => ShownMenu(LTF.VisibleColumns);
             string[] names = recipe.Ingredients.Select(i => i.Name).ToArray();
             Rectangle header = grid.GetCellDisplayRectangle(grid.Columns["Category"].Index, -1, false);
             void Press(MouseButtons b)
             {
                 var e = new MouseEventArgs(b, 1, header.X + header.Width / 2, header.Y + header.Height / 2, 0);
                 foreach (string on in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
-                    typeof(DataGridView).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null).Invoke(grid, new object[] { e });
+                    Raise(grid, on, e);
                 Pump();
             }
 
@@ -353,9 +361,6 @@ public class MainWindowTests
         return F<Panel>(form, "eep").Controls.OfType<ChartPanel>().Single();
     }
 
-    static void Raise(Control c, string on, EventArgs e) =>
-        typeof(Control).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
-
     // Issue 37: after two tab switches a click on a chart panel's chart keeps the program running, and a double click
     // opens the panel's editor on the current tab's figures
     [Fact]
@@ -384,11 +389,10 @@ public class MainWindowTests
     {
         WithWindow(form =>
         {
-            var strips = (List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             ChartPanel panel = AddChart(form);
             Raise(panel.Controls[0], "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
             Pump();
-            ContextMenuStrip menu = strips.Select(w => w.Target).OfType<ContextMenuStrip>().Last(c => c.Visible && c.Items.Cast<ToolStripItem>().Any(i => i.Text == LTF.EditChart));
+            ContextMenuStrip menu = ShownMenu(LTF.EditChart);
             When<ChartPanelEditForm>(p => { When<SelectDataForm2>(d => Pick(d, "Sugar")); Click(p, "addButton"); Click(p, "okButton"); });
             menu.Items.Cast<ToolStripItem>().Single(i => i.Text == LTF.EditChart).PerformClick();
             menu.Close();
