@@ -463,8 +463,9 @@ namespace Veldevik.Editor.IronPython
                     e.Graphics.DrawImage(images.Images[imageIndex], imageBounds);
                 }
 
-                System.Drawing.Brush brush =
+                using System.Drawing.SolidBrush foreBrush =
                     new System.Drawing.SolidBrush(comboBox.ForeColor);
+                System.Drawing.Brush brush = foreBrush;
 
                 if (focus)
                 {
@@ -571,6 +572,7 @@ namespace Veldevik.Editor.IronPython
             {
                 ISyntaxNode node = (ISyntaxNode)selectedItem;
                 position = node.Position;
+                return true;
             }
 
             return false;
