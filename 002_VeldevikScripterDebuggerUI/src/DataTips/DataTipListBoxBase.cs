@@ -32,7 +32,7 @@ class DataTipListBoxBase : ScrollableControl
         set
         {
             int itemsOnScreen = ItemsInScrollPage;
-            int index = Math.Min(value, items.Count - itemsOnScreen - 1);
+            int index = Math.Max(0, Math.Min(value, items.Count - itemsOnScreen));
             topIndex = index;
             VerticalScroll.Value = index * ItemHeight;
             Refresh();
