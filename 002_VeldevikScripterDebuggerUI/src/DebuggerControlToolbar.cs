@@ -195,6 +195,10 @@ namespace Veldevik.Scripter.Debugger.UI
             {
                 base.Invoke(action);
             }
+            else
+            {
+                action();
+            }
         }
 
         private void UpdateDebugButtons()
