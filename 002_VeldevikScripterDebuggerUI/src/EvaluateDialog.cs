@@ -270,12 +270,12 @@ public class EvaluateDialog : Form, EvaluationCodeCompletionControllerBase.ISite
         /// </param>
         protected override async void OnClosing(CancelEventArgs e)
         {
-            if (treeController != null && treeController.IsEvaluationInProgress)
+            base.OnClosing(e);
+
+            if (!e.Cancel && treeController != null && treeController.IsEvaluationInProgress)
             {
                 await treeController.CancelEvaluationAsync();
             }
-
-            base.OnClosing(e);
         }
 
         protected Task EvaluateCurrentExpressionAsync(ExpressionBoxState state)
