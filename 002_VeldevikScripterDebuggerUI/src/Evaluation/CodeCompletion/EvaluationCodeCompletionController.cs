@@ -137,7 +137,7 @@ namespace Veldevik.Scripter.Debugger.UI.Evaluation.CodeCompletion
         {
             int caret = Caret;
             char c = caret > 0 ? Text[caret - 1] : '\0';
-            if (popup?.Visible == true && IsWordChar(c))
+            if (popup?.Visible == true && IsWordChar(c) && caret >= wordStart)
                 FillPopup();
             else if (c == '.')
                 ShowCompletion();
