@@ -545,7 +545,8 @@ namespace Veldevik.Scripter.Integration
             var ed = editorContainer.TryActivateEditor(e.StackFrame.File);
             if (ed == null)
                 return;
-            ed.MakeVisible(new Point(0, (e.StackFrame.Line!.Value - 1)), true);
+            if (e.StackFrame.Line.HasValue)
+                ed.MakeVisible(new Point(0, (e.StackFrame.Line.Value - 1)), true);
             ed.Focus();
         }
 
