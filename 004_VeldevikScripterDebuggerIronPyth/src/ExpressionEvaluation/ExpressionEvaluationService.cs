@@ -62,7 +62,7 @@ internal class ExpressionEvaluationService
         scope.SetVariable("__globals", cf.f_globals);
         scope.SetVariable("__expression", expression);
         var res = new ObjectValue(
-            pe.Execute("eval(__expression, __locals, __globals)",
+            pe.Execute("eval(__expression, __globals, __locals)",
             scope), expression);
 
         return Result.Ok<DebuggerValue>(res);
