@@ -32,6 +32,7 @@ namespace Veldevik.Scripter.Debugger.IronPython
         private volatile bool paused, stopRequested, breakRequested;
         private StepMode mode;
         private int stepDepth;
+        private int pauseId;
         private TraceBackFrame frame;
         private object exception;
         private IList<StackFrame> frames = new StackFrame[0];
@@ -168,7 +169,7 @@ namespace Veldevik.Scripter.Debugger.IronPython
                 return;
             options = startOptions ?? IronPythonStartDebuggingOptions.Default;
             mode = stepMode;
-            stepDepth = 0;
+            stepDepth = int.MaxValue;
             stopRequested = breakRequested = false;
             exception = null;
             SetState(DebuggerState.Startup);
@@ -182,8 +183,11 @@ namespace Veldevik.Scripter.Debugger.IronPython
             if (!paused)
                 return;
             before?.Invoke(this, EventArgs.Empty);
+            int pause = pauseId;
             ExecuteCommand(() =>
             {
+                if (pause != pauseId || !paused)
+                    return;
                 mode = stepMode;
                 stepDepth = frames.Count;
                 paused = false;
@@ -272,6 +276,7 @@ namespace Veldevik.Scripter.Debugger.IronPython
             ExecutionPosition = new ExecutionPosition(list[0].File, list[0].Line.Value);
             mode = StepMode.Run;
             breakRequested = false;
+            pauseId++;
             paused = true;
             log.Log(reason + " at " + list[0].Name + ":" + list[0].Line);
             SetState(DebuggerState.Paused);
