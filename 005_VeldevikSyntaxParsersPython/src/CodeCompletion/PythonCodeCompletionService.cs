@@ -483,7 +483,7 @@ namespace Veldevik.Syntax.Parsers.Python.CodeCompletion
 
             if (foundNode.NodeType == 91)
             {
-                if (node.HasChildren)
+                if (foundNode.HasChildren)
                     return model.GetSymbolType(foundNode.ChildList[0], out isStatic);
                 else
                     return null;
