@@ -191,6 +191,9 @@ namespace Veldevik.Syntax.Parsers.Python.CodeCompletion
         {
             IQuickInfo members = new QuickInfo(symbol != null ? GetMemberIndex(symbol) : -1);
 
+            if (symbol == null)
+                return members;
+
             string name = symbol!.GetName();
             string text = symbol.GetDisplayName(members.UseHtmlFormatting, LexerColors);
             string desc = LimitDocumentationTextLength(symbol.Description);
