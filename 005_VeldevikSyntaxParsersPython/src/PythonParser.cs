@@ -882,16 +882,12 @@ namespace Veldevik.Syntax.Parsers.Python {
                 {
                     if (!Quote)
                     {
+                        currentPos++;
                         if ((Ch == startChar) && (SkipCharNumber(Ch) == 3))
                         {
                             State = state;
 
-                            currentPos += 1;
                             return (int)PythonLexerToken.String_Literal;
-                        }
-                        else
-                        {
-                            currentPos++;
                         }
                     }
                     else
@@ -2251,6 +2247,21 @@ namespace Veldevik.Syntax.Parsers.Python {
                 result = false;
             }
 
+            if (Token == (int)PythonLexerToken.Assign)
+            {
+                MoveNext();
+                var valueExpr = (ISyntaxNode)null;
+                if (!ParseExpression(ref valueExpr))
+                {
+                    result = false;
+                }
+
+                if (valueExpr is not null)
+                {
+                    node.AddChild(valueExpr);
+                }
+            }
+
             if (name != string.Empty)
             {
                 node.Options |= SyntaxNodeOptions.IsReference;
@@ -2601,7 +2612,7 @@ namespace Veldevik.Syntax.Parsers.Python {
                 node.AddAttributes(attrs);
             }
 
-            if (ParseIdentifier(out string name))
+            if (ParseQualifiedIdentifier(out string name, out _))
             {
                 node.Name = name;
                 AddNode(node);
@@ -5375,6 +5386,11 @@ namespace Veldevik.Syntax.Parsers.Python {
                 while (!Eof && Token == (int)PythonLexerToken.Comma)
                 {
                     MoveNext();
+                    if (Token == (int)PythonLexerToken.Close_brace)
+                    {
+                        break;
+                    }
+
                     expr = null;
                     if (!ParseKeyDatum(ref expr))
                     {
@@ -5398,6 +5414,11 @@ namespace Veldevik.Syntax.Parsers.Python {
                 while (!Eof && Token == (int)PythonLexerToken.Comma)
                 {
                     MoveNext();
+                    if (Token == (int)PythonLexerToken.Close_brace)
+                    {
+                        break;
+                    }
+
                     if (!ParseChildExpression(node))
                     {
                         result = false;
@@ -5514,7 +5535,20 @@ namespace Veldevik.Syntax.Parsers.Python {
                     var p2 = TokenPosition;
                     ISyntaxNode varNode = null;
                     var expr2 = (ISyntaxNode)null;
-                    if (ParseQualifiedIdentifier(out s, out expr2) || s != string.Empty)
+                    if (Token == (int)PythonLexerToken.Open_parens)
+                    {
+                        var tupleExpr = (ISyntaxNode)null;
+                        if (!ParseExpression(ref tupleExpr))
+                        {
+                            result = false;
+                        }
+
+                        if (tupleExpr is not null)
+                        {
+                            node.AddChild(tupleExpr);
+                        }
+                    }
+                    else if (ParseQualifiedIdentifier(out s, out expr2) || s != string.Empty)
                     {
                         varNode = new SyntaxNode(p1, s,
                             (int)PythonNodeType.LocalVariableExpression,
