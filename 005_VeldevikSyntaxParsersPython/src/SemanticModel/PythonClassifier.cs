@@ -113,7 +113,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
                 }
                 else
                 {
-                    for (var i = y; i < Count + deltaY - 1; i++)
+                    for (var i = y; i < Count + deltaY; i++)
                     {
                         if (i == y)
                         {
@@ -125,7 +125,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
                         }
                     }
 
-                    for (var i = 0; i <= -deltaY; i++)
+                    for (var i = 0; i < -deltaY; i++)
                     {
                         if (Count == 0)
                         {
