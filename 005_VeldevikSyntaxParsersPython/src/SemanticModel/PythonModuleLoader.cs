@@ -139,12 +139,16 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
             }
 
             var searchPaths = GetSearchPaths(path, modulePath, codeEnvironment);
+            string parentPrefix = string.Empty;
             if (path.StartsWith("."))
             {
                 path = path.Substring(1);
+                int parents = path.Length - path.TrimStart('.').Length;
+                parentPrefix = string.Concat(Enumerable.Repeat("..\\", parents));
+                path = path.Substring(parents);
             }
 
-            path = path.Replace(".", "\\");
+            path = parentPrefix + path.Replace(".", "\\");
 
             if (string.IsNullOrEmpty(path))
             {
