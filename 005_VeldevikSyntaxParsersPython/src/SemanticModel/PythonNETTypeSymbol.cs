@@ -99,7 +99,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
 
         public IPythonSymbol FindMember(string name)
         {
-            if (fastMembers.TryGetValue(name, out var symbol))
+            if (Members != null && fastMembers.TryGetValue(name, out var symbol))
             {
                 return symbol;
             }
