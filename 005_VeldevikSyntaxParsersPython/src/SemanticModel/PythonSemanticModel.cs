@@ -295,7 +295,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
         {
             symbols.Clear();
             symbolReferences.Clear();
-            CodeEnvironment = GetCodeEnvironment(parser);
+            CodeEnvironment = parser != null ? GetCodeEnvironment(parser) : null;
             ModuleSymbol = CreateModuleSymbol(parser);
             ModuleSymbol.IsGlobal = IsGlobal;
             if (parser == null)
@@ -314,7 +314,7 @@ namespace Veldevik.Syntax.Parsers.Python.SemanticModel
         /// <returns>A new python module symbol.</returns>
         protected virtual IPythonModuleSymbol CreateModuleSymbol(PythonParser parser)
         {
-            return new PythonModuleSymbol(parser.FileName, string.Empty, null, parser?.Classifier);
+            return new PythonModuleSymbol(parser?.FileName, string.Empty, null, parser?.Classifier);
         }
 
         /// <summary>
