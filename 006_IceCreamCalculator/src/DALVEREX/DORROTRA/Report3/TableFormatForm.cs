@@ -150,6 +150,7 @@ namespace DALVEREX.DORROTRA.Report3
       BBack.BackColor = Color.White;
       BBorder.BackColor = Color.Black;
       BText.BackColor = Color.Black;
+      UpdateFromCurrentSetting();
 
       TBName.Text = Current.Name;
     }
