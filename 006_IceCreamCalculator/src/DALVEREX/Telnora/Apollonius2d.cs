@@ -392,7 +392,7 @@ namespace DALVEREX.Telnora
                 double c1 = -w1;
                 double c2 = -w2;
 
-                double half = System.Math.Abs(c1 / System.Math.Sqrt(a1 * a1 + b1 * b1) - c2 / System.Math.Sqrt(a2 * a2 + b2 * b2)) / 2;
+                double half = System.Math.Abs(c1 / System.Math.Sqrt(a1 * a1 + b1 * b1) - System.Math.Sign(a1 * a2 + b1 * b2) * c2 / System.Math.Sqrt(a2 * a2 + b2 * b2)) / 2;
                 double dist_1 = System.Math.Abs(a1 * ccx + b1 * ccy + c1) / System.Math.Sqrt(a1 * a1 + b1 * b1);
                 double dist_2 = System.Math.Abs(a2 * ccx + b2 * ccy + c2) / System.Math.Sqrt(a2 * a2 + b2 * b2);
 
@@ -430,10 +430,10 @@ namespace DALVEREX.Telnora
                             for (int k = 0; k < deg; k++)
                             {
                                 cr[count] = half;
-                                cx[count] = -(c1 / a1 + c2 / a2) / 2;
+                                cx[count] = off;
                                 cy[count] = res[k];
 
-                                if (!Calc.Equals(cy[count], ccy))
+                                if (Calc.Equals(System.Math.Abs(a2 * off + b2 * res[k] + c2) / System.Math.Sqrt(a2 * a2 + b2 * b2), half) && !Calc.Equals(cy[count], ccy))
                                     count++;
                             }
                         }
@@ -726,7 +726,7 @@ namespace DALVEREX.Telnora
                 double c2 = -w2;
 
                 double off1 = c1 / System.Math.Sqrt(a1 * a1 + b1 * b1);
-                double half = (System.Math.Abs(c2 / System.Math.Sqrt(a2 * a2 + b2 * b2)) - System.Math.Abs(off1)) / 2;
+                double half = System.Math.Abs(off1 - System.Math.Sign(a1 * a2 + b1 * b2) * c2 / System.Math.Sqrt(a2 * a2 + b2 * b2)) / 2;
                 double dist_1 = System.Math.Abs(a1 * px + b1 * py + c1) / System.Math.Sqrt(a1 * a1 + b1 * b1);
                 double dist_2 = System.Math.Abs(a2 * px + b2 * py + c2) / System.Math.Sqrt(a2 * a2 + b2 * b2);
 
@@ -755,7 +755,9 @@ namespace DALVEREX.Telnora
                             cr[count] = half;
                             cx[count] = off;
                             cy[count] = res[k];
-                            count++;
+
+                            if (Calc.Equals(System.Math.Abs(a2 * off + b2 * res[k] + c2) / System.Math.Sqrt(a2 * a2 + b2 * b2), half))
+                                count++;
                         }
                     }
 
@@ -783,7 +785,9 @@ namespace DALVEREX.Telnora
                         cr[count] = half;
                         cx[count] = res[k];
                         cy[count] = off + slope * res[k];
-                        count++;
+
+                        if (Calc.Equals(System.Math.Abs(a2 * cx[count] + b2 * cy[count] + c2) / System.Math.Sqrt(a2 * a2 + b2 * b2), half))
+                            count++;
                     }
                 }
 
