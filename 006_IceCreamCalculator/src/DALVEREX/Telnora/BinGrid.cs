@@ -87,9 +87,8 @@ namespace DALVEREX.Telnora {
                     WorldToGrid(x1a, y1a, out x1, out y1);
                     WorldToGrid(x2a, y2a, out x2, out y2);
 
-                    Insert(y1, x1, x2);
-                    if (y2 != y1) {
-                        Insert(y2, x1, x2);
+                    for (int yy = y1; yy <= y2; yy++) {
+                        Insert(yy, x1, x2);
                     }
                 }
             }
@@ -286,7 +285,7 @@ namespace DALVEREX.Telnora {
             int testw = -1, testh = -1;
             int arech;
 
-            for (var j = 1; j < h; j++) {
+            for (var j = 0; j < h; j++) {
                 w = Math.Min(w, GetX(x, y - j));
                 arech = (j + 1) * w;
                 if (arech > besttest) {
@@ -326,7 +325,7 @@ namespace DALVEREX.Telnora {
                 value = 1;
 
 
-            for (var j = 1; j < h; j++)
+            for (var j = h == 1 ? 0 : 1; j < h; j++)
             {
                 w = Math.Min(w, GetX(x, y - j));
                 if (w < minwidth)
