@@ -25,17 +25,27 @@ namespace DALVEREX.Telnora
             double lin_s;
             double seg_s;
             if (lin.ClosestParams(seg, out lin_s, out seg_s)
-                && lin_s >= 0.0 && lin_s <= 1.0
                 && seg_s >= 0.0 && seg_s <= 1.0)
             {
                 return lin.Eval(lin_s).Distance(seg.Eval(seg_s));
             }
 
-            return Calc.Min(
-                lin.Distance(seg.Start),
-                lin.Distance(seg.End),
-                seg.Distance(lin.Start),
-                seg.Distance(lin.End));
+            return Math.Min(
+                PointToLine(lin, seg.Start),
+                PointToLine(lin, seg.End));
+        }
+
+        private static double PointToLine(Line3d lin, Point3d p)
+        {
+            Point3d a = lin.Eval(0.0);
+            Point3d b = lin.Eval(1.0);
+            double len = a.Distance(b);
+            if (len == 0.0)
+                return a.Distance(p);
+            double da = a.Distance(p);
+            double db = b.Distance(p);
+            double t = (da * da - db * db + len * len) / (2.0 * len * len);
+            return lin.Eval(t).Distance(p);
         }
 
         /// <summary>
