@@ -409,8 +409,9 @@ namespace DALVEREX.Telnora
       System.Collections.Generic.List<Circle2d> aa =
         new System.Collections.Generic.List<Circle2d>();
 
-      // Iterate through edges
-      foreach(Edge ab in edges)
+      // Iterate through edges in both directions
+      foreach(Edge ab0 in edges)
+      foreach(Edge ab in new Edge[] { ab0, ab0.Sym() })
       {
         Point2d ac = ab.Org2d();
         Point2d ad = ab.Dest2d();
@@ -422,10 +423,13 @@ namespace DALVEREX.Telnora
           ad.Equals(m_Qi.Org2d(), 1e-06) ||
           ad.Equals(m_T.Org2d(), 1e-06);
 
-        if(!ae && !af)
-        {
-          Point2d ah = ab.ONext().Dest2d();
+        Point2d ah = ab.ONext().Dest2d();
+        bool ai = ah.Equals(m_Q.Org2d(), 1e-06) ||
+          ah.Equals(m_Qi.Org2d(), 1e-06) ||
+          ah.Equals(m_T.Org2d(), 1e-06);
 
+        if(!ae && !af && !ai && Precedes(ac, ad) && Precedes(ac, ah))
+        {
           aa.Add(Circle2d.CreateFrom3Points(ac, ad, ah));
         }
       }
@@ -441,8 +445,9 @@ namespace DALVEREX.Telnora
     {
       System.Collections.Generic.List<Poly2d> aa = new System.Collections.Generic.List<Poly2d>();
 
-      // Iterate through edges
-      foreach(Edge ab in edges)
+      // Iterate through edges in both directions
+      foreach(Edge ab0 in edges)
+      foreach(Edge ab in new Edge[] { ab0, ab0.Sym() })
       {
         Point2d ac = ab.Org2d();
         Point2d ad = ab.Dest2d();
@@ -458,7 +463,7 @@ namespace DALVEREX.Telnora
           ae.Equals(m_Qi.Org2d(), 1e-06) ||
           ae.Equals(m_T.Org2d(), 1e-06);
 
-        if(!af && !ag && !ah)
+        if(!af && !ag && !ah && Precedes(ac, ad) && Precedes(ac, ae))
         {
           Poly2d ai = new Poly2d();
           ai.Add(ac);
@@ -578,6 +583,11 @@ namespace DALVEREX.Telnora
         ((b.x * b.x) + (b.y * b.y)) * TriArea(a, c, d) +
         ((c.x * c.x) + (c.y * c.y)) * TriArea(a, b, d) -
         ((d.x * d.x) + (d.y * d.y)) * TriArea(a, b, c) > 0;
+    }
+
+    private static bool Precedes(Point2d a, Point2d b)
+    {
+      return a.x < b.x || (a.x == b.x && a.y < b.y);
     }
 
     private bool IsCounterClockwise(Point2d a, Point2d b, Point2d c)
