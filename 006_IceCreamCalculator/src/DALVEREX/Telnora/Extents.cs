@@ -635,6 +635,9 @@ namespace DALVEREX.Telnora
 		{
 			left.Transform(matrix);
 			right.Transform(matrix);
+			Extents3d sorted=new Extents3d(left,right);
+			left=sorted.left;
+			right=sorted.right;
 		}
 		public Point3d Center
 		{
@@ -949,8 +952,8 @@ namespace DALVEREX.Telnora
 			foreach (var pt in Points)
 			{
 				int l=pt.knn.Count;
-				double tmax=0;
-				double tmin=pt.Density/pt.knn[0].First.Density;
+				double tmin=l>0?pt.Density/pt.knn[0].First.Density:0;
+				double tmax=tmin;
 				for (int i=1;i<l;i++)
 				{
 					double tk=pt.Density/pt.knn[i].First.Density;
