@@ -427,6 +427,11 @@ public class GeometryGrid3d<T> where T : IExtents3d
                 }
             }
 
+            if (next_x == 0 && next_y == 0 && next_z == 0)
+            {
+                break;
+            }
+
             if (next_value_x <= next_value_y && next_value_x <= next_value_z)
             {
                 sx = sx + next_x;
