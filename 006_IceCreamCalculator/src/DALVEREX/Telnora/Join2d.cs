@@ -36,7 +36,7 @@ namespace DALVEREX.Telnora
 						if (grown = k >= 0) { cur.Add(open[k], true); open.RemoveAt(k); }
 					}
 					cur.Reverse();
-					if (pass == 1 || cur.Closed) cur.Reverse();
+					if (pass == 0 && cur.Closed) cur.Reverse();
 				}
 				res.AddRaw(cur);
 			}
