@@ -67,9 +67,13 @@ namespace DALVEREX.Telnora
           {
             if (current.node2dNr == iterator.Data.node2dNr
                     || current.x > iterator.Data.other.x
-                    || current.other.x < iterator.Data.x)
+                    || current.other.x < iterator.Data.x
+                    || current.y > iterator.Data.other.y
+                    || current.other.y < iterator.Data.y
+                    || current.z > iterator.Data.other.z
+                    || current.other.z < iterator.Data.z)
             {
-              // Definitely not overlapping in possible x locations.
+              // Definitely not overlapping in possible x, y or z locations.
               iterator = iterator.Next;
             }
             else if (cb(current.node, iterator.Data.node))
