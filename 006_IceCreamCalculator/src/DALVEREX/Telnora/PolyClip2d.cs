@@ -124,6 +124,7 @@ namespace DALVEREX.Telnora
             // orientation for performance sake
             if (optimize)
             {
+                polys = polys.ConvertAll(p => new Poly2d(p));
                 startang = Optimize(polys, startang);
             }
 
