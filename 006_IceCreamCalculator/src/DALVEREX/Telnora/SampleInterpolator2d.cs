@@ -42,6 +42,10 @@ namespace DALVEREX.Telnora
             }
             Point2d point = new Point2d(x, y);
             Triangle2d triangle = this.FindTriangle(point);
+            if (triangle == null)
+            {
+                return this.InterpolateAlongAxis(point);
+            }
             double w1;
             double w2;
             double w3;
@@ -67,6 +71,34 @@ namespace DALVEREX.Telnora
             double[] array = new double[inarr.Length];
             Array.Copy(inarr, array, inarr.Length);
             return array;
+        }
+        private double[] InterpolateAlongAxis(
+            Point2d point)
+        {
+            Line2d axis = new Line2d(samples[0], samples[1]);
+            double t = axis.Param(point);
+            Sample below = null;
+            Sample above = null;
+            double tBelow = double.MinValue;
+            double tAbove = double.MaxValue;
+            foreach (Sample s in samples)
+            {
+                double ts = axis.Param(s);
+                if (ts <= t && ts > tBelow) { tBelow = ts; below = s; }
+                if (ts >= t && ts < tAbove) { tAbove = ts; above = s; }
+            }
+            if (below == null)
+                return this.CopyArray(above.Values);
+            if (above == null || tAbove - tBelow <= 0.0)
+                return this.CopyArray(below.Values);
+            double f = (t - tBelow) / (tAbove - tBelow);
+            int count = Math.Min(below.Values.Length, above.Values.Length);
+            double[] result = new double[count];
+            for (int i = 0; i < count; i++)
+            {
+                result[i] = Calc.Interpolate(below.Values[i], above.Values[i], f);
+            }
+            return result;
         }
         private Triangle2d FindTriangle(
             Point2d b)
