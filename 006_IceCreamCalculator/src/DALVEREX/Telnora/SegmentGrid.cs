@@ -81,10 +81,11 @@ namespace DALVEREX.Telnora
         public void Traverse(Line2d l, Func<Line2d, int, int, bool> callback)
         {
             var set = new Set<Line2d>();
+            bool stop = false;
             Traverse(l, (xi, yi) =>
             {
                 var lc = this.arr[xi, yi];
-                if (lc != null)
+                if (lc != null && !stop)
                 {
                     foreach (var l1 in lc)
                     {
@@ -92,6 +93,7 @@ namespace DALVEREX.Telnora
                         {
                             if (callback(l1, xi, yi))
                             {
+                                stop = true;
                                 return;
                             }
                             set.Add(l1);
@@ -106,13 +108,14 @@ namespace DALVEREX.Telnora
         {
             var set = new Set<Line2d>();
             dir.Normalize();
+            bool stop = false;
 
             Line2d l = new Line2d(start, start + dir * this.box.BottomLeft.Distance(this.box.TopRight));
 
             Traverse(l, (xi, yi) =>
             {
                 var lc = this.arr[xi, yi];
-                if (lc != null)
+                if (lc != null && !stop)
                 {
                     foreach (var l1 in lc)
                     {
@@ -120,6 +123,7 @@ namespace DALVEREX.Telnora
                         {
                             if (callback(l1, xi, yi))
                             {
+                                stop = true;
                                 return;
                             }
                             set.Add(l1);
