@@ -55,6 +55,7 @@ namespace DALVEREX.Telnora
 		}
 
 		private List<Event> heap;
+		[ThreadStatic]
 		private static int heapCount;
 		private static double Square(double value)
 		{
