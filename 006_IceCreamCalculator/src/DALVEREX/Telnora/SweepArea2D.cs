@@ -16,6 +16,7 @@ namespace DALVEREX.Telnora {
         /// </summary>
         public static Region2d Compute(Region2d reg, Vector2d slide, bool trim = true) {
             Region2d r = new Region2d(reg);
+            CloseOpenPolys(r);
             double angle = slide.Angle;
 
             r.Rotate(-angle);
@@ -30,7 +31,7 @@ namespace DALVEREX.Telnora {
 
         private static void CloseOpenPolys(Region2d r) {
             foreach (Poly2d p in r) {
-                if (p.Closed == false && p.NodeCount >= 1) {
+                if (p.Closed == false && p.NodeCount >= 2) {
                     Poly2d rev = new Poly2d(p);
                     rev.Reverse();
                     p.Add(rev, false);
