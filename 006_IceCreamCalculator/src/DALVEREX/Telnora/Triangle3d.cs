@@ -249,8 +249,14 @@ namespace DALVEREX.Telnora
       {
           front = back = null;
           if ( plane.Normal.ParallelWith(this.Normal) ) {
-              front = new List<Triangle3d>();
-              front.Add(new Triangle3d(this));
+              bool behind = plane.Side(p1, 1e-6) == Side.Left;
+              if (!behind && !flags.HasFlag(TriangleSplitFlags.DiscardFrontTriangles)) {
+                  front = new List<Triangle3d>();
+                  front.Add(new Triangle3d(this));
+              } else if (behind && !flags.HasFlag(TriangleSplitFlags.DiscardBackTriangles)) {
+                  back = new List<Triangle3d>();
+                  back.Add(new Triangle3d(this));
+              }
               return;
           }
 
