@@ -24,6 +24,9 @@ namespace DALVEREX.Telnora
         [DllImport("gdi32.dll")]
         static extern IntPtr SelectObject(IntPtr hdc, IntPtr hgdiobj);
 
+        [DllImport("gdi32.dll")]
+        static extern bool DeleteObject(IntPtr hObject);
+
 
         #region gdi32 structures
 
@@ -151,7 +154,8 @@ namespace DALVEREX.Telnora
             // get device context
             IntPtr h = g.GetHdc();
             // important: select the font into the device context !
-            SelectObject(h, f.ToHfont());
+            IntPtr hFont = f.ToHfont();
+            IntPtr oldFont = SelectObject(h, hFont);
             // ask for buffer size by passing null as last parameter
             int nSize = (int)GetGlyphOutlineW(h, c, 2u/*GGO_BEZIER*/, out met, 0, IntPtr.Zero, ref mat);
             // create buffer
@@ -244,6 +248,8 @@ namespace DALVEREX.Telnora
                     poly.Reverse();
                     region.AddRaw(poly);
                 }
+                SelectObject(h, oldFont);
+                DeleteObject(hFont);
                 g.ReleaseHdc(h);
             }
             finally
