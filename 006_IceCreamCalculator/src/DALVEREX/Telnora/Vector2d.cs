@@ -209,7 +209,7 @@ namespace DALVEREX.Telnora
       set {
           double l = Length;
           if ( l < 1e-12 ) {
-              x = l;
+              x = value;
               y = 0;
               return;
           }
