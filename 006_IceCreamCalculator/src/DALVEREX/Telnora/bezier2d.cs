@@ -870,8 +870,8 @@ namespace DALVEREX.Telnora
         public double Tangent(double t)
         {
             Point2d q1 = new Line2d(p1, p2).Eval(t);
-            Line2d l2 = new Line2d(p0, q1);
-            Line2d l3 = new Line2d(q1, p3);
+            Line2d l2 = new Line2d(new Line2d(p0, p1).Eval(t), q1);
+            Line2d l3 = new Line2d(q1, new Line2d(p2, p3).Eval(t));
             Line2d l4 = new Line2d(l2.Eval(t), l3.Eval(t));
             return l4.Angle;
         }
