@@ -89,8 +89,8 @@ namespace IceCreamCalculator
             double total = 0;
             for (int i = 0; i < ingredientList.Rows.Count; i++)
             {
-                if (ingredientList.Rows[i].Cells[1].Value == null)
-                    return;
+                if (ingredientList.Rows[i].Cells[1].Value == null || ingredientList.Rows[i].Cells[3].Value == null)
+                    continue;
                 double dweight = ICEAPI.GetWeight(ingredientList.Rows[i].Cells[1].Value.ToString());
                 double dpl = ICEAPI.GetWeight(ingredientList.Rows[i].Cells[3].Value.ToString());
                 if (ingredientList.Rows[i].Cells[5].Value == null ||
@@ -227,7 +227,11 @@ namespace IceCreamCalculator
 
             int row = ingredientList.SelectedCells[0].RowIndex;
 
-            double dpl = ICEAPI.GetWeight(ingredientList.Rows[row].Cells[3].Value.ToString());
+            double dpl = 0;
+            if (ingredientList.Rows[row].Cells[3].Value != null)
+            {
+                dpl = ICEAPI.GetWeight(ingredientList.Rows[row].Cells[3].Value.ToString());
+            }
 
             if (CalcGrampermlForm.Apply(ref dpl))
             {
