@@ -454,10 +454,10 @@ public partial class BulkImport : Form
         double val = 0;
         var colIdx = cell.ColumnIndex;
 
-        if (!double.TryParse(cell.Value.ToString(), out val))
+        if (!double.TryParse(cell.Value?.ToString(), out val))
         {
             if (!double.TryParse(
-                    cell.Value.ToString(),
+                    cell.Value?.ToString(),
                     NumberStyles.Any,
                     CultureInfo.InvariantCulture,
                     out val))
