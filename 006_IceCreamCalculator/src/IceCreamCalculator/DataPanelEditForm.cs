@@ -113,7 +113,7 @@ namespace IceCreamCalculator
     double Limit(TextBox box)
     {
       double v = ICEAPI.GetWeight(box.Text);
-      return (panel != null ? panel.IsTemp : tempCheck.Checked) ? ICEAPI.FtoC(v) : v;
+      return tempCheck.Checked ? ICEAPI.FtoC(v) : v;
     }
 
     void SelectButton_Click(object sender, EventArgs e)
@@ -122,7 +122,7 @@ namespace IceCreamCalculator
       if (l.Count <= 0) return;
       if (captionBox.Text == "" || captionBox.Text == Translator.GetString(dataBox.Text)) captionBox.Text = Translator.GetString(l[0]);
       dataBox.Text = l[0];
-      if (panel != null && data.TryGetValue(l[0], out RecipeData d)) panel.IsTemp = d.istemp;
+      if (panel != null && data.TryGetValue(l[0], out RecipeData d)) tempCheck.Checked = d.istemp;
       ShowValue();
     }
 
@@ -139,6 +139,7 @@ namespace IceCreamCalculator
         panel.Caption = captionBox.Text;
         panel.EnableMin = minCheck.Checked;
         panel.EnableMax = maxCheck.Checked;
+        panel.IsTemp = tempCheck.Checked;
         panel.MinValue = Limit(minBox);
         panel.MaxValue = Limit(maxBox);
         panel.UseFormula = formulaCheck.Checked;
