@@ -27,7 +27,7 @@ namespace IceCreamCalculator
       grid.Columns.Add("weight", LTF.Weight);
       grid.Columns[0].ReadOnly = true;
       items = r.Ingredients.Concat(r.AddIns).ToList();
-      foreach (Ingredient i in items) grid.Rows.Add(i.Name, i.Weight.ToString(ICEAPI.DoubleToStrFormat, CultureInfo.InvariantCulture));
+      foreach (Ingredient i in items) grid.Rows[grid.Rows.Add(i.Name, i.Weight.ToString(ICEAPI.DoubleToStrFormat, CultureInfo.InvariantCulture))].Tag = i;
       Button ok = new Button { Text = LTF.OK, DialogResult = DialogResult.OK, Location = new Point(304, 332), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
       Button cancel = new Button { Text = Translator._("Cancel"), DialogResult = DialogResult.Cancel, Location = new Point(385, 332), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
       Controls.AddRange(new Control[] { new Label { Text = LTF.Name, Location = new Point(12, 15), AutoSize = true }, nameBox,
@@ -44,7 +44,7 @@ namespace IceCreamCalculator
         r.Name = f.nameBox.Text;
         r.Info = f.infoBox.Text;
         for (int k = 0; k < f.items.Count; k++)
-          if (ICEAPI.GetWeight(f.grid.Rows[k].Cells[1].Value?.ToString(), out double w)) f.items[k].Weight = w;
+          if (ICEAPI.GetWeight(f.grid.Rows[k].Cells[1].Value?.ToString(), out double w)) ((Ingredient)f.grid.Rows[k].Tag).Weight = w;
         return true;
       }
     }
