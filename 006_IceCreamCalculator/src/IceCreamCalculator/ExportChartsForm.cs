@@ -138,7 +138,7 @@ namespace IceCreamCalculator
             // 
             // exportButton
             // 
-            exportButton.DialogResult = DialogResult.OK;
+            exportButton.DialogResult = DialogResult.None;
             exportButton.Location = new System.Drawing.Point(131, 410);
             exportButton.Name = "exportButton";
             exportButton.Size = new System.Drawing.Size(75, 23);
