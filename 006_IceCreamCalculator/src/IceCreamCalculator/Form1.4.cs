@@ -101,7 +101,6 @@ namespace IceCreamCalculator
                     UpdateChartPanel(control as ChartPanel, dict, dictd);
                 }
             }
-            edc = new ToolTip();
 		}
         // a chart panel's bars show the recipe's figures of their data names
         void UpdateChartPanel(ChartPanel cp, Dictionary<string, string> dict, Dictionary<string, double> dictd)
@@ -202,7 +201,9 @@ namespace IceCreamCalculator
                 var chart_data2 = ebj.ChartData();
                 foreach (var cdata in graphs.Data)
                 {
-                    var val = Math.Round(chart_data2[cdata.DataName] * cdata.Scale);
+                    double val = 0;
+                    if (chart_data2.ContainsKey(cdata.DataName))
+                        val = Math.Round(chart_data2[cdata.DataName] * cdata.Scale);
                     if (val < minY)
                         minY = val;
                     ehm.MinY = (float)minY;
