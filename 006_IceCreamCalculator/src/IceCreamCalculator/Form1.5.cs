@@ -520,6 +520,8 @@ namespace IceCreamCalculator
 
             if (specData && standard.addins.Count > 0)
             {
+                res += "<table border=1 style=\"width:100 %; table-layout: fixed;\">";
+
                 res += "<tr><th>" + LTF.AddIns + "</th><th>" + LTF.Weight +
                         "</th>" + "</tr>";
 
@@ -534,6 +536,8 @@ namespace IceCreamCalculator
 
             if (prs.Count > 0)
             {
+                res += "<table border=1 style=\"width:100 %; table-layout: fixed;\">";
+
                 res += "<tr><th>" + LTF.Name + "</th><th>" +
                     LTF.Amount + "</th></tr>";
 
@@ -551,9 +555,9 @@ namespace IceCreamCalculator
                         }
                     }
                 }
-            }
 
-            res += "</table>";
+                res += "</table>";
+            }
 
             if (qrcode)
             {
