@@ -25,7 +25,7 @@ public partial class ICCForm : Form
         this.current_cell_input_char = Consts.Empty;
         if (e.ColumnIndex == (int)CN.Amount)
         {
-            this.current_cell_input_char = this.pictureBoxBindedControl.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+            this.current_cell_input_char = this.pictureBoxBindedControl.Rows[e.RowIndex].Cells[e.ColumnIndex].Value?.ToString() ?? Consts.Empty;
         }
 
         if (e.ColumnIndex == (int)CN.Calculation && e.RowIndex >= 0 && e.RowIndex < this.pictureBoxBindedControl.Rows.Count - 2)
