@@ -179,7 +179,7 @@ namespace IceCreamCalculator
 				if (e.RowIndex >= 0) // below the rows (the grid's MouseDown): no row to select or delete
 				{
 					eel.ClearSelection();
-					eel.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
+					eel.Rows[e.RowIndex].Cells[Math.Max(e.ColumnIndex, 0)].Selected = true;
 				}
 				ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
 				contextMenuStrip.ShowCheckMargin = false;
@@ -263,6 +263,10 @@ namespace IceCreamCalculator
 
 		private void IngredientsTable_CurrentCellChanged(object sender, EventArgs e)
 		{
+			if (ecp.CurrentCell == null)
+			{
+				return;
+			}
 			int rowIndex = ecp.CurrentCell.RowIndex;
 			int columnIndex = ecp.CurrentCell.ColumnIndex;
 			if (columnIndex == 1 || columnIndex == 2 || columnIndex == ecp.Columns[baa.bgt.pl()].Index || columnIndex == ecp.Columns[baa.bgt.pM()].Index)
