@@ -423,7 +423,7 @@ namespace IceCreamCalculator
 
             if( d.ShowDialog() == DialogResult.OK )
             {
-                chart.SaveImage( d.FileName, ChartImageFormat.Emf );
+                chart.SaveImage( d.FileName, ChartImageFormat.Png );
             }
         }
 
@@ -445,9 +445,9 @@ namespace IceCreamCalculator
             ICCForm.ServingTempGelato = 69;
             ICCForm.ExtractFW = 53;
 
-            iceCreamTextBox.Text = "-16";
-            gelatoTextBox.Text = "-14";
-            extractionTextBox.Text = "-12";
+            iceCreamTextBox.Text = ICCForm.ServingTempIceCream.ToString( "", CultureInfo.InvariantCulture );
+            gelatoTextBox.Text = ICCForm.ServingTempGelato.ToString( "", CultureInfo.InvariantCulture );
+            extractionTextBox.Text = ICCForm.ExtractFW.ToString( "", CultureInfo.InvariantCulture );
 
             alternativeCurveCheckBox.Checked = false;
             _recipe.Calc();
