@@ -155,15 +155,15 @@ namespace IceCreamCalculator
                     nodes.Add(new AStarNode((cInner2.Right + cInner1.Left) / 2, p2a.Y, xbf));
                 }
 
-                if (cInner1.Top < cInner2.Bottom)
+                if (cInner1.Bottom < cInner2.Top)
                 {
-                    nodes.Add(new AStarNode(p1a.X, (cInner1.Top + cInner2.Bottom) / 2, ybf));
-                    nodes.Add(new AStarNode(p2a.X, (cInner1.Top + cInner2.Bottom) / 2, ybf));
+                    nodes.Add(new AStarNode(p1a.X, (cInner1.Bottom + cInner2.Top) / 2, ybf));
+                    nodes.Add(new AStarNode(p2a.X, (cInner1.Bottom + cInner2.Top) / 2, ybf));
                 }
                 else
                 {
-                    nodes.Add(new AStarNode(p1a.X, (cInner2.Top + cInner1.Bottom) / 2, ybf));
-                    nodes.Add(new AStarNode(p2a.X, (cInner2.Top + cInner1.Bottom) / 2, ybf));
+                    nodes.Add(new AStarNode(p1a.X, (cInner2.Bottom + cInner1.Top) / 2, ybf));
+                    nodes.Add(new AStarNode(p2a.X, (cInner2.Bottom + cInner1.Top) / 2, ybf));
                 }
 
                 if (s1 != s2)
