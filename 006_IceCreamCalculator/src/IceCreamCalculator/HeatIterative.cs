@@ -250,20 +250,28 @@ namespace IceCreamCalculator
 
             double lastTime = timeStampedGrids[timeStampedGrids.Count - 1].timeStamp;
 
+            // Original timestamps and temperatures, the interpolation sources while the grids are overwritten
+            double[] sourceTimes = timeStampedGrids.Select(g => g.timeStamp).ToArray();
+            double[][] sourceTemps = timeStampedGrids.Select(g => g.Voxels.Select(v => v.Temperature).ToArray()).ToArray();
+
             for (int i = 0; i < timeStampedGrids.Count; i++)
             {
                 double newTime = (lastTime * i) / (timeStampedGrids.Count - 1);
 
                 // Find the source grids (before and after newTime)
-                VoxelGrid before = null;
-                VoxelGrid after = null;
+                double[] before = null;
+                double[] after = null;
+                double t0 = 0;
+                double t1 = 0;
 
-                for (int j = 0; j < timeStampedGrids.Count - 1; j++)
+                for (int j = 0; j < sourceTimes.Length - 1; j++)
                 {
-                    if (timeStampedGrids[j].timeStamp <= newTime && timeStampedGrids[j + 1].timeStamp >= newTime)
+                    if (sourceTimes[j] <= newTime && sourceTimes[j + 1] >= newTime)
                     {
-                        before = timeStampedGrids[j];
-                        after = timeStampedGrids[j + 1];
+                        before = sourceTemps[j];
+                        after = sourceTemps[j + 1];
+                        t0 = sourceTimes[j];
+                        t1 = sourceTimes[j + 1];
                         break;
                     }
                 }
@@ -276,8 +284,6 @@ namespace IceCreamCalculator
                 }
 
                 // Linear interpolation between 'before' and 'after'
-                double t0 = before.timeStamp;
-                double t1 = after.timeStamp;
                 double weight = (t1 > t0) ? (newTime - t0) / (t1 - t0) : 0.0;
 
                 // Update timestamp first
@@ -286,8 +292,8 @@ namespace IceCreamCalculator
                 // Parallel interpolate each voxel
                 Parallel.For(0, timeStampedGrids[i].Voxels.Length, idx =>
                 {
-                    double temp0 = before.Voxels[idx].Temperature;
-                    double temp1 = after.Voxels[idx].Temperature;
+                    double temp0 = before[idx];
+                    double temp1 = after[idx];
                     timeStampedGrids[i].Voxels[idx].Temperature = temp0 + weight * (temp1 - temp0);
                 });
             }
