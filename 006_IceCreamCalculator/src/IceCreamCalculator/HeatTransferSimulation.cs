@@ -101,6 +101,12 @@ namespace IceCreamCalculator
             nnz++;
         }
 
+        private double FaceConductivity(double k, int neighbour)
+        {
+            double kn = recipe.CalculateThermalConductivity(voxels[neighbour].Temperature);
+            return 0.5 * (k + kn);
+        }
+
         private void UpdateMatrixElements(double timeStep)
         {
             for (int z = 0; z < zr; z++)
@@ -125,7 +131,7 @@ namespace IceCreamCalculator
                         if (x > 0)
                         {
                             int left = i - 1;
-                            double conduction = k / xd;
+                            double conduction = FaceConductivity(k, left) * yd * zd / xd;
                             idx = FindMatrixIndex(i, left);
                             matrix.Values[idx] = -conduction;
                             diagElement += conduction;
@@ -134,7 +140,7 @@ namespace IceCreamCalculator
                         if (x < xr - 1)
                         {
                             int right = i + 1;
-                            double conduction = k / xd;
+                            double conduction = FaceConductivity(k, right) * yd * zd / xd;
                             idx = FindMatrixIndex(i, right);
                             matrix.Values[idx] = -conduction;
                             diagElement += conduction;
@@ -143,7 +149,7 @@ namespace IceCreamCalculator
                         if (y > 0)
                         {
                             int front = i - xr;
-                            double conduction = k / yd;
+                            double conduction = FaceConductivity(k, front) * xd * zd / yd;
                             idx = FindMatrixIndex(i, front);
                             matrix.Values[idx] = -conduction;
                             diagElement += conduction;
@@ -152,7 +158,7 @@ namespace IceCreamCalculator
                         if (y < yr - 1)
                         {
                             int back = i + xr;
-                            double conduction = k / yd;
+                            double conduction = FaceConductivity(k, back) * xd * zd / yd;
                             idx = FindMatrixIndex(i, back);
                             matrix.Values[idx] = -conduction;
                             diagElement += conduction;
@@ -161,7 +167,7 @@ namespace IceCreamCalculator
                         if (z > 0)
                         {
                             int bottom = i - xr * yr;
-                            double conduction = k / zd;
+                            double conduction = FaceConductivity(k, bottom) * xd * yd / zd;
                             idx = FindMatrixIndex(i, bottom);
                             matrix.Values[idx] = -conduction;
                             diagElement += conduction;
@@ -170,7 +176,7 @@ namespace IceCreamCalculator
                         if (z < zr - 1)
                         {
                             int top = i + xr * yr;
-                            double conduction = k / zd;
+                            double conduction = FaceConductivity(k, top) * xd * yd / zd;
                             idx = FindMatrixIndex(i, top);
                             matrix.Values[idx] = -conduction;
                             diagElement += conduction;
@@ -191,9 +197,21 @@ namespace IceCreamCalculator
                         {
                             vector[i] += hTop * (ambientTemp - temp) * xd * yd;
                         }
-                        if (x == 0 || x == xr - 1 || y == 0 || y == yr - 1)
+                        if (x == 0)
                         {
                             vector[i] += hSide * (ambientTemp - temp) * zd * yd;
+                        }
+                        if (x == xr - 1)
+                        {
+                            vector[i] += hSide * (ambientTemp - temp) * zd * yd;
+                        }
+                        if (y == 0)
+                        {
+                            vector[i] += hSide * (ambientTemp - temp) * zd * xd;
+                        }
+                        if (y == yr - 1)
+                        {
+                            vector[i] += hSide * (ambientTemp - temp) * zd * xd;
                         }
                     }
                 }
