@@ -363,7 +363,7 @@ public partial class ICCForm : Form
     {
         for (var j = 0; j < etn.AddIns.Count; j++)
         {
-            var row = etn.Ingredients.Count;
+            var row = etn.Ingredients.Count + j;
             var ing = etn.AddIns[j];
             eve.Rows[row].Cells[ING_NAME].Value = ing.NameMilkFat;
             eve.Rows[row].Cells[ING_NAME].ToolTipText = LTF.AddInPressTheAddInsButtonToEdit;
