@@ -54,7 +54,7 @@ namespace IceCreamCalculator
                              sugarsFraction * 1587 +                // Sugars (kg/mÂ³)
                              airFraction * 1.225 +                  // Air (kg/mÂ³)
                              alcoholFraction * 789;                 // Alcohol (kg/mÂ³)
-            return density;
+            return density / (1 + airFraction);
         }
 
         double GetIceFraction(double temp)
