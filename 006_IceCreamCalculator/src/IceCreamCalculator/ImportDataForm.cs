@@ -101,8 +101,9 @@ namespace IceCreamCalculator
 				DialogResult = DialogResult.OK;
 				return;
 			}
-			catch
+			catch (Exception ex)
 			{
+				MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				DialogResult = DialogResult.Cancel;
 				return;
 			}
