@@ -97,7 +97,7 @@ namespace IceCreamCalculator
 					mixedAmount[i.Name] += (i.Weight * i.Scale);
 					mixedCost[i.Name] += i.Cost;
 
-					totalAmount += i.Weight;
+					totalAmount += (i.Weight * i.Scale);
 					totalCost += i.Cost;
 				}
 			}
@@ -160,7 +160,7 @@ namespace IceCreamCalculator
 			}
 
 			// Calculate mix need
-			foreach (DataGridViewRow row in productionGrid.SelectedRows)
+			foreach (DataGridViewRow row in productionGrid.Rows)
 			{
 				Production p = row.Cells[0].Tag as Production;
 				if (p == null)
