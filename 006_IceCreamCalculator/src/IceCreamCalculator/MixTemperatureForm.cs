@@ -84,7 +84,7 @@ public partial class MixTemperatureForm : Form
         double extraEnergyJ = 0.0;
         double requiredMeltingEnergyJ = 0.0;
 
-        if (!cocoBoolean && temp1 < meltingPointC && temp2 < meltingPointC)
+        if (temp1 < meltingPointC && temp2 < meltingPointC)
         {
             double energyGroup1 = specificHeatGroup1 * totalMass1 * temp1;
             double energyGroup2 = specificHeatGroup2 * totalMass2 * temp2;
@@ -150,7 +150,7 @@ public partial class MixTemperatureForm : Form
             double heatCapacityBoth = specificHeatGroup1 * totalMass1 + specificHeatGroup2 * totalMass2;
 
             double finalTemp = meltingPointC;
-            if (leftEnergy > 0)
+            if (leftEnergy != 0)
             {
                 finalTemp += leftEnergy / heatCapacityBoth;
             }
@@ -237,11 +237,11 @@ public partial class MixTemperatureForm : Form
         else
         {
             // No melting involved; simple heat transfer
-            double mixtureTemp = (cp1 * m1 * t1 + cp2 * m2 * desiredFinalTempC) / (cp1 * m1 + cp2 * m2);
-            actualFinalTempC = mixtureTemp;
-            fullyMelted = false;
+            double mixtureTemp = (desiredFinalTempC * (cp1 * m1 + cp2 * m2) - cp1 * m1 * t1) / (cp2 * m2);
+            actualFinalTempC = desiredFinalTempC;
+            fullyMelted = true;
             meltedMass = 0;
-            return desiredFinalTempC;
+            return mixtureTemp;
         }
     }
 
@@ -305,7 +305,7 @@ public partial class MixTemperatureForm : Form
 
         if (fullyMelted)
         {
-            m_T2.Text = temp2.ToString(CultureInfo.InvariantCulture);
+            m_T2.Text = ICEAPI.CtoF(temp2).ToString(CultureInfo.InvariantCulture);
             m_MeltInfo.Text = string.Empty;
         }
         else
