@@ -63,7 +63,7 @@ public partial class ModifyIngredientWeightForm : Form
     private void m_ApplyAll_Click(object sender, EventArgs e)
     {
         double weigth = ICEAPI.GetWeight(this.m_Weight.Text);
-        if (weigth <= 0)
+        if (weigth <= 0 || ingredient.Weight == 0)
             return;
 
         double ratio = weigth / ingredient.Weight;
