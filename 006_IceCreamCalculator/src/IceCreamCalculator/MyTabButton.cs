@@ -37,7 +37,7 @@ namespace IceCreamCalculator
             this.newbutton = new MyTabButton(Res.Str("New"));
             this.newbutton.Font = this.Font;
             this.TabButtons.Add(new MyTabButton("Table"));
-            this.SelectedIndex = 3;
+            this.SelectedIndex = 0;
         }
 
         int firstTabIndex = 0;
@@ -195,7 +195,7 @@ namespace IceCreamCalculator
                 this.firstTabIndex = 0;
 
             if (this.firstTabIndex >= this.TabButtons.Count)
-                this.firstTabIndex = this.TabButtons.Count - 1;
+                this.firstTabIndex = Math.Max(0, this.TabButtons.Count - 1);
 
             List<MyTabButton> tempPrevButtons = new List<MyTabButton>();
 
