@@ -104,6 +104,10 @@ namespace IceCreamCalculator
 				this.textControl.Save(out this.rtf, TXTextControl.StringStreamType.RichTextFormat);
 				this.DialogResult = DialogResult.OK;
 			}
+			else
+			{
+				this.DialogResult = DialogResult.Cancel;
+			}
 		}
 
 		protected override void Dispose(bool disposing)
