@@ -82,6 +82,7 @@ namespace IceCreamCalculator
 		{
 			dontCalc = true;
 			double newWeight = ICEAPI.GetWeight(txtPortionSize.Text);
+			if (newWeight <= 0 || lastWeight <= 0) { dontCalc = false; RecalculateIngredient(); return; }
 			double k = (double)(newWeight) / (double)lastWeight;
 
 			txtEnergy.Text = ((ICEAPI.GetWeight(txtEnergy.Text)) * k).ToString(CultureInfo.InvariantCulture);
@@ -89,6 +90,7 @@ namespace IceCreamCalculator
 			txtSaturatedFat.Text = ((ICEAPI.GetWeight(txtSaturatedFat.Text)) * k).ToString(CultureInfo.InvariantCulture);
 			txtSalt.Text = ((ICEAPI.GetWeight(txtSalt.Text)) * k).ToString(CultureInfo.InvariantCulture);
 			txtCarbohydrates.Text = ((ICEAPI.GetWeight(txtCarbohydrates.Text)) * k).ToString(CultureInfo.InvariantCulture);
+			txtCarbsEU.Text = ((ICEAPI.GetWeight(txtCarbsEU.Text)) * k).ToString(CultureInfo.InvariantCulture);
 			txtFiber.Text = ((ICEAPI.GetWeight(txtFiber.Text)) * k).ToString(CultureInfo.InvariantCulture);
 			txtTotalSugars.Text = ((ICEAPI.GetWeight(txtTotalSugars.Text)) * k).ToString(CultureInfo.InvariantCulture);
 			txtProtein.Text = ((ICEAPI.GetWeight(txtProtein.Text)) * k).ToString(CultureInfo.InvariantCulture);
