@@ -402,6 +402,7 @@ public class NutrientForm : Form
   {
     // whole milk 3.25 %, per 100 g (USDA)
     portionSizeTextBox.Text = "100";
+    previousPortionSize = 100;
     energyTextBox.Text = "61";
     totalFatTextBox.Text = "3.25";
     saturatedFatTextBox.Text = "1.86";
@@ -436,6 +437,7 @@ public class NutrientForm : Form
 
   private void ScaleToPortionSize()
   {
+    if (ICEAPI.GetWeight(portionSizeTextBox.Text) <= 0 || previousPortionSize <= 0) { Recalculate(); return; }
     scaling = true;
     var k = ICEAPI.GetWeight(portionSizeTextBox.Text) / previousPortionSize;
 
@@ -447,6 +449,7 @@ public class NutrientForm : Form
     sodiumTextBox.Text = (ICEAPI.GetWeight(sodiumTextBox.Text) * k).ToString("G", CultureInfo.InvariantCulture);
     saltTextBox.Text = (ICEAPI.GetWeight(saltTextBox.Text) * k).ToString("G", CultureInfo.InvariantCulture);
     carbohydratesTextBox.Text = (ICEAPI.GetWeight(carbohydratesTextBox.Text) * k).ToString("G", CultureInfo.InvariantCulture);
+    carbohydratesEuTextBox.Text = (ICEAPI.GetWeight(carbohydratesEuTextBox.Text) * k).ToString("G", CultureInfo.InvariantCulture);
     fiberTextBox.Text = (ICEAPI.GetWeight(fiberTextBox.Text) * k).ToString("G", CultureInfo.InvariantCulture);
     totalSugarsTextBox.Text = (ICEAPI.GetWeight(totalSugarsTextBox.Text) * k).ToString("G", CultureInfo.InvariantCulture);
     addedSugarsTextBox.Text = (ICEAPI.GetWeight(addedSugarsTextBox.Text) * k).ToString("G", CultureInfo.InvariantCulture);
@@ -456,6 +459,7 @@ public class NutrientForm : Form
     calciumTextBox.Text = (ICEAPI.GetWeight(calciumTextBox.Text) * k).ToString("G", CultureInfo.InvariantCulture);
     ironTextBox.Text = (ICEAPI.GetWeight(ironTextBox.Text) * k).ToString("G", CultureInfo.InvariantCulture);
     potassiumTextBox.Text = (ICEAPI.GetWeight(potassiumTextBox.Text) * k).ToString("G", CultureInfo.InvariantCulture);
+    extraSolidsTextBox.Text = (ICEAPI.GetWeight(extraSolidsTextBox.Text) * k).ToString("G", CultureInfo.InvariantCulture);
 
     scaling = false;
     Recalculate();
