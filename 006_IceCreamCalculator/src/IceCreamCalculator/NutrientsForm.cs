@@ -102,6 +102,16 @@ public partial class NutrientsForm : Form
     Recipe CalcRecipe()
     {
         var recipenew = _recipe.GetRecipeWithAddins(_checkBoxAddins.Checked);
+
+        // Auto verification ignores already set values.
+        foreach (var ingredient in recipenew.Ingredients)
+        {
+            if (ingredient.SubIngredients.Count <= 0)
+            {
+                ingredient.SubIngredients.Add(new SubIngredientItem(ingredient.Name, 100, false, jG()));
+            }
+        }
+
         recipenew.Calc();
         return recipenew;
     }
