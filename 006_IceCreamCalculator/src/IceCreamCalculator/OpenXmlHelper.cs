@@ -105,7 +105,7 @@ internal class OpenXmlHelper
                             }
 
                             // Copy back
-                            using (Stream stream = embeddedPackagePart.GetStream())
+                            using (Stream stream = embeddedPackagePart.GetStream(FileMode.Create))
                                 ms.WriteTo(stream);
                         }
                     }
@@ -183,7 +183,8 @@ internal class OpenXmlHelper
                         i += 1;
                         for (var k = 1; k < subIngredientItems.Count; k++)
                         {
-                            refNode = run.InsertAfter(new Text(subIngredientItems[k].Name), refNode);
+                            run = run.InsertAfterSelf(new Run());
+                            refNode = run.AppendChild(new Text(subIngredientItems[k].Name));
                             i += 1;
                             var rprops2 = run.InsertBefore(new RunProperties(), refNode);
                             b = new Bold
