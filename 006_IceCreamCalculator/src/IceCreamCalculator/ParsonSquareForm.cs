@@ -241,7 +241,7 @@ namespace IceCreamCalculator
 
 			double sum_weight = milk.Weight + cream.Weight;
 			double fat = (milk.Weight * milk.MilkFat.Val + cream.Weight * cream.MilkFat.Val) / sum_weight;
-			double cream_x = (sum_weight * fat - sum_weight * fat_m) / (fat_c - fat_m);
+			double cream_x = (fat_c != fat_m) ? (sum_weight * fat - sum_weight * fat_m) / (fat_c - fat_m) : cream.Weight;
 			double milk_x = sum_weight - cream_x;
 
 			tb_wm.Text = milk_x.ToString(app.res.JP(), CultureInfo.InvariantCulture);
