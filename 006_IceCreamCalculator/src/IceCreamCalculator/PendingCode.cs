@@ -411,9 +411,10 @@ namespace IceCreamCalculator
 			r.Calc();
 			foreach (ChartPanelData datum in dp.data)
 			{
-				panelData.Add(datum);
-				int index = dataGridView.Rows.Add(datum.DataName, datum.Caption, datum.DataVal);
-				dataGridView.Rows[index].Tag = datum;
+				ChartPanelData copy = new ChartPanelData(datum);
+				panelData.Add(copy);
+				int index = dataGridView.Rows.Add(copy.DataName, copy.Caption, copy.DataVal);
+				dataGridView.Rows[index].Tag = copy;
 			}
 			sizeComboBox.SelectedIndex = dp.PanelSize;
 			UpdatePreview();
