@@ -62,6 +62,8 @@ namespace IceCreamCalculator
                 ((sender, e) => listView_DrawColumnHeader(sender, e, backColor, foreColor));
 
             list.DrawItem += new DrawListViewItemEventHandler(listView_DrawItem);
+
+            list.DrawSubItem += new DrawListViewSubItemEventHandler((sender, e) => e.DrawDefault = true);
         }
 
         private static void listView_DrawColumnHeader(
