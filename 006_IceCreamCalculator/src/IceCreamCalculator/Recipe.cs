@@ -1316,7 +1316,7 @@ namespace IceCreamCalculator
       }
       else
       {
-        r.Add(new RecipeData(baa.bgt.Jb(), ICEAPI.CtoFS(w2), w2, baa.bgt.E(), true));
+        r.Add(new RecipeData(baa.bgt.Jb(), ICEAPI.CtoFS(PACToTemp(w1)), w2, baa.bgt.E(), true));
       }
       r.Add(new RecipeData(baa.bgt.aUB(), IMix.Energy.Amount(IMix.Energy.Val, ICCForm.NutrientsPer, 2) + baa.bgt.Hu(), IMix.Energy.Amount(IMix.Energy.Val, ICCForm.NutrientsPer), baa.bgt.aUb()));
       r.Add(new RecipeData(baa.bgt.aLX(), IMix.Energy.PWStr + baa.bgt.Mg(), IMix.Energy.PW, baa.bgt.aUC()));
@@ -1691,7 +1691,7 @@ namespace IceCreamCalculator
           r.Add(new Ingredient(ing));
         }
       }
-      foreach (Ingredient ing in AddIns)
+      foreach (Ingredient ing in addins ? AddIns : new List<Ingredient>())
       {
         if (ing.RecipeID >= 0 && ICCForm.Recipes.ContainsKey(ing.RecipeID))
         {
@@ -1822,7 +1822,7 @@ namespace IceCreamCalculator
       List<Ingredient> l = new List<Ingredient>();
       foreach (Ingredient ing in Ingredients)
       {
-        if (ing.RecipeID >= 0)
+        if (ing.RecipeID >= 0 && ICCForm.Recipes.ContainsKey(ing.RecipeID))
         {
           Recipe z = new Recipe(ICCForm.Recipes[ing.RecipeID]);
           z.BalanceWeight(ing.Weight, -1);
