@@ -254,7 +254,7 @@ namespace IceCreamCalculator
    else if (I.PAC.PW > 420)
     d.Add(new RecipeData(ICEAPI.GetString(1606), ICEAPI.GetString(409), PAC2_f, ICEAPI.GetString(296), useInEval: true));
    else
-    d.Add(new RecipeData(ICEAPI.GetString(1606), ICEAPI.CtoFS(PAC2_f), PAC2_f, ICEAPI.GetString(296), useInEval: true));
+    d.Add(new RecipeData(ICEAPI.GetString(1606), ICEAPI.CtoFS(this.ServingTempFromPac(I.PAC.PW)), PAC2_f, ICEAPI.GetString(296), useInEval: true));
 
    d.Add(new RecipeData(ICEAPI.GetString(1373), I.Energy.PWStr + ICEAPI.GetString(1355), I.Energy.PW, ICEAPI.GetString(296)));
    d.Add(new RecipeData(ICEAPI.GetString(2106), I.EnergyKJ.PWStr + ICEAPI.GetString(2110), I.EnergyKJ.PW, ICEAPI.GetString(296)));
