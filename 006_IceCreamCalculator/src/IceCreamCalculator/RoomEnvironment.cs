@@ -59,7 +59,7 @@ namespace IceCreamCalculator
                     return base_coefficient*material_multiplier;
                 return base_coefficient;
             }
-            else if (surfaceType == "Bottom" && bottomType == "solid")
+            else if (surfaceType == "Bottom" && (string.Equals(bottomType, "solid", StringComparison.OrdinalIgnoreCase) || string.Equals(bottomType, "closed", StringComparison.OrdinalIgnoreCase)))
             {
                 // Closed bottom: add contact resistance (e.g., 5 W/(mÂ²Â·K)) for conduction to counter.
                 return (base_coefficient + 5.0) * material_multiplier;
