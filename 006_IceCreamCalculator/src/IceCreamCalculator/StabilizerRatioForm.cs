@@ -100,11 +100,11 @@ namespace IceCreamCalculator
             List<int> res = new List<int>();
             double full = 0;
             int count = 0;
-            foreach (Ingredient ing in r.Ingredients)
+            foreach (Ingredient ing in dgvStabilizers.Rows.Cast<DataGridViewRow>().Select(row => row.Tag as Ingredient))
             {
                 if (stabilizer)
                 {
-                    if (ing.Stabilizers.WVal > 0)
+                    if (ing.Stabilizers.WVal >= 0)
                     {
                         double rnf = System.Math.Round( ing.Stabilizers.WVal * 100) * 10;
                         res.Add((int)rnf);
@@ -120,7 +120,7 @@ namespace IceCreamCalculator
                 }
                 else
                 {
-                    if (ing.Emulsifiers.WVal > 0)
+                    if (ing.Emulsifiers.WVal >= 0)
                     {
                         double rnf = System.Math.Round(ing.Emulsifiers.WVal * 100) * 10;
                         res.Add((int)rnf);
@@ -151,6 +151,7 @@ namespace IceCreamCalculator
                     }
                 }
                 sorted.Sort();
+                sorted.RemoveAll(v => v <= 0);
 
                 if (sorted.Count <= 0)
                 {
