@@ -113,6 +113,7 @@ namespace IceCreamCalculator
                             raise.Invoke(P, new object[] { e });
                         }
                         bmp.Save(png, ImageFormat.Png);
+                        png.Position = 0;
                     }
                     PdfPage p = pdf.AddPage();
                     p.Size = PdfSharp.PageSize.A4;
