@@ -50,7 +50,7 @@ namespace IceCreamCalculator
             if (!res)
                 return;
             txt1.Text = toVol.ToString("r\0", CultureInfo.InvariantCulture);
-            this.DialogResult = DialogResult.OK;
+            btnOK.Focus();
         }
 
         private void txt1_Enter(object sender, EventArgs e)
