@@ -1213,6 +1213,11 @@ namespace IceCreamCalculator
             {
                 filler2 = null;
             }
+            if (this.veganRadioButton.Checked ? ((liquid == null) || (fat == null) || (filler == null) || (veganSugar == null)) : ((milk == null) || (cream == null) || (sugar == null)))
+            {
+                MessageBox.Show("Please select an ingredient in every list.");
+                return -1.0;
+            }
             Recipe recipe = new Recipe();
             if (this.standardRadioButton.Checked)
             {
@@ -1846,6 +1851,8 @@ namespace IceCreamCalculator
                 connection.Open();
                 SQLiteCommand command = connection.CreateCommand();
                 command.CommandText = "CREATE TABLE IF NOT EXISTS TAG(IngredientID INTEGER PRIMARY KEY, Value INTEGER)";
+                command.ExecuteNonQuery();
+                command.CommandText = "DELETE FROM TAG";
                 command.ExecuteNonQuery();
                 this.SaveTag(command, this.milkList, 0);
                 this.SaveTag(command, this.liquidList, 1);
