@@ -129,4 +129,94 @@ public class TelnoraTests
 		var tri = new Triangle3d(new Point3d(0, 0, 0), new Point3d(1, 0, 0), new Point3d(0, 1, 0));
 		Assert.Equal(1, Distance3d.TriangleSegment(tri, new Line3d(0.2, 0.2, 1, 0.2, 0.2, 2)), 9);
 	}
+
+	// faults once seen on plain input: missing or wrong results, a crash, a hang
+	[Fact]
+	public void TangentCirclesThroughAPointBetweenParallelLines()
+	{
+		var c = Apollonius2d.ComputeTanTanTan(new Point2d(0, 0), new Line2d(-5, -1, 5, -1), new Line2d(-5, 1, 5, 1));
+		Assert.Equal(new[] { -1.0, 1.0 }, c.Select(k => Math.Round(k.Center.x, 9)).OrderBy(x => x));
+		Assert.All(c, k => Assert.Equal(1, k.Radius, 9));
+	}
+
+	[Fact]
+	public void LargestRectangleOfASingleFreeRow()
+	{
+		var r = new BinGrid(3, 1, 0, 0, 1.0).LargestRectangle();
+		Assert.Equal(3, r.Width, 9);
+		Assert.Equal(1, r.Height, 9);
+	}
+
+	[Fact]
+	public void LineToSegmentDistanceUsesTheWholeLine()
+	{
+		Assert.Equal(1, Distance3d.LineSegment(new Line3d(0, 0, 0, 1, 0, 0), new Line3d(5, -1, 1, 5, 1, 1)), 9);
+	}
+
+	[Fact]
+	public void VoronoiGivesEachTriangleAndCircleOnce()
+	{
+		var v = new Vornoi2d(new List<Point2d> { new Point2d(0, 0), new Point2d(2, 0), new Point2d(2, 2), new Point2d(0, 2), new Point2d(1, 1.1) });
+		var t = v.Triangles();
+		Assert.Equal(4, t.Count);
+		Assert.Equal(4, t.Sum(p => Math.Abs(p.Area)), 9);
+		Assert.Equal(4, v.Circles().Count);
+	}
+
+	[Fact]
+	public void MirroredExtents3dKeepTheirVolume_ASinglePointClusterIsClassified()
+	{
+		var e = new Extents3d(0, 0, 0, 1, 2, 3);
+		e.Transform(new Matrix3d(-1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1));
+		Assert.Equal(6, e.Volume, 9);
+		Assert.True(e.Contains(new Point3d(-0.5, 1, 1)));
+		var f = new FlameCluster();
+		f.Add(new Point2d(1, 1));
+		f.Calculate(3);
+	}
+
+	[Fact]
+	public void GridTraverseWithoutDirectionEnds()
+	{
+		var g = new GeometryGrid3d<Line3d>(new Extents3d(0, 0, 0, 10, 10, 10), 10, 10, 10);
+		g.Add(new Line3d(5.5, 5.5, 5.5, 5.6, 5.6, 5.6));
+		int hits = 0;
+		var run = Task.Run(() => g.Traverse(new Point3d(5.5, 5.5, 5.5), new Vector3d(0, 0, 0), (l, x, y, z) => { hits++; return false; }));
+		Assert.True(run.Wait(5000));
+		Assert.Equal(1, hits);
+	}
+
+	[Fact]
+	public void InterpolationOfCollinearSamples()
+	{
+		var si = new SampleInterpolator2d();
+		si.AddSample(0, 0, 0); si.AddSample(1, 0, 10); si.AddSample(2, 0, 20);
+		Assert.Equal(5, si.Interpolate(0.5, 0)[0], 6);
+		Assert.Equal(15, si.Interpolate(1.5, 1)[0], 6);
+	}
+
+	[Fact]
+	public void OptimizedUnionLeavesItsInputAlone()
+	{
+		var a = Rect(0, 0, 2, 2);
+		var u = PolyClip2d.Union(new List<Poly2d> { a, Rect(1, 1, 3, 3) }, true);
+		Assert.Equal(7, u.Polys.Sum(p => p.Area), 6);
+		Assert.Equal(0, a.Points[1].Distance(new Point2d(2, 0)), 9);
+	}
+
+	[Fact]
+	public void SweepOfAnOpenPolyline()
+	{
+		var p = new Poly2d();
+		p.Add(0, 0); p.Add(0, 1); p.Add(1, 2);
+		var r = SweepArea2d.Compute(new Region2d { p }, new Vector2d(1, 0));
+		Assert.Equal(2, r.Polys.Sum(q => q.Area), 6);
+	}
+
+	[Fact]
+	public void BezierTangentInsideTheCurve()
+	{
+		var b = new Bezier2d(0, 0, 1, 2, 3, 3, 4, 0);
+		Assert.Equal(Math.Atan2(0.25, 1.5), b.Tangent(0.5), 9); // the direction of B'(0.5) = (1.5, 0.25)
+	}
 }
