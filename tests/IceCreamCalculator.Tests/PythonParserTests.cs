@@ -111,6 +111,15 @@ public class PythonParserTests
     public void SyntaxErrorsAreReportedAtTheirLines()
     {
         Assert.Empty(Errors(Parse(Script).SyntaxTree.Root));
+        // valid Python that the parser once refused
+        Assert.Empty(Errors(Parse(
+            "class Meta(type):\n    pass\n" +
+            "class Cone(object, metaclass=Meta):\n" +
+            "    @property\n    def size(self):\n        return 1\n" +
+            "    @size.setter\n    def size(self, v):\n        pass\n" +
+            "d = {'a': 1, 'b': 2,}\ns = {1, 2,}\n" +
+            "t = \"\"\"say \"\"hi\"\" now\"\"\"\n" +
+            "try:\n    pass\nexcept (ValueError, KeyError):\n    pass\n").SyntaxTree.Root));
 
         var errors = Errors(Parse("x = 1\ndef broken(:\n    pass\ny = (1, 2\n").SyntaxTree.Root).ToList();
         Assert.Equal(new[] { 1, 3 }, errors.Select(e => e.Position.Y).Distinct().OrderBy(y => y));
