@@ -119,14 +119,15 @@ public class ScriptDebuggerTests
     }
 
     [Fact]
-    public void StepIntoBeforeStartStopsAtTheFirstLine()
+    public void StepIntoOrOverBeforeStartStopsAtTheFirstLine()
     {
-        using (var s = new Session(Script))
-        {
-            s.Debugger.StepInto();
-            Assert.Equal(4, s.NextStop().Position.Line);
-            Assert.Equal(DebuggerState.Paused, s.Debugger.State);
-        }
+        foreach (Action<ScriptDebugger> step in new Action<ScriptDebugger>[] { d => d.StepInto(), d => d.StepOver() })
+            using (var s = new Session(Script))
+            {
+                step(s.Debugger);
+                Assert.Equal(4, s.NextStop().Position.Line);
+                Assert.Equal(DebuggerState.Paused, s.Debugger.State);
+            }
     }
 
     [Fact]
@@ -145,6 +146,14 @@ public class ScriptDebuggerTests
             var members = s.Debugger.ExpressionEvaluator.EvaluateChildrenAsync("s").Result.Cast<ValueEvaluationResult>().ToList();
             Assert.Equal(new[] { "s.flavour", "s.grams" }, members.Select(m => m.Expression).OrderBy(x => x));
             Assert.Equal("120", members.Single(m => m.Name == "grams").ValueString);
+        }
+        // in a function, its own x, not the module's
+        using (var s = new Session("x = 1\ndef f(x):\n    return x\nf(5)\n"))
+        {
+            s.Debugger.Breakpoints.AddBreakpoint(Session.FileName, 3);
+            s.Debugger.StartDebugging();
+            s.NextStop();
+            Assert.Equal("5", s.Value("x"));
         }
     }
 
