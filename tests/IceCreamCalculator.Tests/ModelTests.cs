@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using IceCreamCalculator;
 using Xunit;
@@ -39,6 +40,27 @@ public class ModelTests
     Assert.Equal(186.3, r.IMix.PAC.PW * 10, 6);
     Assert.Equal(-1.877, r.FP, 2);
     Assert.Equal(10.85, r.GetDataDict()[baa.bgt.hK()].V, 6);
+  }
+
+  // in Fahrenheit the serving temperature from the PAC shows its own value
+  [Fact]
+  public void ServingTemperatureFromThePacInFahrenheit()
+  {
+    if (ICCForm.VolumeUnits.Count == 0)
+      ICCForm.VolumeUnits.Add(new KeyValuePair<string, double>("l", 1));
+    var r = ThreeIngredients();
+    r.Ingredients[2].Weight = 250; // PAC 260
+    ICCForm.Celsius = false;
+    try
+    {
+      r.Calc();
+      var d = r.GetDataDict(false)[baa.bgt.Jb()];
+      Assert.Equal(d.V.ToString("F1", CultureInfo.InvariantCulture) + " °F", d.Value1);
+    }
+    finally
+    {
+      ICCForm.Celsius = true;
+    }
   }
 
   [Fact]
