@@ -112,6 +112,31 @@ public class MainWindowTests
         });
     }
 
+    // add-ins shown in the grid: each keeps its own row below the ingredients when the recipe's weight is rescaled
+    [Fact]
+    public void AddInsShownInTheGridKeepARowEachWhenTheWeightIsRescaled()
+    {
+        bool shown = ICCForm.ShowAddins;
+        Window((form, recipe, grid) =>
+        {
+            try
+            {
+                ICCForm.ShowAddins = true;
+                var addIns = new[] { "Sucrose", "Dextrose monohydrate" }.Select(n => new Ingredient(global::A.y.erc.Values.First(i => i.Name == n)) { Weight = 50 }).ToList();
+                recipe.AddIns.AddRange(addIns);
+                Call(form, "ForceCalc");
+                var weight = F<TextBox>(form, "egh");
+                weight.Text = "2000";
+                Call(form, "bL", weight, EventArgs.Empty);
+                Assert.Equal(addIns.Select(i => i.NameMilkFat), new[] { 0, 1 }.Select(j => (string)grid.Rows[recipe.Ingredients.Count + j].Cells[0].Value));
+            }
+            finally
+            {
+                ICCForm.ShowAddins = shown;
+            }
+        });
+    }
+
     // Issue 27: the toolbar's Lock, Sort, Active, Add and POD/PAC buttons, the grid's percentage columns, Ctrl+Z
     [Fact]
     public void Lock_TheLockedWeightStaysWhenAnotherIngredientsPercentageIsTyped()
