@@ -135,6 +135,20 @@ public class AnalysisTests
         }
     }
 
+    // Graphs: a connector from a container down to one below it turns halfway in the gap between them.
+    [Fact]
+    public void GraphConnectorBetweenStackedContainersTurnsInTheGap()
+    {
+        using (var form = new GraphForm(new Recipe()))
+        {
+            var from = new GContainerInput("Milk", 120, 60, 10, 10, "");
+            var to = new GContainerAction("Mix", 120, 200, 300, 200, "");
+            var path = (GraphicsPath)typeof(GraphForm).GetMethod("CalculatePath", Private).Invoke(form, new object[] { from, to, 6, 4 });
+            Assert.Contains(new PointF(70, 135), path.PathPoints);
+            Assert.Contains(new PointF(360, 135), path.PathPoints);
+        }
+    }
+
     // Maps: a map saved twice (inserted, then updated) keeps both axes (the update binds every column it names).
     [Fact]
     public void MapIsInsertedAndUpdated()

@@ -109,6 +109,19 @@ public class CalculatorJobTests
     }
 
     [Fact]
+    public void MixTemperature_ACocoaMixBelowItsMeltingPointJustMixes()
+    {
+        ICCForm.Celsius = true;
+        using (var f = new MixTemperatureForm(new[] { I("Cocoa powder", 100) }.ToList(), new[] { I("Whole milk", 500) }.ToList()))
+        {
+            F<TextBox>(f, "m_T1").Text = "20";
+            F<TextBox>(f, "m_T2").Text = "25";
+            Call(f, "Calculate");
+            Assert.InRange(D(F<TextBox>(f, "m_Result").Text), 20, 25);
+        }
+    }
+
+    [Fact]
     public void Evaporation_TheWeightAfterCookingSetsTheRecipesEvaporation()
     {
         var r = Mix();
@@ -277,6 +290,18 @@ public class CalculatorJobTests
             Assert.Equal(10, max.First().YValues[0], 3);
             Assert.True(max.Zip(max.Skip(1), (a, b) => b.XValue > a.XValue && b.YValues[0] <= a.YValues[0] + 1e-6).All(x => x));
         }
+    }
+
+    // the air of the overrun lowers the ice cream's density (twice the volume at 100% overrun)
+    [Fact]
+    public void HeatTransfer_TheAirOfTheOverrunLowersTheDensity()
+    {
+        var r = Mix();
+        r.Overrun = 25;
+        double d25 = new IceCreamRecipe(r).CalculateDensity(-10);
+        r.Overrun = 100;
+        double d100 = new IceCreamRecipe(r).CalculateDensity(-10);
+        Assert.Equal(1.25 / 2, d100 / d25, 3);
     }
 
     [Fact]
