@@ -19,7 +19,7 @@ namespace IceCreamCalculator
         {
             if (e.Button == MouseButtons.Right)
             {
-                if (e.RowIndex >= 0)
+                if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
                 {
                     ecp.ClearSelection();
                     ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
