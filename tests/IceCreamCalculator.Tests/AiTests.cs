@@ -5,7 +5,7 @@ using OpenAIServer;
 using Xunit;
 using static Dialogs;
 
-// The AI jobs (issue 16) through the program's forms, against the OpenAI stand-in (stubs/OpenAIServer) that the
+// The AI jobs through the program's forms, against the OpenAI stand-in (stubs/OpenAIServer) that the
 // settings' [OpenAI] ChatURL points at: an ingredient named in the AI form filled into the ingredient editor and saved;
 // the nutrition label's AI button; a recipe JSON from the clipboard opened in the main window; a prompt kept in the
 // store; the form's own message when no key is set. Dialogs are answered as a user would (Answer).

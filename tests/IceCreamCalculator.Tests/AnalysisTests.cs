@@ -6,7 +6,7 @@ using Xunit;
 
 #pragma warning disable CS0618 // the window calls the ICCChart overloads of DesignChartForm/ChartsOnline
 
-// Issue 11: data panels, chart design, online charts, graphs, maps and interpolation.
+// Data panels, chart design, online charts, graphs, maps and interpolation.
 public class AnalysisTests
 {
     const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;

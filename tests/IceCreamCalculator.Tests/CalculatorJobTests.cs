@@ -10,7 +10,7 @@ using IceCreamCalculator;
 using Xunit;
 using static Dialogs;
 
-// The calculator jobs (issue 12) through the program's own forms, on a data folder started from the shipped ingredient list.
+// The calculator jobs through the program's own forms, on a data folder started from the shipped ingredient list.
 public class CalculatorJobTests
 {
     static string db;

@@ -3,7 +3,7 @@ using IceCreamCalculator;
 using Xunit;
 using static Dialogs;
 
-// The ingredient and grid jobs (issue 9) through the program's own forms and the main window's handlers: an ingredient
+// The ingredient and grid jobs through the program's own forms and the main window's handlers: an ingredient
 // created with nutrients, cost and an allergen and found again in the list; added to a recipe and replaced; its weight
 // changed by hand and through the grid; the recipe rescaled to a total and to moulds; a weight typed as text refused.
 // A dialog the code opens modally is answered by WhenShown<T>, as a user would.

@@ -8,7 +8,7 @@ using IceCreamCalculator;
 using Xunit;
 using static Dialogs;
 
-// The inventory jobs (issue 14) from the inventory window the main window's Inventory button opens (InventoryForm.Apply(false)),
+// The inventory jobs from the inventory window the main window's Inventory button opens (InventoryForm.Apply(false)),
 // on a fresh database: a product of an ingredient with two purchases found by name, a stocktaking count saved, a scanned code
 // finding its product, the export to Excel, and an unknown code answered "Not found". Dialogs are answered by When<T> as a user would.
 public class InventoryTests

@@ -7,8 +7,8 @@ using IceCreamCalculator;
 using Xunit;
 using static Dialogs;
 
-// Issue 7: the main window starts on a new data folder with the standard recipe in its grid; a weight typed into the grid recomputes the total and the data panels.
-// Issue 28: the recipe tabs' menu, Compare, Compare data, Balance and the data panels' area, on two open recipes.
+// The main window starts on a new data folder with the standard recipe in its grid; a weight typed into the grid recomputes the total and the data panels.
+// The recipe tabs' menu, Compare, Compare data, Balance and the data panels' area, on two open recipes.
 public class MainWindowTests
 {
     static object Call(object o, string name, params object[] a) =>
@@ -137,7 +137,7 @@ public class MainWindowTests
         });
     }
 
-    // Issue 27: the toolbar's Lock, Sort, Active, Add and POD/PAC buttons, the grid's percentage columns, Ctrl+Z
+    // The toolbar's Lock, Sort, Active, Add and POD/PAC buttons, the grid's percentage columns, Ctrl+Z
     [Fact]
     public void Lock_TheLockedWeightStaysWhenAnotherIngredientsPercentageIsTyped()
     {
@@ -216,7 +216,7 @@ public class MainWindowTests
         });
     }
 
-    // Issue 33: the recipe a tab starts with is the first undo step
+    // The recipe a tab starts with is the first undo step
     [Fact]
     public void CtrlZAndCtrlYWithNothingToUndoOrRedoDoNothing_CtrlZUndoesTheFirstEdit()
     {
@@ -234,7 +234,7 @@ public class MainWindowTests
         });
     }
 
-    // Issue 33: a right click on a column header opens the grid's menu and keeps the order (Mono sorts on a header's
+    // A right click on a column header opens the grid's menu and keeps the order (Mono sorts on a header's
     // click by any button); a left click sorts the recipe's ingredients
     [Fact]
     public void RightClickOnAHeaderOpensTheMenuWithoutSorting_LeftClickSorts()
@@ -351,7 +351,7 @@ public class MainWindowTests
         });
     }
 
-    // Issue 33: a chart panel added through its editor shows the current tab's figure and follows the tab
+    // A chart panel added through its editor shows the current tab's figure and follows the tab
     [Fact]
     public void ChartPanelShowsTheCurrentTabsFigures()
     {
@@ -386,7 +386,7 @@ public class MainWindowTests
         return F<Panel>(form, "eep").Controls.OfType<ChartPanel>().Single();
     }
 
-    // Issue 37: after two tab switches a click on a chart panel's chart keeps the program running, and a double click
+    // After two tab switches a click on a chart panel's chart keeps the program running, and a double click
     // opens the panel's editor on the current tab's figures
     [Fact]
     public void ChartPanelClickedAfterTabSwitchesOpensItsEditor()
@@ -408,7 +408,7 @@ public class MainWindowTests
         });
     }
 
-    // Issue 37: right click on a chart panel > Edit chart opens its editor; a figure added there shows in the panel
+    // Right click on a chart panel > Edit chart opens its editor; a figure added there shows in the panel
     [Fact]
     public void ChartPanelsEditChartAddsAFigureToThePanel()
     {

@@ -9,7 +9,7 @@ using IceCreamCalculator;
 using Xunit;
 using static Dialogs;
 
-// The nutrition jobs (issue 10) through the program's own forms: nutrients table, daily values, nutrient balance, label.
+// The nutrition jobs through the program's own forms: nutrients table, daily values, nutrient balance, label.
 public class NutritionJobTests
 {
     static Ingredient I(string name, double w, double fat, double sugars, double protein)

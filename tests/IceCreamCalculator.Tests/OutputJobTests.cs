@@ -12,7 +12,7 @@ using Xunit;
 using S = DocumentFormat.OpenXml.Spreadsheet;
 using static Dialogs;
 
-// The output jobs (issue 15) through the main window's own handlers and forms, on a recipe of three ingredients: the
+// The output jobs through the main window's own handlers and forms, on a recipe of three ingredients: the
 // browser window with the data chosen in the print setup, HTML, PDF, CSV, Excel and web exports, printing with no
 // printer, the bold note saved with the recipe and shown again; a weight typed as text for the weight grid refused.
 // A dialog the code opens modally is answered by When<T>, as a user would.

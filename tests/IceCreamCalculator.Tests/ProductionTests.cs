@@ -14,7 +14,7 @@ using Row = DocumentFormat.OpenXml.Spreadsheet.Row;
 using Sheet = DocumentFormat.OpenXml.Spreadsheet.Sheet;
 using static Dialogs;
 
-// The production jobs (issue 13) through the program's own forms, each on a fresh database: a production's weights for the
+// The production jobs through the program's own forms, each on a fresh database: a production's weights for the
 // machine's batch volume exported to Excel, planned productions closed with batch numbers and found again by them, an RCPX list
 // of two recipes in moulds, the recipes that use an ingredient, a machine added and the current one deleted, and a bowl capacity that is no number.
 // A dialog the code opens modally is answered by When<T>, as a user would.

@@ -9,7 +9,7 @@ using Veldevik.Syntax.CodeCompletion;
 using Veldevik.Syntax.Parsers.Python;
 using Xunit;
 
-// Issue 20: the Python parser (005) with its semantic model and completion, and the outline of 001.
+// The Python parser (005) with its semantic model and completion, and the outline of 001.
 public class PythonParserTests
 {
     private const string Script =
@@ -69,7 +69,7 @@ public class PythonParserTests
         Assert.Equal(new[] { "__init__", "bar", "make" }, top["Foo"].Nodes.Cast<TreeNode>().Select(n => ((ISyntaxNode)n.Tag).Name));
     }
 
-    // Issue 34: an edit that changes the selected outline item (renamed, or a syntax error above it) rebuilds the outline
+    // An edit that changes the selected outline item (renamed, or a syntax error above it) rebuilds the outline
     // without it; the selected item stays selected while it exists
     [Fact]
     public void OutlineFollowsEditsOfItsSelectedItem()

@@ -8,7 +8,7 @@ using IceCreamCalculator;
 using Xunit;
 using static Dialogs;
 
-// The recipe jobs (issue 8) through the program's own forms: new from a standard base, file save/open, recent,
+// The recipe jobs through the program's own forms: new from a standard base, file save/open, recent,
 // the recipe database list, a second revision, a tag found again, a rating, and an empty name answered as the code does.
 // A dialog the code opens modally is answered by WhenShown<T>, as a user would.
 public class RecipeJobTests

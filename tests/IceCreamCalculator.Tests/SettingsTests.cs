@@ -9,7 +9,7 @@ using UpdateServer;
 using Xunit;
 using static Dialogs;
 
-// Issue 17: settings that change what the main window shows and survive a restart, the PIN asked at start, the update
+// Settings that change what the main window shows and survive a restart, the PIN asked at start, the update
 // check against the update server's stand-in, the recipe data script, and a PIN repeated wrongly.
 public class SettingsTests
 {

@@ -1,4 +1,4 @@
-// Issue 19: Telnora (DALVEREX.Telnora), the 2D/3D geometry library, through its own entry points.
+// Telnora (DALVEREX.Telnora), the 2D/3D geometry library, through its own entry points.
 using System;
 using System.Collections.Generic;
 using System.Linq;

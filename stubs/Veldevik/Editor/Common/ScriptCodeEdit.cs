@@ -1,5 +1,5 @@
 // Stand-in for Veldevik.Editor.Common (Veldevik editor control library): the parts of the script editor and
-// project explorer that 001 calls (the editor control itself comes with issue 21).
+// project explorer that 001 calls.
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
