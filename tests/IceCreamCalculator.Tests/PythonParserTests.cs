@@ -9,7 +9,7 @@ using Veldevik.Syntax.CodeCompletion;
 using Veldevik.Syntax.Parsers.Python;
 using Xunit;
 
-// The Python parser (005) with its semantic model and completion, and the outline of 001.
+// The Python parser (Veldevik.Syntax.Parsers.Python) with its semantic model and completion, and the outline of Veldevik.Editor.IronPython.
 public class PythonParserTests
 {
     private const string Script =

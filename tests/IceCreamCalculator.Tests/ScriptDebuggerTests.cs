@@ -9,7 +9,7 @@ using Veldevik.Scripter.Debugger.IronPython;
 using Veldevik.Scripter.IronPython;
 using Xunit;
 
-// The IronPython script debugger (004) - breakpoints, stepping, evaluation on the stopped frame.
+// The IronPython script debugger (Veldevik.Scripter.Debugger.IronPython) - breakpoints, stepping, evaluation on the stopped frame.
 public class ScriptDebuggerTests
 {
     private const string Script =

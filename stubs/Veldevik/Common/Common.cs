@@ -1,4 +1,4 @@
-// Stand-in for the Veldevik.Common library (Veldevik editor core): ranges, helpers and strings that 001/005 call.
+// Stand-in for the Veldevik.Common library (Veldevik editor core): ranges, helpers and strings that Veldevik.Editor.IronPython and Veldevik.Syntax.Parsers.Python call.
 using System;
 using System.Collections.Generic;
 using System.Drawing;

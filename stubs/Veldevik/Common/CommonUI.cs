@@ -1,4 +1,4 @@
-// Stand-in for the Veldevik.Common library (Veldevik editor core), the parts the script debugger UI (002/003) calls:
+// Stand-in for the Veldevik.Common library (Veldevik editor core), the parts the script debugger UI (Veldevik.Scripter.Debugger.UI and .Integration) calls:
 // range helpers, captions, disposal and scaling helpers, rectangle extensions, themes, a formatted label, the global
 // input spy (fed by the application's own message loop here, reporting only) and the Result type of evaluations.
 using System;

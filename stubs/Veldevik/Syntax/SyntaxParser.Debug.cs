@@ -1,4 +1,4 @@
-// Stand-in for Veldevik.Syntax (Veldevik editor core), the parts the debugging editor (003) and the editor control call:
+// Stand-in for Veldevik.Syntax (Veldevik editor core), the parts the debugging editor (Veldevik.Scripter.Integration) and the editor control call:
 // the statement a breakpoint binds to, code-action support, and what the completion popups read from the lists.
 using System.Collections;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // Stand-in for Veldevik.Editor.Common (Veldevik editor control library): the parts of the script editor and
-// project explorer that 001 calls.
+// project explorer that Veldevik.Editor.IronPython calls.
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
