@@ -1,6 +1,6 @@
 namespace IceCreamCalculator;
 
-// Column names and texts of ICCForm.2. MinColumn/MaxColumn are the names of Ingredient.AmountMin/AmountMax.
+// Column names and texts of ICCForm.RecipeTable. MinColumn/MaxColumn are the names of Ingredient.AmountMin/AmountMax.
 internal static class Constants
 {
     public const string EmptyString = "";

@@ -1,6 +1,6 @@
 namespace IceCreamCalculator;
 
-// Texts and file names of Form1.6; cErsr, cErq8, cErq7 and cErv are the same values that the twin Form1 files take from baa.bgt and LTF.
+// Texts and file names of ICCForm.Buttons; cErsr, cErq8, cErq7 and cErv are the same values that the twin Form1 files take from baa.bgt and LTF.
 internal static class Consts
 {
     public const string Empty = "";
@@ -49,7 +49,7 @@ internal static class Consts
     public const string cErCr = "...";
 }
 
-// Column indexes of Form1.6's recipe grid (as ICCForm.4 reads its twin grid: 1 = weight/formula, 2 = amount).
+// Column indexes of ICCForm.Buttons's recipe grid (as ICCForm.IngredientGrid reads its twin grid: 1 = weight/formula, 2 = amount).
 internal enum CN
 {
     Calculation = 1,

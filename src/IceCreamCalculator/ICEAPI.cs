@@ -15,7 +15,7 @@ namespace IceCreamCalculator
   {
     private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
-    // grid column ids (Form1.2 GridPrimary/GridSecondary)
+    // grid column ids (ICCForm.Load GridPrimary/GridSecondary)
     public enum IDS
     {
       Ingredient, Weight, Percent, Min, Max, Volume, WWater, Category, ButterFat, CocoaFat, Fat, TotalFat, Protein,

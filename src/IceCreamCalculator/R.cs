@@ -1,6 +1,6 @@
 namespace IceCreamCalculator;
 
-// Chart file names of Form1.9 (DataFolder + separator + name + ".chart", as LTF.CSVFileMask() finds them) and texts of Form1.9, RegisterRecipe.
+// Chart file names of ICCForm.ResultsPanel (DataFolder + separator + name + ".chart", as LTF.CSVFileMask() finds them) and texts of ICCForm.ResultsPanel, RegisterRecipe.
 internal static class R
 {
     public static string DataFolder() => baa.bgt.Ng();

@@ -278,7 +278,7 @@ namespace IceCreamCalculator {
             }
         }
         
-        // Strings and pictures of the Form1 files, ICCForm.2 and ProductionProcessForm (resource name = property name).
+        // Strings and pictures of the Form1 files, ICCForm.RecipeTable and ProductionProcessForm (resource name = property name).
         internal static string s3Dots => ResourceManager.GetString("s3Dots", resourceCulture);
         internal static string sEmpty => ResourceManager.GetString("sEmpty", resourceCulture);
         internal static string sDefaultFileName => ResourceManager.GetString("sDefaultFileName", resourceCulture);
@@ -362,13 +362,13 @@ namespace IceCreamCalculator {
 }
 
 namespace IceCreamCalculator.Properties {
-    // Form1.3 and ProductionProcessForm name the same table Properties.Resources.
+    // ICCForm.Recipe2View and ProductionProcessForm name the same table Properties.Resources.
     internal class Resources : global::IceCreamCalculator.Resources {
     }
 }
 
 namespace a {
-    // Form1.7's name for the same table: the panel save button's pictures (changed / saved).
+    // ICCForm.Menus's name for the same table: the panel save button's pictures (changed / saved).
     internal static class G {
         internal static System.Drawing.Bitmap K() => global::IceCreamCalculator.Resources.SaveNeed;
         internal static System.Drawing.Bitmap j() => global::IceCreamCalculator.Resources.Save;

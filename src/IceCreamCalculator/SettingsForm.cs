@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace IceCreamCalculator
 {
   // The program's settings (ICCForm statics), taken on OK. The main window writes them to ICEAPI.SettingsFileName()
-  // when it closes (Form1.5 CloseForm1) and reads them at the next start (Form1.2 Form1_Load, ICCForm()).
+  // when it closes (ICCForm.Files CloseForm1) and reads them at the next start (ICCForm.Load Form1_Load, ICCForm()).
   // Each control is named after the setting it holds.
   public class SettingsForm : Form
   {

@@ -1,6 +1,6 @@
 namespace IceCreamCalculator;
 
-// Texts of DailyValueForm, ICCForm.4, ListRCPXForm, ListIngredientsForm and RatingForm.
+// Texts of DailyValueForm, ICCForm.IngredientGrid, ListRCPXForm, ListIngredientsForm and RatingForm.
 // Daily values: the four presets (standard label, male, female, pregnant) as the buttons fill them in.
 internal static class Strings
 {

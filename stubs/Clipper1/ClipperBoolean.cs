@@ -1,4 +1,4 @@
-// Stands in for the Clipper wrapper's ClipperBoolean that Form1.4.cs calls to place data panels: the union of
+// Stands in for the Clipper wrapper's ClipperBoolean that ICCForm.Charts.cs calls to place data panels: the union of
 // rectangles (through the served Clipper2 library) and the point of that union's outline closest to a point inside it.
 using System.Collections.Generic;
 using System.Drawing;

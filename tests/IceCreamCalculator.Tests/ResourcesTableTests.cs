@@ -4,7 +4,7 @@ using Xunit;
 public class ResourcesTableTests
 {
     // The program's resource table "a.G" (Resources.Designer.cs) is embedded, and the INI section and keys that
-    // Form1.cs reads through it are the ones its twin files read through baa.bgt.
+    // ICCForm.Start.cs reads through it are the ones its twin files read through baa.bgt.
     [Fact]
     public void ResourceTableNamesTheSameIniSectionAndKeysAsTheStringTable()
     {

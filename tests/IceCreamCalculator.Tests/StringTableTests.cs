@@ -6,8 +6,8 @@ public class StringTableTests
     [Fact]
     public void FileMasksMatchTheExtensionsTheFilesAreWrittenWith()
     {
-        Assert.Equal("*" + baa.bgt.RS(), baa.bgt.Rr());          // panel layouts: Form1.8 lists Rr, saves name + RS
-        Assert.Equal("*" + baa.bgt.Rw(), LTF.CSVFileMask());     // grid layouts: Form1.9 lists, Form1.8 saves name + Rw
+        Assert.Equal("*" + baa.bgt.RS(), baa.bgt.Rr());          // panel layouts: ICCForm.Layouts lists Rr, saves name + RS
+        Assert.Equal("*" + baa.bgt.Rw(), LTF.CSVFileMask());     // grid layouts: ICCForm.ResultsPanel lists, ICCForm.Layouts saves name + Rw
         Assert.Equal("*" + baa.bgt.pI(), baa.bgt.pJ());          // backups: written with pI, pruned by pJ
         Assert.EndsWith(baa.bgt.pj(), ("x" + baa.bgt.pI()).ToUpperInvariant()); // backups are kept out of the next backup
     }
@@ -17,7 +17,7 @@ public class StringTableTests
     {
         Assert.Equal(baa.bgt.gR(), LTF.SimpleCSVFileName);
         Assert.Equal(baa.bgt.RR(), LTF.Simple2CSVFileName);
-        Assert.Equal(5, baa.bgt.RV().Length);                    // Form1.8: section.Substring(5) is the column name
+        Assert.Equal(5, baa.bgt.RV().Length);                    // ICCForm.Layouts: section.Substring(5) is the column name
     }
 
     [Fact]

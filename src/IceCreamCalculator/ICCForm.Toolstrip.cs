@@ -254,7 +254,7 @@ namespace IceCreamCalculator
             if (DesignPrintForm.Apply())
                 WebBrowserForm.Apply(CreateHtmlFromRecipe(etn));
         }
-#if false // built from Form1.5.cs
+#if false // built from ICCForm.Files.cs
         public static string TxtToHtml(string txt)
         {
             txt = HttpUtility.HtmlEncode(txt).Replace(baa.bgt.af(), baa.bgt.QO());
@@ -283,7 +283,7 @@ namespace IceCreamCalculator
             baa.bgt.QY() +
             baa.bgt.Qy();
 
-#if false // built from Form1.5.cs
+#if false // built from ICCForm.Files.cs
         public static string RtfToText(string rtf)
         {
             using (RichTextBox rtfBox = new RichTextBox())

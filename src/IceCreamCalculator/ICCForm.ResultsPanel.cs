@@ -181,7 +181,7 @@ namespace IceCreamCalculator
             }
         }
 
-#if false // built from ICCForm.4.cs
+#if false // built from ICCForm.IngredientGrid.cs
         protected override CreateParams CreateParams
         {
             get
@@ -523,7 +523,7 @@ namespace IceCreamCalculator
             i();
         }
 
-#if false // the same job as toolStripButtonSquare_Click (ICCForm.3.cs), which is built
+#if false // the same job as toolStripButtonSquare_Click (ICCForm.Toolstrip.cs), which is built
         private void bP(object sender, EventArgs e)
         {
             eej.Focus();

@@ -166,7 +166,7 @@ public partial class ICCForm : Form
         Translator.SaveToFile(part + Consts.Slash + DateTime.Now.ToShortDateString() + Consts.cErqS, fullDatabase, false);
     }
 
-#if false // the same job as toolStripButtonSquare_Click (ICCForm.3.cs), which is built
+#if false // the same job as toolStripButtonSquare_Click (ICCForm.Toolstrip.cs), which is built
     void ButtonParsonSquare_Click(object sender, EventArgs e)
     {
         this.focusControl.Focus();
@@ -286,7 +286,7 @@ public partial class ICCForm : Form
 
         this.splitContainer.Visible = true;
 
-        // this.EnumRecentUsedFiles(); exists nowhere; Form1.2's Form1_Load reads the recent lists
+        // this.EnumRecentUsedFiles(); exists nowhere; ICCForm.Load's Form1_Load reads the recent lists
 
         this.panelTX = new List<Control>(this.toolTX);
 

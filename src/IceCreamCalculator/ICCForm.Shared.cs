@@ -23,7 +23,7 @@ public partial class ICCForm : Form
     Recipe2 recipe { get => eaz; set => eaz = value; }
     RecipeInfo2 hortexmixcalc16;
 
-    // ICCForm.5's V() names of the controls InitializeComponent builds (iccform_V_wiring.tsv)
+    // ICCForm.SecondDesigner's V() names of the controls InitializeComponent builds (iccform_V_wiring.tsv)
     Panel eyt => eej;
     DataGridView eve => ecp;
     PrintDialog ezb => eez;
@@ -160,7 +160,7 @@ public partial class ICCForm : Form
     const int WM_SETREDRAW = 11;
     const string f0 = "f0", f2 = "f2", f3 = "f3", f_df = "f2";
 
-    // grid column names of ICCForm.4 and ICCForm.cs, as ICCForm.2's InitRecipeTable makes them
+    // grid column names of ICCForm.IngredientGrid and ICCForm.cs, as ICCForm.RecipeTable's InitRecipeTable makes them
     const string ING_NAME = Constants.IngredientColumn, ING_WEIGHT = Constants.WeightColumn, ING_MINVAL = Constants.MinColumn, ING_MAXVAL = Constants.MaxColumn;
     const string ING_CONVERT = Constants.VolumeColumn, ING_SCALE = Constants.ScaleColumn, ING_COST = Constants.CostColumn, ING_COSTKG = Constants.CostPerKgColumn;
     const string IndexName = ING_NAME, IndexWeight = ING_WEIGHT, IndexFinal = Constants.WeightPrColumn, IndexIngredientPercentage = Constants.FatColumn;
@@ -269,7 +269,7 @@ public partial class ICCForm : Form
         foreach (var s in File.ReadAllLines(file))
             if (int.TryParse(s, out int id) && Recipes.ContainsKey(id) && etn?.ID != id) OpenRecipe(new Recipe(Recipes[id]));
     }
-    // + / - beside PAC (4) and POD (2): the 1 % step Form1.6 takes for stabilizers, on the ingredients that carry more of it
+    // + / - beside PAC (4) and POD (2): the 1 % step ICCForm.Buttons takes for stabilizers, on the ingredients that carry more of it
     // per gram than the mix; the others balanced to keep the total weight, the locked ones kept
     void A(int n, bool up)
     {
@@ -288,7 +288,7 @@ public partial class ICCForm : Form
         ForceCalc();
     }
 
-    // the window's start: the data store, the recipe table, then Form1's settings (Form1.6's part runs when shown)
+    // the window's start: the data store, the recipe table, then Form1's settings (ICCForm.Buttons's part runs when shown)
     void c(object sender, EventArgs e)
     {
         global::A.y.Load();

@@ -83,7 +83,7 @@ namespace IceCreamCalculator
             }
 
         }
-#if false // built from ICCForm.2.cs
+#if false // built from ICCForm.RecipeTable.cs
         /// <summary>
         /// Обновление текста и картинки на закладке
         /// </summary>

@@ -335,7 +335,7 @@ namespace IceCreamCalculator
             return System.Text.RegularExpressions.Regex.Replace(txt, pattern, replace);
         }
 
-#if false // built from ICCForm.3.cs
+#if false // built from ICCForm.Toolstrip.cs
         public static string HTMLStart()
         {
             return "<html><head></head><body>";

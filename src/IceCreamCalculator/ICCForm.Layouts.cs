@@ -611,7 +611,7 @@ namespace IceCreamCalculator
 			eci = false;
 		}
 
-#if false // built from Form1.Designer.cs
+#if false // built from ICCForm.Events.cs
 		private void ResetTableSize_Click(object sender, EventArgs e)
 		{
 			eaz.AutoSizeTable = -1;
