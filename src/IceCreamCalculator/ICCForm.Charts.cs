@@ -42,7 +42,7 @@ namespace IceCreamCalculator
             foreach(var control in lst)
 			{
                 ebl.Remove(control);
-                eep.Controls.Remove(control);
+                panelsArea.Controls.Remove(control);
             }
             foreach (Control control in ebl)
             {
@@ -71,26 +71,26 @@ namespace IceCreamCalculator
                         if (dp.EnableMin && dp.EnableMax)
                         {
                             if (dp.IsTemp)
-                                dp.SetTooltip(edc, tooltiptext + ICEAPI.CtoFstr(dp.MinValue) + LTF.toLbl + ICEAPI.CtoFstr(dp.MaxValue));
+                                dp.SetTooltip(toolTip, tooltiptext + ICEAPI.CtoFstr(dp.MinValue) + LTF.toLbl + ICEAPI.CtoFstr(dp.MaxValue));
                             else
-                                dp.SetTooltip(edc, tooltiptext + dp.MinValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture) + LTF.toLbl + dp.MaxValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture));
+                                dp.SetTooltip(toolTip, tooltiptext + dp.MinValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture) + LTF.toLbl + dp.MaxValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture));
                         }
                         else if (dp.EnableMin)
                         {
                             if (dp.IsTemp)
-                                dp.SetTooltip(edc, tooltiptext + LTF.minLbl + ICEAPI.CtoFstr(dp.MinValue));
+                                dp.SetTooltip(toolTip, tooltiptext + LTF.minLbl + ICEAPI.CtoFstr(dp.MinValue));
                             else
-                                dp.SetTooltip(edc, tooltiptext + LTF.minLbl + dp.MinValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture));
+                                dp.SetTooltip(toolTip, tooltiptext + LTF.minLbl + dp.MinValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture));
                         }
                         else if (dp.EnableMax)
                         {
                             if (dp.IsTemp)
-                                dp.SetTooltip(edc, tooltiptext + LTF.maxLbl + ICEAPI.CtoFS(dp.MaxValue));
+                                dp.SetTooltip(toolTip, tooltiptext + LTF.maxLbl + ICEAPI.CtoFS(dp.MaxValue));
                             else
-                                dp.SetTooltip(edc, tooltiptext + LTF.maxLbl + dp.MaxValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture));
+                                dp.SetTooltip(toolTip, tooltiptext + LTF.maxLbl + dp.MaxValue.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture));
                         }
                         else
-                            dp.SetTooltip(edc, tooltiptext);
+                            dp.SetTooltip(toolTip, tooltiptext);
                     }
                     catch(Exception)
                     {
@@ -157,28 +157,28 @@ namespace IceCreamCalculator
         void updateGridData(RecipeInfo2 ch)
         {
             var dict = ch.GetDataDict(true);
-            SendMessage(eel.Handle, 11, false, 0);
-            eel.Rows.Clear();
+            SendMessage(dataStringsGrid.Handle, 11, false, 0);
+            dataStringsGrid.Rows.Clear();
             foreach (var key in g2)
             {
                 if (dict.ContainsKey(key))
                 {
-                    eel.Rows.Add(new object[]
+                    dataStringsGrid.Rows.Add(new object[]
                     {
                      Translator.GetString(key),
                      dict[key].Value1
                     });
                 }
             }
-            SendMessage(eel.Handle, 11, true, 0);
-            eel.Refresh();
+            SendMessage(dataStringsGrid.Handle, 11, true, 0);
+            dataStringsGrid.Refresh();
         }
         void updateChartData(RecipeInfo2 ch)
         {
             var chart_data = ch.ChartData();
-            ehm.Clear();
-            ehm.ChartName = Translator.GetString(ICCForm.ChartName);
-            var graphs = egm.SelectedItem as ICCChart;
+            barChart.Clear();
+            barChart.ChartName = Translator.GetString(ICCForm.ChartName);
+            var graphs = chartComboBox.SelectedItem as ICCChart;
             if (graphs == null)
                 return;
             double minY = 0;
@@ -206,20 +206,20 @@ namespace IceCreamCalculator
                         val = Math.Round(chart_data2[cdata.DataName] * cdata.Scale);
                     if (val < minY)
                         minY = val;
-                    ehm.MinY = (float)minY;
+                    barChart.MinY = (float)minY;
                 }
             }
             if (minY < 0)
-                ehm.MinY = (float)Math.Round(minY) - 1;
+                barChart.MinY = (float)Math.Round(minY) - 1;
             else
-                ehm.MinY = 0;
-            ehm.IntervalY = 10;
+                barChart.MinY = 0;
+            barChart.IntervalY = 10;
             foreach (var cdata in graphs.Data)
             {
                 if (!chart_data.ContainsKey(cdata.DataName))
                     chart_data[cdata.DataName] = 0;
                 var val_str = cdata.GetDisplayName();
-                var ccItem = ehm.Add(Translator.ChartNameColumn, (float)Math.Round(chart_data[cdata.DataName] * cdata.Scale, 1), (float)(cdata.Min * cdata.Scale), (float)(cdata.Max * cdata.Scale), val_str, chart_data[cdata.DataName].ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture), Color.FromArgb(255, 100, 100), cdata.UseMin || cdata.UseMax, cdata.UseMin, cdata.UseMax);
+                var ccItem = barChart.Add(Translator.ChartNameColumn, (float)Math.Round(chart_data[cdata.DataName] * cdata.Scale, 1), (float)(cdata.Min * cdata.Scale), (float)(cdata.Max * cdata.Scale), val_str, chart_data[cdata.DataName].ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture), Color.FromArgb(255, 100, 100), cdata.UseMin || cdata.UseMax, cdata.UseMin, cdata.UseMax);
                 int range = cdata.CheckRange(chart_data[cdata.DataName], 1);
                 if (cdata.Scale != 1)
 				{
@@ -246,16 +246,16 @@ namespace IceCreamCalculator
                     if (!chart_data.ContainsKey(cdata.DataName))
                         chart_data[cdata.DataName] = 0;
                     var val_str = cdata.GetDisplayName();
-                    var ccItem = ehm.Add(Translator.ChartBaseColumn, (float)Math.Round(chart_data[cdata.DataName] * cdata.Scale, 1), 0, 0, Translator.Base, chart_data[cdata.DataName].ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture), Color.Orange, false, false, false);
+                    var ccItem = barChart.Add(Translator.ChartBaseColumn, (float)Math.Round(chart_data[cdata.DataName] * cdata.Scale, 1), 0, 0, Translator.Base, chart_data[cdata.DataName].ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture), Color.Orange, false, false, false);
                     if (cdata.Scale != 1)
                         ccItem.vallabel = chart_data[cdata.DataName].ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
-            ehm.UpdateAutoScale();
+            barChart.UpdateAutoScale();
         }
         void chartControl_BarClicked(object sender, WindowsFormsApp7.BarClickedEventArg e)
         {
-            var curGraph = egm.SelectedItem as ICCChart;
+            var curGraph = chartComboBox.SelectedItem as ICCChart;
             if (DataPanelEditForm.Apply(curGraph.Data[e.Index], etn))
             {
                 if (File.Exists(curGraph.FileName))
@@ -274,84 +274,84 @@ namespace IceCreamCalculator
         }
         void setGridRow(Ingredient2 ingr, int i)
         {
-            (ecp.Rows[i] as DataGridViewRow).Tag = ingr;
-            ecp.Rows[i].Cells["Col_Name"].Value = ingr.Name;
-            ecp.Rows[i].Cells["Col_Name"].ToolTipText = LTF.GramsPerLiter;
-            var cell = ecp.Rows[i].Cells["Col_Name"];
+            (ingredientGrid.Rows[i] as DataGridViewRow).Tag = ingr;
+            ingredientGrid.Rows[i].Cells["Col_Name"].Value = ingr.Name;
+            ingredientGrid.Rows[i].Cells["Col_Name"].ToolTipText = LTF.GramsPerLiter;
+            var cell = ingredientGrid.Rows[i].Cells["Col_Name"];
             cell.ToolTipText += "\n" + ICEAPI.BriksF + ingr.AmountMin.ValStr + " - " + ingr.AmountMax.ValStr + "%\n";
-            ecp.Rows[i].Cells["Col_Name"].ToolTipText += LTF.clickToEd;
+            ingredientGrid.Rows[i].Cells["Col_Name"].ToolTipText += LTF.clickToEd;
             if (ingr.Category == LTF.cMilk || ingr.Category == Translator.GetString(LTF.cMilk))
             {
-                ecp.Rows[i].Cells["Col_Name"].Value = ingr.Name + " (" + ingr.MilkFat.ValStr + "%)";
+                ingredientGrid.Rows[i].Cells["Col_Name"].Value = ingr.Name + " (" + ingr.MilkFat.ValStr + "%)";
             }
             if (ingr.DBID >= 0)
-                ecp.Rows[i].Cells["Col_Name"].Style = ebe;
+                ingredientGrid.Rows[i].Cells["Col_Name"].Style = ebe;
             else if (ingr.guid == LTF.Empty)
-                ecp.Rows[i].Cells["Col_Name"].Style = ebf;
-            ecp.Rows[i].Cells["Col_weight"].Value = ingr.WeightStr;
-            egb.Text = ingr.WeightStr;
+                ingredientGrid.Rows[i].Cells["Col_Name"].Style = ebf;
+            ingredientGrid.Rows[i].Cells["Col_weight"].Value = ingr.WeightStr;
+            ingredientWeightBox.Text = ingr.WeightStr;
             if (ingr.Calc != "")
             {
-                ecp.Rows[i].Cells["Col_weight"].Style.BackColor = Color.FromArgb(192, 235, 210);
-                ecp.Rows[i].Cells["Col_weight"].ToolTipText = ingr.Calc;
+                ingredientGrid.Rows[i].Cells["Col_weight"].Style.BackColor = Color.FromArgb(192, 235, 210);
+                ingredientGrid.Rows[i].Cells["Col_weight"].ToolTipText = ingr.Calc;
             }
             else
             {
-                ecp.Rows[i].Cells["Col_weight"].Style.BackColor = Color.FromArgb(192, 255, 192);
-                ecp.Rows[i].Cells["Col_weight"].ToolTipText = "";
+                ingredientGrid.Rows[i].Cells["Col_weight"].Style.BackColor = Color.FromArgb(192, 255, 192);
+                ingredientGrid.Rows[i].Cells["Col_weight"].ToolTipText = "";
             }
-            ecp.Rows[i].Cells["Col_calc"].Style.BackColor = Color.FromArgb(192, 255, 192);
-            ecp.Rows[i].Cells["Col_category"].Value = ingr.Category;
-            ecp.Rows[i].Cells["Col_MilkFat"].Value = ingr.MilkFat.Str;
-            ecp.Rows[i].Cells["Col_CacaoFat"].Value = ingr.CacaoFat.Str;
-            ecp.Rows[i].Cells["Col_Protein"].Value = ingr.Protein.Str;
-            ecp.Rows[i].Cells["Col_OtherFat"].Value = ingr.OtherFat.Str;
-            ecp.Rows[i].Cells["Col_TotalFat"].Value = ingr.TotalFat.Str;
-            ecp.Rows[i].Cells["Col_TotalSugars"].Value = ingr.TotalSugars.Str;
-            ecp.Rows[i].Cells["Col_MSNF"].Value = ingr.MSNF.Str;
-            ecp.Rows[i].Cells["Col_OtherSolids"].Value = ingr.OtherSolids.Str;
-            ecp.Rows[i].Cells["Col_CacaoSolids"].Value = ingr.CacaoSolids.Str;
-            ecp.Rows[i].Cells["Col_Stabilizers"].Value = ingr.Stabilizers.Str;
-            ecp.Rows[i].Cells["Col_Emulsifiers"].Value = ingr.Emulsifiers.Str;
-            ecp.Rows[i].Cells["Col_TotalSolids"].Value = ingr.TotalSolids.Str;
-            ecp.Rows[i].Cells["Col_Water"].Value = ingr.Water.Str;
-            ecp.Rows[i].Cells["Col_Salt"].Value = ingr.Salt.Str;
-            ecp.Rows[i].Cells["Col_Cost"].Value = ingr.CostPerKg.Str;
-            ecp.Rows[i].Cells["Col_CostEx"].Value = ingr.CostPerKg.ValStr;
-            ecp.Rows[i].Cells["Col_Alcohol"].Value = ingr.Alcohol.Str;
-            ecp.Rows[i].Cells["Col_Sugar"].Value = ingr.Sugar.Str;
-            ecp.Rows[i].Cells["Col_Lactose"].Value = ingr.Lactose.Str;
-            ecp.Rows[i].Cells["Col_Energy"].Value = ingr.Energy.Str;
-            ecp.Rows[i].Cells["Col_TSNF"].Value = ingr.TSNF.Str;
-            ecp.Rows[i].Cells["Col_HF"].Value = ingr.HF.Str;
-            ecp.Rows[i].Cells["Col_PAC"].Value = ingr.PAC.Str;
-            ecp.Rows[i].Cells["Col_POD"].Value = ingr.POD.Str;
-            ecp.Rows[i].Cells["Col_User1"].Value = ingr.User1.Str;
-            ecp.Rows[i].Cells["Col_User2"].Value = ingr.User2.Str;
-            ecp.Rows[i].Cells["Col_User3"].Value = ingr.User3.Str;
-            ecp.Rows[i].Cells["Col_User4"].Value = ingr.User4.Str;
-            ecp.Rows[i].Cells["Col_User5"].Value = ingr.User5.Str;
-            ecp.Rows[i].Cells["Col_User6"].Value = ingr.User6.Str;
+            ingredientGrid.Rows[i].Cells["Col_calc"].Style.BackColor = Color.FromArgb(192, 255, 192);
+            ingredientGrid.Rows[i].Cells["Col_category"].Value = ingr.Category;
+            ingredientGrid.Rows[i].Cells["Col_MilkFat"].Value = ingr.MilkFat.Str;
+            ingredientGrid.Rows[i].Cells["Col_CacaoFat"].Value = ingr.CacaoFat.Str;
+            ingredientGrid.Rows[i].Cells["Col_Protein"].Value = ingr.Protein.Str;
+            ingredientGrid.Rows[i].Cells["Col_OtherFat"].Value = ingr.OtherFat.Str;
+            ingredientGrid.Rows[i].Cells["Col_TotalFat"].Value = ingr.TotalFat.Str;
+            ingredientGrid.Rows[i].Cells["Col_TotalSugars"].Value = ingr.TotalSugars.Str;
+            ingredientGrid.Rows[i].Cells["Col_MSNF"].Value = ingr.MSNF.Str;
+            ingredientGrid.Rows[i].Cells["Col_OtherSolids"].Value = ingr.OtherSolids.Str;
+            ingredientGrid.Rows[i].Cells["Col_CacaoSolids"].Value = ingr.CacaoSolids.Str;
+            ingredientGrid.Rows[i].Cells["Col_Stabilizers"].Value = ingr.Stabilizers.Str;
+            ingredientGrid.Rows[i].Cells["Col_Emulsifiers"].Value = ingr.Emulsifiers.Str;
+            ingredientGrid.Rows[i].Cells["Col_TotalSolids"].Value = ingr.TotalSolids.Str;
+            ingredientGrid.Rows[i].Cells["Col_Water"].Value = ingr.Water.Str;
+            ingredientGrid.Rows[i].Cells["Col_Salt"].Value = ingr.Salt.Str;
+            ingredientGrid.Rows[i].Cells["Col_Cost"].Value = ingr.CostPerKg.Str;
+            ingredientGrid.Rows[i].Cells["Col_CostEx"].Value = ingr.CostPerKg.ValStr;
+            ingredientGrid.Rows[i].Cells["Col_Alcohol"].Value = ingr.Alcohol.Str;
+            ingredientGrid.Rows[i].Cells["Col_Sugar"].Value = ingr.Sugar.Str;
+            ingredientGrid.Rows[i].Cells["Col_Lactose"].Value = ingr.Lactose.Str;
+            ingredientGrid.Rows[i].Cells["Col_Energy"].Value = ingr.Energy.Str;
+            ingredientGrid.Rows[i].Cells["Col_TSNF"].Value = ingr.TSNF.Str;
+            ingredientGrid.Rows[i].Cells["Col_HF"].Value = ingr.HF.Str;
+            ingredientGrid.Rows[i].Cells["Col_PAC"].Value = ingr.PAC.Str;
+            ingredientGrid.Rows[i].Cells["Col_POD"].Value = ingr.POD.Str;
+            ingredientGrid.Rows[i].Cells["Col_User1"].Value = ingr.User1.Str;
+            ingredientGrid.Rows[i].Cells["Col_User2"].Value = ingr.User2.Str;
+            ingredientGrid.Rows[i].Cells["Col_User3"].Value = ingr.User3.Str;
+            ingredientGrid.Rows[i].Cells["Col_User4"].Value = ingr.User4.Str;
+            ingredientGrid.Rows[i].Cells["Col_User5"].Value = ingr.User5.Str;
+            ingredientGrid.Rows[i].Cells["Col_User6"].Value = ingr.User6.Str;
 
             if (ingr.GramPermL <= 0)
-                ecp.Rows[i].Cells["Col_Volume"].Value = LTF.none;
+                ingredientGrid.Rows[i].Cells["Col_Volume"].Value = LTF.none;
             else
             {
                 var val = (ingr.IVolume * VolumeUnits[VolumeIdx].Value).ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
-                ecp.Rows[i].Cells["Col_Volume"].Value = val;
+                ingredientGrid.Rows[i].Cells["Col_Volume"].Value = val;
             }
             double val0;
             if (ingr.FormulaVal(out val0))
-                ecp.Rows[i].Cells["Col_Formula"].Value = val0.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
+                ingredientGrid.Rows[i].Cells["Col_Formula"].Value = val0.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
             else
-                ecp.Rows[i].Cells["Col_Formula"].Value = "";
-            ecp.Rows[i].Cells["Col_AmountMin"].Value = ingr.AmountMin.ValStr;
-            ecp.Rows[i].Cells["Col_AmountMax"].Value = ingr.AmountMax.ValStr;
+                ingredientGrid.Rows[i].Cells["Col_Formula"].Value = "";
+            ingredientGrid.Rows[i].Cells["Col_AmountMin"].Value = ingr.AmountMin.ValStr;
+            ingredientGrid.Rows[i].Cells["Col_AmountMax"].Value = ingr.AmountMax.ValStr;
         }
 
         void addGridRow(Ingredient2 ingr)
         {
-            var i = ecp.Rows.Add();
+            var i = ingredientGrid.Rows.Add();
             //setup the cells
             setGridRow(ingr, i);
         }
@@ -375,27 +375,27 @@ namespace IceCreamCalculator
 
         void addGridRowSumLast()
         {
-            int i = ecp.Rows.Add();
-            int i1 = ecp.Rows.Add();
-            ecp.Rows[i].DefaultCellStyle = ebd;
-            ecp.Rows[i1].DefaultCellStyle = ebd;
-            (ecp.Rows[i] as DataGridViewRow).Tag = LTF.Sum;
-            (ecp.Rows[i1] as DataGridViewRow).Tag = LTF.Balance;
-            ecp.Rows[i].Cells["Col_Name"].Value = LTF.Sum;
-            ecp.Rows[i1].Cells["Col_Name"].Value = LTF.Balance;
-            ecp.Rows[i].Cells["Col_AmountPercent"].ReadOnly = true;
-            ecp.Rows[i1].Cells["Col_AmountPercent"].ReadOnly = true;
-            ecp.Rows[i].Cells["Col_AmountMin"].ReadOnly = true;
-            ecp.Rows[i].Cells["Col_AmountMax"].ReadOnly = true;
-            ecp.Rows[i1].Cells["Col_AmountMin"].ReadOnly = true;
-            ecp.Rows[i1].Cells["Col_AmountMax"].ReadOnly = true;
-            ecp.Rows[i1].Cells["Col_AmountPercent"].Value = LTF.ChkAmountPrc;
-            ecp.Rows[i1].Cells["Col_weight"].ReadOnly = true;
-            ecp.Rows[i].Cells["Col_weight"].Style.BackColor = Color.FromArgb(192, 255, 192);
+            int i = ingredientGrid.Rows.Add();
+            int i1 = ingredientGrid.Rows.Add();
+            ingredientGrid.Rows[i].DefaultCellStyle = ebd;
+            ingredientGrid.Rows[i1].DefaultCellStyle = ebd;
+            (ingredientGrid.Rows[i] as DataGridViewRow).Tag = LTF.Sum;
+            (ingredientGrid.Rows[i1] as DataGridViewRow).Tag = LTF.Balance;
+            ingredientGrid.Rows[i].Cells["Col_Name"].Value = LTF.Sum;
+            ingredientGrid.Rows[i1].Cells["Col_Name"].Value = LTF.Balance;
+            ingredientGrid.Rows[i].Cells["Col_AmountPercent"].ReadOnly = true;
+            ingredientGrid.Rows[i1].Cells["Col_AmountPercent"].ReadOnly = true;
+            ingredientGrid.Rows[i].Cells["Col_AmountMin"].ReadOnly = true;
+            ingredientGrid.Rows[i].Cells["Col_AmountMax"].ReadOnly = true;
+            ingredientGrid.Rows[i1].Cells["Col_AmountMin"].ReadOnly = true;
+            ingredientGrid.Rows[i1].Cells["Col_AmountMax"].ReadOnly = true;
+            ingredientGrid.Rows[i1].Cells["Col_AmountPercent"].Value = LTF.ChkAmountPrc;
+            ingredientGrid.Rows[i1].Cells["Col_weight"].ReadOnly = true;
+            ingredientGrid.Rows[i].Cells["Col_weight"].Style.BackColor = Color.FromArgb(192, 255, 192);
             var but = new DataGridViewButtonCell();
-            ecp.Rows[i1].Cells["Col_weight"] = but;
-            ecp.Rows[i1].Cells["Col_weight"].Value = LTF.Rescale;
-            ecp.Rows[i1].Cells["Col_weight"].ToolTipText = LTF.AdvancedRescale;
+            ingredientGrid.Rows[i1].Cells["Col_weight"] = but;
+            ingredientGrid.Rows[i1].Cells["Col_weight"].Value = LTF.Rescale;
+            ingredientGrid.Rows[i1].Cells["Col_weight"].ToolTipText = LTF.AdvancedRescale;
         }
 
 
@@ -410,7 +410,7 @@ namespace IceCreamCalculator
         double sweetAmount()
         {
             double weight;
-            ICEAPI.GetWeight(ecp.Rows[ecp.Rows.Count - 2].Cells[1].Value.ToString(), out weight);
+            ICEAPI.GetWeight(ingredientGrid.Rows[ingredientGrid.Rows.Count - 2].Cells[1].Value.ToString(), out weight);
             return weight;
         }
 
@@ -441,15 +441,15 @@ namespace IceCreamCalculator
         {
             double sa = sweetAmount();
             double sampleWeight;
-            ICEAPI.GetWeight(ecq.Text, out sampleWeight);
-            ecq.Text = sampleWeight.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
-            double maxBrix = (double)ecn.Maximum;
+            ICEAPI.GetWeight(finalWeightBox.Text, out sampleWeight);
+            finalWeightBox.Text = sampleWeight.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
+            double maxBrix = (double)evaporationBox.Maximum;
             if ((1.0 - sampleWeight / sa) * 100 > maxBrix)
             {
                 sampleWeight = sa * (1.0 - maxBrix * 0.01);
-                ecq.Text = sampleWeight.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
+                finalWeightBox.Text = sampleWeight.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
             }
-            ecn.Value = (decimal)((1.0 - sampleWeight / sa) * 100);
+            evaporationBox.Value = (decimal)((1.0 - sampleWeight / sa) * 100);
             eaz.NeedSave = true;
             i();
         }
@@ -457,12 +457,12 @@ namespace IceCreamCalculator
         void tableGrid_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
             if (ebp || ebw) return;
-            if (e.RowIndex == ecp.Rows.Count - 1) return;
+            if (e.RowIndex == ingredientGrid.Rows.Count - 1) return;
 
-            if (e.ColumnIndex == 1 && e.RowIndex == ecp.Rows.Count - 1)
+            if (e.ColumnIndex == 1 && e.RowIndex == ingredientGrid.Rows.Count - 1)
                 return;
 
-            if (e.ColumnIndex == 1 || e.ColumnIndex == 2 || e.ColumnIndex == ecp.Columns[ING_MINVAL].Index || e.ColumnIndex == ecp.Columns[ING_MAXVAL].Index)
+            if (e.ColumnIndex == 1 || e.ColumnIndex == 2 || e.ColumnIndex == ingredientGrid.Columns[ING_MINVAL].Index || e.ColumnIndex == ingredientGrid.Columns[ING_MAXVAL].Index)
             {
                 if (e.FormattedValue != null)
                 {
@@ -479,14 +479,14 @@ namespace IceCreamCalculator
         void tableGrid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
-            if (ebp || ebw || ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly) return;
-            if (e.RowIndex >= ecp.Rows.Count - 2)
+            if (ebp || ebw || ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly) return;
+            if (e.RowIndex >= ingredientGrid.Rows.Count - 2)
             {
-                if (e.ColumnIndex == 1 && e.RowIndex == ecp.Rows.Count - 2)
+                if (e.ColumnIndex == 1 && e.RowIndex == ingredientGrid.Rows.Count - 2)
                 {
                     string a = "";
-                    if (ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
-                        a = ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                    if (ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
+                        a = ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
                     double val;
                     ICEAPI.GetWeight(a, out val);
                     if (eaz.Weight() != val)
@@ -503,8 +503,8 @@ namespace IceCreamCalculator
             if (e.ColumnIndex == 1) //Weight changed
             {
                 string w = "";
-                if (ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
-                    w = ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                if (ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
+                    w = ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
                 var ingr = eaz.ingredients[e.RowIndex];
                 var w0 = ingr.Weight;
                 double weight = 0;
@@ -544,8 +544,8 @@ namespace IceCreamCalculator
                     updateCalcs();
 					eaz.NeedSave = true;
 					eaz.AddUndo();
-					eey.Enabled = eaz.U.CanUndo();
-					eex.Enabled = eaz.U.CanRedo();
+					undoButton.Enabled = eaz.U.CanUndo();
+					redoButton.Enabled = eaz.U.CanRedo();
 					ebw = true;
 					i();
                     setGridRow(ingr, e.RowIndex);
@@ -554,7 +554,7 @@ namespace IceCreamCalculator
             }
             else if (e.ColumnIndex == 2) //BRIX changed
             {
-                var sp = ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                var sp = ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
                 if (sp == ebx) return;
                 double brix;
                 ICEAPI.GetWeight(sp, out brix);
@@ -570,12 +570,12 @@ namespace IceCreamCalculator
                 ebw = false;
                 eaz.NeedSave = true;
                 eaz.AddUndo();
-                eey.Enabled = eaz.U.CanUndo();
-                eex.Enabled = eaz.U.CanRedo();
+                undoButton.Enabled = eaz.U.CanUndo();
+                redoButton.Enabled = eaz.U.CanRedo();
             }
-            else if (e.ColumnIndex == ecp.Columns["Col_AmountMin"].Index) //From changed
+            else if (e.ColumnIndex == ingredientGrid.Columns["Col_AmountMin"].Index) //From changed
             {
-                string a = ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                string a = ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
                 double from;
                 ICEAPI.GetWeight(a, out from);
                 from *= 0.01;
@@ -585,13 +585,13 @@ namespace IceCreamCalculator
                     updateGridRow(e.RowIndex);
                     eaz.NeedSave = true;
                     eaz.AddUndo();
-                    eey.Enabled = eaz.U.CanUndo();
-                    eex.Enabled = eaz.U.CanRedo();
+                    undoButton.Enabled = eaz.U.CanUndo();
+                    redoButton.Enabled = eaz.U.CanRedo();
                 }
             }
-            else if (e.ColumnIndex == ecp.Columns["Col_AmountMax"].Index) //To changed
+            else if (e.ColumnIndex == ingredientGrid.Columns["Col_AmountMax"].Index) //To changed
             {
-                string b = ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                string b = ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
                 double to;
                 ICEAPI.GetWeight(b, out to);
                 to *= 0.01;
@@ -601,8 +601,8 @@ namespace IceCreamCalculator
                     updateGridRow(e.RowIndex);
                     eaz.NeedSave = true;
                     eaz.AddUndo();
-                    eey.Enabled = eaz.U.CanUndo();
-                    eex.Enabled = eaz.U.CanRedo();
+                    undoButton.Enabled = eaz.U.CanUndo();
+                    redoButton.Enabled = eaz.U.CanRedo();
                 }
             }
         }
@@ -620,9 +620,9 @@ namespace IceCreamCalculator
         }
         private void editIngredient()
         {
-            if (ecp.SelectedCells.Count <= 0) return;
-            int row = ecp.SelectedCells[0].RowIndex;
-            if (row >= ecp.Rows.Count - 2) return;
+            if (ingredientGrid.SelectedCells.Count <= 0) return;
+            int row = ingredientGrid.SelectedCells[0].RowIndex;
+            if (row >= ingredientGrid.Rows.Count - 2) return;
             if (row < 0 || row >= eaz.ingredients.Count)
                 return;
             Ingredient2 ii = eaz.ingredients[row];
@@ -660,7 +660,7 @@ namespace IceCreamCalculator
         }
         private void newT_Click(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
 
             List<Recipe2> lst = new List<Recipe2>();
             IngredientDatabaseForm.Apply2(false, "", lst, false);
@@ -669,12 +669,12 @@ namespace IceCreamCalculator
             {
                 foreach(var rec in lst)
 				{
-                    var index = eeb.TabPages.Count - 1;
+                    var index = recipeTabs.TabPages.Count - 1;
                     rec.NeedSave = false;
                     var newTab = new TabPage(rec.Name);
                     newTab.Tag = rec;
-                    eeb.TabPages.Insert(index, newTab);
-                    eeb.SelectedIndex = index;
+                    recipeTabs.TabPages.Insert(index, newTab);
+                    recipeTabs.SelectedIndex = index;
                 }
             }
 		}

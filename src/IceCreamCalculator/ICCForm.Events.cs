@@ -14,9 +14,9 @@ namespace IceCreamCalculator
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && ecl != null)
+			if (disposing && components != null)
 			{
-				ecl.Dispose();
+				components.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -63,14 +63,14 @@ namespace IceCreamCalculator
 
 		private void ResetTableSize_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			eaz.AutoSizeTable = -1;
 			J();
 		}
 
 		private void FirmnessPanel_Paint(object sender, PaintEventArgs e)
 		{
-			using LinearGradientBrush linearGradientBrush = new LinearGradientBrush(ehb.ClientRectangle, Color.FromArgb(255, 255, 100, 100), Color.FromArgb(255, 100, 255, 100), 0f);
+			using LinearGradientBrush linearGradientBrush = new LinearGradientBrush(firmnessPanel.ClientRectangle, Color.FromArgb(255, 255, 100, 100), Color.FromArgb(255, 100, 255, 100), 0f);
 			Blend blend = new Blend();
 			float[] factors;
 			float[] positions;
@@ -90,7 +90,7 @@ namespace IceCreamCalculator
 				blend.Positions = positions;
 				linearGradientBrush.Blend = blend;
 			}
-			e.Graphics.FillRectangle(linearGradientBrush, ehb.ClientRectangle);
+			e.Graphics.FillRectangle(linearGradientBrush, firmnessPanel.ClientRectangle);
 			e.Graphics.DrawRectangle(Pens.DarkGray, 0, 0, e.ClipRectangle.Width - 1, e.ClipRectangle.Height - 1);
 			double softPosition = 0.0;
 			if (ebs > 90.0)
@@ -118,30 +118,30 @@ namespace IceCreamCalculator
 			{
 				hardPosition = ICEAPI.Map(ebt, 50.0, 90.0, 0.0, 1.0);
 			}
-			int x1 = (int)Math.Round(ehb.ClientRectangle.Width * softPosition);
-			int x2 = (int)Math.Round(ehb.ClientRectangle.Width * hardPosition);
-			int middleY = ehb.ClientRectangle.Height / 2;
+			int x1 = (int)Math.Round(firmnessPanel.ClientRectangle.Width * softPosition);
+			int x2 = (int)Math.Round(firmnessPanel.ClientRectangle.Width * hardPosition);
+			int middleY = firmnessPanel.ClientRectangle.Height / 2;
 			int shadowOffset = 2;
 			Pen pen = new Pen(Color.FromArgb(40, Color.Black));
-			if (Math.Min(x1, x2) > ehb.ClientRectangle.Width - 3)
+			if (Math.Min(x1, x2) > firmnessPanel.ClientRectangle.Width - 3)
 			{
-				x1 = ehb.ClientRectangle.Width;
-				e.Graphics.DrawLine(pen, shadowOffset + x1 - 3, shadowOffset, shadowOffset + x1 - 3, shadowOffset + ehb.ClientRectangle.Height);
-				e.Graphics.DrawLine(pen, shadowOffset + x1 - 2, shadowOffset, shadowOffset + x1 - 2, shadowOffset + ehb.ClientRectangle.Height);
-				e.Graphics.DrawLine(pen, shadowOffset + x1 - 1, shadowOffset, shadowOffset + x1 - 1, shadowOffset + ehb.ClientRectangle.Height);
-				e.Graphics.DrawLine(Pens.Black, x1 - 3, 0, x1 - 3, ehb.ClientRectangle.Height);
-				e.Graphics.DrawLine(Pens.Black, x1 - 2, 0, x1 - 2, ehb.ClientRectangle.Height);
-				e.Graphics.DrawLine(Pens.Black, x1 - 1, 0, x1 - 1, ehb.ClientRectangle.Height);
+				x1 = firmnessPanel.ClientRectangle.Width;
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 3, shadowOffset, shadowOffset + x1 - 3, shadowOffset + firmnessPanel.ClientRectangle.Height);
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 2, shadowOffset, shadowOffset + x1 - 2, shadowOffset + firmnessPanel.ClientRectangle.Height);
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 1, shadowOffset, shadowOffset + x1 - 1, shadowOffset + firmnessPanel.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 3, 0, x1 - 3, firmnessPanel.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 2, 0, x1 - 2, firmnessPanel.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 1, 0, x1 - 1, firmnessPanel.ClientRectangle.Height);
 			}
 			else if (Math.Max(x1, x2) < 3)
 			{
 				x1 = 4;
-				e.Graphics.DrawLine(pen, shadowOffset + x1 - 3, shadowOffset, shadowOffset + x1 - 3, shadowOffset + ehb.ClientRectangle.Height);
-				e.Graphics.DrawLine(pen, shadowOffset + x1 - 2, shadowOffset, shadowOffset + x1 - 2, shadowOffset + ehb.ClientRectangle.Height);
-				e.Graphics.DrawLine(pen, shadowOffset + x1 - 1, shadowOffset, shadowOffset + x1 - 1, shadowOffset + ehb.ClientRectangle.Height);
-				e.Graphics.DrawLine(Pens.Black, x1 - 3, 0, x1 - 3, ehb.ClientRectangle.Height);
-				e.Graphics.DrawLine(Pens.Black, x1 - 2, 0, x1 - 2, ehb.ClientRectangle.Height);
-				e.Graphics.DrawLine(Pens.Black, x1 - 1, 0, x1 - 1, ehb.ClientRectangle.Height);
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 3, shadowOffset, shadowOffset + x1 - 3, shadowOffset + firmnessPanel.ClientRectangle.Height);
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 2, shadowOffset, shadowOffset + x1 - 2, shadowOffset + firmnessPanel.ClientRectangle.Height);
+				e.Graphics.DrawLine(pen, shadowOffset + x1 - 1, shadowOffset, shadowOffset + x1 - 1, shadowOffset + firmnessPanel.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 3, 0, x1 - 3, firmnessPanel.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 2, 0, x1 - 2, firmnessPanel.ClientRectangle.Height);
+				e.Graphics.DrawLine(Pens.Black, x1 - 1, 0, x1 - 1, firmnessPanel.ClientRectangle.Height);
 			}
 			else
 			{
@@ -157,7 +157,7 @@ namespace IceCreamCalculator
 				e.Graphics.DrawLine(Pens.Black, x2, middleY - 4, x2, middleY + 4);
 			}
 			using Font font = new Font(baa.bgt.Do(), 8f, FontStyle.Bold);
-			Rectangle rectangle = new Rectangle(ehb.ClientRectangle.X + 2, ehb.ClientRectangle.Y, ehb.ClientRectangle.Width - 5, ehb.ClientRectangle.Height - 2);
+			Rectangle rectangle = new Rectangle(firmnessPanel.ClientRectangle.X + 2, firmnessPanel.ClientRectangle.Y, firmnessPanel.ClientRectangle.Width - 5, firmnessPanel.ClientRectangle.Height - 2);
 			StringFormat stringFormat = new StringFormat();
 			stringFormat.Alignment = StringAlignment.Near;
 			stringFormat.LineAlignment = StringAlignment.Far;
@@ -168,7 +168,7 @@ namespace IceCreamCalculator
 
 		private void UpdateTableButton_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			n();
 		}
 
@@ -178,8 +178,8 @@ namespace IceCreamCalculator
 			{
 				if (e.RowIndex >= 0) // below the rows (the grid's MouseDown): no row to select or delete
 				{
-					eel.ClearSelection();
-					eel.Rows[e.RowIndex].Cells[Math.Max(e.ColumnIndex, 0)].Selected = true;
+					dataStringsGrid.ClearSelection();
+					dataStringsGrid.Rows[e.RowIndex].Cells[Math.Max(e.ColumnIndex, 0)].Selected = true;
 				}
 				ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
 				contextMenuStrip.ShowCheckMargin = false;
@@ -187,7 +187,7 @@ namespace IceCreamCalculator
 				_ = ICEAPI.DataFolder;
 				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Add, null, new EventHandler(AddData_Click)));
 				if (e.RowIndex >= 0)
-					contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Delete + baa.bgt.lL() + eel.Rows[e.RowIndex].Cells[0].Value.ToString() + baa.bgt.bY(), null, new EventHandler(RemoveSelectedData_Click)));
+					contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Delete + baa.bgt.lL() + dataStringsGrid.Rows[e.RowIndex].Cells[0].Value.ToString() + baa.bgt.bY(), null, new EventHandler(RemoveSelectedData_Click)));
 				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Rearrange, null, new EventHandler(RearrangeStringsMenuItem_Click)));
 				contextMenuStrip.Items.Add(new ToolStripMenuItem(LTF.Default, null, new EventHandler(Reload_Click)));
 				contextMenuStrip.Show(Cursor.Position);
@@ -204,9 +204,9 @@ namespace IceCreamCalculator
 
 		private void IngredientsTable_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
 		{
-			if (e.RowIndex >= 0 && e.ColumnIndex == 0 && e.RowIndex < ecp.Rows.Count - 2 && !ecp.Rows[e.RowIndex].ReadOnly)
+			if (e.RowIndex >= 0 && e.ColumnIndex == 0 && e.RowIndex < ingredientGrid.Rows.Count - 2 && !ingredientGrid.Rows[e.RowIndex].ReadOnly)
 			{
-				if (ecp.Rows[e.RowIndex].Tag is Ingredient2 ingredient)
+				if (ingredientGrid.Rows[e.RowIndex].Tag is Ingredient2 ingredient)
 				{
 					Rectangle rect = new Rectangle(e.CellBounds.X + e.CellBounds.Width - 15, e.CellBounds.Y + 1, 10, e.CellBounds.Height - 4);
 					e.PaintBackground(e.ClipBounds, cellsPaintSelectionBackground: true);
@@ -216,7 +216,7 @@ namespace IceCreamCalculator
 					e.Handled = true;
 				}
 			}
-			else if (e.RowIndex >= 0 && e.ColumnIndex == 1 && e.RowIndex < ecp.Rows.Count - 2 && ecp.Rows[e.RowIndex].Tag is Ingredient2 ingredient2 && ingredient2.Calc != baa.bgt.E())
+			else if (e.RowIndex >= 0 && e.ColumnIndex == 1 && e.RowIndex < ingredientGrid.Rows.Count - 2 && ingredientGrid.Rows[e.RowIndex].Tag is Ingredient2 ingredient2 && ingredient2.Calc != baa.bgt.E())
 			{
 				e.PaintBackground(e.ClipBounds, cellsPaintSelectionBackground: true);
 				e.PaintContent(e.ClipBounds);
@@ -231,13 +231,13 @@ namespace IceCreamCalculator
 
 		private void IngredientsTable_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
-			if (e.RowIndex < 0 || e.RowIndex > ecp.Rows.Count - 2)
+			if (e.RowIndex < 0 || e.RowIndex > ingredientGrid.Rows.Count - 2)
 			{
 				return;
 			}
 			if (e.ColumnIndex == 0)
 			{
-				if (e.X > ecp.Rows[e.RowIndex].Cells[0].Size.Width - 17)
+				if (e.X > ingredientGrid.Rows[e.RowIndex].Cells[0].Size.Width - 17)
 				{
 					return;
 				}
@@ -255,7 +255,7 @@ namespace IceCreamCalculator
 					l();
 				}
 			}
-			else if (e.ColumnIndex == ecp.Columns[baa.bgt.IP()].Index)
+			else if (e.ColumnIndex == ingredientGrid.Columns[baa.bgt.IP()].Index)
 			{
 				bt(null, null);
 			}
@@ -263,16 +263,16 @@ namespace IceCreamCalculator
 
 		private void IngredientsTable_CurrentCellChanged(object sender, EventArgs e)
 		{
-			if (ecp.CurrentCell == null)
+			if (ingredientGrid.CurrentCell == null)
 			{
 				return;
 			}
-			int rowIndex = ecp.CurrentCell.RowIndex;
-			int columnIndex = ecp.CurrentCell.ColumnIndex;
-			if (columnIndex == 1 || columnIndex == 2 || columnIndex == ecp.Columns[baa.bgt.pl()].Index || columnIndex == ecp.Columns[baa.bgt.pM()].Index)
+			int rowIndex = ingredientGrid.CurrentCell.RowIndex;
+			int columnIndex = ingredientGrid.CurrentCell.ColumnIndex;
+			if (columnIndex == 1 || columnIndex == 2 || columnIndex == ingredientGrid.Columns[baa.bgt.pl()].Index || columnIndex == ingredientGrid.Columns[baa.bgt.pM()].Index)
 			{
-				ecp.EndEdit();
-				ecp.Rows[rowIndex].Cells[0].Selected = true;
+				ingredientGrid.EndEdit();
+				ingredientGrid.Rows[rowIndex].Cells[0].Selected = true;
 			}
 		}
 
@@ -282,15 +282,15 @@ namespace IceCreamCalculator
 
 		private void NutrientBalanceButton_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			Ingredient mix = etn.AsIngredient();
 			mix.Name = etn.Name + baa.bgt.Ry();
 			if (NutrientBalanceForm.Apply(mix, out Chart c) != null)
 			{
 				ICCChart chart = new ICCChart { Name = c.Name, BalanceOrder = c.BalanceOrder, Data = c.Items };
 				ChartName = chart.Name;
-				int index = egm.Items.Add(chart);
-				((ListControl)egm).SelectedIndex = index;
+				int index = chartComboBox.Items.Add(chart);
+				((ListControl)chartComboBox).SelectedIndex = index;
 				i();
 				A(chart); // the recipe balanced to the nutrition asked for
 			}
@@ -298,27 +298,27 @@ namespace IceCreamCalculator
 
 		private void AmountRange_ValueChanged(object sender, EventArgs e)
 		{
-			int rowIndex = ecp.SelectedCells[0].RowIndex;
+			int rowIndex = ingredientGrid.SelectedCells[0].RowIndex;
 			Ingredient ingredient = etn.Ingredients[rowIndex];
-			double ratio = (double)ehg.Value / (double)ehg.Max;
+			double ratio = (double)amountRangeControl.Value / (double)amountRangeControl.Max;
 			if (ratio >= 1.0)
 			{
 				ratio = 0.9999;
 			}
-			double amountMin = (double)ehg.SelectedMin / (double)ehg.Max;
-			double amountMax = (double)ehg.SelectedMax / (double)ehg.Max;
+			double amountMin = (double)amountRangeControl.SelectedMin / (double)amountRangeControl.Max;
+			double amountMax = (double)amountRangeControl.SelectedMax / (double)amountRangeControl.Max;
 			double otherWeight = etn.Weight(rowIndex);
 			double newWeight = ratio * otherWeight / (1.0 - ratio);
 			ingredient.Weight = newWeight;
 			L();
 			ingredient.AmountMin.Val = amountMin;
 			ingredient.AmountMax.Val = amountMax;
-			SendMessage(eeb.SelectedTab.Handle, 11, false, 0);
+			SendMessage(recipeTabs.SelectedTab.Handle, 11, false, 0);
 			this.A(rowIndex);
 			ecj = newWeight;
-			egc.Value = 500;
+			ingredientWeightTrackBar.Value = 500;
 			Refresh();
-			SendMessage(eeb.SelectedTab.Handle, 11, true, 0);
+			SendMessage(recipeTabs.SelectedTab.Handle, 11, true, 0);
 		}
 
 		private void OverrunTrackBar_Scroll(object sender, EventArgs e)
@@ -326,7 +326,7 @@ namespace IceCreamCalculator
 			if (etn != null && etn.UseOverrun)
 			{
 				double overrun = etn.Overrun;
-				etn.Overrun = ehh.Value;
+				etn.Overrun = overrunTrackBar.Value;
 				if (overrun != etn.Overrun)
 				{
 					etn.NeedSave = true;
@@ -334,7 +334,7 @@ namespace IceCreamCalculator
 			}
 			else
 			{
-				GlobalOverrun = ehh.Value;
+				GlobalOverrun = overrunTrackBar.Value;
 			}
 			i();
 		}
@@ -372,25 +372,25 @@ namespace IceCreamCalculator
 
 		private void RecipeButton_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			B(eaz);
 		}
 
 		private void ResetAmountRangeButton_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
-			int rowIndex = ecp.SelectedCells[0].RowIndex;
+			recipeToolbar.Focus();
+			int rowIndex = ingredientGrid.SelectedCells[0].RowIndex;
 			etn.Ingredients[rowIndex].MinVal = 0.0;
 			etn.Ingredients[rowIndex].MaxVal = 1.0;
-			ehg.SelectedMin = 0;
-			ehg.SelectedMax = 1000;
+			amountRangeControl.SelectedMin = 0;
+			amountRangeControl.SelectedMax = 1000;
 			this.A(rowIndex);
 			i();
 		}
 
 		private void FocusMainPanel_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 		}
 
 		private void Splitter_SplitterMoved(object sender, SplitterEventArgs e)
@@ -399,12 +399,12 @@ namespace IceCreamCalculator
 			{
 				S();
 			}
-			eej.Focus();
+			recipeToolbar.Focus();
 		}
 
 		private void SummaryTextBox_TextChanged(object sender, EventArgs e)
 		{
-			etn.Rtf = eht.Rtf;
+			etn.Rtf = notesBox.Rtf;
 			if (!inSetting)
 			{
 				etn.NeedSave = true;
@@ -413,43 +413,43 @@ namespace IceCreamCalculator
 
 		private void InventoryMenuItem_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			InventoryForm.Apply(false);
 		}
 
 		private void StepFourUp_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			this.A(4, true);
 		}
 
 		private void StepFourDown_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			this.A(4, false);
 		}
 
 		private void StepTwoUp_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			this.A(2, true);
 		}
 
 		private void StepTwoDown_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			this.A(2, false);
 		}
 
 		private void ActionMenuItem_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			X();
 		}
 
 		private void SummaryTextBox_ContentsChanged(object sender, EventArgs e)
 		{
-			eaz.Rtf = eht.Rtf;
+			eaz.Rtf = notesBox.Rtf;
 			if (!ebr)
 			{
 				eaz.NeedSave = true;
@@ -458,8 +458,8 @@ namespace IceCreamCalculator
 
 		private void ModifyWeightMenuItem_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
-			int rowIndex = ecp.SelectedCells[0].RowIndex;
+			recipeToolbar.Focus();
+			int rowIndex = ingredientGrid.SelectedCells[0].RowIndex;
 			Ingredient ingredient = etn.Ingredients[rowIndex];
 			if (ModifyIngredientWeightForm.Apply(etn, ingredient))
 			{
@@ -478,17 +478,17 @@ namespace IceCreamCalculator
 		{
 			if (e.RowIndex >= 0)
 			{
-				ecp.Rows[e.RowIndex].Cells[0].Selected = true;
+				ingredientGrid.Rows[e.RowIndex].Cells[0].Selected = true;
 				i();
 			}
 		}
 
 		private void IngredientsTable_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
 		{
-			if (e.RowIndex >= 0 && ecp.SelectedCells != null && ecp.SelectedCells.Count > 0)
+			if (e.RowIndex >= 0 && ingredientGrid.SelectedCells != null && ingredientGrid.SelectedCells.Count > 0)
 			{
 				Rectangle rowBounds = e.RowBounds;
-				if (ecp.SelectedCells[0].RowIndex == e.RowIndex)
+				if (ingredientGrid.SelectedCells[0].RowIndex == e.RowIndex)
 				{
 					using SolidBrush brush = new SolidBrush(Color.FromArgb(25, Color.Blue));
 					e.Graphics.FillRectangle(brush, rowBounds.Left, rowBounds.Top, rowBounds.Width - 1, rowBounds.Height - 1);
@@ -500,7 +500,7 @@ namespace IceCreamCalculator
 		{
 			if (EvaporationForm.Apply(etn))
 			{
-				ecn.Value = (decimal)(etn.Evaporation * 100.0);
+				evaporationBox.Value = (decimal)(etn.Evaporation * 100.0);
 				i();
 			}
 		}
@@ -513,7 +513,7 @@ namespace IceCreamCalculator
 				contextMenuStrip.ShowCheckMargin = false;
 				contextMenuStrip.ShowImageMargin = false;
 				contextMenuStrip.Items.Add(new ToolStripMenuItem(baa.bgt.RZ(), null, new EventHandler(SummaryFontMenuItem_Click)));
-				contextMenuStrip.Show(eht, e.Location, ToolStripDropDownDirection.Default);
+				contextMenuStrip.Show(notesBox, e.Location, ToolStripDropDownDirection.Default);
 			}
 		}
 
@@ -524,13 +524,13 @@ namespace IceCreamCalculator
 			if (fontDialog.ShowDialog() == DialogResult.OK)
 			{
 				DefFont = fontDialog.Font;
-				eht.Font = DefFont;
+				notesBox.Font = DefFont;
 			}
 		}
 
 		private void ShowRecipeHtmlMenuItem_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			try
 			{
 				WebBrowserForm.Apply(CreateHtmlFromRecipe(eaz));

@@ -34,8 +34,8 @@ public partial class ICCForm : Form
         var table = new TableLayout();
         table.Name = name;
         table.TableName = ICEAPI.obj13;
-        table.Expand = eve.Columns[0].AutoSizeMode == DataGridViewAutoSizeColumnMode.Fill;
-        foreach (DataGridViewColumn column in eve.Columns)
+        table.Expand = recipeIngredientGrid.Columns[0].AutoSizeMode == DataGridViewAutoSizeColumnMode.Fill;
+        foreach (DataGridViewColumn column in recipeIngredientGrid.Columns)
             table.Items.Add(new TableItem(column.Name, column.Width, column.DisplayIndex, column.Visible));
         table.Save();
         GridName = name;
@@ -50,25 +50,25 @@ public partial class ICCForm : Form
 
     private void ApplyGridLayout(TableLayout layout)
     {
-        foreach (DataGridViewColumn column in eve.Columns)
+        foreach (DataGridViewColumn column in recipeIngredientGrid.Columns)
             column.Visible = false;
 
         GridName = layout.Name;
         layout.Items.Sort((i, j) => i.Pos.CompareTo(j.Pos));
         for (var n = 0; n < layout.Items.Count; n++)
-            if (eve.Columns.Contains(layout.Items[n].Column))
-                eve.Columns[layout.Items[n].Column].DisplayIndex = n;
+            if (recipeIngredientGrid.Columns.Contains(layout.Items[n].Column))
+                recipeIngredientGrid.Columns[layout.Items[n].Column].DisplayIndex = n;
 
         var vis = 0;
         foreach (var item in layout.Items)
             try
             {
                 if (!layout.Expand)
-                    eve.Columns[item.Column].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-                if (eve.Columns.Contains(item.Column))
+                    recipeIngredientGrid.Columns[item.Column].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+                if (recipeIngredientGrid.Columns.Contains(item.Column))
                 {
-                    eve.Columns[item.Column].Width = item.Width;
-                    eve.Columns[item.Column].Visible = item.Visible;
+                    recipeIngredientGrid.Columns[item.Column].Width = item.Width;
+                    recipeIngredientGrid.Columns[item.Column].Visible = item.Visible;
                     if (item.Visible)
                         vis++;
                 }
@@ -119,7 +119,7 @@ public partial class ICCForm : Form
 
     private void SelectGridColumns_Click(object sender, EventArgs e)
     {
-        if (GridSelectForm.Apply(eve))
+        if (GridSelectForm.Apply(recipeIngredientGrid))
             SaveCurrentGrid();
         var table = FindGridLayout(GridName);
         if (table is not null && table.Expand)
@@ -128,7 +128,7 @@ public partial class ICCForm : Form
 
     private void AutoSizeTable_Click(object sender, EventArgs e)
     {
-        eyt.Focus();
+        recipeButtonsPanel.Focus();
 
         etn.AutoSizeTable = -1;
         Recalc();
@@ -136,9 +136,9 @@ public partial class ICCForm : Form
 
     private void AutoResizeColumns_Click(object sender, EventArgs e)
     {
-        foreach (DataGridViewColumn dc in eve.Columns)
+        foreach (DataGridViewColumn dc in recipeIngredientGrid.Columns)
             dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-        eve.AutoResizeColumns();
+        recipeIngredientGrid.AutoResizeColumns();
     }
 
     private void FitColumns_Click(object sender, EventArgs e)
@@ -148,7 +148,7 @@ public partial class ICCForm : Form
 
     private void FitColumnWidths()
     {
-        foreach (DataGridViewColumn column in eve.Columns)
+        foreach (DataGridViewColumn column in recipeIngredientGrid.Columns)
         {
             column.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             column.MinimumWidth = 50;
@@ -156,25 +156,25 @@ public partial class ICCForm : Form
             column.Width = column.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true);
         }
 
-        eve.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
+        recipeIngredientGrid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
     }
 
     private void IngredientGrid_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
     {
         euc = Strings.Empty;
         if (e.ColumnIndex == 2)
-            euc = eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
-        if (e.ColumnIndex == 1 && (e.RowIndex >= 0) && (e.RowIndex < eve.Rows.Count - 2) &&
+            euc = recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+        if (e.ColumnIndex == 1 && (e.RowIndex >= 0) && (e.RowIndex < recipeIngredientGrid.Rows.Count - 2) &&
             etn.Ingredients[e.RowIndex].Calc != Strings.Empty)
-            eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value =
+            recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value =
                 etn.Ingredients[e.RowIndex].Calc;
     }
 
     private void IngredientGrid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
     {
-        if (e.ColumnIndex == 1 && e.RowIndex == eve.Rows.Count - 1 && etn.Ingredients.Count > 0)
+        if (e.ColumnIndex == 1 && e.RowIndex == recipeIngredientGrid.Rows.Count - 1 && etn.Ingredients.Count > 0)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             if (RescaleForm.Apply(etn))
                 UpdateRecipeIngredientDataGridView();
         }
@@ -182,7 +182,7 @@ public partial class ICCForm : Form
 
     private void IngredientGrid_CellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
     {
-        if (e.RowIndex < 0 || e.RowIndex > eve.Rows.Count - 2)
+        if (e.RowIndex < 0 || e.RowIndex > recipeIngredientGrid.Rows.Count - 2)
             return;
 
         var i = e.RowIndex;
@@ -191,7 +191,7 @@ public partial class ICCForm : Form
             i < etn.Ingredients.Count; // we might click on addins, total, weight and so need to distinguish
         if (e.ColumnIndex == 0)
         {
-            var cellwidth = eve.Rows[e.RowIndex].Cells[0].Size.Width;
+            var cellwidth = recipeIngredientGrid.Rows[e.RowIndex].Cells[0].Size.Width;
             if (e.X > cellwidth - 17) return;
 
             if (ICEAPI.IsControlDown() & isIng)
@@ -208,17 +208,17 @@ public partial class ICCForm : Form
                 EditSelectedIngredient();
             }
         }
-        else if (e.ColumnIndex == eve.Columns[ING_CONVERT].Index)
+        else if (e.ColumnIndex == recipeIngredientGrid.Columns[ING_CONVERT].Index)
         {
             if (isIng)
                 ConvertIngredient_Click(null, null);
         }
-        else if (e.ColumnIndex == eve.Columns[ING_SCALE].Index)
+        else if (e.ColumnIndex == recipeIngredientGrid.Columns[ING_SCALE].Index)
         {
             if (isIng)
                 EditIngredientScale();
         }
-        else if (e.ColumnIndex == eve.Columns[ING_WEIGHT].Index)
+        else if (e.ColumnIndex == recipeIngredientGrid.Columns[ING_WEIGHT].Index)
         {
             if (!isIng) return;
             if (etn.Ingredients[i].Calc == Strings.Empty)
@@ -233,7 +233,7 @@ public partial class ICCForm : Form
 
     private void EditIngredientScale()
     {
-        var i = eve.SelectedCells[0].RowIndex;
+        var i = recipeIngredientGrid.SelectedCells[0].RowIndex;
 
         if (i < 0 || i >= etn.Ingredients.Count)
             return;
@@ -255,7 +255,7 @@ public partial class ICCForm : Form
     private void ConvertIngredient_Click(object sender, EventArgs e)
     {
         int row;
-        row = eve.SelectedCells[0].RowIndex;
+        row = recipeIngredientGrid.SelectedCells[0].RowIndex;
         var si = etn.Ingredients[row];
         if (ConvertForm.Convert(si.Name, si.Weight, si.GramPermL, out var newweight))
         {
@@ -271,11 +271,11 @@ public partial class ICCForm : Form
 
     private void EditSelectedIngredient()
     {
-        if (eve.SelectedCells.Count <= 0)
+        if (recipeIngredientGrid.SelectedCells.Count <= 0)
             return;
 
-        var row = eve.SelectedCells[0].RowIndex;
-        if (row >= eve.Rows.Count - 2)
+        var row = recipeIngredientGrid.SelectedCells[0].RowIndex;
+        if (row >= recipeIngredientGrid.Rows.Count - 2)
             return;
         if (row < 0 || row >= etn.Ingredients.Count)
         {
@@ -314,10 +314,10 @@ public partial class ICCForm : Form
     private void IngredientGrid_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
     {
         if (e.RowIndex >= 0 && e.ColumnIndex == 0 &&
-            e.RowIndex < eve.Rows.Count - 2 && !eve.Rows[e.RowIndex].ReadOnly)
+            e.RowIndex < recipeIngredientGrid.Rows.Count - 2 && !recipeIngredientGrid.Rows[e.RowIndex].ReadOnly)
         {
             // draw filled boolean
-            var ing = eve.Rows[e.RowIndex].Tag as Ingredient;
+            var ing = recipeIngredientGrid.Rows[e.RowIndex].Tag as Ingredient;
 
             if (ing is not null)
             {
@@ -330,9 +330,9 @@ public partial class ICCForm : Form
             }
         }
         else if (e.RowIndex >= 0 && e.ColumnIndex == 1 &&
-                 e.RowIndex < eve.Rows.Count - 2)
+                 e.RowIndex < recipeIngredientGrid.Rows.Count - 2)
         {
-            var ing = eve.Rows[e.RowIndex].Tag as Ingredient;
+            var ing = recipeIngredientGrid.Rows[e.RowIndex].Tag as Ingredient;
 
             if (ing is not null && ing.Calc != Strings.Empty)
             {
@@ -365,13 +365,13 @@ public partial class ICCForm : Form
         {
             var row = etn.Ingredients.Count + j;
             var ing = etn.AddIns[j];
-            eve.Rows[row].Cells[ING_NAME].Value = ing.NameMilkFat;
-            eve.Rows[row].Cells[ING_NAME].ToolTipText = LTF.AddInPressTheAddInsButtonToEdit;
-            eve.Rows[row].Cells[ING_WEIGHT].Value = ICEAPI.obj21 + ing.WeightStr + ICEAPI.obj22;
-            eve.Rows[row].Cells[ING_COST].Value = ing.CostStr;
-            eve.Rows[row].Cells[ING_COSTKG].Value = ing.CostPerKgStr;
-            eve.Rows[row].ReadOnly = true;
-            eve.Rows[row].DefaultCellStyle = etj;
+            recipeIngredientGrid.Rows[row].Cells[ING_NAME].Value = ing.NameMilkFat;
+            recipeIngredientGrid.Rows[row].Cells[ING_NAME].ToolTipText = LTF.AddInPressTheAddInsButtonToEdit;
+            recipeIngredientGrid.Rows[row].Cells[ING_WEIGHT].Value = ICEAPI.obj21 + ing.WeightStr + ICEAPI.obj22;
+            recipeIngredientGrid.Rows[row].Cells[ING_COST].Value = ing.CostStr;
+            recipeIngredientGrid.Rows[row].Cells[ING_COSTKG].Value = ing.CostPerKgStr;
+            recipeIngredientGrid.Rows[row].ReadOnly = true;
+            recipeIngredientGrid.Rows[row].DefaultCellStyle = etj;
         }
     }
 
@@ -396,15 +396,15 @@ public partial class ICCForm : Form
     {
         if (e.RowIndex < 0 || e.ColumnIndex < 0)
             return;
-        if (etq || eud || eve.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly)
+        if (etq || eud || recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly)
             return;
-        if (e.RowIndex >= eve.Rows.Count - 2)
+        if (e.RowIndex >= recipeIngredientGrid.Rows.Count - 2)
         {
-            if (e.ColumnIndex == 1 && e.RowIndex == eve.Rows.Count - 2)
+            if (e.ColumnIndex == 1 && e.RowIndex == recipeIngredientGrid.Rows.Count - 2)
             {
                 var value = Strings.Empty;
-                if (eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
-                    value = eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                if (recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
+                    value = recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
                 ICEAPI.GetWeight(value, out var newweight);
                 if (etn.Weight() != newweight)
                 {
@@ -422,8 +422,8 @@ public partial class ICCForm : Form
         if (e.ColumnIndex == 1)
         {
             var value = Strings.Empty;
-            if (eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
-                value = eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+            if (recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
+                value = recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
             var si = etn.Ingredients[e.RowIndex];
             var curweight = si.Weight;
             var gotit = ICEAPI.GetWeight(value, out var newweight);
@@ -462,8 +462,8 @@ public partial class ICCForm : Form
                 UpdateIngredientFormulasAndDataGridView();
                 etn.NeedSave = true;
                 etn.AddUndo();
-                eyn.Enabled = etn.U.CanUndo();
-                eym.Enabled = etn.U.CanRedo();
+                undoRecipeButton.Enabled = etn.U.CanUndo();
+                redoRecipeButton.Enabled = etn.U.CanRedo();
                 eud = true;
                 TriggerRecalc();
                 eud = false;
@@ -471,7 +471,7 @@ public partial class ICCForm : Form
         }
         else if (e.ColumnIndex == 2)
         {
-            var value = eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+            var value = recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
             if (value == euc)
                 return;
 
@@ -484,7 +484,7 @@ public partial class ICCForm : Form
             eud = true;
             if (etn.Ingredients.Count > 1)
             {
-                var total = ICEAPI.GetWeight(exp.Text);
+                var total = ICEAPI.GetWeight(totalWeightTextBox.Text);
                 etn.Ingredients[e.RowIndex].Weight = total * newweight;
                 var locked = new List<int>();
                 var lockedWeight = total;
@@ -511,12 +511,12 @@ public partial class ICCForm : Form
             eud = false;
             etn.NeedSave = true;
             etn.AddUndo();
-            eyn.Enabled = etn.U.CanUndo();
-            eym.Enabled = etn.U.CanRedo();
+            undoRecipeButton.Enabled = etn.U.CanUndo();
+            redoRecipeButton.Enabled = etn.U.CanRedo();
         }
-        else if (e.ColumnIndex == eve.Columns[ING_MINVAL].Index)
+        else if (e.ColumnIndex == recipeIngredientGrid.Columns[ING_MINVAL].Index)
         {
-            ICEAPI.GetWeight(eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out var newweight);
+            ICEAPI.GetWeight(recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out var newweight);
             newweight *= 0.01;
             if (etn.Ingredients[e.RowIndex].MinVal != newweight)
             {
@@ -524,13 +524,13 @@ public partial class ICCForm : Form
                 UpdateIngredientRow(e.RowIndex);
                 etn.NeedSave = true;
                 etn.AddUndo();
-                eyn.Enabled = etn.U.CanUndo();
-                eym.Enabled = etn.U.CanRedo();
+                undoRecipeButton.Enabled = etn.U.CanUndo();
+                redoRecipeButton.Enabled = etn.U.CanRedo();
             }
         }
-        else if (e.ColumnIndex == eve.Columns[ING_MAXVAL].Index)
+        else if (e.ColumnIndex == recipeIngredientGrid.Columns[ING_MAXVAL].Index)
         {
-            ICEAPI.GetWeight(eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out var newweight);
+            ICEAPI.GetWeight(recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out var newweight);
             newweight *= 0.01;
             if (etn.Ingredients[e.RowIndex].MaxVal != newweight)
             {
@@ -538,8 +538,8 @@ public partial class ICCForm : Form
                 UpdateIngredientRow(e.RowIndex);
                 etn.NeedSave = true;
                 etn.AddUndo();
-                eyn.Enabled = etn.U.CanUndo();
-                eym.Enabled = etn.U.CanRedo();
+                undoRecipeButton.Enabled = etn.U.CanUndo();
+                redoRecipeButton.Enabled = etn.U.CanRedo();
             }
         }
     }
@@ -551,8 +551,8 @@ public partial class ICCForm : Form
 
     private void SetWeight_Click(object sender, EventArgs e)
     {
-        var total = ICEAPI.GetWeight(evc.Text);
-        var index = eve.SelectedCells[0].RowIndex;
+        var total = ICEAPI.GetWeight(ingredientWeightTextBox.Text);
+        var index = recipeIngredientGrid.SelectedCells[0].RowIndex;
         etn.Ingredients[index].Weight = total;
         UpdateIngredientFormulasAndDataGridView();
         etn.NeedSave = true;
@@ -565,53 +565,53 @@ public partial class ICCForm : Form
 
     private void UpdateIngredientUserDefinedControls()
     {
-        if (eve.SelectedCells.Count > 0)
+        if (recipeIngredientGrid.SelectedCells.Count > 0)
         {
-            var row = eve.SelectedCells[0].RowIndex;
-            if (row < eve.Rows.Count - 2 && row >= 0 && row < etn.Ingredients.Count)
+            var row = recipeIngredientGrid.SelectedCells[0].RowIndex;
+            if (row < recipeIngredientGrid.Rows.Count - 2 && row >= 0 && row < etn.Ingredients.Count)
             {
-                evd.Visible = true;
-                euw.Visible = true;
-                eux.Visible = true;
-                evc.Visible = true;
-                evb.Visible = true;
+                ingredientLabel.Visible = true;
+                weightUnitLabel.Visible = true;
+                modifyIngredientWeightButton.Visible = true;
+                ingredientWeightTextBox.Visible = true;
+                weightTrackBar.Visible = true;
 
-                euz.Visible = euy.Visible = etn.Ingredients.Count > 0;
-                euz.Enabled = etn.Ingredients.Count > 1;
-                eva.Visible = true;
+                amountRange.Visible = rangeLabel.Visible = etn.Ingredients.Count > 0;
+                amountRange.Enabled = etn.Ingredients.Count > 1;
+                ingredientMoreButton.Visible = true;
                 var ing = etn.Ingredients[row];
                 var weight = ing.Weight;
                 eue = weight;
-                evd.Text = ing.Name;
-                evc.Text = ing.WeightStr;
+                ingredientLabel.Text = ing.Name;
+                ingredientWeightTextBox.Text = ing.WeightStr;
                 euf = true;
-                evb.Value = 500;
+                weightTrackBar.Value = 500;
                 euf = false;
                 var weight_ratio = ing.Weight / etn.Weight();
-                euz.Value = (int)(weight_ratio * 1000);
-                euz.SelectedMin = (int)(ing.MinVal * 1000);
-                euz.SelectedMax = (int)(ing.MaxVal * 1000);
+                amountRange.Value = (int)(weight_ratio * 1000);
+                amountRange.SelectedMin = (int)(ing.MinVal * 1000);
+                amountRange.SelectedMax = (int)(ing.MaxVal * 1000);
 
                 var isIng = ing.Calc == Strings.Empty;
-                evd.Enabled = isIng;
-                evc.Enabled = isIng;
-                evb.Enabled = isIng;
-                eva.Enabled = isIng;
-                euz.EnableTracking = isIng;
-                euz.Refresh();
+                ingredientLabel.Enabled = isIng;
+                ingredientWeightTextBox.Enabled = isIng;
+                weightTrackBar.Enabled = isIng;
+                ingredientMoreButton.Enabled = isIng;
+                amountRange.EnableTracking = isIng;
+                amountRange.Refresh();
 
-                eve.Rows[row].Cells[ING_WEIGHT].ReadOnly = !isIng;
+                recipeIngredientGrid.Rows[row].Cells[ING_WEIGHT].ReadOnly = !isIng;
                 return;
             }
         }
 
-        evd.Visible = false;
-        euw.Visible = false;
-        eux.Visible = false;
-        evc.Visible = false;
-        evb.Visible = false;
-        eva.Visible = false;
-        euz.Visible = euy.Visible = false;
+        ingredientLabel.Visible = false;
+        weightUnitLabel.Visible = false;
+        modifyIngredientWeightButton.Visible = false;
+        ingredientWeightTextBox.Visible = false;
+        weightTrackBar.Visible = false;
+        ingredientMoreButton.Visible = false;
+        amountRange.Visible = rangeLabel.Visible = false;
     }
 
     protected override CreateParams CreateParams
@@ -626,10 +626,10 @@ public partial class ICCForm : Form
 
     private void DeleteSelectedIngredient()
     {
-        if (eve.SelectedCells.Count <= 0)
+        if (recipeIngredientGrid.SelectedCells.Count <= 0)
             return;
 
-        var row = eve.SelectedCells[0].RowIndex;
+        var row = recipeIngredientGrid.SelectedCells[0].RowIndex;
         if (row > etn.Ingredients.Count - 1)
             return;
 
@@ -645,11 +645,11 @@ public partial class ICCForm : Form
 
         if (row >= 0)
         {
-            eve.ClearSelection();
-            eve.Rows[row].Cells[0].Selected = true;
+            recipeIngredientGrid.ClearSelection();
+            recipeIngredientGrid.Rows[row].Cells[0].Selected = true;
         }
 
-        eve.Focus();
+        recipeIngredientGrid.Focus();
     }
 
     private void IngredientGrid_KeyDown(object sender, KeyEventArgs e)
@@ -662,17 +662,17 @@ public partial class ICCForm : Form
         if (e.RowIndex < 0)
             return;
 
-        eve.Rows[e.RowIndex].Cells[0].Selected = true;
+        recipeIngredientGrid.Rows[e.RowIndex].Cells[0].Selected = true;
         TriggerRecalc();
     }
 
     private void IngredientGrid_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
     {
-        if (e.RowIndex >= 0 && eve.SelectedCells != null && eve.SelectedCells.Count > 0)
+        if (e.RowIndex >= 0 && recipeIngredientGrid.SelectedCells != null && recipeIngredientGrid.SelectedCells.Count > 0)
         {
             var rect = e.RowBounds;
 
-            if (eve.SelectedCells[0].RowIndex == e.RowIndex)
+            if (recipeIngredientGrid.SelectedCells[0].RowIndex == e.RowIndex)
                 using (var lightBlueBrush = new SolidBrush(Color.FromArgb(25, Color.Blue)))
                 {
                     e.Graphics.FillRectangle(lightBlueBrush, rect.Left, rect.Top, rect.Width - 1, rect.Height - 1);
@@ -683,39 +683,39 @@ public partial class ICCForm : Form
     private void IngredientGrid_SelectionChanged(object sender, EventArgs e)
     {
         UpdateIngredientUserDefinedControls();
-        eve.Refresh();
+        recipeIngredientGrid.Refresh();
     }
 
     private void IngredientGrid_SortCompare(object sender, DataGridViewSortCompareEventArgs e)
     {
         eug = true;
-        var ing1_calc = eve.Rows[e.RowIndex1].Tag as string;
-        var ing2_calc = eve.Rows[e.RowIndex2].Tag as string;
+        var ing1_calc = recipeIngredientGrid.Rows[e.RowIndex1].Tag as string;
+        var ing2_calc = recipeIngredientGrid.Rows[e.RowIndex2].Tag as string;
 
         if (ing1_calc == ICEAPI.obj12)
         {
-            e.SortResult = eve.SortOrder == SortOrder.Ascending ? 1 : -1;
+            e.SortResult = recipeIngredientGrid.SortOrder == SortOrder.Ascending ? 1 : -1;
             e.Handled = true;
             return;
         }
 
         if (ing2_calc == ICEAPI.obj12)
         {
-            e.SortResult = eve.SortOrder == SortOrder.Ascending ? -1 : 1;
+            e.SortResult = recipeIngredientGrid.SortOrder == SortOrder.Ascending ? -1 : 1;
             e.Handled = true;
             return;
         }
 
         if (ing1_calc == ICEAPI.obj8)
         {
-            e.SortResult = eve.SortOrder == SortOrder.Ascending ? 1 : -1;
+            e.SortResult = recipeIngredientGrid.SortOrder == SortOrder.Ascending ? 1 : -1;
             e.Handled = true;
             return;
         }
 
         if (ing2_calc == ICEAPI.obj8)
         {
-            e.SortResult = eve.SortOrder == SortOrder.Ascending ? -1 : 1;
+            e.SortResult = recipeIngredientGrid.SortOrder == SortOrder.Ascending ? -1 : 1;
             e.Handled = true;
             return;
         }
@@ -725,21 +725,21 @@ public partial class ICCForm : Form
             var i1 = int.Parse(ing1_calc);
             var i2 = int.Parse(ing2_calc);
             var a = i1.CompareTo(i2);
-            e.SortResult = eve.SortOrder == SortOrder.Ascending ? a : -a;
+            e.SortResult = recipeIngredientGrid.SortOrder == SortOrder.Ascending ? a : -a;
             e.Handled = true;
             return;
         }
 
         if (ing1_calc is not null)
         {
-            e.SortResult = eve.SortOrder == SortOrder.Ascending ? 1 : -1;
+            e.SortResult = recipeIngredientGrid.SortOrder == SortOrder.Ascending ? 1 : -1;
             e.Handled = true;
             return;
         }
 
         if (ing2_calc is not null)
         {
-            e.SortResult = eve.SortOrder == SortOrder.Ascending ? -1 : 1;
+            e.SortResult = recipeIngredientGrid.SortOrder == SortOrder.Ascending ? -1 : 1;
             e.Handled = true;
             return;
         }
@@ -771,16 +771,16 @@ public partial class ICCForm : Form
     private void IngredientGrid_Sorted(object sender, EventArgs e)
     {
         // Mono sorts the rows by their text and raises no SortCompare: order them through it, then show that order
-        var rows = eve.Rows.Cast<DataGridViewRow>().ToList();
-        var mono = !eug && eve.SortedColumn is not null;
+        var rows = recipeIngredientGrid.Rows.Cast<DataGridViewRow>().ToList();
+        var mono = !eug && recipeIngredientGrid.SortedColumn is not null;
         if (mono)
         {
-            var c = eve.SortedColumn;
-            var order = eve.SortOrder;
+            var c = recipeIngredientGrid.SortedColumn;
+            var order = recipeIngredientGrid.SortOrder;
             rows.Sort((x, y) =>
             {
                 var a = new DataGridViewSortCompareEventArgs(c, x.Cells[c.Index].Value, y.Cells[c.Index].Value, x.Index, y.Index);
-                IngredientGrid_SortCompare(eve, a);
+                IngredientGrid_SortCompare(recipeIngredientGrid, a);
                 var r = a.Handled ? a.SortResult : string.Compare(x.Cells[c.Index].Value?.ToString(), y.Cells[c.Index].Value?.ToString());
                 return order == SortOrder.Descending ? -r : r;
             });
@@ -802,31 +802,31 @@ public partial class ICCForm : Form
 
     private void CommitCellEdit(object sender, EventArgs e)
     {
-        var row = eve.CurrentCell.RowIndex;
-        var col = eve.CurrentCell.ColumnIndex;
+        var row = recipeIngredientGrid.CurrentCell.RowIndex;
+        var col = recipeIngredientGrid.CurrentCell.ColumnIndex;
 
-        if (col == 1 || col == 2 || col == eve.Columns[ING_MINVAL].Index ||
-            col == eve.Columns[ING_MAXVAL].Index)
+        if (col == 1 || col == 2 || col == recipeIngredientGrid.Columns[ING_MINVAL].Index ||
+            col == recipeIngredientGrid.Columns[ING_MAXVAL].Index)
         {
-            eve.EndEdit();
-            eve.Rows[row].Cells[0].Selected = true;
+            recipeIngredientGrid.EndEdit();
+            recipeIngredientGrid.Rows[row].Cells[0].Selected = true;
         }
     }
 
     private void IngredientGrid_MouseUp(object sender, MouseEventArgs e)
     {
         etn.AddUndo();
-        eyn.Enabled = etn.U.CanUndo();
-        eym.Enabled = etn.U.CanRedo();
+        undoRecipeButton.Enabled = etn.U.CanUndo();
+        redoRecipeButton.Enabled = etn.U.CanRedo();
         UpdateIngredientUserDefinedControls();
-        eve.Refresh();
+        recipeIngredientGrid.Refresh();
     }
 
     private void WeightTrackBar_ValueChanged(object sender, EventArgs e)
     {
-        var row = eve.SelectedCells[0].RowIndex;
+        var row = recipeIngredientGrid.SelectedCells[0].RowIndex;
         var ing = etn.Ingredients[row];
-        var pos = evb.Value / 1000.0 * 2.0;
+        var pos = weightTrackBar.Value / 1000.0 * 2.0;
         var weight = eue * pos;
 
         ing.Weight = weight;
@@ -836,11 +836,11 @@ public partial class ICCForm : Form
             etn.NeedSave = true;
         }
 
-        evc.Text = ing.WeightStr;
+        ingredientWeightTextBox.Text = ing.WeightStr;
         if (!euf)
             UpdateIngredientRow(row);
         var weight_ratio = ing.Weight / etn.Weight();
-        euz.Value = (int)(weight_ratio * 1000);
+        amountRange.Value = (int)(weight_ratio * 1000);
         Refresh();
     }
 }

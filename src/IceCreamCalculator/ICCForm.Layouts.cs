@@ -17,10 +17,10 @@ namespace IceCreamCalculator
 	{
 		private void AddIngredientsButton_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
-			int cell = ecp.SelectedCells[0].RowIndex;
+			recipeToolbar.Focus();
+			int cell = ingredientGrid.SelectedCells[0].RowIndex;
 
-			if (cell >= ecp.Rows.Count - 2) { cell = -1; }
+			if (cell >= ingredientGrid.Rows.Count - 2) { cell = -1; }
 
 			List<Ingredient2> ingredients = SelectIngredientForm.Apply(eaz.ingredients, cell);
 
@@ -56,7 +56,7 @@ namespace IceCreamCalculator
 
 		private void SavePanelsButton_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			if ((PanelName == baa.bgt.E()) || (PanelName == baa.bgt.RR()))
 			{
 				SavePanelsAs();
@@ -70,7 +70,7 @@ namespace IceCreamCalculator
 
 		private void SavePanelsAsButton_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			SavePanelsAs();
 		}
 
@@ -105,7 +105,7 @@ namespace IceCreamCalculator
 
 		private void PanelsMenuButton_MouseDown(object sender, MouseEventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 
 			List<string> res = new List<string>();
 			string[] files = Directory.GetFiles(ICEAPI.DataFolder, baa.bgt.Rr());
@@ -141,7 +141,7 @@ namespace IceCreamCalculator
 					men.Items.Add(new ToolStripMenuItem(s, null, PanelToolStripMenuItem1_Click));
 				}
 			}
-			men.Show(efs, new System.Drawing.Point(0, efs.Height), ToolStripDropDownDirection.Default);
+			men.Show(panelLayoutsButton, new System.Drawing.Point(0, panelLayoutsButton.Height), ToolStripDropDownDirection.Default);
 		}
 
 		private void PanelToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -211,7 +211,7 @@ namespace IceCreamCalculator
 
 			SetModified(false);
 
-			eep.Controls.Clear();
+			panelsArea.Controls.Clear();
 			ebl.Clear();
 			ecf.Clear();
 
@@ -237,11 +237,11 @@ namespace IceCreamCalculator
 
 						try
 						{
-							ecp.Columns[id].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-							ecp.Columns[id].Width = config.ReadInt(section, baa.bgt.dH(), 100);
-							ecp.Columns[id].DisplayIndex = config.ReadInt(section, baa.bgt.ot(), 1);
-							ecp.Columns[id].Visible = config.ReadBool(section, baa.bgt.Rv(), false);
-							ecp.Columns[id].FillWeight = 100;
+							ingredientGrid.Columns[id].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+							ingredientGrid.Columns[id].Width = config.ReadInt(section, baa.bgt.dH(), 100);
+							ingredientGrid.Columns[id].DisplayIndex = config.ReadInt(section, baa.bgt.ot(), 1);
+							ingredientGrid.Columns[id].Visible = config.ReadBool(section, baa.bgt.Rv(), false);
+							ingredientGrid.Columns[id].FillWeight = 100;
 						}
 						catch
 						{
@@ -320,7 +320,7 @@ namespace IceCreamCalculator
 				config.Write(baa.bgt.Rs(), baa.bgt.PH(), ShowFreezeCurve);
 				config.Write(baa.bgt.Rs(), baa.bgt.PJ(), ShowAllergy);
 
-				foreach (DataGridViewColumn column in ecp.Columns)
+				foreach (DataGridViewColumn column in ingredientGrid.Columns)
 				{
 					config.Write(baa.bgt.RV() + column.Name, baa.bgt.dH(), column.Width);
 					config.Write(baa.bgt.RV() + column.Name, baa.bgt.ot(), column.DisplayIndex);
@@ -473,9 +473,9 @@ namespace IceCreamCalculator
 			{
 				foreach (string section in cfg.Sections)
 				{
-					ecp.Columns[section].Width = cfg.ReadInt(section, baa.bgt.dH(), 100);
-					ecp.Columns[section].DisplayIndex = cfg.ReadInt(section, baa.bgt.ot(), 1);
-					ecp.Columns[section].Visible = cfg.ReadBool(section, baa.bgt.Rv(), false);
+					ingredientGrid.Columns[section].Width = cfg.ReadInt(section, baa.bgt.dH(), 100);
+					ingredientGrid.Columns[section].DisplayIndex = cfg.ReadInt(section, baa.bgt.ot(), 1);
+					ingredientGrid.Columns[section].Visible = cfg.ReadBool(section, baa.bgt.Rv(), false);
 				}
 			}
 		}
@@ -501,7 +501,7 @@ namespace IceCreamCalculator
 			{
 				cfg.Clear();
 
-				foreach (DataGridViewColumn column in ecp.Columns)
+				foreach (DataGridViewColumn column in ingredientGrid.Columns)
 				{
 					cfg.Write(column.Name, baa.bgt.dH(), column.Width);
 					cfg.Write(column.Name, baa.bgt.ot(), column.DisplayIndex);
@@ -519,8 +519,8 @@ namespace IceCreamCalculator
 			int p = 0;
 			foreach (GridCache c in gc)
 			{
-				ecp.Columns[c.Name].Visible = c.Visible;
-				ecp.Columns[c.Name].DisplayIndex = p++;
+				ingredientGrid.Columns[c.Name].Visible = c.Visible;
+				ingredientGrid.Columns[c.Name].DisplayIndex = p++;
 			}
 
 			ApplyGridSettings();
@@ -532,8 +532,8 @@ namespace IceCreamCalculator
 
 			foreach (GridCache ch in GridSecondary())
 			{
-				ecp.Columns[ch.Name].Visible = ch.Visible;
-				ecp.Columns[ch.Name].DisplayIndex = ch.Pos;
+				ingredientGrid.Columns[ch.Name].Visible = ch.Visible;
+				ingredientGrid.Columns[ch.Name].DisplayIndex = ch.Pos;
 			}
 
 			ApplyGridSettings();
@@ -556,7 +556,7 @@ namespace IceCreamCalculator
 
 		private void tableMenuItem_Click(object sender, EventArgs e)
 		{
-			GridSelectForm.Apply(ecp);
+			GridSelectForm.Apply(ingredientGrid);
 
 			if (eay)
 			{
@@ -579,9 +579,9 @@ namespace IceCreamCalculator
 			{
 				int dy = e.Location.Y - ech;
 
-				int totalHeight = ecp.Height + dy;
+				int totalHeight = ingredientGrid.Height + dy;
 
-				ecp.Size = new Size(ecp.Width, totalHeight);
+				ingredientGrid.Size = new Size(ingredientGrid.Width, totalHeight);
 				eaz.AutoSizeTable = totalHeight;
 
 				UpdateAutoButton();
@@ -590,20 +590,20 @@ namespace IceCreamCalculator
 
 		private void UpdateAutoButton()
 		{
-			if (ecp.Controls.OfType<VScrollBar>().First().Visible == true)
+			if (ingredientGrid.Controls.OfType<VScrollBar>().First().Visible == true)
 			{
-				efw.BackColor = Color.Red;
+				gridSizer.BackColor = Color.Red;
 			}
 			else if (AutoSizeT == true)
 			{
-				efw.BackColor = Color.MediumSeaGreen;
+				gridSizer.BackColor = Color.MediumSeaGreen;
 			}
 			else
 			{
-				efw.BackColor = Color.SteelBlue;
+				gridSizer.BackColor = Color.SteelBlue;
 			}
 
-			efw.Refresh();
+			gridSizer.Refresh();
 		}
 
 		private void GridSizer_MouseUp(object sender, MouseEventArgs e)
@@ -621,7 +621,7 @@ namespace IceCreamCalculator
 
 		private void OptionsPanel_Paint(object sender, PaintEventArgs e)
 		{
-			e.Graphics.DrawLine(Pens.Gray, 0, eej.Height - 1, eej.Width, eej.Height - 1);
+			e.Graphics.DrawLine(Pens.Gray, 0, recipeToolbar.Height - 1, recipeToolbar.Width, recipeToolbar.Height - 1);
 		}
 
 		private void AutoSizeButton_Click(object sender, EventArgs e)
@@ -637,12 +637,12 @@ namespace IceCreamCalculator
 
 		private void newRecipeToolStripMenuItem1_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 
 			List<Recipe2> recs = new List<Recipe2>();
-			for (int i = 0; i < eeb.TabPages.Count - 1; i++)
+			for (int i = 0; i < recipeTabs.TabPages.Count - 1; i++)
 			{
-				Recipe2 rec2 = eeb.TabPages[i].Tag as Recipe2;
+				Recipe2 rec2 = recipeTabs.TabPages[i].Tag as Recipe2;
 				if ((rec2 != null) && (rec2 != eaz))
 				{
 					recs.Add(rec2);
@@ -657,9 +657,9 @@ namespace IceCreamCalculator
 
 		private void Grid_CellClick(object sender, DataGridViewCellEventArgs e)
 		{
-			if ((e.ColumnIndex == 1) && (e.RowIndex == ecp.Rows.Count - 1) && etn.Ingredients.Count > 0)
+			if ((e.ColumnIndex == 1) && (e.RowIndex == ingredientGrid.Rows.Count - 1) && etn.Ingredients.Count > 0)
 			{
-				eej.Focus();
+				recipeToolbar.Focus();
 
 				if (RescaleForm.Apply(etn))
 				{
@@ -670,10 +670,10 @@ namespace IceCreamCalculator
 
 		private void BatchButton_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			if (ebj == null)
 			{
-				eev.Checked = true;
+				compareCheckBox.Checked = true;
 			}
 			eaz.A(true);
 			eaz.AddUndo();
@@ -684,7 +684,7 @@ namespace IceCreamCalculator
 
 		private void StabilizersButton_Click(object sender, EventArgs e)
 		{
-			eej.Focus();
+			recipeToolbar.Focus();
 			int count = 0;
 			foreach (Ingredient2 r in eaz.ingredients)
 			{

@@ -16,7 +16,7 @@ namespace IceCreamCalculator
         {
             eaz = Recipe2.Standard();            
             ICEAPI.A(eaz, true);
-            edc.SetToolTip(ehm, LTF.RightClickForOptions + baa.bgt.v() + LTF.ClickBarToEdit);
+            toolTip.SetToolTip(barChart, LTF.RightClickForOptions + baa.bgt.v() + LTF.ClickBarToEdit);
             this.Text += baa.bgt.HC() + ebc;
             if (BetaVersion)
             {
@@ -146,7 +146,7 @@ namespace IceCreamCalculator
                 string DefFontName = ini.ReadString(baa.bgt.Ox(), baa.bgt.PX(), baa.bgt.Do());
                 float DefFontSize = (float)ini.ReadFloat(baa.bgt.Ox(), baa.bgt.Px(), 12d);
                 DefFont = new Font(DefFontName, DefFontSize);
-                eht.Font = DefFont;
+                notesBox.Font = DefFont;
 
                 CheckUpdateVer = ini.ReadInt(baa.bgt.Ox(), baa.bgt.PY(), VersionID);
                 CheckMessageVer = CheckUpdateVer;
@@ -175,12 +175,12 @@ namespace IceCreamCalculator
 
                 int ii = ini.ReadInt(baa.bgt.Ox(), baa.bgt.pA(), 550);
 
-                if (ii < (2 * ehq.Width / 3))
+                if (ii < (2 * panelsSplitContainer.Width / 3))
                 {
-                    ii = 2 * ehq.Width / 3;
+                    ii = 2 * panelsSplitContainer.Width / 3;
                 }
 
-                ehq.SplitterDistance = ii;
+                panelsSplitContainer.SplitterDistance = ii;
             }
       
 
@@ -213,13 +213,13 @@ namespace IceCreamCalculator
             
             if (GridHeight<0)
             {
-                GridHeight = (this.Height - eeh.Height - eej.Height) / 3;
+                GridHeight = (this.Height - toolbarPanel.Height - recipeToolbar.Height) / 3;
             }
 
-            ecp.Size = new Size(ecp.Width, GridHeight);    //filling the height with 3 grids.
+            ingredientGrid.Size = new Size(ingredientGrid.Width, GridHeight);    //filling the height with 3 grids.
             
-            eed.ToolTipText = LTF.NewTab;
-            edc.SetToolTip(efr, LTF.IceCreamWizard + baa.bgt.v() + LTF.RecipeGenerator);
+            newTabTab.ToolTipText = LTF.NewTab;
+            toolTip.SetToolTip(wizardButton, LTF.IceCreamWizard + baa.bgt.v() + LTF.RecipeGenerator);
 
             LoadCharts();
             ebo = false;
@@ -263,7 +263,7 @@ namespace IceCreamCalculator
 
         private void LoadCharts()
         {
-            egm.Items.Clear();
+            chartComboBox.Items.Clear();
 
             if (RemoveStandardCharts)
             {
@@ -292,10 +292,10 @@ namespace IceCreamCalculator
             
             foreach (ICCChart ic in ICCCharts1)
             {
-                egm.Items.Add(ic);
+                chartComboBox.Items.Add(ic);
             }
             ebq = true;
-            egm.SelectedItem = d(ChartName);
+            chartComboBox.SelectedItem = d(ChartName);
             ebq = false;
            
            
@@ -636,7 +636,7 @@ namespace IceCreamCalculator
         }
         private void RecreateGrid()
         {
-            DataGridView dgv = ecp;
+            DataGridView dgv = ingredientGrid;
             dgv.Columns.Clear();
             
             AddGridColumn(dgv, baa.bgt.nd(), LTF.Ingredient, 200);

@@ -47,12 +47,12 @@ namespace IceCreamCalculator
                 recipe.Name = recipe.Name + baa.bgt.bE() + LTF.Copy;
             }
             recipe.ID = -1;
-            int index = eeb.TabPages.Count - 1;
+            int index = recipeTabs.TabPages.Count - 1;
             recipe.NeedSave = true;
             TabPage page = new TabPage(recipe.Name);
             page.Tag = recipe;
-            this.eeb.TabPages.Insert(index, page);
-            eeb.SelectedIndex = index;
+            this.recipeTabs.TabPages.Insert(index, page);
+            recipeTabs.SelectedIndex = index;
         }
         void CloseTab(TabPage page)
         {
@@ -70,30 +70,30 @@ namespace IceCreamCalculator
                     recipe.Save();
                 }
             }
-            int index = eeb.TabPages.IndexOf(page);
-            bool notSelected = eeb.SelectedTab != page;
+            int index = recipeTabs.TabPages.IndexOf(page);
+            bool notSelected = recipeTabs.SelectedTab != page;
             ebp = true;
-            bool lastRecipe = eeb.TabPages.Count == 2 && index == 0;
-            eeb.TabPages.Remove(page);
+            bool lastRecipe = recipeTabs.TabPages.Count == 2 && index == 0;
+            recipeTabs.TabPages.Remove(page);
             ebp = false;
             if (!notSelected)
             {
                 if (lastRecipe)
                 {
-                    if (eeb.SelectedTab == eed)
+                    if (recipeTabs.SelectedTab == newTabTab)
                     {
                         AddRecipeTab(); // Mono selects the new-tab tab without raising SelectedIndexChanged
                     }
                     eaz = new Recipe2();
-                    // ((Control)eeb.SelectedTab).Tag = eaz; (setting eaz puts it into the tab as a Recipe)
+                    // ((Control)recipeTabs.SelectedTab).Tag = eaz; (setting eaz puts it into the tab as a Recipe)
                 }
                 else
                 {
-                    if (eeb.TabPages.Count - 1 <= index)
+                    if (recipeTabs.TabPages.Count - 1 <= index)
                     {
                         index--;
                     }
-                    eeb.SelectedIndex = index;
+                    recipeTabs.SelectedIndex = index;
                 }
             }
             H();
@@ -121,7 +121,7 @@ namespace IceCreamCalculator
             menu.Items.Add(LTF.CloseTab, null, CloseTab_Click);
             menu.Items.Add(LTF.CloseAllButThis, null, CloseOtherTabs_Click);
             menu.Items.Add(LTF.CloseAll, null, CloseAllTabs_Click);
-            menu.Show(eeb, e.Location);
+            menu.Show(recipeTabs, e.Location);
         }
         void F(object sender, MouseEventArgs e)
         {
@@ -131,11 +131,11 @@ namespace IceCreamCalculator
         // the recipe tab at a point of the tab strip (not the new-tab tab)
         TabPage TabAt(Point p)
         {
-            for (int i = 0; i < eeb.TabCount - 1; i++)
+            for (int i = 0; i < recipeTabs.TabCount - 1; i++)
             {
-                if (eeb.GetTabRect(i).Contains(p))
+                if (recipeTabs.GetTabRect(i).Contains(p))
                 {
-                    return eeb.TabPages[i];
+                    return recipeTabs.TabPages[i];
                 }
             }
             return null;
@@ -143,7 +143,7 @@ namespace IceCreamCalculator
         // a tab's caption when the tabs are drawn by the window
         void A(object sender, DrawItemEventArgs e)
         {
-            TextRenderer.DrawText(e.Graphics, eeb.TabPages[e.Index].Text, e.Font, e.Bounds, e.ForeColor);
+            TextRenderer.DrawText(e.Graphics, recipeTabs.TabPages[e.Index].Text, e.Font, e.Bounds, e.ForeColor);
         }
         void Ingredients_KeyDown(object sender, KeyEventArgs e)
         {
@@ -154,7 +154,7 @@ namespace IceCreamCalculator
         }
         void MergeDuplicates_Click(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             if (MessageBox.Show(LTF.MergeDuplicateIngredientsQ, etn.Name, MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
@@ -175,7 +175,7 @@ namespace IceCreamCalculator
                 menu.Items.Add(new ToolStripMenuItem(LTF.Edit, null, DesignChart_Click));
 
                 ToolStripMenuItem deleteItem = new ToolStripMenuItem(LTF.Delete);
-                foreach (DataItem dataItem in (egm.SelectedItem as ICCChart).Data)
+                foreach (DataItem dataItem in (chartComboBox.SelectedItem as ICCChart).Data)
                 {
                     ToolStripMenuItem item = new ToolStripMenuItem(dataItem.Caption, null, DeleteChartData_Click);
                     item.Tag = dataItem;
@@ -184,7 +184,7 @@ namespace IceCreamCalculator
                 menu.Items.Add(deleteItem);
 
                 menu.Items.Add(new ToolStripSeparator());
-                foreach (ICCChart chart in egm.Items)
+                foreach (ICCChart chart in chartComboBox.Items)
                 {
                     menu.Items.Add(new ToolStripMenuItem(chart.ToString(), null, SelectChart_Click));
                     menu.Items[menu.Items.Count - 1].ToolTipText = chart.Description;
@@ -193,12 +193,12 @@ namespace IceCreamCalculator
 
                 menu.Items.Add(new ToolStripSeparator());
                 menu.Items.Add(new ToolStripMenuItem(LTF.CopyToClipboard, null, CopyChartToClipboard_Click));
-                menu.Show(ehm, e.Location, ToolStripDropDownDirection.Default);
+                menu.Show(barChart, e.Location, ToolStripDropDownDirection.Default);
             }
         }
         void DesignChart_Click(object sender, EventArgs e)
         {
-            DesignChartForm.Apply((egm.SelectedItem as ICCChart), etn);
+            DesignChartForm.Apply((chartComboBox.SelectedItem as ICCChart), etn);
             i();
         }
         void DeleteChartData_Click(object sender, EventArgs e)
@@ -215,7 +215,7 @@ namespace IceCreamCalculator
                 return;
             }
 
-            ICCChart chart = egm.SelectedItem as ICCChart;
+            ICCChart chart = chartComboBox.SelectedItem as ICCChart;
             chart.Data.Remove(dataItem);
 
             if (File.Exists(chart.FileName)) chart.SaveToFile(chart.FileName);
@@ -227,15 +227,15 @@ namespace IceCreamCalculator
         }
         Image CaptureChartImage()
         {
-            Bitmap bitmap = new Bitmap(ehm.Width, ehm.Height);
-            ehm.DrawToBitmap(bitmap, new Rectangle(new Point(0, 0), ehm.Size));
+            Bitmap bitmap = new Bitmap(barChart.Width, barChart.Height);
+            barChart.DrawToBitmap(bitmap, new Rectangle(new Point(0, 0), barChart.Size));
             return bitmap;
         }
         void CopyChartToClipboard_Click(object sender, EventArgs e)
         {
-            using (Bitmap bitmap = new Bitmap(ehm.Width, ehm.Height))
+            using (Bitmap bitmap = new Bitmap(barChart.Width, barChart.Height))
             {
-                ehm.DrawToBitmap(bitmap, new Rectangle(new Point(0, 0), ehm.Size));
+                barChart.DrawToBitmap(bitmap, new Rectangle(new Point(0, 0), barChart.Size));
                 Clipboard.SetImage(bitmap);
                 Form infoForm = ICEAPI.ShowInfoMessage(LTF.Image + baa.bgt.ad() + LTF.CopiedToClipoard, true);
                 Thread.Sleep(400);
@@ -257,7 +257,7 @@ namespace IceCreamCalculator
         }
         void PrintLabel_Click(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             CurChartBitmap = CaptureChartImage();
             List<Recipe2> recipes = new List<Recipe2>();
             LabelForm.Apply(etn, recipes);
@@ -279,7 +279,7 @@ namespace IceCreamCalculator
         }
         void ClearIngredients_Click(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             etn.Ingredients.Clear();
             H();
         }
@@ -289,7 +289,7 @@ namespace IceCreamCalculator
         }
         void ExportGrid_Click(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.FileName = eaz.Name + baa.bgt.RC();
             dialog.Filter = baa.bgt.Rc();
@@ -299,12 +299,12 @@ namespace IceCreamCalculator
             }
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                ExportHTML(ecp, dialog.FileName);
+                ExportHTML(ingredientGrid, dialog.FileName);
             }
         }
         void ExportCsv_Click(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             SaveFileDialog dialog = new SaveFileDialog();
             if (eaz.Name == baa.bgt.E())
             {
@@ -317,15 +317,15 @@ namespace IceCreamCalculator
             dialog.Filter = baa.bgt.Nz();
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                ICEAPI.ExportToCSV(ecp,
+                ICEAPI.ExportToCSV(ingredientGrid,
                     dialog.FileName);
             }
         }
         void ExportExcel_Click(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             string fileName = ICEAPI.ExcelFileName() + baa.bgt.by();
-            if (ICEAPI.ExportToExcel(eaz.Name, ecp, fileName))
+            if (ICEAPI.ExportToExcel(eaz.Name, ingredientGrid, fileName))
             {
                 ICEAPI.ProcessStart(fileName, baa.bgt.E());
             }
@@ -336,7 +336,7 @@ namespace IceCreamCalculator
         }
         void PrintRecipe()
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             if (DesignPrintForm.Apply())
             {
                 WebBrowserForm.Apply(CreateHtmlFromRecipe(eaz));
@@ -350,23 +350,23 @@ namespace IceCreamCalculator
         }
         void RemoveSelectedData_Click(object sender, EventArgs e)
         {
-            if (eel.CurrentRow == null)
+            if (dataStringsGrid.CurrentRow == null)
             {
                 return;
             }
 
-            int index = eel.CurrentRow.Index;
+            int index = dataStringsGrid.CurrentRow.Index;
             if (index < 0)
             {
                 return;
             }
 
             g2.RemoveAt(index);
-            eel.Rows.RemoveAt(index);
+            dataStringsGrid.Rows.RemoveAt(index);
         }
         void AddData_Click(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             var selected = SelectDataForm2.Apply(etn, true, true, true);
             if (selected.Count != 1)
             {
@@ -382,7 +382,7 @@ namespace IceCreamCalculator
         }
         void Overrun_Click(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             OverrunForm.Apply(eaz);
             H();
         }
@@ -535,7 +535,7 @@ namespace IceCreamCalculator
         void RemoveChart_Click(object sender, EventArgs e)
         {
             ebl.Remove(ece);
-            eep.Controls.Remove(ece);
+            panelsArea.Controls.Remove(ece);
             UpdatePanelState(true);
         }
         void EditChartPanel_Click(object sender, EventArgs e) => ChartPanel_EditRequested(ece, e);
@@ -569,7 +569,7 @@ namespace IceCreamCalculator
             }
 
             PanelName = item.Text;
-            eep.Controls.Clear();
+            panelsArea.Controls.Clear();
             ebl.Clear();
             ecf.Clear();
             A(fileName);
@@ -590,7 +590,7 @@ namespace IceCreamCalculator
             }
 
             PanelName = name;
-            eep.Controls.Clear();
+            panelsArea.Controls.Clear();
             ebl.Clear();
             ecf.Clear();
             A(fileName);
@@ -599,7 +599,7 @@ namespace IceCreamCalculator
         {
             ebl.Clear();
             ecf.Clear();
-            eep.Controls.Clear();
+            panelsArea.Controls.Clear();
             i();
             UpdatePanelState(true);
         }
@@ -610,7 +610,7 @@ namespace IceCreamCalculator
             int top = 10;
             foreach (Control panel in ebl)
             {
-                if (left + panel.Width > eep.Width)
+                if (left + panel.Width > panelsArea.Width)
                 {
                     left = 10;
                     top = top + panel.Height + 10;
@@ -627,7 +627,7 @@ namespace IceCreamCalculator
             int top = 10;
             foreach (Control panel in ebl)
             {
-                if (left + panel.Width > eep.Width)
+                if (left + panel.Width > panelsArea.Width)
                 {
                     left = 10;
                     top = top + panel.Height + 10;
@@ -647,7 +647,7 @@ namespace IceCreamCalculator
         void RemovePanel_Click(object sender, EventArgs e)
         {
             ebl.Remove(ecd);
-            eep.Controls.Remove(ecd);
+            panelsArea.Controls.Remove(ecd);
             UpdatePanelState(true);
         }
         void EditPanel_Click(object sender, EventArgs e)
@@ -795,7 +795,7 @@ namespace IceCreamCalculator
 
             if (panel.Left < 0)
             {
-                if (eep.Controls.Count <= 0)
+                if (panelsArea.Controls.Count <= 0)
                 {
                     panel.Location = new Point(10, 10);
                 }
@@ -804,7 +804,7 @@ namespace IceCreamCalculator
                     Control lastPanel = FindLastPanel();
                     int left = lastPanel.Left + lastPanel.Width + 10;
                     int top = lastPanel.Top;
-                    if (left + panel.Width > eep.Width)
+                    if (left + panel.Width > panelsArea.Width)
                     {
                         left = 10;
                         top = top + panel.Height + 10;
@@ -814,7 +814,7 @@ namespace IceCreamCalculator
                 }
             }
             ebl.Add(panel);
-            eep.Controls.Add(panel);
+            panelsArea.Controls.Add(panel);
         }
         void Panel_KeyDown(object sender, KeyEventArgs e)
         {
@@ -822,7 +822,7 @@ namespace IceCreamCalculator
         }
         void ChartPanel_Focus(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
         }
 
         Control FindLastPanel()
@@ -860,7 +860,7 @@ namespace IceCreamCalculator
             {
                 return;
             }
-            panel.Location = eep.PointToClient(new Point(e.X, e.Y));
+            panel.Location = panelsArea.PointToClient(new Point(e.X, e.Y));
             if (AutoArrangePanels)
             {
                 ArrangePanels(null, null);
@@ -928,13 +928,13 @@ namespace IceCreamCalculator
         {
             if (modified)
             {
-                this.efu.Image = global::a.G.K();
+                this.panelMenuButton.Image = global::a.G.K();
             }
             else
             {
-                this.efu.Image = global::a.G.j();
+                this.panelMenuButton.Image = global::a.G.j();
             }
-            ehk.Text = PanelName == baa.bgt.E() ? LTF.Default : PanelName;
+            panelLayoutNameLabel.Text = PanelName == baa.bgt.E() ? LTF.Default : PanelName;
             Refresh();
         }
     }

@@ -201,7 +201,7 @@ namespace IceCreamCalculator
 		{
 			set
 			{
-				UpdateTab(eeb.SelectedTab);
+				UpdateTab(recipeTabs.SelectedTab);
 			}
 		}
 
@@ -268,15 +268,15 @@ namespace IceCreamCalculator
 				tabButton.ToolTipText += Constants.CommandSp + LTF.Created + Constants.VB + recipe.CreatedDate.ToShortDateString() + Constants.Space + recipe.CreatedDate.ToShortTimeString();
 				tabButton.ToolTipText += Constants.CommandSp + LTF.Changed + Constants.VB + recipe.ChangedDate.ToShortDateString() + Constants.Space + recipe.ChangedDate.ToShortTimeString();
 
-				eeb.Refresh();
+				recipeTabs.Refresh();
 			}
 		}
 
 		private bool IsDbNeedToSave()
 		{
-			for (int i = 0; i < eeb.TabPages.Count; i++)
+			for (int i = 0; i < recipeTabs.TabPages.Count; i++)
 			{
-				var recipe = eeb.TabPages[i].Tag as Recipe;
+				var recipe = recipeTabs.TabPages[i].Tag as Recipe;
 
 				if (recipe != null && recipe.NeedSave)
 				{
@@ -515,13 +515,13 @@ namespace IceCreamCalculator
 			toolsMenuItem.DropDownItems.Add(LTF.Interpolate, null, (s, a) => { if (InterpolateForm.Apply() is Recipe2 r) OpenRecipe(r); });
 			toolsMenuItem.DropDownItems.Add(LTF.BatchNumbers, null, (s, a) => BatchnrForm.Apply());
 			toolsMenuItem.DropDownItems.Add(Constants.MachinesTitle, null, (s, a) => CurrentMachine = MachineForm.Apply(CurrentMachine) ?? CurrentMachine);
-			toolsMenuItem.DropDownItems.Add(efa.Text, null, az);
+			toolsMenuItem.DropDownItems.Add(productionListButton.Text, null, az);
 			toolsMenuItem.DropDownItems.Add(Constants.MapTitle, null, (s, a) => { var m = new MapData("", "", "", "", 0, 100, "", "", "", 0, 100); if (EditMapForm.Apply(m, etn)) m.Save(); });
 			toolsMenuItem.DropDownItems.Add(Constants.GPTCreateTitle, null, (s, a) => { if (GPTCreateRecipe.Apply() is Recipe r) OpenRecipe(r); });
 			toolsMenuItem.DropDownItems.Add(Constants.GPTOnlineTitle, null, (s, a) => { if (GPTOnlineRecipe.Apply() is Recipe r) OpenRecipe(r); });
 			toolsMenuItem.DropDownItems.Add(Constants.GPTPromptsTitle, null, (s, a) => ManageGPTPromptsForm.Apply());
 			// mix temperature: the selected rows (mix 1) poured into the others (mix 2)
-			toolsMenuItem.DropDownItems.Add("Mix temperature", null, (s, a) => { var sel = eve.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).ToList(); MixTemperatureForm.Apply(etn.Ingredients.Where((g, i) => sel.Contains(i)).ToList(), etn.Ingredients.Where((g, i) => !sel.Contains(i)).ToList()); });
+			toolsMenuItem.DropDownItems.Add("Mix temperature", null, (s, a) => { var sel = recipeIngredientGrid.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).ToList(); MixTemperatureForm.Apply(etn.Ingredients.Where((g, i) => sel.Contains(i)).ToList(), etn.Ingredients.Where((g, i) => !sel.Contains(i)).ToList()); });
 			toolsMenuItem.DropDownItems.Add(LTF.EvaporateIngredient, null, toolStripButtonEvap_Click);
 			menu.Items.Add(toolsMenuItem);
 
@@ -553,7 +553,7 @@ namespace IceCreamCalculator
 		{
 			List<Recipe> list = new List<Recipe>();
 
-			foreach (TabPage button in eeb.TabPages)
+			foreach (TabPage button in recipeTabs.TabPages)
 			{
 				list.Add(button.Tag as Recipe);
 			}

@@ -21,8 +21,8 @@ namespace IceCreamCalculator
             {
                 if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
                 {
-                    ecp.ClearSelection();
-                    ecp.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
+                    ingredientGrid.ClearSelection();
+                    ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
                 }
 
                 List<string> gridNames = new List<string>();
@@ -37,10 +37,10 @@ namespace IceCreamCalculator
 
 
                 if (e.ColumnIndex == 0 && e.RowIndex >= 0 &&
-                    ecp.Rows[e.RowIndex].ReadOnly == false)
+                    ingredientGrid.Rows[e.RowIndex].ReadOnly == false)
                 {
                     menu.Items.Add(LTF.Add, null, bF);
-                    if (e.RowIndex < ecp.Rows.Count - 2)
+                    if (e.RowIndex < ingredientGrid.Rows.Count - 2)
                         menu.Items.Add(LTF.Replace, null, bf);
 
                     menu.Items.Add(new ToolStripSeparator());
@@ -88,16 +88,16 @@ namespace IceCreamCalculator
             }
 
             if (e.Button == MouseButtons.Left &&
-                e.RowIndex >= 0 && e.ColumnIndex == 0 && e.RowIndex < ecp.Rows.Count - 2)
+                e.RowIndex >= 0 && e.ColumnIndex == 0 && e.RowIndex < ingredientGrid.Rows.Count - 2)
             {
-                Ingredient2 ingredient = ecp.Rows[e.RowIndex].Tag as Ingredient2;
+                Ingredient2 ingredient = ingredientGrid.Rows[e.RowIndex].Tag as Ingredient2;
                 if (ingredient != null)
                 {
-                    int checkerBoxWidth = ecp.Rows[e.RowIndex].Cells[0].Size.Width;
+                    int checkerBoxWidth = ingredientGrid.Rows[e.RowIndex].Cells[0].Size.Width;
                     if (e.X > checkerBoxWidth - 17)
                     {
                         ingredient.Balance = !ingredient.Balance;
-                        ecp.Refresh();
+                        ingredientGrid.Refresh();
                     }
                 }
             }
@@ -116,7 +116,7 @@ namespace IceCreamCalculator
         private void bG(object sender, EventArgs e)
         {
             w();
-            ecp.Refresh();
+            ingredientGrid.Refresh();
         }
 
         /// <summary>
@@ -124,60 +124,60 @@ namespace IceCreamCalculator
         /// </summary>
         private void w()
         {
-            if (ecp.SelectedCells.Count > 0)
+            if (ingredientGrid.SelectedCells.Count > 0)
             {
-                int rowIndex = ecp.SelectedCells[0].RowIndex;
-                if (rowIndex < ecp.Rows.Count - 2 && rowIndex >= 0 &&
+                int rowIndex = ingredientGrid.SelectedCells[0].RowIndex;
+                if (rowIndex < ingredientGrid.Rows.Count - 2 && rowIndex >= 0 &&
                     rowIndex < eaz.ingredients.Count)
                 {
-                    egd.Visible = true;
-                    ehp.Visible = true;
-                    eho.Visible = true;
-                    egb.Visible = true;
-                    egc.Visible = true;
-                    ehg.Visible = ehj.Visible = eaz.ingredients.Count > 1;
-                    ege.Visible = true;
+                    ingredientNameLabel.Visible = true;
+                    ingredientWeightUnitLabel.Visible = true;
+                    ingredientModifyWeightButton.Visible = true;
+                    ingredientWeightBox.Visible = true;
+                    ingredientWeightTrackBar.Visible = true;
+                    amountRangeControl.Visible = amountRangeLabel.Visible = eaz.ingredients.Count > 1;
+                    ingredientOptionsButton.Visible = true;
 
                     Ingredient2 ingAct = eaz.ingredients[rowIndex];
                     double weight = ingAct.Weight;
                     ecj = weight;
-                    egd.Text = ingAct.Name;
-                    egb.Text = ingAct.WeightStr;
-                    egc.Value = 500;
+                    ingredientNameLabel.Text = ingAct.Name;
+                    ingredientWeightBox.Text = ingAct.WeightStr;
+                    ingredientWeightTrackBar.Value = 500;
                     double fraction = ingAct.Weight / eaz.Weight();
-                    ehg.Value = (int)(fraction * 1000.0);
-                    ehg.SelectedMin = (int)(ingAct.AmountMin.Val * 1000.0);
-                    ehg.SelectedMax = (int)(ingAct.AmountMax.Val * 1000.0);
+                    amountRangeControl.Value = (int)(fraction * 1000.0);
+                    amountRangeControl.SelectedMin = (int)(ingAct.AmountMin.Val * 1000.0);
+                    amountRangeControl.SelectedMax = (int)(ingAct.AmountMax.Val * 1000.0);
                     bool edit = ingAct.Calc == LTF.E;
-                    egd.Enabled = edit;
-                    egb.Enabled = edit;
-                    egc.Enabled = edit;
-                    ege.Enabled = edit;
-                    ehg.EnableTracking = edit;
-                    ehg.Refresh();
+                    ingredientNameLabel.Enabled = edit;
+                    ingredientWeightBox.Enabled = edit;
+                    ingredientWeightTrackBar.Enabled = edit;
+                    ingredientOptionsButton.Enabled = edit;
+                    amountRangeControl.EnableTracking = edit;
+                    amountRangeControl.Refresh();
 
-                    ecp.Rows[rowIndex].Cells[(int)ColId.Balance].ReadOnly = !edit;
+                    ingredientGrid.Rows[rowIndex].Cells[(int)ColId.Balance].ReadOnly = !edit;
                 }
                 else
                 {
-                    egd.Visible = false;
-                    ehp.Visible = false;
-                    eho.Visible = false;
-                    egb.Visible = false;
-                    egc.Visible = false;
-                    ege.Visible = false;
-                    ehg.Visible = ehj.Visible = false;
+                    ingredientNameLabel.Visible = false;
+                    ingredientWeightUnitLabel.Visible = false;
+                    ingredientModifyWeightButton.Visible = false;
+                    ingredientWeightBox.Visible = false;
+                    ingredientWeightTrackBar.Visible = false;
+                    ingredientOptionsButton.Visible = false;
+                    amountRangeControl.Visible = amountRangeLabel.Visible = false;
                 }
             }
             else
             {
-                egd.Visible = false;
-                ehp.Visible = false;
-                eho.Visible = false;
-                egb.Visible = false;
-                egc.Visible = false;
-                ege.Visible = false;
-                ehg.Visible = ehj.Visible = false;
+                ingredientNameLabel.Visible = false;
+                ingredientWeightUnitLabel.Visible = false;
+                ingredientModifyWeightButton.Visible = false;
+                ingredientWeightBox.Visible = false;
+                ingredientWeightTrackBar.Visible = false;
+                ingredientOptionsButton.Visible = false;
+                amountRangeControl.Visible = amountRangeLabel.Visible = false;
             }
         }
 
@@ -195,9 +195,9 @@ namespace IceCreamCalculator
 
         private void bg(object sender, EventArgs e)
         {
-            int selRowIndex = ecp.SelectedCells[0].RowIndex;
+            int selRowIndex = ingredientGrid.SelectedCells[0].RowIndex;
             Ingredient2 ingAct = eaz.ingredients[selRowIndex];
-            double factor = 2.0 * (double)egc.Value / 1000.0;
+            double factor = 2.0 * (double)ingredientWeightTrackBar.Value / 1000.0;
             double weight = ecj * factor;
             ingAct.Weight = weight;
             if (ingAct.Weight != ecj)
@@ -206,17 +206,17 @@ namespace IceCreamCalculator
                 eaz.NeedSave = true;
             }
 
-            egb.Text = ingAct.WeightStr;
+            ingredientWeightBox.Text = ingAct.WeightStr;
 
-            A(eeb.SelectedTab.Handle, 11, false, 0);
+            A(recipeTabs.SelectedTab.Handle, 11, false, 0);
 
             A(selRowIndex);
 
             double fraction = ingAct.Weight / eaz.Weight();
-            ehg.Value = (int)(fraction * 1000.0);
+            amountRangeControl.Value = (int)(fraction * 1000.0);
 
             Refresh();
-            A(eeb.SelectedTab.Handle, 11, true, 0);
+            A(recipeTabs.SelectedTab.Handle, 11, true, 0);
         }
 
         private void a(object sender, System.ComponentModel.CancelEventArgs e)
@@ -226,9 +226,9 @@ namespace IceCreamCalculator
 
         private void bH(object sender, EventArgs e)
         {
-            double wei = ICEAPI.GetWeight(egb.Text);
+            double wei = ICEAPI.GetWeight(ingredientWeightBox.Text);
 
-            int selRowIndex = ecp.SelectedCells[0].RowIndex;
+            int selRowIndex = ingredientGrid.SelectedCells[0].RowIndex;
             eaz.ingredients[selRowIndex].Weight = wei;
             L();
             eaz.NeedSave = true;
@@ -248,12 +248,12 @@ namespace IceCreamCalculator
         {
             eaz.AddUndo();
 
-            eey.Enabled = eaz.U.CanUndo();
-            eex.Enabled = eaz.U.CanRedo();
+            undoButton.Enabled = eaz.U.CanUndo();
+            redoButton.Enabled = eaz.U.CanRedo();
 
             w();
 
-            ecp.Refresh();
+            ingredientGrid.Refresh();
         }
 
         private void bi(object sender, EventArgs e) { }
@@ -262,13 +262,13 @@ namespace IceCreamCalculator
 
         private void bj(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             NutrientsForm.Apply(etn);
         }
 
         private void bK(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
 
             FreezingCurveForm.Apply(etn, RecipeCompareTo);
             H();
@@ -276,7 +276,7 @@ namespace IceCreamCalculator
 
         private void bk(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             if (RescaleForm.Apply(eaz))
                 H();
         }
@@ -289,7 +289,7 @@ namespace IceCreamCalculator
         private void bL(object sender, EventArgs e)
         {
             double output;
-            ICEAPI.GetWeight(egh.Text, out output);
+            ICEAPI.GetWeight(totalWeightBox.Text, out output);
             if (etn.Weight() != output)
             {
                 etn.BalanceWeightAdvanced(output, -1);
@@ -305,7 +305,7 @@ namespace IceCreamCalculator
 
         private void bl(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
 
             int count = 0;
             foreach (Ingredient ingredient in etn.Ingredients)
@@ -329,17 +329,17 @@ namespace IceCreamCalculator
 
         private void bm(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
 
-            egu.Enabled = egt.Enabled = true;
+            deleteChartButton.Enabled = editChartButton.Enabled = true;
             if (ebq == true) return;
-            ChartName = (egm.SelectedItem as ICCChart).Name;
+            ChartName = (chartComboBox.SelectedItem as ICCChart).Name;
             i();
         }
 
         private void j(object sender, MouseEventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
 
             ContextMenuStrip menu = new ContextMenuStrip();
             menu.ShowCheckMargin = false;
@@ -354,12 +354,12 @@ namespace IceCreamCalculator
             menu.Items.Add(LTF.CompareData, null, bo);
             menu.Items.Add(LTF.CompareChart, null, bO);
 
-            menu.Show(egr, e.Location, ToolStripDropDownDirection.Default);
+            menu.Show(compareMenuButton, e.Location, ToolStripDropDownDirection.Default);
         }
 
         private void B(Recipe2 recipe)
         {
-            ICCChart mine = egm.SelectedItem as ICCChart;
+            ICCChart mine = chartComboBox.SelectedItem as ICCChart;
             ICCChart chart = a(mine, recipe, 0.10);
             string name = recipe.Name;
             while (InputStringForm.Apply(LTF.Name, ref name, false) == true)
@@ -373,8 +373,8 @@ namespace IceCreamCalculator
                 chart.Name = name;
                 chart.SaveToFile(chart.FileName);
                 ChartName = name;
-                int index = egm.Items.Add(chart);
-                egm.SelectedIndex = index;
+                int index = chartComboBox.Items.Add(chart);
+                chartComboBox.SelectedIndex = index;
                 i();
                 break;
             }
@@ -456,24 +456,24 @@ namespace IceCreamCalculator
         private void bO(object sender, EventArgs e)
         {
             List<Recipe> list = new List<Recipe>();
-            for (int index = 0; index < eeb.TabPages.Count - 1; index++)
+            for (int index = 0; index < recipeTabs.TabPages.Count - 1; index++)
             {
-                Recipe rec = eeb.TabPages[index].Tag as Recipe;
+                Recipe rec = recipeTabs.TabPages[index].Tag as Recipe;
                 if (rec != null && rec != etn)
                 {
                     list.Add(rec);
                 }
             }
             list.Insert(0, etn);
-            CompareChart.Apply(list, egm.SelectedItem as ICCChart);
+            CompareChart.Apply(list, chartComboBox.SelectedItem as ICCChart);
         }
 
         private void bo(object sender, EventArgs e)
         {
             List<Recipe> list = new List<Recipe>();
-            for (int index = 0; index < eeb.TabPages.Count - 1; index++)
+            for (int index = 0; index < recipeTabs.TabPages.Count - 1; index++)
             {
-                Recipe rec = eeb.TabPages[index].Tag as Recipe;
+                Recipe rec = recipeTabs.TabPages[index].Tag as Recipe;
                 if (rec != null && rec != etn)
                 {
                     list.Add(rec);
@@ -487,11 +487,11 @@ namespace IceCreamCalculator
         private void au(object sender, EventArgs e)
         {
             RecipeCompareTo = null;
-            if (eev.Checked)
+            if (compareCheckBox.Checked)
             {
                 ContextMenuStrip menu = new ContextMenuStrip();
                 menu.ShowImageMargin = false;
-                foreach (TabPage page in eeb.TabPages)
+                foreach (TabPage page in recipeTabs.TabPages)
                 {
                     Recipe rec = page.Tag as Recipe;
                     if (rec != null && rec != etn)
@@ -503,9 +503,9 @@ namespace IceCreamCalculator
                 menu.Closed += (s, a) =>
                 {
                     if (a.CloseReason != ToolStripDropDownCloseReason.ItemClicked)
-                        eev.Checked = false;
+                        compareCheckBox.Checked = false;
                 };
-                menu.Show(eev, new Point(0, eev.Height));
+                menu.Show(compareCheckBox, new Point(0, compareCheckBox.Height));
             }
             i();
         }
@@ -515,7 +515,7 @@ namespace IceCreamCalculator
         {
             if (recipe == null)
             {
-                eev.Checked = false;
+                compareCheckBox.Checked = false;
                 return;
             }
             recipe.Calc();
@@ -526,7 +526,7 @@ namespace IceCreamCalculator
 #if false // the same job as toolStripButtonSquare_Click (ICCForm.Toolstrip.cs), which is built
         private void bP(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
 
             if (eaz.ingredients.Count <= 0)
                 return;
@@ -546,7 +546,7 @@ namespace IceCreamCalculator
 
         private void bp(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             A();
         }
 
@@ -555,7 +555,7 @@ namespace IceCreamCalculator
         // them nearer, and the search ends when no step of any size does, so that a second Balance changes nothing
         private void A(ICCChart chart = null)
         {
-            chart = chart ?? egm.SelectedItem as ICCChart;
+            chart = chart ?? chartComboBox.SelectedItem as ICCChart;
             List<Ingredient> free = etn.Ingredients.Where(x => !x.Locked && x.Calc == LTF.E).ToList();
             if (chart == null || free.Count < 2)
                 return;
@@ -615,16 +615,16 @@ namespace IceCreamCalculator
 
         private void bQ(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
 
-            eaz.Evaportation = (double)(ecn.Value * 0.01m);
+            eaz.Evaportation = (double)(evaporationBox.Value * 0.01m);
             SelectDataForm2.Apply(etn, true, false, true);
             i();
         }
 
         private bool D(string name)
         {
-            foreach (ICCChart c in egm.Items)
+            foreach (ICCChart c in chartComboBox.Items)
             {
                 if (name.ToUpper() == c.Name.ToUpper())
                     return true;
@@ -634,25 +634,25 @@ namespace IceCreamCalculator
 
         private ICCChart d(string name)
         {
-            foreach (ICCChart c in egm.Items)
+            foreach (ICCChart c in chartComboBox.Items)
             {
                 if (name.ToUpper() == c.Name.ToUpper())
                     return c;
             }
 
-            if (egm.Items.Count <= 0)
-                egm.Items.Add(ICCChart.GetChartIceCream());
+            if (chartComboBox.Items.Count <= 0)
+                chartComboBox.Items.Add(ICCChart.GetChartIceCream());
 
-            ICCChart first = egm.Items[0] as ICCChart;
+            ICCChart first = chartComboBox.Items[0] as ICCChart;
             ChartName = first.Name;
             return first;
         }
 
         private void bq(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
             string folder = ICEAPI.DataFolder;
-            string input = egm.Text;
+            string input = chartComboBox.Text;
             while (InputStringForm.Apply(LTF.Name, ref input, false) == true)
             {
                 if (D(input) == true)
@@ -661,14 +661,14 @@ namespace IceCreamCalculator
                     continue;
                 }
 
-                ICCChart mine = egm.SelectedItem as ICCChart;
+                ICCChart mine = chartComboBox.SelectedItem as ICCChart;
                 mine = new ICCChart(mine);
                 mine.Name = input;
                 mine.SaveToFile(folder + R.DataFolder() + input + R.CSVFileMask());
                 mine.FileName = folder + R.DataFolder() + input + R.CSVFileMask();
                 ChartName = input;
-                int index = egm.Items.Add(mine);
-                egm.SelectedIndex = index;
+                int index = chartComboBox.Items.Add(mine);
+                chartComboBox.SelectedIndex = index;
                 DesignChartForm.Apply(mine, etn);
                 i();
                 break;
@@ -677,45 +677,45 @@ namespace IceCreamCalculator
 
         private void bR(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
 
-            if (egm.SelectedIndex < 0)
+            if (chartComboBox.SelectedIndex < 0)
                 return;
 
             if (MessageBox.Show(LTF.AreYouSureQ, LTF.Delete, MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
-                ICCChart mine = egm.SelectedItem as ICCChart;
+                ICCChart mine = chartComboBox.SelectedItem as ICCChart;
                 if (mine != null && File.Exists(mine.FileName))
                     File.Delete(mine.FileName);
 
-                int index = egm.SelectedIndex;
+                int index = chartComboBox.SelectedIndex;
                 ebq = true; // removing the selected chart leaves none selected for a moment
-                egm.Items.RemoveAt(index);
+                chartComboBox.Items.RemoveAt(index);
                 ebq = false;
-                if (index >= egm.Items.Count)
+                if (index >= chartComboBox.Items.Count)
                     index--;
-                egm.SelectedIndex = index;
-                if (egm.Items.Count <= 0)
+                chartComboBox.SelectedIndex = index;
+                if (chartComboBox.Items.Count <= 0)
                 {
                     d(LTF.E);
-                    egm.SelectedIndex = 0;
+                    chartComboBox.SelectedIndex = 0;
                 }
             }
         }
 
         private void br(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
 
-            DesignChartForm.Apply(egm.SelectedItem as ICCChart, etn);
+            DesignChartForm.Apply(chartComboBox.SelectedItem as ICCChart, etn);
             i();
         }
 
         private void bS(object sender, EventArgs e)
         {
-            eej.Focus();
-            ICCChart downloaded = ChartsOnline.Apply(egm.SelectedItem as ICCChart);
+            recipeToolbar.Focus();
+            ICCChart downloaded = ChartsOnline.Apply(chartComboBox.SelectedItem as ICCChart);
             if (downloaded == null)
                 return;
 
@@ -734,9 +734,9 @@ namespace IceCreamCalculator
                     MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                 {
                     int found = -1;
-                    for (int index = 0; index < egm.Items.Count; index++)
+                    for (int index = 0; index < chartComboBox.Items.Count; index++)
                     {
-                        if ((egm.Items[index] as ICCChart).Name.ToUpper() == input.ToUpper())
+                        if ((chartComboBox.Items[index] as ICCChart).Name.ToUpper() == input.ToUpper())
                         {
                             found = index;
                             break;
@@ -747,7 +747,7 @@ namespace IceCreamCalculator
                         break;
 
                     ebq = true;
-                    egm.Items.RemoveAt(found);
+                    chartComboBox.Items.RemoveAt(found);
                     ebq = false;
                     break;
                 }
@@ -767,8 +767,8 @@ namespace IceCreamCalculator
             downloaded.Name = input;
             downloaded.SaveToFile(file);
             ChartName = input;
-            int position = egm.Items.Add(downloaded);
-            egm.SelectedIndex = position;
+            int position = chartComboBox.Items.Add(downloaded);
+            chartComboBox.SelectedIndex = position;
         }
 
         private static bool IsPlainFileName(string fileName)
@@ -786,7 +786,7 @@ namespace IceCreamCalculator
             menu.Items.Add(LTF.Convert, null, bt);
             menu.Items.Add(LTF.Edit, null, o);
             menu.Items.Add(LTF.Replace, null, bf);
-            menu.Show(ege, new Point(0, ege.Height));
+            menu.Show(ingredientOptionsButton, new Point(0, ingredientOptionsButton.Height));
         }
 
         private void bs(object sender, EventArgs e) { }
@@ -795,7 +795,7 @@ namespace IceCreamCalculator
 
         private void bt(object sender, EventArgs e)
         {
-            int selRowIndex = ecp.SelectedCells[0].RowIndex;
+            int selRowIndex = ingredientGrid.SelectedCells[0].RowIndex;
             Ingredient ing = etn.Ingredients[selRowIndex];
             double kg;
             if (ConvertForm.Convert(ing.Name, ing.Weight, ing.GramPermL, out kg))
@@ -812,10 +812,10 @@ namespace IceCreamCalculator
 
         private void k(object sender, MouseEventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
 
             ContextMenuStrip menu = new ContextMenuStrip();
-            menu.MinimumSize = new Size(egx.Width, 0);
+            menu.MinimumSize = new Size(rescaleMenuButton.Width, 0);
             menu.ShowCheckMargin = false;
             menu.ShowImageMargin = false;
             menu.Items.Add(LTF.MixVolume, null, bw);
@@ -826,14 +826,14 @@ namespace IceCreamCalculator
             menu.Items[menu.Items.Count - 1].ToolTipText = LTF.RescaleFinalWaterP;
             menu.Items.Add(LTF.EvaporationCalculator, null, bU);
             menu.Items[menu.Items.Count - 1].ToolTipText = LTF.EvaporationCalculator;
-            menu.Show(egx, new Point(0, egx.Height), ToolStripDropDownDirection.Default);
+            menu.Show(rescaleMenuButton, new Point(0, rescaleMenuButton.Height), ToolStripDropDownDirection.Default);
         }
 
         private void bU(object sender, EventArgs e)
         {
             if (EvaporationForm.Apply(etn))
             {
-                ecn.Value = (decimal)(etn.Evaporation * 100);
+                evaporationBox.Value = (decimal)(etn.Evaporation * 100);
                 i();
             }
         }
@@ -861,8 +861,8 @@ namespace IceCreamCalculator
                 waterP *= 0.01;
                 double waterToRemove = (waterP * weightStart - waterStart) / (waterP - 1.0);
                 double result = weightStart - waterToRemove;
-                ecq.Text = result.ToString("0.###", CultureInfo.InvariantCulture);
-                ecn.Value = (decimal)(100.0 - result / weightStart * 100);
+                finalWeightBox.Text = result.ToString("0.###", CultureInfo.InvariantCulture);
+                evaporationBox.Value = (decimal)(100.0 - result / weightStart * 100);
                 etn.NeedSave = true;
                 i();
             }
@@ -870,10 +870,10 @@ namespace IceCreamCalculator
 
         private void bW(object sender, EventArgs e)
         {
-            double finalWeight = ICEAPI.GetWeight(ecq.Text);
+            double finalWeight = ICEAPI.GetWeight(finalWeightBox.Text);
             if (InputStringForm.GetDouble(LTF.Weight, ref finalWeight))
             {
-                double evp = (double)(ecn.Value * 0.01m);
+                double evp = (double)(evaporationBox.Value * 0.01m);
                 etn.BalanceWeight(finalWeight / (1 - evp), -1);
                 etn.NeedSave = true;
                 j();
@@ -907,9 +907,9 @@ namespace IceCreamCalculator
 
         private void bx(object sender, EventArgs e)
         {
-            eej.Focus();
+            recipeToolbar.Focus();
 
-            var f = egm.SelectedItem as ICCChart;
+            var f = chartComboBox.SelectedItem as ICCChart;
             if (f != null)
             {
                 MessageBox.Show(f.Description, f.Name);
@@ -918,16 +918,16 @@ namespace IceCreamCalculator
 
         private void X()
         {
-            int bestIndex = egm.SelectedIndex;
+            int bestIndex = chartComboBox.SelectedIndex;
             Dictionary<string, RecipeData> dict = eaz.Calc(true, true ? 4 : 4).GetDataDict(true);
 
             double best, bestSecondary;
-            best = A(dict, egm.Items[bestIndex] as ICCChart, out bestSecondary);
+            best = A(dict, chartComboBox.Items[bestIndex] as ICCChart, out bestSecondary);
 
-            for (int index = 0; index < egm.Items.Count; index++)
+            for (int index = 0; index < chartComboBox.Items.Count; index++)
             {
                 double score, secondary;
-                score = A(dict, egm.Items[index] as ICCChart, out secondary);
+                score = A(dict, chartComboBox.Items[index] as ICCChart, out secondary);
 
                 if (score < best || (score == best && secondary < bestSecondary))
                 {
@@ -937,7 +937,7 @@ namespace IceCreamCalculator
                 }
             }
 
-            egm.SelectedIndex = bestIndex;
+            chartComboBox.SelectedIndex = bestIndex;
         }
     }
 }

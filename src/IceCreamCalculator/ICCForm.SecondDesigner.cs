@@ -181,8 +181,8 @@ public partial class ICCForm : Form
         this.eum.SuspendLayout();
         this.euv.SuspendLayout();
         this.ezo.SuspendLayout();
-        ((System.ComponentModel.ISupportInitialize)(this.evb)).BeginInit();
-        ((System.ComponentModel.ISupportInitialize)(this.eve)).BeginInit();
+        ((System.ComponentModel.ISupportInitialize)(this.weightTrackBar)).BeginInit();
+        ((System.ComponentModel.ISupportInitialize)(this.recipeIngredientGrid)).BeginInit();
         ((System.ComponentModel.ISupportInitialize)(this.ewi)).BeginInit();
         ((System.ComponentModel.ISupportInitialize)(this.exk)).BeginInit();
         ((System.ComponentModel.ISupportInitialize)(this.eya)).BeginInit();
@@ -219,7 +219,7 @@ public partial class ICCForm : Form
         this.eum.Controls.Add(this.eze);
         this.eum.Controls.Add(this.ezc);
         this.eum.Controls.Add(this.ezd);
-        this.eum.Controls.Add(this.eyt);
+        this.eum.Controls.Add(this.recipeButtonsPanel);
         this.eum.Controls.Add(this.eyu);
         this.eum.Controls.Add(this.eys);
         this.eum.Controls.Add(this.eyr);
@@ -341,11 +341,11 @@ public partial class ICCForm : Form
         this.eza.SetToolTip(this.ezd, resources.GetString(baa.bgt.adN()));
         this.ezd.Click += new System.EventHandler(this.BX);
         // 
-        // eyt
+        // recipeButtonsPanel
         // 
-        this.eyt.BackColor = System.Drawing.Color.DarkGray;
-        resources.ApplyResources(this.eyt, baa.bgt.cf());
-        this.eyt.Name = baa.bgt.cf();
+        this.recipeButtonsPanel.BackColor = System.Drawing.Color.DarkGray;
+        resources.ApplyResources(this.recipeButtonsPanel, baa.bgt.cf());
+        this.recipeButtonsPanel.Name = baa.bgt.cf();
         // 
         // eyu
         // 
@@ -453,14 +453,14 @@ public partial class ICCForm : Form
         // 
         this.euv.BackColor = System.Drawing.Color.White;
         this.euv.Controls.Add(this.ezo);
-        this.euv.Controls.Add(this.euw);
-        this.euv.Controls.Add(this.eux);
-        this.euv.Controls.Add(this.euy);
-        this.euv.Controls.Add(this.euz);
-        this.euv.Controls.Add(this.eva);
-        this.euv.Controls.Add(this.evb);
-        this.euv.Controls.Add(this.evc);
-        this.euv.Controls.Add(this.evd);
+        this.euv.Controls.Add(this.weightUnitLabel);
+        this.euv.Controls.Add(this.modifyIngredientWeightButton);
+        this.euv.Controls.Add(this.rangeLabel);
+        this.euv.Controls.Add(this.amountRange);
+        this.euv.Controls.Add(this.ingredientMoreButton);
+        this.euv.Controls.Add(this.weightTrackBar);
+        this.euv.Controls.Add(this.ingredientWeightTextBox);
+        this.euv.Controls.Add(this.ingredientLabel);
         resources.ApplyResources(this.euv, baa.bgt.cH());
         this.euv.Name = baa.bgt.cH();
         // 
@@ -499,87 +499,87 @@ public partial class ICCForm : Form
         this.eyj.UseVisualStyleBackColor = true;
         this.eyj.Click += new System.EventHandler(this.t);
         // 
-        // euw
+        // weightUnitLabel
         // 
-        resources.ApplyResources(this.euw, baa.bgt.de());
-        this.euw.Name = baa.bgt.de();
+        resources.ApplyResources(this.weightUnitLabel, baa.bgt.de());
+        this.weightUnitLabel.Name = baa.bgt.de();
         // 
-        // eux
+        // modifyIngredientWeightButton
         // 
-        this.eux.FlatAppearance.BorderSize = 0;
-        resources.ApplyResources(this.eux, baa.bgt.sn());
-        this.eux.Name = baa.bgt.sn();
-        this.eza.SetToolTip(this.eux, resources.GetString(baa.bgt.aEa()));
-        this.eux.UseVisualStyleBackColor = true;
-        this.eux.Click += new System.EventHandler(this.Y);
+        this.modifyIngredientWeightButton.FlatAppearance.BorderSize = 0;
+        resources.ApplyResources(this.modifyIngredientWeightButton, baa.bgt.sn());
+        this.modifyIngredientWeightButton.Name = baa.bgt.sn();
+        this.eza.SetToolTip(this.modifyIngredientWeightButton, resources.GetString(baa.bgt.aEa()));
+        this.modifyIngredientWeightButton.UseVisualStyleBackColor = true;
+        this.modifyIngredientWeightButton.Click += new System.EventHandler(this.Y);
         // 
-        // euy
+        // rangeLabel
         // 
-        resources.ApplyResources(this.euy, baa.bgt.Dp());
-        this.euy.Name = baa.bgt.Dp();
+        resources.ApplyResources(this.rangeLabel, baa.bgt.Dp());
+        this.rangeLabel.Name = baa.bgt.Dp();
         // 
-        // euz
+        // amountRange
         // 
-        this.euz.AutoValue = false;
-        this.euz.BackColor = System.Drawing.Color.White;
-        this.euz.EnableTracking = true;
-        this.euz.InfoValue = 50;
-        resources.ApplyResources(this.euz, baa.bgt.tm());
-        this.euz.Max = 1000;
-        this.euz.Min = 0;
-        this.euz.Name = baa.bgt.tm();
-        this.euz.SelectedMax = 800;
-        this.euz.SelectedMin = 200;
-        this.euz.ToolTip = baa.bgt.E();
-        this.euz.Value = 500;
-        this.euz.RangeChanged += new System.EventHandler(this.x);
-        this.euz.Enter += new System.EventHandler(this.W);
-        this.euz.MouseUp += new System.Windows.Forms.MouseEventHandler(this.C);
+        this.amountRange.AutoValue = false;
+        this.amountRange.BackColor = System.Drawing.Color.White;
+        this.amountRange.EnableTracking = true;
+        this.amountRange.InfoValue = 50;
+        resources.ApplyResources(this.amountRange, baa.bgt.tm());
+        this.amountRange.Max = 1000;
+        this.amountRange.Min = 0;
+        this.amountRange.Name = baa.bgt.tm();
+        this.amountRange.SelectedMax = 800;
+        this.amountRange.SelectedMin = 200;
+        this.amountRange.ToolTip = baa.bgt.E();
+        this.amountRange.Value = 500;
+        this.amountRange.RangeChanged += new System.EventHandler(this.x);
+        this.amountRange.Enter += new System.EventHandler(this.W);
+        this.amountRange.MouseUp += new System.Windows.Forms.MouseEventHandler(this.C);
         // 
-        // eva
+        // ingredientMoreButton
         // 
-        this.eva.FlatAppearance.BorderColor = System.Drawing.Color.Silver;
-        resources.ApplyResources(this.eva, baa.bgt.sM());
-        this.eva.Name = baa.bgt.sM();
-        this.eza.SetToolTip(this.eva, resources.GetString(baa.bgt.aEB()));
-        this.eva.UseVisualStyleBackColor = true;
-        this.eva.Click += new System.EventHandler(this.am);
+        this.ingredientMoreButton.FlatAppearance.BorderColor = System.Drawing.Color.Silver;
+        resources.ApplyResources(this.ingredientMoreButton, baa.bgt.sM());
+        this.ingredientMoreButton.Name = baa.bgt.sM();
+        this.eza.SetToolTip(this.ingredientMoreButton, resources.GetString(baa.bgt.aEB()));
+        this.ingredientMoreButton.UseVisualStyleBackColor = true;
+        this.ingredientMoreButton.Click += new System.EventHandler(this.am);
         // 
-        // evb
+        // weightTrackBar
         // 
-        resources.ApplyResources(this.evb, baa.bgt.sh());
-        this.evb.Maximum = 1000;
-        this.evb.Name = baa.bgt.sh();
-        this.evb.TickFrequency = 10;
-        this.evb.ValueChanged += new System.EventHandler(this.w);
-        this.evb.Enter += new System.EventHandler(this.W);
-        this.evb.MouseUp += new System.Windows.Forms.MouseEventHandler(this.C);
+        resources.ApplyResources(this.weightTrackBar, baa.bgt.sh());
+        this.weightTrackBar.Maximum = 1000;
+        this.weightTrackBar.Name = baa.bgt.sh();
+        this.weightTrackBar.TickFrequency = 10;
+        this.weightTrackBar.ValueChanged += new System.EventHandler(this.w);
+        this.weightTrackBar.Enter += new System.EventHandler(this.W);
+        this.weightTrackBar.MouseUp += new System.Windows.Forms.MouseEventHandler(this.C);
         // 
-        // evc
+        // ingredientWeightTextBox
         // 
-        this.evc.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
-        this.evc.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-        resources.ApplyResources(this.evc, baa.bgt.mq());
-        this.evc.Name = baa.bgt.mq();
-        this.eza.SetToolTip(this.evc, resources.GetString(baa.bgt.aEb()));
-        this.evc.Validating += new System.ComponentModel.CancelEventHandler(this.A);
-        this.evc.Validated += new System.EventHandler(this.u);
+        this.ingredientWeightTextBox.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
+        this.ingredientWeightTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+        resources.ApplyResources(this.ingredientWeightTextBox, baa.bgt.mq());
+        this.ingredientWeightTextBox.Name = baa.bgt.mq();
+        this.eza.SetToolTip(this.ingredientWeightTextBox, resources.GetString(baa.bgt.aEb()));
+        this.ingredientWeightTextBox.Validating += new System.ComponentModel.CancelEventHandler(this.A);
+        this.ingredientWeightTextBox.Validated += new System.EventHandler(this.u);
         // 
-        // evd
+        // ingredientLabel
         // 
-        this.evd.BackColor = System.Drawing.Color.White;
-        resources.ApplyResources(this.evd, baa.bgt.tn());
-        this.evd.Name = baa.bgt.tn();
-        this.eza.SetToolTip(this.evd, resources.GetString(baa.bgt.aEC()));
+        this.ingredientLabel.BackColor = System.Drawing.Color.White;
+        resources.ApplyResources(this.ingredientLabel, baa.bgt.tn());
+        this.ingredientLabel.Name = baa.bgt.tn();
+        this.eza.SetToolTip(this.ingredientLabel, resources.GetString(baa.bgt.aEC()));
         // 
-        // eve
+        // recipeIngredientGrid
         // 
-        this.eve.AllowUserToAddRows = false;
-        this.eve.AllowUserToDeleteRows = false;
-        this.eve.AllowUserToOrderColumns = true;
-        this.eve.AllowUserToResizeRows = false;
+        this.recipeIngredientGrid.AllowUserToAddRows = false;
+        this.recipeIngredientGrid.AllowUserToDeleteRows = false;
+        this.recipeIngredientGrid.AllowUserToOrderColumns = true;
+        this.recipeIngredientGrid.AllowUserToResizeRows = false;
         dataGridViewCellStyle1.BackColor = System.Drawing.Color.WhiteSmoke;
-        this.eve.AlternatingRowsDefaultCellStyle = dataGridViewCellStyle1;
+        this.recipeIngredientGrid.AlternatingRowsDefaultCellStyle = dataGridViewCellStyle1;
         dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
         dataGridViewCellStyle2.BackColor = System.Drawing.Color.Azure;
         dataGridViewCellStyle2.Font = new System.Drawing.Font(baa.bgt.Do(), 8.25F);
@@ -587,9 +587,9 @@ public partial class ICCForm : Form
         dataGridViewCellStyle2.SelectionBackColor = System.Drawing.SystemColors.Highlight;
         dataGridViewCellStyle2.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
         dataGridViewCellStyle2.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
-        this.eve.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle2;
-        resources.ApplyResources(this.eve, baa.bgt.gX());
-        this.eve.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+        this.recipeIngredientGrid.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle2;
+        resources.ApplyResources(this.recipeIngredientGrid, baa.bgt.gX());
+        this.recipeIngredientGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
         this.evf,
         this.evg,
         this.evh,
@@ -607,27 +607,27 @@ public partial class ICCForm : Form
         this.evt,
         this.evu,
         this.evv});
-        this.eve.EditMode = System.Windows.Forms.DataGridViewEditMode.EditOnEnter;
-        this.eve.EnableHeadersVisualStyles = false;
-        this.eve.MultiSelect = false;
-        this.eve.Name = baa.bgt.gX();
-        this.eve.RowHeadersVisible = false;
-        this.eve.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.AutoSizeToDisplayedHeaders;
-        this.eve.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
-        this.eve.ShowEditingIcon = false;
-        this.eve.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.A);
-        this.eve.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.A);
-        this.eve.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.a);
-        this.eve.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.A);
-        this.eve.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.A);
-        this.eve.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(this.a);
-        this.eve.RowHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.B);
-        this.eve.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.A);
-        this.eve.SelectionChanged += new System.EventHandler(this.V);
-        this.eve.SortCompare += new System.Windows.Forms.DataGridViewSortCompareEventHandler(this.A);
-        this.eve.Sorted += new System.EventHandler(this.v);
-        this.eve.KeyDown += new System.Windows.Forms.KeyEventHandler(this.A);
-        this.eve.MouseDown += new System.Windows.Forms.MouseEventHandler(this.i);
+        this.recipeIngredientGrid.EditMode = System.Windows.Forms.DataGridViewEditMode.EditOnEnter;
+        this.recipeIngredientGrid.EnableHeadersVisualStyles = false;
+        this.recipeIngredientGrid.MultiSelect = false;
+        this.recipeIngredientGrid.Name = baa.bgt.gX();
+        this.recipeIngredientGrid.RowHeadersVisible = false;
+        this.recipeIngredientGrid.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.AutoSizeToDisplayedHeaders;
+        this.recipeIngredientGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
+        this.recipeIngredientGrid.ShowEditingIcon = false;
+        this.recipeIngredientGrid.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.A);
+        this.recipeIngredientGrid.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.A);
+        this.recipeIngredientGrid.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.a);
+        this.recipeIngredientGrid.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.A);
+        this.recipeIngredientGrid.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.A);
+        this.recipeIngredientGrid.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(this.a);
+        this.recipeIngredientGrid.RowHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.B);
+        this.recipeIngredientGrid.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.A);
+        this.recipeIngredientGrid.SelectionChanged += new System.EventHandler(this.V);
+        this.recipeIngredientGrid.SortCompare += new System.Windows.Forms.DataGridViewSortCompareEventHandler(this.A);
+        this.recipeIngredientGrid.Sorted += new System.EventHandler(this.v);
+        this.recipeIngredientGrid.KeyDown += new System.Windows.Forms.KeyEventHandler(this.A);
+        this.recipeIngredientGrid.MouseDown += new System.Windows.Forms.MouseEventHandler(this.i);
         // 
         // evf
         // 
@@ -1081,14 +1081,14 @@ public partial class ICCForm : Form
         this.eyv.UseVisualStyleBackColor = true;
         this.eyv.Click += new System.EventHandler(this.Ba);
         // 
-        // eyn
+        // undoRecipeButton
         // 
-        this.eyn.FlatAppearance.BorderSize = 0;
-        resources.ApplyResources(this.eyn, baa.bgt.SK());
-        this.eyn.Name = baa.bgt.SK();
-        this.eza.SetToolTip(this.eyn, resources.GetString(baa.bgt.aea()));
-        this.eyn.UseVisualStyleBackColor = true;
-        this.eyn.Click += new System.EventHandler(this.an);
+        this.undoRecipeButton.FlatAppearance.BorderSize = 0;
+        resources.ApplyResources(this.undoRecipeButton, baa.bgt.SK());
+        this.undoRecipeButton.Name = baa.bgt.SK();
+        this.eza.SetToolTip(this.undoRecipeButton, resources.GetString(baa.bgt.aea()));
+        this.undoRecipeButton.UseVisualStyleBackColor = true;
+        this.undoRecipeButton.Click += new System.EventHandler(this.an);
         // 
         // eyg
         // 
@@ -1108,14 +1108,14 @@ public partial class ICCForm : Form
         this.eyh.UseVisualStyleBackColor = true;
         this.eyh.Click += new System.EventHandler(this.Bc);
         // 
-        // eym
+        // redoRecipeButton
         // 
-        this.eym.FlatAppearance.BorderSize = 0;
-        resources.ApplyResources(this.eym, baa.bgt.aeD());
-        this.eym.Name = baa.bgt.aeD();
-        this.eza.SetToolTip(this.eym, resources.GetString(baa.bgt.aed()));
-        this.eym.UseVisualStyleBackColor = true;
-        this.eym.Click += new System.EventHandler(this.aO);
+        this.redoRecipeButton.FlatAppearance.BorderSize = 0;
+        resources.ApplyResources(this.redoRecipeButton, baa.bgt.aeD());
+        this.redoRecipeButton.Name = baa.bgt.aeD();
+        this.eza.SetToolTip(this.redoRecipeButton, resources.GetString(baa.bgt.aed()));
+        this.redoRecipeButton.UseVisualStyleBackColor = true;
+        this.redoRecipeButton.Click += new System.EventHandler(this.aO);
         // 
         // eyi
         // 
@@ -1187,15 +1187,15 @@ public partial class ICCForm : Form
         this.exo.UseVisualStyleBackColor = true;
         this.exo.Click += new System.EventHandler(this.BP);
         // 
-        // exp
+        // totalWeightTextBox
         // 
-        this.exp.BackColor = System.Drawing.SystemColors.Window;
-        this.exp.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-        resources.ApplyResources(this.exp, baa.bgt.Tx());
-        this.exp.Name = baa.bgt.Tx();
-        this.eza.SetToolTip(this.exp, resources.GetString(baa.bgt.aeK()));
-        this.exp.Validating += new System.ComponentModel.CancelEventHandler(this.a);
-        this.exp.Validated += new System.EventHandler(this.z);
+        this.totalWeightTextBox.BackColor = System.Drawing.SystemColors.Window;
+        this.totalWeightTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+        resources.ApplyResources(this.totalWeightTextBox, baa.bgt.Tx());
+        this.totalWeightTextBox.Name = baa.bgt.Tx();
+        this.eza.SetToolTip(this.totalWeightTextBox, resources.GetString(baa.bgt.aeK()));
+        this.totalWeightTextBox.Validating += new System.ComponentModel.CancelEventHandler(this.a);
+        this.totalWeightTextBox.Validated += new System.EventHandler(this.z);
         // 
         // exs
         // 
@@ -1277,9 +1277,9 @@ public partial class ICCForm : Form
         this.fai.UseVisualStyleBackColor = true;
         this.fai.Click += new System.EventHandler(this.bx);
         // 
-        // ezb
+        // printerDialog
         // 
-        this.ezb.UseEXDialog = true;
+        this.printerDialog.UseEXDialog = true;
         // 
         // fab
         // 
@@ -1548,10 +1548,10 @@ public partial class ICCForm : Form
         this.exi.Controls.Add(this.ezw);
         this.exi.Controls.Add(this.eyw);
         this.exi.Controls.Add(this.eyv);
-        this.exi.Controls.Add(this.eyn);
+        this.exi.Controls.Add(this.undoRecipeButton);
         this.exi.Controls.Add(this.eyg);
         this.exi.Controls.Add(this.eyh);
-        this.exi.Controls.Add(this.eym);
+        this.exi.Controls.Add(this.redoRecipeButton);
         this.exi.Controls.Add(this.eyi);
         this.exi.Controls.Add(this.eyf);
         this.exi.Controls.Add(this.eyd);
@@ -1562,7 +1562,7 @@ public partial class ICCForm : Form
         this.exi.Controls.Add(this.exm);
         this.exi.Controls.Add(this.exn);
         this.exi.Controls.Add(this.exo);
-        this.exi.Controls.Add(this.exp);
+        this.exi.Controls.Add(this.totalWeightTextBox);
         this.exi.Controls.Add(this.exq);
         this.exi.Controls.Add(this.exr);
         this.exi.Controls.Add(this.exs);
@@ -1665,7 +1665,7 @@ public partial class ICCForm : Form
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
         this.Controls.Add(this.evx);
         this.Controls.Add(this.evw);
-        this.Controls.Add(this.eve);
+        this.Controls.Add(this.recipeIngredientGrid);
         this.Controls.Add(this.euv);
         this.Controls.Add(this.euu);
         this.Controls.Add(this.eum);
@@ -1683,8 +1683,8 @@ public partial class ICCForm : Form
         this.euv.ResumeLayout(false);
         this.euv.PerformLayout();
         this.ezo.ResumeLayout(false);
-        ((System.ComponentModel.ISupportInitialize)(this.evb)).EndInit();
-        ((System.ComponentModel.ISupportInitialize)(this.eve)).EndInit();
+        ((System.ComponentModel.ISupportInitialize)(this.weightTrackBar)).EndInit();
+        ((System.ComponentModel.ISupportInitialize)(this.recipeIngredientGrid)).EndInit();
         ((System.ComponentModel.ISupportInitialize)(this.ewi)).EndInit();
         ((System.ComponentModel.ISupportInitialize)(this.exk)).EndInit();
         ((System.ComponentModel.ISupportInitialize)(this.eya)).EndInit();

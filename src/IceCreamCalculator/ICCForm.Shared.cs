@@ -4,7 +4,7 @@ namespace IceCreamCalculator;
 public partial class ICCForm : Form
 {
     // The one current recipe is the selected tab's Recipe (etn). The legacy files' Recipe2 (eaz) is converted into it when set.
-    Recipe etn => eeb.SelectedTab?.Tag as Recipe;
+    Recipe etn => recipeTabs.SelectedTab?.Tag as Recipe;
     Recipe2 eck;
     Recipe2 eaz
     {
@@ -13,7 +13,7 @@ public partial class ICCForm : Form
         {
             eck = value;
             if (value == null) return;
-            eeb.SelectedTab.Tag = value.ToRecipe();
+            recipeTabs.SelectedTab.Tag = value.ToRecipe();
             etn.ResetUndo();
         }
     }
@@ -24,91 +24,91 @@ public partial class ICCForm : Form
     RecipeInfo2 hortexmixcalc16;
 
     // ICCForm.SecondDesigner's V() names of the controls InitializeComponent builds (iccform_V_wiring.tsv)
-    Panel eyt => eej;
-    DataGridView eve => ecp;
-    PrintDialog ezb => eez;
-    Label euw => ehp;
-    Button eux => eho;
-    Label euy => ehj;
-    RangeControl euz => ehg;
-    Button eva => ege;
-    TrackBar evb => egc;
-    TextBox evc => egb;
-    Label evd => egd;
-    Button eyn => eey;
-    Button eym => eex;
-    TextBox exp => egh;
+    Panel recipeButtonsPanel => recipeToolbar;
+    DataGridView recipeIngredientGrid => ingredientGrid;
+    PrintDialog printerDialog => recipePrintDialog;
+    Label weightUnitLabel => ingredientWeightUnitLabel;
+    Button modifyIngredientWeightButton => ingredientModifyWeightButton;
+    Label rangeLabel => amountRangeLabel;
+    RangeControl amountRange => amountRangeControl;
+    Button ingredientMoreButton => ingredientOptionsButton;
+    TrackBar weightTrackBar => ingredientWeightTrackBar;
+    TextBox ingredientWeightTextBox => ingredientWeightBox;
+    Label ingredientLabel => ingredientNameLabel;
+    Button undoRecipeButton => undoButton;
+    Button redoRecipeButton => redoButton;
+    TextBox totalWeightTextBox => totalWeightBox;
 
     // the readable rewrites' names of the same controls
-    DataGridView dataGridView1 => ecp;
-    DataGridView gridRecipe => ecp;
-    DataGridView dataGrid => ecp;
-    DataGridView pictureBoxBindedControl => ecp;
-    DataGridView dataGridView2 => eel;
-    TabControl tabControl => eeb;
-    TabControl tabs => eeb;
-    TabPage tabPlus => eed;
+    DataGridView dataGridView1 => ingredientGrid;
+    DataGridView gridRecipe => ingredientGrid;
+    DataGridView dataGrid => ingredientGrid;
+    DataGridView pictureBoxBindedControl => ingredientGrid;
+    DataGridView dataGridView2 => dataStringsGrid;
+    TabControl tabControl => recipeTabs;
+    TabControl tabs => recipeTabs;
+    TabPage tabPlus => newTabTab;
     TabPage contextMenuTab => ecc;
-    Panel mainTable => eej;
-    Panel focusControl => eej;
-    Panel pnlHidden => eej;
-    Panel myProperties1 => eej;
-    Panel panel3 => eej;
-    Panel panelButtons => eeh;
-    Panel panelTopButtons => eeh;
-    Panel panel6 => eep;
-    Panel panelC3 => eep;
-    Panel panelTable => eep;
-    Panel panelTables => eep;
-    Panel pnlResize => efw;
-    Panel panel5 => ega;
-    Panel scoop => ehb;
-    System.Windows.Forms.DataVisualization.Charting.Chart chart1 => eic;
-    System.Windows.Forms.DataVisualization.Charting.Chart chart2 => eic;
-    System.Windows.Forms.DataVisualization.Charting.Chart CurveBox => eic;
-    WindowsFormsApp7.ChartControl customChart1 => ehm;
-    ComboBoxListEx comboBoxCharts => egm;
-    ToolTip toolTip1 => edc;
-    NumericUpDown nUDevap => ecn;
-    TrackBar nudoverrun => ehh;
-    TrackBar doverrun => ehh;
-    Label lbloverrun => ehi;
-    Label lblName => ehk;
-    Label lblScoopability => eha;
-    TextBox lblResultMass => ecq;
-    TextBox lblWeight => egh;
-    Button bAddName => edg;
-    Button bDataUndo => eey;
-    Button bDataRedo => eex;
-    ComboBoxListEx comboBoxChart => egm;
-    RichTextBox richTextBoxGlobalComments => eht;
-    Panel panelMenu => ega;
-    Panel panelInfo => eer;
-    Panel panelWater => ehb;
-    Panel panelGrid => eej;
-    NumericUpDown numE => ecn;
-    TrackBar numOverrun => ehh;
-    Label labelOverrun => ehi;
-    Label label5 => eha;
-    RichTextBox textBoxD => eht;
-    TextBox usable => ecq;
-    TextBox totalWeight => egh;
-    TextBox textWeight => egb;
-    Button bu1 => eey;
-    Button bu2 => eex;
-    Button buttonSaveRecipe => eda;
-    Button btnDB => efm;
-    Button btnMenu => eem;
-    Button buttonAddIns => edg;
-    Button btnOverrun => een;
-    Button btnProduce => efx;
-    Button btnRating => efc;
-    Button btnMilkCream => egq;
-    Button btnPlanning => eeg;
-    SplitContainer splitContainer => ehq;
-    SplitContainer editorHintSplitter => ehq;
-    PrintDialog printDialog => eez;
-    PrintPreviewDialog printPreviewDialog => eea;
+    Panel mainTable => recipeToolbar;
+    Panel focusControl => recipeToolbar;
+    Panel pnlHidden => recipeToolbar;
+    Panel myProperties1 => recipeToolbar;
+    Panel panel3 => recipeToolbar;
+    Panel panelButtons => toolbarPanel;
+    Panel panelTopButtons => toolbarPanel;
+    Panel panel6 => panelsArea;
+    Panel panelC3 => panelsArea;
+    Panel panelTable => panelsArea;
+    Panel panelTables => panelsArea;
+    Panel pnlResize => gridSizer;
+    Panel panel5 => ingredientBar;
+    Panel scoop => firmnessPanel;
+    System.Windows.Forms.DataVisualization.Charting.Chart chart1 => freezingCurveChart;
+    System.Windows.Forms.DataVisualization.Charting.Chart chart2 => freezingCurveChart;
+    System.Windows.Forms.DataVisualization.Charting.Chart CurveBox => freezingCurveChart;
+    WindowsFormsApp7.ChartControl customChart1 => barChart;
+    ComboBoxListEx comboBoxCharts => chartComboBox;
+    ToolTip toolTip1 => toolTip;
+    NumericUpDown nUDevap => evaporationBox;
+    TrackBar nudoverrun => overrunTrackBar;
+    TrackBar doverrun => overrunTrackBar;
+    Label lbloverrun => overrunLabel;
+    Label lblName => panelLayoutNameLabel;
+    Label lblScoopability => scoopabilityLabel;
+    TextBox lblResultMass => finalWeightBox;
+    TextBox lblWeight => totalWeightBox;
+    Button bAddName => addInsButton;
+    Button bDataUndo => undoButton;
+    Button bDataRedo => redoButton;
+    ComboBoxListEx comboBoxChart => chartComboBox;
+    RichTextBox richTextBoxGlobalComments => notesBox;
+    Panel panelMenu => ingredientBar;
+    Panel panelInfo => infoPanel;
+    Panel panelWater => firmnessPanel;
+    Panel panelGrid => recipeToolbar;
+    NumericUpDown numE => evaporationBox;
+    TrackBar numOverrun => overrunTrackBar;
+    Label labelOverrun => overrunLabel;
+    Label label5 => scoopabilityLabel;
+    RichTextBox textBoxD => notesBox;
+    TextBox usable => finalWeightBox;
+    TextBox totalWeight => totalWeightBox;
+    TextBox textWeight => ingredientWeightBox;
+    Button bu1 => undoButton;
+    Button bu2 => redoButton;
+    Button buttonSaveRecipe => saveButton;
+    Button btnDB => recipeDatabaseButton;
+    Button btnMenu => toolsButton;
+    Button buttonAddIns => addInsButton;
+    Button btnOverrun => overrunButton;
+    Button btnProduce => produceButton;
+    Button btnRating => ratingButton;
+    Button btnMilkCream => milkCreamButton;
+    Button btnPlanning => planningButton;
+    SplitContainer splitContainer => panelsSplitContainer;
+    SplitContainer editorHintSplitter => panelsSplitContainer;
+    PrintDialog printDialog => recipePrintDialog;
+    PrintPreviewDialog printPreviewDialog => recipePrintPreviewDialog;
     DataGridViewCellStyle ebd => DataGridViewCellStyle1;
     DataGridViewCellStyle menuStyle => DataGridViewCellStyle1;
     DataGridViewCellStyle etj => DataGridViewCellStyle7;
@@ -197,7 +197,7 @@ public partial class ICCForm : Form
     void B() => AddDefaultPanels();
     void b() => SetDefaultBalanceItems();
     void C(string name) => ApplyGridLayout(name);
-    void S() => SplitterDistance = ehq.SplitterDistance;
+    void S() => SplitterDistance = panelsSplitContainer.SplitterDistance;
     void J() => ForceCalc();
     double A(Dictionary<string, RecipeData> data, ICCChart chart, out double centerDeviation) => CalculateChartDeviation(data, chart, out centerDeviation);
     ICCChart GetComboBoxItemByTag(string name) => d(name);
@@ -248,14 +248,14 @@ public partial class ICCForm : Form
     }
     void ShowDefaultColumns()
     {
-        foreach (DataGridViewColumn c in ecp.Columns) c.Visible = true;
+        foreach (DataGridViewColumn c in ingredientGrid.Columns) c.Visible = true;
     }
     // the layout the grid has now, kept under its name
     void SaveCurrentGrid()
     {
         var t = FindGridLayout(GridName) ?? new TableLayout { Name = GridName, TableName = ICEAPI.obj13 };
         t.Items.Clear();
-        foreach (DataGridViewColumn c in ecp.Columns) t.Items.Add(new TableItem(c.Name, c.Width, c.DisplayIndex, c.Visible));
+        foreach (DataGridViewColumn c in ingredientGrid.Columns) t.Items.Add(new TableItem(c.Name, c.Width, c.DisplayIndex, c.Visible));
         t.Save();
     }
     void EnumCategories()
@@ -263,7 +263,7 @@ public partial class ICCForm : Form
         if (File.Exists(ICEAPI.DataFolder + Consts.cErsq)) usedCategories.AddRange(File.ReadAllLines(ICEAPI.DataFolder + Consts.cErsq));
     }
     // the open tabs' recipes, kept in a file at closing and opened again at start
-    void SavePrimary(string file) => File.WriteAllLines(file, eeb.TabPages.Cast<TabPage>().Select(p => p.Tag as Recipe).Where(r => r != null && r.ID >= 0).Select(r => r.ID.ToString()));
+    void SavePrimary(string file) => File.WriteAllLines(file, recipeTabs.TabPages.Cast<TabPage>().Select(p => p.Tag as Recipe).Where(r => r != null && r.ID >= 0).Select(r => r.ID.ToString()));
     void LoadPrimary(string file)
     {
         foreach (var s in File.ReadAllLines(file))
@@ -302,17 +302,17 @@ public partial class ICCForm : Form
     void g(object sender, EventArgs e) => AddIngredientClick2(sender, e);
     void Ba(object sender, EventArgs e)
     {
-        if (RatingForm.Apply(etn)) efc.Invalidate();
+        if (RatingForm.Apply(etn)) ratingButton.Invalidate();
     }
     // the Rating button shows the recipe's overall rating as five stars, filled up to it, as RatingForm draws them
     void A(object sender, PaintEventArgs e)
     {
         if (etn == null) return;
         e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-        float r = Math.Min(7, (efc.Height - efc.Font.Height - 2) / 2f); // above the caption
+        float r = Math.Min(7, (ratingButton.Height - ratingButton.Font.Height - 2) / 2f); // above the caption
         for (int i = 0; i < 5; i++)
         {
-            var star = Calculate5StarPoints(new PointF(efc.Width / 2 + (i - 2) * (2 * r + 2), r + 1), r, r * 0.45f);
+            var star = Calculate5StarPoints(new PointF(ratingButton.Width / 2 + (i - 2) * (2 * r + 2), r + 1), r, r * 0.45f);
             if (i < etn.RateOverall) e.Graphics.FillPolygon(Brushes.Gold, star);
             e.Graphics.DrawPolygon(Pens.Black, star);
         }
@@ -320,23 +320,23 @@ public partial class ICCForm : Form
     // the tooltips are translated as they pop up, as DesignChartForm's and InventoryForm's are
     void A(object sender, PopupEventArgs e)
     {
-        edc.Popup -= A;
-        edc.SetToolTip(e.AssociatedControl, Translator.GetString(edc.GetToolTip(e.AssociatedControl)));
-        edc.Popup += A;
+        toolTip.Popup -= A;
+        toolTip.SetToolTip(e.AssociatedControl, Translator.GetString(toolTip.GetToolTip(e.AssociatedControl)));
+        toolTip.Popup += A;
     }
     // Lock: the selected ingredient's weight stays when the others are balanced (its mark in the grid turns red)
     void aW(object sender, EventArgs e)
     {
-        eej.Focus();
-        if (ecp.SelectedCells.Count == 0 || !(ecp.Rows[ecp.SelectedCells[0].RowIndex].Tag is Ingredient ing)) return;
+        recipeToolbar.Focus();
+        if (ingredientGrid.SelectedCells.Count == 0 || !(ingredientGrid.Rows[ingredientGrid.SelectedCells[0].RowIndex].Tag is Ingredient ing)) return;
         ing.Locked = !ing.Locked;
         etn.NeedSave = true;
-        ecp.Refresh();
+        ingredientGrid.Refresh();
     }
     // Sort: the ingredients that have a Sort order first, in it, as AddIngredient places them; the others after them
     void BA(object sender, EventArgs e)
     {
-        eej.Focus();
+        recipeToolbar.Focus();
         etn.Ingredients = etn.Ingredients.OrderBy(i => i.SortOrder < 0 ? int.MaxValue : i.SortOrder).ToList();
         etn.NeedSave = true;
         etn.AddUndo();
@@ -345,7 +345,7 @@ public partial class ICCForm : Form
     // Active: the recipe set active or not, kept in the database as RecipeDBForm keeps it (there and on the button: red if not)
     void Bj(object sender, EventArgs e)
     {
-        eej.Focus();
+        recipeToolbar.Focus();
         etn.Active = !etn.Active;
         if (Recipes.TryGetValue(etn.ID, out var r))
         {
@@ -364,16 +364,16 @@ public partial class ICCForm : Form
     // any button, a right-clicked column sorts again only by a left click
     void H(object sender, MouseEventArgs e)
     {
-        var hit = ecp.HitTest(e.X, e.Y);
-        if (hit.Type == DataGridViewHitTestType.ColumnHeader && ecp.Columns[hit.ColumnIndex].SortMode != DataGridViewColumnSortMode.NotSortable)
-            ecp.Columns[hit.ColumnIndex].SortMode = e.Button == MouseButtons.Right ? DataGridViewColumnSortMode.Programmatic : DataGridViewColumnSortMode.Automatic;
+        var hit = ingredientGrid.HitTest(e.X, e.Y);
+        if (hit.Type == DataGridViewHitTestType.ColumnHeader && ingredientGrid.Columns[hit.ColumnIndex].SortMode != DataGridViewColumnSortMode.NotSortable)
+            ingredientGrid.Columns[hit.ColumnIndex].SortMode = e.Button == MouseButtons.Right ? DataGridViewColumnSortMode.Programmatic : DataGridViewColumnSortMode.Automatic;
         if (e.Button == MouseButtons.Right && hit.Type is DataGridViewHitTestType.None or DataGridViewHitTestType.ColumnHeader)
-            dataGridView1_CellMouseDown(ecp, new DataGridViewCellMouseEventArgs(hit.ColumnIndex, -1, e.X, e.Y, e));
+            dataGridView1_CellMouseDown(ingredientGrid, new DataGridViewCellMouseEventArgs(hit.ColumnIndex, -1, e.X, e.Y, e));
     }
     void b(object sender, MouseEventArgs e)
     {
-        if (e.Button == MouseButtons.Right && eel.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.None)
-            StringsTable_CellMouseClick(eel, new DataGridViewCellMouseEventArgs(-1, -1, e.X, e.Y, e));
+        if (e.Button == MouseButtons.Right && dataStringsGrid.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.None)
+            StringsTable_CellMouseClick(dataStringsGrid, new DataGridViewCellMouseEventArgs(-1, -1, e.X, e.Y, e));
     }
     void BU(object sender, EventArgs e)
     {
@@ -384,13 +384,13 @@ public partial class ICCForm : Form
     void aX(object sender, EventArgs e)
     {
         if (!etn.U.CanUndo()) return;
-        eeb.SelectedTab.Tag = etn.Undo();
+        recipeTabs.SelectedTab.Tag = etn.Undo();
         ForceCalc();
     }
     void ax(object sender, EventArgs e)
     {
         if (!etn.U.CanRedo()) return;
-        eeb.SelectedTab.Tag = etn.Redo();
+        recipeTabs.SelectedTab.Tag = etn.Redo();
         ForceCalc();
     }
     void ad(object sender, EventArgs e) => ProductionForm.a();
@@ -402,8 +402,8 @@ public partial class ICCForm : Form
     }
     void fontcell_Click(object sender, EventArgs e)
     {
-        using var d = new FontDialog { Font = ecp.Font };
-        if (d.ShowDialog() == DialogResult.OK) ecp.Font = d.Font;
+        using var d = new FontDialog { Font = ingredientGrid.Font };
+        if (d.ShowDialog() == DialogResult.OK) ingredientGrid.Font = d.Font;
     }
     // the Form1 files' tag list (recent GUIDs file, recipe tags)
     static class RTAGS

@@ -65,29 +65,29 @@ namespace IceCreamCalculator
 		string _clipU2 = Resources.sEmpty;
 		double _CurPrice = -1;
 
-		private IContainer ecl;
-		private Label ecm;
-		private NumericUpDown ecn;
-		private Label eco;
-		private DataGridView ecp;
-		private TextBox ecq;
-		private Label ecr;
-		private Label ecs;
-		private Button ect;
-		private Button ecu;
-		private Button ecv;
-		private Button ecw;
-		private Button ecx;
-		private Button ecy;
-		private Button ecz;
-		private Button eda;
-		private Button edb;
-		private ToolTip edc;
-		private Button edd;
-		private Button ede;
-		private Button edf;
-		private Button edg;
-		private Button edh;
+		private IContainer components;
+		private Label evaporationPercentLabel;
+		private NumericUpDown evaporationBox;
+		private Label evaporationLabel;
+		private DataGridView ingredientGrid;
+		private TextBox finalWeightBox;
+		private Label finalWeightUnitLabel;
+		private Label finalWeightLabel;
+		private Button openFileButton;
+		private Button ingredientDatabaseButton;
+		private Button helpButton;
+		private Button deleteIngredientButton;
+		private Button addIngredientButton;
+		private Button moveUpButton;
+		private Button moveDownButton;
+		private Button saveButton;
+		private Button replaceIngredientButton;
+		private ToolTip toolTip;
+		private Button recentButton;
+		private Button settingsButton;
+		private Button editIngredientButton;
+		private Button addInsButton;
+		private Button pdfExportButton;
 		private DataGridViewTextBoxColumn edi;
 		private DataGridViewTextBoxColumn edj;
 		private DataGridViewTextBoxColumn edk;
@@ -105,115 +105,115 @@ namespace IceCreamCalculator
 		private DataGridViewTextBoxColumn edw;
 		private DataGridViewTextBoxColumn edx;
 		private DataGridViewTextBoxColumn edy;
-		private Button edz;
-		private PrintPreviewDialog eea;
-		private DraggableTabControl eeb;
-		private TabPage eec;
-		private TabPage eed;
-		private ImageList eee;
-		private Button eef;
-		private Button eeg;
-		private Panel eeh;
-		private Button eei;
-		private Panel eej;
-		private A.Y eek;
-		private DataGridView eel;
-		private Button eem;
-		private Button een;
-		private Panel eeo;
-		private Panel eep;
-		private Panel eeq;
-		private Panel eer;
-		private Panel ees;
-		private Button eet;
-		private Button eeu;
-		private CheckBox eev;
-		private Button eew;
-		private Button eex;
-		private Button eey;
-		private PrintDialog eez;
-		private Button efa;
-		private Button efb;
-		private Button efc;
-		private Panel efd;
-		private Button efe;
-		private Button eff;
-		private Button efg;
-		private Button efh;
-		private Button efi;
-		private Button efj;
-		private Panel efk;
-		private Panel efl;
-		private Button efm;
-		private Button efn;
-		private Button efo;
-		private Button efp;
-		private Button efq;
-		private Button efr;
-		private Button efs;
-		private Panel eft;
-		private Button efu;
-		private Button efv;
-		private Panel efw;
-		private Button efx;
+		private Button closeTabButton;
+		private PrintPreviewDialog recipePrintPreviewDialog;
+		private DraggableTabControl recipeTabs;
+		private TabPage firstRecipeTab;
+		private TabPage newTabTab;
+		private ImageList tabImageList;
+		private Button saveToFileButton;
+		private Button planningButton;
+		private Panel toolbarPanel;
+		private Button clearIngredientsButton;
+		private Panel recipeToolbar;
+		private A.Y scrollPanel;
+		private DataGridView dataStringsGrid;
+		private Button toolsButton;
+		private Button overrunButton;
+		private Panel chartsPanel;
+		private Panel panelsArea;
+		private Panel leftPanel;
+		private Panel infoPanel;
+		private Panel chartSidePanel;
+		private Button recalculateButton;
+		private Button gridColumnsButton;
+		private CheckBox compareCheckBox;
+		private Button lockButton;
+		private Button redoButton;
+		private Button undoButton;
+		private PrintDialog recipePrintDialog;
+		private Button productionListButton;
+		private Button sortButton;
+		private Button ratingButton;
+		private Panel panelToolsPanel;
+		private Button addPanelButton;
+		private Button savePanelsButton;
+		private Button activeButton;
+		private Button convertButton;
+		private Button labelButton;
+		private Button mergeDuplicatesButton;
+		private Panel toolbarSeparator2;
+		private Panel toolbarSeparator1;
+		private Button recipeDatabaseButton;
+		private Button copyIngredientsButton;
+		private Button nutrientBalanceButton;
+		private Button infoOverrunButton;
+		private Button modifyWeightButton;
+		private Button wizardButton;
+		private Button panelLayoutsButton;
+		private Panel toolbarSeparator3;
+		private Button panelMenuButton;
+		private Button savePanelsAsButton;
+		private Panel gridSizer;
+		private Button produceButton;
 		private Timer efy;
-		private Button efz;
-		private Panel ega;
-		private TextBox egb;
-		private TrackBar egc;
-		private Label egd;
-		private Button ege;
-		private Button egf;
-		private Button egg;
-		private TextBox egh;
-		private Label egi;
-		private Label egj;
-		private Button egk;
-		private Label egl;
-		private ComboBoxListEx egm;
-		private Panel egn;
-		private Panel ego;
-		private Button egp;
-		private Button egq;
-		private Button egr;
-		private Button egs;
-		private Button egt;
-		private Button egu;
-		private Button egv;
-		private Button egw;
-		private Button egx;
-		private Button egy;
-		private Button egz;
-		private Label eha;
-		private Panel ehb;
-		private Button ehc;
+		private Button viewRecipeButton;
+		private Panel ingredientBar;
+		private TextBox ingredientWeightBox;
+		private TrackBar ingredientWeightTrackBar;
+		private Label ingredientNameLabel;
+		private Button ingredientOptionsButton;
+		private Button freezingCurveButton;
+		private Button nutrientsButton;
+		private TextBox totalWeightBox;
+		private Label totalWeightUnitLabel;
+		private Label totalWeightLabel;
+		private Button stabilizerRatioButton;
+		private Label chartLabel;
+		private ComboBoxListEx chartComboBox;
+		private Panel recipeToolbarSeparator1;
+		private Panel recipeToolbarSeparator2;
+		private Button balanceButton;
+		private Button milkCreamButton;
+		private Button compareMenuButton;
+		private Button selectDataButton;
+		private Button editChartButton;
+		private Button deleteChartButton;
+		private Button saveChartAsButton;
+		private Button onlineChartsButton;
+		private Button rescaleMenuButton;
+		private Button chartInfoButton;
+		private Button autoSizeTableButton;
+		private Label scoopabilityLabel;
+		private Panel firmnessPanel;
+		private Button newRecipeButton;
 		private DataGridViewTextBoxColumn ehd;
 		private DataGridViewTextBoxColumn ehe;
-		private Button ehf;
-		private RangeControl ehg;
-		private TrackBar ehh;
-		private Label ehi;
-		private Label ehj;
-		private Label ehk;
-		private Button ehl;
-		private WindowsFormsApp7.ChartControl ehm;
-		private Button ehn;
-		private Button eho;
-		private Label ehp;
-		private SplitContainer ehq;
-		private Button ehr;
-		private Panel ehs;
-		private RichTextBox eht;
-		private Button ehu;
-		private Button ehv;
-		private Button ehw;
-		private Button ehx;
-		private Button ehy;
-		private Label ehz;
-		private Label eia;
-		private Button eib;
-		private System.Windows.Forms.DataVisualization.Charting.Chart eic;
-		private Button eid;
+		private Button chartNutrientBalanceButton;
+		private RangeControl amountRangeControl;
+		private TrackBar overrunTrackBar;
+		private Label overrunLabel;
+		private Label amountRangeLabel;
+		private Label panelLayoutNameLabel;
+		private Button resetAmountRangeButton;
+		private WindowsFormsApp7.ChartControl barChart;
+		private Button saveChartAsButton2;
+		private Button ingredientModifyWeightButton;
+		private Label ingredientWeightUnitLabel;
+		private SplitContainer panelsSplitContainer;
+		private Button notesViewRecipeButton;
+		private Panel notesSpacerPanel;
+		private RichTextBox notesBox;
+		private Button inventoryButton;
+		private Button pacDownButton;
+		private Button pacUpButton;
+		private Button podDownButton;
+		private Button podUpButton;
+		private Label pacLabel;
+		private Label podLabel;
+		private Button designChartButton;
+		private System.Windows.Forms.DataVisualization.Charting.Chart freezingCurveChart;
+		private Button printDesignButton;
 
 		public ICCForm()
 		{
@@ -230,13 +230,13 @@ namespace IceCreamCalculator
 					DataSameAsExe = true;
 			}
 
-			eht.GotFocus += new EventHandler(PanelChartHeader_GotFocus);		
-			eel.GotFocus += new EventHandler(dGComponents_GotFocus);
-			ehq.GotFocus += new EventHandler(PanelRecipe_GotFocus);
+			notesBox.GotFocus += new EventHandler(PanelChartHeader_GotFocus);		
+			dataStringsGrid.GotFocus += new EventHandler(dGComponents_GotFocus);
+			panelsSplitContainer.GotFocus += new EventHandler(PanelRecipe_GotFocus);
 			
 			Translator.detectLanguageAndTranslate();
 			Translator.TranslateControl(this);
-			eem.Text = eem.Text + Resources.s3Dots;
+			toolsButton.Text = toolsButton.Text + Resources.s3Dots;
 			MainForm = this;
 			// InitDoubleSettings(); exists nowhere, and nothing says what it sets
 			AppPaths.GetAppDataDir();
@@ -297,15 +297,15 @@ namespace IceCreamCalculator
 			// SetEvents(); exists nowhere
 
 			
-			var prop = ecp.GetType().GetProperty("DoubleBuffered",
+			var prop = ingredientGrid.GetType().GetProperty("DoubleBuffered",
 		BindingFlags.Instance | BindingFlags.NonPublic);
-			prop.SetValue(ecp, true, null);
+			prop.SetValue(ingredientGrid, true, null);
 
-			prop.SetValue(eel, true, null);
-			prop.SetValue(eej, true, null);
-			prop.SetValue(eeb, true, null);
-			prop.SetValue(egc, true, null);
-			prop.SetValue(ehq, true, null);
+			prop.SetValue(dataStringsGrid, true, null);
+			prop.SetValue(recipeToolbar, true, null);
+			prop.SetValue(recipeTabs, true, null);
+			prop.SetValue(ingredientWeightTrackBar, true, null);
+			prop.SetValue(panelsSplitContainer, true, null);
 			
 			
 
@@ -375,8 +375,8 @@ namespace IceCreamCalculator
 			button.MouseDown += new MouseEventHandler(button1_MouseDown);
 			button.Dock = DockStyle.Right;
 			
-			eeh.Controls.Add(button);
-			efg.SendToBack();
+			toolbarPanel.Controls.Add(button);
+			activeButton.SendToBack();
 		}
 
 		void button1_MouseDown(object sender, MouseEventArgs e)
@@ -397,7 +397,7 @@ namespace IceCreamCalculator
 		void OneMenuItem_Click(object sender, EventArgs e)
 		{
 			if (FButton!=null)
-			eeh.Controls.Remove(FButton);
+			toolbarPanel.Controls.Remove(FButton);
 		}
 
 		void LinkButtonClick(object sender, EventArgs e)
@@ -410,7 +410,7 @@ namespace IceCreamCalculator
 
 		private void SetButtonsSize()
 		{
-			foreach (Control ctrl in eeh.Controls)
+			foreach (Control ctrl in toolbarPanel.Controls)
 			{
 				if (ctrl is Button)
 				{
@@ -420,9 +420,9 @@ namespace IceCreamCalculator
 				}
 			}
 
-			foreach (Control ctrl in eej.Controls)
+			foreach (Control ctrl in recipeToolbar.Controls)
 			{
-				if (ctrl is Button && ctrl!=efc)
+				if (ctrl is Button && ctrl!=ratingButton)
 				{
 					Button button = ctrl as Button;
 					if (button.Dock == DockStyle.Left)
@@ -449,7 +449,7 @@ namespace IceCreamCalculator
 			else if (keyData == (Keys.Control | Keys.P))
 				toolStripButtonBrowserD_Click(null, null);
 			else if (keyData == (Keys.Control | Keys.W))
-				this.CloseTab(eeb.SelectedTab);
+				this.CloseTab(recipeTabs.SelectedTab);
 			else if (keyData == (Keys.Control | Keys.A))
 				BU(null, null);
 			return base.ProcessCmdKey(ref msg, keyData);
@@ -509,7 +509,7 @@ namespace IceCreamCalculator
 		private void AddDefaultPanels()
 		{
 			PanelName = Resources.sEmpty;
-			eep.Controls.Clear();
+			panelsArea.Controls.Clear();
 			panels.Clear();
 			_dataPanelChilds.Clear();
 			DataPanel data1 = new DataPanel(Resources.sServingTempName, LTF.ServingTemp, 0);

@@ -24,19 +24,19 @@ namespace IceCreamCalculator
 
         private void AddRecipeTab(Recipe recipe = null)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             if (recipe == null)
                 recipe = new Recipe();
             recipe.ResetUndo();
             TabPage tb = new TabPage(recipe.Name);
             tb.Tag = recipe;
-            eeb.TabPages.Insert(eeb.TabPages.Count - 1, tb);
-            eeb.SelectedTab = tb;
+            recipeTabs.TabPages.Insert(recipeTabs.TabPages.Count - 1, tb);
+            recipeTabs.SelectedTab = tb;
         }
 
         private void toolStripButtonAdd_Click(object sender, EventArgs e)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             var qw = RecipeDBForm.Apply(true);
             if (qw != null && qw.Count > 0)
             {
@@ -63,7 +63,7 @@ namespace IceCreamCalculator
 
         private void toolStripButtonOr_Click(object sender, EventArgs e)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
 
             OverrunForm.Apply(etn);
 
@@ -71,7 +71,7 @@ namespace IceCreamCalculator
         }
         private void toolStripButtonPP_Click(object sender, EventArgs e)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             var recipe = etn;
             double w1;
             if (ProductionProcessForm.Apply(recipe, out w1))
@@ -97,11 +97,11 @@ namespace IceCreamCalculator
         }
         private void toolStripButtonEvap_Click(object sender, EventArgs e)
         {
-            eyt.Focus();
-            if (eve.SelectedCells.Count != 1)
+            recipeButtonsPanel.Focus();
+            if (recipeIngredientGrid.SelectedCells.Count != 1)
                 return;
-            int i = eve.SelectedCells[0].RowIndex;
-            if (i >= eve.Rows.Count - 2)
+            int i = recipeIngredientGrid.SelectedCells[0].RowIndex;
+            if (i >= recipeIngredientGrid.Rows.Count - 2)
                 return;
             Ingredient ing = null;
             ing = EvapIngredientForm.Apply(etn.Ingredients[i], out var NeedProd);
@@ -110,20 +110,20 @@ namespace IceCreamCalculator
             if (!NeedProd)
                 ing.Weight = etn.Ingredients[i].Weight;
             etn.Ingredients[i] = ing;
-            eve.Rows[i].Tag = ing;
+            recipeIngredientGrid.Rows[i].Tag = ing;
 
             etn.NeedSave = true;
             etn.AddUndo();
             ForceCalc();
 
             // only for showing the cursor
-            eve.ClearSelection();
-            eve.Rows[i].Cells[1].Selected = true;
+            recipeIngredientGrid.ClearSelection();
+            recipeIngredientGrid.Rows[i].Cells[1].Selected = true;
         }
 
         private void toolStripButtonSubStandard_Click(object sender, EventArgs e)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             if (etn.Ingredients.Count <= 0)
                 return;
             string recipeName = etn.Name;
@@ -152,7 +152,7 @@ namespace IceCreamCalculator
 
         private void toolStripButtonSquare_Click(object sender, EventArgs e)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             if (etn.Ingredients.Count <= 0)
                 return;
             Ingredient mi, ci;
@@ -169,7 +169,7 @@ namespace IceCreamCalculator
 
         private void toolStripButtonExportPDF_Click(object sender, EventArgs e)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             SaveFileDialog sfd = new SaveFileDialog();
             if (etn.Name == baa.bgt.E())
                 sfd.FileName = baa.bgt.RQ();
@@ -197,7 +197,7 @@ namespace IceCreamCalculator
         private void toolStripButtonPDFexp_Click(object sender, EventArgs e)
         {
             WebBrowserForm.PrintingBL ret = new WebBrowserForm.PrintingBL();
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             ret.Copies = baa.bgt.E();
             ret.Copies += etn.Name + baa.bgt.qu();
             foreach (var i in etn.GetIngredients())
@@ -211,14 +211,14 @@ namespace IceCreamCalculator
             ret.Copies += baa.bgt.aDF() + etn.GetDataDict(true)[baa.bgt.acy()].Value1;
 
             ret.P = new PrintDocument();
-            ezb.AllowSomePages = true;
-            ezb.ShowHelp = true;
-            ezb.Document = ret.P;
+            printerDialog.AllowSomePages = true;
+            printerDialog.ShowHelp = true;
+            printerDialog.Document = ret.P;
             if (LastPrinterName != baa.bgt.E())
-                ezb.PrinterSettings.PrinterName = LastPrinterName;
-            if (ezb.ShowDialog() == DialogResult.OK)
+                printerDialog.PrinterSettings.PrinterName = LastPrinterName;
+            if (printerDialog.ShowDialog() == DialogResult.OK)
             {
-                LastPrinterName = ezb.PrinterSettings.PrinterName;
+                LastPrinterName = printerDialog.PrinterSettings.PrinterName;
                 ret.P.PrintPage +=
                     new PrintPageEventHandler(ret.CreateDocument_PrintPage);
                 try
@@ -238,7 +238,7 @@ namespace IceCreamCalculator
         }
         private void toolStripButtonBrowserWork()
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             try
             {
                 WebBrowserForm.Apply(CreateHtmlFromRecipe(etn));
@@ -250,7 +250,7 @@ namespace IceCreamCalculator
         }
         private void toolStripButtonBrowserD_Click(object sender, EventArgs e)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             if (DesignPrintForm.Apply())
                 WebBrowserForm.Apply(CreateHtmlFromRecipe(etn));
         }
@@ -498,24 +498,24 @@ namespace IceCreamCalculator
         public string CreateHtmlFromRecipe(Recipe standard)
         {
             List<Recipe> la = standard.GetAllNestedRecipes(true);
-            string text = HTMLStart() + HTMLRecipe(standard, eve) ;
+            string text = HTMLStart() + HTMLRecipe(standard, recipeIngredientGrid) ;
             if (PrintNested)
                 foreach (var lr in la)
-                    text += HTMLRecipe(lr, eve);
+                    text += HTMLRecipe(lr, recipeIngredientGrid);
             text += HTMLEnd();
             return text;
         }
 
         private void toolStripButtonExportHTML_Click(object sender, EventArgs e)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             SaveFileDialog sfd = new SaveFileDialog();
             sfd.FileName = etn.Name + baa.bgt.RC();
             sfd.Filter = baa.bgt.Rc();
             if (etn.Name == baa.bgt.E())
                 sfd.FileName = baa.bgt.RD();
             if (sfd.ShowDialog() == DialogResult.OK)
-                ExportHTML(eve, sfd.FileName);
+                ExportHTML(recipeIngredientGrid, sfd.FileName);
         }
 
         private void ExportHTML(DataGridView dataGridView1, string file1)
@@ -539,7 +539,7 @@ namespace IceCreamCalculator
 
         private void toolStripButtonExportCSV_Click(object sender, EventArgs e)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             SaveFileDialog sfd = new SaveFileDialog();
             if (etn.Name == baa.bgt.E())
                 sfd.FileName = baa.bgt.Rd();
@@ -547,15 +547,15 @@ namespace IceCreamCalculator
                 sfd.FileName = etn.Name + baa.bgt.RE();
             sfd.Filter = baa.bgt.Nz();
             if (sfd.ShowDialog() == DialogResult.OK)
-                ICEAPI.ExportToCSV(eve, sfd.FileName);
+                ICEAPI.ExportToCSV(recipeIngredientGrid, sfd.FileName);
         }
 
 
         private void toolStripButtonExportXLSX_Click(object sender, EventArgs e)
         {
-            eyt.Focus();
+            recipeButtonsPanel.Focus();
             string file1 = ICEAPI.ExcelFileName() + baa.bgt.by();
-            if (ICEAPI.ExportToExcel(etn.Name, eve, file1))
+            if (ICEAPI.ExportToExcel(etn.Name, recipeIngredientGrid, file1))
                 ICEAPI.ProcessStart(file1, baa.bgt.E());
         }
 
@@ -571,8 +571,8 @@ namespace IceCreamCalculator
             {
                 if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
                 {
-                    eve.ClearSelection();
-                    eve.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
+                    recipeIngredientGrid.ClearSelection();
+                    recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
                 }
                 List<TableLayout> lt = new List<TableLayout>();
                 foreach (TableLayout t in global::A.y.erl.Values
@@ -584,9 +584,9 @@ namespace IceCreamCalculator
                 cm.ShowCheckMargin = false;
                 cm.ShowImageMargin = false;
                 if (e.RowIndex >= 0 && e.ColumnIndex == 0 &&
-                    e.RowIndex < eve.Rows.Count - 2)
+                    e.RowIndex < recipeIngredientGrid.Rows.Count - 2)
                 {
-                    Ingredient ing = eve.Rows[e.RowIndex].Tag as Ingredient;
+                    Ingredient ing = recipeIngredientGrid.Rows[e.RowIndex].Tag as Ingredient;
                     if (ing != null && ing.RecipeID >= 0)
                     {
                         ToolStripMenuItem tsi = new ToolStripMenuItem(LTF.Open, null, OpenSubRecipe_Click);
@@ -638,16 +638,16 @@ namespace IceCreamCalculator
             }
             else if (e.Button == MouseButtons.Left &&
                 e.RowIndex >= 0 && e.ColumnIndex == 0 &&
-                e.RowIndex<eve.Rows.Count - 2)
+                e.RowIndex<recipeIngredientGrid.Rows.Count - 2)
             {
-                Ingredient ing = eve.Rows[e.RowIndex].Tag as Ingredient;
+                Ingredient ing = recipeIngredientGrid.Rows[e.RowIndex].Tag as Ingredient;
                 if(ing != null )
                 {
-                    int w1 = eve.Rows[e.RowIndex].Cells[0].Size.Width;
+                    int w1 = recipeIngredientGrid.Rows[e.RowIndex].Cells[0].Size.Width;
                     if (e.X > w1 - 17)
                     {
                         ing.Locked = !ing.Locked;
-                        eve.Refresh();
+                        recipeIngredientGrid.Refresh();
                     }
                 }
             }

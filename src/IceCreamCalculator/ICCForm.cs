@@ -97,7 +97,7 @@ namespace IceCreamCalculator
         void UpdateForRecipeID(Recipe r) // Refreshes ingredients taken from recipes open in other tabs
         {
             Dictionary<int, Recipe> recEditTab = new Dictionary<int, Recipe>();
-            foreach (TabPage b in eeb.TabPages)
+            foreach (TabPage b in recipeTabs.TabPages)
             {
                 Recipe r2 = b.Tag as Recipe;
                 if (r2 != null)
@@ -134,8 +134,8 @@ namespace IceCreamCalculator
 
             bu1.Enabled = etn.U.CanUndo();
             bu2.Enabled = etn.U.CanRedo();
-            efg.ForeColor = etn.Active ? Color.Black : Color.Red; // the Active button; the Rating button draws the rating
-            efc.Invalidate();
+            activeButton.ForeColor = etn.Active ? Color.Black : Color.Red; // the Active button; the Rating button draws the rating
+            ratingButton.Invalidate();
 
             double orun = etn.Overrun;
             numOverrun.Value = (int)orun;
@@ -165,7 +165,7 @@ namespace IceCreamCalculator
                 return;
             }
 
-#if false // V()'s RTF check box is not in the window InitializeComponent builds: its notes box (eht) shows the RTF
+#if false // V()'s RTF check box is not in the window InitializeComponent builds: its notes box (notesBox) shows the RTF
             if (checkRTF.Checked)
 #endif
             {
@@ -188,7 +188,7 @@ namespace IceCreamCalculator
 
             dataGridView1.Columns[IndexVolume].HeaderText = LTF.Volume + "\n" + volumeUnitsAbbrev;
 
-            eeb.SelectedTab.Tag = etn;
+            recipeTabs.SelectedTab.Tag = etn;
 
             double totalWater = mix.Weight - mix.TotalSolids.WVal - mix.Alcohol.WVal;
 

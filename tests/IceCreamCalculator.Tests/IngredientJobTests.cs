@@ -45,7 +45,7 @@ public class IngredientJobTests
   static object Call(object o, string name, params object[] a) =>
     o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).First(m => m.Name == name && m.GetParameters().Length == a.Length).Invoke(o, a);
   static Recipe Current => main.CurrentRecipe;
-  static DataGridView Grid => F<DataGridView>(main, "ecp");
+  static DataGridView Grid => F<DataGridView>(main, "ingredientGrid");
   static string Total => (string)Grid.Rows[Grid.Rows.Count - 2].Cells["Weight"].Value;
 
   // a value typed into a grid cell and the cell left, as the user does

@@ -25,7 +25,7 @@ public class MainWindowTests
         Check();
     });
 
-    static TabControl Tabs(ICCForm f) => F<TabControl>(f, "eeb");
+    static TabControl Tabs(ICCForm f) => F<TabControl>(f, "recipeTabs");
     static Recipe[] Open(ICCForm f) => Tabs(f).TabPages.Cast<TabPage>().Select(p => p.Tag as Recipe).Where(r => r != null).ToArray();
     // a click of the mouse on tab i of the tab strip
     static MouseEventArgs On(ICCForm f, int i, MouseButtons b, int clicks = 1)
@@ -66,7 +66,7 @@ public class MainWindowTests
                 ICCForm.DatabaseFile = Path.Combine(dir, "IceCreamCalculator.db"); // none yet: the first start imports the starter ingredients
                 form.Show();
                 Pump();
-                job(form, form.CurrentRecipe, F<DataGridView>(form, "ecp"));
+                job(form, form.CurrentRecipe, F<DataGridView>(form, "ingredientGrid"));
             }
         }
         finally
@@ -98,15 +98,15 @@ public class MainWindowTests
             Assert.Equal(new[] { "Whole milk 3.5%", "Cream 35%", "Skim milk powder", "Sucrose", "Dextrose monohydrate", "Stabilizer (locust bean gum and guar)", "Emulsifier (mono- and diglycerides)" },
                 recipe.Ingredients.Select(i => i.NameUntranslated));
             Assert.Equal(recipe.Ingredients.Count + 2, grid.Rows.Count); // the ingredients, the total row and the rescale row
-            Assert.Equal("1000.00", F<TextBox>(form, "egh").Text);
-            DataPanel makes = F<Panel>(form, "eep").Controls.OfType<DataPanel>().Single(p => p.Caption == LTF.Makes);
+            Assert.Equal("1000.00", F<TextBox>(form, "totalWeightBox").Text);
+            DataPanel makes = F<Panel>(form, "panelsArea").Controls.OfType<DataPanel>().Single(p => p.Caption == LTF.Makes);
             string before = makes.DataValue;
 
             Type(grid, 1, 1, "300");
 
             Assert.Same(recipe, form.CurrentRecipe);
             Assert.Equal(300, recipe.Ingredients[1].Weight, 3);
-            Assert.Equal("1100.00", F<TextBox>(form, "egh").Text);
+            Assert.Equal("1100.00", F<TextBox>(form, "totalWeightBox").Text);
             Assert.Equal("1100.00", grid.Rows[grid.Rows.Count - 2].Cells[1].Value);
             Assert.NotEqual(before, makes.DataValue);
         });
@@ -125,7 +125,7 @@ public class MainWindowTests
                 var addIns = new[] { "Sucrose", "Dextrose monohydrate" }.Select(n => new Ingredient(global::A.y.erc.Values.First(i => i.Name == n)) { Weight = 50 }).ToList();
                 recipe.AddIns.AddRange(addIns);
                 Call(form, "ForceCalc");
-                var weight = F<TextBox>(form, "egh");
+                var weight = F<TextBox>(form, "totalWeightBox");
                 weight.Text = "2000";
                 Call(form, "bL", weight, EventArgs.Empty);
                 Assert.Equal(addIns.Select(i => i.NameMilkFat), new[] { 0, 1 }.Select(j => (string)grid.Rows[recipe.Ingredients.Count + j].Cells[0].Value));
@@ -144,11 +144,11 @@ public class MainWindowTests
         Window((form, recipe, grid) =>
         {
             grid.CurrentCell = grid.Rows[1].Cells[0];
-            Click(form, "eew");
+            Click(form, "lockButton");
             Assert.True(recipe.Ingredients[1].Locked);
             Type(grid, 0, 2, "50");
             Assert.Equal(new[] { 500.0, 200.0 }, recipe.Ingredients.Take(2).Select(i => Math.Round(i.Weight, 2)));
-            Assert.Equal("1000.00", F<TextBox>(form, "egh").Text);
+            Assert.Equal("1000.00", F<TextBox>(form, "totalWeightBox").Text);
         });
     }
 
@@ -159,7 +159,7 @@ public class MainWindowTests
         {
             recipe.Ingredients[3].SortOrder = 1;
             recipe.Ingredients[1].SortOrder = 2;
-            Click(form, "efb");
+            Click(form, "sortButton");
             Assert.Equal(new[] { "Sucrose", "Cream 35%", "Whole milk 3.5%", "Skim milk powder" }, recipe.Ingredients.Take(4).Select(i => i.NameUntranslated));
             Assert.Equal("Sucrose", ((Ingredient)grid.Rows[0].Tag).NameUntranslated);
         });
@@ -171,8 +171,8 @@ public class MainWindowTests
         Window((form, recipe, grid) =>
         {
             recipe.InsertSQL(false);
-            Click(form, "efg");
-            Assert.Equal(Color.Red, F<Button>(form, "efg").ForeColor);
+            Click(form, "activeButton");
+            Assert.Equal(Color.Red, F<Button>(form, "activeButton").ForeColor);
             A.y.Load();
             Assert.False(ICCForm.Recipes[recipe.ID].Active);
         });
@@ -184,7 +184,7 @@ public class MainWindowTests
         Window((form, recipe, grid) =>
         {
             WhenShown<IngredientDatabaseForm>(f => { F<TextBox>(f, "filter").Text = "Water"; f.AcceptButton.PerformClick(); });
-            Click(form, "ecx");
+            Click(form, "addIngredientButton");
             Assert.Equal(8, recipe.Ingredients.Count);
             Assert.Contains("Water", recipe.Ingredients.Select(i => i.NameUntranslated));
         });
@@ -196,10 +196,10 @@ public class MainWindowTests
         Window((form, recipe, grid) =>
         {
             double pod = Total(grid, "PODLink");
-            Click(form, "ehy");
+            Click(form, "podUpButton");
             Assert.True(Total(grid, "PODLink") > pod + 1);
             double pac = Total(grid, "PACLink");
-            Click(form, "ehv");
+            Click(form, "pacDownButton");
             Assert.True(Total(grid, "PACLink") < pac - 1);
             Assert.Equal(1000, recipe.Weight(), 6);
         });
@@ -300,13 +300,13 @@ public class MainWindowTests
         WithWindow(form =>
         {
             Recipe plain = Open(form)[0];
-            var compare = F<CheckBox>(form, "eev");
+            var compare = F<CheckBox>(form, "compareCheckBox");
             compare.Checked = true; // the menu of the recipes to compare with opens
             Call(form, "CompareTo", plain);
-            DataPanel pod = F<Panel>(form, "eep").Controls.OfType<DataPanel>().Single(p => p.Caption == LTF.POD);
+            DataPanel pod = F<Panel>(form, "panelsArea").Controls.OfType<DataPanel>().Single(p => p.Caption == LTF.POD);
             Assert.Equal(plain.GetDataDict(false)["POD"].Value1, pod.CompareValue);
             Assert.NotEqual(pod.DataValue, pod.CompareValue);
-            var bars = F<List<WindowsFormsApp7.ChartControlItem>>(F<WindowsFormsApp7.ChartControl>(form, "ehm"), "items");
+            var bars = F<List<WindowsFormsApp7.ChartControlItem>>(F<WindowsFormsApp7.ChartControl>(form, "barChart"), "items");
             Assert.Equal(bars.Count / 2, bars.Count(b => b.column == LTF.CurrentRecipe));
 
             compare.Checked = false;
@@ -337,16 +337,16 @@ public class MainWindowTests
         WithWindow(form =>
         {
             Recipe rich = form.CurrentRecipe;
-            var chart = (ICCChart)F<ComboBox>(form, "egm").SelectedItem;
+            var chart = (ICCChart)F<ComboBox>(form, "chartComboBox").SelectedItem;
             bool Inside() => chart.Data.All(d => d.CheckRange(Figures(rich)[d.DataName], 1) >= 0);
             double total = rich.Weight();
             Assert.False(Inside());
 
-            Click(form, "egp");
+            Click(form, "balanceButton");
             Assert.True(Inside());
             Assert.Equal(total, rich.Weight(), 6);
             double[] weights = rich.Ingredients.Select(i => i.Weight).ToArray();
-            Click(form, "egp");
+            Click(form, "balanceButton");
             Assert.Equal(weights, rich.Ingredients.Select(i => i.Weight));
         });
     }
@@ -383,7 +383,7 @@ public class MainWindowTests
         When<SelectDataForm2>(d => { Pick(d, "Butter fat"); WhenShown<ChartPanelEditForm>(p => Click(p, "okButton")); });
         Call(form, "AddChart_Click", null, EventArgs.Empty);
         Check();
-        return F<Panel>(form, "eep").Controls.OfType<ChartPanel>().Single();
+        return F<Panel>(form, "panelsArea").Controls.OfType<ChartPanel>().Single();
     }
 
     // After two tab switches a click on a chart panel's chart keeps the program running, and a double click
@@ -433,7 +433,7 @@ public class MainWindowTests
     {
         WithWindow(form =>
         {
-            Panel area = F<Panel>(form, "eep");
+            Panel area = F<Panel>(form, "panelsArea");
             When<SelectDataForm2>(d =>
             {
                 When<DataPanelEditForm>(p => p.AcceptButton.PerformClick());

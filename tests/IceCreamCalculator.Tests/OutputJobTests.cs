@@ -20,7 +20,7 @@ public class OutputJobTests
 {
   static ICCForm main;
   static Recipe Current => main.CurrentRecipe;
-  static DataGridView Grid => F<DataGridView>(main, "ecp");
+  static DataGridView Grid => F<DataGridView>(main, "ingredientGrid");
 
   static object Call(object o, string name, params object[] a) =>
     o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).First(m => m.Name == name && m.GetParameters().Length == a.Length).Invoke(o, a);
@@ -174,7 +174,7 @@ public class OutputJobTests
     string file = Temp("print.pdf");
     When<Form>(d =>
     {
-      F<PrintDialog>(main, "eez").PrinterSettings.PrintFileName = file;
+      F<PrintDialog>(main, "recipePrintDialog").PrinterSettings.PrintFileName = file;
       d.AcceptButton.PerformClick();
     }, d => d.GetType().Name != "MessageBoxForm");
     Call(main, "toolStripButtonPDFexp_Click", null, EventArgs.Empty);
@@ -185,14 +185,14 @@ public class OutputJobTests
   public void BoldNoteIsSavedWithTheRecipeAndShownAgainWhenReopened()
   {
     Window();
-    var note = F<RichTextBox>(main, "eht");
+    var note = F<RichTextBox>(main, "notesBox");
     note.Rtf = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0 Add \b vanilla\b0  at the end\par}";
     Assert.True(Current.NeedSave);
     Call(main, "SaveClick", null, EventArgs.Empty);
     int id = Current.ID;
     A.y.Load();
     main.OpenRecipe(new Recipe(ICCForm.Recipes[id]));
-    note = F<RichTextBox>(main, "eht");
+    note = F<RichTextBox>(main, "notesBox");
     Assert.Equal("Add vanilla at the end", note.Text.Trim());
     note.Select(note.Text.IndexOf("vanilla"), 7);
     Assert.True(note.SelectionFont.Bold);

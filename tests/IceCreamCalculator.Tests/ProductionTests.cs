@@ -232,7 +232,7 @@ public class ProductionTests
   {
     Db();
     ICCForm.database = new List<Ingredient2> { new Ingredient2 { Name = "Chocolate mix" }, new Ingredient2 { Name = "Coating" } };
-    int tabs = F<TabControl>(main, "eeb").TabPages.Count;
+    int tabs = F<TabControl>(main, "recipeTabs").TabPages.Count;
     var list = new RCPX();
     When<RCPXForm>(f =>
     {
@@ -253,7 +253,7 @@ public class ProductionTests
     Check();
     list.Save();
 
-    var opened = F<TabControl>(main, "eeb").TabPages.Cast<TabPage>().Skip(tabs - 1).Take(2).Select(p => (Recipe)p.Tag).ToList();
+    var opened = F<TabControl>(main, "recipeTabs").TabPages.Cast<TabPage>().Skip(tabs - 1).Take(2).Select(p => (Recipe)p.Tag).ToList();
     Assert.Equal(new[] { ("Chocolate mix", 4 * 10 * 80.0), ("Coating", 4 * 10 * 20 * 0.5) }, opened.Select(r => (r.Name, r.Weight())));
 
     RCPX.Load();

@@ -46,7 +46,7 @@ public class SettingsTests
         return form;
     }
 
-    static string Panel(ICCForm f, string caption) => F<Panel>(f, "eep").Controls.OfType<DataPanel>().Single(p => p.Caption == caption).DataValue;
+    static string Panel(ICCForm f, string caption) => F<Panel>(f, "panelsArea").Controls.OfType<DataPanel>().Single(p => p.Caption == caption).DataValue;
 
     // runs show(), which opens the modal dialog T, and act(T) once it is up; returns the message boxes closed meanwhile
     static int Drive<T>(Action show, Action<T> act) where T : Form
@@ -89,7 +89,7 @@ public class SettingsTests
                 using (var form = Start(dir))
                 {
                     Assert.EndsWith(" °C", Panel(form, "Serving temp."));
-                    Drive<SettingsForm>(() => F<Button>(form, "ede").PerformClick(), f =>
+                    Drive<SettingsForm>(() => F<Button>(form, "settingsButton").PerformClick(), f =>
                     {
                         Find<ComboBox>(f, "Celsius").SelectedIndex = 1;
                         var volume = Find<ComboBox>(f, "VolumeIdx");
