@@ -460,13 +460,13 @@ public partial class ICCForm : Form
     {
         this.focusControl.Focus();
 
-        if (AddinsForm.Apply(etn))
+        if (AddinsForm.Apply(activeRecipe))
         {
-            etn.NeedSave = true;
+            activeRecipe.NeedSave = true;
             this.Recalc();
         }
 
-        if (etn.AddIns.Count > 0)
+        if (activeRecipe.AddIns.Count > 0)
         {
             this.buttonAddIns.BackColor = Color.FromArgb(192, 255, 192);
         }
@@ -734,7 +734,7 @@ public partial class ICCForm : Form
         }
         else
         {
-            // this.currentRecipe = this.tabControl.SelectedTab.Tag as Recipe2; (the tab holds the current Recipe, etn)
+            // this.currentRecipe = this.tabControl.SelectedTab.Tag as Recipe2; (the tab holds the current Recipe, activeRecipe)
 
             this.SetDensity();
 

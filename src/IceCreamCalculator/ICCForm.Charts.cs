@@ -32,7 +32,7 @@ namespace IceCreamCalculator
                 dictt[item.Name] = item.istemp;
             }
             List<Control> lst = new List<Control>();
-            foreach (Control control in ebl)
+            foreach (Control control in panelControls)
 			{
                 if ((control is DataPanel) && !(dict.ContainsKey((control as DataPanel).DataName)))
                 {
@@ -41,10 +41,10 @@ namespace IceCreamCalculator
             }
             foreach(var control in lst)
 			{
-                ebl.Remove(control);
+                panelControls.Remove(control);
                 panelsArea.Controls.Remove(control);
             }
-            foreach (Control control in ebl)
+            foreach (Control control in panelControls)
             {
                 if (control is DataPanel)
                 {
@@ -159,7 +159,7 @@ namespace IceCreamCalculator
             var dict = ch.GetDataDict(true);
             SendMessage(dataStringsGrid.Handle, 11, false, 0);
             dataStringsGrid.Rows.Clear();
-            foreach (var key in g2)
+            foreach (var key in dataStringKeys)
             {
                 if (dict.ContainsKey(key))
                 {
@@ -196,9 +196,9 @@ namespace IceCreamCalculator
                 if (val < minY)
                     minY = val;
             }
-            if (ebj != null)
+            if (compareRecipeInfo != null)
             {
-                var chart_data2 = ebj.ChartData();
+                var chart_data2 = compareRecipeInfo.ChartData();
                 foreach (var cdata in graphs.Data)
                 {
                     double val = 0;
@@ -238,9 +238,9 @@ namespace IceCreamCalculator
                 else
                     ccItem.color = Color.FromArgb(255, 255, 230);
             }
-            if (ebj != null)
+            if (compareRecipeInfo != null)
 			{
-                chart_data = ebj.ChartData();
+                chart_data = compareRecipeInfo.ChartData();
                 foreach (var cdata in graphs.Data)
                 {
                     if (!chart_data.ContainsKey(cdata.DataName))
@@ -256,12 +256,12 @@ namespace IceCreamCalculator
         void chartControl_BarClicked(object sender, WindowsFormsApp7.BarClickedEventArg e)
         {
             var curGraph = chartComboBox.SelectedItem as ICCChart;
-            if (DataPanelEditForm.Apply(curGraph.Data[e.Index], etn))
+            if (DataPanelEditForm.Apply(curGraph.Data[e.Index], activeRecipe))
             {
                 if (File.Exists(curGraph.FileName))
                     curGraph.SaveToFile(curGraph.FileName);
             }
-            i();
+            ShowResults();
         }
 
 
@@ -285,9 +285,9 @@ namespace IceCreamCalculator
                 ingredientGrid.Rows[i].Cells["Col_Name"].Value = ingr.Name + " (" + ingr.MilkFat.ValStr + "%)";
             }
             if (ingr.DBID >= 0)
-                ingredientGrid.Rows[i].Cells["Col_Name"].Style = ebe;
+                ingredientGrid.Rows[i].Cells["Col_Name"].Style = standardIngredientStyle;
             else if (ingr.guid == LTF.Empty)
-                ingredientGrid.Rows[i].Cells["Col_Name"].Style = ebf;
+                ingredientGrid.Rows[i].Cells["Col_Name"].Style = emptyIngredientStyle;
             ingredientGrid.Rows[i].Cells["Col_weight"].Value = ingr.WeightStr;
             ingredientWeightBox.Text = ingr.WeightStr;
             if (ingr.Calc != "")
@@ -357,28 +357,28 @@ namespace IceCreamCalculator
         }
         void updateGrid()
         {
-            for (var i = 0; i < eaz.ingredients.Count; i++)
+            for (var i = 0; i < legacyRecipe.ingredients.Count; i++)
             {
-                var ingr = eaz.ingredients[i];
+                var ingr = legacyRecipe.ingredients[i];
                 setGridRow(ingr, i);
             }
         }
 
         void updateGridRow(int row)
         {
-            ebw = true;
-            var ingr = eaz.ingredients[row];
+            updatingGridRow = true;
+            var ingr = legacyRecipe.ingredients[row];
             setGridRow(ingr, row);
-            i();
-            ebw = false;
+            ShowResults();
+            updatingGridRow = false;
         }
 
         void addGridRowSumLast()
         {
             int i = ingredientGrid.Rows.Add();
             int i1 = ingredientGrid.Rows.Add();
-            ingredientGrid.Rows[i].DefaultCellStyle = ebd;
-            ingredientGrid.Rows[i1].DefaultCellStyle = ebd;
+            ingredientGrid.Rows[i].DefaultCellStyle = sumRowStyle;
+            ingredientGrid.Rows[i1].DefaultCellStyle = sumRowStyle;
             (ingredientGrid.Rows[i] as DataGridViewRow).Tag = LTF.Sum;
             (ingredientGrid.Rows[i1] as DataGridViewRow).Tag = LTF.Balance;
             ingredientGrid.Rows[i].Cells["Col_Name"].Value = LTF.Sum;
@@ -402,9 +402,9 @@ namespace IceCreamCalculator
 
         void toggled(object sender, EventArgs e)
         {
-            if (!ebp)
-                eaz.NeedSave = true;
-            i();
+            if (!suppressChanges)
+                legacyRecipe.NeedSave = true;
+            ShowResults();
         }
 
         double sweetAmount()
@@ -450,13 +450,13 @@ namespace IceCreamCalculator
                 finalWeightBox.Text = sampleWeight.ToString(ICEAPI.Locale, System.Globalization.CultureInfo.InvariantCulture);
             }
             evaporationBox.Value = (decimal)((1.0 - sampleWeight / sa) * 100);
-            eaz.NeedSave = true;
-            i();
+            legacyRecipe.NeedSave = true;
+            ShowResults();
         }
 
         void tableGrid_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            if (ebp || ebw) return;
+            if (suppressChanges || updatingGridRow) return;
             if (e.RowIndex == ingredientGrid.Rows.Count - 1) return;
 
             if (e.ColumnIndex == 1 && e.RowIndex == ingredientGrid.Rows.Count - 1)
@@ -479,7 +479,7 @@ namespace IceCreamCalculator
         void tableGrid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
-            if (ebp || ebw || ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly) return;
+            if (suppressChanges || updatingGridRow || ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly) return;
             if (e.RowIndex >= ingredientGrid.Rows.Count - 2)
             {
                 if (e.ColumnIndex == 1 && e.RowIndex == ingredientGrid.Rows.Count - 2)
@@ -489,13 +489,13 @@ namespace IceCreamCalculator
                         a = ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
                     double val;
                     ICEAPI.GetWeight(a, out val);
-                    if (eaz.Weight() != val)
+                    if (legacyRecipe.Weight() != val)
                     {
-                        eaz.BalanceWeight(val, -1);
-                        eaz.NeedSave = true;
+                        legacyRecipe.BalanceWeight(val, -1);
+                        legacyRecipe.NeedSave = true;
                         updateGrid();
-                        eaz.AddUndo();
-                        i();
+                        legacyRecipe.AddUndo();
+                        ShowResults();
                     }
                 }
                 return;
@@ -505,31 +505,31 @@ namespace IceCreamCalculator
                 string w = "";
                 if (ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
                     w = ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
-                var ingr = eaz.ingredients[e.RowIndex];
+                var ingr = legacyRecipe.ingredients[e.RowIndex];
                 var w0 = ingr.Weight;
                 double weight = 0;
                 if (!ICEAPI.GetWeight(w, out weight))
                 {
                     string err;
-                    foreach(var ing in eaz.ingredients)
+                    foreach(var ing in legacyRecipe.ingredients)
 					{
                         ing._evaluated = false;
                     }
                     ingr.Calc = w;
-                    if (!ICEAPI.EvaluateFormula(ingr, eaz, out weight, out err))
+                    if (!ICEAPI.EvaluateFormula(ingr, legacyRecipe, out weight, out err))
                     {
                         string a = "";
-                        foreach(var ing in eaz.ingredients)
+                        foreach(var ing in legacyRecipe.ingredients)
 						{
                             if (ing != ingr)
                                 a += "\n" + ing.Name + " = ";
                         }
                         MessageBox.Show(LTF.SyntaxError + "\r\n" + err + "\r\n" + LTF.Available + a, ingr.Calc);
                     }
-                    eaz.ingredients[e.RowIndex].Weight = weight;
-                    ebw = true;
+                    legacyRecipe.ingredients[e.RowIndex].Weight = weight;
+                    updatingGridRow = true;
                     setGridRow(ingr, e.RowIndex);
-                    ebw = false;
+                    updatingGridRow = false;
                 }
                 else
                 {
@@ -537,41 +537,41 @@ namespace IceCreamCalculator
                 }
                 if (Math.Abs(weight - w0) > 0.01)
                 {
-                    eaz.ingredients[e.RowIndex].Weight = weight;
-                    ebw = true;
+                    legacyRecipe.ingredients[e.RowIndex].Weight = weight;
+                    updatingGridRow = true;
                     setGridRow(ingr, e.RowIndex);
-                    ebw = false;
+                    updatingGridRow = false;
                     updateCalcs();
-					eaz.NeedSave = true;
-					eaz.AddUndo();
-					undoButton.Enabled = eaz.U.CanUndo();
-					redoButton.Enabled = eaz.U.CanRedo();
-					ebw = true;
-					i();
+					legacyRecipe.NeedSave = true;
+					legacyRecipe.AddUndo();
+					undoButton.Enabled = legacyRecipe.U.CanUndo();
+					redoButton.Enabled = legacyRecipe.U.CanRedo();
+					updatingGridRow = true;
+					ShowResults();
                     setGridRow(ingr, e.RowIndex);
-                    ebw = false;
+                    updatingGridRow = false;
                 }
             }
             else if (e.ColumnIndex == 2) //BRIX changed
             {
                 var sp = ingredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
-                if (sp == ebx) return;
+                if (sp == brixBeforeEdit) return;
                 double brix;
                 ICEAPI.GetWeight(sp, out brix);
                 brix *= 0.01;
-                double sa = eaz.Weight(e.RowIndex);
+                double sa = legacyRecipe.Weight(e.RowIndex);
                 if (brix >= 1.0)
                     brix = 0.9999;
                 double oiw = brix * sa / (1.0 - brix);
-                eaz.ingredients[e.RowIndex].Weight = oiw;
-                ebw = true;
+                legacyRecipe.ingredients[e.RowIndex].Weight = oiw;
+                updatingGridRow = true;
                 updateCalcs();
                 updateGridRow(e.RowIndex);
-                ebw = false;
-                eaz.NeedSave = true;
-                eaz.AddUndo();
-                undoButton.Enabled = eaz.U.CanUndo();
-                redoButton.Enabled = eaz.U.CanRedo();
+                updatingGridRow = false;
+                legacyRecipe.NeedSave = true;
+                legacyRecipe.AddUndo();
+                undoButton.Enabled = legacyRecipe.U.CanUndo();
+                redoButton.Enabled = legacyRecipe.U.CanRedo();
             }
             else if (e.ColumnIndex == ingredientGrid.Columns["Col_AmountMin"].Index) //From changed
             {
@@ -579,14 +579,14 @@ namespace IceCreamCalculator
                 double from;
                 ICEAPI.GetWeight(a, out from);
                 from *= 0.01;
-                if (eaz.ingredients[e.RowIndex].AmountMin.Val != from)
+                if (legacyRecipe.ingredients[e.RowIndex].AmountMin.Val != from)
                 {
-                    eaz.ingredients[e.RowIndex].AmountMin.Val = from;
+                    legacyRecipe.ingredients[e.RowIndex].AmountMin.Val = from;
                     updateGridRow(e.RowIndex);
-                    eaz.NeedSave = true;
-                    eaz.AddUndo();
-                    undoButton.Enabled = eaz.U.CanUndo();
-                    redoButton.Enabled = eaz.U.CanRedo();
+                    legacyRecipe.NeedSave = true;
+                    legacyRecipe.AddUndo();
+                    undoButton.Enabled = legacyRecipe.U.CanUndo();
+                    redoButton.Enabled = legacyRecipe.U.CanRedo();
                 }
             }
             else if (e.ColumnIndex == ingredientGrid.Columns["Col_AmountMax"].Index) //To changed
@@ -595,24 +595,24 @@ namespace IceCreamCalculator
                 double to;
                 ICEAPI.GetWeight(b, out to);
                 to *= 0.01;
-                if (eaz.ingredients[e.RowIndex].AmountMax.Val != to)
+                if (legacyRecipe.ingredients[e.RowIndex].AmountMax.Val != to)
                 {
-                    eaz.ingredients[e.RowIndex].AmountMax.Val = to;
+                    legacyRecipe.ingredients[e.RowIndex].AmountMax.Val = to;
                     updateGridRow(e.RowIndex);
-                    eaz.NeedSave = true;
-                    eaz.AddUndo();
-                    undoButton.Enabled = eaz.U.CanUndo();
-                    redoButton.Enabled = eaz.U.CanRedo();
+                    legacyRecipe.NeedSave = true;
+                    legacyRecipe.AddUndo();
+                    undoButton.Enabled = legacyRecipe.U.CanUndo();
+                    redoButton.Enabled = legacyRecipe.U.CanRedo();
                 }
             }
         }
         void updateCalcs()
         {
-            ICEAPI.UpdateCalcs(eaz);
-			for (int i = 0; i < eaz.ingredients.Count; i++)
+            ICEAPI.UpdateCalcs(legacyRecipe);
+			for (int i = 0; i < legacyRecipe.ingredients.Count; i++)
 			{
-				if (eaz.ingredients[i].Calc != "")
-					setGridRow(eaz.ingredients[i], i);
+				if (legacyRecipe.ingredients[i].Calc != "")
+					setGridRow(legacyRecipe.ingredients[i], i);
 			}
         }
         void tableGrid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
@@ -623,9 +623,9 @@ namespace IceCreamCalculator
             if (ingredientGrid.SelectedCells.Count <= 0) return;
             int row = ingredientGrid.SelectedCells[0].RowIndex;
             if (row >= ingredientGrid.Rows.Count - 2) return;
-            if (row < 0 || row >= eaz.ingredients.Count)
+            if (row < 0 || row >= legacyRecipe.ingredients.Count)
                 return;
-            Ingredient2 ii = eaz.ingredients[row];
+            Ingredient2 ii = legacyRecipe.ingredients[row];
             var oldweight = ii.Weight;
             Ingredient2 ingr;
             if (!ICCForm.DB.ContainsKey(ii.guid))
@@ -641,8 +641,8 @@ namespace IceCreamCalculator
             var orig_ingr = new Ingredient2(ingr);
             if (EditIngredientForm.Apply(ingr, true))
             {
-                eaz.ingredients[row].CopyFrom(ingr);
-                eaz.ingredients[row].Weight = oldweight;
+                legacyRecipe.ingredients[row].CopyFrom(ingr);
+                legacyRecipe.ingredients[row].Weight = oldweight;
                 if ((ii.guid != orig_ingr.guid) && (orig_ingr.guid != Translator.GetString(LTF.Empty)))
                 {
                     for (var i = 0; i < ICCForm.database.Count; i++)
@@ -655,7 +655,7 @@ namespace IceCreamCalculator
                     }
                     ICCForm.DB[orig_ingr.guid] = orig_ingr;
                 }
-                H();
+                Recalculate();
 			}
         }
         private void newT_Click(object sender, EventArgs e)
@@ -664,7 +664,7 @@ namespace IceCreamCalculator
 
             List<Recipe2> lst = new List<Recipe2>();
             IngredientDatabaseForm.Apply2(false, "", lst, false);
-            H();
+            Recalculate();
 			if (lst.Count > 0)
             {
                 foreach(var rec in lst)

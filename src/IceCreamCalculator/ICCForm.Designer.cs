@@ -241,7 +241,7 @@ public partial class ICCForm : Form
 		ingredientGrid.SortCompare += new System.Windows.Forms.DataGridViewSortCompareEventHandler(IngredientGrid_SortCompare);
 		ingredientGrid.Sorted += new System.EventHandler(IngredientGrid_Sorted);
 		ingredientGrid.KeyDown += new System.Windows.Forms.KeyEventHandler(IngredientGrid_KeyDown);
-		ingredientGrid.MouseDown += new System.Windows.Forms.MouseEventHandler(H);
+		ingredientGrid.MouseDown += new System.Windows.Forms.MouseEventHandler(IngredientGrid_MouseDown);
 		edi.Frozen = true;
 		edi.HeaderText = baa.bgt.nd();
 		edi.MinimumWidth = 6;
@@ -390,7 +390,7 @@ public partial class ICCForm : Form
 		deleteIngredientButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		toolTip.SetToolTip(deleteIngredientButton, baa.bgt.rH());
 		deleteIngredientButton.UseVisualStyleBackColor = true;
-		deleteIngredientButton.Click += new System.EventHandler(H);
+		deleteIngredientButton.Click += new System.EventHandler(DeleteIngredientButton_Click);
 		addIngredientButton.Dock = System.Windows.Forms.DockStyle.Left;
 		addIngredientButton.FlatAppearance.BorderSize = 0;
 		addIngredientButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -405,7 +405,7 @@ public partial class ICCForm : Form
 		addIngredientButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		toolTip.SetToolTip(addIngredientButton, baa.bgt.ri());
 		addIngredientButton.UseVisualStyleBackColor = true;
-		addIngredientButton.Click += new System.EventHandler(g);
+		addIngredientButton.Click += new System.EventHandler(AddIngredientButton_Click);
 		recentButton.Dock = System.Windows.Forms.DockStyle.Left;
 		recentButton.FlatAppearance.BorderSize = 0;
 		recentButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -481,7 +481,7 @@ public partial class ICCForm : Form
 		toolTip.SetToolTip(replaceIngredientButton, baa.bgt.rp());
 		replaceIngredientButton.UseVisualStyleBackColor = true;
 		replaceIngredientButton.Click += new System.EventHandler(EditClick);
-		toolTip.Popup += new System.Windows.Forms.PopupEventHandler(A);
+		toolTip.Popup += new System.Windows.Forms.PopupEventHandler(ToolTip_Popup);
 		settingsButton.Dock = System.Windows.Forms.DockStyle.Left;
 		settingsButton.FlatAppearance.BorderSize = 0;
 		settingsButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -511,7 +511,7 @@ public partial class ICCForm : Form
 		editIngredientButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		toolTip.SetToolTip(editIngredientButton, baa.bgt.rr());
 		editIngredientButton.UseVisualStyleBackColor = true;
-		editIngredientButton.Click += new System.EventHandler(o);
+		editIngredientButton.Click += new System.EventHandler(EditIngredientButton_Click);
 		addInsButton.Dock = System.Windows.Forms.DockStyle.Left;
 		addInsButton.FlatAppearance.BorderSize = 0;
 		addInsButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -586,7 +586,7 @@ public partial class ICCForm : Form
 		planningButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		toolTip.SetToolTip(planningButton, baa.bgt.SA());
 		planningButton.UseVisualStyleBackColor = true;
-		planningButton.Click += new System.EventHandler(ad);
+		planningButton.Click += new System.EventHandler(PlanningButton_Click);
 		clearIngredientsButton.Dock = System.Windows.Forms.DockStyle.Left;
 		clearIngredientsButton.FlatAppearance.BorderSize = 0;
 		clearIngredientsButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -616,7 +616,7 @@ public partial class ICCForm : Form
 		toolsButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		toolTip.SetToolTip(toolsButton, baa.bgt.Sc());
 		toolsButton.UseVisualStyleBackColor = true;
-		toolsButton.Click += new System.EventHandler(af);
+		toolsButton.Click += new System.EventHandler(ToolsButton_Click);
 		toolsButton.MouseDown += new System.Windows.Forms.MouseEventHandler(PanelIngredientsMouseDown);
 		overrunButton.Dock = System.Windows.Forms.DockStyle.Left;
 		overrunButton.FlatAppearance.BorderSize = 0;
@@ -671,7 +671,7 @@ public partial class ICCForm : Form
 		lockButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		toolTip.SetToolTip(lockButton, baa.bgt.Sh());
 		lockButton.UseVisualStyleBackColor = true;
-		lockButton.Click += new System.EventHandler(aW);
+		lockButton.Click += new System.EventHandler(LockButton_Click);
 		redoButton.Dock = System.Windows.Forms.DockStyle.Right;
 		redoButton.FlatAppearance.BorderSize = 0;
 		redoButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -684,7 +684,7 @@ public partial class ICCForm : Form
 		redoButton.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 		toolTip.SetToolTip(redoButton, baa.bgt.SJ());
 		redoButton.UseVisualStyleBackColor = true;
-		redoButton.Click += new System.EventHandler(ax);
+		redoButton.Click += new System.EventHandler(RedoButton_Click);
 		undoButton.Dock = System.Windows.Forms.DockStyle.Right;
 		undoButton.FlatAppearance.BorderSize = 0;
 		undoButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -697,7 +697,7 @@ public partial class ICCForm : Form
 		undoButton.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 		toolTip.SetToolTip(undoButton, baa.bgt.Sk());
 		undoButton.UseVisualStyleBackColor = true;
-		undoButton.Click += new System.EventHandler(aX);
+		undoButton.Click += new System.EventHandler(UndoButton_Click);
 		productionListButton.Dock = System.Windows.Forms.DockStyle.Left;
 		productionListButton.FlatAppearance.BorderSize = 0;
 		productionListButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -713,7 +713,7 @@ public partial class ICCForm : Form
 		toolTip.SetToolTip(productionListButton, baa.bgt.SM());
 		productionListButton.UseVisualStyleBackColor = true;
 		productionListButton.Visible = false;
-		productionListButton.Click += new System.EventHandler(az);
+		productionListButton.Click += new System.EventHandler(ProductionListButton_Click);
 		sortButton.Dock = System.Windows.Forms.DockStyle.Left;
 		sortButton.FlatAppearance.BorderSize = 0;
 		sortButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -728,7 +728,7 @@ public partial class ICCForm : Form
 		sortButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		toolTip.SetToolTip(sortButton, baa.bgt.SO());
 		sortButton.UseVisualStyleBackColor = true;
-		sortButton.Click += new System.EventHandler(BA);
+		sortButton.Click += new System.EventHandler(SortButton_Click);
 		ratingButton.BackColor = System.Drawing.SystemColors.Control;
 		ratingButton.Dock = System.Windows.Forms.DockStyle.Left;
 		ratingButton.FlatAppearance.BorderSize = 0;
@@ -743,8 +743,8 @@ public partial class ICCForm : Form
 		ratingButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		toolTip.SetToolTip(ratingButton, baa.bgt.SP());
 		ratingButton.UseVisualStyleBackColor = false;
-		ratingButton.Click += new System.EventHandler(Ba);
-		ratingButton.Paint += new System.Windows.Forms.PaintEventHandler(A);
+		ratingButton.Click += new System.EventHandler(RatingButton_Click);
+		ratingButton.Paint += new System.Windows.Forms.PaintEventHandler(RatingButton_Paint);
 		activeButton.Dock = System.Windows.Forms.DockStyle.Right;
 		activeButton.FlatAppearance.BorderSize = 0;
 		activeButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -759,7 +759,7 @@ public partial class ICCForm : Form
 		activeButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		toolTip.SetToolTip(activeButton, baa.bgt.SR());
 		activeButton.UseVisualStyleBackColor = true;
-		activeButton.Click += new System.EventHandler(Bj);
+		activeButton.Click += new System.EventHandler(ActiveButton_Click);
 		convertButton.Dock = System.Windows.Forms.DockStyle.Left;
 		convertButton.FlatAppearance.BorderSize = 0;
 		convertButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -819,7 +819,7 @@ public partial class ICCForm : Form
 		recipeDatabaseButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		toolTip.SetToolTip(recipeDatabaseButton, baa.bgt.Sy());
 		recipeDatabaseButton.UseVisualStyleBackColor = true;
-		recipeDatabaseButton.Click += new System.EventHandler(BL);
+		recipeDatabaseButton.Click += new System.EventHandler(RecipeDatabaseButton_Click);
 		copyIngredientsButton.Dock = System.Windows.Forms.DockStyle.Left;
 		copyIngredientsButton.FlatAppearance.BorderSize = 0;
 		copyIngredientsButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -849,7 +849,7 @@ public partial class ICCForm : Form
 		wizardButton.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 		toolTip.SetToolTip(wizardButton, baa.bgt.sb());
 		wizardButton.UseVisualStyleBackColor = true;
-		wizardButton.Click += new System.EventHandler(BU);
+		wizardButton.Click += new System.EventHandler(WizardButton_Click);
 		panelLayoutsButton.Dock = System.Windows.Forms.DockStyle.Left;
 		panelLayoutsButton.FlatAppearance.BorderSize = 0;
 		panelLayoutsButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -906,9 +906,9 @@ public partial class ICCForm : Form
 		ingredientWeightTrackBar.TickFrequency = 10;
 		toolTip.SetToolTip(ingredientWeightTrackBar, baa.bgt.sI());
 		ingredientWeightTrackBar.ValueChanged += new System.EventHandler(WeightTrackBar_ValueChanged);
-		ingredientWeightTrackBar.Enter += new System.EventHandler(bz);
+		ingredientWeightTrackBar.Enter += new System.EventHandler(WeightControls_Enter);
 		ingredientWeightTrackBar.MouseUp += new System.Windows.Forms.MouseEventHandler(IngredientGrid_MouseUp);
-		ingredientWeightTrackBar.Validated += new System.EventHandler(bI);
+		ingredientWeightTrackBar.Validated += new System.EventHandler(IngredientWeightTrackBar_Validated);
 		autoSizeTableButton.Dock = System.Windows.Forms.DockStyle.Right;
 		autoSizeTableButton.FlatAppearance.BorderSize = 0;
 		autoSizeTableButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -948,8 +948,8 @@ public partial class ICCForm : Form
 		ingredientOptionsButton.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 		toolTip.SetToolTip(ingredientOptionsButton, baa.bgt.sm());
 		ingredientOptionsButton.UseVisualStyleBackColor = true;
-		ingredientOptionsButton.Click += new System.EventHandler(Ch);
-		ingredientOptionsButton.MouseDown += new System.Windows.Forms.MouseEventHandler(K);
+		ingredientOptionsButton.Click += new System.EventHandler(IngredientOptionsButton_Click);
+		ingredientOptionsButton.MouseDown += new System.Windows.Forms.MouseEventHandler(IngredientOptionsButton_MouseDown);
 		ingredientModifyWeightButton.FlatAppearance.BorderSize = 0;
 		ingredientModifyWeightButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		ingredientModifyWeightButton.Image = (System.Drawing.Image)resources.GetObject(baa.bgt.sN());
@@ -1039,7 +1039,7 @@ public partial class ICCForm : Form
 		panelMenuButton.TabIndex = 284;
 		toolTip.SetToolTip(panelMenuButton, baa.bgt.sY());
 		panelMenuButton.UseVisualStyleBackColor = true;
-		panelMenuButton.Click += new System.EventHandler(BV);
+		panelMenuButton.Click += new System.EventHandler(PanelMenuButton_Click);
 		savePanelsButton.Dock = System.Windows.Forms.DockStyle.Top;
 		savePanelsButton.FlatAppearance.BorderSize = 0;
 		savePanelsButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1063,7 +1063,7 @@ public partial class ICCForm : Form
 		chartInfoButton.Text = baa.bgt.Bs();
 		toolTip.SetToolTip(chartInfoButton, baa.bgt.Ta());
 		chartInfoButton.UseVisualStyleBackColor = false;
-		chartInfoButton.Click += new System.EventHandler(bx);
+		chartInfoButton.Click += new System.EventHandler(ChartInfoButton_Click);
 		designChartButton.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
 		designChartButton.FlatAppearance.BorderColor = System.Drawing.Color.Silver;
 		designChartButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1114,7 +1114,7 @@ public partial class ICCForm : Form
 		saveChartAsButton2.TabIndex = 301;
 		toolTip.SetToolTip(saveChartAsButton2, baa.bgt.Te());
 		saveChartAsButton2.UseVisualStyleBackColor = true;
-		saveChartAsButton2.Click += new System.EventHandler(bq);
+		saveChartAsButton2.Click += new System.EventHandler(SaveChartAsButton_Click);
 		podUpButton.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		podUpButton.FlatAppearance.BorderSize = 0;
 		podUpButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1175,7 +1175,7 @@ public partial class ICCForm : Form
 		onlineChartsButton.TabIndex = 298;
 		toolTip.SetToolTip(onlineChartsButton, baa.bgt.TL());
 		onlineChartsButton.UseVisualStyleBackColor = true;
-		onlineChartsButton.Click += new System.EventHandler(bS);
+		onlineChartsButton.Click += new System.EventHandler(OnlineChartsButton_Click);
 		editChartButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
 		editChartButton.Enabled = false;
 		editChartButton.FlatAppearance.BorderSize = 0;
@@ -1188,7 +1188,7 @@ public partial class ICCForm : Form
 		editChartButton.TabIndex = 296;
 		toolTip.SetToolTip(editChartButton, baa.bgt.Tm());
 		editChartButton.UseVisualStyleBackColor = true;
-		editChartButton.Click += new System.EventHandler(br);
+		editChartButton.Click += new System.EventHandler(EditChartButton_Click);
 		deleteChartButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
 		deleteChartButton.Enabled = false;
 		deleteChartButton.FlatAppearance.BorderSize = 0;
@@ -1201,7 +1201,7 @@ public partial class ICCForm : Form
 		deleteChartButton.TabIndex = 295;
 		toolTip.SetToolTip(deleteChartButton, baa.bgt.Tn());
 		deleteChartButton.UseVisualStyleBackColor = true;
-		deleteChartButton.Click += new System.EventHandler(bR);
+		deleteChartButton.Click += new System.EventHandler(DeleteChartButton_Click);
 		saveChartAsButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
 		saveChartAsButton.FlatAppearance.BorderSize = 0;
 		saveChartAsButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1213,7 +1213,7 @@ public partial class ICCForm : Form
 		saveChartAsButton.TabIndex = 294;
 		toolTip.SetToolTip(saveChartAsButton, baa.bgt.To());
 		saveChartAsButton.UseVisualStyleBackColor = true;
-		saveChartAsButton.Click += new System.EventHandler(bq);
+		saveChartAsButton.Click += new System.EventHandler(SaveChartAsButton_Click);
 		selectDataButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		selectDataButton.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 		selectDataButton.Location = new System.Drawing.Point(6, 168);
@@ -1224,7 +1224,7 @@ public partial class ICCForm : Form
 		selectDataButton.Text = baa.bgt.et();
 		toolTip.SetToolTip(selectDataButton, baa.bgt.Tp());
 		selectDataButton.UseVisualStyleBackColor = true;
-		selectDataButton.Click += new System.EventHandler(bQ);
+		selectDataButton.Click += new System.EventHandler(SelectDataButton_Click);
 		compareMenuButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		compareMenuButton.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 		compareMenuButton.Location = new System.Drawing.Point(139, 110);
@@ -1235,7 +1235,7 @@ public partial class ICCForm : Form
 		compareMenuButton.Text = baa.bgt.Cr();
 		toolTip.SetToolTip(compareMenuButton, baa.bgt.Tq());
 		compareMenuButton.UseVisualStyleBackColor = true;
-		compareMenuButton.MouseDown += new System.Windows.Forms.MouseEventHandler(j);
+		compareMenuButton.MouseDown += new System.Windows.Forms.MouseEventHandler(CompareMenuButton_MouseDown);
 		balanceButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		balanceButton.ImageAlign = System.Drawing.ContentAlignment.TopCenter;
 		balanceButton.ImeMode = System.Windows.Forms.ImeMode.NoControl;
@@ -1247,7 +1247,7 @@ public partial class ICCForm : Form
 		balanceButton.Text = baa.bgt.TR();
 		toolTip.SetToolTip(balanceButton, baa.bgt.Tr());
 		balanceButton.UseVisualStyleBackColor = true;
-		balanceButton.Click += new System.EventHandler(bp);
+		balanceButton.Click += new System.EventHandler(BalanceButton_Click);
 		compareCheckBox.Appearance = System.Windows.Forms.Appearance.Button;
 		compareCheckBox.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(252, 180, 65);
 		compareCheckBox.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -1261,7 +1261,7 @@ public partial class ICCForm : Form
 		compareCheckBox.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 		toolTip.SetToolTip(compareCheckBox, baa.bgt.TS());
 		compareCheckBox.UseVisualStyleBackColor = true;
-		compareCheckBox.CheckedChanged += new System.EventHandler(au);
+		compareCheckBox.CheckedChanged += new System.EventHandler(CompareCheckBox_CheckedChanged);
 		dataStringsGrid.AllowUserToAddRows = false;
 		dataStringsGrid.AllowUserToDeleteRows = false;
 		dataStringsGrid.AllowUserToResizeRows = false;
@@ -1308,7 +1308,7 @@ public partial class ICCForm : Form
 		dataStringsGrid.TabIndex = 273;
 		toolTip.SetToolTip(dataStringsGrid, baa.bgt.Ts());
 		dataStringsGrid.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(StringsTable_CellMouseClick);
-		dataStringsGrid.MouseDown += new System.Windows.Forms.MouseEventHandler(b);
+		dataStringsGrid.MouseDown += new System.Windows.Forms.MouseEventHandler(DataStringsGrid_MouseDown);
 		ehd.HeaderText = baa.bgt.hj();
 		ehd.MinimumWidth = 6;
 		ehd.Name = baa.bgt.He();
@@ -1340,7 +1340,7 @@ public partial class ICCForm : Form
 		rescaleMenuButton.Text = baa.bgt.TV();
 		toolTip.SetToolTip(rescaleMenuButton, baa.bgt.Tv());
 		rescaleMenuButton.UseVisualStyleBackColor = true;
-		rescaleMenuButton.MouseDown += new System.Windows.Forms.MouseEventHandler(k);
+		rescaleMenuButton.MouseDown += new System.Windows.Forms.MouseEventHandler(RescaleMenuButton_MouseDown);
 		stabilizerRatioButton.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		stabilizerRatioButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		stabilizerRatioButton.Image = (System.Drawing.Image)resources.GetObject(baa.bgt.TW());
@@ -1355,7 +1355,7 @@ public partial class ICCForm : Form
 		stabilizerRatioButton.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 		toolTip.SetToolTip(stabilizerRatioButton, baa.bgt.TX());
 		stabilizerRatioButton.UseVisualStyleBackColor = true;
-		stabilizerRatioButton.Click += new System.EventHandler(bl);
+		stabilizerRatioButton.Click += new System.EventHandler(StabilizerRatioButton_Click);
 		totalWeightBox.BackColor = System.Drawing.SystemColors.Window;
 		totalWeightBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 		totalWeightBox.Font = new System.Drawing.Font(baa.bgt.Do(), 8.25f);
@@ -1365,8 +1365,8 @@ public partial class ICCForm : Form
 		totalWeightBox.Size = new System.Drawing.Size(72, 20);
 		totalWeightBox.TabIndex = 288;
 		toolTip.SetToolTip(totalWeightBox, baa.bgt.TY());
-		totalWeightBox.Validating += new System.ComponentModel.CancelEventHandler(B);
-		totalWeightBox.Validated += new System.EventHandler(bL);
+		totalWeightBox.Validating += new System.ComponentModel.CancelEventHandler(TotalWeightBox_Validating);
+		totalWeightBox.Validated += new System.EventHandler(TotalWeightBox_Validated);
 		viewRecipeButton.FlatAppearance.BorderColor = System.Drawing.Color.Gray;
 		viewRecipeButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		viewRecipeButton.Image = (System.Drawing.Image)resources.GetObject(baa.bgt.Ty());
@@ -1643,7 +1643,7 @@ public partial class ICCForm : Form
 		amountRangeControl.ToolTip = baa.bgt.E();
 		amountRangeControl.Value = 500;
 		amountRangeControl.RangeChanged += new System.EventHandler(AmountRange_ValueChanged);
-		amountRangeControl.Enter += new System.EventHandler(bz);
+		amountRangeControl.Enter += new System.EventHandler(WeightControls_Enter);
 		amountRangeControl.MouseUp += new System.Windows.Forms.MouseEventHandler(IngredientGrid_MouseUp);
 		ingredientWeightBox.BackColor = System.Drawing.Color.FromArgb(192, 255, 192);
 		ingredientWeightBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
@@ -1652,7 +1652,7 @@ public partial class ICCForm : Form
 		ingredientWeightBox.Size = new System.Drawing.Size(58, 20);
 		ingredientWeightBox.TabIndex = 1;
 		ingredientWeightBox.Text = baa.bgt.tN();
-		ingredientWeightBox.Validating += new System.ComponentModel.CancelEventHandler(a);
+		ingredientWeightBox.Validating += new System.ComponentModel.CancelEventHandler(IngredientWeightBox_Validating);
 		ingredientWeightBox.Validated += new System.EventHandler(SetWeight_Click);
 		ingredientNameLabel.BackColor = System.Drawing.Color.FromArgb(248, 248, 248);
 		ingredientNameLabel.Font = new System.Drawing.Font(baa.bgt.Do(), 10f, System.Drawing.FontStyle.Bold);
@@ -1701,10 +1701,10 @@ public partial class ICCForm : Form
 		panelsArea.Name = baa.bgt.to();
 		panelsArea.Size = new System.Drawing.Size(1124, 710);
 		panelsArea.TabIndex = 276;
-		panelsArea.DragDrop += new System.Windows.Forms.DragEventHandler(a);
+		panelsArea.DragDrop += new System.Windows.Forms.DragEventHandler(PanelsArea_DragDrop);
 		panelsArea.DragEnter += new System.Windows.Forms.DragEventHandler(Panels_DragEnter);
-		panelsArea.Paint += new System.Windows.Forms.PaintEventHandler(b);
-		panelsArea.DoubleClick += new System.EventHandler(aT);
+		panelsArea.Paint += new System.Windows.Forms.PaintEventHandler(PanelsArea_Paint);
+		panelsArea.DoubleClick += new System.EventHandler(PanelsArea_DoubleClick);
 		panelsArea.MouseDown += new System.Windows.Forms.MouseEventHandler(Panel_MouseClick);
 		notesBox.AcceptsTab = true;
 		notesBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
@@ -1767,7 +1767,7 @@ public partial class ICCForm : Form
 		barChart.ValueFont2 = new System.Drawing.Font(baa.bgt.Do(), 8.25f, System.Drawing.FontStyle.Bold);
 		barChart.YAxisDecimals = 0;
 		barChart.BarClicked += new WindowsFormsApp7.ChartControl.BarClickedEventHandler(chartControl_BarClicked);
-		barChart.DoubleClick += new System.EventHandler(bt);
+		barChart.DoubleClick += new System.EventHandler(ConvertSelectedIngredient_Click);
 		barChart.MouseDown += new System.Windows.Forms.MouseEventHandler(Chart_MouseClick);
 		chartArea1.AxisX.MajorGrid.LineColor = System.Drawing.Color.Silver;
 		chartArea1.AxisY.MajorGrid.LineColor = System.Drawing.Color.Silver;
@@ -1836,7 +1836,7 @@ public partial class ICCForm : Form
 		chartSidePanel.Padding = new System.Windows.Forms.Padding(10, 0, 0, 0);
 		chartSidePanel.Size = new System.Drawing.Size(172, 290);
 		chartSidePanel.TabIndex = 247;
-		chartSidePanel.Paint += new System.Windows.Forms.PaintEventHandler(B);
+		chartSidePanel.Paint += new System.Windows.Forms.PaintEventHandler(ChartSidePanel_Paint);
 		pacLabel.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 		pacLabel.Location = new System.Drawing.Point(6, 244);
 		pacLabel.Name = baa.bgt.dM();
@@ -1860,7 +1860,7 @@ public partial class ICCForm : Form
 		nutrientsButton.TabIndex = 287;
 		nutrientsButton.Text = baa.bgt.tR();
 		nutrientsButton.UseVisualStyleBackColor = true;
-		nutrientsButton.Click += new System.EventHandler(bj);
+		nutrientsButton.Click += new System.EventHandler(NutrientsButton_Click);
 		chartLabel.AutoSize = true;
 		chartLabel.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 		chartLabel.Location = new System.Drawing.Point(6, 7);
@@ -1877,7 +1877,7 @@ public partial class ICCForm : Form
 		chartComboBox.Size = new System.Drawing.Size(159, 21);
 		chartComboBox.TabIndex = 289;
 		chartComboBox.ListItemSelectionChanged += new System.EventHandler<ComboBoxListEx.ListItemSelectionChangedEventArgs>(ChartComboBox_ListItemSelectionChanged);
-		chartComboBox.SelectedIndexChanged += new System.EventHandler(bm);
+		chartComboBox.SelectedIndexChanged += new System.EventHandler(ChartComboBox_SelectedIndexChanged);
 		freezingCurveButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 		freezingCurveButton.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 		freezingCurveButton.Location = new System.Drawing.Point(6, 197);
@@ -1887,7 +1887,7 @@ public partial class ICCForm : Form
 		freezingCurveButton.TabIndex = 288;
 		freezingCurveButton.Text = baa.bgt.ts();
 		freezingCurveButton.UseVisualStyleBackColor = true;
-		freezingCurveButton.Click += new System.EventHandler(bK);
+		freezingCurveButton.Click += new System.EventHandler(FreezingCurveButton_Click);
 		leftPanel.Controls.Add(dataStringsGrid);
 		leftPanel.Controls.Add(infoPanel);
 		leftPanel.Dock = System.Windows.Forms.DockStyle.Left;
@@ -1994,10 +1994,10 @@ public partial class ICCForm : Form
 		recipeTabs.ShowToolTips = true;
 		recipeTabs.Size = new System.Drawing.Size(1567, 20);
 		recipeTabs.TabIndex = 255;
-		recipeTabs.DrawItem += new System.Windows.Forms.DrawItemEventHandler(A);
+		recipeTabs.DrawItem += new System.Windows.Forms.DrawItemEventHandler(RecipeTabs_DrawItem);
 		recipeTabs.SelectedIndexChanged += new System.EventHandler(TabControl_SelectedIndexChanged);
-		recipeTabs.MouseClick += new System.Windows.Forms.MouseEventHandler(a);
-		recipeTabs.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(F);
+		recipeTabs.MouseClick += new System.Windows.Forms.MouseEventHandler(RecipeTabs_MouseClick);
+		recipeTabs.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(RecipeTabs_MouseDoubleClick);
 		firstRecipeTab.Font = new System.Drawing.Font(baa.bgt.Do(), 8.25f);
 		firstRecipeTab.Location = new System.Drawing.Point(4, 26);
 		firstRecipeTab.Name = baa.bgt.kB();
@@ -2036,7 +2036,7 @@ public partial class ICCForm : Form
 		Text = baa.bgt.tv();
 		FormClosing += new System.Windows.Forms.FormClosingEventHandler(Form1_FormClosing);
 		FormClosed += new System.Windows.Forms.FormClosedEventHandler(CloseForm1);
-		Load += new System.EventHandler(c);
+		Load += new System.EventHandler(ICCForm_Load);
 		Shown += new System.EventHandler(Form1_Shown);
 		SizeChanged += new System.EventHandler(PanelContainer_Resize);
 		((System.ComponentModel.ISupportInitialize)ingredientGrid).EndInit();

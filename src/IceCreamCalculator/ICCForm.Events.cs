@@ -64,8 +64,8 @@ namespace IceCreamCalculator
 		private void ResetTableSize_Click(object sender, EventArgs e)
 		{
 			recipeToolbar.Focus();
-			eaz.AutoSizeTable = -1;
-			J();
+			legacyRecipe.AutoSizeTable = -1;
+			RefreshCalculation();
 		}
 
 		private void FirmnessPanel_Paint(object sender, PaintEventArgs e)
@@ -93,30 +93,30 @@ namespace IceCreamCalculator
 			e.Graphics.FillRectangle(linearGradientBrush, firmnessPanel.ClientRectangle);
 			e.Graphics.DrawRectangle(Pens.DarkGray, 0, 0, e.ClipRectangle.Width - 1, e.ClipRectangle.Height - 1);
 			double softPosition = 0.0;
-			if (ebs > 90.0)
+			if (waterPoint16 > 90.0)
 			{
 				softPosition = 1.0;
 			}
-			else if (ebs < 50.0)
+			else if (waterPoint16 < 50.0)
 			{
 				softPosition = 0.0;
 			}
 			else
 			{
-				softPosition = ICEAPI.Map(ebs, 50.0, 90.0, 0.0, 1.0);
+				softPosition = ICEAPI.Map(waterPoint16, 50.0, 90.0, 0.0, 1.0);
 			}
 			double hardPosition = 0.0;
-			if (ebt > 90.0)
+			if (waterPoint13 > 90.0)
 			{
 				hardPosition = 1.0;
 			}
-			else if (ebt < 50.0)
+			else if (waterPoint13 < 50.0)
 			{
 				hardPosition = 0.0;
 			}
 			else
 			{
-				hardPosition = ICEAPI.Map(ebt, 50.0, 90.0, 0.0, 1.0);
+				hardPosition = ICEAPI.Map(waterPoint13, 50.0, 90.0, 0.0, 1.0);
 			}
 			int x1 = (int)Math.Round(firmnessPanel.ClientRectangle.Width * softPosition);
 			int x2 = (int)Math.Round(firmnessPanel.ClientRectangle.Width * hardPosition);
@@ -169,7 +169,7 @@ namespace IceCreamCalculator
 		private void UpdateTableButton_Click(object sender, EventArgs e)
 		{
 			recipeToolbar.Focus();
-			n();
+			RecalculateTable();
 		}
 
 		private void StringsTable_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
@@ -196,9 +196,9 @@ namespace IceCreamCalculator
 
 		private void RearrangeStringsMenuItem_Click(object sender, EventArgs e)
 		{
-			if (RearrangeStringsForm.Apply(g2))
+			if (RearrangeStringsForm.Apply(dataStringKeys))
 			{
-				i();
+				ShowResults();
 			}
 		}
 
@@ -243,21 +243,21 @@ namespace IceCreamCalculator
 				}
 				if (ICEAPI.IsControlDown())
 				{
-					if (ModifyIngredientWeightForm.Apply(eaz, eaz.ingredients[e.RowIndex]))
+					if (ModifyIngredientWeightForm.Apply(legacyRecipe, legacyRecipe.ingredients[e.RowIndex]))
 					{
-						eaz.NeedSave = true;
-						eaz.AddUndo();
-						H();
+						legacyRecipe.NeedSave = true;
+						legacyRecipe.AddUndo();
+						Recalculate();
 					}
 				}
 				else
 				{
-					l();
+					EditIngredient();
 				}
 			}
 			else if (e.ColumnIndex == ingredientGrid.Columns[baa.bgt.IP()].Index)
 			{
-				bt(null, null);
+				ConvertSelectedIngredient_Click(null, null);
 			}
 		}
 
@@ -283,23 +283,23 @@ namespace IceCreamCalculator
 		private void NutrientBalanceButton_Click(object sender, EventArgs e)
 		{
 			recipeToolbar.Focus();
-			Ingredient mix = etn.AsIngredient();
-			mix.Name = etn.Name + baa.bgt.Ry();
+			Ingredient mix = activeRecipe.AsIngredient();
+			mix.Name = activeRecipe.Name + baa.bgt.Ry();
 			if (NutrientBalanceForm.Apply(mix, out Chart c) != null)
 			{
 				ICCChart chart = new ICCChart { Name = c.Name, BalanceOrder = c.BalanceOrder, Data = c.Items };
 				ChartName = chart.Name;
 				int index = chartComboBox.Items.Add(chart);
 				((ListControl)chartComboBox).SelectedIndex = index;
-				i();
-				A(chart); // the recipe balanced to the nutrition asked for
+				ShowResults();
+				BalanceToChart(chart); // the recipe balanced to the nutrition asked for
 			}
 		}
 
 		private void AmountRange_ValueChanged(object sender, EventArgs e)
 		{
 			int rowIndex = ingredientGrid.SelectedCells[0].RowIndex;
-			Ingredient ingredient = etn.Ingredients[rowIndex];
+			Ingredient ingredient = activeRecipe.Ingredients[rowIndex];
 			double ratio = (double)amountRangeControl.Value / (double)amountRangeControl.Max;
 			if (ratio >= 1.0)
 			{
@@ -307,15 +307,15 @@ namespace IceCreamCalculator
 			}
 			double amountMin = (double)amountRangeControl.SelectedMin / (double)amountRangeControl.Max;
 			double amountMax = (double)amountRangeControl.SelectedMax / (double)amountRangeControl.Max;
-			double otherWeight = etn.Weight(rowIndex);
+			double otherWeight = activeRecipe.Weight(rowIndex);
 			double newWeight = ratio * otherWeight / (1.0 - ratio);
 			ingredient.Weight = newWeight;
-			L();
+			UpdateFormulasAndGrid();
 			ingredient.AmountMin.Val = amountMin;
 			ingredient.AmountMax.Val = amountMax;
 			SendMessage(recipeTabs.SelectedTab.Handle, 11, false, 0);
-			this.A(rowIndex);
-			ecj = newWeight;
+			this.RefreshIngredientRow(rowIndex);
+			trackBarStartWeight = newWeight;
 			ingredientWeightTrackBar.Value = 500;
 			Refresh();
 			SendMessage(recipeTabs.SelectedTab.Handle, 11, true, 0);
@@ -323,20 +323,20 @@ namespace IceCreamCalculator
 
 		private void OverrunTrackBar_Scroll(object sender, EventArgs e)
 		{
-			if (etn != null && etn.UseOverrun)
+			if (activeRecipe != null && activeRecipe.UseOverrun)
 			{
-				double overrun = etn.Overrun;
-				etn.Overrun = overrunTrackBar.Value;
-				if (overrun != etn.Overrun)
+				double overrun = activeRecipe.Overrun;
+				activeRecipe.Overrun = overrunTrackBar.Value;
+				if (overrun != activeRecipe.Overrun)
 				{
-					etn.NeedSave = true;
+					activeRecipe.NeedSave = true;
 				}
 			}
 			else
 			{
 				GlobalOverrun = overrunTrackBar.Value;
 			}
-			i();
+			ShowResults();
 		}
 
 		private void IgnoredEvent_Handler(object sender, EventArgs e)
@@ -373,19 +373,19 @@ namespace IceCreamCalculator
 		private void RecipeButton_Click(object sender, EventArgs e)
 		{
 			recipeToolbar.Focus();
-			B(eaz);
+			CreateChartFromRecipe(legacyRecipe);
 		}
 
 		private void ResetAmountRangeButton_Click(object sender, EventArgs e)
 		{
 			recipeToolbar.Focus();
 			int rowIndex = ingredientGrid.SelectedCells[0].RowIndex;
-			etn.Ingredients[rowIndex].MinVal = 0.0;
-			etn.Ingredients[rowIndex].MaxVal = 1.0;
+			activeRecipe.Ingredients[rowIndex].MinVal = 0.0;
+			activeRecipe.Ingredients[rowIndex].MaxVal = 1.0;
 			amountRangeControl.SelectedMin = 0;
 			amountRangeControl.SelectedMax = 1000;
-			this.A(rowIndex);
-			i();
+			this.RefreshIngredientRow(rowIndex);
+			ShowResults();
 		}
 
 		private void FocusMainPanel_Click(object sender, EventArgs e)
@@ -395,19 +395,19 @@ namespace IceCreamCalculator
 
 		private void Splitter_SplitterMoved(object sender, SplitterEventArgs e)
 		{
-			if (!ebo)
+			if (!ignoreSplitterMove)
 			{
-				S();
+				StoreSplitterDistance();
 			}
 			recipeToolbar.Focus();
 		}
 
 		private void SummaryTextBox_TextChanged(object sender, EventArgs e)
 		{
-			etn.Rtf = notesBox.Rtf;
+			activeRecipe.Rtf = notesBox.Rtf;
 			if (!inSetting)
 			{
-				etn.NeedSave = true;
+				activeRecipe.NeedSave = true;
 			}
 		}
 
@@ -420,39 +420,39 @@ namespace IceCreamCalculator
 		private void StepFourUp_Click(object sender, EventArgs e)
 		{
 			recipeToolbar.Focus();
-			this.A(4, true);
+			this.StepPacOrPod(4, true);
 		}
 
 		private void StepFourDown_Click(object sender, EventArgs e)
 		{
 			recipeToolbar.Focus();
-			this.A(4, false);
+			this.StepPacOrPod(4, false);
 		}
 
 		private void StepTwoUp_Click(object sender, EventArgs e)
 		{
 			recipeToolbar.Focus();
-			this.A(2, true);
+			this.StepPacOrPod(2, true);
 		}
 
 		private void StepTwoDown_Click(object sender, EventArgs e)
 		{
 			recipeToolbar.Focus();
-			this.A(2, false);
+			this.StepPacOrPod(2, false);
 		}
 
 		private void ActionMenuItem_Click(object sender, EventArgs e)
 		{
 			recipeToolbar.Focus();
-			X();
+			SelectBestMatchingChart();
 		}
 
 		private void SummaryTextBox_ContentsChanged(object sender, EventArgs e)
 		{
-			eaz.Rtf = notesBox.Rtf;
-			if (!ebr)
+			legacyRecipe.Rtf = notesBox.Rtf;
+			if (!suppressNotesChange)
 			{
-				eaz.NeedSave = true;
+				legacyRecipe.NeedSave = true;
 			}
 		}
 
@@ -460,18 +460,18 @@ namespace IceCreamCalculator
 		{
 			recipeToolbar.Focus();
 			int rowIndex = ingredientGrid.SelectedCells[0].RowIndex;
-			Ingredient ingredient = etn.Ingredients[rowIndex];
-			if (ModifyIngredientWeightForm.Apply(etn, ingredient))
+			Ingredient ingredient = activeRecipe.Ingredients[rowIndex];
+			if (ModifyIngredientWeightForm.Apply(activeRecipe, ingredient))
 			{
-				etn.NeedSave = true;
-				etn.AddUndo();
-				H();
+				activeRecipe.NeedSave = true;
+				activeRecipe.AddUndo();
+				Recalculate();
 			}
 		}
 
 		private void Recalculate_Changed(object sender, EventArgs e)
 		{
-			i();
+			ShowResults();
 		}
 
 		private void IngredientsTable_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
@@ -479,7 +479,7 @@ namespace IceCreamCalculator
 			if (e.RowIndex >= 0)
 			{
 				ingredientGrid.Rows[e.RowIndex].Cells[0].Selected = true;
-				i();
+				ShowResults();
 			}
 		}
 
@@ -498,10 +498,10 @@ namespace IceCreamCalculator
 
 		private void EvaporationButton_Click(object sender, EventArgs e)
 		{
-			if (EvaporationForm.Apply(etn))
+			if (EvaporationForm.Apply(activeRecipe))
 			{
-				evaporationBox.Value = (decimal)(etn.Evaporation * 100.0);
-				i();
+				evaporationBox.Value = (decimal)(activeRecipe.Evaporation * 100.0);
+				ShowResults();
 			}
 		}
 
@@ -533,7 +533,7 @@ namespace IceCreamCalculator
 			recipeToolbar.Focus();
 			try
 			{
-				WebBrowserForm.Apply(CreateHtmlFromRecipe(eaz));
+				WebBrowserForm.Apply(CreateHtmlFromRecipe(legacyRecipe));
 			}
 			catch (Exception ex)
 			{

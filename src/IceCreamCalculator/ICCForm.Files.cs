@@ -245,14 +245,14 @@ namespace IceCreamCalculator
             if (idx >= (dataGrid.Rows.Count - 2))
                 return;
 
-            if ((idx < 1) || idx >= etn.Ingredients.Count)
+            if ((idx < 1) || idx >= activeRecipe.Ingredients.Count)
                 return;
 
-            etn.NeedSave = true;
+            activeRecipe.NeedSave = true;
 
-            var r = etn.Ingredients[idx - 1];
-            etn.Ingredients[idx - 1] = etn.Ingredients[idx];
-            etn.Ingredients[idx] = r;
+            var r = activeRecipe.Ingredients[idx - 1];
+            activeRecipe.Ingredients[idx - 1] = activeRecipe.Ingredients[idx];
+            activeRecipe.Ingredients[idx] = r;
             ReCalc();
 
             dataGrid.ClearSelection();
@@ -272,14 +272,14 @@ namespace IceCreamCalculator
             if (idx >= (dataGrid.Rows.Count - 2))
                 return;
 
-            if ((idx < 0) || idx >= (etn.Ingredients.Count - 1))
+            if ((idx < 0) || idx >= (activeRecipe.Ingredients.Count - 1))
                 return;
 
-            etn.NeedSave = true;
+            activeRecipe.NeedSave = true;
 
-            var r = etn.Ingredients[idx + 1];
-            etn.Ingredients[idx + 1] = etn.Ingredients[idx];
-            etn.Ingredients[idx] = r;
+            var r = activeRecipe.Ingredients[idx + 1];
+            activeRecipe.Ingredients[idx + 1] = activeRecipe.Ingredients[idx];
+            activeRecipe.Ingredients[idx] = r;
             ReCalc();
 
             dataGrid.ClearSelection();
@@ -638,9 +638,9 @@ namespace IceCreamCalculator
 
         private void SaveClick(object sender, EventArgs e)
         {
-            etn.Save();
-            AddRecentID(etn.ID);
-            RecipeLabel = etn.Name;
+            activeRecipe.Save();
+            AddRecentID(activeRecipe.ID);
+            RecipeLabel = activeRecipe.Name;
         }
 
         private void SaveMainInstance()
@@ -855,25 +855,25 @@ namespace IceCreamCalculator
                 return;
 
             int idx = dataGrid.SelectedCells[0].RowIndex;
-            if (idx > (etn.Ingredients.Count - 1))
+            if (idx > (activeRecipe.Ingredients.Count - 1))
                 return;
 
-            var i1 = etn.Ingredients[idx];
+            var i1 = activeRecipe.Ingredients[idx];
 
             var r = IngredientDatabaseForm.Apply(true, i1.Name, null, false);
             if (r.Count != 1)
                 return;
 
-            etn.NeedSave = true;
+            activeRecipe.NeedSave = true;
 
             Ingredient i2 = r[0];
             AddIngredient(i2);
-            i2.Weight = etn.Ingredients[idx].Weight;
-            etn.Ingredients[idx] = i2;
+            i2.Weight = activeRecipe.Ingredients[idx].Weight;
+            activeRecipe.Ingredients[idx] = i2;
 
             dataGrid.Rows[idx].Tag = i2;
 
-            etn.AddUndo();
+            activeRecipe.AddUndo();
             ReCalc();
 
             dataGrid.ClearSelection();

@@ -97,7 +97,7 @@ public partial class ICCForm : Form
                 var parent = new Recipe(global::A.y.erh[ing.RecipeID]);
                 var iweight = ing.Weight;
                 var scale = ing.Scale;
-                var need = etn.Moulds * etn.Cavities * iweight * scale / (1.0 - parent.Evaporation);
+                var need = activeRecipe.Moulds * activeRecipe.Cavities * iweight * scale / (1.0 - parent.Evaporation);
 
                 parent.BalanceWeight(need, -1);
                 OpenRecipe(parent);
@@ -130,7 +130,7 @@ public partial class ICCForm : Form
     {
         recipeButtonsPanel.Focus();
 
-        etn.AutoSizeTable = -1;
+        activeRecipe.AutoSizeTable = -1;
         Recalc();
     }
 
@@ -161,21 +161,21 @@ public partial class ICCForm : Form
 
     private void IngredientGrid_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
     {
-        euc = Strings.Empty;
+        cellValueBeforeEdit = Strings.Empty;
         if (e.ColumnIndex == 2)
-            euc = recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+            cellValueBeforeEdit = recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
         if (e.ColumnIndex == 1 && (e.RowIndex >= 0) && (e.RowIndex < recipeIngredientGrid.Rows.Count - 2) &&
-            etn.Ingredients[e.RowIndex].Calc != Strings.Empty)
+            activeRecipe.Ingredients[e.RowIndex].Calc != Strings.Empty)
             recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value =
-                etn.Ingredients[e.RowIndex].Calc;
+                activeRecipe.Ingredients[e.RowIndex].Calc;
     }
 
     private void IngredientGrid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
     {
-        if (e.ColumnIndex == 1 && e.RowIndex == recipeIngredientGrid.Rows.Count - 1 && etn.Ingredients.Count > 0)
+        if (e.ColumnIndex == 1 && e.RowIndex == recipeIngredientGrid.Rows.Count - 1 && activeRecipe.Ingredients.Count > 0)
         {
             recipeButtonsPanel.Focus();
-            if (RescaleForm.Apply(etn))
+            if (RescaleForm.Apply(activeRecipe))
                 UpdateRecipeIngredientDataGridView();
         }
     }
@@ -188,7 +188,7 @@ public partial class ICCForm : Form
         var i = e.RowIndex;
         var isIng =
             i >= 0 &&
-            i < etn.Ingredients.Count; // we might click on addins, total, weight and so need to distinguish
+            i < activeRecipe.Ingredients.Count; // we might click on addins, total, weight and so need to distinguish
         if (e.ColumnIndex == 0)
         {
             var cellwidth = recipeIngredientGrid.Rows[e.RowIndex].Cells[0].Size.Width;
@@ -196,10 +196,10 @@ public partial class ICCForm : Form
 
             if (ICEAPI.IsControlDown() & isIng)
             {
-                if (ModifyIngredientWeightForm.Apply(etn, etn.Ingredients[e.RowIndex]))
+                if (ModifyIngredientWeightForm.Apply(activeRecipe, activeRecipe.Ingredients[e.RowIndex]))
                 {
-                    etn.NeedSave = true;
-                    etn.AddUndo();
+                    activeRecipe.NeedSave = true;
+                    activeRecipe.AddUndo();
                     UpdateRecipeIngredientDataGridView();
                 }
             }
@@ -221,11 +221,11 @@ public partial class ICCForm : Form
         else if (e.ColumnIndex == recipeIngredientGrid.Columns[ING_WEIGHT].Index)
         {
             if (!isIng) return;
-            if (etn.Ingredients[i].Calc == Strings.Empty)
-                if (ModifyIngredientWeightForm.Apply(etn, etn.Ingredients[i]))
+            if (activeRecipe.Ingredients[i].Calc == Strings.Empty)
+                if (ModifyIngredientWeightForm.Apply(activeRecipe, activeRecipe.Ingredients[i]))
                 {
-                    etn.NeedSave = true;
-                    etn.AddUndo();
+                    activeRecipe.NeedSave = true;
+                    activeRecipe.AddUndo();
                     UpdateRecipeIngredientDataGridView();
                 }
         }
@@ -235,19 +235,19 @@ public partial class ICCForm : Form
     {
         var i = recipeIngredientGrid.SelectedCells[0].RowIndex;
 
-        if (i < 0 || i >= etn.Ingredients.Count)
+        if (i < 0 || i >= activeRecipe.Ingredients.Count)
             return;
-        var ing = etn.Ingredients[i];
+        var ing = activeRecipe.Ingredients[i];
         var prevWeight = ing.Weight;
         var prevScale = ing.Scale;
-        var numMoulds = etn.Moulds;
-        var numCavities = etn.Cavities;
+        var numMoulds = activeRecipe.Moulds;
+        var numCavities = activeRecipe.Cavities;
         if (MouldScaleForm.Apply(ref numMoulds, ref numCavities, ref prevWeight, ref prevScale))
         {
-            etn.Moulds = numMoulds;
-            etn.Cavities = numCavities;
+            activeRecipe.Moulds = numMoulds;
+            activeRecipe.Cavities = numCavities;
             ing.Scale = prevScale;
-            etn.needsave = true;
+            activeRecipe.needsave = true;
             TriggerRecalc();
         }
     }
@@ -256,14 +256,14 @@ public partial class ICCForm : Form
     {
         int row;
         row = recipeIngredientGrid.SelectedCells[0].RowIndex;
-        var si = etn.Ingredients[row];
+        var si = activeRecipe.Ingredients[row];
         if (ConvertForm.Convert(si.Name, si.Weight, si.GramPermL, out var newweight))
         {
             si.Weight = newweight;
             UpdateIngredientFormulasAndDataGridView();
             UpdateIngredientRow(row);
-            etn.NeedSave = true;
-            etn.AddUndo();
+            activeRecipe.NeedSave = true;
+            activeRecipe.AddUndo();
             TriggerRecalc();
             UpdateIngredientUserDefinedControls();
         }
@@ -277,13 +277,13 @@ public partial class ICCForm : Form
         var row = recipeIngredientGrid.SelectedCells[0].RowIndex;
         if (row >= recipeIngredientGrid.Rows.Count - 2)
             return;
-        if (row < 0 || row >= etn.Ingredients.Count)
+        if (row < 0 || row >= activeRecipe.Ingredients.Count)
         {
-            if (row >= etn.Ingredients.Count)
+            if (row >= activeRecipe.Ingredients.Count)
             {
-                if (AddinsForm.Apply(etn))
+                if (AddinsForm.Apply(activeRecipe))
                 {
-                    etn.NeedSave = true;
+                    activeRecipe.NeedSave = true;
                     UpdateRecipeIngredientDataGridView();
                 }
             }
@@ -291,7 +291,7 @@ public partial class ICCForm : Form
             return;
         }
 
-        var ingredient = etn.Ingredients[row];
+        var ingredient = activeRecipe.Ingredients[row];
         if (ingredient.RecipeID >= 0)
         {
             if (global::A.y.erh.ContainsKey(ingredient.RecipeID))
@@ -304,9 +304,9 @@ public partial class ICCForm : Form
         if (EditIngredientForm.Apply(newing))
         {
             newing.Save();
-            etn.Ingredients[row].CopyFrom(newing);
-            etn.Ingredients[row].Weight = save_weight;
-            etn.NeedSave = true;
+            activeRecipe.Ingredients[row].CopyFrom(newing);
+            activeRecipe.Ingredients[row].Weight = save_weight;
+            activeRecipe.NeedSave = true;
             UpdateRecipeIngredientDataGridView();
         }
     }
@@ -349,9 +349,9 @@ public partial class ICCForm : Form
 
     private void UpdateIngredientCells()
     {
-        for (var i = 0; i < etn.Ingredients.Count; i++)
+        for (var i = 0; i < activeRecipe.Ingredients.Count; i++)
         {
-            var ingredient = etn.Ingredients[i];
+            var ingredient = activeRecipe.Ingredients[i];
             SetIngredientCells(ingredient, i);
         }
 
@@ -361,42 +361,42 @@ public partial class ICCForm : Form
 
     private void ShowAddinRows()
     {
-        for (var j = 0; j < etn.AddIns.Count; j++)
+        for (var j = 0; j < activeRecipe.AddIns.Count; j++)
         {
-            var row = etn.Ingredients.Count + j;
-            var ing = etn.AddIns[j];
+            var row = activeRecipe.Ingredients.Count + j;
+            var ing = activeRecipe.AddIns[j];
             recipeIngredientGrid.Rows[row].Cells[ING_NAME].Value = ing.NameMilkFat;
             recipeIngredientGrid.Rows[row].Cells[ING_NAME].ToolTipText = LTF.AddInPressTheAddInsButtonToEdit;
             recipeIngredientGrid.Rows[row].Cells[ING_WEIGHT].Value = ICEAPI.obj21 + ing.WeightStr + ICEAPI.obj22;
             recipeIngredientGrid.Rows[row].Cells[ING_COST].Value = ing.CostStr;
             recipeIngredientGrid.Rows[row].Cells[ING_COSTKG].Value = ing.CostPerKgStr;
             recipeIngredientGrid.Rows[row].ReadOnly = true;
-            recipeIngredientGrid.Rows[row].DefaultCellStyle = etj;
+            recipeIngredientGrid.Rows[row].DefaultCellStyle = addInRowStyle;
         }
     }
 
     private void UpdateIngredientRow(int j)
     {
-        eud = true;
-        var ingredient = etn.Ingredients[j];
+        updatingIngredientRow = true;
+        var ingredient = activeRecipe.Ingredients[j];
         SetIngredientCells(ingredient, j);
         TriggerRecalc();
-        eud = false;
+        updatingIngredientRow = false;
     }
 
     private void UpdateIngredientFormulasAndDataGridView()
     {
-        ICEAPI.UpdateFormulas(etn);
-        for (var j = 0; j < etn.Ingredients.Count; j++)
-            if (etn.Ingredients[j].Calc != Strings.Empty)
-                SetIngredientCells(etn.Ingredients[j], j);
+        ICEAPI.UpdateFormulas(activeRecipe);
+        for (var j = 0; j < activeRecipe.Ingredients.Count; j++)
+            if (activeRecipe.Ingredients[j].Calc != Strings.Empty)
+                SetIngredientCells(activeRecipe.Ingredients[j], j);
     }
 
     private void IngredientGrid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
     {
         if (e.RowIndex < 0 || e.ColumnIndex < 0)
             return;
-        if (etq || eud || recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly)
+        if (fillingInProgress || updatingIngredientRow || recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly)
             return;
         if (e.RowIndex >= recipeIngredientGrid.Rows.Count - 2)
         {
@@ -406,12 +406,12 @@ public partial class ICCForm : Form
                 if (recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
                     value = recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
                 ICEAPI.GetWeight(value, out var newweight);
-                if (etn.Weight() != newweight)
+                if (activeRecipe.Weight() != newweight)
                 {
-                    etn.BalanceWeight(newweight, -1);
-                    etn.NeedSave = true;
+                    activeRecipe.BalanceWeight(newweight, -1);
+                    activeRecipe.NeedSave = true;
                     UpdateIngredientCells();
-                    etn.AddUndo();
+                    activeRecipe.AddUndo();
                     TriggerRecalc();
                 }
             }
@@ -424,28 +424,28 @@ public partial class ICCForm : Form
             var value = Strings.Empty;
             if (recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)
                 value = recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
-            var si = etn.Ingredients[e.RowIndex];
+            var si = activeRecipe.Ingredients[e.RowIndex];
             var curweight = si.Weight;
             var gotit = ICEAPI.GetWeight(value, out var newweight);
             if (!gotit)
             {
-                foreach (var ingredient in etn.Ingredients)
+                foreach (var ingredient in activeRecipe.Ingredients)
                     ingredient._evaluated = false;
 
                 si.Calc = value;
-                if (!ICEAPI.EvaluateFormula(si, etn, out newweight, out var error))
+                if (!ICEAPI.EvaluateFormula(si, activeRecipe, out newweight, out var error))
                 {
                     var names = Strings.Empty;
-                    foreach (var ing in etn.Ingredients)
+                    foreach (var ing in activeRecipe.Ingredients)
                         if (ing != si)
                             names = names + Environment.NewLine + ing.Name + ICEAPI.obj16;
                     MessageBox.Show(LTF.SyntaxError + ICEAPI.obj14 + error + ICEAPI.obj15 + names, si.Calc);
                 }
 
-                etn.Ingredients[e.RowIndex].Weight = newweight;
-                eud = true;
+                activeRecipe.Ingredients[e.RowIndex].Weight = newweight;
+                updatingIngredientRow = true;
                 SetIngredientCells(si, e.RowIndex);
-                eud = false;
+                updatingIngredientRow = false;
             }
             else
             {
@@ -455,24 +455,24 @@ public partial class ICCForm : Form
 
             if (Math.Abs(newweight - curweight) > 0.01)
             {
-                etn.Ingredients[e.RowIndex].Weight = newweight;
-                eud = true;
+                activeRecipe.Ingredients[e.RowIndex].Weight = newweight;
+                updatingIngredientRow = true;
                 SetIngredientCells(si, e.RowIndex);
-                eud = false;
+                updatingIngredientRow = false;
                 UpdateIngredientFormulasAndDataGridView();
-                etn.NeedSave = true;
-                etn.AddUndo();
-                undoRecipeButton.Enabled = etn.U.CanUndo();
-                redoRecipeButton.Enabled = etn.U.CanRedo();
-                eud = true;
+                activeRecipe.NeedSave = true;
+                activeRecipe.AddUndo();
+                undoRecipeButton.Enabled = activeRecipe.U.CanUndo();
+                redoRecipeButton.Enabled = activeRecipe.U.CanRedo();
+                updatingIngredientRow = true;
                 TriggerRecalc();
-                eud = false;
+                updatingIngredientRow = false;
             }
         }
         else if (e.ColumnIndex == 2)
         {
             var value = recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
-            if (value == euc)
+            if (value == cellValueBeforeEdit)
                 return;
 
             ICEAPI.GetWeight(value, out var newweight);
@@ -480,17 +480,17 @@ public partial class ICCForm : Form
             if (newweight >= 1.0)
                 newweight = 0.9999;
 
-            var ing = etn.Ingredients[e.RowIndex];
-            eud = true;
-            if (etn.Ingredients.Count > 1)
+            var ing = activeRecipe.Ingredients[e.RowIndex];
+            updatingIngredientRow = true;
+            if (activeRecipe.Ingredients.Count > 1)
             {
                 var total = ICEAPI.GetWeight(totalWeightTextBox.Text);
-                etn.Ingredients[e.RowIndex].Weight = total * newweight;
+                activeRecipe.Ingredients[e.RowIndex].Weight = total * newweight;
                 var locked = new List<int>();
                 var lockedWeight = total;
-                for (var i = 0; i < etn.Ingredients.Count; i++)
+                for (var i = 0; i < activeRecipe.Ingredients.Count; i++)
                 {
-                    var ingredient = etn.Ingredients[i];
+                    var ingredient = activeRecipe.Ingredients[i];
 
                     if (ingredient.Locked || ingredient == ing)
                     {
@@ -502,44 +502,44 @@ public partial class ICCForm : Form
 
                 if (ing.Weight > lockedWeight)
                     ing.Weight = lockedWeight - 0.000001;
-                etn.BalanceWeight(total, locked);
+                activeRecipe.BalanceWeight(total, locked);
             }
 
             UpdateIngredientFormulasAndDataGridView();
 
             UpdateIngredientRow(e.RowIndex);
-            eud = false;
-            etn.NeedSave = true;
-            etn.AddUndo();
-            undoRecipeButton.Enabled = etn.U.CanUndo();
-            redoRecipeButton.Enabled = etn.U.CanRedo();
+            updatingIngredientRow = false;
+            activeRecipe.NeedSave = true;
+            activeRecipe.AddUndo();
+            undoRecipeButton.Enabled = activeRecipe.U.CanUndo();
+            redoRecipeButton.Enabled = activeRecipe.U.CanRedo();
         }
         else if (e.ColumnIndex == recipeIngredientGrid.Columns[ING_MINVAL].Index)
         {
             ICEAPI.GetWeight(recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out var newweight);
             newweight *= 0.01;
-            if (etn.Ingredients[e.RowIndex].MinVal != newweight)
+            if (activeRecipe.Ingredients[e.RowIndex].MinVal != newweight)
             {
-                etn.Ingredients[e.RowIndex].MinVal = newweight;
+                activeRecipe.Ingredients[e.RowIndex].MinVal = newweight;
                 UpdateIngredientRow(e.RowIndex);
-                etn.NeedSave = true;
-                etn.AddUndo();
-                undoRecipeButton.Enabled = etn.U.CanUndo();
-                redoRecipeButton.Enabled = etn.U.CanRedo();
+                activeRecipe.NeedSave = true;
+                activeRecipe.AddUndo();
+                undoRecipeButton.Enabled = activeRecipe.U.CanUndo();
+                redoRecipeButton.Enabled = activeRecipe.U.CanRedo();
             }
         }
         else if (e.ColumnIndex == recipeIngredientGrid.Columns[ING_MAXVAL].Index)
         {
             ICEAPI.GetWeight(recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out var newweight);
             newweight *= 0.01;
-            if (etn.Ingredients[e.RowIndex].MaxVal != newweight)
+            if (activeRecipe.Ingredients[e.RowIndex].MaxVal != newweight)
             {
-                etn.Ingredients[e.RowIndex].MaxVal = newweight;
+                activeRecipe.Ingredients[e.RowIndex].MaxVal = newweight;
                 UpdateIngredientRow(e.RowIndex);
-                etn.NeedSave = true;
-                etn.AddUndo();
-                undoRecipeButton.Enabled = etn.U.CanUndo();
-                redoRecipeButton.Enabled = etn.U.CanRedo();
+                activeRecipe.NeedSave = true;
+                activeRecipe.AddUndo();
+                undoRecipeButton.Enabled = activeRecipe.U.CanUndo();
+                redoRecipeButton.Enabled = activeRecipe.U.CanRedo();
             }
         }
     }
@@ -553,10 +553,10 @@ public partial class ICCForm : Form
     {
         var total = ICEAPI.GetWeight(ingredientWeightTextBox.Text);
         var index = recipeIngredientGrid.SelectedCells[0].RowIndex;
-        etn.Ingredients[index].Weight = total;
+        activeRecipe.Ingredients[index].Weight = total;
         UpdateIngredientFormulasAndDataGridView();
-        etn.NeedSave = true;
-        etn.AddUndo();
+        activeRecipe.NeedSave = true;
+        activeRecipe.AddUndo();
         UpdateIngredientRow(index);
         TriggerRecalc();
         Refresh();
@@ -568,7 +568,7 @@ public partial class ICCForm : Form
         if (recipeIngredientGrid.SelectedCells.Count > 0)
         {
             var row = recipeIngredientGrid.SelectedCells[0].RowIndex;
-            if (row < recipeIngredientGrid.Rows.Count - 2 && row >= 0 && row < etn.Ingredients.Count)
+            if (row < recipeIngredientGrid.Rows.Count - 2 && row >= 0 && row < activeRecipe.Ingredients.Count)
             {
                 ingredientLabel.Visible = true;
                 weightUnitLabel.Visible = true;
@@ -576,18 +576,18 @@ public partial class ICCForm : Form
                 ingredientWeightTextBox.Visible = true;
                 weightTrackBar.Visible = true;
 
-                amountRange.Visible = rangeLabel.Visible = etn.Ingredients.Count > 0;
-                amountRange.Enabled = etn.Ingredients.Count > 1;
+                amountRange.Visible = rangeLabel.Visible = activeRecipe.Ingredients.Count > 0;
+                amountRange.Enabled = activeRecipe.Ingredients.Count > 1;
                 ingredientMoreButton.Visible = true;
-                var ing = etn.Ingredients[row];
+                var ing = activeRecipe.Ingredients[row];
                 var weight = ing.Weight;
-                eue = weight;
+                weightTrackBarBase = weight;
                 ingredientLabel.Text = ing.Name;
                 ingredientWeightTextBox.Text = ing.WeightStr;
-                euf = true;
+                resettingWeightTrackBar = true;
                 weightTrackBar.Value = 500;
-                euf = false;
-                var weight_ratio = ing.Weight / etn.Weight();
+                resettingWeightTrackBar = false;
+                var weight_ratio = ing.Weight / activeRecipe.Weight();
                 amountRange.Value = (int)(weight_ratio * 1000);
                 amountRange.SelectedMin = (int)(ing.MinVal * 1000);
                 amountRange.SelectedMax = (int)(ing.MaxVal * 1000);
@@ -630,17 +630,17 @@ public partial class ICCForm : Form
             return;
 
         var row = recipeIngredientGrid.SelectedCells[0].RowIndex;
-        if (row > etn.Ingredients.Count - 1)
+        if (row > activeRecipe.Ingredients.Count - 1)
             return;
 
-        etn.NeedSave = true;
+        activeRecipe.NeedSave = true;
 
-        if (row >= 0 && row < etn.Ingredients.Count)
-            etn.Ingredients.RemoveAt(row);
-        if (row >= etn.Ingredients.Count)
-            row = etn.Ingredients.Count - 1;
+        if (row >= 0 && row < activeRecipe.Ingredients.Count)
+            activeRecipe.Ingredients.RemoveAt(row);
+        if (row >= activeRecipe.Ingredients.Count)
+            row = activeRecipe.Ingredients.Count - 1;
 
-        etn.AddUndo();
+        activeRecipe.AddUndo();
         UpdateRecipeIngredientDataGridView();
 
         if (row >= 0)
@@ -688,7 +688,7 @@ public partial class ICCForm : Form
 
     private void IngredientGrid_SortCompare(object sender, DataGridViewSortCompareEventArgs e)
     {
-        eug = true;
+        sorting = true;
         var ing1_calc = recipeIngredientGrid.Rows[e.RowIndex1].Tag as string;
         var ing2_calc = recipeIngredientGrid.Rows[e.RowIndex2].Tag as string;
 
@@ -772,7 +772,7 @@ public partial class ICCForm : Form
     {
         // Mono sorts the rows by their text and raises no SortCompare: order them through it, then show that order
         var rows = recipeIngredientGrid.Rows.Cast<DataGridViewRow>().ToList();
-        var mono = !eug && recipeIngredientGrid.SortedColumn is not null;
+        var mono = !sorting && recipeIngredientGrid.SortedColumn is not null;
         if (mono)
         {
             var c = recipeIngredientGrid.SortedColumn;
@@ -786,17 +786,17 @@ public partial class ICCForm : Form
             });
         }
 
-        etn.Ingredients.Clear();
+        activeRecipe.Ingredients.Clear();
 
         for (var i = 0; i < rows.Count - 2; i++)
         {
             var ingredient = rows[i].Tag as Ingredient;
 
             if (ingredient is not null)
-                etn.Ingredients.Add(ingredient);
+                activeRecipe.Ingredients.Add(ingredient);
         }
 
-        eug = false;
+        sorting = false;
         if (mono) ForceCalc();
     }
 
@@ -815,9 +815,9 @@ public partial class ICCForm : Form
 
     private void IngredientGrid_MouseUp(object sender, MouseEventArgs e)
     {
-        etn.AddUndo();
-        undoRecipeButton.Enabled = etn.U.CanUndo();
-        redoRecipeButton.Enabled = etn.U.CanRedo();
+        activeRecipe.AddUndo();
+        undoRecipeButton.Enabled = activeRecipe.U.CanUndo();
+        redoRecipeButton.Enabled = activeRecipe.U.CanRedo();
         UpdateIngredientUserDefinedControls();
         recipeIngredientGrid.Refresh();
     }
@@ -825,21 +825,21 @@ public partial class ICCForm : Form
     private void WeightTrackBar_ValueChanged(object sender, EventArgs e)
     {
         var row = recipeIngredientGrid.SelectedCells[0].RowIndex;
-        var ing = etn.Ingredients[row];
+        var ing = activeRecipe.Ingredients[row];
         var pos = weightTrackBar.Value / 1000.0 * 2.0;
-        var weight = eue * pos;
+        var weight = weightTrackBarBase * pos;
 
         ing.Weight = weight;
-        if (ing.Weight != eue)
+        if (ing.Weight != weightTrackBarBase)
         {
             UpdateIngredientFormulasAndDataGridView();
-            etn.NeedSave = true;
+            activeRecipe.NeedSave = true;
         }
 
         ingredientWeightTextBox.Text = ing.WeightStr;
-        if (!euf)
+        if (!resettingWeightTrackBar)
             UpdateIngredientRow(row);
-        var weight_ratio = ing.Weight / etn.Weight();
+        var weight_ratio = ing.Weight / activeRecipe.Weight();
         amountRange.Value = (int)(weight_ratio * 1000);
         Refresh();
     }

@@ -22,22 +22,22 @@ namespace IceCreamCalculator
 
 			if (cell >= ingredientGrid.Rows.Count - 2) { cell = -1; }
 
-			List<Ingredient2> ingredients = SelectIngredientForm.Apply(eaz.ingredients, cell);
+			List<Ingredient2> ingredients = SelectIngredientForm.Apply(legacyRecipe.ingredients, cell);
 
 			if ((ingredients != null) && ingredients.Count > 0)
 			{
-				eaz.AddUndo();
+				legacyRecipe.AddUndo();
 
-				Recipe2 dataBackup = new Recipe2(eaz);
-				dataBackup.U = new UndoRedo(eaz.U);
+				Recipe2 dataBackup = new Recipe2(legacyRecipe);
+				dataBackup.U = new UndoRedo(legacyRecipe.U);
 
 				if (!RatioForm.Apply(ingredients, AddIngredients, false))
 				{
-					eaz = dataBackup;
+					legacyRecipe = dataBackup;
 				}
 				else
 				{
-					eaz.NeedSave = true;
+					legacyRecipe.NeedSave = true;
 				}
 
 				UpdateIngredients();
@@ -63,7 +63,7 @@ namespace IceCreamCalculator
 				return;
 			}
 
-			SavePanels(ebl);
+			SavePanels(panelControls);
 
 			SetModified(false);
 		}
@@ -96,7 +96,7 @@ namespace IceCreamCalculator
 
 				Form f = ICEAPI.ShowInfoMessage(LTF.Saving + baa.bgt.Cr(), false);
 				PanelName = name;
-				SavePanels(path, ebl);
+				SavePanels(path, panelControls);
 				SetModified(false);
 				Thread.Sleep(300);
 				f.Dispose();
@@ -212,8 +212,8 @@ namespace IceCreamCalculator
 			SetModified(false);
 
 			panelsArea.Controls.Clear();
-			ebl.Clear();
-			ecf.Clear();
+			panelControls.Clear();
+			panelChildOwners.Clear();
 
 			using (IniFile config = new IniFile(fn))
 			{
@@ -329,7 +329,7 @@ namespace IceCreamCalculator
 
 				IniFile c = config;
 
-				foreach (Control ctrl in ebl)
+				foreach (Control ctrl in panelControls)
 				{
 					if (ctrl is DataPanel)
 					{
@@ -558,7 +558,7 @@ namespace IceCreamCalculator
 		{
 			GridSelectForm.Apply(ingredientGrid);
 
-			if (eay)
+			if (autoApplyGridSettings)
 			{
 				ApplyGridSettings();
 			}
@@ -568,21 +568,21 @@ namespace IceCreamCalculator
 		{
 			if (e.Button == MouseButtons.Left)
 			{
-				ech = e.Location.Y;
-				eci = true;
+				gridSizerStartY = e.Location.Y;
+				gridSizerDragging = true;
 			}
 		}
 
 		private void GridSizer_MouseMove(object sender, MouseEventArgs e)
 		{
-			if (eci)
+			if (gridSizerDragging)
 			{
-				int dy = e.Location.Y - ech;
+				int dy = e.Location.Y - gridSizerStartY;
 
 				int totalHeight = ingredientGrid.Height + dy;
 
 				ingredientGrid.Size = new Size(ingredientGrid.Width, totalHeight);
-				eaz.AutoSizeTable = totalHeight;
+				legacyRecipe.AutoSizeTable = totalHeight;
 
 				UpdateAutoButton();
 			}
@@ -608,13 +608,13 @@ namespace IceCreamCalculator
 
 		private void GridSizer_MouseUp(object sender, MouseEventArgs e)
 		{
-			eci = false;
+			gridSizerDragging = false;
 		}
 
 #if false // built from ICCForm.Events.cs
 		private void ResetTableSize_Click(object sender, EventArgs e)
 		{
-			eaz.AutoSizeTable = -1;
+			legacyRecipe.AutoSizeTable = -1;
 			UpdateDBSizing();
 		}
 #endif
@@ -643,7 +643,7 @@ namespace IceCreamCalculator
 			for (int i = 0; i < recipeTabs.TabPages.Count - 1; i++)
 			{
 				Recipe2 rec2 = recipeTabs.TabPages[i].Tag as Recipe2;
-				if ((rec2 != null) && (rec2 != eaz))
+				if ((rec2 != null) && (rec2 != legacyRecipe))
 				{
 					recs.Add(rec2);
 				}
@@ -657,11 +657,11 @@ namespace IceCreamCalculator
 
 		private void Grid_CellClick(object sender, DataGridViewCellEventArgs e)
 		{
-			if ((e.ColumnIndex == 1) && (e.RowIndex == ingredientGrid.Rows.Count - 1) && etn.Ingredients.Count > 0)
+			if ((e.ColumnIndex == 1) && (e.RowIndex == ingredientGrid.Rows.Count - 1) && activeRecipe.Ingredients.Count > 0)
 			{
 				recipeToolbar.Focus();
 
-				if (RescaleForm.Apply(etn))
+				if (RescaleForm.Apply(activeRecipe))
 				{
 					UpdateIngredients();
 				}
@@ -671,14 +671,14 @@ namespace IceCreamCalculator
 		private void BatchButton_Click(object sender, EventArgs e)
 		{
 			recipeToolbar.Focus();
-			if (ebj == null)
+			if (compareRecipeInfo == null)
 			{
 				compareCheckBox.Checked = true;
 			}
-			eaz.A(true);
-			eaz.AddUndo();
+			legacyRecipe.A(true);
+			legacyRecipe.AddUndo();
 
-			eaz.NeedSave = true;
+			legacyRecipe.NeedSave = true;
 			UpdateIngredients();
 		}
 
@@ -686,7 +686,7 @@ namespace IceCreamCalculator
 		{
 			recipeToolbar.Focus();
 			int count = 0;
-			foreach (Ingredient2 r in eaz.ingredients)
+			foreach (Ingredient2 r in legacyRecipe.ingredients)
 			{
 				if (r.Stabilizers.Val > 0)
 				{
@@ -699,10 +699,10 @@ namespace IceCreamCalculator
 				return;
 			}
 
-			if (StabilizerRatioForm.Apply(eaz))
+			if (StabilizerRatioForm.Apply(legacyRecipe))
 			{
-				eaz.AddUndo();
-				eaz.NeedSave = true;
+				legacyRecipe.AddUndo();
+				legacyRecipe.NeedSave = true;
 				UpdateIngredients();
 			}
 		}

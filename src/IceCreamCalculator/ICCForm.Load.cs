@@ -14,17 +14,17 @@ namespace IceCreamCalculator
     {
         private void Form1_Load(object sender, EventArgs e)
         {
-            eaz = Recipe2.Standard();            
-            ICEAPI.A(eaz, true);
+            legacyRecipe = Recipe2.Standard();            
+            ICEAPI.A(legacyRecipe, true);
             toolTip.SetToolTip(barChart, LTF.RightClickForOptions + baa.bgt.v() + LTF.ClickBarToEdit);
-            this.Text += baa.bgt.HC() + ebc;
+            this.Text += baa.bgt.HC() + versionText;
             if (BetaVersion)
             {
                 this.Text += baa.bgt.HQ();
             }
             if (File.Exists(ICEAPI.RecentFilesName()))
             {
-                eba.AddRange(File.ReadAllLines(ICEAPI.RecentFilesName()));
+                recentFiles.AddRange(File.ReadAllLines(ICEAPI.RecentFilesName()));
             }
             if (File.Exists(ICEAPI.RecentFileIDS()))
             {
@@ -33,7 +33,7 @@ namespace IceCreamCalculator
                     int ii;
                     if (int.TryParse(i, NumberStyles.Integer, CultureInfo.InvariantCulture, out ii))
                     {
-                        ebb.Add(ii);
+                        recentRecipeIds.Add(ii);
                     }
                 }
             }
@@ -46,7 +46,7 @@ namespace IceCreamCalculator
                 LUAScript = File.ReadAllText(ICEAPI.LUADataScript());
             }
             
-            eay = true;
+            autoApplyGridSettings = true;
             using (IniFile ini = new IniFile(ICEAPI.SettingsFileName()))
             {
                 Celsius = ini.ReadBool(baa.bgt.Ox(), baa.bgt.oy(), true);
@@ -56,8 +56,8 @@ namespace IceCreamCalculator
                 UserName = ini.ReadString(baa.bgt.Ox(), baa.bgt.oZ(), "").Trim();
                 GPTModel = ini.ReadString(baa.bgt.Ox(), "GPTModel", GPTModel);
                 RemoveStandardCharts = ini.ReadBool(baa.bgt.Ox(), baa.bgt.oz(), true);
-                ebp = true;
-                ebp = false;
+                suppressChanges = true;
+                suppressChanges = false;
 
                 HideStandardDatabase = ini.ReadBool(baa.bgt.Ox(), baa.bgt.PA(), false);
                 ViewFavourites = ini.ReadBool(baa.bgt.Ox(), baa.bgt.Pa(), false);
@@ -125,7 +125,7 @@ namespace IceCreamCalculator
                 CarbsUS = ini.ReadBool(baa.bgt.Ox(), baa.bgt.PQ(), true);
                 
 
-                eay = ini.ReadBool(baa.bgt.Ox(), baa.bgt.Pq(), true);
+                autoApplyGridSettings = ini.ReadBool(baa.bgt.Ox(), baa.bgt.Pq(), true);
 
                 AutoArrangePanels = ini.ReadBool(baa.bgt.Ox(), baa.bgt.PR(), true);
 
@@ -201,13 +201,13 @@ namespace IceCreamCalculator
 
             if ((PanelName == baa.bgt.gR()) || (PanelName == ""))
             {
-                B();
+                AddStandardPanels();
             }
             else
             {
-                A(ICEAPI.PanelsDefaultFileName());
+                LoadPanelsFromFile(ICEAPI.PanelsDefaultFileName());
             }
-            C(GridName);
+            LoadGridLayout(GridName);
 
             LoadBalanceItems();
             
@@ -222,36 +222,36 @@ namespace IceCreamCalculator
             toolTip.SetToolTip(wizardButton, LTF.IceCreamWizard + baa.bgt.v() + LTF.RecipeGenerator);
 
             LoadCharts();
-            ebo = false;
+            ignoreSplitterMove = false;
 
         }
 
         private void SetDefaultBalanceItems()
         {
-            G2.Clear();
-            G2.Add(baa.bgt.Jc());
-            G2.Add(baa.bgt.JB());
-            G2.Add(baa.bgt.JC());
-            G2.Add(baa.bgt.pb());
-            G2.Add(baa.bgt.oY());
-            G2.Add(baa.bgt.pC());
-            G2.Add(baa.bgt.pc());
-            G2.Add(baa.bgt.pD());
-            G2.Add(baa.bgt.pd());
-            G2.Add(baa.bgt.hO());
-            G2.Add(baa.bgt.NL());
+            DataStringKeys.Clear();
+            DataStringKeys.Add(baa.bgt.Jc());
+            DataStringKeys.Add(baa.bgt.JB());
+            DataStringKeys.Add(baa.bgt.JC());
+            DataStringKeys.Add(baa.bgt.pb());
+            DataStringKeys.Add(baa.bgt.oY());
+            DataStringKeys.Add(baa.bgt.pC());
+            DataStringKeys.Add(baa.bgt.pc());
+            DataStringKeys.Add(baa.bgt.pD());
+            DataStringKeys.Add(baa.bgt.pd());
+            DataStringKeys.Add(baa.bgt.hO());
+            DataStringKeys.Add(baa.bgt.NL());
         }
 
         private void LoadBalanceItems()
         {
-            G2.Clear();
+            DataStringKeys.Clear();
             if (File.Exists(ICEAPI.DataFolder + baa.bgt.pE()))
             {
                 foreach (string s in File.ReadAllLines(ICEAPI.DataFolder + baa.bgt.pE()))
                 {
                     if (s.Trim() != "")
                     {
-                        G2.Add(s.Trim());
+                        DataStringKeys.Add(s.Trim());
                     }
                 }
             }
@@ -294,9 +294,9 @@ namespace IceCreamCalculator
             {
                 chartComboBox.Items.Add(ic);
             }
-            ebq = true;
-            chartComboBox.SelectedItem = d(ChartName);
-            ebq = false;
+            suppressChartSelection = true;
+            chartComboBox.SelectedItem = FindChartByName(ChartName);
+            suppressChartSelection = false;
            
            
         }

@@ -16,11 +16,11 @@ namespace IceCreamCalculator
 
         void RenameTab_Click(object sender, EventArgs e)
         {
-            if (ecc == null)
+            if (clickedTab == null)
             {
                 return;
             }
-            Recipe recipe = ecc.Tag as Recipe;
+            Recipe recipe = clickedTab.Tag as Recipe;
             string name = recipe.Name;
             if (InputStringForm.Apply(LTF.Name, ref name, false))
             {
@@ -30,17 +30,17 @@ namespace IceCreamCalculator
                     return;
                 }
                 recipe.Name = name;
-                ecc.Text = name;
+                clickedTab.Text = name;
                 recipe.NeedSave = true;
             }
         }
         void DuplicateTab_Click(object sender, EventArgs e)
         {
-            if (ecc == null)
+            if (clickedTab == null)
             {
                 return;
             }
-            Recipe recipe = ecc.Tag as Recipe;
+            Recipe recipe = clickedTab.Tag as Recipe;
             recipe = new Recipe(recipe);
             if (recipe.Name != baa.bgt.E())
             {
@@ -72,10 +72,10 @@ namespace IceCreamCalculator
             }
             int index = recipeTabs.TabPages.IndexOf(page);
             bool notSelected = recipeTabs.SelectedTab != page;
-            ebp = true;
+            suppressChanges = true;
             bool lastRecipe = recipeTabs.TabPages.Count == 2 && index == 0;
             recipeTabs.TabPages.Remove(page);
-            ebp = false;
+            suppressChanges = false;
             if (!notSelected)
             {
                 if (lastRecipe)
@@ -84,8 +84,8 @@ namespace IceCreamCalculator
                     {
                         AddRecipeTab(); // Mono selects the new-tab tab without raising SelectedIndexChanged
                     }
-                    eaz = new Recipe2();
-                    // ((Control)recipeTabs.SelectedTab).Tag = eaz; (setting eaz puts it into the tab as a Recipe)
+                    legacyRecipe = new Recipe2();
+                    // ((Control)recipeTabs.SelectedTab).Tag = legacyRecipe; (setting legacyRecipe puts it into the tab as a Recipe)
                 }
                 else
                 {
@@ -96,17 +96,17 @@ namespace IceCreamCalculator
                     recipeTabs.SelectedIndex = index;
                 }
             }
-            H();
+            Recalculate();
         }
         // the recipe tabs: a right click opens the clicked tab's menu, a double click renames the tab
-        void a(object sender, MouseEventArgs e)
+        void RecipeTabs_MouseClick(object sender, MouseEventArgs e)
         {
-            ecc = TabAt(e.Location);
-            if (e.Button != MouseButtons.Right || ecc == null)
+            clickedTab = TabAt(e.Location);
+            if (e.Button != MouseButtons.Right || clickedTab == null)
             {
                 return;
             }
-            bool saved = (ecc.Tag as Recipe).ID >= 0;
+            bool saved = (clickedTab.Tag as Recipe).ID >= 0;
             ContextMenuStrip menu = new ContextMenuStrip();
             menu.ShowImageMargin = false;
             menu.Items.Add(LTF.Rename, null, RenameTab_Click);
@@ -123,9 +123,9 @@ namespace IceCreamCalculator
             menu.Items.Add(LTF.CloseAll, null, CloseAllTabs_Click);
             menu.Show(recipeTabs, e.Location);
         }
-        void F(object sender, MouseEventArgs e)
+        void RecipeTabs_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            ecc = TabAt(e.Location);
+            clickedTab = TabAt(e.Location);
             RenameTab_Click(sender, e);
         }
         // the recipe tab at a point of the tab strip (not the new-tab tab)
@@ -141,7 +141,7 @@ namespace IceCreamCalculator
             return null;
         }
         // a tab's caption when the tabs are drawn by the window
-        void A(object sender, DrawItemEventArgs e)
+        void RecipeTabs_DrawItem(object sender, DrawItemEventArgs e)
         {
             TextRenderer.DrawText(e.Graphics, recipeTabs.TabPages[e.Index].Text, e.Font, e.Bounds, e.ForeColor);
         }
@@ -149,19 +149,19 @@ namespace IceCreamCalculator
         {
             if (e.KeyCode == Keys.Delete)
             {
-                N();
+                DeleteIngredient();
             }
         }
         void MergeDuplicates_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
-            if (MessageBox.Show(LTF.MergeDuplicateIngredientsQ, etn.Name, MessageBoxButtons.YesNo,
+            if (MessageBox.Show(LTF.MergeDuplicateIngredientsQ, activeRecipe.Name, MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
-                etn.Combine();
-                etn.NeedSave = true;
-                etn.AddUndo();
-                H();
+                activeRecipe.Combine();
+                activeRecipe.NeedSave = true;
+                activeRecipe.AddUndo();
+                Recalculate();
             }
         }
         void Chart_MouseClick(object sender, MouseEventArgs e)
@@ -198,8 +198,8 @@ namespace IceCreamCalculator
         }
         void DesignChart_Click(object sender, EventArgs e)
         {
-            DesignChartForm.Apply((chartComboBox.SelectedItem as ICCChart), etn);
-            i();
+            DesignChartForm.Apply((chartComboBox.SelectedItem as ICCChart), activeRecipe);
+            ShowResults();
         }
         void DeleteChartData_Click(object sender, EventArgs e)
         {
@@ -219,7 +219,7 @@ namespace IceCreamCalculator
             chart.Data.Remove(dataItem);
 
             if (File.Exists(chart.FileName)) chart.SaveToFile(chart.FileName);
-            i();
+            ShowResults();
         }
         void AddChartData_Click(object sender, EventArgs e)
         {
@@ -245,22 +245,22 @@ namespace IceCreamCalculator
         void SelectChart_Click(object sender, EventArgs e)
         {
             ChartName = ((sender as ToolStripMenuItem).Tag as ICCChart).Name;
-            i();
+            ShowResults();
         }
         void Tabs_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (ebp)
+            if (suppressChanges)
             {
                 return;
             }
-            H();
+            Recalculate();
         }
         void PrintLabel_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
             CurChartBitmap = CaptureChartImage();
             List<Recipe2> recipes = new List<Recipe2>();
-            LabelForm.Apply(etn, recipes);
+            LabelForm.Apply(activeRecipe, recipes);
             if (recipes.Count > 0)
             {
                 foreach (Recipe2 recipe in recipes)
@@ -280,8 +280,8 @@ namespace IceCreamCalculator
         void ClearIngredients_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
-            etn.Ingredients.Clear();
-            H();
+            activeRecipe.Ingredients.Clear();
+            Recalculate();
         }
         void MenuItem3_Click(object sender, EventArgs e)
         {
@@ -291,9 +291,9 @@ namespace IceCreamCalculator
         {
             recipeToolbar.Focus();
             SaveFileDialog dialog = new SaveFileDialog();
-            dialog.FileName = eaz.Name + baa.bgt.RC();
+            dialog.FileName = legacyRecipe.Name + baa.bgt.RC();
             dialog.Filter = baa.bgt.Rc();
-            if (eaz.Name == baa.bgt.E())
+            if (legacyRecipe.Name == baa.bgt.E())
             {
                 dialog.FileName = baa.bgt.RD();
             }
@@ -306,13 +306,13 @@ namespace IceCreamCalculator
         {
             recipeToolbar.Focus();
             SaveFileDialog dialog = new SaveFileDialog();
-            if (eaz.Name == baa.bgt.E())
+            if (legacyRecipe.Name == baa.bgt.E())
             {
                 dialog.FileName = baa.bgt.Rd();
             }
             else
             {
-                dialog.FileName = eaz.Name + baa.bgt.RE();
+                dialog.FileName = legacyRecipe.Name + baa.bgt.RE();
             }
             dialog.Filter = baa.bgt.Nz();
             if (dialog.ShowDialog() == DialogResult.OK)
@@ -325,7 +325,7 @@ namespace IceCreamCalculator
         {
             recipeToolbar.Focus();
             string fileName = ICEAPI.ExcelFileName() + baa.bgt.by();
-            if (ICEAPI.ExportToExcel(eaz.Name, ingredientGrid, fileName))
+            if (ICEAPI.ExportToExcel(legacyRecipe.Name, ingredientGrid, fileName))
             {
                 ICEAPI.ProcessStart(fileName, baa.bgt.E());
             }
@@ -339,7 +339,7 @@ namespace IceCreamCalculator
             recipeToolbar.Focus();
             if (DesignPrintForm.Apply())
             {
-                WebBrowserForm.Apply(CreateHtmlFromRecipe(eaz));
+                WebBrowserForm.Apply(CreateHtmlFromRecipe(legacyRecipe));
             }
         }
 
@@ -361,30 +361,30 @@ namespace IceCreamCalculator
                 return;
             }
 
-            g2.RemoveAt(index);
+            dataStringKeys.RemoveAt(index);
             dataStringsGrid.Rows.RemoveAt(index);
         }
         void AddData_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
-            var selected = SelectDataForm2.Apply(etn, true, true, true);
+            var selected = SelectDataForm2.Apply(activeRecipe, true, true, true);
             if (selected.Count != 1)
             {
                 return;
             }
-            g2.Add(selected[0]);
-            i();
+            dataStringKeys.Add(selected[0]);
+            ShowResults();
         }
         void Reload_Click(object sender, EventArgs e)
         {
-            b();
-            i();
+            ResetBalanceItems();
+            ShowResults();
         }
         void Overrun_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
-            OverrunForm.Apply(eaz);
-            H();
+            OverrunForm.Apply(legacyRecipe);
+            Recalculate();
         }
         void Panel_MouseClick(object sender, MouseEventArgs e)
         {
@@ -424,13 +424,13 @@ namespace IceCreamCalculator
             menu.Items.Add(new ToolStripMenuItem(LTF.AddChart, null, AddChart_Click));
             if (dataPanel != null)
             {
-                ecd = dataPanel;
+                clickedDataPanel = dataPanel;
                 menu.Items.Add(new ToolStripMenuItem(LTF.EditPanel, null, EditPanel_Click));
                 menu.Items.Add(new ToolStripMenuItem(LTF.RemovePanel, null, RemovePanel_Click));
             }
             if (chartPanel != null)
             {
-                ece = chartPanel;
+                clickedChartPanel = chartPanel;
                 menu.Items.Add(new ToolStripMenuItem(LTF.EditChart, null, EditChartPanel_Click));
                 menu.Items.Add(new ToolStripMenuItem(LTF.RemoveChart, null, RemoveChart_Click));
             }
@@ -514,8 +514,8 @@ namespace IceCreamCalculator
                 return;
             }
             File.Delete(fileName);
-            B();
-            i();
+            AddStandardPanels();
+            ShowResults();
             ArrangePanels(null, null);
             UpdatePanelState(false);
         }
@@ -527,27 +527,27 @@ namespace IceCreamCalculator
             {
                 return;
             }
-            A(fileName);
-            i();
+            LoadPanelsFromFile(fileName);
+            ShowResults();
             ArrangePanels(null, null);
             UpdatePanelState(true);
         }
         void RemoveChart_Click(object sender, EventArgs e)
         {
-            ebl.Remove(ece);
-            panelsArea.Controls.Remove(ece);
+            panelControls.Remove(clickedChartPanel);
+            panelsArea.Controls.Remove(clickedChartPanel);
             UpdatePanelState(true);
         }
-        void EditChartPanel_Click(object sender, EventArgs e) => ChartPanel_EditRequested(ece, e);
+        void EditChartPanel_Click(object sender, EventArgs e) => ChartPanel_EditRequested(clickedChartPanel, e);
         void AddChart_Click(object sender, EventArgs e)
         {
             ChartPanel chartPanel = new ChartPanel();
-            chartPanel.Pos = this.ebl.Count + 1;
+            chartPanel.Pos = this.panelControls.Count + 1;
             chartPanel.PanelSize = 0;
             if (EditChart(chartPanel))
             {
                 AddPanelControl(chartPanel);
-                i();
+                ShowResults();
                 UpdatePanelState(true);
             }
         }
@@ -570,17 +570,17 @@ namespace IceCreamCalculator
 
             PanelName = item.Text;
             panelsArea.Controls.Clear();
-            ebl.Clear();
-            ecf.Clear();
-            A(fileName);
-            i();
+            panelControls.Clear();
+            panelChildOwners.Clear();
+            LoadPanelsFromFile(fileName);
+            ShowResults();
             UpdatePanelState(false);
         }
         void LoadPanelLayout(string name)
         {
             if (name == baa.bgt.E() || name == baa.bgt.gR())
             {
-                B();
+                AddStandardPanels();
                 return;
             }
             string fileName = ICEAPI.DataFolder + baa.bgt.Ng() + name + baa.bgt.Re();
@@ -591,16 +591,16 @@ namespace IceCreamCalculator
 
             PanelName = name;
             panelsArea.Controls.Clear();
-            ebl.Clear();
-            ecf.Clear();
-            A(fileName);
+            panelControls.Clear();
+            panelChildOwners.Clear();
+            LoadPanelsFromFile(fileName);
         }
         void ClearPanels_Click(object sender, EventArgs e)
         {
-            ebl.Clear();
-            ecf.Clear();
+            panelControls.Clear();
+            panelChildOwners.Clear();
             panelsArea.Controls.Clear();
-            i();
+            ShowResults();
             UpdatePanelState(true);
         }
 
@@ -608,7 +608,7 @@ namespace IceCreamCalculator
         {
             int left = 10;
             int top = 10;
-            foreach (Control panel in ebl)
+            foreach (Control panel in panelControls)
             {
                 if (left + panel.Width > panelsArea.Width)
                 {
@@ -622,10 +622,10 @@ namespace IceCreamCalculator
         }
         void ArrangePanels(object sender, EventArgs e)
         {
-            ebl.Sort((x, y) => x.Top.CompareTo(y.Top));
+            panelControls.Sort((x, y) => x.Top.CompareTo(y.Top));
             int left = 10;
             int top = 10;
-            foreach (Control panel in ebl)
+            foreach (Control panel in panelControls)
             {
                 if (left + panel.Width > panelsArea.Width)
                 {
@@ -639,22 +639,22 @@ namespace IceCreamCalculator
         void DefaultPanel_Click(object sender, EventArgs e)
         {
             PanelName = baa.bgt.E();
-            B();
-            i();
+            AddStandardPanels();
+            ShowResults();
             ArrangePanels(null, null);
             UpdatePanelState(false);
         }
         void RemovePanel_Click(object sender, EventArgs e)
         {
-            ebl.Remove(ecd);
-            panelsArea.Controls.Remove(ecd);
+            panelControls.Remove(clickedDataPanel);
+            panelsArea.Controls.Remove(clickedDataPanel);
             UpdatePanelState(true);
         }
         void EditPanel_Click(object sender, EventArgs e)
         {
-            if (EditDataPanel(ecd))
+            if (EditDataPanel(clickedDataPanel))
             {
-                i();
+                ShowResults();
                 UpdatePanelState(true);
             }
         }
@@ -666,7 +666,7 @@ namespace IceCreamCalculator
                 child.MouseMove += new MouseEventHandler(Panel_MouseMove);
                 child.MouseDown += new MouseEventHandler(Panel_MouseDown);
                 child.MouseUp += new MouseEventHandler(Panel_MouseUp);
-                ecf[child] = owner;
+                panelChildOwners[child] = owner;
                 AttachDragHandlers(owner, child.Controls);
             }
         }
@@ -674,13 +674,13 @@ namespace IceCreamCalculator
         {
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
-                ecg = e.Location;
+                dragStartPoint = e.Location;
                 Control control = sender as Control;
                 if (control == null)
                 {
                     return;
                 }
-                control = ecf[control];
+                control = panelChildOwners[control];
                 control.BringToFront();
             }
         }
@@ -693,7 +693,7 @@ namespace IceCreamCalculator
                 {
                     return;
                 }
-                control = ecf[control];
+                control = panelChildOwners[control];
 
                 if (AutoArrangePanels)
                 {
@@ -710,10 +710,10 @@ namespace IceCreamCalculator
                 {
                     return;
                 }
-                control = ecf[control];
+                control = panelChildOwners[control];
 
-                int left = e.X + control.Left - ecg.X;
-                int top = e.Y + control.Top - ecg.Y;
+                int left = e.X + control.Left - dragStartPoint.X;
+                int top = e.Y + control.Top - dragStartPoint.Y;
                 control.Left = (int)(Math.Round(left / 10d) * 10d);
                 control.Top = (int)(Math.Round(top / 10d) * 10d);
 
@@ -726,7 +726,7 @@ namespace IceCreamCalculator
                     control.Top = 0;
                 }
 
-                if (e.X != ecg.X || e.Y != ecg.Y)
+                if (e.X != dragStartPoint.X || e.Y != dragStartPoint.Y)
                 {
                     UpdatePanelState(true);
                 }
@@ -734,7 +734,7 @@ namespace IceCreamCalculator
         }
         void AddPanel_Click(object sender, EventArgs e)
         {
-            List<string> selected = SelectDataForm2.Apply(etn, true, false, true);
+            List<string> selected = SelectDataForm2.Apply(activeRecipe, true, false, true);
             if (selected.Count <= 0)
             {
                 return;
@@ -743,14 +743,14 @@ namespace IceCreamCalculator
             if (selected.Count == 1)
             {
                 DataPanel dataPanel = new DataPanel();
-                dataPanel.Pos = ebl.Count + 1;
+                dataPanel.Pos = panelControls.Count + 1;
                 dataPanel.DataName = selected[0];
                 dataPanel.Caption = Translator.GetString(selected[0]);
                 dataPanel.DataValue = baa.bgt.E();
                 if (EditDataPanel(dataPanel))
                 {
                     AddPanelControl(dataPanel);
-                    i();
+                    ShowResults();
                     UpdatePanelState(true);
                     return;
                 }
@@ -760,13 +760,13 @@ namespace IceCreamCalculator
                 foreach (string dataName in selected)
                 {
                     DataPanel dataPanel = new DataPanel();
-                    dataPanel.Pos = ebl.Count + 1;
+                    dataPanel.Pos = panelControls.Count + 1;
                     dataPanel.DataName = dataName;
                     dataPanel.Caption = Translator.GetString(dataName);
                     dataPanel.DataValue = baa.bgt.E();
                     AddPanelControl(dataPanel);
                 }
-                i();
+                ShowResults();
                 UpdatePanelState(true);
             }
         }
@@ -787,7 +787,7 @@ namespace IceCreamCalculator
             panel.MouseDown += new MouseEventHandler(Panel_MouseDown);
             panel.MouseUp += new MouseEventHandler(Panel_MouseUp);
             panel.KeyDown += new KeyEventHandler(Panel_KeyDown);
-            ecf[panel] = panel;
+            panelChildOwners[panel] = panel;
             if (panel is ChartPanel)
             {
                 AttachDragHandlers(panel, panel.Controls);
@@ -813,7 +813,7 @@ namespace IceCreamCalculator
                     panel.Top = top;
                 }
             }
-            ebl.Add(panel);
+            panelControls.Add(panel);
             panelsArea.Controls.Add(panel);
         }
         void Panel_KeyDown(object sender, KeyEventArgs e)
@@ -827,10 +827,10 @@ namespace IceCreamCalculator
 
         Control FindLastPanel()
         {
-            Control lastPanel = ebl[0];
-            for (int index = 1; index < ebl.Count; index++)
+            Control lastPanel = panelControls[0];
+            for (int index = 1; index < panelControls.Count; index++)
             {
-                Control panel = ebl[index];
+                Control panel = panelControls[index];
                 if (panel.Top > lastPanel.Top)
                 {
                     lastPanel = panel;
@@ -845,7 +845,7 @@ namespace IceCreamCalculator
 
         bool EditDataPanel(DataPanel panel)
         {
-            return DataPanelEditForm.Apply(panel, etn);
+            return DataPanelEditForm.Apply(panel, activeRecipe);
         }
 
         void Panels_DragEnter(object sender, DragEventArgs e)
@@ -853,9 +853,9 @@ namespace IceCreamCalculator
             e.Effect = DragDropEffects.Move;
         }
         // a chart panel dragged by its frame (ChartPanel_MouseDown hands on its name) lands where it is let go
-        void a(object sender, DragEventArgs e)
+        void PanelsArea_DragDrop(object sender, DragEventArgs e)
         {
-            Control panel = ebl.FirstOrDefault(p => p.Name == e.Data.GetData(typeof(string)) as string);
+            Control panel = panelControls.FirstOrDefault(p => p.Name == e.Data.GetData(typeof(string)) as string);
             if (panel == null)
             {
                 return;
@@ -868,8 +868,8 @@ namespace IceCreamCalculator
             UpdatePanelState(true);
         }
         // a double click on the panels' area adds a panel; Edit panel layout opens the layouts' menu
-        void aT(object sender, EventArgs e) => AddPanel_Click(sender, e);
-        void BV(object sender, EventArgs e) => ShowPanelMenu(sender);
+        void PanelsArea_DoubleClick(object sender, EventArgs e) => AddPanel_Click(sender, e);
+        void PanelMenuButton_Click(object sender, EventArgs e) => ShowPanelMenu(sender);
         void ChartPanel_EditRequested(object sender, EventArgs e)
         {
             ChartPanel chartPanel = sender as ChartPanel;
@@ -888,13 +888,13 @@ namespace IceCreamCalculator
 
             if (EditChart(chartPanel))
             {
-                i();
+                ShowResults();
                 UpdatePanelState(true);
             }
         }
         bool EditChart(ChartPanel chartPanel)
         {
-            if (ChartPanelEditForm.A(chartPanel, etn))
+            if (ChartPanelEditForm.A(chartPanel, activeRecipe))
             {
                 return true;
             }
@@ -920,7 +920,7 @@ namespace IceCreamCalculator
             if (EditDataPanel(dataPanel))
             {
                 UpdatePanelState(true);
-                i();
+                ShowResults();
             }
         }
 

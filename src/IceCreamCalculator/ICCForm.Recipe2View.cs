@@ -179,7 +179,7 @@ namespace IceCreamCalculator
                 index = dataGridView1.SelectedCells[0].RowIndex;
             }
 
-            m = true;
+            filling = true;
             SendMessage(dataGridView1.Handle, WM_SETREDRAW, false, 0);
             dataGridView1.Rows.Clear();
             decimal wat = (decimal)(recipe.Evaportation * 100);
@@ -192,7 +192,7 @@ namespace IceCreamCalculator
                 nUDevap.Maximum = wat;
             }
             nUDevap.Value = (decimal)(recipe.Evaportation * 100);
-            m = false;
+            filling = false;
             foreach (Ingredient2 i in recipe.ingredients)
             {
                 AddRowDataGridView(i);
@@ -306,7 +306,7 @@ namespace IceCreamCalculator
             int t = dataGridView1.Rows.Count - 2;
             int j = dataGridView1.Rows.Count - 1;
 
-            if (m)
+            if (filling)
             {
                 disableTBC = false;
                 return;

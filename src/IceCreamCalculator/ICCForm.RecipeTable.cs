@@ -41,7 +41,7 @@ namespace IceCreamCalculator
 		{
 			get
 			{
-				return etn;
+				return activeRecipe;
 			}
 		}
 
@@ -63,9 +63,9 @@ namespace IceCreamCalculator
 				ri = gridRecipe.SelectedCells[0].RowIndex;
 			}
 
-			if (ri > (etn.Ingredients.Count - 1))
+			if (ri > (activeRecipe.Ingredients.Count - 1))
 			{
-				ri = etn.Ingredients.Count - 1;
+				ri = activeRecipe.Ingredients.Count - 1;
 			}
 
 			foreach (var i in added)
@@ -78,8 +78,8 @@ namespace IceCreamCalculator
 				AddIngredient(i, ref ri);
 			}
 
-			etn.NeedSave = true;
-			etn.AddUndo();
+			activeRecipe.NeedSave = true;
+			activeRecipe.AddUndo();
 			LoadRecipe();
 			gridRecipe.ClearSelection();
 			gridRecipe.Rows[ri].Cells[1].Selected = true;
@@ -92,19 +92,19 @@ namespace IceCreamCalculator
 			{
 				if (idx >= 0)
 				{
-					etn.Ingredients.Insert(idx + 1, new Ingredient(ingr));
+					activeRecipe.Ingredients.Insert(idx + 1, new Ingredient(ingr));
 					idx++;
 				}
 				else
 				{
-					etn.Ingredients.Add(new Ingredient(ingr));
-					idx = etn.Ingredients.Count - 1;
+					activeRecipe.Ingredients.Add(new Ingredient(ingr));
+					idx = activeRecipe.Ingredients.Count - 1;
 				}
 			}
 			else
 			{
-				idx = AddIngredient(ingr.SortOrder, etn.Ingredients);
-				etn.Ingredients.Insert(idx, new Ingredient(ingr));
+				idx = AddIngredient(ingr.SortOrder, activeRecipe.Ingredients);
+				activeRecipe.Ingredients.Insert(idx, new Ingredient(ingr));
 			}
 		}
 
@@ -452,7 +452,7 @@ namespace IceCreamCalculator
 				int newHeight = gridRecipe.Height + delta;
 
 				gridRecipe.Size = new Size(gridRecipe.Width, newHeight);
-				etn.AutoSizeTable = newHeight;
+				activeRecipe.AutoSizeTable = newHeight;
 
 				HSplitter3FirstMost();
 			}
@@ -515,13 +515,13 @@ namespace IceCreamCalculator
 			toolsMenuItem.DropDownItems.Add(LTF.Interpolate, null, (s, a) => { if (InterpolateForm.Apply() is Recipe2 r) OpenRecipe(r); });
 			toolsMenuItem.DropDownItems.Add(LTF.BatchNumbers, null, (s, a) => BatchnrForm.Apply());
 			toolsMenuItem.DropDownItems.Add(Constants.MachinesTitle, null, (s, a) => CurrentMachine = MachineForm.Apply(CurrentMachine) ?? CurrentMachine);
-			toolsMenuItem.DropDownItems.Add(productionListButton.Text, null, az);
-			toolsMenuItem.DropDownItems.Add(Constants.MapTitle, null, (s, a) => { var m = new MapData("", "", "", "", 0, 100, "", "", "", 0, 100); if (EditMapForm.Apply(m, etn)) m.Save(); });
+			toolsMenuItem.DropDownItems.Add(productionListButton.Text, null, ProductionListButton_Click);
+			toolsMenuItem.DropDownItems.Add(Constants.MapTitle, null, (s, a) => { var m = new MapData("", "", "", "", 0, 100, "", "", "", 0, 100); if (EditMapForm.Apply(m, activeRecipe)) m.Save(); });
 			toolsMenuItem.DropDownItems.Add(Constants.GPTCreateTitle, null, (s, a) => { if (GPTCreateRecipe.Apply() is Recipe r) OpenRecipe(r); });
 			toolsMenuItem.DropDownItems.Add(Constants.GPTOnlineTitle, null, (s, a) => { if (GPTOnlineRecipe.Apply() is Recipe r) OpenRecipe(r); });
 			toolsMenuItem.DropDownItems.Add(Constants.GPTPromptsTitle, null, (s, a) => ManageGPTPromptsForm.Apply());
 			// mix temperature: the selected rows (mix 1) poured into the others (mix 2)
-			toolsMenuItem.DropDownItems.Add("Mix temperature", null, (s, a) => { var sel = recipeIngredientGrid.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).ToList(); MixTemperatureForm.Apply(etn.Ingredients.Where((g, i) => sel.Contains(i)).ToList(), etn.Ingredients.Where((g, i) => !sel.Contains(i)).ToList()); });
+			toolsMenuItem.DropDownItems.Add("Mix temperature", null, (s, a) => { var sel = recipeIngredientGrid.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).ToList(); MixTemperatureForm.Apply(activeRecipe.Ingredients.Where((g, i) => sel.Contains(i)).ToList(), activeRecipe.Ingredients.Where((g, i) => !sel.Contains(i)).ToList()); });
 			toolsMenuItem.DropDownItems.Add(LTF.EvaporateIngredient, null, toolStripButtonEvap_Click);
 			menu.Items.Add(toolsMenuItem);
 
@@ -538,7 +538,7 @@ namespace IceCreamCalculator
 
 		private void AfterVolumeChanged(object sender, EventArgs e)
 		{
-			HeatTransferForm.Apply(etn);
+			HeatTransferForm.Apply(activeRecipe);
 		}
 
 		private void OnMakeADonationClick(object sender, EventArgs e)
@@ -570,13 +570,13 @@ namespace IceCreamCalculator
 		private void FormSaveToFileClick(object sender, EventArgs e)
 		{
 			SaveFileDialog sfDialog = new SaveFileDialog();
-			sfDialog.FileName = etn.Name + ".ice.json";
+			sfDialog.FileName = activeRecipe.Name + ".ice.json";
 			sfDialog.Filter = Constants.RecipeFileFilter;
 			sfDialog.AddExtension = true;
 
 			if (sfDialog.ShowDialog() == DialogResult.OK)
 			{
-				etn.SaveToFile(sfDialog.FileName);
+				activeRecipe.SaveToFile(sfDialog.FileName);
 			}
 		}
 
@@ -657,19 +657,19 @@ namespace IceCreamCalculator
 
 		private void OnGraphClick(object sender, EventArgs e)
 		{
-			GraphForm.Apply(etn);
+			GraphForm.Apply(activeRecipe);
 		}
 
 		private void OncheckForUpdatesClick(object sender, EventArgs e)
 		{
-			AutoUpdateForm.Apply(true, etn);
+			AutoUpdateForm.Apply(true, activeRecipe);
 		}
 
 		private void OnSettingsFormClick(object sender, EventArgs e)
 		{
 			var prevLanguage = Language;
 
-			SettingsForm.Apply(etn);
+			SettingsForm.Apply(activeRecipe);
 			Text = Constants.PrgName + PrgVersion;
 
 			if (BetaVersion)

@@ -13,9 +13,9 @@ namespace IceCreamCalculator
     public partial class ICCForm : Form
     {
         // user32's SendMessage under this name; Mono lacks user32
-        private static int A(IntPtr hWnd, int msg, bool wParam, int lParam) => SendMessage(hWnd, msg, wParam, lParam);
+        private static int SendWindowMessage(IntPtr hWnd, int msg, bool wParam, int lParam) => SendMessage(hWnd, msg, wParam, lParam);
 
-        private void A(object sender, DataGridViewCellMouseEventArgs e)
+        private void RecipeGrid_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.Button == MouseButtons.Right)
             {
@@ -39,9 +39,9 @@ namespace IceCreamCalculator
                 if (e.ColumnIndex == 0 && e.RowIndex >= 0 &&
                     ingredientGrid.Rows[e.RowIndex].ReadOnly == false)
                 {
-                    menu.Items.Add(LTF.Add, null, bF);
+                    menu.Items.Add(LTF.Add, null, AddIngredientMenuItem_Click);
                     if (e.RowIndex < ingredientGrid.Rows.Count - 2)
-                        menu.Items.Add(LTF.Replace, null, bf);
+                        menu.Items.Add(LTF.Replace, null, ReplaceIngredientMenuItem_Click);
 
                     menu.Items.Add(new ToolStripSeparator());
                 }
@@ -103,48 +103,48 @@ namespace IceCreamCalculator
             }
         }
 
-        private void bF(object sender, EventArgs e)
+        private void AddIngredientMenuItem_Click(object sender, EventArgs e)
         {
-            g(sender, e);
+            AddIngredientButton_Click(sender, e);
         }
 
-        private void bf(object sender, EventArgs e)
+        private void ReplaceIngredientMenuItem_Click(object sender, EventArgs e)
         {
             EditClick(sender, e);
         }
 
-        private void bG(object sender, EventArgs e)
+        private void RecipeGrid_SelectionChanged(object sender, EventArgs e)
         {
-            w();
+            UpdateIngredientBar();
             ingredientGrid.Refresh();
         }
 
         /// <summary>
         /// Update controls on form creation and when ingredient selection is changed.
         /// </summary>
-        private void w()
+        private void UpdateIngredientBar()
         {
             if (ingredientGrid.SelectedCells.Count > 0)
             {
                 int rowIndex = ingredientGrid.SelectedCells[0].RowIndex;
                 if (rowIndex < ingredientGrid.Rows.Count - 2 && rowIndex >= 0 &&
-                    rowIndex < eaz.ingredients.Count)
+                    rowIndex < legacyRecipe.ingredients.Count)
                 {
                     ingredientNameLabel.Visible = true;
                     ingredientWeightUnitLabel.Visible = true;
                     ingredientModifyWeightButton.Visible = true;
                     ingredientWeightBox.Visible = true;
                     ingredientWeightTrackBar.Visible = true;
-                    amountRangeControl.Visible = amountRangeLabel.Visible = eaz.ingredients.Count > 1;
+                    amountRangeControl.Visible = amountRangeLabel.Visible = legacyRecipe.ingredients.Count > 1;
                     ingredientOptionsButton.Visible = true;
 
-                    Ingredient2 ingAct = eaz.ingredients[rowIndex];
+                    Ingredient2 ingAct = legacyRecipe.ingredients[rowIndex];
                     double weight = ingAct.Weight;
-                    ecj = weight;
+                    trackBarStartWeight = weight;
                     ingredientNameLabel.Text = ingAct.Name;
                     ingredientWeightBox.Text = ingAct.WeightStr;
                     ingredientWeightTrackBar.Value = 500;
-                    double fraction = ingAct.Weight / eaz.Weight();
+                    double fraction = ingAct.Weight / legacyRecipe.Weight();
                     amountRangeControl.Value = (int)(fraction * 1000.0);
                     amountRangeControl.SelectedMin = (int)(ingAct.AmountMin.Val * 1000.0);
                     amountRangeControl.SelectedMax = (int)(ingAct.AmountMax.Val * 1000.0);
@@ -193,65 +193,65 @@ namespace IceCreamCalculator
         }
 #endif
 
-        private void bg(object sender, EventArgs e)
+        private void IngredientWeightTrackBar_ValueChanged(object sender, EventArgs e)
         {
             int selRowIndex = ingredientGrid.SelectedCells[0].RowIndex;
-            Ingredient2 ingAct = eaz.ingredients[selRowIndex];
+            Ingredient2 ingAct = legacyRecipe.ingredients[selRowIndex];
             double factor = 2.0 * (double)ingredientWeightTrackBar.Value / 1000.0;
-            double weight = ecj * factor;
+            double weight = trackBarStartWeight * factor;
             ingAct.Weight = weight;
-            if (ingAct.Weight != ecj)
+            if (ingAct.Weight != trackBarStartWeight)
             {
-                L();
-                eaz.NeedSave = true;
+                UpdateFormulasAndGrid();
+                legacyRecipe.NeedSave = true;
             }
 
             ingredientWeightBox.Text = ingAct.WeightStr;
 
-            A(recipeTabs.SelectedTab.Handle, 11, false, 0);
+            SendWindowMessage(recipeTabs.SelectedTab.Handle, 11, false, 0);
 
-            A(selRowIndex);
+            RefreshIngredientRow(selRowIndex);
 
-            double fraction = ingAct.Weight / eaz.Weight();
+            double fraction = ingAct.Weight / legacyRecipe.Weight();
             amountRangeControl.Value = (int)(fraction * 1000.0);
 
             Refresh();
-            A(recipeTabs.SelectedTab.Handle, 11, true, 0);
+            SendWindowMessage(recipeTabs.SelectedTab.Handle, 11, true, 0);
         }
 
-        private void a(object sender, System.ComponentModel.CancelEventArgs e)
+        private void IngredientWeightBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
             ICEAPI.A(sender, e);
         }
 
-        private void bH(object sender, EventArgs e)
+        private void IngredientWeightBox_Validated(object sender, EventArgs e)
         {
             double wei = ICEAPI.GetWeight(ingredientWeightBox.Text);
 
             int selRowIndex = ingredientGrid.SelectedCells[0].RowIndex;
-            eaz.ingredients[selRowIndex].Weight = wei;
-            L();
-            eaz.NeedSave = true;
-            eaz.AddUndo();
-            A(selRowIndex);
+            legacyRecipe.ingredients[selRowIndex].Weight = wei;
+            UpdateFormulasAndGrid();
+            legacyRecipe.NeedSave = true;
+            legacyRecipe.AddUndo();
+            RefreshIngredientRow(selRowIndex);
 
-            i();
+            ShowResults();
             Refresh();
-            w();
+            UpdateIngredientBar();
         }
 
         private void bh(object sender, EventArgs e) { }
 
-        private void bI(object sender, EventArgs e) { }
+        private void IngredientWeightTrackBar_Validated(object sender, EventArgs e) { }
 
-        private void J(object sender, MouseEventArgs e)
+        private void WeightTrackBar_MouseUp(object sender, MouseEventArgs e)
         {
-            eaz.AddUndo();
+            legacyRecipe.AddUndo();
 
-            undoButton.Enabled = eaz.U.CanUndo();
-            redoButton.Enabled = eaz.U.CanRedo();
+            undoButton.Enabled = legacyRecipe.U.CanUndo();
+            redoButton.Enabled = legacyRecipe.U.CanRedo();
 
-            w();
+            UpdateIngredientBar();
 
             ingredientGrid.Refresh();
         }
@@ -260,55 +260,55 @@ namespace IceCreamCalculator
 
         private void bJ(object sender, EventArgs e) { }
 
-        private void bj(object sender, EventArgs e)
+        private void NutrientsButton_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
-            NutrientsForm.Apply(etn);
+            NutrientsForm.Apply(activeRecipe);
         }
 
-        private void bK(object sender, EventArgs e)
+        private void FreezingCurveButton_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
 
-            FreezingCurveForm.Apply(etn, RecipeCompareTo);
-            H();
+            FreezingCurveForm.Apply(activeRecipe, RecipeCompareTo);
+            Recalculate();
         }
 
-        private void bk(object sender, EventArgs e)
+        private void Rescale_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
-            if (RescaleForm.Apply(eaz))
-                H();
+            if (RescaleForm.Apply(legacyRecipe))
+                Recalculate();
         }
 
-        private void B(object sender, System.ComponentModel.CancelEventArgs e)
+        private void TotalWeightBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
             ICEAPI.A(sender, e);
         }
 
-        private void bL(object sender, EventArgs e)
+        private void TotalWeightBox_Validated(object sender, EventArgs e)
         {
             double output;
             ICEAPI.GetWeight(totalWeightBox.Text, out output);
-            if (etn.Weight() != output)
+            if (activeRecipe.Weight() != output)
             {
-                etn.BalanceWeightAdvanced(output, -1);
-                etn.NeedSave = true;
+                activeRecipe.BalanceWeightAdvanced(output, -1);
+                activeRecipe.NeedSave = true;
 
-                j();
-                etn.AddUndo();
-                i();
+                RefreshIngredientCells();
+                activeRecipe.AddUndo();
+                ShowResults();
             }
         }
 
-        private void B(object sender, PaintEventArgs e) { }
+        private void ChartSidePanel_Paint(object sender, PaintEventArgs e) { }
 
-        private void bl(object sender, EventArgs e)
+        private void StabilizerRatioButton_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
 
             int count = 0;
-            foreach (Ingredient ingredient in etn.Ingredients)
+            foreach (Ingredient ingredient in activeRecipe.Ingredients)
             {
                 if (ingredient.Stabilizers.Val > 0)
                     count++;
@@ -317,27 +317,27 @@ namespace IceCreamCalculator
             if (count <= 0)
                 return;
 
-            if (StabilizerRatioForm.Apply(etn))
+            if (StabilizerRatioForm.Apply(activeRecipe))
             {
-                etn.AddUndo();
-                etn.NeedSave = true;
-                H();
+                activeRecipe.AddUndo();
+                activeRecipe.NeedSave = true;
+                Recalculate();
             }
         }
 
         private void bM(object sender, EventArgs e) { }
 
-        private void bm(object sender, EventArgs e)
+        private void ChartComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
 
             deleteChartButton.Enabled = editChartButton.Enabled = true;
-            if (ebq == true) return;
+            if (suppressChartSelection == true) return;
             ChartName = (chartComboBox.SelectedItem as ICCChart).Name;
-            i();
+            ShowResults();
         }
 
-        private void j(object sender, MouseEventArgs e)
+        private void CompareMenuButton_MouseDown(object sender, MouseEventArgs e)
         {
             recipeToolbar.Focus();
 
@@ -345,26 +345,26 @@ namespace IceCreamCalculator
             menu.ShowCheckMargin = false;
             menu.ShowImageMargin = false;
 
-            if (ebk != null)
+            if (compareRecipe2 != null)
             {
-                menu.Items.Add(LTF.BalanceToCompare, null, bn);
-                menu.Items.Add(LTF.CreateChartFromCompare, null, bN);
+                menu.Items.Add(LTF.BalanceToCompare, null, BalanceToCompare_Click);
+                menu.Items.Add(LTF.CreateChartFromCompare, null, CreateChartFromCompare_Click);
             }
 
-            menu.Items.Add(LTF.CompareData, null, bo);
-            menu.Items.Add(LTF.CompareChart, null, bO);
+            menu.Items.Add(LTF.CompareData, null, CompareData_Click);
+            menu.Items.Add(LTF.CompareChart, null, CompareChart_Click);
 
             menu.Show(compareMenuButton, e.Location, ToolStripDropDownDirection.Default);
         }
 
-        private void B(Recipe2 recipe)
+        private void CreateChartFromRecipe(Recipe2 recipe)
         {
             ICCChart mine = chartComboBox.SelectedItem as ICCChart;
-            ICCChart chart = a(mine, recipe, 0.10);
+            ICCChart chart = CreateChartAroundRecipe(mine, recipe, 0.10);
             string name = recipe.Name;
             while (InputStringForm.Apply(LTF.Name, ref name, false) == true)
             {
-                if (D(name) == true)
+                if (ChartNameExists(name) == true)
                 {
                     MessageBox.Show(LTF.NameAlreadyExists, LTF.Info);
                     continue;
@@ -375,21 +375,21 @@ namespace IceCreamCalculator
                 ChartName = name;
                 int index = chartComboBox.Items.Add(chart);
                 chartComboBox.SelectedIndex = index;
-                i();
+                ShowResults();
                 break;
             }
         }
 
-        private void bN(object sender, EventArgs e)
+        private void CreateChartFromCompare_Click(object sender, EventArgs e)
         {
-            B(ebk);
+            CreateChartFromRecipe(compareRecipe2);
         }
 
-        private void bn(object sender, EventArgs e)
+        private void BalanceToCompare_Click(object sender, EventArgs e)
         {
         }
 
-        private void A(ICCChart chart, Recipe2 re, double tolerance)
+        private void FitChartToRecipe(ICCChart chart, Recipe2 re, double tolerance)
         {
             tolerance *= 0.5;
             Dictionary<string, RecipeData> dict = re.Calc(true, 4).GetDataDict(false);
@@ -406,7 +406,7 @@ namespace IceCreamCalculator
             }
         }
 
-        private ICCChart a(ICCChart mine, Recipe2 re, double tolerance)
+        private ICCChart CreateChartAroundRecipe(ICCChart mine, Recipe2 re, double tolerance)
         {
             tolerance *= 0.5;
             ICCChart chart = new ICCChart(mine);
@@ -425,7 +425,7 @@ namespace IceCreamCalculator
             return chart;
         }
 
-        private ICCChart A(ICCChart mine, Recipe2 re, double tolerance, string dataName)
+        private ICCChart CreateChartRaisingData(ICCChart mine, Recipe2 re, double tolerance, string dataName)
         {
             tolerance *= 0.5;
             ICCChart chart = new ICCChart(mine);
@@ -453,38 +453,38 @@ namespace IceCreamCalculator
             return chart;
         }
 
-        private void bO(object sender, EventArgs e)
+        private void CompareChart_Click(object sender, EventArgs e)
         {
             List<Recipe> list = new List<Recipe>();
             for (int index = 0; index < recipeTabs.TabPages.Count - 1; index++)
             {
                 Recipe rec = recipeTabs.TabPages[index].Tag as Recipe;
-                if (rec != null && rec != etn)
+                if (rec != null && rec != activeRecipe)
                 {
                     list.Add(rec);
                 }
             }
-            list.Insert(0, etn);
+            list.Insert(0, activeRecipe);
             CompareChart.Apply(list, chartComboBox.SelectedItem as ICCChart);
         }
 
-        private void bo(object sender, EventArgs e)
+        private void CompareData_Click(object sender, EventArgs e)
         {
             List<Recipe> list = new List<Recipe>();
             for (int index = 0; index < recipeTabs.TabPages.Count - 1; index++)
             {
                 Recipe rec = recipeTabs.TabPages[index].Tag as Recipe;
-                if (rec != null && rec != etn)
+                if (rec != null && rec != activeRecipe)
                 {
                     list.Add(rec);
                 }
             }
-            list.Insert(0, etn);
+            list.Insert(0, activeRecipe);
             RadarChartForm.Apply(list);
         }
 
         // Compare: checked, the recipe to compare with is picked from the other open tabs or the database; unchecked, none
-        private void au(object sender, EventArgs e)
+        private void CompareCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             RecipeCompareTo = null;
             if (compareCheckBox.Checked)
@@ -494,7 +494,7 @@ namespace IceCreamCalculator
                 foreach (TabPage page in recipeTabs.TabPages)
                 {
                     Recipe rec = page.Tag as Recipe;
-                    if (rec != null && rec != etn)
+                    if (rec != null && rec != activeRecipe)
                     {
                         menu.Items.Add(page.Text, null, (s, a) => CompareTo(rec));
                     }
@@ -507,7 +507,7 @@ namespace IceCreamCalculator
                 };
                 menu.Show(compareCheckBox, new Point(0, compareCheckBox.Height));
             }
-            i();
+            ShowResults();
         }
 
         // the recipe picked to show beside the current one in the panels and the chart (none: Compare is unchecked)
@@ -520,7 +520,7 @@ namespace IceCreamCalculator
             }
             recipe.Calc();
             RecipeCompareTo = recipe;
-            i();
+            ShowResults();
         }
 
 #if false // the same job as toolStripButtonSquare_Click (ICCForm.Toolstrip.cs), which is built
@@ -528,46 +528,46 @@ namespace IceCreamCalculator
         {
             recipeToolbar.Focus();
 
-            if (eaz.ingredients.Count <= 0)
+            if (legacyRecipe.ingredients.Count <= 0)
                 return;
 
             Ingredient2 first, second;
-            if (MilkCreamSelectorForm.Apply(eaz, out first, out second))
+            if (MilkCreamSelectorForm.Apply(legacyRecipe, out first, out second))
             {
-                if (ParsonSquareForm.Apply(eaz, first, second))
+                if (ParsonSquareForm.Apply(legacyRecipe, first, second))
                 {
-                    eaz.NeedSave = true;
-                    eaz.AddUndo();
-                    H();
+                    legacyRecipe.NeedSave = true;
+                    legacyRecipe.AddUndo();
+                    Recalculate();
                 }
             }
         }
 #endif
 
-        private void bp(object sender, EventArgs e)
+        private void BalanceButton_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
-            A();
+            BalanceToChart();
         }
 
         // Balance: the weights of the unlocked ingredients are shifted among them (their total stays) until the recipe's
         // figures lie inside the chart's min/max, or as near as the ingredients allow: a step is kept only when it brings
         // them nearer, and the search ends when no step of any size does, so that a second Balance changes nothing
-        private void A(ICCChart chart = null)
+        private void BalanceToChart(ICCChart chart = null)
         {
             chart = chart ?? chartComboBox.SelectedItem as ICCChart;
-            List<Ingredient> free = etn.Ingredients.Where(x => !x.Locked && x.Calc == LTF.E).ToList();
+            List<Ingredient> free = activeRecipe.Ingredients.Where(x => !x.Locked && x.Calc == LTF.E).ToList();
             if (chart == null || free.Count < 2)
                 return;
 
             ICCChart limits = new ICCChart { Data = chart.Data.Where(d => d.UseInBalancing).ToList() };
             Func<double> deviation = () =>
             {
-                ICEAPI.UpdateFormulas(etn);
-                etn.Calc();
-                return A(etn.GetDataDict(false), limits, out _);
+                ICEAPI.UpdateFormulas(activeRecipe);
+                activeRecipe.Calc();
+                return ChartDeviation(activeRecipe.GetDataDict(false), limits, out _);
             };
-            double best = deviation(), start = best, all = etn.Weight();
+            double best = deviation(), start = best, all = activeRecipe.Weight();
             bool moved = true;
             while (moved && best > 0)
             {
@@ -607,22 +607,22 @@ namespace IceCreamCalculator
 
             if (best < start)
             {
-                etn.NeedSave = true;
-                etn.AddUndo();
+                activeRecipe.NeedSave = true;
+                activeRecipe.AddUndo();
             }
-            H();
+            Recalculate();
         }
 
-        private void bQ(object sender, EventArgs e)
+        private void SelectDataButton_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
 
-            eaz.Evaportation = (double)(evaporationBox.Value * 0.01m);
-            SelectDataForm2.Apply(etn, true, false, true);
-            i();
+            legacyRecipe.Evaportation = (double)(evaporationBox.Value * 0.01m);
+            SelectDataForm2.Apply(activeRecipe, true, false, true);
+            ShowResults();
         }
 
-        private bool D(string name)
+        private bool ChartNameExists(string name)
         {
             foreach (ICCChart c in chartComboBox.Items)
             {
@@ -632,7 +632,7 @@ namespace IceCreamCalculator
             return false;
         }
 
-        private ICCChart d(string name)
+        private ICCChart FindChartByName(string name)
         {
             foreach (ICCChart c in chartComboBox.Items)
             {
@@ -648,14 +648,14 @@ namespace IceCreamCalculator
             return first;
         }
 
-        private void bq(object sender, EventArgs e)
+        private void SaveChartAsButton_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
             string folder = ICEAPI.DataFolder;
             string input = chartComboBox.Text;
             while (InputStringForm.Apply(LTF.Name, ref input, false) == true)
             {
-                if (D(input) == true)
+                if (ChartNameExists(input) == true)
                 {
                     MessageBox.Show(LTF.NameAlreadyExists, LTF.Info);
                     continue;
@@ -669,13 +669,13 @@ namespace IceCreamCalculator
                 ChartName = input;
                 int index = chartComboBox.Items.Add(mine);
                 chartComboBox.SelectedIndex = index;
-                DesignChartForm.Apply(mine, etn);
-                i();
+                DesignChartForm.Apply(mine, activeRecipe);
+                ShowResults();
                 break;
             }
         }
 
-        private void bR(object sender, EventArgs e)
+        private void DeleteChartButton_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
 
@@ -690,29 +690,29 @@ namespace IceCreamCalculator
                     File.Delete(mine.FileName);
 
                 int index = chartComboBox.SelectedIndex;
-                ebq = true; // removing the selected chart leaves none selected for a moment
+                suppressChartSelection = true; // removing the selected chart leaves none selected for a moment
                 chartComboBox.Items.RemoveAt(index);
-                ebq = false;
+                suppressChartSelection = false;
                 if (index >= chartComboBox.Items.Count)
                     index--;
                 chartComboBox.SelectedIndex = index;
                 if (chartComboBox.Items.Count <= 0)
                 {
-                    d(LTF.E);
+                    FindChartByName(LTF.E);
                     chartComboBox.SelectedIndex = 0;
                 }
             }
         }
 
-        private void br(object sender, EventArgs e)
+        private void EditChartButton_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
 
-            DesignChartForm.Apply(chartComboBox.SelectedItem as ICCChart, etn);
-            i();
+            DesignChartForm.Apply(chartComboBox.SelectedItem as ICCChart, activeRecipe);
+            ShowResults();
         }
 
-        private void bS(object sender, EventArgs e)
+        private void OnlineChartsButton_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
             ICCChart downloaded = ChartsOnline.Apply(chartComboBox.SelectedItem as ICCChart);
@@ -746,9 +746,9 @@ namespace IceCreamCalculator
                     if (found < 0)
                         break;
 
-                    ebq = true;
+                    suppressChartSelection = true;
                     chartComboBox.Items.RemoveAt(found);
-                    ebq = false;
+                    suppressChartSelection = false;
                     break;
                 }
                 else if (InputStringForm.Apply(LTF.Name, ref input, false) == false)
@@ -776,16 +776,16 @@ namespace IceCreamCalculator
             return !string.IsNullOrEmpty(fileName) && Path.GetFileName(fileName) == fileName;
         }
 
-        private void K(object sender, MouseEventArgs e) { }
+        private void IngredientOptionsButton_MouseDown(object sender, MouseEventArgs e) { }
 
         // More options of the selected ingredient (the "..." beside its weight)
-        private void Ch(object sender, EventArgs e)
+        private void IngredientOptionsButton_Click(object sender, EventArgs e)
         {
             ContextMenuStrip menu = new ContextMenuStrip();
             menu.ShowImageMargin = false;
-            menu.Items.Add(LTF.Convert, null, bt);
-            menu.Items.Add(LTF.Edit, null, o);
-            menu.Items.Add(LTF.Replace, null, bf);
+            menu.Items.Add(LTF.Convert, null, ConvertSelectedIngredient_Click);
+            menu.Items.Add(LTF.Edit, null, EditIngredientButton_Click);
+            menu.Items.Add(LTF.Replace, null, ReplaceIngredientMenuItem_Click);
             menu.Show(ingredientOptionsButton, new Point(0, ingredientOptionsButton.Height));
         }
 
@@ -793,24 +793,24 @@ namespace IceCreamCalculator
 
         private void bT(object sender, EventArgs e) { }
 
-        private void bt(object sender, EventArgs e)
+        private void ConvertSelectedIngredient_Click(object sender, EventArgs e)
         {
             int selRowIndex = ingredientGrid.SelectedCells[0].RowIndex;
-            Ingredient ing = etn.Ingredients[selRowIndex];
+            Ingredient ing = activeRecipe.Ingredients[selRowIndex];
             double kg;
             if (ConvertForm.Convert(ing.Name, ing.Weight, ing.GramPermL, out kg))
             {
                 ing.Weight = kg;
-                L();
-                A(selRowIndex);
-                etn.NeedSave = true;
-                etn.AddUndo();
-                i();
-                w();
+                UpdateFormulasAndGrid();
+                RefreshIngredientRow(selRowIndex);
+                activeRecipe.NeedSave = true;
+                activeRecipe.AddUndo();
+                ShowResults();
+                UpdateIngredientBar();
             }
         }
 
-        private void k(object sender, MouseEventArgs e)
+        private void RescaleMenuButton_MouseDown(object sender, MouseEventArgs e)
         {
             recipeToolbar.Focus();
 
@@ -818,40 +818,40 @@ namespace IceCreamCalculator
             menu.MinimumSize = new Size(rescaleMenuButton.Width, 0);
             menu.ShowCheckMargin = false;
             menu.ShowImageMargin = false;
-            menu.Items.Add(LTF.MixVolume, null, bw);
+            menu.Items.Add(LTF.MixVolume, null, RescaleMixVolume_Click);
             menu.Items[menu.Items.Count - 1].ToolTipText = LTF.RescaleMixVolume;
-            menu.Items.Add(LTF.FinalWeight, null, bW);
+            menu.Items.Add(LTF.FinalWeight, null, RescaleFinalWeight_Click);
             menu.Items[menu.Items.Count - 1].ToolTipText = LTF.RescaleFinalWeight;
-            menu.Items.Add(LTF.FinalWaterP, null, bv);
+            menu.Items.Add(LTF.FinalWaterP, null, RescaleFinalWater_Click);
             menu.Items[menu.Items.Count - 1].ToolTipText = LTF.RescaleFinalWaterP;
-            menu.Items.Add(LTF.EvaporationCalculator, null, bU);
+            menu.Items.Add(LTF.EvaporationCalculator, null, EvaporationCalculator_Click);
             menu.Items[menu.Items.Count - 1].ToolTipText = LTF.EvaporationCalculator;
             menu.Show(rescaleMenuButton, new Point(0, rescaleMenuButton.Height), ToolStripDropDownDirection.Default);
         }
 
-        private void bU(object sender, EventArgs e)
+        private void EvaporationCalculator_Click(object sender, EventArgs e)
         {
-            if (EvaporationForm.Apply(etn))
+            if (EvaporationForm.Apply(activeRecipe))
             {
-                evaporationBox.Value = (decimal)(etn.Evaporation * 100);
-                i();
+                evaporationBox.Value = (decimal)(activeRecipe.Evaporation * 100);
+                ShowResults();
             }
         }
 
-        private void bu(object sender, EventArgs e)
+        private void PacDown_Click(object sender, EventArgs e)
         {
-            A(4, false);
+            StepPacOrPod(4, false);
         }
 
-        private void bV(object sender, EventArgs e)
+        private void PacUp_Click(object sender, EventArgs e)
         {
-            A(4, true);
+            StepPacOrPod(4, true);
         }
 
-        private void bv(object sender, EventArgs e)
+        private void RescaleFinalWater_Click(object sender, EventArgs e)
         {
-            etn.Calc();
-            Ingredient I = etn.IMix;
+            activeRecipe.Calc();
+            Ingredient I = activeRecipe.IMix;
             double weightStart = I.Weight;
             double waterStart = I.Water.WVal;
             double limit = 100.0 * waterStart / weightStart;
@@ -863,49 +863,49 @@ namespace IceCreamCalculator
                 double result = weightStart - waterToRemove;
                 finalWeightBox.Text = result.ToString("0.###", CultureInfo.InvariantCulture);
                 evaporationBox.Value = (decimal)(100.0 - result / weightStart * 100);
-                etn.NeedSave = true;
-                i();
+                activeRecipe.NeedSave = true;
+                ShowResults();
             }
         }
 
-        private void bW(object sender, EventArgs e)
+        private void RescaleFinalWeight_Click(object sender, EventArgs e)
         {
             double finalWeight = ICEAPI.GetWeight(finalWeightBox.Text);
             if (InputStringForm.GetDouble(LTF.Weight, ref finalWeight))
             {
                 double evp = (double)(evaporationBox.Value * 0.01m);
-                etn.BalanceWeight(finalWeight / (1 - evp), -1);
-                etn.NeedSave = true;
-                j();
-                etn.AddUndo();
-                i();
+                activeRecipe.BalanceWeight(finalWeight / (1 - evp), -1);
+                activeRecipe.NeedSave = true;
+                RefreshIngredientCells();
+                activeRecipe.AddUndo();
+                ShowResults();
             }
         }
 
-        private void bw(object sender, EventArgs e)
+        private void RescaleMixVolume_Click(object sender, EventArgs e)
         {
-            etn.Calc();
-            double volume = etn.VolumeMix;
+            activeRecipe.Calc();
+            double volume = activeRecipe.VolumeMix;
             if (InputStringForm.GetDouble(LTF.MixVolume + " L:", ref volume))
             {
-                double weightInGram = etn.WeightFromVolume(volume) * 1000.0;
-                etn.BalanceWeight(weightInGram, -1);
-                etn.NeedSave = true;
-                j();
-                etn.AddUndo();
-                i();
+                double weightInGram = activeRecipe.WeightFromVolume(volume) * 1000.0;
+                activeRecipe.BalanceWeight(weightInGram, -1);
+                activeRecipe.NeedSave = true;
+                RefreshIngredientCells();
+                activeRecipe.AddUndo();
+                ShowResults();
             }
         }
 
-        private void bX(object sender, EventArgs e)
+        private void RescaleMenuItem_Click(object sender, EventArgs e)
         {
-            if (RescaleForm.Apply(eaz))
-                H();
+            if (RescaleForm.Apply(legacyRecipe))
+                Recalculate();
         }
 
-        private void b(object sender, PaintEventArgs e) { }
+        private void PanelsArea_Paint(object sender, PaintEventArgs e) { }
 
-        private void bx(object sender, EventArgs e)
+        private void ChartInfoButton_Click(object sender, EventArgs e)
         {
             recipeToolbar.Focus();
 
@@ -916,18 +916,18 @@ namespace IceCreamCalculator
             }
         }
 
-        private void X()
+        private void SelectBestMatchingChart()
         {
             int bestIndex = chartComboBox.SelectedIndex;
-            Dictionary<string, RecipeData> dict = eaz.Calc(true, true ? 4 : 4).GetDataDict(true);
+            Dictionary<string, RecipeData> dict = legacyRecipe.Calc(true, true ? 4 : 4).GetDataDict(true);
 
             double best, bestSecondary;
-            best = A(dict, chartComboBox.Items[bestIndex] as ICCChart, out bestSecondary);
+            best = ChartDeviation(dict, chartComboBox.Items[bestIndex] as ICCChart, out bestSecondary);
 
             for (int index = 0; index < chartComboBox.Items.Count; index++)
             {
                 double score, secondary;
-                score = A(dict, chartComboBox.Items[index] as ICCChart, out secondary);
+                score = ChartDeviation(dict, chartComboBox.Items[index] as ICCChart, out secondary);
 
                 if (score < best || (score == best && secondary < bestSecondary))
                 {

@@ -235,7 +235,7 @@ public partial class ICCForm : Form
         this.eum.Controls.Add(this.eun);
         this.eum.Controls.Add(this.faj);
         this.eum.Name = baa.bgt.T();
-        this.eum.MouseDown += new System.Windows.Forms.MouseEventHandler(this.H);
+        this.eum.MouseDown += new System.Windows.Forms.MouseEventHandler(this.IngredientGrid_MouseDown);
         // 
         // fah
         // 
@@ -243,7 +243,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.fah, baa.bgt.adD());
         this.fah.Name = baa.bgt.adD();
         this.eza.SetToolTip(this.fah, resources.GetString(baa.bgt.@add()));
-        this.fah.MouseDown += new System.Windows.Forms.MouseEventHandler(this.J);
+        this.fah.MouseDown += new System.Windows.Forms.MouseEventHandler(this.WeightTrackBar_MouseUp);
         // 
         // fae
         // 
@@ -252,8 +252,8 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.fae, baa.bgt.NJ());
         this.fae.Name = baa.bgt.NJ();
         this.fae.UseVisualStyleBackColor = false;
-        this.fae.Click += new System.EventHandler(this.bt);
-        this.fae.Paint += new System.Windows.Forms.PaintEventHandler(this.a);
+        this.fae.Click += new System.EventHandler(this.ConvertSelectedIngredient_Click);
+        this.fae.Paint += new System.Windows.Forms.PaintEventHandler(this.CreateChartAroundRecipe);
         // 
         // ezm
         // 
@@ -261,7 +261,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.ezm, baa.bgt.adE());
         this.ezm.Name = baa.bgt.adE();
         this.eza.SetToolTip(this.ezm, resources.GetString(baa.bgt.ade()));
-        this.ezm.Click += new System.EventHandler(this.bl);
+        this.ezm.Click += new System.EventHandler(this.StabilizerRatioButton_Click);
         // 
         // ezl
         // 
@@ -277,7 +277,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.ezi, baa.bgt.adG());
         this.ezi.Name = baa.bgt.adG();
         this.eza.SetToolTip(this.ezi, resources.GetString(baa.bgt.adg()));
-        this.ezi.Click += new System.EventHandler(this.bI);
+        this.ezi.Click += new System.EventHandler(this.IngredientWeightTrackBar_Validated);
         // 
         // ezj
         // 
@@ -293,7 +293,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.ezk, baa.bgt.Nc());
         this.ezk.Name = baa.bgt.Nc();
         this.eza.SetToolTip(this.ezk, resources.GetString(baa.bgt.adI()));
-        this.ezk.Click += new System.EventHandler(this.bH);
+        this.ezk.Click += new System.EventHandler(this.IngredientWeightBox_Validated);
         // 
         // ezh
         // 
@@ -301,7 +301,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.ezh, baa.bgt.adi());
         this.ezh.Name = baa.bgt.adi();
         this.eza.SetToolTip(this.ezh, resources.GetString(baa.bgt.adJ()));
-        this.ezh.Click += new System.EventHandler(this.bg);
+        this.ezh.Click += new System.EventHandler(this.IngredientWeightTrackBar_ValueChanged);
         // 
         // ezg
         // 
@@ -309,7 +309,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.ezg, baa.bgt.adj());
         this.ezg.Name = baa.bgt.adj();
         this.eza.SetToolTip(this.ezg, resources.GetString(baa.bgt.adK()));
-        this.ezg.Click += new System.EventHandler(this.bG);
+        this.ezg.Click += new System.EventHandler(this.RecipeGrid_SelectionChanged);
         // 
         // ezf
         // 
@@ -359,7 +359,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.eys, baa.bgt.rx());
         this.eys.Name = baa.bgt.rx();
         this.eza.SetToolTip(this.eys, resources.GetString(baa.bgt.adn()));
-        this.eys.Click += new System.EventHandler(this.aW);
+        this.eys.Click += new System.EventHandler(this.LockButton_Click);
         // 
         // eyr
         // 
@@ -391,7 +391,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.eyq, baa.bgt.adR());
         this.eyq.Name = baa.bgt.adR();
         this.eza.SetToolTip(this.eyq, resources.GetString(baa.bgt.adr()));
-        this.eyq.Click += new System.EventHandler(this.az);
+        this.eyq.Click += new System.EventHandler(this.ProductionListButton_Click);
         // 
         // euo
         // 
@@ -415,7 +415,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.euq, baa.bgt.rs());
         this.euq.Name = baa.bgt.rs();
         this.eza.SetToolTip(this.euq, resources.GetString(baa.bgt.adU()));
-        this.euq.Click += new System.EventHandler(this.aX);
+        this.euq.Click += new System.EventHandler(this.UndoButton_Click);
         // 
         // eur
         // 
@@ -447,7 +447,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.eun, baa.bgt.adw());
         this.eun.Name = baa.bgt.adw();
         this.eza.SetToolTip(this.eun, resources.GetString(baa.bgt.adX()));
-        this.eun.MouseDown += new System.Windows.Forms.MouseEventHandler(this.b);
+        this.eun.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DataStringsGrid_MouseDown);
         // 
         // euv
         // 
@@ -534,7 +534,7 @@ public partial class ICCForm : Form
         this.amountRange.Value = 500;
         this.amountRange.RangeChanged += new System.EventHandler(this.x);
         this.amountRange.Enter += new System.EventHandler(this.W);
-        this.amountRange.MouseUp += new System.Windows.Forms.MouseEventHandler(this.C);
+        this.amountRange.MouseUp += new System.Windows.Forms.MouseEventHandler(this.LoadGridLayout);
         // 
         // ingredientMoreButton
         // 
@@ -551,9 +551,9 @@ public partial class ICCForm : Form
         this.weightTrackBar.Maximum = 1000;
         this.weightTrackBar.Name = baa.bgt.sh();
         this.weightTrackBar.TickFrequency = 10;
-        this.weightTrackBar.ValueChanged += new System.EventHandler(this.w);
+        this.weightTrackBar.ValueChanged += new System.EventHandler(this.UpdateIngredientBar);
         this.weightTrackBar.Enter += new System.EventHandler(this.W);
-        this.weightTrackBar.MouseUp += new System.Windows.Forms.MouseEventHandler(this.C);
+        this.weightTrackBar.MouseUp += new System.Windows.Forms.MouseEventHandler(this.LoadGridLayout);
         // 
         // ingredientWeightTextBox
         // 
@@ -562,7 +562,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.ingredientWeightTextBox, baa.bgt.mq());
         this.ingredientWeightTextBox.Name = baa.bgt.mq();
         this.eza.SetToolTip(this.ingredientWeightTextBox, resources.GetString(baa.bgt.aEb()));
-        this.ingredientWeightTextBox.Validating += new System.ComponentModel.CancelEventHandler(this.A);
+        this.ingredientWeightTextBox.Validating += new System.ComponentModel.CancelEventHandler(this.LoadPanelsFromFile);
         this.ingredientWeightTextBox.Validated += new System.EventHandler(this.u);
         // 
         // ingredientLabel
@@ -615,19 +615,19 @@ public partial class ICCForm : Form
         this.recipeIngredientGrid.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.AutoSizeToDisplayedHeaders;
         this.recipeIngredientGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
         this.recipeIngredientGrid.ShowEditingIcon = false;
-        this.recipeIngredientGrid.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.A);
-        this.recipeIngredientGrid.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.A);
-        this.recipeIngredientGrid.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.a);
-        this.recipeIngredientGrid.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.A);
-        this.recipeIngredientGrid.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.A);
-        this.recipeIngredientGrid.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(this.a);
-        this.recipeIngredientGrid.RowHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.B);
-        this.recipeIngredientGrid.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.A);
+        this.recipeIngredientGrid.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.LoadPanelsFromFile);
+        this.recipeIngredientGrid.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.LoadPanelsFromFile);
+        this.recipeIngredientGrid.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.RecipeTabs_MouseClick);
+        this.recipeIngredientGrid.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.RecipeGrid_CellMouseDown);
+        this.recipeIngredientGrid.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.LoadPanelsFromFile);
+        this.recipeIngredientGrid.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(this.CreateChartAroundRecipe);
+        this.recipeIngredientGrid.RowHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.AddStandardPanels);
+        this.recipeIngredientGrid.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.LoadPanelsFromFile);
         this.recipeIngredientGrid.SelectionChanged += new System.EventHandler(this.V);
-        this.recipeIngredientGrid.SortCompare += new System.Windows.Forms.DataGridViewSortCompareEventHandler(this.A);
+        this.recipeIngredientGrid.SortCompare += new System.Windows.Forms.DataGridViewSortCompareEventHandler(this.LoadPanelsFromFile);
         this.recipeIngredientGrid.Sorted += new System.EventHandler(this.v);
-        this.recipeIngredientGrid.KeyDown += new System.Windows.Forms.KeyEventHandler(this.A);
-        this.recipeIngredientGrid.MouseDown += new System.Windows.Forms.MouseEventHandler(this.i);
+        this.recipeIngredientGrid.KeyDown += new System.Windows.Forms.KeyEventHandler(this.LoadPanelsFromFile);
+        this.recipeIngredientGrid.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ShowResults);
         // 
         // evf
         // 
@@ -743,13 +743,13 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.evw, baa.bgt.tM());
         this.evw.Name = baa.bgt.tM();
         this.evw.DoubleClick += new System.EventHandler(this.bJ);
-        this.evw.MouseDown += new System.Windows.Forms.MouseEventHandler(this.A);
-        this.evw.MouseMove += new System.Windows.Forms.MouseEventHandler(this.B);
-        this.evw.MouseUp += new System.Windows.Forms.MouseEventHandler(this.a);
+        this.evw.MouseDown += new System.Windows.Forms.MouseEventHandler(this.LoadPanelsFromFile);
+        this.evw.MouseMove += new System.Windows.Forms.MouseEventHandler(this.AddStandardPanels);
+        this.evw.MouseUp += new System.Windows.Forms.MouseEventHandler(this.RecipeTabs_MouseClick);
         // 
         // eza
         // 
-        this.eza.Popup += new System.Windows.Forms.PopupEventHandler(this.A);
+        this.eza.Popup += new System.Windows.Forms.PopupEventHandler(this.ToolTip_Popup);
         // 
         // ezr
         // 
@@ -759,7 +759,7 @@ public partial class ICCForm : Form
         this.ezr.Name = baa.bgt.cb();
         this.eza.SetToolTip(this.ezr, resources.GetString(baa.bgt.np()));
         this.ezr.UseVisualStyleBackColor = false;
-        this.ezr.Click += new System.EventHandler(this.bO);
+        this.ezr.Click += new System.EventHandler(this.CompareChart_Click);
         // 
         // ewc
         // 
@@ -780,7 +780,7 @@ public partial class ICCForm : Form
         this.ezt.Name = baa.bgt.aED();
         this.eza.SetToolTip(this.ezt, resources.GetString(baa.bgt.aEd()));
         this.ezt.UseVisualStyleBackColor = false;
-        this.ezt.Click += new System.EventHandler(this.bn);
+        this.ezt.Click += new System.EventHandler(this.BalanceToCompare_Click);
         // 
         // ewe
         // 
@@ -869,7 +869,7 @@ public partial class ICCForm : Form
         this.ewm.Name = baa.bgt.Td();
         this.eza.SetToolTip(this.ewm, resources.GetString(baa.bgt.aEK()));
         this.ewm.UseVisualStyleBackColor = false;
-        this.ewm.Click += new System.EventHandler(this.BV);
+        this.ewm.Click += new System.EventHandler(this.PanelMenuButton_Click);
         // 
         // ewo
         // 
@@ -900,7 +900,7 @@ public partial class ICCForm : Form
         this.ewq.Name = baa.bgt.TG();
         this.eza.SetToolTip(this.ewq, resources.GetString(baa.bgt.aEM()));
         this.ewq.UseVisualStyleBackColor = false;
-        this.ewq.Click += new System.EventHandler(this.BU);
+        this.ewq.Click += new System.EventHandler(this.WizardButton_Click);
         // 
         // ewr
         // 
@@ -952,7 +952,7 @@ public partial class ICCForm : Form
         this.eww.Name = baa.bgt.lg();
         this.eza.SetToolTip(this.eww, resources.GetString(baa.bgt.aEq()));
         this.eww.UseVisualStyleBackColor = true;
-        this.eww.Click += new System.EventHandler(this.ad);
+        this.eww.Click += new System.EventHandler(this.PlanningButton_Click);
         this.eww.MouseDown += new System.Windows.Forms.MouseEventHandler(this.I);
         // 
         // ewx
@@ -995,7 +995,7 @@ public partial class ICCForm : Form
         this.exc.Name = baa.bgt.aEu();
         this.eza.SetToolTip(this.exc, resources.GetString(baa.bgt.aEV()));
         this.exc.UseVisualStyleBackColor = true;
-        this.exc.Click += new System.EventHandler(this.BL);
+        this.exc.Click += new System.EventHandler(this.RecipeDatabaseButton_Click);
         // 
         // exd
         // 
@@ -1061,7 +1061,7 @@ public partial class ICCForm : Form
         this.ezu.Name = baa.bgt.aEY();
         this.eza.SetToolTip(this.ezu, resources.GetString(baa.bgt.aEy()));
         this.ezu.UseVisualStyleBackColor = true;
-        this.ezu.Click += new System.EventHandler(this.bp);
+        this.ezu.Click += new System.EventHandler(this.BalanceButton_Click);
         // 
         // eyw
         // 
@@ -1079,7 +1079,7 @@ public partial class ICCForm : Form
         this.eyv.Name = baa.bgt.aEz();
         this.eza.SetToolTip(this.eyv, resources.GetString(baa.bgt.aeA()));
         this.eyv.UseVisualStyleBackColor = true;
-        this.eyv.Click += new System.EventHandler(this.Ba);
+        this.eyv.Click += new System.EventHandler(this.RatingButton_Click);
         // 
         // undoRecipeButton
         // 
@@ -1151,7 +1151,7 @@ public partial class ICCForm : Form
         this.eye.Name = baa.bgt.aeG();
         this.eza.SetToolTip(this.eye, resources.GetString(baa.bgt.aeg()));
         this.eye.UseVisualStyleBackColor = true;
-        this.eye.Click += new System.EventHandler(this.BA);
+        this.eye.Click += new System.EventHandler(this.SortButton_Click);
         // 
         // exk
         // 
@@ -1167,7 +1167,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.exm, baa.bgt.tt());
         this.exm.Name = baa.bgt.tt();
         this.eza.SetToolTip(this.exm, resources.GetString(baa.bgt.aeh()));
-        this.exm.Paint += new System.Windows.Forms.PaintEventHandler(this.A);
+        this.exm.Paint += new System.Windows.Forms.PaintEventHandler(this.RatingButton_Paint);
         // 
         // exn
         // 
@@ -1194,7 +1194,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.totalWeightTextBox, baa.bgt.Tx());
         this.totalWeightTextBox.Name = baa.bgt.Tx();
         this.eza.SetToolTip(this.totalWeightTextBox, resources.GetString(baa.bgt.aeK()));
-        this.totalWeightTextBox.Validating += new System.ComponentModel.CancelEventHandler(this.a);
+        this.totalWeightTextBox.Validating += new System.ComponentModel.CancelEventHandler(this.IngredientWeightBox_Validating);
         this.totalWeightTextBox.Validated += new System.EventHandler(this.z);
         // 
         // exs
@@ -1213,7 +1213,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.exu, baa.bgt.ta());
         this.exu.Name = baa.bgt.ta();
         this.eza.SetToolTip(this.exu, resources.GetString(baa.bgt.ael()));
-        this.exu.Validating += new System.ComponentModel.CancelEventHandler(this.B);
+        this.exu.Validating += new System.ComponentModel.CancelEventHandler(this.TotalWeightBox_Validating);
         this.exu.Validated += new System.EventHandler(this.aA);
         // 
         // exx
@@ -1260,7 +1260,7 @@ public partial class ICCForm : Form
         this.faf.Name = baa.bgt.cc();
         this.eza.SetToolTip(this.faf, resources.GetString(baa.bgt.nP()));
         this.faf.UseVisualStyleBackColor = true;
-        this.faf.Click += new System.EventHandler(this.bU);
+        this.faf.Click += new System.EventHandler(this.EvaporationCalculator_Click);
         // 
         // ewn
         // 
@@ -1275,7 +1275,7 @@ public partial class ICCForm : Form
         this.fai.Name = baa.bgt.aeQ();
         this.eza.SetToolTip(this.fai, resources.GetString(baa.bgt.aeq()));
         this.fai.UseVisualStyleBackColor = true;
-        this.fai.Click += new System.EventHandler(this.bx);
+        this.fai.Click += new System.EventHandler(this.ChartInfoButton_Click);
         // 
         // printerDialog
         // 
@@ -1284,7 +1284,7 @@ public partial class ICCForm : Form
         // fab
         // 
         this.fab.Interval = 1000;
-        this.fab.Tick += new System.EventHandler(this.bq);
+        this.fab.Tick += new System.EventHandler(this.SaveChartAsButton_Click);
         // 
         // evx
         // 
@@ -1313,8 +1313,8 @@ public partial class ICCForm : Form
         this.evy.Panel2.Controls.Add(this.ewa);
         this.evy.Panel2.Controls.Add(this.ewb);
         this.evy.Panel2.Controls.Add(this.ezs);
-        this.evy.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.A);
-        this.evy.SizeChanged += new System.EventHandler(this.bk);
+        this.evy.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.LoadPanelsFromFile);
+        this.evy.SizeChanged += new System.EventHandler(this.Rescale_Click);
         // 
         // evz
         // 
@@ -1322,7 +1322,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.evz, baa.bgt.to());
         this.evz.BackColor = System.Drawing.SystemColors.Control;
         this.evz.Name = baa.bgt.to();
-        this.evz.MouseDown += new System.Windows.Forms.MouseEventHandler(this.D);
+        this.evz.MouseDown += new System.Windows.Forms.MouseEventHandler(this.RefreshResults);
         // 
         // ezq
         // 
@@ -1347,9 +1347,9 @@ public partial class ICCForm : Form
         this.ewa.EnableAutoDragDrop = true;
         this.ewa.Name = baa.bgt.tP();
         this.ewa.ShowSelectionMargin = true;
-        this.ewa.LinkClicked += new System.Windows.Forms.LinkClickedEventHandler(this.A);
+        this.ewa.LinkClicked += new System.Windows.Forms.LinkClickedEventHandler(this.LoadPanelsFromFile);
         this.ewa.TextChanged += new System.EventHandler(this.ay);
-        this.ewa.MouseDown += new System.Windows.Forms.MouseEventHandler(this.F);
+        this.ewa.MouseDown += new System.Windows.Forms.MouseEventHandler(this.RecipeTabs_MouseDoubleClick);
         // 
         // ewb
         // 
@@ -1431,8 +1431,8 @@ public partial class ICCForm : Form
         this.ewh.ValueFont = new System.Drawing.Font(baa.bgt.Do(), 8.25F, System.Drawing.FontStyle.Bold);
         this.ewh.ValueFont2 = new System.Drawing.Font(baa.bgt.Do(), 8.25F, System.Drawing.FontStyle.Bold);
         this.ewh.YAxisDecimals = 0;
-        this.ewh.BarClicked += new WindowsFormsApp7.ChartControl.BarClickedEventHandler(this.A);
-        this.ewh.MouseDown += new System.Windows.Forms.MouseEventHandler(this.c);
+        this.ewh.BarClicked += new WindowsFormsApp7.ChartControl.BarClickedEventHandler(this.LoadPanelsFromFile);
+        this.ewh.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ICCForm_Load);
         // 
         // ewj
         // 
@@ -1465,7 +1465,7 @@ public partial class ICCForm : Form
         resources.ApplyResources(this.fag, baa.bgt.CR());
         this.fag.Name = baa.bgt.CR();
         this.fag.UseVisualStyleBackColor = true;
-        this.fag.Click += new System.EventHandler(this.bu);
+        this.fag.Click += new System.EventHandler(this.PacDown_Click);
         // 
         // exa
         // 
@@ -1521,7 +1521,7 @@ public partial class ICCForm : Form
         this.exf.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.AutoSizeToDisplayedHeaders;
         this.exf.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
         this.exf.ShowEditingIcon = false;
-        this.exf.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.b);
+        this.exf.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.DataStringsGrid_MouseDown);
         // 
         // exg
         // 
@@ -1590,7 +1590,7 @@ public partial class ICCForm : Form
         this.ezv.FormattingEnabled = true;
         resources.ApplyResources(this.ezv, baa.bgt.aeT());
         this.ezv.Name = baa.bgt.aeT();
-        this.ezv.SelectedIndexChanged += new System.EventHandler(this.bQ);
+        this.ezv.SelectedIndexChanged += new System.EventHandler(this.SelectDataButton_Click);
         // 
         // ezw
         // 
@@ -1648,8 +1648,8 @@ public partial class ICCForm : Form
         this.euu.SelectedIndex = 0;
         this.euu.SelectedIndexChanged += new System.EventHandler(this.aM);
         this.euu.ButtonRightClicked += new System.EventHandler(this.ap);
-        this.euu.ButtonDoubleClicked += new System.EventHandler(this.bo);
-        this.euu.NewTabClicked += new System.EventHandler(this.bL);
+        this.euu.ButtonDoubleClicked += new System.EventHandler(this.CompareData_Click);
+        this.euu.NewTabClicked += new System.EventHandler(this.TotalWeightBox_Validated);
         // 
         // faj
         // 
@@ -1671,14 +1671,14 @@ public partial class ICCForm : Form
         this.Controls.Add(this.eum);
         this.Name = baa.bgt.aet();
         this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
-        this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.A);
-        this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.A);
-        this.Load += new System.EventHandler(this.A);
-        this.Shown += new System.EventHandler(this.X);
-        this.DpiChanged += new System.Windows.Forms.DpiChangedEventHandler(this.A);
-        this.SizeChanged += new System.EventHandler(this.af);
-        this.DpiChangedBeforeParent += new System.EventHandler(this.bK);
-        this.DpiChangedAfterParent += new System.EventHandler(this.bj);
+        this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.LoadPanelsFromFile);
+        this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.LoadPanelsFromFile);
+        this.Load += new System.EventHandler(this.LoadPanelsFromFile);
+        this.Shown += new System.EventHandler(this.SelectBestMatchingChart);
+        this.DpiChanged += new System.Windows.Forms.DpiChangedEventHandler(this.LoadPanelsFromFile);
+        this.SizeChanged += new System.EventHandler(this.ToolsButton_Click);
+        this.DpiChangedBeforeParent += new System.EventHandler(this.FreezingCurveButton_Click);
+        this.DpiChangedAfterParent += new System.EventHandler(this.NutrientsButton_Click);
         this.eum.ResumeLayout(false);
         this.euv.ResumeLayout(false);
         this.euv.PerformLayout();

@@ -188,8 +188,8 @@ namespace IceCreamCalculator
     public static Dictionary<string, double> DensityStandard = new Dictionary<string, double>();
     public static Dictionary<string, int> MostUsed = new Dictionary<string, int>();
     public static List<string> Favourites = new List<string>();
-    public static List<string> G2 => G2ChartItems;
-    public static List<string> g2 => G2ChartItems;
+    public static List<string> DataStringKeys => G2ChartItems;
+    public static List<string> dataStringKeys => G2ChartItems;
 
     // the 10 corners of a 5-pointed star around center (RatingForm)
     public static PointF[] Calculate5StarPoints(PointF center, float outerRadius, float innerRadius)
@@ -203,13 +203,13 @@ namespace IceCreamCalculator
       return pts;
     }
     private int CompareControlOrderDescending(Control first, Control second) =>
-      eub[second].CompareTo(eub[first]);
+      buttonPositions[second].CompareTo(buttonPositions[first]);
 
     private void ReloadAndRefresh(
       double overrun)
     {
-      k();
-      D();
+      Recompute();
+      RefreshResults();
       Refresh();
     }
   }

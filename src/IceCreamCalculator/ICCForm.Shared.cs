@@ -3,24 +3,24 @@ namespace IceCreamCalculator;
 // ICCForm and Form1 are one window: what the two generations' files use and neither declares.
 public partial class ICCForm : Form
 {
-    // The one current recipe is the selected tab's Recipe (etn). The legacy files' Recipe2 (eaz) is converted into it when set.
-    Recipe etn => recipeTabs.SelectedTab?.Tag as Recipe;
-    Recipe2 eck;
-    Recipe2 eaz
+    // The one current recipe is the selected tab's Recipe (activeRecipe). The legacy files' Recipe2 (legacyRecipe) is converted into it when set.
+    Recipe activeRecipe => recipeTabs.SelectedTab?.Tag as Recipe;
+    Recipe2 legacyRecipeValue;
+    Recipe2 legacyRecipe
     {
-        get => eck;
+        get => legacyRecipeValue;
         set
         {
-            eck = value;
+            legacyRecipeValue = value;
             if (value == null) return;
             recipeTabs.SelectedTab.Tag = value.ToRecipe();
-            etn.ResetUndo();
+            activeRecipe.ResetUndo();
         }
     }
-    Recipe2 currentRecipe { get => eaz; set => eaz = value; }
-    Recipe2 MainInstance { get => eaz; set => eaz = value; }
+    Recipe2 currentRecipe { get => legacyRecipe; set => legacyRecipe = value; }
+    Recipe2 MainInstance { get => legacyRecipe; set => legacyRecipe = value; }
     Recipe RecipeCompareTo;
-    Recipe2 recipe { get => eaz; set => eaz = value; }
+    Recipe2 recipe { get => legacyRecipe; set => legacyRecipe = value; }
     RecipeInfo2 hortexmixcalc16;
 
     // ICCForm.SecondDesigner's V() names of the controls InitializeComponent builds (iccform_V_wiring.tsv)
@@ -48,7 +48,7 @@ public partial class ICCForm : Form
     TabControl tabControl => recipeTabs;
     TabControl tabs => recipeTabs;
     TabPage tabPlus => newTabTab;
-    TabPage contextMenuTab => ecc;
+    TabPage contextMenuTab => clickedTab;
     Panel mainTable => recipeToolbar;
     Panel focusControl => recipeToolbar;
     Panel pnlHidden => recipeToolbar;
@@ -109,54 +109,54 @@ public partial class ICCForm : Form
     SplitContainer editorHintSplitter => panelsSplitContainer;
     PrintDialog printDialog => recipePrintDialog;
     PrintPreviewDialog printPreviewDialog => recipePrintPreviewDialog;
-    DataGridViewCellStyle ebd => DataGridViewCellStyle1;
+    DataGridViewCellStyle sumRowStyle => DataGridViewCellStyle1;
     DataGridViewCellStyle menuStyle => DataGridViewCellStyle1;
-    DataGridViewCellStyle etj => DataGridViewCellStyle7;
+    DataGridViewCellStyle addInRowStyle => DataGridViewCellStyle7;
     DataGridViewCellStyle cellStyleAddIn => DataGridViewCellStyle7;
     DataGridViewCellStyle errorStyle => DataGridViewCellStyle8;
     DataGridViewCellStyle printStyle => DataGridViewCellStyle3;
-    DataGridViewCellStyle ebe => DataGridViewCellStyle9;
+    DataGridViewCellStyle standardIngredientStyle => DataGridViewCellStyle9;
     DataGridViewCellStyle cellStyleStdRecipe => DataGridViewCellStyle9;
-    DataGridViewCellStyle ebf => DataGridViewCellStyle4;
+    DataGridViewCellStyle emptyIngredientStyle => DataGridViewCellStyle4;
     DataGridViewCellStyle dataGridViewCellStyleAddInfo => DataGridViewCellStyle7;
     DataGridViewCellStyle dataGridViewCellStyleOutsideRange => DataGridViewCellStyle8;
     DataGridViewCellStyle dataGridViewCellStyleInsideRange => DataGridViewCellStyle3;
 
     // fields of the obfuscated files and the rewrites
-    bool eay, ebo, ebp, ebq, ebr, ebw, eci, eud, euf, eug, fillingIP, inSetting, panelResize, isLoading, BackupRestoreExit, UseTX;
-    bool etq => fillingIP;
-    bool m { get => fillingIP; set => fillingIP = value; }
+    bool autoApplyGridSettings, ignoreSplitterMove, suppressChanges, suppressChartSelection, suppressNotesChange, updatingGridRow, gridSizerDragging, updatingIngredientRow, resettingWeightTrackBar, sorting, fillingIP, inSetting, panelResize, isLoading, BackupRestoreExit, UseTX;
+    bool fillingInProgress => fillingIP;
+    bool filling { get => fillingIP; set => fillingIP = value; }
     bool disableTBC { get => inSetting; set => inSetting = value; }
-    bool disableChartName { get => ebq; set => ebq = value; }
-    double CWat { get => ebs; set => ebs = value; }
-    double HWat { get => ebt; set => ebt = value; }
-    double LastWaterPoint16 { get => ebs; set => ebs = value; }
-    double LastWaterPoint13 { get => ebt; set => ebt = value; }
+    bool disableChartName { get => suppressChartSelection; set => suppressChartSelection = value; }
+    double CWat { get => waterPoint16; set => waterPoint16 = value; }
+    double HWat { get => waterPoint13; set => waterPoint13 = value; }
+    double LastWaterPoint16 { get => waterPoint16; set => waterPoint16 = value; }
+    double LastWaterPoint13 { get => waterPoint13; set => waterPoint13 = value; }
     double CP, HP;
     const string DB2 = "/DB2.ice";
-    bool isSorting { get => eug; set => eug = value; }
-    List<string> eba = new List<string>(), usedCategories = new List<string>();
-    List<int> ebb = new List<int>();
-    List<int> recentIDs => ebb;
-    string ebc = VersionID.ToString(), ebx, euc, panelTXname, panelPlotInfo;
-    string current_cell_input_char { get => euc; set => euc = value; }
+    bool isSorting { get => sorting; set => sorting = value; }
+    List<string> recentFiles = new List<string>(), usedCategories = new List<string>();
+    List<int> recentRecipeIds = new List<int>();
+    List<int> recentIDs => recentRecipeIds;
+    string versionText = VersionID.ToString(), brixBeforeEdit, cellValueBeforeEdit, panelTXname, panelPlotInfo;
+    string current_cell_input_char { get => cellValueBeforeEdit; set => cellValueBeforeEdit = value; }
     string totalWeightDescription => baa.bgt.TY();
     string PrgVersion => VersionToString(VersionID);
-    RecipeInfo2 ebj;
-    Recipe2 ebk;
-    List<Control> ebl => panels;
+    RecipeInfo2 compareRecipeInfo;
+    Recipe2 compareRecipe2;
+    List<Control> panelControls => panels;
     List<Control> toolTX => panels;
     List<Control> panelTX;
-    Dictionary<Control, Control> ecf => _dataPanelChilds;
-    Dictionary<Control, Control> toolTXMap = new Dictionary<Control, Control>(); // the tab switch's own map of its panels; the drag map (ecf) keeps a chart panel's children
-    double ebs, ebt, ecj, eue;
-    TabPage ecc, currentTab;
-    DataPanel ecd;
-    ChartPanel ece;
-    Point ecg;
-    int ech, panelResizeStartY;
-    Dictionary<Control, int> eub = new Dictionary<Control, int>();
-    Dictionary<Control, int> buttonPosition => eub;
+    Dictionary<Control, Control> panelChildOwners => _dataPanelChilds;
+    Dictionary<Control, Control> toolTXMap = new Dictionary<Control, Control>(); // the tab switch's own map of its panels; the drag map (panelChildOwners) keeps a chart panel's children
+    double waterPoint16, waterPoint13, trackBarStartWeight, weightTrackBarBase;
+    TabPage clickedTab, currentTab;
+    DataPanel clickedDataPanel;
+    ChartPanel clickedChartPanel;
+    Point dragStartPoint;
+    int gridSizerStartY, panelResizeStartY;
+    Dictionary<Control, int> buttonPositions = new Dictionary<Control, int>();
+    Dictionary<Control, int> buttonPosition => buttonPositions;
     const int WM_SETREDRAW = 11;
     const string f0 = "f0", f2 = "f2", f3 = "f3", f_df = "f2";
 
@@ -174,33 +174,33 @@ public partial class ICCForm : Form
     string IndexPODWeight => baa.bgt.Hk();
 
     // the names the obfuscated files call, for the member that does that job
-    void H() => ForceCalc();
+    void Recalculate() => ForceCalc();
     void Recalc() => ForceCalc();
     void ReCalc() => ForceCalc();
-    void k() => ForceCalc();
-    void n() => ForceCalc();
+    void Recompute() => ForceCalc();
+    void RecalculateTable() => ForceCalc();
     void UpdateRecipeIngredientDataGridView() => ForceCalc();
     void UpdateIngredients() => ForceCalc();
     void StringToInterface() => ForceCalc();
     void LoadRecipe() => ForceCalc();
     void ResetDisplay() => ForceCalc();
     void UpdateDBSizing() => ForceCalc();
-    void i() => DisplayResults();
-    void D() => DisplayResults();
+    void ShowResults() => DisplayResults();
+    void RefreshResults() => DisplayResults();
     void TriggerRecalc() => DisplayResults();
-    void L() => UpdateIngredientFormulasAndDataGridView();
-    void j() => UpdateIngredientCells();
-    void A(int row) => UpdateIngredientRow(row);
-    bool A(Recipe2 r) => Save(r);
-    void N() => DeleteSelectedIngredient();
-    void l() => EditSelectedIngredient();
-    void B() => AddDefaultPanels();
-    void b() => SetDefaultBalanceItems();
-    void C(string name) => ApplyGridLayout(name);
-    void S() => SplitterDistance = panelsSplitContainer.SplitterDistance;
-    void J() => ForceCalc();
-    double A(Dictionary<string, RecipeData> data, ICCChart chart, out double centerDeviation) => CalculateChartDeviation(data, chart, out centerDeviation);
-    ICCChart GetComboBoxItemByTag(string name) => d(name);
+    void UpdateFormulasAndGrid() => UpdateIngredientFormulasAndDataGridView();
+    void RefreshIngredientCells() => UpdateIngredientCells();
+    void RefreshIngredientRow(int row) => UpdateIngredientRow(row);
+    bool SaveRecipe2(Recipe2 r) => Save(r);
+    void DeleteIngredient() => DeleteSelectedIngredient();
+    void EditIngredient() => EditSelectedIngredient();
+    void AddStandardPanels() => AddDefaultPanels();
+    void ResetBalanceItems() => SetDefaultBalanceItems();
+    void LoadGridLayout(string name) => ApplyGridLayout(name);
+    void StoreSplitterDistance() => SplitterDistance = panelsSplitContainer.SplitterDistance;
+    void RefreshCalculation() => ForceCalc();
+    double ChartDeviation(Dictionary<string, RecipeData> data, ICCChart chart, out double centerDeviation) => CalculateChartDeviation(data, chart, out centerDeviation);
+    ICCChart GetComboBoxItemByTag(string name) => FindChartByName(name);
     double CtoDegUser(double t) => cvtemp(t);
     void AddRowDataGridView(Ingredient2 x) => addGridRow(x);
     void AfterDataChange() => updateGrid();
@@ -267,29 +267,29 @@ public partial class ICCForm : Form
     void LoadPrimary(string file)
     {
         foreach (var s in File.ReadAllLines(file))
-            if (int.TryParse(s, out int id) && Recipes.ContainsKey(id) && etn?.ID != id) OpenRecipe(new Recipe(Recipes[id]));
+            if (int.TryParse(s, out int id) && Recipes.ContainsKey(id) && activeRecipe?.ID != id) OpenRecipe(new Recipe(Recipes[id]));
     }
     // + / - beside PAC (4) and POD (2): the 1 % step ICCForm.Buttons takes for stabilizers, on the ingredients that carry more of it
     // per gram than the mix; the others balanced to keep the total weight, the locked ones kept
-    void A(int n, bool up)
+    void StepPacOrPod(int n, bool up)
     {
         Func<Ingredient, double> v = i => (n == 4 ? i.PAC : i.POD).Val;
-        double mix = v(etn.IMix), total = etn.Weight();
+        double mix = v(activeRecipe.IMix), total = activeRecipe.Weight();
         var kept = new List<int>();
-        for (int k = 0; k < etn.Ingredients.Count; k++)
+        for (int k = 0; k < activeRecipe.Ingredients.Count; k++)
         {
-            var i = etn.Ingredients[k];
+            var i = activeRecipe.Ingredients[k];
             if (!i.Locked && v(i) > mix) i.Weight *= up ? 1.01 : 1 / 1.01;
             if (i.Locked || v(i) > mix) kept.Add(k);
         }
-        etn.BalanceWeight(total, kept);
-        etn.NeedSave = true;
-        etn.AddUndo();
+        activeRecipe.BalanceWeight(total, kept);
+        activeRecipe.NeedSave = true;
+        activeRecipe.AddUndo();
         ForceCalc();
     }
 
     // the window's start: the data store, the recipe table, then Form1's settings (ICCForm.Buttons's part runs when shown)
-    void c(object sender, EventArgs e)
+    void ICCForm_Load(object sender, EventArgs e)
     {
         global::A.y.Load();
         InitRecipeTable();
@@ -297,72 +297,72 @@ public partial class ICCForm : Form
     }
 
     // designer events whose job no handler of either generation does under any name
-    void H(object sender, EventArgs e) => DeleteSelectedIngredient();
-    void o(object sender, EventArgs e) => EditSelectedIngredient();
-    void g(object sender, EventArgs e) => AddIngredientClick2(sender, e);
-    void Ba(object sender, EventArgs e)
+    void DeleteIngredientButton_Click(object sender, EventArgs e) => DeleteSelectedIngredient();
+    void EditIngredientButton_Click(object sender, EventArgs e) => EditSelectedIngredient();
+    void AddIngredientButton_Click(object sender, EventArgs e) => AddIngredientClick2(sender, e);
+    void RatingButton_Click(object sender, EventArgs e)
     {
-        if (RatingForm.Apply(etn)) ratingButton.Invalidate();
+        if (RatingForm.Apply(activeRecipe)) ratingButton.Invalidate();
     }
     // the Rating button shows the recipe's overall rating as five stars, filled up to it, as RatingForm draws them
-    void A(object sender, PaintEventArgs e)
+    void RatingButton_Paint(object sender, PaintEventArgs e)
     {
-        if (etn == null) return;
+        if (activeRecipe == null) return;
         e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
         float r = Math.Min(7, (ratingButton.Height - ratingButton.Font.Height - 2) / 2f); // above the caption
         for (int i = 0; i < 5; i++)
         {
             var star = Calculate5StarPoints(new PointF(ratingButton.Width / 2 + (i - 2) * (2 * r + 2), r + 1), r, r * 0.45f);
-            if (i < etn.RateOverall) e.Graphics.FillPolygon(Brushes.Gold, star);
+            if (i < activeRecipe.RateOverall) e.Graphics.FillPolygon(Brushes.Gold, star);
             e.Graphics.DrawPolygon(Pens.Black, star);
         }
     }
     // the tooltips are translated as they pop up, as DesignChartForm's and InventoryForm's are
-    void A(object sender, PopupEventArgs e)
+    void ToolTip_Popup(object sender, PopupEventArgs e)
     {
-        toolTip.Popup -= A;
+        toolTip.Popup -= ToolTip_Popup;
         toolTip.SetToolTip(e.AssociatedControl, Translator.GetString(toolTip.GetToolTip(e.AssociatedControl)));
-        toolTip.Popup += A;
+        toolTip.Popup += ToolTip_Popup;
     }
     // Lock: the selected ingredient's weight stays when the others are balanced (its mark in the grid turns red)
-    void aW(object sender, EventArgs e)
+    void LockButton_Click(object sender, EventArgs e)
     {
         recipeToolbar.Focus();
         if (ingredientGrid.SelectedCells.Count == 0 || !(ingredientGrid.Rows[ingredientGrid.SelectedCells[0].RowIndex].Tag is Ingredient ing)) return;
         ing.Locked = !ing.Locked;
-        etn.NeedSave = true;
+        activeRecipe.NeedSave = true;
         ingredientGrid.Refresh();
     }
     // Sort: the ingredients that have a Sort order first, in it, as AddIngredient places them; the others after them
-    void BA(object sender, EventArgs e)
+    void SortButton_Click(object sender, EventArgs e)
     {
         recipeToolbar.Focus();
-        etn.Ingredients = etn.Ingredients.OrderBy(i => i.SortOrder < 0 ? int.MaxValue : i.SortOrder).ToList();
-        etn.NeedSave = true;
-        etn.AddUndo();
+        activeRecipe.Ingredients = activeRecipe.Ingredients.OrderBy(i => i.SortOrder < 0 ? int.MaxValue : i.SortOrder).ToList();
+        activeRecipe.NeedSave = true;
+        activeRecipe.AddUndo();
         ForceCalc();
     }
     // Active: the recipe set active or not, kept in the database as RecipeDBForm keeps it (there and on the button: red if not)
-    void Bj(object sender, EventArgs e)
+    void ActiveButton_Click(object sender, EventArgs e)
     {
         recipeToolbar.Focus();
-        etn.Active = !etn.Active;
-        if (Recipes.TryGetValue(etn.ID, out var r))
+        activeRecipe.Active = !activeRecipe.Active;
+        if (Recipes.TryGetValue(activeRecipe.ID, out var r))
         {
-            r.Active = etn.Active;
+            r.Active = activeRecipe.Active;
             r.UpdateSQL(false, false);
         }
-        else etn.NeedSave = true;
+        else activeRecipe.NeedSave = true;
         DisplayResults();
     }
     // Tools: its menu opens on the mouse's press; the click leaves the focus on the main panel, as the other buttons do
-    void af(object sender, EventArgs e) => FocusMainPanel_Click(sender, e);
+    void ToolsButton_Click(object sender, EventArgs e) => FocusMainPanel_Click(sender, e);
     // entering the weight bar or the range control ends the grid's edit first
-    void bz(object sender, EventArgs e) => CommitCellEdit(sender, e);
+    void WeightControls_Enter(object sender, EventArgs e) => CommitCellEdit(sender, e);
     // a right click on the grids beside their rows: the menu their cells give (the data strings': without Delete);
     // on the ingredients' column headers too, for which Mono raises no CellMouseDown; as it sorts by a header's click of
     // any button, a right-clicked column sorts again only by a left click
-    void H(object sender, MouseEventArgs e)
+    void IngredientGrid_MouseDown(object sender, MouseEventArgs e)
     {
         var hit = ingredientGrid.HitTest(e.X, e.Y);
         if (hit.Type == DataGridViewHitTestType.ColumnHeader && ingredientGrid.Columns[hit.ColumnIndex].SortMode != DataGridViewColumnSortMode.NotSortable)
@@ -370,32 +370,32 @@ public partial class ICCForm : Form
         if (e.Button == MouseButtons.Right && hit.Type is DataGridViewHitTestType.None or DataGridViewHitTestType.ColumnHeader)
             dataGridView1_CellMouseDown(ingredientGrid, new DataGridViewCellMouseEventArgs(hit.ColumnIndex, -1, e.X, e.Y, e));
     }
-    void b(object sender, MouseEventArgs e)
+    void DataStringsGrid_MouseDown(object sender, MouseEventArgs e)
     {
         if (e.Button == MouseButtons.Right && dataStringsGrid.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.None)
             StringsTable_CellMouseClick(dataStringsGrid, new DataGridViewCellMouseEventArgs(-1, -1, e.X, e.Y, e));
     }
-    void BU(object sender, EventArgs e)
+    void WizardButton_Click(object sender, EventArgs e)
     {
         var r = Wizard2Form.Apply(out ChartName);
         if (r != null) OpenRecipe(r);
     }
-    void BL(object sender, EventArgs e) => RecipeDBForm.Apply(true)?.ForEach(OpenRecipe);
-    void aX(object sender, EventArgs e)
+    void RecipeDatabaseButton_Click(object sender, EventArgs e) => RecipeDBForm.Apply(true)?.ForEach(OpenRecipe);
+    void UndoButton_Click(object sender, EventArgs e)
     {
-        if (!etn.U.CanUndo()) return;
-        recipeTabs.SelectedTab.Tag = etn.Undo();
+        if (!activeRecipe.U.CanUndo()) return;
+        recipeTabs.SelectedTab.Tag = activeRecipe.Undo();
         ForceCalc();
     }
-    void ax(object sender, EventArgs e)
+    void RedoButton_Click(object sender, EventArgs e)
     {
-        if (!etn.U.CanRedo()) return;
-        recipeTabs.SelectedTab.Tag = etn.Redo();
+        if (!activeRecipe.U.CanRedo()) return;
+        recipeTabs.SelectedTab.Tag = activeRecipe.Redo();
         ForceCalc();
     }
-    void ad(object sender, EventArgs e) => ProductionForm.a();
+    void PlanningButton_Click(object sender, EventArgs e) => ProductionForm.a();
     // RCPX: the production list kept (the first) or a new one; its form opens the recipes chosen in it
-    void az(object sender, EventArgs e)
+    void ProductionListButton_Click(object sender, EventArgs e)
     {
         var rx = RCPX.Lists.Values.FirstOrDefault() ?? new RCPX();
         if (RCPXForm.Apply(rx, new List<Recipe2>())) rx.Save();

@@ -439,9 +439,9 @@ namespace IceCreamCalculator
 			if (keyData == (Keys.Control | Keys.S))
 				SaveClick(null, null);
 			else if (keyData == (Keys.Control | Keys.Z))
-				aX(null, null);
+				UndoButton_Click(null, null);
 			else if (keyData == (Keys.Control | Keys.Y))
-				ax(null, null);
+				RedoButton_Click(null, null);
 			else if (keyData == (Keys.Control | Keys.N))
 				NewButtonClick(null, null);
 			else if (keyData == (Keys.Control | Keys.O))
@@ -451,11 +451,11 @@ namespace IceCreamCalculator
 			else if (keyData == (Keys.Control | Keys.W))
 				this.CloseTab(recipeTabs.SelectedTab);
 			else if (keyData == (Keys.Control | Keys.A))
-				BU(null, null);
+				WizardButton_Click(null, null);
 			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
-		private void A(string SavedFile)
+		private void LoadPanelsFromFile(string SavedFile)
 		{
 			if (!File.Exists(SavedFile))
 			{

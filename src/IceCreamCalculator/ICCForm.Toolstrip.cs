@@ -46,11 +46,11 @@ namespace IceCreamCalculator
                 {
                     z.BalanceWeight(w1);
                     foreach (var ih in z.Ingredients)
-                        etn.Ingredients.Add(new Ingredient(ih));
+                        activeRecipe.Ingredients.Add(new Ingredient(ih));
                     foreach (var ih in z.AddIns)
-                        etn.AddIns.Add(new Ingredient(ih));
-                    etn.NeedSave = true;
-                    etn.AddUndo();
+                        activeRecipe.AddIns.Add(new Ingredient(ih));
+                    activeRecipe.NeedSave = true;
+                    activeRecipe.AddUndo();
                     ForceCalc();
                 }
             }
@@ -58,21 +58,21 @@ namespace IceCreamCalculator
 
         private void toolStripButtonBakers_Click(object sender, EventArgs e)
         {
-            BakersPercentageForm.Apply(etn);
+            BakersPercentageForm.Apply(activeRecipe);
         }
 
         private void toolStripButtonOr_Click(object sender, EventArgs e)
         {
             recipeButtonsPanel.Focus();
 
-            OverrunForm.Apply(etn);
+            OverrunForm.Apply(activeRecipe);
 
             ForceCalc();
         }
         private void toolStripButtonPP_Click(object sender, EventArgs e)
         {
             recipeButtonsPanel.Focus();
-            var recipe = etn;
+            var recipe = activeRecipe;
             double w1;
             if (ProductionProcessForm.Apply(recipe, out w1))
             {
@@ -104,16 +104,16 @@ namespace IceCreamCalculator
             if (i >= recipeIngredientGrid.Rows.Count - 2)
                 return;
             Ingredient ing = null;
-            ing = EvapIngredientForm.Apply(etn.Ingredients[i], out var NeedProd);
+            ing = EvapIngredientForm.Apply(activeRecipe.Ingredients[i], out var NeedProd);
             if (ing == null)
                 return;
             if (!NeedProd)
-                ing.Weight = etn.Ingredients[i].Weight;
-            etn.Ingredients[i] = ing;
+                ing.Weight = activeRecipe.Ingredients[i].Weight;
+            activeRecipe.Ingredients[i] = ing;
             recipeIngredientGrid.Rows[i].Tag = ing;
 
-            etn.NeedSave = true;
-            etn.AddUndo();
+            activeRecipe.NeedSave = true;
+            activeRecipe.AddUndo();
             ForceCalc();
 
             // only for showing the cursor
@@ -124,25 +124,25 @@ namespace IceCreamCalculator
         private void toolStripButtonSubStandard_Click(object sender, EventArgs e)
         {
             recipeButtonsPanel.Focus();
-            if (etn.Ingredients.Count <= 0)
+            if (activeRecipe.Ingredients.Count <= 0)
                 return;
-            string recipeName = etn.Name;
+            string recipeName = activeRecipe.Name;
             if (!InputStringForm.Apply(LTF.Name, ref recipeName, false))
                 return;
             recipeName = recipeName.Trim();
             if (recipeName == baa.bgt.E())
                 return;
 
-            Ingredient ing = etn.AsIngredient();
+            Ingredient ing = activeRecipe.AsIngredient();
             ing.RecipeID = -1;
             ing.AmountMin.Val = 0;
             ing.AmountMax.Val = 0;
             ing.Name = recipeName;
             ing.Info = baa.bgt.E();
-            foreach (var ih in etn.Ingredients)
+            foreach (var ih in activeRecipe.Ingredients)
                 ing.Info += ih.Name + baa.bgt.ad() + ih.WeightStr + baa.bgt.NH();
-            if (etn.Evaporation > 0)
-                ing.Info += baa.bgt.qt() + (100 * etn.Evaporation).ToString(baa.bgt.ax(), CultureInfo.InvariantCulture) + baa.bgt.HV();
+            if (activeRecipe.Evaporation > 0)
+                ing.Info += baa.bgt.qt() + (100 * activeRecipe.Evaporation).ToString(baa.bgt.ax(), CultureInfo.InvariantCulture) + baa.bgt.HV();
             if (EditIngredientForm.Apply(ing))
             {
                 ing.Weight = 0;
@@ -153,15 +153,15 @@ namespace IceCreamCalculator
         private void toolStripButtonSquare_Click(object sender, EventArgs e)
         {
             recipeButtonsPanel.Focus();
-            if (etn.Ingredients.Count <= 0)
+            if (activeRecipe.Ingredients.Count <= 0)
                 return;
             Ingredient mi, ci;
-            if (!MilkCreamSelectorForm.Apply(etn, out mi, out ci))
+            if (!MilkCreamSelectorForm.Apply(activeRecipe, out mi, out ci))
                 return;
-            if (ParsonSquareForm.Apply(etn, mi, ci))
+            if (ParsonSquareForm.Apply(activeRecipe, mi, ci))
             {
-                etn.NeedSave = true;
-                etn.AddUndo();
+                activeRecipe.NeedSave = true;
+                activeRecipe.AddUndo();
                 ForceCalc();
             }
         }
@@ -171,14 +171,14 @@ namespace IceCreamCalculator
         {
             recipeButtonsPanel.Focus();
             SaveFileDialog sfd = new SaveFileDialog();
-            if (etn.Name == baa.bgt.E())
+            if (activeRecipe.Name == baa.bgt.E())
                 sfd.FileName = baa.bgt.RQ();
             else
-                sfd.FileName = etn.Name + baa.bgt.Rq();
+                sfd.FileName = activeRecipe.Name + baa.bgt.Rq();
             sfd.Filter = baa.bgt.Ep();
             if (sfd.ShowDialog() == DialogResult.OK)
             {
-                string s = CreateHtmlFromRecipe(etn);
+                string s = CreateHtmlFromRecipe(activeRecipe);
 
 
 
@@ -199,16 +199,16 @@ namespace IceCreamCalculator
             WebBrowserForm.PrintingBL ret = new WebBrowserForm.PrintingBL();
             recipeButtonsPanel.Focus();
             ret.Copies = baa.bgt.E();
-            ret.Copies += etn.Name + baa.bgt.qu();
-            foreach (var i in etn.GetIngredients())
+            ret.Copies += activeRecipe.Name + baa.bgt.qu();
+            foreach (var i in activeRecipe.GetIngredients())
                 ret.Copies += i.Value1 + baa.bgt.qV() + i.Name + baa.bgt.af();
-            if (etn.AddIns.Count > 0)
+            if (activeRecipe.AddIns.Count > 0)
             {
                 ret.Copies += baa.bgt.af() + LTF.AddIns + baa.bgt.af();
-                foreach (var i in etn.AddIns)
+                foreach (var i in activeRecipe.AddIns)
                     ret.Copies += i.Name + baa.bgt.nF() + i.WeightStr + baa.bgt.qV() + i.Info + baa.bgt.af();
             }
-            ret.Copies += baa.bgt.aDF() + etn.GetDataDict(true)[baa.bgt.acy()].Value1;
+            ret.Copies += baa.bgt.aDF() + activeRecipe.GetDataDict(true)[baa.bgt.acy()].Value1;
 
             ret.P = new PrintDocument();
             printerDialog.AllowSomePages = true;
@@ -241,7 +241,7 @@ namespace IceCreamCalculator
             recipeButtonsPanel.Focus();
             try
             {
-                WebBrowserForm.Apply(CreateHtmlFromRecipe(etn));
+                WebBrowserForm.Apply(CreateHtmlFromRecipe(activeRecipe));
             }
             catch (Exception ex)
             {
@@ -252,7 +252,7 @@ namespace IceCreamCalculator
         {
             recipeButtonsPanel.Focus();
             if (DesignPrintForm.Apply())
-                WebBrowserForm.Apply(CreateHtmlFromRecipe(etn));
+                WebBrowserForm.Apply(CreateHtmlFromRecipe(activeRecipe));
         }
 #if false // built from ICCForm.Files.cs
         public static string TxtToHtml(string txt)
@@ -510,9 +510,9 @@ namespace IceCreamCalculator
         {
             recipeButtonsPanel.Focus();
             SaveFileDialog sfd = new SaveFileDialog();
-            sfd.FileName = etn.Name + baa.bgt.RC();
+            sfd.FileName = activeRecipe.Name + baa.bgt.RC();
             sfd.Filter = baa.bgt.Rc();
-            if (etn.Name == baa.bgt.E())
+            if (activeRecipe.Name == baa.bgt.E())
                 sfd.FileName = baa.bgt.RD();
             if (sfd.ShowDialog() == DialogResult.OK)
                 ExportHTML(recipeIngredientGrid, sfd.FileName);
@@ -521,15 +521,15 @@ namespace IceCreamCalculator
         private void ExportHTML(DataGridView dataGridView1, string file1)
         {
             StringBuilder text = new StringBuilder();
-            if (etn.Name == baa.bgt.E())
+            if (activeRecipe.Name == baa.bgt.E())
                 text.AppendLine(baa.bgt.qW());
             else
-                text.AppendLine(baa.bgt.qw() + etn.Name);
-            text.AppendLine(baa.bgt.qX() + (100 * etn.IMix.Energy.Val)
+                text.AppendLine(baa.bgt.qw() + activeRecipe.Name);
+            text.AppendLine(baa.bgt.qX() + (100 * activeRecipe.IMix.Energy.Val)
                 .ToString(baa.bgt.Dx()) + baa.bgt.qx());
-            text.AppendLine(baa.bgt.qY() + etn.RateOverall.ToString());
+            text.AppendLine(baa.bgt.qY() + activeRecipe.RateOverall.ToString());
             text.AppendLine(baa.bgt.qy());
-            foreach (Ingredient i1 in etn.Ingredients)
+            foreach (Ingredient i1 in activeRecipe.Ingredients)
                 text.AppendLine(baa.bgt.ad() + i1.Weight.ToString(baa.bgt.ax())
                     + baa.bgt.qZ() + i1.Name);
             text.AppendLine(baa.bgt.qz());
@@ -541,10 +541,10 @@ namespace IceCreamCalculator
         {
             recipeButtonsPanel.Focus();
             SaveFileDialog sfd = new SaveFileDialog();
-            if (etn.Name == baa.bgt.E())
+            if (activeRecipe.Name == baa.bgt.E())
                 sfd.FileName = baa.bgt.Rd();
             else
-                sfd.FileName = etn.Name + baa.bgt.RE();
+                sfd.FileName = activeRecipe.Name + baa.bgt.RE();
             sfd.Filter = baa.bgt.Nz();
             if (sfd.ShowDialog() == DialogResult.OK)
                 ICEAPI.ExportToCSV(recipeIngredientGrid, sfd.FileName);
@@ -555,13 +555,13 @@ namespace IceCreamCalculator
         {
             recipeButtonsPanel.Focus();
             string file1 = ICEAPI.ExcelFileName() + baa.bgt.by();
-            if (ICEAPI.ExportToExcel(etn.Name, recipeIngredientGrid, file1))
+            if (ICEAPI.ExportToExcel(activeRecipe.Name, recipeIngredientGrid, file1))
                 ICEAPI.ProcessStart(file1, baa.bgt.E());
         }
 
         private void toolStripButton1_Click(object sender, EventArgs e)
         {
-            WeightGridForm.Apply(etn);
+            WeightGridForm.Apply(activeRecipe);
         }
 
         void dataGridView1_CellMouseDown(object sender,

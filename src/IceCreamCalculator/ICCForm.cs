@@ -34,15 +34,15 @@ namespace IceCreamCalculator
     {
         void ForceCalc() // Updates everything; with clear
         {
-            etn.CheckChange();
-            UpdateForRecipeID(etn);
+            activeRecipe.CheckChange();
+            UpdateForRecipeID(activeRecipe);
 
-            etn.Calc();
+            activeRecipe.Calc();
             
             panelTable.Refresh();
-            UpdateRecipeData(etn);
+            UpdateRecipeData(activeRecipe);
 
-            if (etn.AddIns.Count > 0)
+            if (activeRecipe.AddIns.Count > 0)
             {
                 panel6.BackColor = Color.FromArgb(192, 255, 192);
             }
@@ -60,22 +60,22 @@ namespace IceCreamCalculator
             fillingIP = true;
             SendMessage(dataGridView1.Handle, WM_SETREDRAW, false, 0);
             dataGridView1.Rows.Clear();
-            decimal ev = (decimal)(etn.Evaporation*100.0);
+            decimal ev = (decimal)(activeRecipe.Evaporation*100.0);
             if (ev < numE.Minimum) numE.Minimum = ev;
             if (ev > numE.Maximum) numE.Maximum = ev;
-            numE.Value = (decimal)(etn.Evaporation * 100.0);
+            numE.Value = (decimal)(activeRecipe.Evaporation * 100.0);
             fillingIP = false;
 
-            foreach (Ingredient ing in etn.Ingredients)
+            foreach (Ingredient ing in activeRecipe.Ingredients)
             {
                 AddIngredientRow(ing);                
             }
 
             if (ShowAddins)
             {
-                for (int i = 0; i < etn.AddIns.Count; i++)
+                for (int i = 0; i < activeRecipe.AddIns.Count; i++)
                 {
-                    AddIngredientRow(etn.AddIns[i], i);
+                    AddIngredientRow(activeRecipe.AddIns[i], i);
                 }
             }
             AddRescaleRow();
@@ -91,7 +91,7 @@ namespace IceCreamCalculator
 
 
             ApplyMinMaxStyle();
-            RecipeLabel = etn.Name;
+            RecipeLabel = activeRecipe.Name;
         }
 
         void UpdateForRecipeID(Recipe r) // Refreshes ingredients taken from recipes open in other tabs
@@ -132,15 +132,15 @@ namespace IceCreamCalculator
         {
             inSetting = true;
 
-            bu1.Enabled = etn.U.CanUndo();
-            bu2.Enabled = etn.U.CanRedo();
-            activeButton.ForeColor = etn.Active ? Color.Black : Color.Red; // the Active button; the Rating button draws the rating
+            bu1.Enabled = activeRecipe.U.CanUndo();
+            bu2.Enabled = activeRecipe.U.CanRedo();
+            activeButton.ForeColor = activeRecipe.Active ? Color.Black : Color.Red; // the Active button; the Rating button draws the rating
             ratingButton.Invalidate();
 
-            double orun = etn.Overrun;
+            double orun = activeRecipe.Overrun;
             numOverrun.Value = (int)orun;
             labelOverrun.Text = LTF.Overrun + " " + orun.ToString(f0) + "%";
-            if (etn.UseOverrun)
+            if (activeRecipe.UseOverrun)
             {
                 labelOverrun.ForeColor = Color.Red;
             }
@@ -169,18 +169,18 @@ namespace IceCreamCalculator
             if (checkRTF.Checked)
 #endif
             {
-                textBoxD.Rtf = etn.Rtf;
+                textBoxD.Rtf = activeRecipe.Rtf;
             }
 #if false
             else
             {
-                textBoxD.Text = etn.Info;
+                textBoxD.Text = activeRecipe.Info;
             }
 #endif
-            etn.Evaporation = (double)(numE.Value * 0.01M);
-            etn.Calc();
+            activeRecipe.Evaporation = (double)(numE.Value * 0.01M);
+            activeRecipe.Calc();
             
-            Ingredient mix = etn.IMix;
+            Ingredient mix = activeRecipe.IMix;
 
             if (mix.Weight > 0 && !double.IsNaN(mix.Water.Val)) numE.Maximum = (decimal)(100.0 * mix.Water.WVal / mix.Weight);
 
@@ -188,7 +188,7 @@ namespace IceCreamCalculator
 
             dataGridView1.Columns[IndexVolume].HeaderText = LTF.Volume + "\n" + volumeUnitsAbbrev;
 
-            recipeTabs.SelectedTab.Tag = etn;
+            recipeTabs.SelectedTab.Tag = activeRecipe;
 
             double totalWater = mix.Weight - mix.TotalSolids.WVal - mix.Alcohol.WVal;
 
@@ -200,7 +200,7 @@ namespace IceCreamCalculator
             double costkg = mix.Cost;
             if (ShowAddins)
             {
-                foreach (Ingredient ai in etn.AddIns)
+                foreach (Ingredient ai in activeRecipe.AddIns)
                 {
                     costkg += ai.Cost;
                 }
@@ -228,9 +228,9 @@ namespace IceCreamCalculator
 
             double ffv = 1.0 - finalwaterpercent;
 
-            for (int i = 0; i < etn.Ingredients.Count; i++)
+            for (int i = 0; i < activeRecipe.Ingredients.Count; i++)
             {
-                Ingredient ing = etn.Ingredients[i];
+                Ingredient ing = activeRecipe.Ingredients[i];
                 if (ing.RecipeID >= 0 && RecipeDictionary.ContainsKey(ing.RecipeID))
                 {
                     Recipe r2 = RecipeDictionary[ing.RecipeID];
@@ -240,7 +240,7 @@ namespace IceCreamCalculator
                 double pp = 1000.0 * ing.PAC.WVal / mix.FinalWeight;
                 double hh = 1000.0 * ing.HF.WVal / mix.FinalWeight;
                 double po = 1000.0 * ing.POD.WVal / mix.FinalWeight;
-                double wg = 100.0 * ing.Weight / etn.Ingredients[0].Weight;
+                double wg = 100.0 * ing.Weight / activeRecipe.Ingredients[0].Weight;
                 string wgstr = wg.ToString(f2, CultureInfo.InvariantCulture);
                 dataGridView1.Rows[i].Cells[IndexIngredientPercentage].Value = wgstr;
                 
@@ -309,22 +309,22 @@ namespace IceCreamCalculator
 
             dataGridView1.Rows[totalRow].Cells[IndexWaterFinal].Value = mix.FinalWaterStr;
 
-            dataGridView1.Rows[totalRow2].Cells[IndexPAC].Value = etn.PACn.ToString(f3, CultureInfo.InvariantCulture);
+            dataGridView1.Rows[totalRow2].Cells[IndexPAC].Value = activeRecipe.PACn.ToString(f3, CultureInfo.InvariantCulture);
             dataGridView1.Rows[totalRow2].Cells[IndexPAC].ToolTipText = LTF.PACNormalized;
 
             dataGridView1.Rows[totalRow2].Cells[IndexWaterFinal].Value = mix.PFinalWaterStr + "%";
 
             try
             {
-                UpdateDataChart(etn);
-                UpdateChartme(etn);
-                UpdateG2(etn);
+                UpdateDataChart(activeRecipe);
+                UpdateChartme(activeRecipe);
+                UpdateG2(activeRecipe);
             }
             catch { }
 
-            if (AutoSizeT && etn.AutoSizeTable > 0)
+            if (AutoSizeT && activeRecipe.AutoSizeTable > 0)
             {
-                dataGridView1.Size = new System.Drawing.Size(dataGridView1.Width, etn.AutoSizeTable);
+                dataGridView1.Size = new System.Drawing.Size(dataGridView1.Width, activeRecipe.AutoSizeTable);
                 RefreshForm1();
             }
             else if (AutoSizeT)
@@ -347,8 +347,8 @@ namespace IceCreamCalculator
 
             dataGridView1.Focus();
 
-            LastWaterPoint16 = etn.FWat16;
-            LastWaterPoint13 = etn.FWat13;
+            LastWaterPoint16 = activeRecipe.FWat16;
+            LastWaterPoint13 = activeRecipe.FWat13;
             label5.Text = LTF.ScoopabilityAt + " " + ICEAPI.CtoFstr(-13) + " " + LTF.To + " " + ICEAPI.CtoFstr(-16);
             scoop.Refresh();
             inSetting = false;
@@ -356,7 +356,7 @@ namespace IceCreamCalculator
 
         void UpdateCDataPanels()
         {
-            Dictionary<string, RecipeData> data = etn.GetDataDict(true);
+            Dictionary<string, RecipeData> data = activeRecipe.GetDataDict(true);
             Dictionary<string, RecipeData> data2 = null;
             if (RecipeCompareTo != null)
             {

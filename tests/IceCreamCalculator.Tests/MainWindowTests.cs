@@ -127,7 +127,7 @@ public class MainWindowTests
                 Call(form, "ForceCalc");
                 var weight = F<TextBox>(form, "totalWeightBox");
                 weight.Text = "2000";
-                Call(form, "bL", weight, EventArgs.Empty);
+                Call(form, "TotalWeightBox_Validated", weight, EventArgs.Empty);
                 Assert.Equal(addIns.Select(i => i.NameMilkFat), new[] { 0, 1 }.Select(j => (string)grid.Rows[recipe.Ingredients.Count + j].Cells[0].Value));
             }
             finally
@@ -271,13 +271,13 @@ public class MainWindowTests
         WithWindow(form =>
         {
             When<InputStringForm>(d => { d.Controls.OfType<TextBox>().First().Text = "Plain"; d.AcceptButton.PerformClick(); });
-            Call(form, "F", Tabs(form), On(form, 0, MouseButtons.Left, 2));
+            Call(form, "RecipeTabs_MouseDoubleClick", Tabs(form), On(form, 0, MouseButtons.Left, 2));
             Assert.Equal(new[] { "Plain", "Rich" }, Open(form).Select(r => r.Name));
             Assert.StartsWith("Plain", Tabs(form).TabPages[0].Text);
 
             Recipe rich = Open(form)[1];
             rich.Save();
-            Call(form, "a", Tabs(form), On(form, 1, MouseButtons.Right));
+            Call(form, "RecipeTabs_MouseClick", Tabs(form), On(form, 1, MouseButtons.Right));
             Call(form, "NewRevision_Click", null, EventArgs.Empty);
             Recipe revision = Open(form)[2];
             Assert.Equal(("Rich", 2, revision.ID), (revision.Name, ICCForm.Recipes[revision.ID].Revision, ICCForm.Recipes[rich.ID].RevisionID));
@@ -285,7 +285,7 @@ public class MainWindowTests
 
             string asked = null;
             When<Form>(msg => { asked = F<string>(msg, "msgbox_text"); msg.DialogResult = DialogResult.No; });
-            Call(form, "a", Tabs(form), On(form, 2, MouseButtons.Right));
+            Call(form, "RecipeTabs_MouseClick", Tabs(form), On(form, 2, MouseButtons.Right));
             Call(form, "CloseOtherTabs_Click", null, EventArgs.Empty);
             Assert.Equal(LTF.SaveChangesQ, asked);
             Assert.Equal(new[] { revision }, Open(form));
@@ -323,7 +323,7 @@ public class MainWindowTests
         {
             string[] shown = null;
             When<RadarChartForm>(d => { shown = F<List<RadarItem>>(F<RadarChart>(d, "radarChart"), "FItems").Select(i => i.Name).ToArray(); d.Close(); });
-            Call(form, "bo", null, EventArgs.Empty);
+            Call(form, "CompareData_Click", null, EventArgs.Empty);
             Check();
             Assert.Equal(new[] { "Rich", LTF.Standard }, shown);
         });
@@ -439,7 +439,7 @@ public class MainWindowTests
                 When<DataPanelEditForm>(p => p.AcceptButton.PerformClick());
                 Pick(d, "Sugar");
             });
-            Call(form, "aT", area, EventArgs.Empty);
+            Call(form, "PanelsArea_DoubleClick", area, EventArgs.Empty);
             Check();
             Assert.Contains(area.Controls.OfType<DataPanel>(), p => p.DataName == "Sugar");
 
@@ -447,7 +447,7 @@ public class MainWindowTests
             Call(form, "AddPanelControl", chart);
             Assert.NotEqual(new Point(10, 10), chart.Location);
             Point corner = area.PointToScreen(new Point(1, 1));
-            Call(form, "a", area, new DragEventArgs(new DataObject(chart.Name), 0, corner.X, corner.Y, DragDropEffects.Move, DragDropEffects.Move));
+            Call(form, "PanelsArea_DragDrop", area, new DragEventArgs(new DataObject(chart.Name), 0, corner.X, corner.Y, DragDropEffects.Move, DragDropEffects.Move));
             Assert.Equal(new Point(10, 10), chart.Location);
         });
     }
