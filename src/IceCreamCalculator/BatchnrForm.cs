@@ -76,7 +76,7 @@ namespace IceCreamCalculator
 			InitializeComponent();
 			Translator.TranslateControl(this);
 			preselectDbId = bnr;
-			batchNumbers = Enumerable.ToList(global::A.y.ero.Values);
+			batchNumbers = Enumerable.ToList(global::A.DataStore.BatchesById.Values);
 			batchNumbers.Sort((BatchNr f, BatchNr g) => g.DBID.CompareTo(f.DBID));
 			batchGrid.GetType().GetProperty(baa.bgt.ds(), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(batchGrid, true, null);
 			infoTextBox.Text = baa.bgt.E();
@@ -89,7 +89,7 @@ namespace IceCreamCalculator
 			preselectDbId = -1;
 			foreach (int bnr in bnrs)
 			{
-				batchNumbers.Add(global::A.y.ero[bnr]);
+				batchNumbers.Add(global::A.DataStore.BatchesById[bnr]);
 			}
 			batchNumbers.Sort((BatchNr f, BatchNr g) => g.DBID.CompareTo(f.DBID));
 			batchGrid.GetType().GetProperty(baa.bgt.ds(), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(batchGrid, true, null);

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace IceCreamCalculator
 {
-  // an ingredient category (store A.y.erf)
+  // an ingredient category (store A.DataStore.CategoriesById)
   public class Category
   {
     public int ID = -1;
@@ -19,7 +19,7 @@ namespace IceCreamCalculator
     {
       string name = "";
       if (!InputStringForm.Apply(LTF.Category, ref name, false) || name.Trim() == "") return null;
-      if (A.y.erf.Values.Any(c => c.Name.ToUpperInvariant() == name.Trim().ToUpperInvariant()))
+      if (A.DataStore.CategoriesById.Values.Any(c => c.Name.ToUpperInvariant() == name.Trim().ToUpperInvariant()))
       {
         MessageBox.Show(LTF.CategoryAlreadyExists);
         return null;
@@ -38,7 +38,7 @@ namespace IceCreamCalculator
         com.Parameters.Add(new SQLiteParameter("@Name", name));
         com.ExecuteNonQuery();
         c.ID = (int)con.LastInsertRowId;
-        A.y.erf[c.ID] = c;
+        A.DataStore.CategoriesById[c.ID] = c;
       }
       finally
       {

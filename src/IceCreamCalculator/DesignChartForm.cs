@@ -55,7 +55,7 @@ namespace IceCreamCalculator
             // the window's chart file: designed as its database twin (same name), then written back to its file
             if (chart == null)
                 return false;
-            Chart c = new Chart(chart) { ID = global::A.y.eri.Values.FirstOrDefault(x => x.Name == chart.Name)?.ID ?? -1 };
+            Chart c = new Chart(chart) { ID = global::A.DataStore.ChartsById.Values.FirstOrDefault(x => x.Name == chart.Name)?.ID ?? -1 };
             if (!Apply(c, r))
                 return false;
             chart.Data = c.Items;

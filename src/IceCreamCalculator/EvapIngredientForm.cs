@@ -41,7 +41,7 @@ namespace IceCreamCalculator
             n.FinalWeight = 1 - e;
             n.FinalWater = ing.Water.Val - e;
             n.ScaleWithFinal();
-            var stored = global::A.y.erc.Values.FirstOrDefault(x => x.Name == n.Name);
+            var stored = global::A.DataStore.IngredientsById.Values.FirstOrDefault(x => x.Name == n.Name);
             if (stored != null)
                 n = new Ingredient(stored);
             else

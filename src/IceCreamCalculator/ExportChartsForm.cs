@@ -28,7 +28,7 @@ namespace IceCreamCalculator
         private void ExportChartsForm_Load(object sender, EventArgs e)
         {
             // Populate list with all charts
-            foreach (var chart in global::A.y.eri.Values)
+            foreach (var chart in global::A.DataStore.ChartsById.Values)
             {
                 chartsListBox.Items.Add(chart, false);
             }

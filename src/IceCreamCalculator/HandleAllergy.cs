@@ -64,7 +64,7 @@ namespace IceCreamCalculator
             dict.Clear();
             dataGridView1.Rows.Clear();
 
-            foreach (Ingredient i in global::A.y.erc.Values)
+            foreach (Ingredient i in global::A.DataStore.IngredientsById.Values)
             {
                 foreach (SubIngredientItem si in i.SubIngredients)
                 {
@@ -86,7 +86,7 @@ namespace IceCreamCalculator
             dict.Clear();
             dataGridView1.Rows.Clear();
 
-            foreach (Ingredient i in global::A.y.erc.Values)
+            foreach (Ingredient i in global::A.DataStore.IngredientsById.Values)
             {
                 foreach (AllergenItem s in i.Allergens)
                 {

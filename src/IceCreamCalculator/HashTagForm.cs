@@ -58,7 +58,7 @@ namespace IceCreamCalculator
 
         void HashTagForm_Load(object sender, EventArgs e)
         {
-            var list = global::A.y.erg.Values.ToList();
+            var list = global::A.DataStore.TagsById.Values.ToList();
             list.Sort((Tag c, Tag d) => { return c.Name.CompareTo(d.Name); });
             foreach (Tag i in list)
             {
@@ -119,7 +119,7 @@ namespace IceCreamCalculator
                 {
                     if (p.Value == CheckState.Checked)
                     {
-                        ls.Add(global::A.y.erg[p.Key]);
+                        ls.Add(global::A.DataStore.TagsById[p.Key]);
                     }
                 }
 

@@ -1027,7 +1027,7 @@ public partial class ICCForm : Form
         }
 
         Recipe r1 = this.contextMenuTab.Tag as Recipe;
-        global::A.y.Load(); // the recipes as the database holds them
+        global::A.DataStore.Load(); // the recipes as the database holds them
 
         if (Recipes.TryGetValue(r1.ID, out Recipe r2))
         {

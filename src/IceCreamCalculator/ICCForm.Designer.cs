@@ -149,7 +149,7 @@ public partial class ICCForm : Form
 		amountRangeControl = new RangeControl();
 		ingredientWeightBox = new System.Windows.Forms.TextBox();
 		ingredientNameLabel = new System.Windows.Forms.Label();
-		scrollPanel = new A.Y();
+		scrollPanel = new A.ScrollPanel();
 		panelsSplitContainer = new System.Windows.Forms.SplitContainer();
 		panelsArea = new System.Windows.Forms.Panel();
 		notesBox = new System.Windows.Forms.RichTextBox();

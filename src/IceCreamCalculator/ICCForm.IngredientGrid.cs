@@ -22,7 +22,7 @@ public partial class ICCForm : Form
         if (name == Strings.Empty)
             return;
 
-        if (global::A.y.erl.Values.Where(t => t.Name == name).ToList().Count > 0)
+        if (global::A.DataStore.TableLayoutsById.Values.Where(t => t.Name == name).ToList().Count > 0)
         {
             if (MessageBox.Show(name + " " + LTF.AlreadyExists + ".  " + LTF.DoYouWantToReplaceItQ,
                     LTF.Replace, MessageBoxButtons.YesNo, MessageBoxIcon.Question,
@@ -92,9 +92,9 @@ public partial class ICCForm : Form
         {
             var ing = item.Tag as Ingredient;
 
-            if (global::A.y.erh.ContainsKey(ing.RecipeID))
+            if (global::A.DataStore.RecipesById.ContainsKey(ing.RecipeID))
             {
-                var parent = new Recipe(global::A.y.erh[ing.RecipeID]);
+                var parent = new Recipe(global::A.DataStore.RecipesById[ing.RecipeID]);
                 var iweight = ing.Weight;
                 var scale = ing.Scale;
                 var need = activeRecipe.Moulds * activeRecipe.Cavities * iweight * scale / (1.0 - parent.Evaporation);
@@ -112,8 +112,8 @@ public partial class ICCForm : Form
         {
             var ing = item.Tag as Ingredient;
 
-            if (global::A.y.erh.ContainsKey(ing.RecipeID))
-                OpenRecipe(new Recipe(global::A.y.erh[ing.RecipeID]));
+            if (global::A.DataStore.RecipesById.ContainsKey(ing.RecipeID))
+                OpenRecipe(new Recipe(global::A.DataStore.RecipesById[ing.RecipeID]));
         }
     }
 
@@ -294,8 +294,8 @@ public partial class ICCForm : Form
         var ingredient = activeRecipe.Ingredients[row];
         if (ingredient.RecipeID >= 0)
         {
-            if (global::A.y.erh.ContainsKey(ingredient.RecipeID))
-                OpenRecipe(new Recipe(global::A.y.erh[ingredient.RecipeID]));
+            if (global::A.DataStore.RecipesById.ContainsKey(ingredient.RecipeID))
+                OpenRecipe(new Recipe(global::A.DataStore.RecipesById[ingredient.RecipeID]));
             return;
         }
 

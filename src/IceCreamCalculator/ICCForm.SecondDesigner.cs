@@ -143,7 +143,7 @@ public partial class ICCForm : Form
         fai = new System.Windows.Forms.Button();
         ezb = new System.Windows.Forms.PrintDialog();
         fab = new System.Windows.Forms.Timer(this.eul);
-        evx = new A.Y();
+        evx = new A.ScrollPanel();
         evy = new System.Windows.Forms.SplitContainer();
         evz = new System.Windows.Forms.Panel();
         ezq = new System.Windows.Forms.Panel();

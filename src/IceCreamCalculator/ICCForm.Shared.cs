@@ -240,7 +240,7 @@ public partial class ICCForm : Form
         AddRecipeTab(r);
     }
 
-    TableLayout FindGridLayout(string name) => global::A.y.erl.Values.FirstOrDefault(t => t.TableName == ICEAPI.obj13 && t.Name == name);
+    TableLayout FindGridLayout(string name) => global::A.DataStore.TableLayoutsById.Values.FirstOrDefault(t => t.TableName == ICEAPI.obj13 && t.Name == name);
     void ApplyGridLayout(string name)
     {
         if (FindGridLayout(name) is TableLayout t) ApplyGridLayout(t);
@@ -291,7 +291,7 @@ public partial class ICCForm : Form
     // the window's start: the data store, the recipe table, then Form1's settings (ICCForm.Buttons's part runs when shown)
     void ICCForm_Load(object sender, EventArgs e)
     {
-        global::A.y.Load();
+        global::A.DataStore.Load();
         InitRecipeTable();
         Form1_Load(sender, e);
     }

@@ -116,7 +116,7 @@ namespace IceCreamCalculator
 		private Panel toolbarPanel;
 		private Button clearIngredientsButton;
 		private Panel recipeToolbar;
-		private A.Y scrollPanel;
+		private A.ScrollPanel scrollPanel;
 		private DataGridView dataStringsGrid;
 		private Button toolsButton;
 		private Button overrunButton;

@@ -575,7 +575,7 @@ namespace IceCreamCalculator
                     recipeIngredientGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
                 }
                 List<TableLayout> lt = new List<TableLayout>();
-                foreach (TableLayout t in global::A.y.erl.Values
+                foreach (TableLayout t in global::A.DataStore.TableLayoutsById.Values
                     .Where(l => l.Name != TableLayout.SIMPLE
                     && l.Name != TableLayout.DEFAULT).ToList())
                     lt.Add(t);
@@ -662,14 +662,14 @@ namespace IceCreamCalculator
 
         void ResetDDs()
         {
-            var list1 = global::A.y.erl.Values.Where(l => l.Name != TableLayout.SIMPLE
+            var list1 = global::A.DataStore.TableLayoutsById.Values.Where(l => l.Name != TableLayout.SIMPLE
                && l.Name != TableLayout.DEFAULT).ToList();
             foreach (var l in list1)
                 l.DeleteSQL();
             TableLayout.DefaultTable().Save();
 
 
-            var list2 = global::A.y.erl.Values.Where(l => l.Name != TableLayout.DEFAULT && l.Name != TableLayout.SIMPLE).ToList();
+            var list2 = global::A.DataStore.TableLayoutsById.Values.Where(l => l.Name != TableLayout.DEFAULT && l.Name != TableLayout.SIMPLE).ToList();
             foreach (var l in list2)
                 l.DeleteSQL();
             TableLayout.SimpleTable().Save();

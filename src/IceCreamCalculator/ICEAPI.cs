@@ -179,8 +179,8 @@ namespace IceCreamCalculator
 
     public static string ConnectionSchema() => "Data Source=";
 
-    public static Dictionary<int, Product> Products => global::A.y.ern;
-    public static Dictionary<int, Product> products => global::A.y.ern;
+    public static Dictionary<int, Product> Products => global::A.DataStore.ProductsById;
+    public static Dictionary<int, Product> products => global::A.DataStore.ProductsById;
     public static Dictionary<int, StockTaking> erp = new Dictionary<int, StockTaking>();
     public static List<GContainer> Containers = new List<GContainer>();
 

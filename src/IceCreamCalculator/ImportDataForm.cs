@@ -61,7 +61,7 @@ namespace IceCreamCalculator
 					File.Delete(ICCForm.DatabaseFile);
 				}
 
-				global::A.y.CreateSchema(connectionString);
+				global::A.DataStore.CreateSchema(connectionString);
 
 				List<Ingredient2> allIngredients = ICEAPI.SQLIngredients2();
 
@@ -96,7 +96,7 @@ namespace IceCreamCalculator
 					}
 				}
 
-				global::A.y.CreateDatabase(allIngredients, labelWait);
+				global::A.DataStore.CreateDatabase(allIngredients, labelWait);
 
 				DialogResult = DialogResult.OK;
 				return;

@@ -7,7 +7,7 @@ using System.Xml;
 
 namespace IceCreamCalculator
 {
-  // an ingredient of the database (store A.y.erc) or of a recipe; nutrient Val = part of its weight (g per g)
+  // an ingredient of the database (store A.DataStore.IngredientsById) or of a recipe; nutrient Val = part of its weight (g per g)
   public class Ingredient
   {
     public const double SucrosePAC = 1.0, SucrosePOD = 1.0, GlucosePAC = 1.9, GlucosePOD = 0.7, FructosePAC = 1.9, FructosePOD = 1.7,
@@ -158,7 +158,7 @@ namespace IceCreamCalculator
       Infusion = i.Infusion;
       CostPerKg = i.CostPerKg.Val * 1000;
       GramPermL = i.GramPermL;
-      Category c = A.y.erf.Values.FirstOrDefault(x => x.Name == i.CategoryUntranslated || x.Name == i.Category);
+      Category c = A.DataStore.CategoriesById.Values.FirstOrDefault(x => x.Name == i.CategoryUntranslated || x.Name == i.Category);
       if (c != null) CategoryID = c.ID;
       foreach (var n in Base)
       {
@@ -210,7 +210,7 @@ namespace IceCreamCalculator
 
     public Category Category
     {
-      get { return A.y.erf.TryGetValue(CategoryID, out var c) ? c : new Category(); }
+      get { return A.DataStore.CategoriesById.TryGetValue(CategoryID, out var c) ? c : new Category(); }
       set { CategoryID = value == null ? -1 : value.ID; }
     }
     public double Cost => CostPerKg * Weight * 0.001;
@@ -399,11 +399,11 @@ namespace IceCreamCalculator
       string name = ixml.ReadString(n, "Name", "");
       int id = ixml.ReadInt(n, "IngredientID", -1), rid = ixml.ReadInt(n, "RecipeID", -1);
       Ingredient i = null;
-      if (rid >= 0 && A.y.erh.ContainsKey(rid)) i = A.y.erh[rid].AsIngredient();
+      if (rid >= 0 && A.DataStore.RecipesById.ContainsKey(rid)) i = A.DataStore.RecipesById[rid].AsIngredient();
       else
       {
-        var f = A.y.erc.Values.FirstOrDefault(x => x.Name == name || x.NameUntranslated == name);
-        if (f == null) A.y.erc.TryGetValue(id, out f);
+        var f = A.DataStore.IngredientsById.Values.FirstOrDefault(x => x.Name == name || x.NameUntranslated == name);
+        if (f == null) A.DataStore.IngredientsById.TryGetValue(id, out f);
         if (f != null) i = new Ingredient(f);
       }
       if (i == null) return null;
@@ -420,9 +420,9 @@ namespace IceCreamCalculator
     // the database ingredient of this name, else this one added to the database
     public static Ingredient FindOrAdd(Ingredient ing, string category)
     {
-      var f = A.y.erc.Values.FirstOrDefault(x => x.NameUntranslated.ToUpperInvariant() == ing.NameUntranslated.ToUpperInvariant());
+      var f = A.DataStore.IngredientsById.Values.FirstOrDefault(x => x.NameUntranslated.ToUpperInvariant() == ing.NameUntranslated.ToUpperInvariant());
       if (f != null) return new Ingredient(f);
-      ing.Category = A.y.erf.Values.FirstOrDefault(x => x.Name == category) ?? Category.Insert(category);
+      ing.Category = A.DataStore.CategoriesById.Values.FirstOrDefault(x => x.Name == category) ?? Category.Insert(category);
       ing.ID = -1;
       ing.Save();
       return ing;
@@ -432,7 +432,7 @@ namespace IceCreamCalculator
     {
       ChangedDate = DateTime.Now;
       SaveToDB();
-      A.y.erc[ID] = new Ingredient(this);
+      A.DataStore.IngredientsById[ID] = new Ingredient(this);
     }
     // one row in Ingredients (a column per Base value), its Allergens and its sub-ingredients (ProdCompos)
     public void SaveToDB()

@@ -223,7 +223,7 @@ namespace IceCreamCalculator
     // writes the new values of this standard ingredient to the database ingredients made from it
     public void UpdateDB()
     {
-      foreach (var x in A.y.erc.Values.Where(x => x.OldID == DBID).ToList())
+      foreach (var x in A.DataStore.IngredientsById.Values.Where(x => x.OldID == DBID).ToList())
       {
         var i = new Ingredient(x);
         i.Name = Name;

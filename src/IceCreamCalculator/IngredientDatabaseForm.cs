@@ -2,7 +2,7 @@ using System.Collections;
 
 namespace IceCreamCalculator
 {
-  // picks ingredients from the ingredient database (Apply: the store A.y.erc, Apply2: the older list ICCForm.database);
+  // picks ingredients from the ingredient database (Apply: the store A.DataStore.IngredientsById, Apply2: the older list ICCForm.database);
   // given a recipe list, it picks recipes into that list instead; add: the picked ingredients go into the main window's recipe
   public class IngredientDatabaseForm : Form
   {
@@ -78,10 +78,10 @@ namespace IceCreamCalculator
     {
       if (recipes != null)
       {
-        recipes.AddRange(Pick<Recipe>(global::A.y.erh.Values.OrderBy(r => r.Name).ToList(), multi, caption, false).Select(r => new Recipe(r)));
+        recipes.AddRange(Pick<Recipe>(global::A.DataStore.RecipesById.Values.OrderBy(r => r.Name).ToList(), multi, caption, false).Select(r => new Recipe(r)));
         return new List<Ingredient>();
       }
-      var res = Pick<Ingredient>(global::A.y.erc.Values.OrderBy(i => i.Name).ToList(), multi, caption, true).Select(i => new Ingredient(i)).ToList();
+      var res = Pick<Ingredient>(global::A.DataStore.IngredientsById.Values.OrderBy(i => i.Name).ToList(), multi, caption, true).Select(i => new Ingredient(i)).ToList();
       if (add && res.Count > 0) ICCForm.MainForm.AddIngredients(res);
       return res;
     }

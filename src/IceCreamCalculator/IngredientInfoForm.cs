@@ -27,7 +27,7 @@ namespace IceCreamCalculator
       foreach (var a in allergens)
         allergyGrid.Rows.Add(a.Name, a.Contains, a.Trace, a.Other);
       // the allergens other ingredients name, to tick
-      foreach (string n in global::A.y.erc.Values.SelectMany(i => i.Allergens).Select(a => a.Name).Distinct().OrderBy(n => n))
+      foreach (string n in global::A.DataStore.IngredientsById.Values.SelectMany(i => i.Allergens).Select(a => a.Name).Distinct().OrderBy(n => n))
         if (!allergens.Any(a => a.Name == n)) allergyGrid.Rows.Add(n, false, false, false);
       var tabs = new TabControl { Dock = DockStyle.Fill };
       tabs.TabPages.Add(LTF.Ingredients);

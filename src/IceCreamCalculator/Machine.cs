@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace IceCreamCalculator
 {
-  // an ice cream machine (table Machines, store A.y.esc): its batch volumes in litres, shown in the chosen volume unit
+  // an ice cream machine (table Machines, store A.DataStore.MachinesById): its batch volumes in litres, shown in the chosen volume unit
   public class Machine
   {
     public int ID = -1;
@@ -42,7 +42,7 @@ namespace IceCreamCalculator
         cmd.ExecuteNonQuery();
         if (ID < 0) ID = (int)con.LastInsertRowId;
       }
-      global::A.y.esc[ID] = this;
+      global::A.DataStore.MachinesById[ID] = this;
     }
 
     // deletes the machine; the production data that used it (ICCForm.CurrentMachine) goes to the first machine left
@@ -55,9 +55,9 @@ namespace IceCreamCalculator
         cmd.Parameters.AddWithValue("@ID", ID);
         cmd.ExecuteNonQuery();
       }
-      global::A.y.esc.Remove(ID);
+      global::A.DataStore.MachinesById.Remove(ID);
       if (ICCForm.CurrentMachine?.ID == ID)
-        ICCForm.CurrentMachine = global::A.y.esc.Values.FirstOrDefault();
+        ICCForm.CurrentMachine = global::A.DataStore.MachinesById.Values.FirstOrDefault();
     }
   }
 }

@@ -41,7 +41,7 @@ namespace IceCreamCalculator
 			c = dgvMT.Columns[3];
 			c.HeaderText += bgt.lL() + ICCForm.VolumeUnits[ICCForm.VolumeIdx].Key + bgt.bY();
 
-			foreach(Machine item in global::A.y.esc.Values)
+			foreach(Machine item in global::A.DataStore.MachinesById.Values)
 			{
 				int n = dgvMT.Rows.Add();
 				dgvMT.Rows[n].Cells[0].Value = item.Name;

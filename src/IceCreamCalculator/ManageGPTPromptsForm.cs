@@ -33,7 +33,7 @@ namespace IceCreamCalculator
 
 		private void ManageGPTPromptsForm_Load(object sender, EventArgs e)
 		{
-			foreach(string v in global::A.y.esf)
+			foreach(string v in global::A.DataStore.GptPrompts)
 			{
 				dgvMT.Rows.Add(new object[] { v });
 			}
@@ -122,16 +122,16 @@ namespace IceCreamCalculator
 
 		private void LSave_Click(object sender, EventArgs e)
 		{
-			global::A.y.esf.Clear();
+			global::A.DataStore.GptPrompts.Clear();
 			foreach(DataGridViewRow row in dgvMT.Rows)
 			{
 				if(row.IsNewRow == false)
 				{
 					string v = row.Cells[0].Value.ToString();
-					global::A.y.esf.Add(v);
+					global::A.DataStore.GptPrompts.Add(v);
 				}
 			}
-			global::A.y.c();
+			global::A.DataStore.SaveGptPrompts();
 		}
 
 		protected override void Dispose(bool disposing)

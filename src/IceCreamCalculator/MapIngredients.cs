@@ -9,7 +9,7 @@ namespace IceCreamCalculator
         public MapIngredients(WizRecipe r)
         {
             items = r.Ingredients.Where(i => !i.AddIn).ToList();
-            var all = global::A.y.erc.Values.OrderBy(i => i.Name).ToList();
+            var all = global::A.DataStore.IngredientsById.Values.OrderBy(i => i.Name).ToList();
             Text = LTF.Ingredients + (r.Name == "" ? "" : ": " + r.Name);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = false;

@@ -102,8 +102,8 @@ namespace IceCreamCalculator
 			sQLiteCommand.CommandText = baa.bgt.ip();
 			sQLiteCommand.Parameters.Add(new SQLiteParameter(baa.bgt.ha(), ID));
 			sQLiteCommand.ExecuteNonQuery();
-			global::A.y.eri[ID] = new Chart(this);
-			global::A.y.a(ID, -1);
+			global::A.DataStore.ChartsById[ID] = new Chart(this);
+			global::A.DataStore.DropDeletedChart(ID, -1);
 			foreach (DataItem item in Items)
 			{
 				item.ChartID = ID;
@@ -124,7 +124,7 @@ namespace IceCreamCalculator
 			sQLiteCommand.Parameters.Add(new SQLiteParameter(baa.bgt.iP(), BalanceOrder));
 			sQLiteCommand.ExecuteNonQuery();
 			ID = (int)sQLiteConnection.LastInsertRowId;
-			global::A.y.eri[ID] = new Chart(this);
+			global::A.DataStore.ChartsById[ID] = new Chart(this);
 			foreach (DataItem item in Items)
 			{
 				item.ChartID = ID;
@@ -141,12 +141,12 @@ namespace IceCreamCalculator
 			sQLiteCommand.CommandText = baa.bgt.iq();
 			sQLiteCommand.Parameters.Add(new SQLiteParameter(baa.bgt.ha(), ID));
 			sQLiteCommand.ExecuteNonQuery();
-			global::A.y.eri.Remove(ID);
+			global::A.DataStore.ChartsById.Remove(ID);
 			sQLiteCommand.Parameters.Clear();
 			sQLiteCommand.CommandText = baa.bgt.ip();
 			sQLiteCommand.Parameters.Add(new SQLiteParameter(baa.bgt.ha(), ID));
 			sQLiteCommand.ExecuteNonQuery();
-			global::A.y.a(ID, -1);
+			global::A.DataStore.DropDeletedChart(ID, -1);
 		}
 	}
 	public class ChartPanel : UserControl

@@ -2,13 +2,13 @@ using System.Collections.Generic;
 
 namespace IceCreamCalculator
 {
-  // Program's names for the data store A.y and the main window; the texts of the chart export and heat-transfer code
+  // Program's names for the data store A.DataStore and the main window; the texts of the chart export and heat-transfer code
   static partial class Program
   {
-    public static Dictionary<int, Ingredient> erc => global::A.y.erc;
-    public static Dictionary<int, Category> erf => global::A.y.erf;
-    public static Dictionary<int, Recipe> erh => global::A.y.erh;
-    public static Dictionary<int, Product> ern => global::A.y.ern;
+    public static Dictionary<int, Ingredient> erc => global::A.DataStore.IngredientsById;
+    public static Dictionary<int, Category> erf => global::A.DataStore.CategoriesById;
+    public static Dictionary<int, Recipe> erh => global::A.DataStore.RecipesById;
+    public static Dictionary<int, Product> ern => global::A.DataStore.ProductsById;
     public static ICCForm MainForm => ICCForm.MainForm;
     public static string EmptyString => ICEAPI.EmptyString;
     public static readonly Texts LocalizationManager = new Texts();

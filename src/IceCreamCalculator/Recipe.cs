@@ -1799,7 +1799,7 @@ namespace IceCreamCalculator
     internal void CheckChange() => RefreshIngredients();
     internal void Normalize() { Flatten(); Combine(); }
     internal List<Recipe> GetAllNestedRecipes(bool recursive) => GetSubRecipes(recursive);
-    internal static List<ReportGroupItem> GetFiltersByReport(int id) => global::A.y.ReportGroupItems.Where(g => g.RecipeID == id).ToList();
+    internal static List<ReportGroupItem> GetFiltersByReport(int id) => global::A.DataStore.ReportGroupItems.Where(g => g.RecipeID == id).ToList();
     internal List<Recipe> GetSubRecipes(bool recursive)
     {
       List<Recipe> r = new List<Recipe>();

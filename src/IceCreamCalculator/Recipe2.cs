@@ -100,7 +100,7 @@ namespace IceCreamCalculator
     // the database's ingredient of that name (as Ingredient.FindOrAdd finds it; Recipe.RefreshIngredients keeps only those) with this one's amounts
     static Ingredient Linked(Ingredient i)
     {
-      Ingredient f = global::A.y.erc.Values.FirstOrDefault(x => x.NameUntranslated.ToUpperInvariant() == i.NameUntranslated.ToUpperInvariant());
+      Ingredient f = global::A.DataStore.IngredientsById.Values.FirstOrDefault(x => x.NameUntranslated.ToUpperInvariant() == i.NameUntranslated.ToUpperInvariant());
       if (f == null) return i;
       f = new Ingredient(f);
       f.CopyRecipeItemsFrom(i);

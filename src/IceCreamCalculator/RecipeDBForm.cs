@@ -138,7 +138,7 @@ public class RecipeDBForm : Form
 
     private void RecipeDB_Load(object sender, EventArgs e)
     {
-        Recipes = A.y.erh.Values.ToList();
+        Recipes = A.DataStore.RecipesById.Values.ToList();
 
         foreach (Control c in this.panel3.Controls)
         {
@@ -377,7 +377,7 @@ public class RecipeDBForm : Form
             comboBoxGroups.Items.Add(LTF.All);
             comboBoxGroups.Items.Add(LTF.Unassigned);
 
-            foreach (string group in A.y.esd)
+            foreach (string group in A.DataStore.RecipeGroups)
                 comboBoxGroups.Items.Add(group);
 
             int groupFound = comboBoxGroups.Items.IndexOf(curGroup);
@@ -465,7 +465,7 @@ public class RecipeDBForm : Form
                 {
                     mainRecipe.DeleteSQL();
 
-                    foreach (var recipe in A.y.erh.Values.Where(
+                    foreach (var recipe in A.DataStore.RecipesById.Values.Where(
                         rr => rr.RevisionID == mainRecipe.ID).ToList())
                         recipe.DeleteSQL();
                 }
@@ -1135,8 +1135,8 @@ public class RecipeDBForm : Form
         List<Ingredient> ingredients = new List<Ingredient>();
         foreach (int id in ids)
         {
-            if (A.y.erc.ContainsKey(id))
-                ingredients.Add(new Ingredient(A.y.erc[id]));
+            if (A.DataStore.IngredientsById.ContainsKey(id))
+                ingredients.Add(new Ingredient(A.DataStore.IngredientsById[id]));
         }
 
         CostChangeForm.Apply(ingredients, false);
@@ -1159,7 +1159,7 @@ public class RecipeDBForm : Form
     {
         this.panel3.Focus();
 
-        if (A.y.esd.Count <= 0)
+        if (A.DataStore.RecipeGroups.Count <= 0)
             return;
 
         ContextMenuStrip m = new ContextMenuStrip();
@@ -1172,7 +1172,7 @@ public class RecipeDBForm : Form
 
         m.Items.Add(new ToolStripSeparator());
 
-        foreach (string group in A.y.esd)
+        foreach (string group in A.DataStore.RecipeGroups)
         {
             mi = new ToolStripMenuItem(group, null,
                 new EventHandler(OnSetGroup));
@@ -1218,13 +1218,13 @@ public class RecipeDBForm : Form
         {
             newGroup = newGroup.Trim();
 
-            if (A.y.esd.Contains(newGroup))
+            if (A.DataStore.RecipeGroups.Contains(newGroup))
             {
                 MessageBox.Show(LTF.AlreadyExists);
                 return;
             }
 
-            A.y.esd.Add(newGroup);
+            A.DataStore.RecipeGroups.Add(newGroup);
             int ind = comboBoxGroups.Items.Add(newGroup);
             comboBoxGroups.SelectedIndex = ind;
             RefreshList();
@@ -1245,7 +1245,7 @@ public class RecipeDBForm : Form
             return;
 
         string group = comboBoxGroups.Text;
-        A.y.esd.Remove(group);
+        A.DataStore.RecipeGroups.Remove(group);
         int ind = comboBoxGroups.SelectedIndex;
         comboBoxGroups.Items.RemoveAt(ind);
         if (ind >= comboBoxGroups.Items.Count)
@@ -1253,7 +1253,7 @@ public class RecipeDBForm : Form
 
         comboBoxGroups.SelectedIndex = ind;
 
-        foreach (Recipe r in A.y.erh.Values)
+        foreach (Recipe r in A.DataStore.RecipesById.Values)
         {
             if (r.DBGroup == group)
             {
@@ -1325,9 +1325,9 @@ public class RecipeDBForm : Form
 
         foreach (var pair in ingCommon)
         {
-            if (pair.Value > 0 && A.y.erc.ContainsKey(pair.Key))
+            if (pair.Value > 0 && A.DataStore.IngredientsById.ContainsKey(pair.Key))
             {
-                Ingredient ing = new Ingredient(A.y.erc[pair.Key]);
+                Ingredient ing = new Ingredient(A.DataStore.IngredientsById[pair.Key]);
                 ing.Weight = pair.Value;
                 r1.Ingredients.Add(ing);
             }

@@ -5,7 +5,7 @@ namespace IceCreamCalculator
     {
         public static bool Apply(Recipe r, string caption)
         {
-            var all = global::A.y.erc.Values.OrderBy(i => i.Name).ToList();
+            var all = global::A.DataStore.IngredientsById.Values.OrderBy(i => i.Name).ToList();
             var checkedRows = Enumerable.Range(0, all.Count).Where(k => r.Ingredients.Any(i => i.ID == all[k].ID)).ToList();
             var selected = SelectIngredientForm.Apply(all, checkedRows, caption);
             if (selected == null)

@@ -4,39 +4,39 @@ using System.Linq;
 
 namespace IceCreamCalculator
 {
-  // the data store A.y under the names other parts of the program use
+  // the data store A.DataStore under the names other parts of the program use
   public static class App
   {
-    public static Dictionary<int, Ingredient> Ingredients => global::A.y.erc;
-    public static Dictionary<int, Category> Categories => global::A.y.erf;
+    public static Dictionary<int, Ingredient> Ingredients => global::A.DataStore.IngredientsById;
+    public static Dictionary<int, Category> Categories => global::A.DataStore.CategoriesById;
   }
 
   public class AppData
   {
     public static readonly AppData Current = new AppData();
     public static AppData Instance => Current;
-    public static Dictionary<int, Production> prods => global::A.y.Productions;
-    public static Dictionary<int, Product> products => global::A.y.ern;
-    public static Dictionary<int, Track> tracks => global::A.y.Tracks;
-    public Dictionary<int, Recipe> Recipes => global::A.y.erh;
-    public Dictionary<int, Product> Products => global::A.y.ern;
-    public Dictionary<int, Production> Productions => global::A.y.Productions;
+    public static Dictionary<int, Production> prods => global::A.DataStore.Productions;
+    public static Dictionary<int, Product> products => global::A.DataStore.ProductsById;
+    public static Dictionary<int, Track> tracks => global::A.DataStore.Tracks;
+    public Dictionary<int, Recipe> Recipes => global::A.DataStore.RecipesById;
+    public Dictionary<int, Product> Products => global::A.DataStore.ProductsById;
+    public Dictionary<int, Production> Productions => global::A.DataStore.Productions;
     public string ConnectionPrefix => ICEAPI.SqliteConnectionPrefix;
     public string ImageToString(Image image) => image == null ? "" : System.Convert.ToBase64String(ICEAPI.ImageToByteArray(image));
   }
 
   public static class Database
   {
-    public static Dictionary<int, Product> Products => global::A.y.ern;
-    public static Dictionary<int, Ingredient> Ingredients => global::A.y.erc;
+    public static Dictionary<int, Product> Products => global::A.DataStore.ProductsById;
+    public static Dictionary<int, Ingredient> Ingredients => global::A.DataStore.IngredientsById;
   }
 
   public static class Globals
   {
-    public static Dictionary<int, Tag> Tags => global::A.y.erg;
-    public static Dictionary<int, Product> products => global::A.y.ern;
-    public static Dictionary<int, Ingredient> idCostMap => global::A.y.erc;
-    public static Dictionary<int, TableLayout> Columns => global::A.y.erl;
+    public static Dictionary<int, Tag> Tags => global::A.DataStore.TagsById;
+    public static Dictionary<int, Product> products => global::A.DataStore.ProductsById;
+    public static Dictionary<int, Ingredient> idCostMap => global::A.DataStore.IngredientsById;
+    public static Dictionary<int, TableLayout> Columns => global::A.DataStore.TableLayoutsById;
     // the RCPX production list with this SQLITEID (the recipe keys of old batch numbers)
     public static RCPX FindConstraint(int id) => RCPX.Lists.TryGetValue(id, out RCPX x) ? x : null;
 
@@ -54,8 +54,8 @@ namespace IceCreamCalculator
 
   public static class Storage
   {
-    public static Dictionary<int, Recipe> Recipes => global::A.y.erh;
-    public static Dictionary<int, BatchNr> Batches => global::A.y.ero;
+    public static Dictionary<int, Recipe> Recipes => global::A.DataStore.RecipesById;
+    public static Dictionary<int, BatchNr> Batches => global::A.DataStore.BatchesById;
   }
 }
 
@@ -63,8 +63,8 @@ namespace YourIceCream
 {
   public static class Xt2
   {
-    public static List<IceCreamCalculator.RecipeItem> recipeitems => global::A.y.RecipeItems;
-    public static Dictionary<int, IceCreamCalculator.Chart> charts => global::A.y.eri;
-    public static List<IceCreamCalculator.ReportGroupItem> reportGroupItems => global::A.y.ReportGroupItems;
+    public static List<IceCreamCalculator.RecipeItem> recipeitems => global::A.DataStore.RecipeItems;
+    public static Dictionary<int, IceCreamCalculator.Chart> charts => global::A.DataStore.ChartsById;
+    public static List<IceCreamCalculator.ReportGroupItem> reportGroupItems => global::A.DataStore.ReportGroupItems;
   }
 }

@@ -89,7 +89,7 @@ namespace IceCreamCalculator
 
 				comm.ExecuteNonQuery();
 
-				y.TableLayouts[ID] = this;
+				DataStore.TableLayouts[ID] = this;
 
 				foreach(TableItem t in Items)
 				{
@@ -126,7 +126,7 @@ namespace IceCreamCalculator
 
 				ID = (int)conn.LastInsertRowId;
 
-				y.TableLayouts[ID] = this;
+				DataStore.TableLayouts[ID] = this;
 
 				foreach(TableItem t in Items)
 				{
@@ -158,7 +158,7 @@ namespace IceCreamCalculator
 
 				comm.ExecuteNonQuery();
 
-				y.TableLayouts.Remove(ID);
+				DataStore.TableLayouts.Remove(ID);
 
 				comm.Parameters.Clear();
 				comm.CommandText = Module1.SQL_TABLE_I_DELETE();

@@ -38,7 +38,7 @@ namespace IceCreamCalculator
 
 			foreach(Tag t in tags)
 			{
-				if(y.Tags.ContainsKey(t.ID))
+				if(DataStore.Tags.ContainsKey(t.ID))
 				{
 					tagNames.Add(t.Name);
 				}
@@ -66,7 +66,7 @@ namespace IceCreamCalculator
 
 				ID = (int)conn.LastInsertRowId;
 
-				y.Tags[ID] = new Tag(this);
+				DataStore.Tags[ID] = new Tag(this);
 			}
 			finally
 			{
@@ -98,7 +98,7 @@ namespace IceCreamCalculator
 
 				comm.ExecuteNonQuery();
 
-				y.Tags.Remove(ID);
+				DataStore.Tags.Remove(ID);
 			}
 			finally
 			{
@@ -113,9 +113,9 @@ namespace IceCreamCalculator
 		{
 			get
 			{
-				if(y.Tags.ContainsKey(TagID))
+				if(DataStore.Tags.ContainsKey(TagID))
 				{
-					return y.Tags[TagID];
+					return DataStore.Tags[TagID];
 				}
 
 				return null;

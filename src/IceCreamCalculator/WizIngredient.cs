@@ -1,6 +1,6 @@
 namespace IceCreamCalculator
 {
-    // an ingredient of a wizard flavour: id = the user's ingredient (A.y.erc key, -1 = not mapped yet),
+    // an ingredient of a wizard flavour: id = the user's ingredient (A.DataStore.IngredientsById key, -1 = not mapped yet),
     // oldid = the standard ingredient it stands for; min/max = its share of the mix, or an add-in with its weight
     public class WizIngredient
     {

@@ -129,29 +129,29 @@ namespace IceCreamCalculator
                 {
                     int key = Convert.ToInt32(reader["IngredientID"]);
                     int tagValue = Convert.ToInt32(reader["Value"]);
-                    if ((tagValue == 7) && global::A.y.erc.ContainsKey(key))
+                    if ((tagValue == 7) && global::A.DataStore.IngredientsById.ContainsKey(key))
                     {
-                        this.sucrose = new Ingredient(global::A.y.erc[key]);
+                        this.sucrose = new Ingredient(global::A.DataStore.IngredientsById[key]);
                         continue;
                     }
-                    if ((tagValue == 8) && global::A.y.erc.ContainsKey(key))
+                    if ((tagValue == 8) && global::A.DataStore.IngredientsById.ContainsKey(key))
                     {
-                        this.skimMilkPowder = new Ingredient(global::A.y.erc[key]);
+                        this.skimMilkPowder = new Ingredient(global::A.DataStore.IngredientsById[key]);
                         continue;
                     }
-                    if ((tagValue == 9) && global::A.y.erc.ContainsKey(key))
+                    if ((tagValue == 9) && global::A.DataStore.IngredientsById.ContainsKey(key))
                     {
-                        this.eggYolk = new Ingredient(global::A.y.erc[key]);
+                        this.eggYolk = new Ingredient(global::A.DataStore.IngredientsById[key]);
                         continue;
                     }
-                    if ((tagValue == 10) && global::A.y.erc.ContainsKey(key))
+                    if ((tagValue == 10) && global::A.DataStore.IngredientsById.ContainsKey(key))
                     {
-                        this.stabilizer = new Ingredient(global::A.y.erc[key]);
+                        this.stabilizer = new Ingredient(global::A.DataStore.IngredientsById[key]);
                         continue;
                     }
-                    if ((tagValue == 11) && global::A.y.erc.ContainsKey(key))
+                    if ((tagValue == 11) && global::A.DataStore.IngredientsById.ContainsKey(key))
                     {
-                        this.emulsifier = new Ingredient(global::A.y.erc[key]);
+                        this.emulsifier = new Ingredient(global::A.DataStore.IngredientsById[key]);
                         continue;
                     }
                     list.Add(new KeyValuePair<int, int>(key, tagValue));
@@ -178,9 +178,9 @@ namespace IceCreamCalculator
             this.milkList.Clear();
             foreach (KeyValuePair<int, int> pair in list)
             {
-                if ((pair.Value == 0) && global::A.y.erc.ContainsKey(pair.Key))
+                if ((pair.Value == 0) && global::A.DataStore.IngredientsById.ContainsKey(pair.Key))
                 {
-                    this.milkList.Add(new Ingredient(global::A.y.erc[pair.Key]));
+                    this.milkList.Add(new Ingredient(global::A.DataStore.IngredientsById[pair.Key]));
                 }
             }
             if (this.milkList.Count <= 0)
@@ -198,9 +198,9 @@ namespace IceCreamCalculator
             this.liquidList.Clear();
             foreach (KeyValuePair<int, int> pair in list)
             {
-                if ((pair.Value == 1) && global::A.y.erc.ContainsKey(pair.Key))
+                if ((pair.Value == 1) && global::A.DataStore.IngredientsById.ContainsKey(pair.Key))
                 {
-                    this.liquidList.Add(new Ingredient(global::A.y.erc[pair.Key]));
+                    this.liquidList.Add(new Ingredient(global::A.DataStore.IngredientsById[pair.Key]));
                 }
             }
             if (this.liquidList.Count <= 0)
@@ -219,9 +219,9 @@ namespace IceCreamCalculator
             this.creamList.Clear();
             foreach (KeyValuePair<int, int> pair in list)
             {
-                if ((pair.Value == 2) && global::A.y.erc.ContainsKey(pair.Key))
+                if ((pair.Value == 2) && global::A.DataStore.IngredientsById.ContainsKey(pair.Key))
                 {
-                    this.creamList.Add(new Ingredient(global::A.y.erc[pair.Key]));
+                    this.creamList.Add(new Ingredient(global::A.DataStore.IngredientsById[pair.Key]));
                 }
             }
             if (this.creamList.Count <= 0)
@@ -237,9 +237,9 @@ namespace IceCreamCalculator
             this.fatList.Clear();
             foreach (KeyValuePair<int, int> pair in list)
             {
-                if ((pair.Value == 3) && global::A.y.erc.ContainsKey(pair.Key))
+                if ((pair.Value == 3) && global::A.DataStore.IngredientsById.ContainsKey(pair.Key))
                 {
-                    this.fatList.Add(new Ingredient(global::A.y.erc[pair.Key]));
+                    this.fatList.Add(new Ingredient(global::A.DataStore.IngredientsById[pair.Key]));
                 }
             }
             if (this.fatList.Count <= 0)
@@ -263,9 +263,9 @@ namespace IceCreamCalculator
             this.sugarList.Clear();
             foreach (KeyValuePair<int, int> pair in list)
             {
-                if ((pair.Value == 4) && global::A.y.erc.ContainsKey(pair.Key))
+                if ((pair.Value == 4) && global::A.DataStore.IngredientsById.ContainsKey(pair.Key))
                 {
-                    this.sugarList.Add(new Ingredient(global::A.y.erc[pair.Key]));
+                    this.sugarList.Add(new Ingredient(global::A.DataStore.IngredientsById[pair.Key]));
                 }
             }
             if (this.sugarList.Count <= 0)
@@ -281,9 +281,9 @@ namespace IceCreamCalculator
             this.veganSugarList.Clear();
             foreach (KeyValuePair<int, int> pair in list)
             {
-                if ((pair.Value == 5) && global::A.y.erc.ContainsKey(pair.Key))
+                if ((pair.Value == 5) && global::A.DataStore.IngredientsById.ContainsKey(pair.Key))
                 {
-                    this.veganSugarList.Add(new Ingredient(global::A.y.erc[pair.Key]));
+                    this.veganSugarList.Add(new Ingredient(global::A.DataStore.IngredientsById[pair.Key]));
                 }
             }
             if (this.veganSugarList.Count <= 0)
@@ -298,9 +298,9 @@ namespace IceCreamCalculator
             this.fillerList.Clear();
             foreach (KeyValuePair<int, int> pair in list)
             {
-                if ((pair.Value == 6) && global::A.y.erc.ContainsKey(pair.Key))
+                if ((pair.Value == 6) && global::A.DataStore.IngredientsById.ContainsKey(pair.Key))
                 {
-                    this.fillerList.Add(new Ingredient(global::A.y.erc[pair.Key]));
+                    this.fillerList.Add(new Ingredient(global::A.DataStore.IngredientsById[pair.Key]));
                 }
             }
             if (this.fillerList.Count <= 0)
@@ -328,9 +328,9 @@ namespace IceCreamCalculator
 
         private void ResolveIngredient(string name, ref Ingredient ingredient, int oldId)
         {
-            if (this.equivalents.ContainsKey(oldId) && global::A.y.erc.ContainsKey(this.equivalents[oldId]))
+            if (this.equivalents.ContainsKey(oldId) && global::A.DataStore.IngredientsById.ContainsKey(this.equivalents[oldId]))
             {
-                ingredient = new Ingredient(new Ingredient(global::A.y.erc[this.equivalents[oldId]]));
+                ingredient = new Ingredient(new Ingredient(global::A.DataStore.IngredientsById[this.equivalents[oldId]]));
             }
             if ((ingredient == null) && this.ingredientsByOldId.ContainsKey(oldId))
             {
@@ -408,7 +408,7 @@ namespace IceCreamCalculator
 
         private void Wizard2Form_Shown(object sender, EventArgs e)
         {
-            foreach (KeyValuePair<int, Ingredient> pair in global::A.y.erc)
+            foreach (KeyValuePair<int, Ingredient> pair in global::A.DataStore.IngredientsById)
             {
                 if (pair.Value.OldID >= 0)
                 {
@@ -1334,9 +1334,9 @@ namespace IceCreamCalculator
                 if (!wizIngredient.AddIn)
                 {
                     Ingredient ingredient = null;
-                    if (global::A.y.erc.ContainsKey(wizIngredient.id))
+                    if (global::A.DataStore.IngredientsById.ContainsKey(wizIngredient.id))
                     {
-                        ingredient = new Ingredient(global::A.y.erc[wizIngredient.id]);
+                        ingredient = new Ingredient(global::A.DataStore.IngredientsById[wizIngredient.id]);
                     }
                     else
                     {
@@ -1764,25 +1764,25 @@ namespace IceCreamCalculator
                 recipe.Ingredients.Add(new WizIngredient(LTF.Emulsifier, this.emulsifier.ID, 0xa2, 0.0, 0.0));
             }
             MapIngredients.Apply(recipe);
-            if (global::A.y.erc.ContainsKey(recipe.Ingredients[0].id))
+            if (global::A.DataStore.IngredientsById.ContainsKey(recipe.Ingredients[0].id))
             {
-                this.sucrose = new Ingredient(global::A.y.erc[recipe.Ingredients[0].id]);
+                this.sucrose = new Ingredient(global::A.DataStore.IngredientsById[recipe.Ingredients[0].id]);
             }
-            if (global::A.y.erc.ContainsKey(recipe.Ingredients[1].id))
+            if (global::A.DataStore.IngredientsById.ContainsKey(recipe.Ingredients[1].id))
             {
-                this.skimMilkPowder = new Ingredient(global::A.y.erc[recipe.Ingredients[1].id]);
+                this.skimMilkPowder = new Ingredient(global::A.DataStore.IngredientsById[recipe.Ingredients[1].id]);
             }
-            if (global::A.y.erc.ContainsKey(recipe.Ingredients[2].id))
+            if (global::A.DataStore.IngredientsById.ContainsKey(recipe.Ingredients[2].id))
             {
-                this.eggYolk = new Ingredient(global::A.y.erc[recipe.Ingredients[2].id]);
+                this.eggYolk = new Ingredient(global::A.DataStore.IngredientsById[recipe.Ingredients[2].id]);
             }
-            if (global::A.y.erc.ContainsKey(recipe.Ingredients[3].id))
+            if (global::A.DataStore.IngredientsById.ContainsKey(recipe.Ingredients[3].id))
             {
-                this.stabilizer = new Ingredient(global::A.y.erc[recipe.Ingredients[3].id]);
+                this.stabilizer = new Ingredient(global::A.DataStore.IngredientsById[recipe.Ingredients[3].id]);
             }
-            if (global::A.y.erc.ContainsKey(recipe.Ingredients[4].id))
+            if (global::A.DataStore.IngredientsById.ContainsKey(recipe.Ingredients[4].id))
             {
-                this.emulsifier = new Ingredient(global::A.y.erc[recipe.Ingredients[4].id]);
+                this.emulsifier = new Ingredient(global::A.DataStore.IngredientsById[recipe.Ingredients[4].id]);
             }
         }
 

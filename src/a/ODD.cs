@@ -6,7 +6,7 @@ using IceCreamCalculator;
 
 namespace a
 {
-  // the panel layouts (PanelLayouts) by ID, the way A.y keeps the charts
+  // the panel layouts (PanelLayouts) by ID, the way A.DataStore keeps the charts
   internal static class ODD
   {
     public static Dictionary<int, PanelLayout> pY = new Dictionary<int, PanelLayout>();
@@ -24,7 +24,7 @@ namespace a
         cmd.Parameters.AddWithValue(baa.bgt.ha(), panelLayoutId);
         if (Convert.ToInt32(cmd.ExecuteScalar()) > 0) return;
       }
-      foreach (Recipe r in global::A.y.erh.Values.Where(r => r.PanelLayoutID == panelLayoutId)) r.PanelLayoutID = -1;
+      foreach (Recipe r in global::A.DataStore.RecipesById.Values.Where(r => r.PanelLayoutID == panelLayoutId)) r.PanelLayoutID = -1;
     }
   }
 }

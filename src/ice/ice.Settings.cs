@@ -7,7 +7,7 @@ namespace ice
     // the Pearson square's favourite milks and creams (tables FavoriteMilk, FavoriteCream), read once; items = the ingredients
     internal static class Settings
     {
-        public static Dictionary<int, Ingredient> items => global::A.y.erc;
+        public static Dictionary<int, Ingredient> items => global::A.DataStore.IngredientsById;
         public static List<int> list_milk = Read("FavoriteMilk");
         public static List<int> list_cream = Read("FavoriteCream");
 

@@ -22,8 +22,8 @@ public class AiTests : IDisposable
     Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
     ICEAPI.DataFolder = dir;
     ICCForm.DatabaseFile = Path.Combine(dir, "test.db");
-    A.y.CreateSchema(ICCForm.DatabaseFile);
-    A.y.Load();
+    A.DataStore.CreateSchema(ICCForm.DatabaseFile);
+    A.DataStore.Load();
     File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DataCalculatorInstruction.txt"), Path.Combine(dir, "DataCalculatorInstruction.txt"));
     SetKey("test-key");
   }
@@ -99,8 +99,8 @@ public class AiTests : IDisposable
         saved = EditIngredientForm.Apply(new Ingredient());
     });
 
-    A.y.Load();
-    Ingredient i = A.y.erc.Values.Single(x => x.Name == "Pistachio paste");
+    A.DataStore.Load();
+    Ingredient i = A.DataStore.IngredientsById.Values.Single(x => x.Name == "Pistachio paste");
     Assert.True(saved);
     Assert.True(i.Protein.Val > 0 && i.TotalFat.Val > 0 && i.TotalSugars.Val > 0 && i.PAC.Val > 0);
     Assert.Equal(1, i.TotalSolids.Val + i.Water.Val, 3);
@@ -174,8 +174,8 @@ public class AiTests : IDisposable
         ManageGPTPromptsForm.Apply();
     });
 
-    A.y.Load();
-    Assert.Equal(new[] { "Make it vegan" }, A.y.esf);
+    A.DataStore.Load();
+    Assert.Equal(new[] { "Make it vegan" }, A.DataStore.GptPrompts);
   }
 
   [Fact]

@@ -20,7 +20,7 @@ public class AnalysisTests
     static void NewDatabase()
     {
         ICCForm.DatabaseFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
-        A.y.CreateSchema(ICCForm.DatabaseFile);
+        A.DataStore.CreateSchema(ICCForm.DatabaseFile);
     }
 
     static object Scalar(string sql)

@@ -17,14 +17,14 @@ public class CalculatorJobTests
 
     static void Setup()
     {
-        if (db != null && ICCForm.DatabaseFile == db && global::A.y.erc.Count > 0)
+        if (db != null && ICCForm.DatabaseFile == db && global::A.DataStore.IngredientsById.Count > 0)
             return;
         string dir = Path.Combine(Path.GetTempPath(), "icc-calc-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StandardIngredients.ice"), Path.Combine(dir, "StandardIngredients.ice"));
         ICEAPI.DataFolder = dir;
         ICCForm.DatabaseFile = "";
-        global::A.y.Load();
+        global::A.DataStore.Load();
         db = ICCForm.DatabaseFile;
         if (ICCForm.VolumeUnits.Count == 0)
             ICCForm.VolumeUnits.Add(new System.Collections.Generic.KeyValuePair<string, double>("l", 1)); // as the main window sets them
@@ -33,7 +33,7 @@ public class CalculatorJobTests
     static Ingredient I(string name, double w)
     {
         Setup();
-        return new Ingredient(global::A.y.erc.Values.First(x => x.Name.StartsWith(name))) { Weight = w };
+        return new Ingredient(global::A.DataStore.IngredientsById.Values.First(x => x.Name.StartsWith(name))) { Weight = w };
     }
 
     static Recipe Mix()
@@ -141,7 +141,7 @@ public class CalculatorJobTests
         var boiled = EvapIngredientForm.Evaporate(milk, 0.2);
         Assert.Equal(milk.MilkFat.Val / 0.8, boiled.MilkFat.Val, 6);
         Assert.Equal(800, boiled.Weight, 6);
-        Assert.True(global::A.y.erc.ContainsKey(boiled.ID) && boiled.ID != milk.ID);
+        Assert.True(global::A.DataStore.IngredientsById.ContainsKey(boiled.ID) && boiled.ID != milk.ID);
     }
 
     [Fact]
@@ -202,7 +202,7 @@ public class CalculatorJobTests
             int v = 0;
             foreach (var n in new[] { "Whole milk", "Water", "Cream", "Cocoa", "Dextrose", "Glucose", "Skim milk 0", "Sucrose", "Skim milk powder", "Egg yolk", "Stabilizer", "Emulsifier" })
             {
-                c.CommandText = "INSERT OR REPLACE INTO TAG(IngredientID, Value) VALUES(" + global::A.y.erc.Values.First(x => x.Name.StartsWith(n)).ID + "," + v++ + ")";
+                c.CommandText = "INSERT OR REPLACE INTO TAG(IngredientID, Value) VALUES(" + global::A.DataStore.IngredientsById.Values.First(x => x.Name.StartsWith(n)).ID + "," + v++ + ")";
                 c.ExecuteNonQuery();
             }
         }

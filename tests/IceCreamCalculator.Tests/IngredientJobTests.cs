@@ -19,8 +19,8 @@ public class IngredientJobTests
     Directory.CreateDirectory(dir);
     ICEAPI.DataFolder = dir;
     ICCForm.DatabaseFile = Path.Combine(dir, "test.db");
-    A.y.CreateSchema(ICCForm.DatabaseFile);
-    A.y.Load();
+    A.DataStore.CreateSchema(ICCForm.DatabaseFile);
+    A.DataStore.Load();
     milk = Ing("Whole milk", 0.035, 0.125);
     cream = Ing("Cream", 0.35, 0.41);
     main = new ICCForm();
@@ -87,8 +87,8 @@ public class IngredientJobTests
       f.AcceptButton.PerformClick();
     });
     Assert.Equal("Hazelnut paste", IngredientDatabaseForm.Apply(true).Single().Name);
-    A.y.Load();
-    var h = A.y.erc.Values.Single(i => i.Name == "Hazelnut paste");
+    A.DataStore.Load();
+    var h = A.DataStore.IngredientsById.Values.Single(i => i.Name == "Hazelnut paste");
     Assert.Equal(new[] { 0.98, 0.02, 0.55, 18.5 }, new[] { h.TotalSolids.Val, h.Water.Val, h.TotalFat.Val, h.CostPerKg }.Select(v => Math.Round(v, 6)));
     Assert.Equal("Nuts", h.Allergens.Single(a => a.Contains).Name);
   }

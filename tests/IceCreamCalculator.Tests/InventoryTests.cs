@@ -21,10 +21,10 @@ public class InventoryTests
     Directory.CreateDirectory(dir);
     ICEAPI.DataFolder = dir;
     ICCForm.DatabaseFile = Path.Combine(dir, "test.db");
-    A.y.CreateSchema(ICCForm.DatabaseFile);
-    A.y.Load();
+    A.DataStore.CreateSchema(ICCForm.DatabaseFile);
+    A.DataStore.Load();
     new Ingredient { Name = "Cream 35%", NameUntranslated = "Cream 35%" }.Save();
-    cream = A.y.erc.Values.Single();
+    cream = A.DataStore.IngredientsById.Values.Single();
   }
 
   static object Call(object o, string name) => o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(o, null);
@@ -90,7 +90,7 @@ public class InventoryTests
 
     Assert.Equal(new[] { "Cream 10 l can" }, found);
     Assert.Equal(new[] { "5", "50", "106" }, new[] { row[2], row[4], row[5] });   // 5 cans of 10 kg, 2 x 20 + 3 x 22
-    Product p = A.y.ern.Values.Single(x => x.Name == "Cream 10 l can");
+    Product p = A.DataStore.ProductsById.Values.Single(x => x.Name == "Cream 10 l can");
     Assert.Equal((long)cream.ID, Scalar("SELECT ingredientid FROM Products WHERE id = " + p.ID));
     Assert.Equal("2.0@20.0,3.0@22.0", Scalar("SELECT group_concat(Quantity || '@' || Price) FROM (SELECT * FROM BuyDB WHERE ProductId = " + p.ID + " ORDER BY ID)"));
   }
@@ -177,7 +177,7 @@ public class InventoryTests
     Check();
 
     Assert.Equal(new[] { "Vanilla pods 2", "Unknown product 1" }, s.Items.Select(i => i.Name + " " + i.Qty));
-    Assert.Equal("999", A.y.ern[s.Items[1].ProdId].UPC);
+    Assert.Equal("999", A.DataStore.ProductsById[s.Items[1].ProdId].UPC);
   }
 
   [Fact]

@@ -122,7 +122,7 @@ public class MainWindowTests
             try
             {
                 ICCForm.ShowAddins = true;
-                var addIns = new[] { "Sucrose", "Dextrose monohydrate" }.Select(n => new Ingredient(global::A.y.erc.Values.First(i => i.Name == n)) { Weight = 50 }).ToList();
+                var addIns = new[] { "Sucrose", "Dextrose monohydrate" }.Select(n => new Ingredient(global::A.DataStore.IngredientsById.Values.First(i => i.Name == n)) { Weight = 50 }).ToList();
                 recipe.AddIns.AddRange(addIns);
                 Call(form, "ForceCalc");
                 var weight = F<TextBox>(form, "totalWeightBox");
@@ -173,7 +173,7 @@ public class MainWindowTests
             recipe.InsertSQL(false);
             Click(form, "activeButton");
             Assert.Equal(Color.Red, F<Button>(form, "activeButton").ForeColor);
-            A.y.Load();
+            A.DataStore.Load();
             Assert.False(ICCForm.Recipes[recipe.ID].Active);
         });
     }

@@ -78,10 +78,10 @@ public class ModelTests
     }
     var other = new Ingredient { Name = "Milk" }; // the store's own Milk, of other values, is not the recipe's
     other.TotalFat.Val = 0.035;
-    A.y.erc[-7] = other;
+    A.DataStore.IngredientsById[-7] = other;
     RecipeInfo2 info;
     try { info = r2.Calc(true, 4); }
-    finally { A.y.erc.Remove(-7); }
+    finally { A.DataStore.IngredientsById.Remove(-7); }
     var r = new Recipe(r2);
     foreach (var i2 in r2.ingredients) r.Ingredients.Add(new Ingredient(i2));
     r.Calc();
@@ -140,7 +140,7 @@ public class IngredientDbTests
   public void SaveWritesIngredientRowAndItsParts()
   {
     ICCForm.DatabaseFile = Path.GetTempFileName();
-    A.y.CreateSchema(ICCForm.DatabaseFile);
+    A.DataStore.CreateSchema(ICCForm.DatabaseFile);
     var i = new Ingredient { Name = "Milk", UsedCnt = 3 };
     i.TotalFat.Val = 0.035;
     i.SubIngredients.Add(new SubIngredientItem("milk", 100, false));
@@ -157,6 +157,6 @@ public class IngredientDbTests
       Assert.Equal(1, r.GetInt32(2));
       Assert.Equal(1, r.GetInt32(3));
     }
-    Assert.Equal(0.035, A.y.erc[i.ID].TotalFat.Val);
+    Assert.Equal(0.035, A.DataStore.IngredientsById[i.ID].TotalFat.Val);
   }
 }

@@ -32,8 +32,8 @@ public class OutputJobTests
     string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "icc-output-" + Guid.NewGuid().ToString("N"))).FullName;
     ICEAPI.DataFolder = dir;
     ICCForm.DatabaseFile = Path.Combine(dir, "test.db");
-    A.y.CreateSchema(ICCForm.DatabaseFile);
-    A.y.Load();
+    A.DataStore.CreateSchema(ICCForm.DatabaseFile);
+    A.DataStore.Load();
     main = new ICCForm();
     ICCForm.MainForm = main;
     main.CreateControl();
@@ -190,7 +190,7 @@ public class OutputJobTests
     Assert.True(Current.NeedSave);
     Call(main, "SaveClick", null, EventArgs.Empty);
     int id = Current.ID;
-    A.y.Load();
+    A.DataStore.Load();
     main.OpenRecipe(new Recipe(ICCForm.Recipes[id]));
     note = F<RichTextBox>(main, "notesBox");
     Assert.Equal("Add vanilla at the end", note.Text.Trim());

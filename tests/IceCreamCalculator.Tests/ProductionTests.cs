@@ -30,8 +30,8 @@ public class ProductionTests
     Directory.CreateDirectory(dir);
     ICEAPI.DataFolder = dir;
     ICCForm.DatabaseFile = Path.Combine(dir, "test.db");
-    A.y.CreateSchema(ICCForm.DatabaseFile);
-    A.y.Load();
+    A.DataStore.CreateSchema(ICCForm.DatabaseFile);
+    A.DataStore.Load();
     ICCForm.CurrentMachine = null;
     milk = Ing("Whole milk", 0.875, 0.035);
     cream = Ing("Cream", 0.6, 0.35);
@@ -152,10 +152,10 @@ public class ProductionTests
     Check();
     list.Close();
 
-    BatchNr second = A.y.ero.Values.Single(b => b.ID == first.ID + 1);
+    BatchNr second = A.DataStore.BatchesById.Values.Single(b => b.ID == first.ID + 1);
     Assert.Equal(new[] { second.ID + " morning" }, found);
     Assert.Contains("4000.00" + ICEAPI.BatchNrToolTipSeparator + "Vanilla", info);
-    Assert.Equal(second.ID, A.y.Productions[plan.ID].produced);
+    Assert.Equal(second.ID, A.DataStore.Productions[plan.ID].produced);
     Assert.Equal(second.ID, Scalar("SELECT produced FROM Production WHERE id = " + plan.ID));
     Assert.Equal(("Vanilla", 4000.0), second.FromBatchNr().Select(p => (p.Key.Name, p.Value)).Single());
     Assert.Equal(("Sorbet", 300.0), first.FromBatchNr().Select(p => (p.Key.Name, p.Value)).Single());
@@ -185,7 +185,7 @@ public class ProductionTests
     Db();
     Recipe vanilla = Saved("Vanilla", (milk, 650), (cream, 200), (sugar, 150));
     Produced(vanilla);
-    BatchNr batch = A.y.ero.Values.Single();
+    BatchNr batch = A.DataStore.BatchesById.Values.Single();
     string[] row = null, batches = null;
     When<TrackProdForm>(f =>
     {
@@ -196,7 +196,7 @@ public class ProductionTests
       Click(f, "batchButton");
       f.Close();
     });
-    TrackProdForm.Apply(A.y.Productions.Values.ToList(), cream.Name, cream.ID);
+    TrackProdForm.Apply(A.DataStore.Productions.Values.ToList(), cream.Name, cream.ID);
     Check();
     Assert.Equal(new[] { "Vanilla", "400.0" }, row);
     Assert.Equal(new[] { batch.ID.ToString() }, batches);
@@ -213,7 +213,7 @@ public class ProductionTests
     can.Save();
     Recipe vanilla = Saved("Vanilla", (milk, 650), (cream, 200), (sugar, 150));
     Production made = Produced(vanilla);
-    Assert.Equal(made.ID, A.y.Tracks.Values.Single().ProductionId); // else the window would say "Not found"
+    Assert.Equal(made.ID, A.DataStore.Tracks.Values.Single().ProductionId); // else the window would say "Not found"
     string[] listed = null;
     When<ProductItemForm>(f =>
     {
@@ -221,10 +221,10 @@ public class ProductionTests
       Click(f, "buttonTracks");
       Click(f, "button1");
     });
-    ProductItemForm.Apply(A.y.ern[can.ID].Items[1]);
+    ProductItemForm.Apply(A.DataStore.ProductsById[can.ID].Items[1]);
     Check();
     Assert.Equal(new[] { "Vanilla 400.0" }, listed);
-    Assert.Equal(3.6, A.y.ern[can.ID].Quantity, 6);
+    Assert.Equal(3.6, A.DataStore.ProductsById[can.ID].Quantity, 6);
   }
 
   [Fact]
@@ -290,8 +290,8 @@ public class ProductionTests
     Check();
     Assert.Equal(new[] { "Fior di latte" }, listed);
     Assert.StartsWith("1", message);
-    A.y.Load();
-    var kept = A.y.erh.Values.Single(r => r.Name == "Fior di latte");
+    A.DataStore.Load();
+    var kept = A.DataStore.RecipesById.Values.Single(r => r.Name == "Fior di latte");
     Assert.Equal(new[] { ("Cream", 700.0), ("Sucrose", 150.0) }, kept.Ingredients.Select(i => (i.Name, i.Weight)));
   }
 
@@ -317,7 +317,7 @@ public class ProductionTests
     ICCForm.CurrentMachine = MachineForm.Apply(ICCForm.CurrentMachine) ?? ICCForm.CurrentMachine; // as the Tools menu does
     Check();
     Assert.Equal(("Batch freezer", 5.0, 4.25, 5.75), (ICCForm.CurrentMachine.Name, ICCForm.CurrentMachine.Optimal, ICCForm.CurrentMachine.MinVol, ICCForm.CurrentMachine.MaxVol));
-    Assert.Equal(new[] { ICCForm.CurrentMachine.ID }, A.y.esc.Keys);
+    Assert.Equal(new[] { ICCForm.CurrentMachine.ID }, A.DataStore.MachinesById.Keys);
     Assert.Equal(1, Scalar("SELECT COUNT(*) FROM Machines WHERE Name = 'Batch freezer'"));
     Assert.Equal(1, Scalar("SELECT COUNT(*) FROM Machines"));
   }
@@ -338,7 +338,7 @@ public class ProductionTests
     });
     MachineForm.Apply(null);
     Check();
-    Assert.Equal("Batch freezer", A.y.esc.Values.Single().Name);
+    Assert.Equal("Batch freezer", A.DataStore.MachinesById.Values.Single().Name);
     Assert.Equal(1, Scalar("SELECT COUNT(*) FROM Machines WHERE Name = 'Batch freezer'"));
   }
 

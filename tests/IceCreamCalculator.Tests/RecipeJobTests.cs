@@ -25,8 +25,8 @@ public class RecipeJobTests
     Directory.CreateDirectory(dir);
     ICEAPI.DataFolder = dir;
     ICCForm.DatabaseFile = Path.Combine(dir, "test.db");
-    A.y.CreateSchema(ICCForm.DatabaseFile);
-    A.y.Load();
+    A.DataStore.CreateSchema(ICCForm.DatabaseFile);
+    A.DataStore.Load();
     milk = Ing("Milk", 0.035);
     cream = Ing("Cream", 0.35);
     sugar = Ing("Sugar", 0);
@@ -138,9 +138,9 @@ public class RecipeJobTests
       Assert.Equal(2, Grid(f).Rows[0].Cells[8].Value);
       Assert.Contains("Vanilla", Grid(f).Rows[0].Cells[8].ToolTipText.Replace("Vanilla less sugar", ""));
     }
-    A.y.Load();
-    var copy = A.y.erh.Values.Single(x => x.Name == "Vanilla less sugar");
-    Assert.Equal((copy.ID, 1), (A.y.erh[r.ID].RevisionID, A.y.erh[r.ID].Revision));
+    A.DataStore.Load();
+    var copy = A.DataStore.RecipesById.Values.Single(x => x.Name == "Vanilla less sugar");
+    Assert.Equal((copy.ID, 1), (A.DataStore.RecipesById[r.ID].RevisionID, A.DataStore.RecipesById[r.ID].Revision));
   }
 
   [Fact]
@@ -197,8 +197,8 @@ public class RecipeJobTests
       Click(f, "btnChangeRating");
       Assert.Equal(4, Grid(f).Rows[0].Cells[6].Value);
     }
-    A.y.Load();
-    Assert.Equal(4, A.y.erh[r.ID].RateOverall);
+    A.DataStore.Load();
+    Assert.Equal(4, A.DataStore.RecipesById[r.ID].RateOverall);
   }
 
   [Fact]
@@ -214,7 +214,7 @@ public class RecipeJobTests
       Click(f, "btnCopy");
       Assert.Equal(new[] { "Vanilla" }, Names(f));
     }
-    A.y.Load();
-    Assert.Equal(new[] { "Vanilla" }, A.y.erh.Values.Select(x => x.Name));
+    A.DataStore.Load();
+    Assert.Equal(new[] { "Vanilla" }, A.DataStore.RecipesById.Values.Select(x => x.Name));
   }
 }

@@ -7,15 +7,15 @@ namespace IceCreamCalculator.Tests
 {
     public class SchemaTests
     {
-        // A.y.CreateSchema on a new file gives the tables and columns that the program's own statements use.
+        // A.DataStore.CreateSchema on a new file gives the tables and columns that the program's own statements use.
         [Fact]
         public void CreateSchemaLetsTheProgramsStatementsRun()
         {
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".db");
             try
             {
-                A.y.CreateSchema(file);
-                A.y.CreateSchema(file);
+                A.DataStore.CreateSchema(file);
+                A.DataStore.CreateSchema(file);
                 using (var con = new SQLiteConnection(baa.bgt.HM() + file))
                 {
                     con.Open();

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace IceCreamCalculator.Tests
 {
-  // the data store A.y: first start on an empty data folder, then what the program saves is read back by the next start
+  // the data store A.DataStore: first start on an empty data folder, then what the program saves is read back by the next start
   public class StoreTests
   {
     static string NewDataFolder()
@@ -22,7 +22,7 @@ namespace IceCreamCalculator.Tests
     public void FirstStartCreatesTheDatabaseAndTheNextLoadReadsBackWhatWasSaved()
     {
       NewDataFolder();
-      global::A.y.Load();
+      global::A.DataStore.Load();
       Assert.True(File.Exists(ICEAPI.ConnectionString()));
 
       var milk = new Ingredient { Name = "Test milk", NameUntranslated = "Test milk" };
@@ -33,9 +33,9 @@ namespace IceCreamCalculator.Tests
       recipe.Ingredients.Add(new Ingredient(milk) { Weight = 500 });
       recipe.InsertSQL();
 
-      global::A.y.Load();
-      Assert.Equal(0.035, global::A.y.erc[milk.ID].TotalFat.Val, 6);
-      Recipe back = global::A.y.erh[recipe.ID];
+      global::A.DataStore.Load();
+      Assert.Equal(0.035, global::A.DataStore.IngredientsById[milk.ID].TotalFat.Val, 6);
+      Recipe back = global::A.DataStore.RecipesById[recipe.ID];
       Assert.Equal("Test recipe", back.Name);
       Ingredient line = Assert.Single(back.Ingredients);
       Assert.Equal(milk.ID, line.ID);
@@ -49,12 +49,12 @@ namespace IceCreamCalculator.Tests
       string dir = NewDataFolder();
       File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StandardIngredients.ice"), Path.Combine(dir, "StandardIngredients.ice"));
 
-      global::A.y.Load();
-      Ingredient cream = global::A.y.erc.Values.Single(i => i.Name == "Cream 35%");
+      global::A.DataStore.Load();
+      Ingredient cream = global::A.DataStore.IngredientsById.Values.Single(i => i.Name == "Cream 35%");
       Assert.Equal(0.35, cream.MilkFat.Val, 6);
       Assert.Equal("Dairy", cream.Category.Name);
       Assert.True(cream.OldID >= 0);
-      Assert.Equal(13, global::A.y.erc.Count);
+      Assert.Equal(13, global::A.DataStore.IngredientsById.Count);
     }
   }
 }

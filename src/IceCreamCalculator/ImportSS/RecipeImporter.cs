@@ -21,7 +21,7 @@ namespace IceCreamCalculator.ImportSS
                 if (!ConfirmImport(imported))
                     return null;
 
-                IngredientMatcher matcher = new IngredientMatcher(global::A.y.CustomIngredients.Values.ToList());
+                IngredientMatcher matcher = new IngredientMatcher(global::A.DataStore.CustomIngredients.Values.ToList());
 
                 Recipe x = new Recipe()
                 {

@@ -5,8 +5,8 @@ using IceCreamCalculator;
 namespace A
 {
   // the main window's scroll panel (InitializeComponent: AutoScroll, AutoScrollMinSize); BATCHES are the store's batch numbers (TrackProdForm)
-  public class Y : Panel
+  public class ScrollPanel : Panel
   {
-    public static Dictionary<int, BatchNr> BATCHES => y.ero;
+    public static Dictionary<int, BatchNr> BATCHES => DataStore.BatchesById;
   }
 }

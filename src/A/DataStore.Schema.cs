@@ -2,7 +2,7 @@ using System.Data.SQLite;
 
 namespace A
 {
-  public static partial class y
+  public static partial class DataStore
   {
     // Creates every table the program's SQL reads and writes (cs = database file, as ICEAPI.ConnectionString()).
     public static void CreateSchema(string cs)
