@@ -155,7 +155,7 @@ namespace A
     }
 
     // after a chart changed or was deleted: the recipes whose chart is gone fall back to the standard chart (-1);
-    // panel layouts keep their own cache (a.ODD.UpdateCachedRecipePanel)
+    // panel layouts keep their own cache (a.PanelLayoutStore.UpdateCachedRecipePanel)
     public static void DropDeletedChart(int chartId, int panelLayoutId)
     {
       if (chartId < 0 || ChartsById.ContainsKey(chartId)) return;

@@ -51,12 +51,12 @@ namespace IceCreamCalculator
         [Obsolete]
         public static int Apply(Recipe2 standard)
         {
-            return global::a.B.A();
+            return global::a.UpdateCheck.LatestVersion();
         }
 
         public static int Apply(bool force = false, Recipe? standard = null)
         {
-            int serverVer = global::a.B.A();
+            int serverVer = global::a.UpdateCheck.LatestVersion();
             if (force && serverVer < 0)
             {
                 MessageBox.Show(LTF.CanNotConnectToServer);
@@ -85,7 +85,7 @@ namespace IceCreamCalculator
                     standard.Save();
             var infomsg = ICEAPI.ShowInfoMessage(LTF.DownloadingLatestVersion + ArgForUpdate, false);
             var localPath = Path.Combine(Path.GetTempPath(), UpdateFileNameWin);
-            global::a.B.A(localPath);
+            global::a.UpdateCheck.DownloadLatest(localPath);
             infomsg.Dispose();
             if (!File.Exists(localPath))
             {

@@ -1,5 +1,5 @@
 // Texts of AddinsForm and EditRevisionsForm. In the global namespace so that it does not hide the
-// optimizer's type C that Wizard2Form reaches through `using a;`.
+// optimizer's type OptimizerVariable (formerly C) that Wizard2Form reaches through `using a;`.
 internal static class C
 {
     public const string calculator_volume_unit = " ml";

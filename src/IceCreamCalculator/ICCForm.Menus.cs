@@ -928,11 +928,11 @@ namespace IceCreamCalculator
         {
             if (modified)
             {
-                this.panelMenuButton.Image = global::a.G.K();
+                this.panelMenuButton.Image = global::a.ResourceTable.SaveNeededImage();
             }
             else
             {
-                this.panelMenuButton.Image = global::a.G.j();
+                this.panelMenuButton.Image = global::a.ResourceTable.SavedImage();
             }
             panelLayoutNameLabel.Text = PanelName == baa.bgt.E() ? LTF.Default : PanelName;
             Refresh();

@@ -319,7 +319,7 @@ namespace IceCreamCalculator
 
                 string base64String = Convert.ToBase64String(
 #pragma warning disable CS0618 // Type or member is obsolete
-                    global::a.g.A(img));
+                    global::a.ImageHelpers.PngBytes(img));
 #pragma warning restore CS0618 // Type or member is obsolete
 
                 string imgTxt2 = baa.bgt.qB() + barType.ToLower() + baa.bgt.qb() + base64String + baa.bgt.qC();

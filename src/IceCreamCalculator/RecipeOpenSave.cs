@@ -83,7 +83,7 @@ namespace IceCreamCalculator
     }
     private static int GetPanelLayout(string s)
     {
-      foreach (var p in global::a.ODD.pY.Values)
+      foreach (var p in global::a.PanelLayoutStore.LayoutsById.Values)
       {
         if (p.Details == s) return p.PanelLayoutID;
       }
@@ -162,9 +162,9 @@ namespace IceCreamCalculator
       {
         ixml.Write(writer, baa.bgt.lK(), baa.bgt.E());
       }
-      if (global::a.ODD.pY.ContainsKey(PanelLayoutID))
+      if (global::a.PanelLayoutStore.LayoutsById.ContainsKey(PanelLayoutID))
       {
-        ixml.Write(writer, baa.bgt.aTh(), global::a.ODD.pY[PanelLayoutID].Details);
+        ixml.Write(writer, baa.bgt.aTh(), global::a.PanelLayoutStore.LayoutsById[PanelLayoutID].Details);
       }
       else
       {

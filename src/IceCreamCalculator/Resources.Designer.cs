@@ -29,7 +29,7 @@ namespace IceCreamCalculator {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("a.G", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("a.ResourceTable", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -369,8 +369,8 @@ namespace IceCreamCalculator.Properties {
 
 namespace a {
     // ICCForm.Menus's name for the same table: the panel save button's pictures (changed / saved).
-    internal static class G {
-        internal static System.Drawing.Bitmap K() => global::IceCreamCalculator.Resources.SaveNeed;
-        internal static System.Drawing.Bitmap j() => global::IceCreamCalculator.Resources.Save;
+    internal static class ResourceTable {
+        internal static System.Drawing.Bitmap SaveNeededImage() => global::IceCreamCalculator.Resources.SaveNeed;
+        internal static System.Drawing.Bitmap SavedImage() => global::IceCreamCalculator.Resources.Save;
     }
 }

@@ -27,7 +27,7 @@ namespace IceCreamCalculator
         private Ingredient emulsifier;
         private Dictionary<int, Ingredient> ingredientsByOldId = new Dictionary<int, Ingredient>();
         private Dictionary<int, int> equivalents = new Dictionary<int, int>();
-        private Dictionary<string, c> targets = new Dictionary<string, c>();
+        private Dictionary<string, WizardTarget> targets = new Dictionary<string, WizardTarget>();
         public Recipe result;
         public Recipe OptimizerRecipe;
         private IContainer components;
@@ -1133,7 +1133,7 @@ namespace IceCreamCalculator
                 double servingTempGelato = ICCForm.ServingTempGelato;
                 ICCForm.ServingTempIceCream = 75.0;
                 ICCForm.ServingTempGelato = 69.0;
-                D optimizer = new D();
+                Optimizer optimizer = new Optimizer();
                 double setupResult = this.SetupOptimizer(optimizer);
                 if (setupResult == -1.0)
                 {
@@ -1194,7 +1194,7 @@ namespace IceCreamCalculator
             return true;
         }
 
-        private double SetupOptimizer(D optimizer)
+        private double SetupOptimizer(Optimizer optimizer)
         {
             Ingredient milk = this.milkComboBox.SelectedItem as Ingredient;
             Ingredient cream = this.creamComboBox.SelectedItem as Ingredient;
@@ -1228,13 +1228,13 @@ namespace IceCreamCalculator
                 recipe.A(sugar, 50.0);
                 recipe.A(this.emulsifier, 4.0);
                 recipe.A(this.stabilizer, 3.0);
-                optimizer.A(milk.Name, milk.Weight, 0.0, 1.0);
-                optimizer.A(cream.Name, cream.Weight, 0.0, 1.0);
-                optimizer.A(this.skimMilkPowder.Name, this.skimMilkPowder.Weight, 0.0, 1.0);
-                optimizer.A(this.sucrose.Name, this.sucrose.Weight, 0.0, 1.0);
-                optimizer.A(sugar.Name, sugar.Weight, 0.0, 1.0);
-                optimizer.A(this.emulsifier.Name, this.emulsifier.Weight, 0.0, 0.01);
-                optimizer.A(this.stabilizer.Name, this.stabilizer.Weight, 0.0, 0.01);
+                optimizer.AddVariable(milk.Name, milk.Weight, 0.0, 1.0);
+                optimizer.AddVariable(cream.Name, cream.Weight, 0.0, 1.0);
+                optimizer.AddVariable(this.skimMilkPowder.Name, this.skimMilkPowder.Weight, 0.0, 1.0);
+                optimizer.AddVariable(this.sucrose.Name, this.sucrose.Weight, 0.0, 1.0);
+                optimizer.AddVariable(sugar.Name, sugar.Weight, 0.0, 1.0);
+                optimizer.AddVariable(this.emulsifier.Name, this.emulsifier.Weight, 0.0, 0.01);
+                optimizer.AddVariable(this.stabilizer.Name, this.stabilizer.Weight, 0.0, 0.01);
             }
             else if (this.iceCreamRadioButton.Checked)
             {
@@ -1245,13 +1245,13 @@ namespace IceCreamCalculator
                 recipe.A(sugar, 50.0);
                 recipe.A(this.emulsifier, 4.0);
                 recipe.A(this.stabilizer, 3.0);
-                optimizer.A(milk.Name, milk.Weight, 0.0, 1.0);
-                optimizer.A(cream.Name, cream.Weight, 0.0, 1.0);
-                optimizer.A(this.skimMilkPowder.Name, this.skimMilkPowder.Weight, 0.0, 1.0);
-                optimizer.A(this.sucrose.Name, this.sucrose.Weight, 0.0, 1.0);
-                optimizer.A(sugar.Name, sugar.Weight, 0.0, 1.0);
-                optimizer.A(this.emulsifier.Name, this.emulsifier.Weight, 0.0, 0.01);
-                optimizer.A(this.stabilizer.Name, this.stabilizer.Weight, 0.0, 0.01);
+                optimizer.AddVariable(milk.Name, milk.Weight, 0.0, 1.0);
+                optimizer.AddVariable(cream.Name, cream.Weight, 0.0, 1.0);
+                optimizer.AddVariable(this.skimMilkPowder.Name, this.skimMilkPowder.Weight, 0.0, 1.0);
+                optimizer.AddVariable(this.sucrose.Name, this.sucrose.Weight, 0.0, 1.0);
+                optimizer.AddVariable(sugar.Name, sugar.Weight, 0.0, 1.0);
+                optimizer.AddVariable(this.emulsifier.Name, this.emulsifier.Weight, 0.0, 0.01);
+                optimizer.AddVariable(this.stabilizer.Name, this.stabilizer.Weight, 0.0, 0.01);
             }
             else if (this.custardRadioButton.Checked)
             {
@@ -1262,13 +1262,13 @@ namespace IceCreamCalculator
                 recipe.A(sugar, 50.0);
                 recipe.A(this.eggYolk, 60.0);
                 recipe.A(this.stabilizer, 3.0);
-                optimizer.A(milk.Name, milk.Weight, 0.0, 1.0);
-                optimizer.A(cream.Name, cream.Weight, 0.0, 1.0);
-                optimizer.A(this.skimMilkPowder.Name, this.skimMilkPowder.Weight, 0.0, 1.0);
-                optimizer.A(this.sucrose.Name, this.sucrose.Weight, 0.0, 1.0);
-                optimizer.A(sugar.Name, sugar.Weight, 0.0, 1.0);
-                optimizer.A(this.eggYolk.Name, this.eggYolk.Weight, 0.04, 0.06);
-                optimizer.A(this.stabilizer.Name, this.stabilizer.Weight, 0.0, 0.01);
+                optimizer.AddVariable(milk.Name, milk.Weight, 0.0, 1.0);
+                optimizer.AddVariable(cream.Name, cream.Weight, 0.0, 1.0);
+                optimizer.AddVariable(this.skimMilkPowder.Name, this.skimMilkPowder.Weight, 0.0, 1.0);
+                optimizer.AddVariable(this.sucrose.Name, this.sucrose.Weight, 0.0, 1.0);
+                optimizer.AddVariable(sugar.Name, sugar.Weight, 0.0, 1.0);
+                optimizer.AddVariable(this.eggYolk.Name, this.eggYolk.Weight, 0.04, 0.06);
+                optimizer.AddVariable(this.stabilizer.Name, this.stabilizer.Weight, 0.0, 0.01);
             }
             else if (this.veganRadioButton.Checked)
             {
@@ -1287,35 +1287,35 @@ namespace IceCreamCalculator
                 }
                 recipe.A(this.emulsifier, 4.0);
                 recipe.A(this.stabilizer, 3.0);
-                optimizer.A(liquid.Name, liquid.Weight, 0.0, 1.0);
-                optimizer.A(fat.Name, fat.Weight, 0.0, 1.0);
+                optimizer.AddVariable(liquid.Name, liquid.Weight, 0.0, 1.0);
+                optimizer.AddVariable(fat.Name, fat.Weight, 0.0, 1.0);
                 if (fat2 != null)
                 {
-                    optimizer.A(fat2.Name, fat2.Weight, 0.0, 1.0);
+                    optimizer.AddVariable(fat2.Name, fat2.Weight, 0.0, 1.0);
                 }
-                optimizer.A(this.sucrose.Name, this.sucrose.Weight, 0.0, 1.0);
-                optimizer.A(veganSugar.Name, veganSugar.Weight, 0.0, 1.0);
+                optimizer.AddVariable(this.sucrose.Name, this.sucrose.Weight, 0.0, 1.0);
+                optimizer.AddVariable(veganSugar.Name, veganSugar.Weight, 0.0, 1.0);
                 if (filler.NameUntranslated == "(custom)")
                 {
-                    optimizer.A(filler.Name, filler.Weight, 0.0, 0.05);
+                    optimizer.AddVariable(filler.Name, filler.Weight, 0.0, 0.05);
                 }
                 else
                 {
-                    optimizer.A(filler.Name, filler.Weight, 0.0, 1.0);
+                    optimizer.AddVariable(filler.Name, filler.Weight, 0.0, 1.0);
                 }
                 if (filler2 != null)
                 {
                     if (filler2.NameUntranslated == "(custom)")
                     {
-                        optimizer.A(filler2.Name, filler2.Weight, 0.0, 0.05);
+                        optimizer.AddVariable(filler2.Name, filler2.Weight, 0.0, 0.05);
                     }
                     else
                     {
-                        optimizer.A(filler2.Name, filler2.Weight, 0.0, 1.0);
+                        optimizer.AddVariable(filler2.Name, filler2.Weight, 0.0, 1.0);
                     }
                 }
-                optimizer.A(this.emulsifier.Name, this.emulsifier.Weight, 0.0, 0.01);
-                optimizer.A(this.stabilizer.Name, this.stabilizer.Weight, 0.0, 0.01);
+                optimizer.AddVariable(this.emulsifier.Name, this.emulsifier.Weight, 0.0, 0.01);
+                optimizer.AddVariable(this.stabilizer.Name, this.stabilizer.Weight, 0.0, 0.01);
             }
             WizRecipe selectedItem = this.flavorComboBox.SelectedItem as WizRecipe;
             recipe.Name = this.flavorComboBox.Text;
@@ -1349,12 +1349,12 @@ namespace IceCreamCalculator
                     }
                     double share = (wizIngredient.min + wizIngredient.max) / 2.0;
                     recipe.A(ingredient, totalWeight * share);
-                    optimizer.A(ingredient.Name, ingredient.Weight, wizIngredient.min, wizIngredient.max);
+                    optimizer.AddVariable(ingredient.Name, ingredient.Weight, wizIngredient.min, wizIngredient.max);
                 }
             }
-            for (int i = 0; i < optimizer.ged.Count; i++)
+            for (int i = 0; i < optimizer.Variables.Count; i++)
             {
-                optimizer.A(i);
+                optimizer.StartAsShare(i);
             }
             recipe.Calc();
             recipe.GetDataDict(false);
@@ -1399,41 +1399,41 @@ namespace IceCreamCalculator
             }
             if (!this.veganRadioButton.Checked)
             {
-                this.targets["Stabilizer"] = new c(0.2, 0.35, false);
+                this.targets["Stabilizer"] = new WizardTarget(0.2, 0.35, false);
                 if (!this.custardRadioButton.Checked)
                 {
-                    this.targets["Emulsifier"] = new c(0.3, 0.5, false);
+                    this.targets["Emulsifier"] = new WizardTarget(0.3, 0.5, false);
                 }
             }
             this.OptimizerRecipe = new Recipe(recipe);
-            optimizer.A(new D.bfi(this.ScoreRecipe), 0xdac, true);
-            optimizer.A(new D.bfi(this.ScoreRecipe), 0x3e8, true);
+            optimizer.Minimize(new Optimizer.ScoreFunction(this.ScoreRecipe), 0xdac, true);
+            optimizer.Minimize(new Optimizer.ScoreFunction(this.ScoreRecipe), 0x3e8, true);
             return 0.0;
         }
 
-        private double ScoreRecipe(List<C> values, bool mapped)
+        private double ScoreRecipe(List<OptimizerVariable> values, bool mapped)
         {
             double score = 0.0;
-            foreach (C item in values)
+            foreach (OptimizerVariable item in values)
             {
-                if ((item.gdz < item.gea) || (item.gdz > item.geb))
+                if ((item.Value < item.Min) || (item.Value > item.Max))
                 {
                     score += 2.0;
                 }
             }
-            foreach (C item in values)
+            foreach (OptimizerVariable item in values)
             {
-                this.OptimizerRecipe.Ingredients[item.gdy].Weight = item.gdz;
+                this.OptimizerRecipe.Ingredients[item.Index].Weight = item.Value;
             }
             ICEAPI.UpdateFormulas(this.OptimizerRecipe);
             this.OptimizerRecipe.Calc();
             Dictionary<string, RecipeData> data = this.OptimizerRecipe.GetDataDict(false);
-            foreach (KeyValuePair<string, c> pair in this.targets)
+            foreach (KeyValuePair<string, WizardTarget> pair in this.targets)
             {
                 if (!data.ContainsKey(pair.Key)) continue; // a target named by a chart formula the user has not got
                 double value = data[pair.Key].V;
-                double min = pair.Value.A;
-                double max = pair.Value.a;
+                double min = pair.Value.Min;
+                double max = pair.Value.Max;
                 double middle = (min + max) * 0.5;
                 if (value != middle)
                 {
@@ -1454,7 +1454,7 @@ namespace IceCreamCalculator
                         {
                             penalty = 1.0;
                         }
-                        if (pair.Value.gec)
+                        if (pair.Value.Important)
                         {
                             penalty *= 5.0;
                         }
@@ -1487,141 +1487,141 @@ namespace IceCreamCalculator
             return score;
         }
 
-        private Dictionary<string, c> SorbetTargets()
+        private Dictionary<string, WizardTarget> SorbetTargets()
         {
             this.TargetChartName = "Sorbet";
-            Dictionary<string, c> dictionary = new Dictionary<string, c>();
-            dictionary["Tot Dry "] = new c(15.0, 20.0, false);
-            dictionary["Tot Water"] = new c(140.0, 350.0, false);
-            dictionary["Tot Sucs"] = new c(2.0, 6.0, false);
-            dictionary["Polyol"] = new c(9.0, 12.0, false);
-            dictionary["PAC"] = new c(40.0, 48.0, false);
-            dictionary["FPD"] = new c(ICEAPI.CtoF(-17.0), ICEAPI.CtoF(-14.0), false);
-            dictionary["Ice"] = new c(140.0, 180.0, false);
-            dictionary["Stabilizer"] = new c(0.2, 0.35, false);
-            dictionary["Emulsifier"] = new c(0.3, 0.5, false);
+            Dictionary<string, WizardTarget> dictionary = new Dictionary<string, WizardTarget>();
+            dictionary["Tot Dry "] = new WizardTarget(15.0, 20.0, false);
+            dictionary["Tot Water"] = new WizardTarget(140.0, 350.0, false);
+            dictionary["Tot Sucs"] = new WizardTarget(2.0, 6.0, false);
+            dictionary["Polyol"] = new WizardTarget(9.0, 12.0, false);
+            dictionary["PAC"] = new WizardTarget(40.0, 48.0, false);
+            dictionary["FPD"] = new WizardTarget(ICEAPI.CtoF(-17.0), ICEAPI.CtoF(-14.0), false);
+            dictionary["Ice"] = new WizardTarget(140.0, 180.0, false);
+            dictionary["Stabilizer"] = new WizardTarget(0.2, 0.35, false);
+            dictionary["Emulsifier"] = new WizardTarget(0.3, 0.5, false);
             return dictionary;
         }
 
-        private Dictionary<string, c> FrozenYogurtTargets()
+        private Dictionary<string, WizardTarget> FrozenYogurtTargets()
         {
             this.TargetChartName = "Frozen Yogurt";
-            Dictionary<string, c> dictionary = new Dictionary<string, c>();
-            dictionary["Tot Dry "] = new c(8.0, 12.0, false);
-            dictionary["Tot Water"] = new c(140.0, 350.0, false);
-            dictionary["Tot Sucs"] = new c(2.0, 6.0, false);
-            dictionary["Polyol"] = new c(9.0, 12.0, false);
-            dictionary["PAC"] = new c(37.0, 40.0, false);
-            dictionary["FPD"] = new c(ICEAPI.CtoF(-13.0), ICEAPI.CtoF(-10.0), false);
-            dictionary["Ice"] = new c(140.0, 180.0, false);
-            dictionary["Stabilizer"] = new c(0.2, 0.35, false);
-            dictionary["Emulsifier"] = new c(0.3, 0.5, false);
+            Dictionary<string, WizardTarget> dictionary = new Dictionary<string, WizardTarget>();
+            dictionary["Tot Dry "] = new WizardTarget(8.0, 12.0, false);
+            dictionary["Tot Water"] = new WizardTarget(140.0, 350.0, false);
+            dictionary["Tot Sucs"] = new WizardTarget(2.0, 6.0, false);
+            dictionary["Polyol"] = new WizardTarget(9.0, 12.0, false);
+            dictionary["PAC"] = new WizardTarget(37.0, 40.0, false);
+            dictionary["FPD"] = new WizardTarget(ICEAPI.CtoF(-13.0), ICEAPI.CtoF(-10.0), false);
+            dictionary["Ice"] = new WizardTarget(140.0, 180.0, false);
+            dictionary["Stabilizer"] = new WizardTarget(0.2, 0.35, false);
+            dictionary["Emulsifier"] = new WizardTarget(0.3, 0.5, false);
             return dictionary;
         }
 
-        private Dictionary<string, c> SoftServeTargets()
+        private Dictionary<string, WizardTarget> SoftServeTargets()
         {
             this.TargetChartName = "Soft Serve";
-            Dictionary<string, c> dictionary = new Dictionary<string, c>();
-            dictionary["Tot Dry "] = new c(5.0, 10.0, false);
-            dictionary["Tot Water"] = new c(150.0, 300.0, false);
-            dictionary["Polyol"] = new c(10.0, 14.0, false);
-            dictionary["PAC"] = new c(35.0, 46.0, false);
-            dictionary["FPD"] = new c(ICEAPI.CtoF(-14.0), ICEAPI.CtoF(-10.0), false);
-            dictionary["Ice"] = new c(0xa5, 185.0, false);
+            Dictionary<string, WizardTarget> dictionary = new Dictionary<string, WizardTarget>();
+            dictionary["Tot Dry "] = new WizardTarget(5.0, 10.0, false);
+            dictionary["Tot Water"] = new WizardTarget(150.0, 300.0, false);
+            dictionary["Polyol"] = new WizardTarget(10.0, 14.0, false);
+            dictionary["PAC"] = new WizardTarget(35.0, 46.0, false);
+            dictionary["FPD"] = new WizardTarget(ICEAPI.CtoF(-14.0), ICEAPI.CtoF(-10.0), false);
+            dictionary["Ice"] = new WizardTarget(0xa5, 185.0, false);
             return dictionary;
         }
 
-        private Dictionary<string, c> FrozenYogurtSoftServeTargets()
+        private Dictionary<string, WizardTarget> FrozenYogurtSoftServeTargets()
         {
             this.TargetChartName = "Frozen Yogurt Soft Serve";
-            Dictionary<string, c> dictionary = new Dictionary<string, c>();
-            dictionary["Tot Dry "] = new c(5.0, 14.0, false);
-            dictionary["Tot Water"] = new c(150.0, 300.0, false);
-            dictionary["Polyol"] = new c(10.0, 16.0, false);
-            dictionary["PAC"] = new c(35.0, 46.0, false);
-            dictionary["FPD"] = new c(ICEAPI.CtoF(-14.0), ICEAPI.CtoF(-10.0), false);
-            dictionary["Ice"] = new c(0xa5, 190.0, false);
+            Dictionary<string, WizardTarget> dictionary = new Dictionary<string, WizardTarget>();
+            dictionary["Tot Dry "] = new WizardTarget(5.0, 14.0, false);
+            dictionary["Tot Water"] = new WizardTarget(150.0, 300.0, false);
+            dictionary["Polyol"] = new WizardTarget(10.0, 16.0, false);
+            dictionary["PAC"] = new WizardTarget(35.0, 46.0, false);
+            dictionary["FPD"] = new WizardTarget(ICEAPI.CtoF(-14.0), ICEAPI.CtoF(-10.0), false);
+            dictionary["Ice"] = new WizardTarget(0xa5, 190.0, false);
             return dictionary;
         }
 
-        private Dictionary<string, c> IceCreamTargets()
+        private Dictionary<string, WizardTarget> IceCreamTargets()
         {
             this.TargetChartName = "Ice Cream";
-            Dictionary<string, c> dictionary = new Dictionary<string, c>();
-            dictionary["MSNF"] = new c(10.0, 15.0, false);
-            dictionary["Tot Dry "] = new c(10.0, 20.0, false);
-            dictionary["Tot Fat"] = new c(16.0, 22.0, false);
-            dictionary["PAC"] = new c(39.0, 45.0, false);
-            dictionary["Ice"] = new c(0xa5, 185.0, false);
-            dictionary["FPD"] = new c(ICEAPI.CtoF(-17.0), ICEAPI.CtoF(-14.0), false);
-            dictionary["Totsols"] = new c(0.0, 10.0, false);
+            Dictionary<string, WizardTarget> dictionary = new Dictionary<string, WizardTarget>();
+            dictionary["MSNF"] = new WizardTarget(10.0, 15.0, false);
+            dictionary["Tot Dry "] = new WizardTarget(10.0, 20.0, false);
+            dictionary["Tot Fat"] = new WizardTarget(16.0, 22.0, false);
+            dictionary["PAC"] = new WizardTarget(39.0, 45.0, false);
+            dictionary["Ice"] = new WizardTarget(0xa5, 185.0, false);
+            dictionary["FPD"] = new WizardTarget(ICEAPI.CtoF(-17.0), ICEAPI.CtoF(-14.0), false);
+            dictionary["Totsols"] = new WizardTarget(0.0, 10.0, false);
             return dictionary;
         }
 
-        private Dictionary<string, c> FruitIceCreamTargets()
+        private Dictionary<string, WizardTarget> FruitIceCreamTargets()
         {
             this.TargetChartName = "Fruit Ice Cream";
-            Dictionary<string, c> dictionary = new Dictionary<string, c>();
-            dictionary["MSNF"] = new c(10.0, 15.0, false);
-            dictionary["Tot Dry "] = new c(10.0, 16.0, false);
-            dictionary["PAC"] = new c(37.0, 43.0, false);
-            dictionary["Ice"] = new c(0xa5, 185.0, false);
-            dictionary["FPD"] = new c(ICEAPI.CtoF(-17.0), ICEAPI.CtoF(-14.0), false);
-            dictionary["Totsols"] = new c(0.0, 10.0, false);
+            Dictionary<string, WizardTarget> dictionary = new Dictionary<string, WizardTarget>();
+            dictionary["MSNF"] = new WizardTarget(10.0, 15.0, false);
+            dictionary["Tot Dry "] = new WizardTarget(10.0, 16.0, false);
+            dictionary["PAC"] = new WizardTarget(37.0, 43.0, false);
+            dictionary["Ice"] = new WizardTarget(0xa5, 185.0, false);
+            dictionary["FPD"] = new WizardTarget(ICEAPI.CtoF(-17.0), ICEAPI.CtoF(-14.0), false);
+            dictionary["Totsols"] = new WizardTarget(0.0, 10.0, false);
             return dictionary;
         }
 
-        private Dictionary<string, c> GelatoTargets()
+        private Dictionary<string, WizardTarget> GelatoTargets()
         {
             this.TargetChartName = "Gelato";
-            Dictionary<string, c> dictionary = new Dictionary<string, c>();
-            dictionary["MSNF"] = new c(7.0, 12.0, false);
-            dictionary["Tot Dry "] = new c(7.0, 20.0, false);
-            dictionary["PAC"] = new c(40.0, 47.0, false);
-            dictionary["Ice"] = new c(170.0, 190.0, false);
-            dictionary["FPD"] = new c(ICEAPI.CtoF(-17.0), ICEAPI.CtoF(-14.0), false);
-            dictionary["Totsols"] = new c(0.0, 10.0, false);
+            Dictionary<string, WizardTarget> dictionary = new Dictionary<string, WizardTarget>();
+            dictionary["MSNF"] = new WizardTarget(7.0, 12.0, false);
+            dictionary["Tot Dry "] = new WizardTarget(7.0, 20.0, false);
+            dictionary["PAC"] = new WizardTarget(40.0, 47.0, false);
+            dictionary["Ice"] = new WizardTarget(170.0, 190.0, false);
+            dictionary["FPD"] = new WizardTarget(ICEAPI.CtoF(-17.0), ICEAPI.CtoF(-14.0), false);
+            dictionary["Totsols"] = new WizardTarget(0.0, 10.0, false);
             return dictionary;
         }
 
-        private Dictionary<string, c> IceCreamFruitSwirlTargets()
+        private Dictionary<string, WizardTarget> IceCreamFruitSwirlTargets()
         {
             this.TargetChartName = "Ice Cream W/ Fruit Swirl";
-            Dictionary<string, c> dictionary = new Dictionary<string, c>();
-            dictionary["MSNF"] = new c(5.0, 8.0, false);
-            dictionary["Tot Dry "] = new c(5.0, 10.0, false);
-            dictionary["PAC"] = new c(35.0, 40.0, false);
-            dictionary["Ice"] = new c(0xa5, 0xb9, false);
-            dictionary["FPD"] = new c(ICEAPI.CtoF(-13.0), ICEAPI.CtoF(-11.0), false);
-            dictionary["Totsols"] = new c(0.0, 10.0, false);
+            Dictionary<string, WizardTarget> dictionary = new Dictionary<string, WizardTarget>();
+            dictionary["MSNF"] = new WizardTarget(5.0, 8.0, false);
+            dictionary["Tot Dry "] = new WizardTarget(5.0, 10.0, false);
+            dictionary["PAC"] = new WizardTarget(35.0, 40.0, false);
+            dictionary["Ice"] = new WizardTarget(0xa5, 0xb9, false);
+            dictionary["FPD"] = new WizardTarget(ICEAPI.CtoF(-13.0), ICEAPI.CtoF(-11.0), false);
+            dictionary["Totsols"] = new WizardTarget(0.0, 10.0, false);
             return dictionary;
         }
 
-        private Dictionary<string, c> GelatoFruitSwirlTargets()
+        private Dictionary<string, WizardTarget> GelatoFruitSwirlTargets()
         {
             this.TargetChartName = "Gelato W/ Fruit Swirl";
-            Dictionary<string, c> dictionary = new Dictionary<string, c>();
-            dictionary["MSNF"] = new c(2.0, 9.0, false);
-            dictionary["Tot Dry "] = new c(5.0, 12.0, false);
-            dictionary["PAC"] = new c(35.0, 44.0, false);
-            dictionary["Ice"] = new c(0xa5, 0xb9, false);
-            dictionary["FPD"] = new c(ICEAPI.CtoF(-13.0), ICEAPI.CtoF(-11.0), false);
-            dictionary["Totsols"] = new c(0.0, 10.0, false);
+            Dictionary<string, WizardTarget> dictionary = new Dictionary<string, WizardTarget>();
+            dictionary["MSNF"] = new WizardTarget(2.0, 9.0, false);
+            dictionary["Tot Dry "] = new WizardTarget(5.0, 12.0, false);
+            dictionary["PAC"] = new WizardTarget(35.0, 44.0, false);
+            dictionary["Ice"] = new WizardTarget(0xa5, 0xb9, false);
+            dictionary["FPD"] = new WizardTarget(ICEAPI.CtoF(-13.0), ICEAPI.CtoF(-11.0), false);
+            dictionary["Totsols"] = new WizardTarget(0.0, 10.0, false);
             return dictionary;
         }
 
-        private Dictionary<string, c> StandardPlainTargets()
+        private Dictionary<string, WizardTarget> StandardPlainTargets()
         {
             this.TargetChartName = "Gelato W/ Fruit Swirl";
-            Dictionary<string, c> dictionary = new Dictionary<string, c>();
-            dictionary["MSNF"] = new c(5.0, 9.0, false);
-            dictionary["Tot Dry "] = new c(5.0, 12.0, false);
-            dictionary["Tot Fat"] = new c(16.0, 22.0, false);
-            dictionary["PAC"] = new c(35.0, 40.0, false);
-            dictionary["Ice"] = new c(0xa5, 0xb9, false);
-            dictionary["FPD"] = new c(ICEAPI.CtoF(-13.0), ICEAPI.CtoF(-11.0), false);
-            dictionary["Totsols"] = new c(0.0, 10.0, false);
+            Dictionary<string, WizardTarget> dictionary = new Dictionary<string, WizardTarget>();
+            dictionary["MSNF"] = new WizardTarget(5.0, 9.0, false);
+            dictionary["Tot Dry "] = new WizardTarget(5.0, 12.0, false);
+            dictionary["Tot Fat"] = new WizardTarget(16.0, 22.0, false);
+            dictionary["PAC"] = new WizardTarget(35.0, 40.0, false);
+            dictionary["Ice"] = new WizardTarget(0xa5, 0xb9, false);
+            dictionary["FPD"] = new WizardTarget(ICEAPI.CtoF(-13.0), ICEAPI.CtoF(-11.0), false);
+            dictionary["Totsols"] = new WizardTarget(0.0, 10.0, false);
             return dictionary;
         }
 

@@ -1,4 +1,4 @@
-using OD = a.ODD;
+using OD = a.PanelLayoutStore;
 using ST = baa.bgt;
 
 namespace a
@@ -121,7 +121,7 @@ namespace a
                 cmd.Parameters.Add(new SQLiteParameter(ST.aqC(), this.Avail));
                 cmd.ExecuteNonQuery();
                 this.PanelLayoutID = (int)sqlCon.LastInsertRowId;
-                OD.pY[this.PanelLayoutID] = this;
+                OD.LayoutsById[this.PanelLayoutID] = this;
                 foreach (DataPanel dataPanel in this.Panels)
                 {
                     DataItem dataItem = dataPanel.AsDataItem();
@@ -147,7 +147,7 @@ namespace a
                 cmd.CommandText = ST.aqd();
                 cmd.Parameters.Add(new SQLiteParameter(ST.ha(), this.PanelLayoutID));
                 cmd.ExecuteNonQuery();
-                OD.pE.Remove(this.PanelLayoutID);
+                OD.Layouts.Remove(this.PanelLayoutID);
                 cmd.Parameters.Clear();
                 cmd.CommandText = ST.aqc();
                 cmd.Parameters.Add(new SQLiteParameter(ST.ha(), this.PanelLayoutID));

@@ -247,7 +247,7 @@ public class CalculatorJobTests
                 var targets = F<System.Collections.IDictionary>(w, "targets");
                 Func<object, string, double> bound = (c, f) => (double)c.GetType().GetField(f).GetValue(c);
                 Assert.All(targets.Keys.Cast<string>(), k => Assert.True(data.ContainsKey(k), k));
-                int met = targets.Keys.Cast<string>().Count(k => data[k].V >= bound(targets[k], "A") && data[k].V <= bound(targets[k], "a"));
+                int met = targets.Keys.Cast<string>().Count(k => data[k].V >= bound(targets[k], "Min") && data[k].V <= bound(targets[k], "Max"));
                 Assert.True(met >= 7, met + " of " + targets.Count);
             }
         }

@@ -3,12 +3,12 @@ using Xunit;
 
 public class ResourcesTableTests
 {
-    // The program's resource table "a.G" (Resources.Designer.cs) is embedded, and the INI section and keys that
+    // The program's resource table "a.ResourceTable" (Resources.Designer.cs) is embedded, and the INI section and keys that
     // ICCForm.Start.cs reads through it are the ones its twin files read through baa.bgt.
     [Fact]
     public void ResourceTableNamesTheSameIniSectionAndKeysAsTheStringTable()
     {
-        var rm = new ResourceManager("a.G", typeof(baa.bgt).Assembly);
+        var rm = new ResourceManager("a.ResourceTable", typeof(baa.bgt).Assembly);
         Assert.Equal(baa.bgt.Ox(), rm.GetString("sGeneralSection"));
         Assert.Equal(baa.bgt.Oy(), rm.GetString("sDataFolderIsExe"));
         Assert.Equal(baa.bgt.oV(), rm.GetString("sDataName"));

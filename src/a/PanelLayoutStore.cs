@@ -7,11 +7,11 @@ using IceCreamCalculator;
 namespace a
 {
   // the panel layouts (PanelLayouts) by ID, the way A.DataStore keeps the charts
-  internal static class ODD
+  internal static class PanelLayoutStore
   {
-    public static Dictionary<int, PanelLayout> pY = new Dictionary<int, PanelLayout>();
+    public static Dictionary<int, PanelLayout> LayoutsById = new Dictionary<int, PanelLayout>();
 
-    public static Dictionary<int, PanelLayout> pE => pY;
+    public static Dictionary<int, PanelLayout> Layouts => LayoutsById;
 
     // after a layout changed or was deleted: the recipes whose layout is no longer in the database fall back to the standard one (-1)
     public static void UpdateCachedRecipePanel(int chartId, int panelLayoutId)

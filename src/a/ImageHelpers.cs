@@ -3,9 +3,9 @@ using System.Drawing.Imaging;
 namespace a
 {
 	// Image helpers of the obfuscated namespace: the bytes of an image, as the recipe HTML embeds a barcode.
-	public static class g
+	public static class ImageHelpers
 	{
-		public static byte[] A(Image img)
+		public static byte[] PngBytes(Image img)
 		{
 			using (var ms = new MemoryStream())
 			{

@@ -7,9 +7,9 @@ using IceCreamCalculator;
 
 namespace a
 { 
-	internal class B
+	internal class UpdateCheck
 	{
-		public static void A(string filePath, int version)
+		public static void Upload(string filePath, int version)
 		{
 			try
 			{
@@ -52,7 +52,7 @@ namespace a
 			}
 		}
 
-		public static void A(string filePath)
+		public static void DownloadLatest(string filePath)
 		{
 			if (File.Exists(filePath))
 			{
@@ -86,7 +86,7 @@ namespace a
 			}
 		}
 
-		public static int A()
+		public static int LatestVersion()
 		{
 			int result = -1;
 			try
