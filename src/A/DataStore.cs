@@ -127,8 +127,8 @@ namespace A
           new Production(ReadInt(d, "id"), ReadInt(d, "recipeId"), ReadDate(d, "date"), ReadString(d, "note"), ReadDouble(d, "weight"), ReadInt(d, "produced"), ReadInt(d, "position")));
         Rows(con, "SELECT * FROM Machines", d => MachinesById[ReadInt(d, "ID")] = new Machine(ReadInt(d, "ID"), ReadString(d, "Name"), ReadString(d, "Info"), ReadDouble(d, "Optimal"), ReadDouble(d, "MinVol"), ReadDouble(d, "MaxVol")));
         Rows(con, "SELECT * FROM Tracks", d => Tracks[ReadInt(d, "ID")] = new Track { ID = ReadInt(d, "ID"), ProductionId = ReadInt(d, "ProductionId"), ProductItem = ReadInt(d, "ProductItem") });
-        Rows(con, "SELECT * FROM Stocktakings", d => ICEAPI.erp[ReadInt(d, "ID")] = new StockTaking { ID = ReadInt(d, "ID"), Name = ReadString(d, "Name"), Type = ReadInt(d, "Type"), Created = ReadDate(d, "Created"), Changed = ReadDate(d, "Changed") });
-        Rows(con, "SELECT * FROM StocktakingLines ORDER BY ID", d => { if (ICEAPI.erp.TryGetValue(ReadInt(d, "StocktakingId"), out StockTaking s)) s.Items.Add(new StockTakingItem(ReadInt(d, "ProductID"), s.ID, ReadString(d, "Name"), ReadDouble(d, "Qty"), ReadDouble(d, "Price"))); });
+        Rows(con, "SELECT * FROM Stocktakings", d => ICEAPI.StocktakingsById[ReadInt(d, "ID")] = new StockTaking { ID = ReadInt(d, "ID"), Name = ReadString(d, "Name"), Type = ReadInt(d, "Type"), Created = ReadDate(d, "Created"), Changed = ReadDate(d, "Changed") });
+        Rows(con, "SELECT * FROM StocktakingLines ORDER BY ID", d => { if (ICEAPI.StocktakingsById.TryGetValue(ReadInt(d, "StocktakingId"), out StockTaking s)) s.Items.Add(new StockTakingItem(ReadInt(d, "ProductID"), s.ID, ReadString(d, "Name"), ReadDouble(d, "Qty"), ReadDouble(d, "Price"))); });
         Rows(con, "SELECT * FROM GPTPrompts ORDER BY ID", d => GptPrompts.Add(ReadString(d, "Prompt")));
         Rows(con, "SELECT * FROM ReportGroupItems ORDER BY ID", d =>
           ReportGroupItems.Add(new ReportGroupItem(ReadString(d, "FilterName"), ReadInt(d, "RecipeID"), ReadDouble(d, "Qty"), RecipesById.TryGetValue(ReadInt(d, "RecipeID"), out Recipe r) ? r : null) { ID = ReadInt(d, "ID") }));
@@ -182,7 +182,7 @@ namespace A
     static void Clear()
     {
       IngredientsById.Clear(); CategoriesById.Clear(); TagsById.Clear(); RecipesById.Clear(); ChartsById.Clear(); TableLayoutsById.Clear(); ProductsById.Clear(); BatchesById.Clear(); MachinesById.Clear(); RecipeGroups.Clear(); GptPrompts.Clear();
-      Productions.Clear(); RecipeItems.Clear(); ReportGroupItems.Clear(); Tracks.Clear(); ICEAPI.erp.Clear();
+      Productions.Clear(); RecipeItems.Clear(); ReportGroupItems.Clear(); Tracks.Clear(); ICEAPI.StocktakingsById.Clear();
     }
 
     static Ingredient ReadIngredient(SQLiteDataReader d)

@@ -73,12 +73,12 @@ namespace IceCreamCalculator
       i.AddedSugars.Val = i.TotalSugars.Val - lactose;
       i.TotalSolids.Val = 1;
       i.Water.Val = 0;
-      i.D();
+      i.CalcOtherSolids();
       if (i.OtherSolids.Val < 0) i.OtherSolids.Val = 0;
       i.POD.Val = ICEAPI.CalcPOD(i.AddedSugars.Val, lactose, 0, 0, 0, 0, 0, 0);
       i.PAC.Val = ICEAPI.CalcPAC(i.AddedSugars.Val, lactose, 0, 0, 0, 0, 0, 0);
       i.Energy.Val = kcal > 0 ? kcal * 0.01 : i.CalcKCAL();
-      i.C();
+      i.CalcHardeningFactor();
       i.GramPerL();
       return i;
     }

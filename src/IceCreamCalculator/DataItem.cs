@@ -101,6 +101,6 @@ namespace IceCreamCalculator
       }
     }
 
-    public void A() => AddInsertUpdate();
+    public void SaveToDatabase() => AddInsertUpdate();
   }
 }

@@ -110,10 +110,10 @@ namespace IceCreamCalculator
     public bool evalFormula(List<RecipeData> data, out double val) => UpdateFormula(data, out val);
 
     // right click (menu) and drag start
-    internal void A(MouseEventHandler h) => MouseDown += h;
+    internal void HookMouseDown(MouseEventHandler h) => MouseDown += h;
 
     // edit on double click
-    internal void A(EventHandler h) => DoubleClick += h;
+    internal void HookDoubleClick(EventHandler h) => DoubleClick += h;
 
     protected override void OnPaint(PaintEventArgs e)
     {

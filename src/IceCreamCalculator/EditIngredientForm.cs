@@ -278,7 +278,7 @@ public class EditIngredientForm : Form
 	{
 		categoryComboBox.Items.Clear();
 		int num = -1;
-		foreach (Category value in Program.erf.Values)
+		foreach (Category value in Program.CategoriesById.Values)
 		{
 			int num2 = categoryComboBox.Items.Add(value);
 			if (value.ID == currentIngredient.CategoryID)
@@ -386,7 +386,7 @@ public class EditIngredientForm : Form
 		{
 			ClearCellMark(20);
 		}
-		if (ICEAPI.A(ingredient.TotalFat.Val * 100.0, 100.0 * (ingredient.MilkFat.Val + ingredient.CacaoFat.Val), 2))
+		if (ICEAPI.IsLessRounded(ingredient.TotalFat.Val * 100.0, 100.0 * (ingredient.MilkFat.Val + ingredient.CacaoFat.Val), 2))
 		{
 			SetCellError(6, bgt.MH());
 		}
@@ -394,7 +394,7 @@ public class EditIngredientForm : Form
 		{
 			ClearCellMark(6);
 		}
-		if (ICEAPI.a(100.0 * ingredient.SaturatedFat.Val, 100.0 * ingredient.TotalFat.Val, 2))
+		if (ICEAPI.IsGreaterRounded(100.0 * ingredient.SaturatedFat.Val, 100.0 * ingredient.TotalFat.Val, 2))
 		{
 			SetCellError(21, bgt.Mh());
 		}
@@ -402,7 +402,7 @@ public class EditIngredientForm : Form
 		{
 			ClearCellMark(21);
 		}
-		if (ICEAPI.A(100.0 * ingredient.TotalSugars.Val, ingredient.Lactose.Val * 100.0, 2))
+		if (ICEAPI.IsLessRounded(100.0 * ingredient.TotalSugars.Val, ingredient.Lactose.Val * 100.0, 2))
 		{
 			SetCellError(9, bgt.MI());
 		}
@@ -433,7 +433,7 @@ public class EditIngredientForm : Form
 	private void UpdateNutritionLabel()
 	{
 		Recipe recipe = new Recipe();
-		recipe.A(currentIngredient, 100.0);
+		recipe.AddIngredientWithWeight(currentIngredient, 100.0);
 		recipe.Calc();
 		if (ICCForm.NutrientsPer <= 0.0)
 		{
@@ -478,9 +478,9 @@ public class EditIngredientForm : Form
 	{
 		Ingredient ri = currentIngredient;
 		List<Recipe> list = new List<Recipe>();
-		foreach (Recipe value in Program.erh.Values)
+		foreach (Recipe value in Program.RecipesById.Values)
 		{
-			if (value.A(ri))
+			if (value.HasIngredient(ri))
 			{
 				list.Add(value);
 			}
@@ -497,7 +497,7 @@ public class EditIngredientForm : Form
 
 	private void ListConnectedProducts_Click(object sender, EventArgs e)
 	{
-		Dictionary<int, Product>.ValueCollection values = Program.ern.Values;
+		Dictionary<int, Product>.ValueCollection values = Program.ProductsById.Values;
 		StringBuilder stringBuilder = new StringBuilder();
 		foreach (Product item in values)
 		{
@@ -519,7 +519,7 @@ public class EditIngredientForm : Form
 	private void NutrientInfo_Click(object sender, EventArgs e)
 	{
 		Recipe recipe = new Recipe();
-		recipe.A(currentIngredient, 100.0);
+		recipe.AddIngredientWithWeight(currentIngredient, 100.0);
 		NutrientsForm.Apply(recipe, only_recipe: false);
 	}
 
@@ -530,7 +530,7 @@ public class EditIngredientForm : Form
 		{
 			num *= 0.01;
 			currentIngredient.MilkFat.Val = num;
-			currentIngredient.b();
+			currentIngredient.CalcDairyFromMilkFat();
 			currentIngredient.PortionSize = 100.0;
 			RefreshValues();
 		}
@@ -597,7 +597,7 @@ public class EditIngredientForm : Form
 				currentIngredient.TotalSugars.Val = pOD;
 				currentIngredient.AddedSugars.Val = pOD;
 			}
-			currentIngredient.c();
+			currentIngredient.CalcTotalSolids();
 			currentIngredient.Water.Val = 1.0 - currentIngredient.TotalSolids.Val - currentIngredient.Alcohol.Val;
 			if (flag)
 			{
@@ -632,130 +632,130 @@ public class EditIngredientForm : Form
 		switch (rowIndex)
 		{
 		case 0:
-			currentIngredient.Water.A(text);
+			currentIngredient.Water.SetFromPercentText(text);
 			currentIngredient.TotalSolids.Val = 1.0 - currentIngredient.Water.Val - currentIngredient.Alcohol.Val;
 			break;
 		case 1:
-			currentIngredient.TotalSolids.A(text);
+			currentIngredient.TotalSolids.SetFromPercentText(text);
 			currentIngredient.Water.Val = 1.0 - currentIngredient.TotalSolids.Val - currentIngredient.Alcohol.Val;
 			break;
 		case 2:
-			currentIngredient.OtherSolids.A(text);
+			currentIngredient.OtherSolids.SetFromPercentText(text);
 			break;
 		case 3:
-			currentIngredient.CocoaSolids.A(text);
+			currentIngredient.CocoaSolids.SetFromPercentText(text);
 			break;
 		case 4:
-			currentIngredient.MSNF.A(text);
+			currentIngredient.MSNF.SetFromPercentText(text);
 			break;
 		case 5:
-			currentIngredient.Protein.A(text);
+			currentIngredient.Protein.SetFromPercentText(text);
 			break;
 		case 6:
-			currentIngredient.TotalFat.A(text);
+			currentIngredient.TotalFat.SetFromPercentText(text);
 			break;
 		case 7:
-			currentIngredient.MilkFat.A(text);
+			currentIngredient.MilkFat.SetFromPercentText(text);
 			break;
 		case 8:
-			currentIngredient.CacaoFat.A(text);
+			currentIngredient.CacaoFat.SetFromPercentText(text);
 			break;
 		case 9:
-			currentIngredient.TotalSugars.A(text);
+			currentIngredient.TotalSugars.SetFromPercentText(text);
 			break;
 		case 10:
-			currentIngredient.Lactose.A(text);
+			currentIngredient.Lactose.SetFromPercentText(text);
 			break;
 		case 11:
-			currentIngredient.Salt.A(text);
+			currentIngredient.Salt.SetFromPercentText(text);
 			break;
 		case 12:
-			currentIngredient.Alcohol.A(text);
+			currentIngredient.Alcohol.SetFromPercentText(text);
 			currentIngredient.Water.Val = 1.0 - currentIngredient.TotalSolids.Val - currentIngredient.Alcohol.Val;
 			break;
 		case 13:
-			currentIngredient.Stabilizers.A(text);
+			currentIngredient.Stabilizers.SetFromPercentText(text);
 			break;
 		case 14:
-			currentIngredient.Emulsifiers.A(text);
+			currentIngredient.Emulsifiers.SetFromPercentText(text);
 			break;
 		case 15:
-			currentIngredient.POD.A(text);
+			currentIngredient.POD.SetFromPercentText(text);
 			break;
 		case 16:
-			currentIngredient.PAC.A(text);
+			currentIngredient.PAC.SetFromPercentText(text);
 			break;
 		case 17:
-			currentIngredient.HF.A(text);
+			currentIngredient.HF.SetFromPercentText(text);
 			break;
 		case 18:
-			currentIngredient.AmountMin.A(text);
+			currentIngredient.AmountMin.SetFromPercentText(text);
 			break;
 		case 19:
-			currentIngredient.AmountMax.A(text);
+			currentIngredient.AmountMax.SetFromPercentText(text);
 			break;
 		case 20:
-			currentIngredient.Energy.A(text);
+			currentIngredient.Energy.SetFromPercentText(text);
 			break;
 		case 21:
-			currentIngredient.SaturatedFat.A(text);
+			currentIngredient.SaturatedFat.SetFromPercentText(text);
 			break;
 		case 22:
-			currentIngredient.TransFat.A(text);
+			currentIngredient.TransFat.SetFromPercentText(text);
 			break;
 		case 23:
-			currentIngredient.Carbohydrates.A(text);
+			currentIngredient.Carbohydrates.SetFromPercentText(text);
 			break;
 		case 24:
 			currentIngredient.Carbohydrates.Val = currentIngredient.Fiber.Val + weight * 0.01;
 			break;
 		case 25:
-			currentIngredient.Fiber.A(text);
+			currentIngredient.Fiber.SetFromPercentText(text);
 			break;
 		case 26:
-			currentIngredient.AddedSugars.A(text);
+			currentIngredient.AddedSugars.SetFromPercentText(text);
 			break;
 		case 27:
-			currentIngredient.Polyols.A(text);
+			currentIngredient.Polyols.SetFromPercentText(text);
 			break;
 		case 28:
-			currentIngredient.Cholesterol.A(text);
+			currentIngredient.Cholesterol.SetFromPercentText(text);
 			break;
 		case 29:
-			currentIngredient.Sodium.A(text);
+			currentIngredient.Sodium.SetFromPercentText(text);
 			break;
 		case 30:
-			currentIngredient.VitaminD.A(text);
+			currentIngredient.VitaminD.SetFromPercentText(text);
 			break;
 		case 31:
-			currentIngredient.Calcium.A(text);
+			currentIngredient.Calcium.SetFromPercentText(text);
 			break;
 		case 32:
-			currentIngredient.Iron.A(text);
+			currentIngredient.Iron.SetFromPercentText(text);
 			break;
 		case 33:
-			currentIngredient.Potassium.A(text);
+			currentIngredient.Potassium.SetFromPercentText(text);
 			break;
 		case 34:
-			currentIngredient.User1.A(text);
+			currentIngredient.User1.SetFromPercentText(text);
 			break;
 		case 35:
-			currentIngredient.User2.A(text);
+			currentIngredient.User2.SetFromPercentText(text);
 			break;
 		case 36:
-			currentIngredient.User3.A(text);
+			currentIngredient.User3.SetFromPercentText(text);
 			break;
 		case 37:
-			currentIngredient.User4.A(text);
+			currentIngredient.User4.SetFromPercentText(text);
 			break;
 		case 38:
-			currentIngredient.User5.A(text);
+			currentIngredient.User5.SetFromPercentText(text);
 			break;
 		case 39:
-			currentIngredient.User6.A(text);
+			currentIngredient.User6.SetFromPercentText(text);
 			break;
 		case 40:
-			currentIngredient.Sugar2.A(text);
+			currentIngredient.Sugar2.SetFromPercentText(text);
 			break;
 		}
 		RefreshValues();
@@ -901,7 +901,7 @@ public class EditIngredientForm : Form
 	private void resetButton_Click(object sender, EventArgs e)
 	{
 		bottomPanel.Focus();
-		currentIngredient.a();
+		currentIngredient.ClearValues();
 		LoadIngredient();
 	}
 
@@ -945,7 +945,7 @@ public class EditIngredientForm : Form
 			currentIngredient.TotalSolids.Val = 1.0;
 		}
 		currentIngredient.Name = currentIngredient.Name.Trim();
-		List<Ingredient> list = Program.erc.Values.Where(HasSameName).ToList();
+		List<Ingredient> list = Program.IngredientsById.Values.Where(HasSameName).ToList();
 		if (list.Count > 1 || (list.Count == 1 && list[0].ID != currentIngredient.ID))
 		{
 			if (MessageBox.Show(LTF.Ingredient + bgt.MN() + currentIngredient.Name + bgt.Mn() + LTF.NameAlreadyExists + bgt.v() + LTF.DoYouWantToReplaceItQ, LTF.Replace, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.Yes)
@@ -977,12 +977,12 @@ public class EditIngredientForm : Form
 	private void calcOtherSolidsButton_Click(object sender, EventArgs e)
 	{
 		bottomPanel.Focus();
-		currentIngredient.D();
+		currentIngredient.CalcOtherSolids();
 		if (currentIngredient.OtherSolids.Val < 0.0)
 		{
 			currentIngredient.OtherSolids.Val = 0.0;
 		}
-		currentIngredient.c();
+		currentIngredient.CalcTotalSolids();
 		currentIngredient.Water.Val = 1.0 - currentIngredient.TotalSolids.Val - currentIngredient.Alcohol.Val;
 		RefreshValues();
 	}
@@ -1016,7 +1016,7 @@ public class EditIngredientForm : Form
 
 	private void costTextBox_Validating(object sender, CancelEventArgs e)
 	{
-		ICEAPI.A(sender, e);
+		ICEAPI.ValidateNumeric(sender, e);
 	}
 
 	private void costTextBox_Validated(object sender, EventArgs e)
@@ -1036,7 +1036,7 @@ public class EditIngredientForm : Form
 
 	private void gramPerMlTextBox_Validating(object sender, CancelEventArgs e)
 	{
-		ICEAPI.A(sender, e);
+		ICEAPI.ValidateNumeric(sender, e);
 	}
 
 	private void gramPerMlTextBox_Validated(object sender, EventArgs e)
@@ -1074,11 +1074,11 @@ public class EditIngredientForm : Form
 			Form form = ICEAPI.ShowInfoMessage(LTF.Working + bgt.Cr());
 			if (currentIngredient.OldID >= 0)
 			{
-				currentIngredient.G();
+				currentIngredient.RestoreStandardById();
 			}
 			else
 			{
-				currentIngredient.g();
+				currentIngredient.RestoreStandardByName();
 			}
 			form.Dispose();
 		}
@@ -1093,7 +1093,7 @@ public class EditIngredientForm : Form
 
 	private void sortOrderTextBox_Validating(object sender, CancelEventArgs e)
 	{
-		ICEAPI.A(sender, e);
+		ICEAPI.ValidateNumeric(sender, e);
 	}
 
 	private void sortOrderTextBox_Validated(object sender, EventArgs e)

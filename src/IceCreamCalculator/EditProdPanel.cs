@@ -26,7 +26,7 @@ namespace IceCreamCalculator
       ClientSize = new Size(312, 182);
       date.Value = p.date;
       weight.Text = p.weight.ToString(ICEAPI.DoubleToStrFormat, CultureInfo.InvariantCulture);
-      weight.Validating += (s, e) => ICEAPI.A(s, e);
+      weight.Validating += (s, e) => ICEAPI.ValidateNumeric(s, e);
       note.Text = p.info;
       produced.Text = LTF.Produced;
       produced.Checked = p.produced > 0;

@@ -546,7 +546,7 @@ public partial class ICCForm : Form
 
     private void NumericTextBox_Validating(object sender, CancelEventArgs e)
     {
-        ICEAPI.A(sender, e, null, null);
+        ICEAPI.ValidateNumericRange(sender, e, null, null);
     }
 
     private void SetWeight_Click(object sender, EventArgs e)

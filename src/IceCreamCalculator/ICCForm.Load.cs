@@ -15,7 +15,7 @@ namespace IceCreamCalculator
         private void Form1_Load(object sender, EventArgs e)
         {
             legacyRecipe = Recipe2.Standard();            
-            ICEAPI.A(legacyRecipe, true);
+            ICEAPI.TranslateIngredientNames(legacyRecipe, true);
             toolTip.SetToolTip(barChart, LTF.RightClickForOptions + baa.bgt.v() + LTF.ClickBarToEdit);
             this.Text += baa.bgt.HC() + versionText;
             if (BetaVersion)

@@ -774,14 +774,14 @@ namespace IceCreamCalculator
         {
             if (panel is DataPanel)
             {
-                (panel as DataPanel).A(new MouseEventHandler(Panel_MouseClick));
-                (panel as DataPanel).A(new EventHandler(DataPanel_EditRequested));
+                (panel as DataPanel).HookMouseDown(new MouseEventHandler(Panel_MouseClick));
+                (panel as DataPanel).HookDoubleClick(new EventHandler(DataPanel_EditRequested));
             }
             else if (panel is ChartPanel)
             {
-                (panel as ChartPanel).A(new MouseEventHandler(Panel_MouseClick));
-                (panel as ChartPanel).A(new EventHandler(ChartPanel_EditRequested));
-                (panel as ChartPanel).a(new EventHandler(ChartPanel_Focus));
+                (panel as ChartPanel).HookMouseDown(new MouseEventHandler(Panel_MouseClick));
+                (panel as ChartPanel).HookDoubleClick(new EventHandler(ChartPanel_EditRequested));
+                (panel as ChartPanel).HookGotFocus(new EventHandler(ChartPanel_Focus));
             }
             panel.MouseMove += new MouseEventHandler(Panel_MouseMove);
             panel.MouseDown += new MouseEventHandler(Panel_MouseDown);
@@ -894,7 +894,7 @@ namespace IceCreamCalculator
         }
         bool EditChart(ChartPanel chartPanel)
         {
-            if (ChartPanelEditForm.A(chartPanel, activeRecipe))
+            if (ChartPanelEditForm.EditPanel(chartPanel, activeRecipe))
             {
                 return true;
             }

@@ -437,7 +437,7 @@ namespace IceCreamCalculator
                 {
                     dataGridView1.Rows[x].Cells["W%"].ToolTipText = LTF.ClickToEditAmountMinMaxParameters;
                 }
-                if (!ICEAPI.A(p1, y.AmountMin.Val, y.AmountMax.Val))
+                if (!ICEAPI.InRange(p1, y.AmountMin.Val, y.AmountMax.Val))
                 {
                     dataGridView1.Rows[x].Cells["W%"].Style = dataGridViewCellStyleOutsideRange;
                 }

@@ -221,7 +221,7 @@ namespace IceCreamCalculator
 
         private void IngredientWeightBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            ICEAPI.A(sender, e);
+            ICEAPI.ValidateNumeric(sender, e);
         }
 
         private void IngredientWeightBox_Validated(object sender, EventArgs e)
@@ -283,7 +283,7 @@ namespace IceCreamCalculator
 
         private void TotalWeightBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            ICEAPI.A(sender, e);
+            ICEAPI.ValidateNumeric(sender, e);
         }
 
         private void TotalWeightBox_Validated(object sender, EventArgs e)

@@ -393,7 +393,7 @@ public partial class ICCForm : Form
         recipeTabs.SelectedTab.Tag = activeRecipe.Redo();
         ForceCalc();
     }
-    void PlanningButton_Click(object sender, EventArgs e) => ProductionForm.a();
+    void PlanningButton_Click(object sender, EventArgs e) => ProductionForm.ShowProductions();
     // RCPX: the production list kept (the first) or a new one; its form opens the recipes chosen in it
     void ProductionListButton_Click(object sender, EventArgs e)
     {

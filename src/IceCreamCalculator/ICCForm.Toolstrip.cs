@@ -84,13 +84,13 @@ namespace IceCreamCalculator
                     bool deleted;
                     if (EditProdPanel.Apply(prod, Control.MousePosition, out deleted, false)
                         && !deleted)
-                        ProductionForm.a();
+                        ProductionForm.ShowProductions();
                 }
                 else
                 {
                     Recipe r = new Recipe(recipe);
                     r.BalanceWeight(w1);
-                    r.A();
+                    r.RoundIngredientWeights();
                     CloseProductionForm.Apply(r, null);
                 }
             }

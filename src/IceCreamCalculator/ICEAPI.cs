@@ -181,7 +181,7 @@ namespace IceCreamCalculator
 
     public static Dictionary<int, Product> Products => global::A.DataStore.ProductsById;
     public static Dictionary<int, Product> products => global::A.DataStore.ProductsById;
-    public static Dictionary<int, StockTaking> erp = new Dictionary<int, StockTaking>();
+    public static Dictionary<int, StockTaking> StocktakingsById = new Dictionary<int, StockTaking>();
     public static List<GContainer> Containers = new List<GContainer>();
 
     // legacy Ingredient2 / Recipe2 rows: each holds what Recipe2.Save writes
@@ -300,7 +300,7 @@ namespace IceCreamCalculator
     }
 
     // translates the ingredient names of a recipe (legacy standard recipe)
-    public static void A(Recipe2 r, bool translate)
+    public static void TranslateIngredientNames(Recipe2 r, bool translate)
     {
       if (!translate)
         return;
@@ -345,11 +345,11 @@ namespace IceCreamCalculator
 
     // no range when max <= 0
     public static bool IsWithin(double value, double min, double max) => max <= 0 || (value >= min && value <= max);
-    public static bool A(double value, double min, double max) => IsWithin(value, min, max);
+    public static bool InRange(double value, double min, double max) => IsWithin(value, min, max);
 
     // x < y, and x > y, at the given decimals
-    public static bool A(double x, double y, int decimals) => Math.Round(x, decimals) < Math.Round(y, decimals);
-    public static bool a(double x, double y, int decimals) => Math.Round(x, decimals) > Math.Round(y, decimals);
+    public static bool IsLessRounded(double x, double y, int decimals) => Math.Round(x, decimals) < Math.Round(y, decimals);
+    public static bool IsGreaterRounded(double x, double y, int decimals) => Math.Round(x, decimals) > Math.Round(y, decimals);
 
     // sucrose equivalents (sucrose = 1) of the sugars and alcohol in an ingredient
     public static double CalcPOD(double sucrose, double lactose, double glucose, double fructose, double invertSugar, double galactose, double maltose, double alcohol) =>
@@ -372,8 +372,8 @@ namespace IceCreamCalculator
       MessageBox.Show(LTF.InvalidValue + ": " + c.Text, c.FindForm()?.Text ?? "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
     }
 
-    public static void A(object sender, CancelEventArgs e) => Check(sender, e);
-    public static void A(object sender, CancelEventArgs e, double? min, double? max) => Check(sender, e, min, max);
+    public static void ValidateNumeric(object sender, CancelEventArgs e) => Check(sender, e);
+    public static void ValidateNumericRange(object sender, CancelEventArgs e, double? min, double? max) => Check(sender, e, min, max);
     public static void ValidateNumber(object sender, CancelEventArgs e, double? min, double? max) => Check(sender, e, min, max);
     public static void ValidateDouble(object sender, CancelEventArgs e, double? min = null, double? max = null) => Check(sender, e, min, max);
     public static void ValidateDoubleString(object sender, CancelEventArgs e, double? min, double? max) => Check(sender, e, min, max);
@@ -520,7 +520,7 @@ namespace IceCreamCalculator
       SaveXlsx(file, new[] { new KeyValuePair<string, List<List<string>>>(name, GridRows(grid)) });
 
     // the selected grid rows, then one sheet per recipe with its ingredients
-    public static void A(List<Recipe> recipes, string file, DataGridView grid)
+    public static void ExportRecipesToExcel(List<Recipe> recipes, string file, DataGridView grid)
     {
       var sheets = new List<KeyValuePair<string, List<List<string>>>> { new KeyValuePair<string, List<List<string>>>(LTF.Recipe, GridRows(grid, true)) };
       foreach (var r in recipes)

@@ -37,69 +37,69 @@ namespace IceCreamCalculator
     public List<SubIngredientItem> SubIngredients = new List<SubIngredientItem>();
     public List<AllergenItem> Allergens = new List<AllergenItem>();
 
-    public IngredientItem Water = N(baa.bgt.hP());
-    public IngredientItem TotalSolids = N(baa.bgt.ho());
-    public IngredientItem OtherSolids = N(baa.bgt.hm());
-    public IngredientItem CocoaSolids = N(baa.bgt.hN());
-    public IngredientItem MSNF = N(baa.bgt.hM());
-    public IngredientItem Protein = N(baa.bgt.hk());
-    public IngredientItem TotalFat = N(baa.bgt.hK());
-    public IngredientItem MilkFat = N(baa.bgt.hJ());
-    public IngredientItem CacaoFat = N(baa.bgt.hj());
-    public IngredientItem SaturatedFat = N(baa.bgt.hs());
-    public IngredientItem TransFat = N(baa.bgt.hT());
-    public IngredientItem Carbohydrates = N(baa.bgt.hV());
-    public IngredientItem Fiber = N(baa.bgt.hv());
-    public IngredientItem TotalSugars = N(baa.bgt.hL());
-    public IngredientItem AddedSugars = N(baa.bgt.hW());
-    public IngredientItem Lactose = N(baa.bgt.hl());
-    public IngredientItem Sugar2 = N(baa.bgt.afU());
-    public IngredientItem Polyols = N(baa.bgt.hw());
-    public IngredientItem Salt = N(baa.bgt.hp());
-    public IngredientItem Alcohol = N(baa.bgt.hQ());
-    public IngredientItem Stabilizers = N(baa.bgt.hn());
-    public IngredientItem Emulsifiers = N(baa.bgt.hO());
-    public IngredientItem POD = N(baa.bgt.Hk());
-    public IngredientItem PAC = N(baa.bgt.HK());
-    public IngredientItem HF = N(baa.bgt.hq());
-    public IngredientItem Energy = N(baa.bgt.hS(), "kcal");
-    public IngredientItem Cholesterol = N(baa.bgt.hU(), "mg", 1000, "F4");
-    public IngredientItem Sodium = N(baa.bgt.hu(), "mg", 1000, "F4");
-    public IngredientItem VitaminD = N(baa.bgt.hY(), "mcg", 1000000, "F6");
-    public IngredientItem Calcium = N(baa.bgt.hy(), "mg", 1000, "F4");
-    public IngredientItem Iron = N(baa.bgt.hZ(), "mg", 1000, "F4");
-    public IngredientItem Potassium = N(baa.bgt.hz(), "mg", 1000, "F4");
-    public IngredientItem User1 = N("User1", header: ICCForm.User1);
-    public IngredientItem User2 = N("User2", header: ICCForm.User2);
-    public IngredientItem User3 = N("User3", header: ICCForm.User3);
-    public IngredientItem User4 = N("User4", header: ICCForm.User4);
-    public IngredientItem User5 = N("User5", header: ICCForm.User5);
-    public IngredientItem User6 = N("User6", header: ICCForm.User6);
-    public IngredientItem AmountMin = N("AmountMin");
-    public IngredientItem AmountMax = N("AmountMax");
+    public IngredientItem Water = NewItem(baa.bgt.hP());
+    public IngredientItem TotalSolids = NewItem(baa.bgt.ho());
+    public IngredientItem OtherSolids = NewItem(baa.bgt.hm());
+    public IngredientItem CocoaSolids = NewItem(baa.bgt.hN());
+    public IngredientItem MSNF = NewItem(baa.bgt.hM());
+    public IngredientItem Protein = NewItem(baa.bgt.hk());
+    public IngredientItem TotalFat = NewItem(baa.bgt.hK());
+    public IngredientItem MilkFat = NewItem(baa.bgt.hJ());
+    public IngredientItem CacaoFat = NewItem(baa.bgt.hj());
+    public IngredientItem SaturatedFat = NewItem(baa.bgt.hs());
+    public IngredientItem TransFat = NewItem(baa.bgt.hT());
+    public IngredientItem Carbohydrates = NewItem(baa.bgt.hV());
+    public IngredientItem Fiber = NewItem(baa.bgt.hv());
+    public IngredientItem TotalSugars = NewItem(baa.bgt.hL());
+    public IngredientItem AddedSugars = NewItem(baa.bgt.hW());
+    public IngredientItem Lactose = NewItem(baa.bgt.hl());
+    public IngredientItem Sugar2 = NewItem(baa.bgt.afU());
+    public IngredientItem Polyols = NewItem(baa.bgt.hw());
+    public IngredientItem Salt = NewItem(baa.bgt.hp());
+    public IngredientItem Alcohol = NewItem(baa.bgt.hQ());
+    public IngredientItem Stabilizers = NewItem(baa.bgt.hn());
+    public IngredientItem Emulsifiers = NewItem(baa.bgt.hO());
+    public IngredientItem POD = NewItem(baa.bgt.Hk());
+    public IngredientItem PAC = NewItem(baa.bgt.HK());
+    public IngredientItem HF = NewItem(baa.bgt.hq());
+    public IngredientItem Energy = NewItem(baa.bgt.hS(), "kcal");
+    public IngredientItem Cholesterol = NewItem(baa.bgt.hU(), "mg", 1000, "F4");
+    public IngredientItem Sodium = NewItem(baa.bgt.hu(), "mg", 1000, "F4");
+    public IngredientItem VitaminD = NewItem(baa.bgt.hY(), "mcg", 1000000, "F6");
+    public IngredientItem Calcium = NewItem(baa.bgt.hy(), "mg", 1000, "F4");
+    public IngredientItem Iron = NewItem(baa.bgt.hZ(), "mg", 1000, "F4");
+    public IngredientItem Potassium = NewItem(baa.bgt.hz(), "mg", 1000, "F4");
+    public IngredientItem User1 = NewItem("User1", header: ICCForm.User1);
+    public IngredientItem User2 = NewItem("User2", header: ICCForm.User2);
+    public IngredientItem User3 = NewItem("User3", header: ICCForm.User3);
+    public IngredientItem User4 = NewItem("User4", header: ICCForm.User4);
+    public IngredientItem User5 = NewItem("User5", header: ICCForm.User5);
+    public IngredientItem User6 = NewItem("User6", header: ICCForm.User6);
+    public IngredientItem AmountMin = NewItem("AmountMin");
+    public IngredientItem AmountMax = NewItem("AmountMax");
 
     // values that follow from the ones above
-    readonly IngredientItem _carbsEU = N(baa.bgt.afR()), _otherFat = N(baa.bgt.ht()),
-      _unsatFat = N(baa.bgt.afr()), _kJ = N(baa.bgt.aNr(), "kJ"), _milkSolids = N("MilkSolids"),
-      _tsnf = N(baa.bgt.IA()), _tsnfs = N(baa.bgt.afs()), _sugar = N(baa.bgt.Hj()), _totSugars2 = N(baa.bgt.afT()),
-      _starch = N("Starch");
-    public IngredientItem CarbohydratesEU => Der(_carbsEU, Carbohydrates.Val - Fiber.Val);
-    public IngredientItem OtherFat => Der(_otherFat, TotalFat.Val - MilkFat.Val - CacaoFat.Val);
-    public IngredientItem UnsaturatedFat => Der(_unsatFat, TotalFat.Val - SaturatedFat.Val);
-    public IngredientItem EnergyKJ => Der(_kJ, Energy.Val * 4.184);
-    public IngredientItem MilkSolids => Der(_milkSolids, MilkFat.Val + MSNF.Val);
-    public IngredientItem TSNF => Der(_tsnf, TotalSolids.Val - TotalFat.Val);
-    public IngredientItem TSNFS => Der(_tsnfs, TotalSolids.Val - TotalFat.Val - TotalSugars.Val);
-    public IngredientItem Sugar => Der(_sugar, TotalSugars.Val + Polyols.Val);
-    public IngredientItem TotSugars2 => Der(_totSugars2, TotalSugars.Val + Sugar2.Val);
-    public IngredientItem Starch => Der(_starch, Math.Max(0, Carbohydrates.Val - TotalSugars.Val - Fiber.Val));
+    readonly IngredientItem _carbsEU = NewItem(baa.bgt.afR()), _otherFat = NewItem(baa.bgt.ht()),
+      _unsatFat = NewItem(baa.bgt.afr()), _kJ = NewItem(baa.bgt.aNr(), "kJ"), _milkSolids = NewItem("MilkSolids"),
+      _tsnf = NewItem(baa.bgt.IA()), _tsnfs = NewItem(baa.bgt.afs()), _sugar = NewItem(baa.bgt.Hj()), _totSugars2 = NewItem(baa.bgt.afT()),
+      _starch = NewItem("Starch");
+    public IngredientItem CarbohydratesEU => Derived(_carbsEU, Carbohydrates.Val - Fiber.Val);
+    public IngredientItem OtherFat => Derived(_otherFat, TotalFat.Val - MilkFat.Val - CacaoFat.Val);
+    public IngredientItem UnsaturatedFat => Derived(_unsatFat, TotalFat.Val - SaturatedFat.Val);
+    public IngredientItem EnergyKJ => Derived(_kJ, Energy.Val * 4.184);
+    public IngredientItem MilkSolids => Derived(_milkSolids, MilkFat.Val + MSNF.Val);
+    public IngredientItem TSNF => Derived(_tsnf, TotalSolids.Val - TotalFat.Val);
+    public IngredientItem TSNFS => Derived(_tsnfs, TotalSolids.Val - TotalFat.Val - TotalSugars.Val);
+    public IngredientItem Sugar => Derived(_sugar, TotalSugars.Val + Polyols.Val);
+    public IngredientItem TotSugars2 => Derived(_totSugars2, TotalSugars.Val + Sugar2.Val);
+    public IngredientItem Starch => Derived(_starch, Math.Max(0, Carbohydrates.Val - TotalSugars.Val - Fiber.Val));
 
     // name = the data name (as in charts and formulas); header = its translation
-    static IngredientItem N(string name, string unit = "g", double gtou = 1, string fmt = "F2", string header = null)
+    static IngredientItem NewItem(string name, string unit = "g", double gtou = 1, string fmt = "F2", string header = null)
     {
       return new IngredientItem(name, unit, gtou, fmt, 0, header ?? Translator.GetString(name));
     }
-    IngredientItem Der(IngredientItem d, double v)
+    IngredientItem Derived(IngredientItem d, double v)
     {
       d.Val = v;
       d.SetWeights(Weight, FinalWeight, FinalWater);
@@ -254,12 +254,12 @@ namespace IceCreamCalculator
       MSNF.Val = Math.Max(0, TotalSolids.Val - TotalFat.Val - (TotalSugars.Val - Lactose.Val) - Stabilizers.Val - Emulsifiers.Val - CocoaSolids.Val);
     }
     // reset: all values 0
-    internal void a()
+    internal void ClearValues()
     {
       foreach (var n in Base) n.Val = 0;
     }
     // dairy (milk, cream) from its milk fat
-    internal void b()
+    internal void CalcDairyFromMilkFat()
     {
       double f = MilkFat.Val;
       TotalFat.Val = f;
@@ -278,21 +278,21 @@ namespace IceCreamCalculator
       Energy.Val = CalcKCAL();
     }
     // total solids from its parts
-    internal void c()
+    internal void CalcTotalSolids()
     {
       TotalSolids.Val = OtherSolids.Val + TotalFat.Val + TotalSugars.Val + Stabilizers.Val + Salt.Val + Protein.Val;
     }
     public void ClearTotalSolids()
     {
-      c();
+      CalcTotalSolids();
     }
     // other solids = total solids less the known parts
-    internal void D()
+    internal void CalcOtherSolids()
     {
       OtherSolids.Val = TotalSolids.Val - TotalFat.Val - TotalSugars.Val - Stabilizers.Val - Salt.Val - Protein.Val;
     }
     // hardening factor (chocolate)
-    internal void C()
+    internal void CalcHardeningFactor()
     {
       HF.Val = CacaoFat.Val * 0.9 + CocoaSolids.Val * 1.8 + OtherFat.Val * 1.4;
     }
@@ -301,11 +301,11 @@ namespace IceCreamCalculator
       if (GramPermL <= 0) GramPermL = EstimatedDensity;
     }
     // restore the values of the standard ingredient (by OldID, or by name)
-    internal void G()
+    internal void RestoreStandardById()
     {
       Restore(ICEAPI.SQLIngredients2().FirstOrDefault(x => x.DBID == OldID));
     }
-    internal void g()
+    internal void RestoreStandardByName()
     {
       Restore(ICEAPI.SQLIngredients2().FirstOrDefault(x => x.Name == NameUntranslated || x.Name == Name));
     }

@@ -386,7 +386,7 @@ namespace IceCreamCalculator
             return 100000000 * val * wpercent * Weight / FinalWeight / per;
         }
 
-        internal void A(string hex)
+        internal void SetFromPercentText(string hex)
         {
             Val = ICEAPI.GetWeight(hex) * 0.01 / GramToUnit;
         }

@@ -98,12 +98,12 @@ namespace IceCreamCalculator
 
 		private void bestBeforeTextBox_Validating(object sender, CancelEventArgs e)
 		{
-			ICEAPI.A(sender, e, null, null);
+			ICEAPI.ValidateNumericRange(sender, e, null, null);
 		}
 
 		private void weightTextBox_Validating(object sender, CancelEventArgs e)
 		{
-			ICEAPI.A(sender, e, null, null);
+			ICEAPI.ValidateNumericRange(sender, e, null, null);
 		}
 
 		private void LabelSettingsForm_HelpButtonClicked(object sender, CancelEventArgs e)

@@ -97,7 +97,7 @@ public partial class ModifyIngredientWeightForm : Form
 
     private void m_Weight_Validating(object sender, CancelEventArgs e)
     {
-        ICEAPI.A(sender, e);
+        ICEAPI.ValidateNumeric(sender, e);
     }
 
     private void ModifyIngredientWeightForm_HelpButtonClicked(object sender, CancelEventArgs e)

@@ -368,7 +368,7 @@ public class NutrientForm : Form
 
     if (chocolateRadioButton.Checked)
     {
-      ing.C();
+      ing.CalcHardeningFactor();
     }
 
     ing.PortionSize = portionsize;

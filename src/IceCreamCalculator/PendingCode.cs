@@ -107,7 +107,7 @@ namespace IceCreamCalculator
 			foreach (DataItem item in Items)
 			{
 				item.ChartID = ID;
-				item.A();
+				item.SaveToDatabase();
 			}
 			return true;
 		}
@@ -128,7 +128,7 @@ namespace IceCreamCalculator
 			foreach (DataItem item in Items)
 			{
 				item.ChartID = ID;
-				item.A();
+				item.SaveToDatabase();
 			}
 		}
 
@@ -268,11 +268,11 @@ namespace IceCreamCalculator
 			base.GotFocus += b;
 		}
 
-		internal void A(MouseEventHandler b) => AddMouseDownHandler(b);
+		internal void HookMouseDown(MouseEventHandler b) => AddMouseDownHandler(b);
 
-		internal void A(EventHandler b) => AddDoubleClickHandler(b);
+		internal void HookDoubleClick(EventHandler b) => AddDoubleClickHandler(b);
 
-		internal void a(EventHandler b) => AddGotFocusHandler(b);
+		internal void HookGotFocus(EventHandler b) => AddGotFocusHandler(b);
 
 		internal void InitData(List<ChartPanelData> b) => SetData(b);
 
@@ -430,7 +430,7 @@ namespace IceCreamCalculator
 			return false;
 		}
 
-		internal static bool A(ChartPanel c, Recipe d) => Edit(c, d);
+		internal static bool EditPanel(ChartPanel c, Recipe d) => Edit(c, d);
 
 		private void addButton_Click(object c, EventArgs d)
 		{

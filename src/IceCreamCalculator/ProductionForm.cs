@@ -35,7 +35,7 @@ namespace IceCreamCalculator
     }
 
     // shows the productions
-    public static void a()
+    public static void ShowProductions()
     {
       using (var f = new ProductionForm()) f.ShowDialog();
     }

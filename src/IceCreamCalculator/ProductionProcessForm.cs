@@ -353,7 +353,7 @@ namespace IceCreamCalculator
         }
         private void WeightTextBoxValidating(object m, CancelEventArgs n)
         {
-            ICEAPI.A(m, n);
+            ICEAPI.ValidateNumeric(m, n);
         }
         private void ExportButtonClick(object m, EventArgs n)
         {
@@ -479,7 +479,7 @@ namespace IceCreamCalculator
         }
         private void VolumeTextBoxValidating(object m, CancelEventArgs n)
         {
-            ICEAPI.A(m, n);
+            ICEAPI.ValidateNumeric(m, n);
         }
 
         private void MixVolumeTextBoxValidated(object m, EventArgs n)

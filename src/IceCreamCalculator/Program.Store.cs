@@ -5,10 +5,10 @@ namespace IceCreamCalculator
   // Program's names for the data store A.DataStore and the main window; the texts of the chart export and heat-transfer code
   static partial class Program
   {
-    public static Dictionary<int, Ingredient> erc => global::A.DataStore.IngredientsById;
-    public static Dictionary<int, Category> erf => global::A.DataStore.CategoriesById;
-    public static Dictionary<int, Recipe> erh => global::A.DataStore.RecipesById;
-    public static Dictionary<int, Product> ern => global::A.DataStore.ProductsById;
+    public static Dictionary<int, Ingredient> IngredientsById => global::A.DataStore.IngredientsById;
+    public static Dictionary<int, Category> CategoriesById => global::A.DataStore.CategoriesById;
+    public static Dictionary<int, Recipe> RecipesById => global::A.DataStore.RecipesById;
+    public static Dictionary<int, Product> ProductsById => global::A.DataStore.ProductsById;
     public static ICCForm MainForm => ICCForm.MainForm;
     public static string EmptyString => ICEAPI.EmptyString;
     public static readonly Texts LocalizationManager = new Texts();

@@ -1793,9 +1793,9 @@ namespace IceCreamCalculator
       return false;
     }
     // the names the obfuscated and the readable callers use for the methods beside
-    internal void A() => RoundWeights();
-    internal void A(Ingredient ing, double d) => AddIngredient(ing, d);
-    internal bool A(Ingredient x) => ContainsIngredient(x);
+    internal void RoundIngredientWeights() => RoundWeights();
+    internal void AddIngredientWithWeight(Ingredient ing, double d) => AddIngredient(ing, d);
+    internal bool HasIngredient(Ingredient x) => ContainsIngredient(x);
     internal void CheckChange() => RefreshIngredients();
     internal void Normalize() { Flatten(); Combine(); }
     internal List<Recipe> GetAllNestedRecipes(bool recursive) => GetSubRecipes(recursive);

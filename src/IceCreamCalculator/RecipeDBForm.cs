@@ -787,7 +787,7 @@ public class RecipeDBForm : Form
             bool deleted;
             if (EditProdPanel.Apply(prod, Control.MousePosition,
                 out deleted, false) && !deleted)
-                ProductionForm.a();
+                ProductionForm.ShowProductions();
         }
     }
 
@@ -889,7 +889,7 @@ public class RecipeDBForm : Form
             return;
 
         string fileName = ICEAPI.ExcelFileName() + Utils.by();
-        ICEAPI.A(recipes, fileName, this.recipeListView);
+        ICEAPI.ExportRecipesToExcel(recipes, fileName, this.recipeListView);
         ICEAPI.ProcessStart(fileName, Utils.E());
     }
 

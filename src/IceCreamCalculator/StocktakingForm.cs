@@ -51,7 +51,7 @@ namespace IceCreamCalculator
         //fill list with stocktakings
         void StocktakingForm_Load(object sender, EventArgs e)
         {
-            foreach (StockTaking inv in ICEAPI.erp.Values)
+            foreach (StockTaking inv in ICEAPI.StocktakingsById.Values)
                 AddInvoice(inv);
         }
         ////////////////////////////////////////////////////////////////////////////////
@@ -447,7 +447,7 @@ namespace IceCreamCalculator
                     myCommand.ExecuteNonQuery();
                 }
 
-                ICEAPI.erp[ID] = this; //update dictionary
+                ICEAPI.StocktakingsById[ID] = this; //update dictionary
             }
             finally
             {
@@ -474,7 +474,7 @@ namespace IceCreamCalculator
                 myCommand.CommandText = "DELETE FROM StocktakingLines WHERE StocktakingId = @StocktakingId";
                 myCommand.ExecuteNonQuery();
 
-                ICEAPI.erp.Remove(ID); //update dictionary
+                ICEAPI.StocktakingsById.Remove(ID); //update dictionary
             }
             finally
             {

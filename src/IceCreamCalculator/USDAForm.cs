@@ -131,10 +131,10 @@ namespace IceCreamCalculator
       i.Iron.Val = u.Iron * 0.01;
       i.Potassium.Val = u.Potassium * 0.01;
       i.Water.Val = u.Water * 0.01;
-      i.c();
+      i.CalcTotalSolids();
       if (u.Water > 0) i.TotalSolids.Val = 1 - i.Water.Val - i.Alcohol.Val;
       else i.Water.Val = Math.Max(0, 1 - i.TotalSolids.Val - i.Alcohol.Val);
-      i.D();
+      i.CalcOtherSolids();
       if (i.OtherSolids.Val < 0) i.OtherSolids.Val = 0;
       // sugars not split: all but lactose as sucrose
       double sucrose = u.Sucrose + u.Glucose + u.Fructose + u.Galactose + u.Maltose > 0 ? u.Sucrose : Math.Max(0, u.TotalSugars - u.Lactose);

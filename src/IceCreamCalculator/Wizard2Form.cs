@@ -360,7 +360,7 @@ namespace IceCreamCalculator
             Recipe recipe = new Recipe();
             foreach (Ingredient ingredient in ingredients)
             {
-                recipe.A(ingredient, 100.0);
+                recipe.AddIngredientWithWeight(ingredient, 100.0);
             }
             if (SimpleRecipeForm.Apply(recipe, name))
             {
@@ -1149,7 +1149,7 @@ namespace IceCreamCalculator
                     infoForm.Dispose();
                     if (setupResult <= 0.0)
                     {
-                        this.OptimizerRecipe.A();
+                        this.OptimizerRecipe.RoundIngredientWeights();
                         this.OptimizerRecipe.BalanceWeight(1000.0, -1);
                         List<WizIngredient> addIns = selectedItem.GetAddIns;
                         string addInText = "";
@@ -1221,13 +1221,13 @@ namespace IceCreamCalculator
             Recipe recipe = new Recipe();
             if (this.standardRadioButton.Checked)
             {
-                recipe.A(milk, 400.0);
-                recipe.A(cream, 400.0);
-                recipe.A(this.skimMilkPowder, 50.0);
-                recipe.A(this.sucrose, 150.0);
-                recipe.A(sugar, 50.0);
-                recipe.A(this.emulsifier, 4.0);
-                recipe.A(this.stabilizer, 3.0);
+                recipe.AddIngredientWithWeight(milk, 400.0);
+                recipe.AddIngredientWithWeight(cream, 400.0);
+                recipe.AddIngredientWithWeight(this.skimMilkPowder, 50.0);
+                recipe.AddIngredientWithWeight(this.sucrose, 150.0);
+                recipe.AddIngredientWithWeight(sugar, 50.0);
+                recipe.AddIngredientWithWeight(this.emulsifier, 4.0);
+                recipe.AddIngredientWithWeight(this.stabilizer, 3.0);
                 optimizer.AddVariable(milk.Name, milk.Weight, 0.0, 1.0);
                 optimizer.AddVariable(cream.Name, cream.Weight, 0.0, 1.0);
                 optimizer.AddVariable(this.skimMilkPowder.Name, this.skimMilkPowder.Weight, 0.0, 1.0);
@@ -1238,13 +1238,13 @@ namespace IceCreamCalculator
             }
             else if (this.iceCreamRadioButton.Checked)
             {
-                recipe.A(milk, 400.0);
-                recipe.A(cream, 400.0);
-                recipe.A(this.skimMilkPowder, 50.0);
-                recipe.A(this.sucrose, 150.0);
-                recipe.A(sugar, 50.0);
-                recipe.A(this.emulsifier, 4.0);
-                recipe.A(this.stabilizer, 3.0);
+                recipe.AddIngredientWithWeight(milk, 400.0);
+                recipe.AddIngredientWithWeight(cream, 400.0);
+                recipe.AddIngredientWithWeight(this.skimMilkPowder, 50.0);
+                recipe.AddIngredientWithWeight(this.sucrose, 150.0);
+                recipe.AddIngredientWithWeight(sugar, 50.0);
+                recipe.AddIngredientWithWeight(this.emulsifier, 4.0);
+                recipe.AddIngredientWithWeight(this.stabilizer, 3.0);
                 optimizer.AddVariable(milk.Name, milk.Weight, 0.0, 1.0);
                 optimizer.AddVariable(cream.Name, cream.Weight, 0.0, 1.0);
                 optimizer.AddVariable(this.skimMilkPowder.Name, this.skimMilkPowder.Weight, 0.0, 1.0);
@@ -1255,13 +1255,13 @@ namespace IceCreamCalculator
             }
             else if (this.custardRadioButton.Checked)
             {
-                recipe.A(milk, 400.0);
-                recipe.A(cream, 400.0);
-                recipe.A(this.skimMilkPowder, 50.0);
-                recipe.A(this.sucrose, 150.0);
-                recipe.A(sugar, 50.0);
-                recipe.A(this.eggYolk, 60.0);
-                recipe.A(this.stabilizer, 3.0);
+                recipe.AddIngredientWithWeight(milk, 400.0);
+                recipe.AddIngredientWithWeight(cream, 400.0);
+                recipe.AddIngredientWithWeight(this.skimMilkPowder, 50.0);
+                recipe.AddIngredientWithWeight(this.sucrose, 150.0);
+                recipe.AddIngredientWithWeight(sugar, 50.0);
+                recipe.AddIngredientWithWeight(this.eggYolk, 60.0);
+                recipe.AddIngredientWithWeight(this.stabilizer, 3.0);
                 optimizer.AddVariable(milk.Name, milk.Weight, 0.0, 1.0);
                 optimizer.AddVariable(cream.Name, cream.Weight, 0.0, 1.0);
                 optimizer.AddVariable(this.skimMilkPowder.Name, this.skimMilkPowder.Weight, 0.0, 1.0);
@@ -1272,21 +1272,21 @@ namespace IceCreamCalculator
             }
             else if (this.veganRadioButton.Checked)
             {
-                recipe.A(liquid, 400.0);
-                recipe.A(fat, 200.0);
+                recipe.AddIngredientWithWeight(liquid, 400.0);
+                recipe.AddIngredientWithWeight(fat, 200.0);
                 if (fat2 != null)
                 {
-                    recipe.A(fat2, 200.0);
+                    recipe.AddIngredientWithWeight(fat2, 200.0);
                 }
-                recipe.A(this.sucrose, 150.0);
-                recipe.A(veganSugar, 50.0);
-                recipe.A(filler, 60.0);
+                recipe.AddIngredientWithWeight(this.sucrose, 150.0);
+                recipe.AddIngredientWithWeight(veganSugar, 50.0);
+                recipe.AddIngredientWithWeight(filler, 60.0);
                 if (filler2 != null)
                 {
-                    recipe.A(filler2, 60.0);
+                    recipe.AddIngredientWithWeight(filler2, 60.0);
                 }
-                recipe.A(this.emulsifier, 4.0);
-                recipe.A(this.stabilizer, 3.0);
+                recipe.AddIngredientWithWeight(this.emulsifier, 4.0);
+                recipe.AddIngredientWithWeight(this.stabilizer, 3.0);
                 optimizer.AddVariable(liquid.Name, liquid.Weight, 0.0, 1.0);
                 optimizer.AddVariable(fat.Name, fat.Weight, 0.0, 1.0);
                 if (fat2 != null)
@@ -1348,7 +1348,7 @@ namespace IceCreamCalculator
                         return -1.0;
                     }
                     double share = (wizIngredient.min + wizIngredient.max) / 2.0;
-                    recipe.A(ingredient, totalWeight * share);
+                    recipe.AddIngredientWithWeight(ingredient, totalWeight * share);
                     optimizer.AddVariable(ingredient.Name, ingredient.Weight, wizIngredient.min, wizIngredient.max);
                 }
             }

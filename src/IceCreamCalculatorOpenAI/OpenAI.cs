@@ -190,8 +190,8 @@ namespace IceCreamCalculatorOpenAI
 			r.PAC.Val = pac/ 100;
 			r.POD.Val = pod/ 100;
 			if (r.Carbohydrates.Val < r.Fiber.Val)  r.Carbohydrates.Val += r.Fiber.Val;
-			r.D();
-			r.C();
+			r.CalcOtherSolids();
+			r.CalcHardeningFactor();
 			r.Energy.Val = r.CalcKCAL();
 			return r;
 		}
@@ -252,7 +252,7 @@ namespace IceCreamCalculatorOpenAI
 					MSNF = {Val = result.MSNF/100},
 					PAC = {Val = pac},
 					POD = {Val = pod}
-				}.D();
+				}.CalcOtherSolids();
 				MessageBox.Show(JsonSerializer.Serialize(
 					result,
 					new JsonSerializerOptions { WriteIndented = true }));

@@ -128,7 +128,7 @@ public class InventoryTests
 
     Assert.Equal("December", listed);
     Assert.Equal(LTF.InventoryUpdated, message);
-    StockTaking s = ICEAPI.erp.Values.Single();
+    StockTaking s = ICEAPI.StocktakingsById.Values.Single();
     Assert.Equal(2.0, Scalar("SELECT Qty FROM StocktakingLines WHERE StocktakingId = " + s.ID + " AND ProductID = " + p.ID));
     Assert.Equal(2.0, Scalar("SELECT quantity FROM Products WHERE id = " + p.ID));
   }
