@@ -106,7 +106,7 @@ namespace IceCreamCalculator
                 return;
             }
 
-            lblTotalWeight.Text = total.ToString("0.00", CultureInfo.InvariantCulture) + C.calculator_volume_unit;
+            lblTotalWeight.Text = total.ToString("0.00", CultureInfo.InvariantCulture) + AddinsTexts.calculator_volume_unit;
 
         }
 
@@ -215,7 +215,7 @@ namespace IceCreamCalculator
         {
 
             e.Cancel = true;
-            ICEAPI.ProcessStart(C.url_HelpIngredientList, Ingredients.Enabled.ToStr());
+            ICEAPI.ProcessStart(AddinsTexts.url_HelpIngredientList, Ingredients.Enabled.ToStr());
 
         }
 
@@ -348,12 +348,12 @@ namespace IceCreamCalculator
                 {
                     if (r.ID == recipe.ID)
                     {
-                        MessageBox.Show(C.msg_cant_insert_self + r.Name);
+                        MessageBox.Show(AddinsTexts.msg_cant_insert_self + r.Name);
                         continue;
                     }
                     if (CheckRecLoop(recipe.ID, r.ID))
                     {
-                        MessageBox.Show(C.msg_cant_insert_self_loop + r.Name);
+                        MessageBox.Show(AddinsTexts.msg_cant_insert_self_loop + r.Name);
                         continue;
                     }
 

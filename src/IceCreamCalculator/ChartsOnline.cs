@@ -71,7 +71,7 @@ namespace IceCreamCalculator
 			{
 				foreach (DataItem item in icc_chart.Data)
 				{
-					if (item.DataName == GR.ChartTemp1 || item.DataName == GR.ChartTemp2 || item.DataName == GR.ChartTemp3 || item.DataName == GR.ChartTemp4)
+					if (item.DataName == OnlineChartsTexts.ChartTemp1 || item.DataName == OnlineChartsTexts.ChartTemp2 || item.DataName == OnlineChartsTexts.ChartTemp3 || item.DataName == OnlineChartsTexts.ChartTemp4)
 					{
 						if (!ICCForm.Celsius)
 						{
@@ -96,7 +96,7 @@ namespace IceCreamCalculator
 			{
 				return;
 			}
-			if (current_chart.Info == GR.EmptyString)
+			if (current_chart.Info == OnlineChartsTexts.EmptyString)
 			{
 				InputTextForm.Apply(LTF.Info, ref current_chart.Info);
 			}
@@ -107,7 +107,7 @@ namespace IceCreamCalculator
 				BalanceOrder = current_chart.BalanceOrder,
 				Data = current_chart.Items,
 				Name = current_chart.Name,
-				Author = GR.User,
+				Author = OnlineChartsTexts.User,
 				FileName = Path.GetTempFileName()
 			};
 			icc_chart.SaveToFile(icc_chart.FileName);
@@ -137,7 +137,7 @@ namespace IceCreamCalculator
 		private void ChartsOnline_HelpButtonClicked(object sender, CancelEventArgs e)
 		{
 			e.Cancel = true;
-			ICEAPI.ProcessStart(GR.WebLinkHelpOnlineCharts, GR.EmptyString);
+			ICEAPI.ProcessStart(OnlineChartsTexts.WebLinkHelpOnlineCharts, OnlineChartsTexts.EmptyString);
 		}
 
 		private void buttonDelete_Click(object sender, EventArgs e)
@@ -168,7 +168,7 @@ namespace IceCreamCalculator
 			{
 				foreach (DataItem item in icc_chart.Data)
 				{
-					if (item.DataName == GR.ChartTemp1 || item.DataName == GR.ChartTemp2 || item.DataName == GR.ChartTemp3 || item.DataName == GR.ChartTemp4)
+					if (item.DataName == OnlineChartsTexts.ChartTemp1 || item.DataName == OnlineChartsTexts.ChartTemp2 || item.DataName == OnlineChartsTexts.ChartTemp3 || item.DataName == OnlineChartsTexts.ChartTemp4)
 					{
 						if (!ICCForm.Celsius)
 						{
@@ -351,7 +351,7 @@ namespace IceCreamCalculator
 		public string Name
 		{
 			get; set;
-		} = GR.EmptyString;
+		} = OnlineChartsTexts.EmptyString;
 
 		/// <summary>
 		/// Gets or sets additional information about the chart.
@@ -359,7 +359,7 @@ namespace IceCreamCalculator
 		public string Info
 		{
 			get; set;
-		} = GR.EmptyString;
+		} = OnlineChartsTexts.EmptyString;
 
 		/// <summary>
 		/// Gets or sets a value indicating whether the chart is balanced.
@@ -376,7 +376,7 @@ namespace IceCreamCalculator
 		public string Category
 		{
 			get; set;
-		} = GR.EmptyString;
+		} = OnlineChartsTexts.EmptyString;
 
 		/// <summary>
 		/// Gets or sets the list of items in the chart.
@@ -398,7 +398,7 @@ namespace IceCreamCalculator
 		public string DataName
 		{
 			get; set;
-		} = GR.EmptyString;
+		} = OnlineChartsTexts.EmptyString;
 
 		/// <summary>
 		/// Gets or sets the caption or label for the data item.
@@ -406,7 +406,7 @@ namespace IceCreamCalculator
 		public string Caption
 		{
 			get; set;
-		} = GR.EmptyString;
+		} = OnlineChartsTexts.EmptyString;
 
 		/// <summary>
 		/// Gets or sets the minimum value for the data item.

@@ -50,7 +50,7 @@ internal static class Consts
 }
 
 // Column indexes of ICCForm.Buttons's recipe grid (as ICCForm.IngredientGrid reads its twin grid: 1 = weight/formula, 2 = amount).
-internal enum CN
+internal enum RecipeGridColumn
 {
     Calculation = 1,
     Amount = 2,

@@ -78,7 +78,7 @@ namespace IceCreamCalculator
 
             var item = this.listBoxRevisions.Items[e.Index] as Recipe2;
 
-            e.Graphics.DrawString(Translator.GetString(item.Name + C.DARSHAN + item.Revision.ToString()),
+            e.Graphics.DrawString(Translator.GetString(item.Name + AddinsTexts.DARSHAN + item.Revision.ToString()),
                 e.Font, b, e.Bounds, StringFormat.GenericDefault);
 
             e.DrawFocusRectangle();

@@ -77,27 +77,27 @@ namespace IceCreamCalculator
                 chart.ChartAreas[ 0 ].AxisY.Title = @"°F";
             }
 
-            chart.Series[ cs.HardnessCurve ].Points.Clear();
-            chart.Series[ cs.FreezingCurveIceCream ].Points.Clear();
+            chart.Series[ FreezingCurveSeries.HardnessCurve ].Points.Clear();
+            chart.Series[ FreezingCurveSeries.FreezingCurveIceCream ].Points.Clear();
 
-            if( chart.Series.IndexOf( cs.Hardness2Curve ) >= 0 )
-                chart.Series[ cs.Hardness2Curve ].Points.Clear();
+            if( chart.Series.IndexOf( FreezingCurveSeries.Hardness2Curve ) >= 0 )
+                chart.Series[ FreezingCurveSeries.Hardness2Curve ].Points.Clear();
 
-            if( chart.Series.IndexOf( cs.FreezingCurve2Gelato ) >= 0 )
-                chart.Series[ cs.FreezingCurve2Gelato ].Points.Clear();
+            if( chart.Series.IndexOf( FreezingCurveSeries.FreezingCurve2Gelato ) >= 0 )
+                chart.Series[ FreezingCurveSeries.FreezingCurve2Gelato ].Points.Clear();
 
-            chart.Series[ cs.FreezingCurveGelato ].Points.Clear();
-            chart.Series[ cs.Freeeze2Curve ].Points.Clear();
+            chart.Series[ FreezingCurveSeries.FreezingCurveGelato ].Points.Clear();
+            chart.Series[ FreezingCurveSeries.Freeeze2Curve ].Points.Clear();
 
-            chart.Series[ cs.IceCreamPoint ].Points.Clear();
-            chart.Series[ cs.GelatoPoint ].Points.Clear();
-            chart.Series[ cs.Extraction ].Points.Clear();
+            chart.Series[ FreezingCurveSeries.IceCreamPoint ].Points.Clear();
+            chart.Series[ FreezingCurveSeries.GelatoPoint ].Points.Clear();
+            chart.Series[ FreezingCurveSeries.Extraction ].Points.Clear();
 
-            chart.Series[ cs.HardnessCurve ].LegendText = LTF.Hardness;
-            chart.Series[ cs.FreezingCurveIceCream ].LegendText = LTF.FrozenWater;
-            chart.Series[ cs.IceCreamPoint ].LegendText = LTF.IceCream;
-            chart.Series[ cs.GelatoPoint ].LegendText = LTF.Gelato;
-            chart.Series[ cs.Extraction ].LegendText = LTF.Extraction;
+            chart.Series[ FreezingCurveSeries.HardnessCurve ].LegendText = LTF.Hardness;
+            chart.Series[ FreezingCurveSeries.FreezingCurveIceCream ].LegendText = LTF.FrozenWater;
+            chart.Series[ FreezingCurveSeries.IceCreamPoint ].LegendText = LTF.IceCream;
+            chart.Series[ FreezingCurveSeries.GelatoPoint ].LegendText = LTF.Gelato;
+            chart.Series[ FreezingCurveSeries.Extraction ].LegendText = LTF.Extraction;
 
             chart.ChartAreas[ 0 ].AxisY.Minimum = ICCForm.Celsius ? -30 : -22;
             chart.ChartAreas[ 0 ].AxisY.Maximum = ICCForm.Celsius ? 0 : 32;
@@ -105,30 +105,30 @@ namespace IceCreamCalculator
             chart.ChartAreas[ 0 ].AxisY2.Minimum = ICCForm.Celsius ? -30 : -22;
             chart.ChartAreas[ 0 ].AxisY2.Maximum = ICCForm.Celsius ? 0 : 32;
 
-            chart.Series[ cs.IceCreamPoint ].IsVisibleInLegend = iceCreamCheckBox.Checked;
-            chart.Series[ cs.GelatoPoint ].IsVisibleInLegend = gelatoCheckBox.Checked;
-            chart.Series[ cs.Extraction ].IsVisibleInLegend = iceCreamCheckBox.Checked;
+            chart.Series[ FreezingCurveSeries.IceCreamPoint ].IsVisibleInLegend = iceCreamCheckBox.Checked;
+            chart.Series[ FreezingCurveSeries.GelatoPoint ].IsVisibleInLegend = gelatoCheckBox.Checked;
+            chart.Series[ FreezingCurveSeries.Extraction ].IsVisibleInLegend = iceCreamCheckBox.Checked;
 
-            chart.Series[ cs.HardnessCurve ].IsVisibleInLegend = hardnessCheckBox.Checked;
-            chart.Series[ cs.FreezingCurveIceCream ].IsVisibleInLegend = freezingCurveCheckBox.Checked;
-            chart.Series[ cs.FreezingCurveGelato ].IsVisibleInLegend = freezingCurve3CheckBox.Checked;
-            chart.Series[ cs.Freeeze2Curve ].IsVisibleInLegend = freezingCurve2CheckBox.Checked;
+            chart.Series[ FreezingCurveSeries.HardnessCurve ].IsVisibleInLegend = hardnessCheckBox.Checked;
+            chart.Series[ FreezingCurveSeries.FreezingCurveIceCream ].IsVisibleInLegend = freezingCurveCheckBox.Checked;
+            chart.Series[ FreezingCurveSeries.FreezingCurveGelato ].IsVisibleInLegend = freezingCurve3CheckBox.Checked;
+            chart.Series[ FreezingCurveSeries.Freeeze2Curve ].IsVisibleInLegend = freezingCurve2CheckBox.Checked;
 
             chart.Legends[ 0 ].Enabled = legendCheckBox.Checked;
 
             if( iceCreamCheckBox.Checked )
             {
-                chart.Series[ cs.IceCreamPoint ].Points.AddXY( ICCForm.ServingTempIceCream, _ToC( _recipe.ServingTemp ) );
-                chart.Series[ cs.IceCreamPoint ].Label = LTF.IceCream + " " + ICEAPI.CtoFstr( _recipe.ServingTemp );
+                chart.Series[ FreezingCurveSeries.IceCreamPoint ].Points.AddXY( ICCForm.ServingTempIceCream, _ToC( _recipe.ServingTemp ) );
+                chart.Series[ FreezingCurveSeries.IceCreamPoint ].Label = LTF.IceCream + " " + ICEAPI.CtoFstr( _recipe.ServingTemp );
 
-                chart.Series[ cs.Extraction ].Points.AddXY( ICCForm.ExtractFW, _ToC( _recipe.ExtractionTemp ) );
-                chart.Series[ cs.Extraction ].Label = LTF.Extraction + " " + ICEAPI.CtoFstr( _recipe.ExtractionTemp );
+                chart.Series[ FreezingCurveSeries.Extraction ].Points.AddXY( ICCForm.ExtractFW, _ToC( _recipe.ExtractionTemp ) );
+                chart.Series[ FreezingCurveSeries.Extraction ].Label = LTF.Extraction + " " + ICEAPI.CtoFstr( _recipe.ExtractionTemp );
             }
 
             if( gelatoCheckBox.Checked )
             {
-                chart.Series[ cs.GelatoPoint ].Points.AddXY( ICCForm.ServingTempGelato, _ToC( _recipe.ServingTempGelato ) );
-                chart.Series[ cs.GelatoPoint ].Label = LTF.Gelato + " " + ICEAPI.CtoFstr( _recipe.ServingTempGelato );
+                chart.Series[ FreezingCurveSeries.GelatoPoint ].Points.AddXY( ICCForm.ServingTempGelato, _ToC( _recipe.ServingTempGelato ) );
+                chart.Series[ FreezingCurveSeries.GelatoPoint ].Label = LTF.Gelato + " " + ICEAPI.CtoFstr( _recipe.ServingTempGelato );
             }
 
             if( _compare != null )
@@ -141,7 +141,7 @@ namespace IceCreamCalculator
                 if( freezingCurveCheckBox.Checked )
                     for( i = 0; i < 90; i += 2 )
                     {
-                        chart.Series[ cs.FreezingCurve2Gelato ].Points.AddXY( i, _ToC( d.Get( i ) ) );
+                        chart.Series[ FreezingCurveSeries.FreezingCurve2Gelato ].Points.AddXY( i, _ToC( d.Get( i ) ) );
                     }
 
                 d = _compare.HardnessCurve.Invert();
@@ -149,16 +149,16 @@ namespace IceCreamCalculator
                 if( hardnessCheckBox.Checked )
                     for( i = 0; i < 90; i += 2 )
                     {
-                        chart.Series[ cs.Hardness2Curve ].Points.AddXY( i, _ToC( d.Get( i ) ) );
+                        chart.Series[ FreezingCurveSeries.Hardness2Curve ].Points.AddXY( i, _ToC( d.Get( i ) ) );
                     }
             }
             else
             {
-                if( chart.Series.IndexOf( cs.FreezingCurve2Gelato ) >= 0 )
-                    chart.Series.Remove( chart.Series[ cs.FreezingCurve2Gelato ] );
+                if( chart.Series.IndexOf( FreezingCurveSeries.FreezingCurve2Gelato ) >= 0 )
+                    chart.Series.Remove( chart.Series[ FreezingCurveSeries.FreezingCurve2Gelato ] );
 
-                if( chart.Series.IndexOf( cs.Hardness2Curve ) >= 0 )
-                    chart.Series.Remove( chart.Series[ cs.Hardness2Curve ] );
+                if( chart.Series.IndexOf( FreezingCurveSeries.Hardness2Curve ) >= 0 )
+                    chart.Series.Remove( chart.Series[ FreezingCurveSeries.Hardness2Curve ] );
             }
 
             {
@@ -167,7 +167,7 @@ namespace IceCreamCalculator
                 if( freezingCurveCheckBox.Checked )
                     for( int i = 0; i < 90; i += 2 )
                     {
-                        chart.Series[ cs.FreezingCurveIceCream ].Points.AddXY( i, _ToC( d.Get( i ) ) );
+                        chart.Series[ FreezingCurveSeries.FreezingCurveIceCream ].Points.AddXY( i, _ToC( d.Get( i ) ) );
                     }
             }
 
@@ -177,7 +177,7 @@ namespace IceCreamCalculator
                 if( hardnessCheckBox.Checked )
                     for( int i = 0; i < 90; i += 2 )
                     {
-                        chart.Series[ cs.HardnessCurve ].Points.AddXY( i, _ToC( d.Get( i ) ) );
+                        chart.Series[ FreezingCurveSeries.HardnessCurve ].Points.AddXY( i, _ToC( d.Get( i ) ) );
                     }
             }
 
@@ -194,7 +194,7 @@ namespace IceCreamCalculator
                     if( y == lastx )
                         break;
 
-                    chart.Series[ cs.Freeeze2Curve ].Points.AddXY( i, y );
+                    chart.Series[ FreezingCurveSeries.Freeeze2Curve ].Points.AddXY( i, y );
                     lastx = y;
                 }
             }
@@ -202,7 +202,7 @@ namespace IceCreamCalculator
             if( freezingCurve3CheckBox.Checked )
                 foreach( var kvp in _recipe.FreezingCurve3.Items )
                 {
-                    chart.Series[ cs.FreezingCurveGelato ].Points.AddXY( kvp.Value, _ToC( kvp.Key ) );
+                    chart.Series[ FreezingCurveSeries.FreezingCurveGelato ].Points.AddXY( kvp.Value, _ToC( kvp.Key ) );
                 }
 
             listBox.Items.Clear();
@@ -581,46 +581,46 @@ namespace IceCreamCalculator
             series1.Color = Color.Red;
             series1.Legend = "Legend1";
             series1.LegendText = "Hardness";
-            series1.Name = cs.HardnessCurve;
+            series1.Name = FreezingCurveSeries.HardnessCurve;
             series2.BorderWidth = 2;
             series2.ChartArea = "ChartArea1";
             series2.ChartType = SeriesChartType.Line;
             series2.Color = Color.Blue;
             series2.Legend = "Legend1";
             series2.LegendText = "Frozen water";
-            series2.Name = cs.FreezingCurveIceCream;
+            series2.Name = FreezingCurveSeries.FreezingCurveIceCream;
             series3.ChartArea = "ChartArea1";
             series3.ChartType = SeriesChartType.Line;
             series3.Color = Color.FromArgb( 255, 192, 128 );
             series3.Legend = "Legend1";
             series3.LegendText = "Frozen water (compare)";
-            series3.Name = cs.FreezingCurve2Gelato;
+            series3.Name = FreezingCurveSeries.FreezingCurve2Gelato;
             series4.ChartArea = "ChartArea1";
             series4.ChartType = SeriesChartType.Line;
             series4.Color = Color.FromArgb( 255, 128, 0 );
             series4.Legend = "Legend1";
             series4.LegendText = "Hardness (compare)";
-            series4.Name = cs.Hardness2Curve;
+            series4.Name = FreezingCurveSeries.Hardness2Curve;
             series5.BorderDashStyle = ChartDashStyle.Dot;
             series5.ChartArea = "ChartArea1";
             series5.ChartType = SeriesChartType.Line;
             series5.Color = Color.LimeGreen;
             series5.Legend = "Legend1";
             series5.LegendText = "Extraction";
-            series5.Name = cs.FreezingCurveGelato;
+            series5.Name = FreezingCurveSeries.FreezingCurveGelato;
             series6.BorderWidth = 2;
             series6.ChartArea = "ChartArea1";
             series6.ChartType = SeriesChartType.Line;
             series6.Color = Color.DarkGreen;
             series6.Legend = "Legend1";
             series6.LegendText = "FC Gel";
-            series6.Name = cs.Freeeze2Curve;
+            series6.Name = FreezingCurveSeries.Freeeze2Curve;
             series7.BorderWidth = 2;
             series7.ChartArea = "ChartArea1";
             series7.ChartType = SeriesChartType.Point;
             series7.Color = Color.Green;
             series7.Legend = "Legend1";
-            series7.Name = cs.IceCreamPoint;
+            series7.Name = FreezingCurveSeries.IceCreamPoint;
             series7.ShadowOffset = 1;
             series7.YValuesPerPoint = 2;
             series8.BorderWidth = 2;
@@ -628,7 +628,7 @@ namespace IceCreamCalculator
             series8.ChartType = SeriesChartType.Point;
             series8.Color = Color.Red;
             series8.Legend = "Legend1";
-            series8.Name = cs.GelatoPoint;
+            series8.Name = FreezingCurveSeries.GelatoPoint;
             series8.ShadowOffset = 1;
             series8.YValuesPerPoint = 2;
             series9.BorderWidth = 3;
@@ -636,7 +636,7 @@ namespace IceCreamCalculator
             series9.ChartType = SeriesChartType.Point;
             series9.Color = Color.FromArgb( 255, 128, 0 );
             series9.Legend = "Legend1";
-            series9.Name = cs.Extraction;
+            series9.Name = FreezingCurveSeries.Extraction;
             series9.ShadowOffset = 1;
             series9.YValuesPerPoint = 2;
             chart.Series.Add( series1 );

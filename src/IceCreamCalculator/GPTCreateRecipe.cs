@@ -133,7 +133,7 @@ namespace IceCreamCalculator
                     // our Import Parser
                     var jsonOptions = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
                     var imported = JsonSerializer.Deserialize<ImportedRecipe>(rawJson, jsonOptions);
-                    Recipe recipe = A.FromPublicJSON(rawJson);
+                    Recipe recipe = RecipeJson.FromPublicJSON(rawJson);
 
                     if (recipe != null)
                     {
@@ -164,7 +164,7 @@ namespace IceCreamCalculator
         #endregion
 
         // the recipe JSON the prompts ask for (ImportedRecipe), as a recipe of the database's ingredients
-        static class A { public static Recipe FromPublicJSON(string json) => ImportSS.RecipeImporter.ImportRecipe(json); }
+        static class RecipeJson { public static Recipe FromPublicJSON(string json) => ImportSS.RecipeImporter.ImportRecipe(json); }
 
         #region Designer
 

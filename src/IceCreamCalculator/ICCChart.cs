@@ -11,7 +11,7 @@ namespace IceCreamCalculator
 {
     public class ICCChart
     {
-        private static string ConnectionString => sbk.fjB();
+        private static string ConnectionString => LabelSettingsStrings.MySqlConnectionString();
 
         public string Name = string.Empty;
         public bool ReadOnly = false;

@@ -23,12 +23,12 @@ public partial class ICCForm : Form
     void PictureBoxBindedControl_CellBeginEdit(object s, DataGridViewCellCancelEventArgs e)
     {
         this.current_cell_input_char = Consts.Empty;
-        if (e.ColumnIndex == (int)CN.Amount)
+        if (e.ColumnIndex == (int)RecipeGridColumn.Amount)
         {
             this.current_cell_input_char = this.pictureBoxBindedControl.Rows[e.RowIndex].Cells[e.ColumnIndex].Value?.ToString() ?? Consts.Empty;
         }
 
-        if (e.ColumnIndex == (int)CN.Calculation && e.RowIndex >= 0 && e.RowIndex < this.pictureBoxBindedControl.Rows.Count - 2)
+        if (e.ColumnIndex == (int)RecipeGridColumn.Calculation && e.RowIndex >= 0 && e.RowIndex < this.pictureBoxBindedControl.Rows.Count - 2)
         {
             if (this.currentRecipe.ingredients[e.RowIndex].Calc != Consts.Empty)
             {

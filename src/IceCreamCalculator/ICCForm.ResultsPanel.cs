@@ -369,7 +369,7 @@ namespace IceCreamCalculator
                     MessageBox.Show(LTF.NameAlreadyExists, LTF.Info);
                     continue;
                 }
-                chart.FileName = ICEAPI.DataFolder + R.DataFolder() + name + R.CSVFileMask();
+                chart.FileName = ICEAPI.DataFolder + ResultsPanelTexts.DataFolder() + name + ResultsPanelTexts.CSVFileMask();
                 chart.Name = name;
                 chart.SaveToFile(chart.FileName);
                 ChartName = name;
@@ -664,8 +664,8 @@ namespace IceCreamCalculator
                 ICCChart mine = chartComboBox.SelectedItem as ICCChart;
                 mine = new ICCChart(mine);
                 mine.Name = input;
-                mine.SaveToFile(folder + R.DataFolder() + input + R.CSVFileMask());
-                mine.FileName = folder + R.DataFolder() + input + R.CSVFileMask();
+                mine.SaveToFile(folder + ResultsPanelTexts.DataFolder() + input + ResultsPanelTexts.CSVFileMask());
+                mine.FileName = folder + ResultsPanelTexts.DataFolder() + input + ResultsPanelTexts.CSVFileMask();
                 ChartName = input;
                 int index = chartComboBox.Items.Add(mine);
                 chartComboBox.SelectedIndex = index;
@@ -720,11 +720,11 @@ namespace IceCreamCalculator
                 return;
 
             string input = downloaded.Name;
-            string file = ICEAPI.DataFolder + R.DataFolder() + input + R.CSVFileMask();
+            string file = ICEAPI.DataFolder + ResultsPanelTexts.DataFolder() + input + ResultsPanelTexts.CSVFileMask();
 
-            while (IsPlainFileName(input + R.CSVFileMask()) == false || File.Exists(file) == true)
+            while (IsPlainFileName(input + ResultsPanelTexts.CSVFileMask()) == false || File.Exists(file) == true)
             {
-                if (IsPlainFileName(input + R.CSVFileMask()) == false)
+                if (IsPlainFileName(input + ResultsPanelTexts.CSVFileMask()) == false)
                 {
                     if (InputStringForm.Apply(LTF.Name, ref input, false) == false)
                         return;
@@ -756,7 +756,7 @@ namespace IceCreamCalculator
                     return;
                 }
 
-                file = ICEAPI.DataFolder + R.DataFolder() + input + R.CSVFileMask();
+                file = ICEAPI.DataFolder + ResultsPanelTexts.DataFolder() + input + ResultsPanelTexts.CSVFileMask();
             }
 
             foreach (Formula f in downloaded.formulas)
@@ -856,7 +856,7 @@ namespace IceCreamCalculator
             double waterStart = I.Water.WVal;
             double limit = 100.0 * waterStart / weightStart;
             double waterP = 100.0 * I.FinalWater / I.FinalWeight;
-            if (InputStringForm.GetDouble(R.Water, ref waterP, 0, limit))
+            if (InputStringForm.GetDouble(ResultsPanelTexts.Water, ref waterP, 0, limit))
             {
                 waterP *= 0.01;
                 double waterToRemove = (waterP * weightStart - waterStart) / (waterP - 1.0);

@@ -1,16 +1,16 @@
-// Texts and helpers of OnlineDatabaseForm (BS), ListIngredientsForm (Lx) and RescaleForm (LibFuncs).
+// Texts and helpers of OnlineDatabaseForm (OnlineDatabaseTexts), ListIngredientsForm (ListIngredientsTexts) and RescaleForm (LibFuncs).
 namespace IceCreamCalculator
 {
-  internal static class BS
+  internal static class OnlineDatabaseTexts
   {
-    public const string AD = "";
-    public const string r = "https://icecream.example/software/icecream/onlinedatabase.html";
+    public const string Empty = "";
+    public const string HelpUrl = "https://icecream.example/software/icecream/onlinedatabase.html";
   }
 
-  internal static class Lx
+  internal static class ListIngredientsTexts
   {
     // grams and costs in the lists
-    public const string Gs = "F2";
+    public const string GramsFormat = "F2";
   }
 
   internal static class LibFuncs

@@ -15,9 +15,9 @@ namespace IceCreamCalculator
 	{
 		public static bool HighlightUppercaseChecked = true;
 		public static bool FirstUppercase = false;
-		public static string W1Text = Tr1.LabelSettingsForm_W1_Text;
-		public static string W2Text = Tr1.LabelSettingsForm_W2_Text;
-		public static string W3Text = Tr1.LabelSettingsForm_W3_Text;
+		public static string W1Text = LabelSettingsTexts.LabelSettingsForm_W1_Text;
+		public static string W2Text = LabelSettingsTexts.LabelSettingsForm_W2_Text;
+		public static string W3Text = LabelSettingsTexts.LabelSettingsForm_W3_Text;
 		public static int BestBefore = 0;
 
 		// 4 x 6 inch: pixels on screen and in an image, 1/100 inch on the printer
@@ -60,7 +60,7 @@ namespace IceCreamCalculator
 		{
 			int i = Math.Max(0, weightComboBox.SelectedIndex);
 			weightComboBox.Items.Clear();
-			weightComboBox.Items.AddRange(new object[] { W1Text, W2Text, W3Text }.Select(w => w + " " + Tr1.res_String_970).ToArray());
+			weightComboBox.Items.AddRange(new object[] { W1Text, W2Text, W3Text }.Select(w => w + " " + LabelSettingsTexts.res_String_970).ToArray());
 			weightComboBox.SelectedIndex = i;
 		}
 
@@ -106,7 +106,7 @@ namespace IceCreamCalculator
 			y = DrawWords(g, LTF.Weight + baa.bgt.lk() + weightComboBox.Text, x, y + 6, w);
 			double days = recipe.BestBefore > 0 ? recipe.BestBefore : BestBefore;
 			if (days > 0)
-				y = DrawWords(g, Tr1.Days + baa.bgt.lk() + DateTime.Today.AddDays(days).ToShortDateString(), x, y, w);
+				y = DrawWords(g, LabelSettingsTexts.Days + baa.bgt.lk() + DateTime.Today.AddDays(days).ToShortDateString(), x, y, w);
 			float qrSize = 0;
 			if (ICCForm.PrintQRCode && recipe.QR != "")
 			{

@@ -106,16 +106,16 @@ namespace IceCreamCalculator
 			{
 				int r = ingredientGrid.Rows.Add();
 				ingredientGrid.Rows[r].Cells[0].Value = key;
-				ingredientGrid.Rows[r].Cells[1].Value = mixedAmount[key].ToString(Lx.Gs, CultureInfo.InvariantCulture);
-				ingredientGrid.Rows[r].Cells[2].Value = mixedCost[key].ToString(Lx.Gs, CultureInfo.InvariantCulture);
+				ingredientGrid.Rows[r].Cells[1].Value = mixedAmount[key].ToString(ListIngredientsTexts.GramsFormat, CultureInfo.InvariantCulture);
+				ingredientGrid.Rows[r].Cells[2].Value = mixedCost[key].ToString(ListIngredientsTexts.GramsFormat, CultureInfo.InvariantCulture);
 				ingredientGrid.Rows[r].Tag = added[key];
 			}
 			// Add totals line
 			int j = ingredientGrid.Rows.Add();
 			ingredientGrid.Rows[j].Tag = Tags.TotalRow;
 			ingredientGrid.Rows[j].Cells[0].Value = LTF.Total;
-			ingredientGrid.Rows[j].Cells[1].Value = totalAmount.ToString(Lx.Gs, CultureInfo.InvariantCulture);
-			ingredientGrid.Rows[j].Cells[2].Value = totalCost.ToString(Lx.Gs, CultureInfo.InvariantCulture);
+			ingredientGrid.Rows[j].Cells[1].Value = totalAmount.ToString(ListIngredientsTexts.GramsFormat, CultureInfo.InvariantCulture);
+			ingredientGrid.Rows[j].Cells[2].Value = totalCost.ToString(ListIngredientsTexts.GramsFormat, CultureInfo.InvariantCulture);
 			ingredientGrid.Rows[j].DefaultCellStyle.Font = new Font(ingredientGrid.Font, FontStyle.Bold);
 
 			if (sortedCol != null)
@@ -208,7 +208,7 @@ namespace IceCreamCalculator
 				double amount = entry.Value;
 				ingredientGrid.Rows[r].Tag = entry.Key;
 				ingredientGrid.Rows[r].Cells[0].Value = entry.Key.Name;
-				ingredientGrid.Rows[r].Cells[1].Value = amount.ToString(Lx.Gs, CultureInfo.InvariantCulture);
+				ingredientGrid.Rows[r].Cells[1].Value = amount.ToString(ListIngredientsTexts.GramsFormat, CultureInfo.InvariantCulture);
 				ingredientGrid.Rows[r].Cells[2].Value = Strings.Mixed;
 				ingredientGrid.Rows[r].DefaultCellStyle.BackColor = System.Drawing.Color.FromArgb(192, 255, 192);
 				ingredientGrid.Rows[r].DefaultCellStyle.SelectionBackColor = System.Drawing.Color.FromArgb(134, 178, 134);
@@ -220,7 +220,7 @@ namespace IceCreamCalculator
 				double amount = entry.Value;
 				ingredientGrid.Rows[r].Tag = entry.Key;
 				ingredientGrid.Rows[r].Cells[0].Value = entry.Key.Name;
-				ingredientGrid.Rows[r].Cells[1].Value = amount.ToString(Lx.Gs, CultureInfo.InvariantCulture);
+				ingredientGrid.Rows[r].Cells[1].Value = amount.ToString(ListIngredientsTexts.GramsFormat, CultureInfo.InvariantCulture);
 				ingredientGrid.Rows[r].Cells[2].Value = Strings.Mixed;
 			}
 
@@ -237,7 +237,7 @@ namespace IceCreamCalculator
 					ingredientGrid.Rows[r].Tag = products[0];
 				}
 				ingredientGrid.Rows[r].Cells[0].Value = name;
-				ingredientGrid.Rows[r].Cells[1].Value = (-amount).ToString(Lx.Gs, CultureInfo.InvariantCulture);
+				ingredientGrid.Rows[r].Cells[1].Value = (-amount).ToString(ListIngredientsTexts.GramsFormat, CultureInfo.InvariantCulture);
 				ingredientGrid.Rows[r].Cells[2].Value = Strings.Mixed;
 				ingredientGrid.Rows[r].DefaultCellStyle.BackColor = System.Drawing.Color.FromArgb(255, 192, 192);
 				ingredientGrid.Rows[r].DefaultCellStyle.SelectionBackColor = System.Drawing.Color.FromArgb(178, 134, 134);

@@ -68,7 +68,7 @@ namespace IceCreamCalculator
 					row.Cells[0].Value = i2;
 
 					Ingredient i1 = new Ingredient();
-					i1.Name = BS.AD;
+					i1.Name = OnlineDatabaseTexts.Empty;
 					row.Cells[1].Value = i1;
 					row.Cells[2].Value = LTF.New;
 
@@ -261,7 +261,7 @@ namespace IceCreamCalculator
 		private void OnlineDatabaseForm_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			e.Cancel = true;
-			ICEAPI.ProcessStart(BS.r, BS.AD);
+			ICEAPI.ProcessStart(OnlineDatabaseTexts.HelpUrl, OnlineDatabaseTexts.Empty);
 		}
 
 		private void dataGridView1_MouseDoubleClick(object sender, MouseEventArgs e)

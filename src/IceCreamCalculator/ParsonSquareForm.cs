@@ -77,22 +77,22 @@ namespace IceCreamCalculator
 			tb_fat_cream.Text = cream.MilkFat.ValStr;
 			tb_weight_milk.Text = milk.WeightStr;
 			tb_weight_cream.Text = cream.WeightStr;
-			tb_wm3.Text = (milk.Weight + cream.Weight).ToString(app.res.JP(), CultureInfo.InvariantCulture);
+			tb_wm3.Text = (milk.Weight + cream.Weight).ToString(app.ParsonSquareStrings.TwoDecimalsFormat(), CultureInfo.InvariantCulture);
 
 			tb_fat1.Text = milk.MilkFat.ValStr;
 			tb_fat2.Text = cream.MilkFat.ValStr;
 			tb_wm.Text = milk.WeightStr;
 			tb_wc.Text = cream.WeightStr;
-			tb_wm2.Text = (milk.Weight + cream.Weight).ToString(app.res.JP(), CultureInfo.InvariantCulture);
+			tb_wm2.Text = (milk.Weight + cream.Weight).ToString(app.ParsonSquareStrings.TwoDecimalsFormat(), CultureInfo.InvariantCulture);
 
-			pic_milk.Text = lbl_milk.Text = milk.Name + app.res.qq() + milk.TotalFat.ValStr + app.res.GG();
-			pic_cream.Text = lbl_cream.Text = cream.Name + app.res.qq() + cream.TotalFat.ValStr + app.res.GG();
+			pic_milk.Text = lbl_milk.Text = milk.Name + app.ParsonSquareStrings.OpenBracket() + milk.TotalFat.ValStr + app.ParsonSquareStrings.PercentCloseBracket();
+			pic_cream.Text = lbl_cream.Text = cream.Name + app.ParsonSquareStrings.OpenBracket() + cream.TotalFat.ValStr + app.ParsonSquareStrings.PercentCloseBracket();
 
 			// calculation of targets
 
 			double sum_weight = milk.Weight + cream.Weight;
 			double fat = (milk.Weight * milk.MilkFat.Val + cream.Weight * cream.MilkFat.Val) / sum_weight;
-			lbl_FatTarget.Text = (fat * 100).ToString(app.res.JP(), CultureInfo.InvariantCulture) + app.res.xD();
+			lbl_FatTarget.Text = (fat * 100).ToString(app.ParsonSquareStrings.TwoDecimalsFormat(), CultureInfo.InvariantCulture) + app.ParsonSquareStrings.Percent();
 
 
 			// create lists of ingredients
@@ -163,9 +163,9 @@ namespace IceCreamCalculator
 			foreach (var a in list)
 			{
 				if (a == null)
-					cb.Items.Add(app.res.GZ());
+					cb.Items.Add(app.ParsonSquareStrings.TheRecipes());
 				else
-					cb.Items.Add(a.Name + app.res.qq() + a.TotalFat.ValStr + app.res.GG());
+					cb.Items.Add(a.Name + app.ParsonSquareStrings.OpenBracket() + a.TotalFat.ValStr + app.ParsonSquareStrings.PercentCloseBracket());
 			}
 		}
 
@@ -244,9 +244,9 @@ namespace IceCreamCalculator
 			double cream_x = (fat_c != fat_m) ? (sum_weight * fat - sum_weight * fat_m) / (fat_c - fat_m) : cream.Weight;
 			double milk_x = sum_weight - cream_x;
 
-			tb_wm.Text = milk_x.ToString(app.res.JP(), CultureInfo.InvariantCulture);
-			tb_wc.Text = cream_x.ToString(app.res.JP(), CultureInfo.InvariantCulture);
-			tb_wm2.Text = (milk_x + cream_x).ToString(app.res.JP(), CultureInfo.InvariantCulture);
+			tb_wm.Text = milk_x.ToString(app.ParsonSquareStrings.TwoDecimalsFormat(), CultureInfo.InvariantCulture);
+			tb_wc.Text = cream_x.ToString(app.ParsonSquareStrings.TwoDecimalsFormat(), CultureInfo.InvariantCulture);
+			tb_wm2.Text = (milk_x + cream_x).ToString(app.ParsonSquareStrings.TwoDecimalsFormat(), CultureInfo.InvariantCulture);
 
 			edt_item1.Text = cbx_milk.Text;
 			edt_item2.Text = cbx_cream.Text;
@@ -374,7 +374,7 @@ namespace IceCreamCalculator
 		private void ParsonSquareForm_HelpButtonClicked(object sender, CancelEventArgs e)
 		{
 			e.Cancel = true;
-			ICEAPI.ProcessStart(app.res.dh(), ICEAPI.ResourcesUrl());
+			ICEAPI.ProcessStart(app.ParsonSquareStrings.HelpUrl(), ICEAPI.ResourcesUrl());
 		}
 
 		private void ParsonSquareForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -382,7 +382,7 @@ namespace IceCreamCalculator
 			// save favorites
 			string connectionString = ICEAPI.ConnectionString();
 
-			var conn = new SQLiteConnection(app.res.GE() + connectionString);
+			var conn = new SQLiteConnection(app.ParsonSquareStrings.DataSourcePrefix() + connectionString);
 
 			try
 			{
@@ -390,10 +390,10 @@ namespace IceCreamCalculator
 
 				var command = conn.CreateCommand();
 
-				command.CommandText = app.res.DL();
+				command.CommandText = app.ParsonSquareStrings.DeleteFavoriteMilkSql();
 				command.ExecuteNonQuery();
 
-				command.CommandText = app.res.XIK();
+				command.CommandText = app.ParsonSquareStrings.DeleteFavoriteCreamSql();
 				command.ExecuteNonQuery();
 
 				ice.Settings.list_milk.Clear();
@@ -403,9 +403,9 @@ namespace IceCreamCalculator
 					if (a == null)
 						continue;
 
-					command.CommandText = app.res.EI1();
+					command.CommandText = app.ParsonSquareStrings.InsertFavoriteMilkSql();
 					command.Parameters.Clear();
-					command.Parameters.Add(new SQLiteParameter(app.res.E2(), a.ID));
+					command.Parameters.Add(new SQLiteParameter(app.ParsonSquareStrings.IdParameter(), a.ID));
 					command.ExecuteNonQuery();
 					ice.Settings.list_milk.Add(a.ID);
 				}
@@ -417,9 +417,9 @@ namespace IceCreamCalculator
 					if (a == null)
 						continue;
 
-					command.CommandText = app.res.EI2();
+					command.CommandText = app.ParsonSquareStrings.InsertFavoriteCreamSql();
 					command.Parameters.Clear();
-					command.Parameters.Add(new SQLiteParameter(app.res.E2(), a.ID));
+					command.Parameters.Add(new SQLiteParameter(app.ParsonSquareStrings.IdParameter(), a.ID));
 					command.ExecuteNonQuery();
 					ice.Settings.list_cream.Add(a.ID);
 				}

@@ -7,7 +7,7 @@ namespace IceCreamCalculator;
 public class RadarChartData
 {
     public int ID = -1;
-    public string Name = SP.E();
+    public string Name = RadarChartStrings.E();
     public List<RadarData> Data = new();
 
     public override string ToString()
@@ -26,17 +26,17 @@ public class RadarChartData
     public void DeleteSQL()
     {
         var connectionString = ICEAPI.ConnectionString();
-        var conn = new SQLiteConnection(SP.ttw() + connectionString);
+        var conn = new SQLiteConnection(RadarChartStrings.DataSourcePrefix() + connectionString);
 
         try
         {
             conn.Open();
             var cmd = conn.CreateCommand();
-            cmd.CommandText = SP.asA();
-            cmd.Parameters.Add(new SQLiteParameter(SP.sf(), ID));
+            cmd.CommandText = RadarChartStrings.DeleteRadarChartSql();
+            cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.IdParameter(), ID));
             cmd.ExecuteNonQuery();
 
-            cmd.CommandText = SP.asB();
+            cmd.CommandText = RadarChartStrings.DeleteRadarChartItemsByIdSql();
             cmd.ExecuteNonQuery();
         }
         finally
@@ -48,32 +48,32 @@ public class RadarChartData
     private void SaveUpdate()
     {
         var connectionString = ICEAPI.ConnectionString();
-        var conn = new SQLiteConnection(SP.ttw() + connectionString);
+        var conn = new SQLiteConnection(RadarChartStrings.DataSourcePrefix() + connectionString);
 
         try
         {
             conn.Open();
             var cmd = conn.CreateCommand();
-            cmd.CommandText = SP.asC();
-            cmd.Parameters.Add(new SQLiteParameter(SP.HN(), Name));
-            cmd.Parameters.Add(new SQLiteParameter(SP.sf(), ID));
+            cmd.CommandText = RadarChartStrings.RenameRadarChartSql();
+            cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.HN(), Name));
+            cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.IdParameter(), ID));
             cmd.ExecuteNonQuery();
             cmd.Parameters.Clear();
 
-            cmd.CommandText = SP.asD();
-            cmd.Parameters.Add(new SQLiteParameter(SP.asE(), ID));
+            cmd.CommandText = RadarChartStrings.DeleteRadarChartItemsSql();
+            cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.RadarIdParameter(), ID));
             cmd.ExecuteNonQuery();
 
             foreach (var d in Data)
             {
                 cmd.Parameters.Clear();
 
-                cmd.CommandText = SP.asF();
-                cmd.Parameters.Add(new SQLiteParameter(SP.asE(), ID));
-                cmd.Parameters.Add(new SQLiteParameter(SP.si(), d.DataName));
-                cmd.Parameters.Add(new SQLiteParameter(SP.sk(), d.Caption));
-                cmd.Parameters.Add(new SQLiteParameter(SP.se(), d.Min));
-                cmd.Parameters.Add(new SQLiteParameter(SP.sg(), d.Max));
+                cmd.CommandText = RadarChartStrings.InsertRadarChartItemSql();
+                cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.RadarIdParameter(), ID));
+                cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.DataNameParameter(), d.DataName));
+                cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.CaptionParameter(), d.Caption));
+                cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.MinParameter(), d.Min));
+                cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.MaxParameter(), d.Max));
                 cmd.ExecuteNonQuery();
             }
         }
@@ -86,14 +86,14 @@ public class RadarChartData
     private void SaveAdd()
     {
         var connectionString = ICEAPI.ConnectionString();
-        var conn = new SQLiteConnection(SP.ttw() + connectionString);
+        var conn = new SQLiteConnection(RadarChartStrings.DataSourcePrefix() + connectionString);
 
         try
         {
             conn.Open();
             var cmd = conn.CreateCommand();
-            cmd.CommandText = SP.asH();
-            cmd.Parameters.Add(new SQLiteParameter(SP.HN(), Name));
+            cmd.CommandText = RadarChartStrings.InsertRadarChartSql();
+            cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.HN(), Name));
             cmd.ExecuteNonQuery();
             ID = (int) conn.LastInsertRowId;
 
@@ -101,12 +101,12 @@ public class RadarChartData
             {
                 cmd.Parameters.Clear();
 
-                cmd.CommandText = SP.asF();
-                cmd.Parameters.Add(new SQLiteParameter(SP.asE(), ID));
-                cmd.Parameters.Add(new SQLiteParameter(SP.si(), d.DataName));
-                cmd.Parameters.Add(new SQLiteParameter(SP.sk(), d.Caption));
-                cmd.Parameters.Add(new SQLiteParameter(SP.se(), d.Min));
-                cmd.Parameters.Add(new SQLiteParameter(SP.sg(), d.Max));
+                cmd.CommandText = RadarChartStrings.InsertRadarChartItemSql();
+                cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.RadarIdParameter(), ID));
+                cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.DataNameParameter(), d.DataName));
+                cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.CaptionParameter(), d.Caption));
+                cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.MinParameter(), d.Min));
+                cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.MaxParameter(), d.Max));
                 cmd.ExecuteNonQuery();
             }
         }

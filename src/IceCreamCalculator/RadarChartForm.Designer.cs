@@ -42,69 +42,69 @@ partial class RadarChartForm
         pnlTitle.Controls.Add(btnAdd);
         pnlTitle.Controls.Add(lblCombination);
         pnlTitle.Controls.Add(cbCombination);
-        resources.ApplyResources(pnlTitle, SP.T());
-        pnlTitle.Name = SP.T();
+        resources.ApplyResources(pnlTitle, RadarChartStrings.T());
+        pnlTitle.Name = RadarChartStrings.T();
         // 
         // autoAdjust
         // 
-        resources.ApplyResources(autoAdjust, SP.lu());
-        autoAdjust.Name = SP.lu();
+        resources.ApplyResources(autoAdjust, RadarChartStrings.AutoAdjustName());
+        autoAdjust.Name = RadarChartStrings.AutoAdjustName();
         autoAdjust.UseVisualStyleBackColor = true;
         autoAdjust.CheckedChanged += AutoAdjustChanged;
         // 
         // clampMax
         // 
-        resources.ApplyResources(clampMax, SP.CU());
+        resources.ApplyResources(clampMax, RadarChartStrings.CU());
         clampMax.Checked = true;
         clampMax.CheckState = CheckState.Checked;
-        clampMax.Name = SP.CU();
+        clampMax.Name = RadarChartStrings.CU();
         clampMax.UseVisualStyleBackColor = true;
         clampMax.CheckedChanged += ClampMaxChanged;
         // 
         // showLegend
         // 
-        resources.ApplyResources(showLegend, SP.aSv());
+        resources.ApplyResources(showLegend, RadarChartStrings.ShowLegendName());
         showLegend.Checked = true;
         showLegend.CheckState = CheckState.Checked;
-        showLegend.Name = SP.aSv();
+        showLegend.Name = RadarChartStrings.ShowLegendName();
         showLegend.UseVisualStyleBackColor = true;
         showLegend.CheckedChanged += ShowLegendCheckChanged;
         // 
         // btnEdit
         // 
         btnEdit.FlatAppearance.BorderSize = 0;
-        resources.ApplyResources(btnEdit, SP.TM());
-        btnEdit.Name = SP.TM();
+        resources.ApplyResources(btnEdit, RadarChartStrings.TM());
+        btnEdit.Name = RadarChartStrings.TM();
         btnEdit.UseVisualStyleBackColor = true;
         btnEdit.Click += btnEdit_Click;
         // 
         // btnDel
         // 
         btnDel.FlatAppearance.BorderSize = 0;
-        resources.ApplyResources(btnDel, SP.Ne());
-        btnDel.Name = SP.Ne();
+        resources.ApplyResources(btnDel, RadarChartStrings.Ne());
+        btnDel.Name = RadarChartStrings.Ne();
         btnDel.UseVisualStyleBackColor = true;
         btnDel.Click += btnDel_Click;
         // 
         // btnAdd
         // 
         btnAdd.FlatAppearance.BorderSize = 0;
-        resources.ApplyResources(btnAdd, SP.lg());
-        btnAdd.Name = SP.lg();
+        resources.ApplyResources(btnAdd, RadarChartStrings.lg());
+        btnAdd.Name = RadarChartStrings.lg();
         btnAdd.UseVisualStyleBackColor = true;
         btnAdd.Click += btnAdd_Click;
         // 
         // lblCombination
         // 
-        resources.ApplyResources(lblCombination, SP.CV());
-        lblCombination.Name = SP.CV();
+        resources.ApplyResources(lblCombination, RadarChartStrings.CV());
+        lblCombination.Name = RadarChartStrings.CV();
         // 
         // cbCombination
         // 
         cbCombination.DropDownStyle = ComboBoxStyle.DropDownList;
         cbCombination.FormattingEnabled = true;
-        resources.ApplyResources(cbCombination, SP.Cw());
-        cbCombination.Name = SP.Cw();
+        resources.ApplyResources(cbCombination, RadarChartStrings.CombinationComboBoxName());
+        cbCombination.Name = RadarChartStrings.CombinationComboBoxName();
         cbCombination.SelectedIndexChanged += CombinationChanged;
         // 
         // radarChart
@@ -112,20 +112,20 @@ partial class RadarChartForm
         radarChart.AutoAdjust = false;
         radarChart.BackColor = Color.White;
         radarChart.ClampMax = true;
-        resources.ApplyResources(radarChart, SP.aSW());
-        radarChart.Name = SP.aSW();
+        resources.ApplyResources(radarChart, RadarChartStrings.RadarChartName());
+        radarChart.Name = RadarChartStrings.RadarChartName();
         radarChart.ShowLegend = true;
         // 
         // RadarChartForm
         // 
-        resources.ApplyResources(this, SP.u());
+        resources.ApplyResources(this, RadarChartStrings.u());
         AutoScaleMode = AutoScaleMode.Font;
         Controls.Add(radarChart);
         Controls.Add(pnlTitle);
         HelpButton = true;
         MaximizeBox = false;
         MinimizeBox = false;
-        Name = SP.aSw();
+        Name = RadarChartStrings.FormName();
         ShowIcon = false;
         ShowInTaskbar = false;
         HelpButtonClicked += RadarChartForm_HelpButtonClicked;

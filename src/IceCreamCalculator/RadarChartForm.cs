@@ -35,23 +35,23 @@ public partial class RadarChartForm : Form
 
         var connectionString = ICEAPI.ConnectionString();
 
-        var conn = new SQLiteConnection(SP.ttw() + connectionString);
+        var conn = new SQLiteConnection(RadarChartStrings.DataSourcePrefix() + connectionString);
 
         try
         {
             conn.Open();
             var cmd = conn.CreateCommand();
-            cmd.CommandText = SP.asT();
+            cmd.CommandText = RadarChartStrings.SelectRadarChartItemsSql();
 
             var reader = cmd.ExecuteReader();
             Dictionary<int, List<RadarData>> d = new();
             while (reader.Read())
             {
-                var rid = Convert.ToInt32(reader[SP.asU()]);
-                var bname = Convert.ToString(reader[SP.ri()]);
-                var cap = Convert.ToString(reader[SP.rk()]);
-                var min = Convert.ToDouble(reader[SP.re()]);
-                var max = Convert.ToDouble(reader[SP.rg()]);
+                var rid = Convert.ToInt32(reader[RadarChartStrings.RadarIdColumn()]);
+                var bname = Convert.ToString(reader[RadarChartStrings.DataNameColumn()]);
+                var cap = Convert.ToString(reader[RadarChartStrings.CaptionColumn()]);
+                var min = Convert.ToDouble(reader[RadarChartStrings.MinColumn()]);
+                var max = Convert.ToDouble(reader[RadarChartStrings.MaxColumn()]);
 
                 var r = new RadarData(bname, cap, min, max);
                 
@@ -61,14 +61,14 @@ public partial class RadarChartForm : Form
             }
             reader.Close();
             
-            cmd.CommandText = SP.asV();
+            cmd.CommandText = RadarChartStrings.SelectRadarChartsSql();
 
             reader = cmd.ExecuteReader();
             while (reader.Read())
             {
                 var r = new RadarChartData();
-                r.Name = Convert.ToString(reader[SP.rt()]);
-                r.ID = Convert.ToInt32(reader[SP.xm()]);
+                r.Name = Convert.ToString(reader[RadarChartStrings.NameColumn()]);
+                r.ID = Convert.ToInt32(reader[RadarChartStrings.IdColumn()]);
                 if (d.ContainsKey(r.ID))
                     r.Data.AddRange(d[r.ID]);
                 ret.Add(r);
@@ -90,11 +90,11 @@ public partial class RadarChartForm : Form
         if(list.Count <= 0)
         {
             var rr = new RadarChartData();
-            rr.Name = SP.at();
-            rr.Data.Add(new RadarData(SP.asW(), SP.auD(), 0, 100));
-            rr.Data.Add(new RadarData(SP.asX(), SP.aug(), 0, 100));
-            rr.Data.Add(new RadarData(SP.asY(), SP.atA(), 0, 100));
-            rr.Data.Add(new RadarData(SP.atB(), SP.atB(), 0, 300));
+            rr.Name = RadarChartStrings.StandardName();
+            rr.Data.Add(new RadarData(RadarChartStrings.asW(), RadarChartStrings.auD(), 0, 100));
+            rr.Data.Add(new RadarData(RadarChartStrings.asX(), RadarChartStrings.aug(), 0, 100));
+            rr.Data.Add(new RadarData(RadarChartStrings.asY(), RadarChartStrings.atA(), 0, 100));
+            rr.Data.Add(new RadarData(RadarChartStrings.atB(), RadarChartStrings.atB(), 0, 300));
             list.Add(rr);
         }
         
@@ -219,6 +219,6 @@ public partial class RadarChartForm : Form
     private void RadarChartForm_HelpButtonClicked(object? sender, System.ComponentModel.CancelEventArgs e)
     {
         e.Cancel = true;
-        ICEAPI.ProcessStart(SP.asZ(), SP.E());
+        ICEAPI.ProcessStart(RadarChartStrings.HelpUrl(), RadarChartStrings.E());
     }
 }

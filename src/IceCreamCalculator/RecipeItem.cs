@@ -38,7 +38,7 @@ public class RecipeItem
             com.Parameters.Add(new System.Data.SQLite.SQLiteParameter("@MinVal", MinVal));
             com.Parameters.Add(new System.Data.SQLite.SQLiteParameter("@MaxVal", MaxVal));
             com.ExecuteNonQuery();
-            YourIceCream.Xt2.recipeitems.Add(this);
+            YourIceCream.DataLists.recipeitems.Add(this);
         }
         finally
         {

@@ -69,9 +69,9 @@ public static class RecipeWebExportExtensions
 
     static string GetChartName(int chartID)
     {
-        if (chartID < 0 || !YourIceCream.Xt2.charts.ContainsKey(chartID))
+        if (chartID < 0 || !YourIceCream.DataLists.charts.ContainsKey(chartID))
             return "";
-        return YourIceCream.Xt2.charts[chartID].Name;
+        return YourIceCream.DataLists.charts[chartID].Name;
     }
 
     public static void ExportRecipesToWeb(string filePath, List<Recipe> recipes)

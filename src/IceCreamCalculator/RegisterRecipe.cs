@@ -85,7 +85,7 @@ public class RegisterRecipe : System.Windows.Forms.Form
     private void RegisterRecipe_HelpButtonClicked(object? sender, System.ComponentModel.CancelEventArgs e)
     {
         e.Cancel = true;
-        ICEAPI.ProcessStart(R.BetrugsGemeinschaftOnline, "");
+        ICEAPI.ProcessStart(ResultsPanelTexts.BetrugsGemeinschaftOnline, "");
     }
 
     protected override void Dispose(bool disposing)

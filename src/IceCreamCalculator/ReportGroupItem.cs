@@ -55,7 +55,7 @@ public class ReportGroupItem
             com.Parameters.Add(new System.Data.SQLite.SQLiteParameter("@FilterName", FilterName));
             com.ExecuteNonQuery();
             ID = (int)con.LastInsertRowId;
-            YourIceCream.Xt2.reportGroupItems.Add(this);
+            YourIceCream.DataLists.reportGroupItems.Add(this);
         }
         finally
         {
@@ -73,7 +73,7 @@ public class ReportGroupItem
             com.CommandText = "DELETE FROM ReportGroupItems where ID=@ID";
             com.Parameters.Add(new System.Data.SQLite.SQLiteParameter("@ID", ID));
             com.ExecuteNonQuery();
-            YourIceCream.Xt2.reportGroupItems.Remove(this);
+            YourIceCream.DataLists.reportGroupItems.Remove(this);
         }
         finally
         {
@@ -94,8 +94,8 @@ public class ReportGroupItem
             com.ExecuteNonQuery();
             
             // Also remove from in-memory collection
-            var itemsToRemove = YourIceCream.Xt2.reportGroupItems.ToList().Where(c => c.FilterName == filtername).ToList();
-            YourIceCream.Xt2.reportGroupItems.RemoveAll(itemsToRemove.Contains);
+            var itemsToRemove = YourIceCream.DataLists.reportGroupItems.ToList().Where(c => c.FilterName == filtername).ToList();
+            YourIceCream.DataLists.reportGroupItems.RemoveAll(itemsToRemove.Contains);
         }
         finally
         {

@@ -49,7 +49,7 @@ public class ScanProductForm : Form
         CancelEventArgs e)
     {
         e.Cancel = true;
-        ICEAPI.ProcessStart(G.WikiStocktaking, Program.EmptyString);
+        ICEAPI.ProcessStart(ScanProductTexts.WikiStocktaking, Program.EmptyString);
     }
 
     void ScanProductForm_Load(object? sender, EventArgs e)
@@ -122,7 +122,7 @@ public class ScanProductForm : Form
             {
                 ID = -1,
                 UPC = upc,
-                Name = G.UnknownProduct
+                Name = ScanProductTexts.UnknownProduct
             };
             product.Save();
 
@@ -161,21 +161,21 @@ public class ScanProductForm : Form
         // Cancel
         // 
         Cancel.DialogResult = DialogResult.Cancel;
-        resources.ApplyResources(Cancel, G.Cancel);
-        Cancel.Name = G.Cancel;
+        resources.ApplyResources(Cancel, ScanProductTexts.Cancel);
+        Cancel.Name = ScanProductTexts.Cancel;
         Cancel.TabStop = false;
         Cancel.UseVisualStyleBackColor = true;
         // 
         // UPCTextBox
         // 
-        resources.ApplyResources(UPCTextBox, G.UPCTextBox);
-        UPCTextBox.Name = G.UPCTextBox;
+        resources.ApplyResources(UPCTextBox, ScanProductTexts.UPCTextBox);
+        UPCTextBox.Name = ScanProductTexts.UPCTextBox;
         UPCTextBox.KeyDown += UPCTextBox_KeyDown;
         UPCTextBox.Validated += UPCTextBox_Validated;
         // 
         // ScanProductForm
         // 
-        resources.ApplyResources(this, G.ScanProductTitle);
+        resources.ApplyResources(this, ScanProductTexts.ScanProductTitle);
         AutoScaleMode = AutoScaleMode.Font;
         Controls.Add(Cancel);
         Controls.Add(UPCTextBox);
@@ -183,7 +183,7 @@ public class ScanProductForm : Form
         HelpButton = true;
         MaximizeBox = false;
         MinimizeBox = false;
-        Name = G.ScanProductForm;
+        Name = ScanProductTexts.ScanProductForm;
         ShowIcon = false;
         ShowInTaskbar = false;
         HelpButtonClicked += ScanProductForm_HelpButtonClicked;

@@ -123,11 +123,11 @@ public class SelectContainerForm : Form
         FormBorderStyle = FormBorderStyle.FixedSingle;
         MaximizeBox = false;
         MinimizeBox = false;
-        Name = G.SelectContainerForm;
+        Name = ScanProductTexts.SelectContainerForm;
         ShowIcon = false;
         ShowInTaskbar = false;
         StartPosition = FormStartPosition.Manual;
-        Text = G.SelectContainer;
+        Text = ScanProductTexts.SelectContainer;
         Load += SelectContainerForm_Load;
         ResumeLayout(false);
     }

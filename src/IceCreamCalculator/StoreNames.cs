@@ -61,7 +61,7 @@ namespace IceCreamCalculator
 
 namespace YourIceCream
 {
-  public static class Xt2
+  public static class DataLists
   {
     public static List<IceCreamCalculator.RecipeItem> recipeitems => global::A.DataStore.RecipeItems;
     public static Dictionary<int, IceCreamCalculator.Chart> charts => global::A.DataStore.ChartsById;

@@ -19,10 +19,10 @@ namespace a
 				}
 				byte[] data = File.ReadAllBytes(filePath);
 				int length = data.Length;
-				using (MySqlConnection connection = new MySqlConnection(sbk.fjB()))
+				using (MySqlConnection connection = new MySqlConnection(LabelSettingsStrings.MySqlConnectionString()))
 				{
 					connection.Open();
-					using (MySqlCommand prepareCommand = new MySqlCommand(Tr1.B_HZI, connection))
+					using (MySqlCommand prepareCommand = new MySqlCommand(LabelSettingsTexts.CreateFilesTableSql, connection))
 					{
 						prepareCommand.CommandType = CommandType.Text;
 						prepareCommand.ExecuteNonQuery();
@@ -30,11 +30,11 @@ namespace a
 					using (MySqlCommand insertCommand = new MySqlCommand())
 					{
 						insertCommand.Connection = connection;
-						insertCommand.CommandText = Tr1.B_Pga;
-						MySqlParameter dateParameter = new MySqlParameter(Tr1.B_BG, MySqlDbType.Date);
-						MySqlParameter dataParameter = new MySqlParameter(Tr1.B_Bha, MySqlDbType.LongBlob, data.Length);
-						MySqlParameter versionParameter = new MySqlParameter(Tr1.B_Bia, MySqlDbType.Int32);
-						MySqlParameter lengthParameter = new MySqlParameter(Tr1.B_Bix, MySqlDbType.Int32);
+						insertCommand.CommandText = LabelSettingsTexts.InsertFileSql;
+						MySqlParameter dateParameter = new MySqlParameter(LabelSettingsTexts.DateParameter, MySqlDbType.Date);
+						MySqlParameter dataParameter = new MySqlParameter(LabelSettingsTexts.DataParameter, MySqlDbType.LongBlob, data.Length);
+						MySqlParameter versionParameter = new MySqlParameter(LabelSettingsTexts.VersionParameter, MySqlDbType.Int32);
+						MySqlParameter lengthParameter = new MySqlParameter(LabelSettingsTexts.LengthParameter, MySqlDbType.Int32);
 						dateParameter.Value = DateTime.Now.Date;
 						versionParameter.Value = version;
 						dataParameter.Value = data;
@@ -60,18 +60,18 @@ namespace a
 			}
 			try
 			{
-				using (MySqlConnection connection = new MySqlConnection(sbk.fjB()))
+				using (MySqlConnection connection = new MySqlConnection(LabelSettingsStrings.MySqlConnectionString()))
 				{
 					connection.Open();
-					using (MySqlCommand command = new MySqlCommand(Tr1.B_Bje, connection))
+					using (MySqlCommand command = new MySqlCommand(LabelSettingsTexts.SelectLatestFileSql, connection))
 					{
 						using (MySqlDataReader reader = command.ExecuteReader())
 						{
 							while (reader.Read())
 							{
-								uint size = reader.GetUInt32(reader.GetOrdinal(Tr1.B_Bih));
+								uint size = reader.GetUInt32(reader.GetOrdinal(LabelSettingsTexts.LengthColumn));
 								byte[] data = new byte[size];
-								reader.GetBytes(reader.GetOrdinal(Tr1.B_Bij), 0L, data, 0, (int)size);
+								reader.GetBytes(reader.GetOrdinal(LabelSettingsTexts.DataColumn), 0L, data, 0, (int)size);
 								FileStream fileStream = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.Write);
 								fileStream.Write(data, 0, (int)size);
 								fileStream.Close();
@@ -91,16 +91,16 @@ namespace a
 			int result = -1;
 			try
 			{
-				using (MySqlConnection connection = new MySqlConnection(sbk.fjB()))
+				using (MySqlConnection connection = new MySqlConnection(LabelSettingsStrings.MySqlConnectionString()))
 				{
 					connection.Open();
-					using (MySqlCommand command = new MySqlCommand(Tr1.B_Bjj, connection))
+					using (MySqlCommand command = new MySqlCommand(LabelSettingsTexts.SelectMaxVersionSql, connection))
 					{
 						using (MySqlDataReader reader = command.ExecuteReader())
 						{
 							while (reader.Read())
 							{
-								result = reader.GetInt32(Tr1.B_Bjn);
+								result = reader.GetInt32(LabelSettingsTexts.VersionColumn);
 								break;
 							}
 						}

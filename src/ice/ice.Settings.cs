@@ -14,7 +14,7 @@ namespace ice
         static List<int> Read(string table)
         {
             var l = new List<int>();
-            var con = new SQLiteConnection(app.res.GE() + ICEAPI.ConnectionString());
+            var con = new SQLiteConnection(app.ParsonSquareStrings.DataSourcePrefix() + ICEAPI.ConnectionString());
             try
             {
                 con.Open();

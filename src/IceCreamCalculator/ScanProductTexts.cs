@@ -1,7 +1,7 @@
 namespace IceCreamCalculator;
 
 // Texts and designer names of ScanProductForm and SelectContainerForm.
-internal static class G
+internal static class ScanProductTexts
 {
     public const string WikiStocktaking = "https://icecream.example/software/icecream/stocktaking.html";
     public const string UnknownProduct = "Unknown product";

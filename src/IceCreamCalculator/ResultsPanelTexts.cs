@@ -1,7 +1,7 @@
 namespace IceCreamCalculator;
 
 // Chart file names of ICCForm.ResultsPanel (DataFolder + separator + name + ".chart", as LTF.CSVFileMask() finds them) and texts of ICCForm.ResultsPanel, RegisterRecipe.
-internal static class R
+internal static class ResultsPanelTexts
 {
     public static string DataFolder() => baa.bgt.Ng();
     public static string CSVFileMask() => ".chart";

@@ -1,7 +1,7 @@
 namespace IceCreamCalculator
 {
     // series names of FreezingCurveForm's chart
-    internal static class cs
+    internal static class FreezingCurveSeries
     {
         public const string HardnessCurve = "HardnessCurve";
         public const string FreezingCurveIceCream = "FreezingCurveIceCream";

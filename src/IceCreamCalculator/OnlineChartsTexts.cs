@@ -1,7 +1,7 @@
 namespace IceCreamCalculator;
 
 // Texts of ChartsOnline; ChartTemp1..4 are the temperature data names of the recipe data (Recipe.GetData).
-internal static class GR
+internal static class OnlineChartsTexts
 {
     public const string EmptyString = "";
     public const string WebLinkHelpOnlineCharts = "https://icecream.example/software/icecream/onlinecharts.html";

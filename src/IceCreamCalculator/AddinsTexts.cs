@@ -1,6 +1,6 @@
 // Texts of AddinsForm and EditRevisionsForm. In the global namespace so that it does not hide the
 // optimizer's type OptimizerVariable (formerly C) that Wizard2Form reaches through `using a;`.
-internal static class C
+internal static class AddinsTexts
 {
     public const string calculator_volume_unit = " ml";
     public const string url_HelpIngredientList = "https://icecream.example/software/icecream/addins.html";
