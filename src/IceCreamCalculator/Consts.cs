@@ -1,6 +1,6 @@
 namespace IceCreamCalculator;
 
-// Texts and file names of ICCForm.Buttons; cErsr, cErq8, cErq7 and cErv are the same values that the twin Form1 files take from baa.bgt and LTF.
+// Texts and file names of ICCForm.Buttons; cErsr, SumText, BalanceText and cErv are the same values that the twin Form1 files take from baa.bgt and LTF.
 internal static class Consts
 {
     public const string Empty = "";
@@ -14,39 +14,39 @@ internal static class Consts
     public const string F2 = "F2";
     public const string Slash = "/";
     public static string cErsr => baa.bgt.pF();
-    public const string cErsq = "/usedcategories.txt";
-    public const string cErqq = "/openrecipes.txt";
-    public const string cErqR = "TranslationStatistics.txt";
-    public const string cErqr = "/translations";
-    public const string cErqS = ".txt";
-    public const string cErqs = " (";
-    public const string cErbY = ")";
-    public const string cErqT = "v";
-    public const string cErNH = " g\r\n";
-    public const string cErqt = "Evaporation: ";
-    public const string cErHV = " %";
-    public const string cErMN = " \"";
-    public const string cErMn = "\" ";
+    public const string UsedCategoriesFile = "/usedcategories.txt";
+    public const string OpenRecipesFile = "/openrecipes.txt";
+    public const string TranslationStatisticsFile = "TranslationStatistics.txt";
+    public const string TranslationsFolder = "/translations";
+    public const string TxtExtension = ".txt";
+    public const string OpenBracket = " (";
+    public const string CloseBracket = ")";
+    public const string VersionPrefix = "v";
+    public const string GramsLineEnd = " g\r\n";
+    public const string EvaporationLabel = "Evaporation: ";
+    public const string PercentSuffix = " %";
+    public const string OpenQuote = " \"";
+    public const string CloseQuote = "\" ";
     public static string cErv => baa.bgt.v();
-    public const string cErqU = "https://icecream.example/software/icecream/";
-    public const string cErqu = "\r\n\r\n";
-    public const string cErqV = " g ";
-    public const string cErqv = "Printing failed";
-    public static string cErq8 => LTF.Sum;
-    public static string cErq7 => LTF.Balance;
-    public const string cErqW = "Recipe";
-    public const string cErqw = "Recipe: ";
-    public const string cErqX = "Energy: ";
-    public const string cErqx = " kcal/100 g";
-    public const string cErqY = "Rating: ";
-    public const string cErqy = "Ingredients:";
-    public const string cErqZ = " g ";
-    public const string cErqz = "";
-    public const string cErRA = "ICC recipe (*.V1.LZ4)|*.V1.LZ4";
-    public const string cErRa = "V1.LZ4";
-    public const string cErRB = ".V1.LZ4";
-    public const string cErRb = "Deleting...";
-    public const string cErCr = "...";
+    public const string WebsiteUrl = "https://icecream.example/software/icecream/";
+    public const string BlankLine = "\r\n\r\n";
+    public const string GramsSeparator = " g ";
+    public const string PrintingFailed = "Printing failed";
+    public static string SumText => LTF.Sum;
+    public static string BalanceText => LTF.Balance;
+    public const string RecipeWord = "Recipe";
+    public const string RecipeLabel = "Recipe: ";
+    public const string EnergyLabel = "Energy: ";
+    public const string KcalPer100g = " kcal/100 g";
+    public const string RatingLabel = "Rating: ";
+    public const string IngredientsLabel = "Ingredients:";
+    public const string GramsSeparator2 = " g ";
+    public const string EmptyLine = "";
+    public const string Lz4FileFilter = "ICC recipe (*.V1.LZ4)|*.V1.LZ4";
+    public const string Lz4Extension = "V1.LZ4";
+    public const string Lz4DotExtension = ".V1.LZ4";
+    public const string DeletingText = "Deleting...";
+    public const string Ellipsis = "...";
 }
 
 // Column indexes of ICCForm.Buttons's recipe grid (as ICCForm.IngredientGrid reads its twin grid: 1 = weight/formula, 2 = amount).

@@ -73,7 +73,7 @@ public partial class ICCForm : Form
             sb.AppendLine(s);
         }
 
-        File.WriteAllText(ICEAPI.DataFolder + Consts.cErsq, sb.ToString());
+        File.WriteAllText(ICEAPI.DataFolder + Consts.UsedCategoriesFile, sb.ToString());
 
         for (int i = 0; i < this.tabControl.TabPages.Count - 1; i++)
         {
@@ -104,7 +104,7 @@ public partial class ICCForm : Form
 
         this.SaveMacros();
 
-        this.SavePrimary(ICEAPI.DataFolder + Consts.cErqq);
+        this.SavePrimary(ICEAPI.DataFolder + Consts.OpenRecipesFile);
 
         Dictionary<string, Dictionary<string, string>> fullDatabase = Translator.GetFullDatabase();
         if (fullDatabase.Count > 0)
@@ -122,7 +122,7 @@ public partial class ICCForm : Form
                 sb2.AppendLine(s);
             }
 
-            File.WriteAllText(Path.Combine(Application.StartupPath, Consts.cErqR), sb2.ToString());
+            File.WriteAllText(Path.Combine(Application.StartupPath, Consts.TranslationStatisticsFile), sb2.ToString());
 
             if (fullDatabase.Count > 0)
             {
@@ -159,11 +159,11 @@ public partial class ICCForm : Form
 
     void SaveTranslator(Dictionary<string, Dictionary<string, string>> fullDatabase)
     {
-        string part = ICEAPI.DataFolder + Consts.cErqr;
+        string part = ICEAPI.DataFolder + Consts.TranslationsFolder;
 
         ICEAPI.CreateDirectoryIfNotExists(part);
 
-        Translator.SaveToFile(part + Consts.Slash + DateTime.Now.ToShortDateString() + Consts.cErqS, fullDatabase, false);
+        Translator.SaveToFile(part + Consts.Slash + DateTime.Now.ToShortDateString() + Consts.TxtExtension, fullDatabase, false);
     }
 
 #if false // the same job as toolStripButtonSquare_Click (ICCForm.Toolstrip.cs), which is built
@@ -272,7 +272,7 @@ public partial class ICCForm : Form
 
         if (ver > CheckUpdateVer)
         {
-            this.Text = this.Text + Consts.cErqs + LTF.NewVersionAvailable + Consts.Minus + VersionToString(ver) + Consts.cErbY;
+            this.Text = this.Text + Consts.OpenBracket + LTF.NewVersionAvailable + Consts.Minus + VersionToString(ver) + Consts.CloseBracket;
         }
 
         if (this.UseTX)
@@ -294,10 +294,10 @@ public partial class ICCForm : Form
         this.panelTXname = PanelName;
         this.panelPlotInfo = ChartName;
 
-        if (File.Exists(ICEAPI.DataFolder + Consts.cErqq))
+        if (File.Exists(ICEAPI.DataFolder + Consts.OpenRecipesFile))
         {
             // loads all opened recipes (after panelTX is kept: opening a tab restores it)
-            this.LoadPrimary(ICEAPI.DataFolder + Consts.cErqq);
+            this.LoadPrimary(ICEAPI.DataFolder + Consts.OpenRecipesFile);
         }
 
         this.currentTab = this.tabControl.SelectedTab;
@@ -311,7 +311,7 @@ public partial class ICCForm : Form
 
         if (s.Length == 3)
         {
-            return Consts.cErqT + s[0] + Consts.Dot + s[1] + s[2];
+            return Consts.VersionPrefix + s[0] + Consts.Dot + s[1] + s[2];
         }
 
         return s;
@@ -374,12 +374,12 @@ public partial class ICCForm : Form
 
         foreach (var ingr in this.currentRecipe.ingredients)
         {
-            newIngr.Comment += ingr.Name + Consts.Minus + ingr.WeightStr + Consts.cErNH;
+            newIngr.Comment += ingr.Name + Consts.Minus + ingr.WeightStr + Consts.GramsLineEnd;
         }
 
         if (this.currentRecipe.Evaportation > 0)
         {
-            newIngr.Comment += Consts.cErqt + (100 * this.currentRecipe.Evaportation).ToString(Consts.F2, CultureInfo.InvariantCulture) + Consts.cErHV;
+            newIngr.Comment += Consts.EvaporationLabel + (100 * this.currentRecipe.Evaportation).ToString(Consts.F2, CultureInfo.InvariantCulture) + Consts.PercentSuffix;
         }
 
         if (this.FindIngredientByName(fileName, database, out Ingredient2 existingIngredient))
@@ -390,7 +390,7 @@ public partial class ICCForm : Form
                 return;
             }
 
-            DialogResult dr = MessageBox.Show(LTF.Ingredient + Consts.cErMN + fileName + Consts.cErMn + LTF.NameAlreadyExists + Consts.cErv + LTF.DoYouWantToReplaceItQ, LTF.Replace, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+            DialogResult dr = MessageBox.Show(LTF.Ingredient + Consts.OpenQuote + fileName + Consts.CloseQuote + LTF.NameAlreadyExists + Consts.cErv + LTF.DoYouWantToReplaceItQ, LTF.Replace, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 
             if (dr != DialogResult.Yes)
             {
@@ -445,7 +445,7 @@ public partial class ICCForm : Form
 
     void LinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-        ICEAPI.ProcessStart(Consts.cErqU, Consts.Empty);
+        ICEAPI.ProcessStart(Consts.WebsiteUrl, Consts.Empty);
     }
 
     void ButtonSaveAs_Click(object sender, EventArgs e)
@@ -515,11 +515,11 @@ public partial class ICCForm : Form
 
         RecipeInfo2 ri = this.currentRecipe.Calc(true, 4);
 
-        sh += this.currentRecipe.Name + Consts.cErqu;
+        sh += this.currentRecipe.Name + Consts.BlankLine;
 
         foreach (RecipeData data in ri.GetIngredients(this.currentRecipe.ingredients))
         {
-            sh += data.Value1 + Consts.cErqV + data.Name + Consts.nl;
+            sh += data.Value1 + Consts.GramsSeparator + data.Name + Consts.nl;
         }
 
         if (this.currentRecipe.addins.Count > 0)
@@ -527,7 +527,7 @@ public partial class ICCForm : Form
             sh += Consts.nl + LTF.AddIns + Consts.nl;
             foreach (Ingredient2 ingr in this.currentRecipe.addins)
             {
-                sh += ingr.Name + Consts.Colon + ingr.WeightStr + Consts.cErqV + ingr.Comment + Consts.nl;
+                sh += ingr.Name + Consts.Colon + ingr.WeightStr + Consts.GramsSeparator + ingr.Comment + Consts.nl;
             }
         }
 
@@ -556,7 +556,7 @@ public partial class ICCForm : Form
         }
         catch (Exception ex)
         {
-            throw new Exception(Consts.cErqv, ex);
+            throw new Exception(Consts.PrintingFailed, ex);
         }
     }
 
@@ -576,28 +576,28 @@ public partial class ICCForm : Form
             stringvalue2 = s2;
         }
 
-        if (stringValue == Consts.cErq8)
+        if (stringValue == Consts.SumText)
         {
             e.SortResult = this.pictureBoxBindedControl.SortOrder == SortOrder.Ascending ? 1 : -1;
             e.Handled = true;
             return;
         }
 
-        if (stringvalue2 == Consts.cErq8)
+        if (stringvalue2 == Consts.SumText)
         {
             e.SortResult = this.pictureBoxBindedControl.SortOrder == SortOrder.Ascending ? -1 : 1;
             e.Handled = true;
             return;
         }
 
-        if (stringValue == Consts.cErq7)
+        if (stringValue == Consts.BalanceText)
         {
             e.SortResult = this.pictureBoxBindedControl.SortOrder == SortOrder.Ascending ? 1 : -1;
             e.Handled = true;
             return;
         }
 
-        if (stringvalue2 == Consts.cErq7)
+        if (stringvalue2 == Consts.BalanceText)
         {
             e.SortResult = this.pictureBoxBindedControl.SortOrder == SortOrder.Ascending ? -1 : 1;
             e.Handled = true;
@@ -658,22 +658,22 @@ public partial class ICCForm : Form
         StringBuilder sb = new();
         if (this.currentRecipe.Name == Consts.Empty)
         {
-            _ = sb.AppendLine(Consts.cErqW);
+            _ = sb.AppendLine(Consts.RecipeWord);
         }
         else
         {
-            _ = sb.AppendLine(Consts.cErqw + this.currentRecipe.Name);
+            _ = sb.AppendLine(Consts.RecipeLabel + this.currentRecipe.Name);
         }
 
-        _ = sb.AppendLine(Consts.cErqX + ((100 * ri.I.Energy.Val).ToString(Consts.F1)) + Consts.cErqx);
-        _ = sb.AppendLine(Consts.cErqY + this.currentRecipe.RateOverall.ToString());
-        _ = sb.AppendLine(Consts.cErqy);
+        _ = sb.AppendLine(Consts.EnergyLabel + ((100 * ri.I.Energy.Val).ToString(Consts.F1)) + Consts.KcalPer100g);
+        _ = sb.AppendLine(Consts.RatingLabel + this.currentRecipe.RateOverall.ToString());
+        _ = sb.AppendLine(Consts.IngredientsLabel);
         foreach (Ingredient2 ingr in this.currentRecipe.ingredients)
         {
-            _ = sb.AppendLine(Consts.Minus + ingr.Weight.ToString(Consts.F2) + Consts.cErqZ + ingr.Name);
+            _ = sb.AppendLine(Consts.Minus + ingr.Weight.ToString(Consts.F2) + Consts.GramsSeparator2 + ingr.Name);
         }
 
-        _ = sb.AppendLine(Consts.cErqz);
+        _ = sb.AppendLine(Consts.EmptyLine);
 
         File.WriteAllText(recipeName, sb.ToString(), Encoding.UTF8);
     }
@@ -907,7 +907,7 @@ public partial class ICCForm : Form
             return;
         }
 
-        Form f = ICEAPI.ShowInfoMessage(Consts.cErRb, true);
+        Form f = ICEAPI.ShowInfoMessage(Consts.DeletingText, true);
 
         Thread.Sleep(300);
 
@@ -1087,16 +1087,16 @@ public partial class ICCForm : Form
 
     void CopyIngredients_Click(object sender, EventArgs e)
     {
-        Form f = ICEAPI.ShowInfoMessage(LTF.CopyingIngredientsToClipboard + Consts.cErCr, false);
+        Form f = ICEAPI.ShowInfoMessage(LTF.CopyingIngredientsToClipboard + Consts.Ellipsis, false);
         string sh = Consts.Empty;
 
         Recipe r1 = (this.contextMenuTab ?? this.tabControl.SelectedTab).Tag as Recipe; // the Copy button: the current tab
 
-        sh = sh + r1.Name + Consts.cErqu;
+        sh = sh + r1.Name + Consts.BlankLine;
 
         foreach (Ingredient ingr in r1.Ingredients)
         {
-            sh = sh + ingr.WeightStr + Consts.cErqV + ingr.Name + Consts.nl;
+            sh = sh + ingr.WeightStr + Consts.GramsSeparator + ingr.Name + Consts.nl;
         }
 
         Clipboard.SetText(sh);

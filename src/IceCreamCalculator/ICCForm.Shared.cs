@@ -260,7 +260,7 @@ public partial class ICCForm : Form
     }
     void EnumCategories()
     {
-        if (File.Exists(ICEAPI.DataFolder + Consts.cErsq)) usedCategories.AddRange(File.ReadAllLines(ICEAPI.DataFolder + Consts.cErsq));
+        if (File.Exists(ICEAPI.DataFolder + Consts.UsedCategoriesFile)) usedCategories.AddRange(File.ReadAllLines(ICEAPI.DataFolder + Consts.UsedCategoriesFile));
     }
     // the open tabs' recipes, kept in a file at closing and opened again at start
     void SavePrimary(string file) => File.WriteAllLines(file, recipeTabs.TabPages.Cast<TabPage>().Select(p => p.Tag as Recipe).Where(r => r != null && r.ID >= 0).Select(r => r.ID.ToString()));
