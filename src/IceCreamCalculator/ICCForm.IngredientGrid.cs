@@ -33,7 +33,7 @@ public partial class ICCForm : Form
         SaveCurrentGrid();
         var table = new TableLayout();
         table.Name = name;
-        table.TableName = ICEAPI.obj13;
+        table.TableName = ICEAPI.RecipeGridTableName;
         table.Expand = recipeIngredientGrid.Columns[0].AutoSizeMode == DataGridViewAutoSizeColumnMode.Fill;
         foreach (DataGridViewColumn column in recipeIngredientGrid.Columns)
             table.Items.Add(new TableItem(column.Name, column.Width, column.DisplayIndex, column.Visible));
@@ -341,7 +341,7 @@ public partial class ICCForm : Form
                 var fmt = new StringFormat();
                 fmt.Alignment = StringAlignment.Far;
                 fmt.LineAlignment = StringAlignment.Center;
-                e.Graphics.DrawString(ICEAPI.obj20, Font, Brushes.Black, rect, fmt);
+                e.Graphics.DrawString(ICEAPI.FormulaMark, Font, Brushes.Black, rect, fmt);
                 e.Handled = true;
             }
         }
@@ -367,7 +367,7 @@ public partial class ICCForm : Form
             var ing = activeRecipe.AddIns[j];
             recipeIngredientGrid.Rows[row].Cells[ING_NAME].Value = ing.NameMilkFat;
             recipeIngredientGrid.Rows[row].Cells[ING_NAME].ToolTipText = LTF.AddInPressTheAddInsButtonToEdit;
-            recipeIngredientGrid.Rows[row].Cells[ING_WEIGHT].Value = ICEAPI.obj21 + ing.WeightStr + ICEAPI.obj22;
+            recipeIngredientGrid.Rows[row].Cells[ING_WEIGHT].Value = ICEAPI.OpenParen + ing.WeightStr + ICEAPI.CloseParen;
             recipeIngredientGrid.Rows[row].Cells[ING_COST].Value = ing.CostStr;
             recipeIngredientGrid.Rows[row].Cells[ING_COSTKG].Value = ing.CostPerKgStr;
             recipeIngredientGrid.Rows[row].ReadOnly = true;
@@ -438,8 +438,8 @@ public partial class ICCForm : Form
                     var names = Strings.Empty;
                     foreach (var ing in activeRecipe.Ingredients)
                         if (ing != si)
-                            names = names + Environment.NewLine + ing.Name + ICEAPI.obj16;
-                    MessageBox.Show(LTF.SyntaxError + ICEAPI.obj14 + error + ICEAPI.obj15 + names, si.Calc);
+                            names = names + Environment.NewLine + ing.Name + ICEAPI.EqualsSeparator;
+                    MessageBox.Show(LTF.SyntaxError + ICEAPI.NewLine + error + ICEAPI.AvailableLine + names, si.Calc);
                 }
 
                 activeRecipe.Ingredients[e.RowIndex].Weight = newweight;
@@ -692,28 +692,28 @@ public partial class ICCForm : Form
         var ing1_calc = recipeIngredientGrid.Rows[e.RowIndex1].Tag as string;
         var ing2_calc = recipeIngredientGrid.Rows[e.RowIndex2].Tag as string;
 
-        if (ing1_calc == ICEAPI.obj12)
+        if (ing1_calc == ICEAPI.TotalRowTag)
         {
             e.SortResult = recipeIngredientGrid.SortOrder == SortOrder.Ascending ? 1 : -1;
             e.Handled = true;
             return;
         }
 
-        if (ing2_calc == ICEAPI.obj12)
+        if (ing2_calc == ICEAPI.TotalRowTag)
         {
             e.SortResult = recipeIngredientGrid.SortOrder == SortOrder.Ascending ? -1 : 1;
             e.Handled = true;
             return;
         }
 
-        if (ing1_calc == ICEAPI.obj8)
+        if (ing1_calc == ICEAPI.NewRowTag)
         {
             e.SortResult = recipeIngredientGrid.SortOrder == SortOrder.Ascending ? 1 : -1;
             e.Handled = true;
             return;
         }
 
-        if (ing2_calc == ICEAPI.obj8)
+        if (ing2_calc == ICEAPI.NewRowTag)
         {
             e.SortResult = recipeIngredientGrid.SortOrder == SortOrder.Ascending ? -1 : 1;
             e.Handled = true;

@@ -240,7 +240,7 @@ public partial class ICCForm : Form
         AddRecipeTab(r);
     }
 
-    TableLayout FindGridLayout(string name) => global::A.DataStore.TableLayoutsById.Values.FirstOrDefault(t => t.TableName == ICEAPI.obj13 && t.Name == name);
+    TableLayout FindGridLayout(string name) => global::A.DataStore.TableLayoutsById.Values.FirstOrDefault(t => t.TableName == ICEAPI.RecipeGridTableName && t.Name == name);
     void ApplyGridLayout(string name)
     {
         if (FindGridLayout(name) is TableLayout t) ApplyGridLayout(t);
@@ -253,7 +253,7 @@ public partial class ICCForm : Form
     // the layout the grid has now, kept under its name
     void SaveCurrentGrid()
     {
-        var t = FindGridLayout(GridName) ?? new TableLayout { Name = GridName, TableName = ICEAPI.obj13 };
+        var t = FindGridLayout(GridName) ?? new TableLayout { Name = GridName, TableName = ICEAPI.RecipeGridTableName };
         t.Items.Clear();
         foreach (DataGridViewColumn c in ingredientGrid.Columns) t.Items.Add(new TableItem(c.Name, c.Width, c.DisplayIndex, c.Visible));
         t.Save();

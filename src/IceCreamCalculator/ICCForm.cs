@@ -681,8 +681,8 @@ namespace IceCreamCalculator
             int rowrescale = dataGridView1.Rows.Add();
             dataGridView1.Rows[rowadd].DefaultCellStyle = menuStyle;
             dataGridView1.Rows[rowrescale].DefaultCellStyle = menuStyle;
-            dataGridView1.Rows[rowadd].Tag = ICEAPI.obj8; // the tags IngredientGrid_SortCompare keeps at the bottom, in this order
-            dataGridView1.Rows[rowrescale].Tag = ICEAPI.obj12;
+            dataGridView1.Rows[rowadd].Tag = ICEAPI.NewRowTag; // the tags IngredientGrid_SortCompare keeps at the bottom, in this order
+            dataGridView1.Rows[rowrescale].Tag = ICEAPI.TotalRowTag;
             dataGridView1.Rows[rowadd].Cells[IndexName].Value = LTF.Add;
             dataGridView1.Rows[rowrescale].Cells[IndexName].Value = LTF.RescaleRecipe;
             dataGridView1.Rows[rowadd].Cells[IndexFinal].ReadOnly = true;

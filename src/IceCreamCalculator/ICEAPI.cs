@@ -42,15 +42,15 @@ namespace IceCreamCalculator
     public static string UpdateFileNameWin = "IceCreamCalculatorSetup.exe";
     public static string UpdateScriptArgument = "/SILENT";
     // row tags of the ingredient grid: the total row and the row for a new ingredient
-    public static string obj12 = "Total";
-    public static string obj8 = "New";
-    public static string obj13 = "RecipeGrid";
-    public static string obj14 = "\r\n";
-    public static string obj15 => "\r\n" + LTF.Available;
-    public static string obj16 = " = ";
-    public static string obj20 = "fx";
-    public static string obj21 = "(";
-    public static string obj22 = ")";
+    public static string TotalRowTag = "Total";
+    public static string NewRowTag = "New";
+    public static string RecipeGridTableName = "RecipeGrid";
+    public static string NewLine = "\r\n";
+    public static string AvailableLine => "\r\n" + LTF.Available;
+    public static string EqualsSeparator = " = ";
+    public static string FormulaMark = "fx";
+    public static string OpenParen = "(";
+    public static string CloseParen = ")";
 
     public static string GetCostCountFormat() => "F2";
     public static string OutFormat() => "0.####";
