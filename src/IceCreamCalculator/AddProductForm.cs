@@ -52,7 +52,7 @@ namespace IceCreamCalculator
         private void ButtonOK_Click(object sender, EventArgs e)
         {
             string name = tbName.Text.Trim();
-            if (name == Lang.E())
+            if (name == Lang.Empty())
                 return;
             if (list.Any(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase)))
             {

@@ -83,7 +83,7 @@ namespace IceCreamCalculator
       return i;
     }
 
-    static string F(double v) => v.ToString(CultureInfo.InvariantCulture);
+    static string FormatNumber(double v) => v.ToString(CultureInfo.InvariantCulture);
 
     // a line an ingredient: name, fat, min, max, carbs, min, max, sugar, min, max, protein, min, max (g/100 g), cocoa, dairy, emulsifier, additive (0/1)
     public static List<ChocolateIngredient> LoadChocolateIngredients()
@@ -108,8 +108,8 @@ namespace IceCreamCalculator
     // rows left without a name are not kept
     public static void SaveChocolateIngredients(List<ChocolateIngredient> list)
     {
-      File.WriteAllLines(FileName, list.Where(c => (c.Name ?? "").Trim() != "").Select(c => string.Join("\t", c.Name, F(c.Fat), F(c.FatMin), F(c.FatMax), F(c.Carbs), F(c.CarbsMin),
-        F(c.CarbsMax), F(c.Sugar), F(c.SugarMin), F(c.SugarMax), F(c.Protein), F(c.ProteinMin), F(c.ProteinMax),
+      File.WriteAllLines(FileName, list.Where(c => (c.Name ?? "").Trim() != "").Select(c => string.Join("\t", c.Name, FormatNumber(c.Fat), FormatNumber(c.FatMin), FormatNumber(c.FatMax), FormatNumber(c.Carbs), FormatNumber(c.CarbsMin),
+        FormatNumber(c.CarbsMax), FormatNumber(c.Sugar), FormatNumber(c.SugarMin), FormatNumber(c.SugarMax), FormatNumber(c.Protein), FormatNumber(c.ProteinMin), FormatNumber(c.ProteinMax),
         c.Cocoa ? "1" : "0", c.Dairy ? "1" : "0", c.Emulsifier ? "1" : "0", c.Additive ? "1" : "0")));
     }
 

@@ -116,7 +116,7 @@ namespace IceCreamCalculator
             CancelEventArgs e)
         {
             e.Cancel = true;
-            ICEAPI.ProcessStart(Misc.helpCreateMixBase, Translator.E());
+            ICEAPI.ProcessStart(Misc.helpCreateMixBase, Translator.Empty());
         }
 
         #endregion

@@ -15,34 +15,34 @@ namespace IceCreamCalculator
             Translator.TranslateControl(this);
 
             txtPw5.Text = ICCForm.ProcW1.
-                ToString(Translator.W(), CultureInfo.InvariantCulture);
+                ToString(Translator.WeightFormat(), CultureInfo.InvariantCulture);
 
             txtPw4.Text = ICCForm.ProcW2.
-                ToString(Translator.W(), CultureInfo.InvariantCulture);
+                ToString(Translator.WeightFormat(), CultureInfo.InvariantCulture);
 
             txtPw3.Text = ICCForm.ProcW3.
-                ToString(Translator.W(), CultureInfo.InvariantCulture);
+                ToString(Translator.WeightFormat(), CultureInfo.InvariantCulture);
 
             txtPw2.Text = ICCForm.ProcW4.
-                ToString(Translator.W(), CultureInfo.InvariantCulture);
+                ToString(Translator.WeightFormat(), CultureInfo.InvariantCulture);
 
             txtPw1.Text = ICCForm.ProcW5.
-                ToString(Translator.W(), CultureInfo.InvariantCulture);
+                ToString(Translator.WeightFormat(), CultureInfo.InvariantCulture);
 
             txtPx1.Text = ICCForm.ProcX1.
-                ToString(Translator.W(), CultureInfo.InvariantCulture);
+                ToString(Translator.WeightFormat(), CultureInfo.InvariantCulture);
 
             txtPx2.Text = ICCForm.ProcX2.
-                ToString(Translator.W(), CultureInfo.InvariantCulture);
+                ToString(Translator.WeightFormat(), CultureInfo.InvariantCulture);
 
             txtPx3.Text = ICCForm.ProcX3.
-                ToString(Translator.W(), CultureInfo.InvariantCulture);
+                ToString(Translator.WeightFormat(), CultureInfo.InvariantCulture);
 
             txtPx4.Text = ICCForm.ProcX4.
-                ToString(Translator.W(), CultureInfo.InvariantCulture);
+                ToString(Translator.WeightFormat(), CultureInfo.InvariantCulture);
 
             txtPx5.Text = ICCForm.ProcX5.
-                ToString(Translator.W(), CultureInfo.InvariantCulture);
+                ToString(Translator.WeightFormat(), CultureInfo.InvariantCulture);
         }
 
         public static void Apply()
@@ -84,7 +84,7 @@ namespace IceCreamCalculator
             e.Cancel = true;
 
             ICEAPI.ProcessStart(Misc.helpCustomW,
-                Translator.E());
+                Translator.Empty());
         }
 
         #endregion

@@ -24,7 +24,7 @@ namespace IceCreamCalculator
             ClientSize = new Size(584, 480);
             Controls.Add(new Label { Text = LTF.Name, AutoSize = true, Location = new Point(12, 15) });
             tbName.SetBounds(80, 12, 250, 20);
-            tbName.Text = inv.Name == Lang.E() ? DateTime.Now.ToShortDateString() : inv.Name;
+            tbName.Text = inv.Name == Lang.Empty() ? DateTime.Now.ToShortDateString() : inv.Name;
             cbType.SetBounds(342, 12, 230, 20);
             cbType.Items.AddRange(new object[] { "Undefined", "Cocktail", "Flavour", "Ready Made" });
             cbType.SelectedIndex = inv.Type >= 0 && inv.Type < cbType.Items.Count ? inv.Type : 0;
@@ -81,7 +81,7 @@ namespace IceCreamCalculator
                 if (it.ProdId == p.ID)
                 {
                     it.Qty += 1;
-                    row.Cells[1].Value = F(it.Qty);
+                    row.Cells[1].Value = FormatNumber(it.Qty);
                     grid.CurrentCell = row.Cells[1];
                     return;
                 }
@@ -92,11 +92,11 @@ namespace IceCreamCalculator
 
         private void AddLine(StockTakingItem it)
         {
-            int r = grid.Rows.Add(it.Name, F(it.Qty), F(it.Price));
+            int r = grid.Rows.Add(it.Name, FormatNumber(it.Qty), FormatNumber(it.Price));
             grid.Rows[r].Tag = it;
         }
 
-        private static string F(double d)
+        private static string FormatNumber(double d)
         {
             return d.ToString("0.###", CultureInfo.InvariantCulture);
         }

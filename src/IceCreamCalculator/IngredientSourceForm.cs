@@ -33,9 +33,9 @@ namespace IceCreamCalculator
             tbLocation = Field(LTF.Location, 68, p.Location);
             tbUPC = Field(LTF.UPC, 96, p.UPC);
             Field(LTF.Ingredient, 124, cbIngredient);
-            tbWeight = Field(LTF.Weight + " kg", 152, F(p.Weight));
-            tbQuantity = Field(LTF.Quantity, 180, F(p.Quantity));
-            tbMin = Field(LTF.MinimumLevel, 208, F(p.MinLevel));
+            tbWeight = Field(LTF.Weight + " kg", 152, FormatNumber(p.Weight));
+            tbQuantity = Field(LTF.Quantity, 180, FormatNumber(p.Quantity));
+            tbMin = Field(LTF.MinimumLevel, 208, FormatNumber(p.MinLevel));
             tbTags = Field(LTF.Tags, 236, IceCreamCalculator.Tag.ToString(tags));
             tbTags.ReadOnly = true;
             tbTags.Width = 210;
@@ -49,9 +49,9 @@ namespace IceCreamCalculator
                 if (HashTagForm.Apply(tags))
                     tbTags.Text = IceCreamCalculator.Tag.ToString(tags);
             });
-            cbIngredient.Items.Add(Lang.E());
+            cbIngredient.Items.Add(Lang.Empty());
             cbIngredient.Items.AddRange(Database.Ingredients.Values.OrderBy(i => i.Name).ToArray());
-            cbIngredient.SelectedItem = Database.Ingredients.TryGetValue(p.IngredientId, out Ingredient ing) ? ing : (object)Lang.E();
+            cbIngredient.SelectedItem = Database.Ingredients.TryGetValue(p.IngredientId, out Ingredient ing) ? ing : (object)Lang.Empty();
             picture.SetBounds(400, 12, 172, 172);
             picture.Image = p.Image;
             picture.Click += Picture_Click;
@@ -73,7 +73,7 @@ namespace IceCreamCalculator
                 if (ProductItemForm.Apply(it))
                 {
                     items.Add(it);
-                    tbQuantity.Text = F(ICEAPI.GetWeight(tbQuantity.Text) + it.Quantity);
+                    tbQuantity.Text = FormatNumber(ICEAPI.GetWeight(tbQuantity.Text) + it.Quantity);
                     FillItems();
                 }
             });
@@ -105,7 +105,7 @@ namespace IceCreamCalculator
             }
         }
 
-        private static string F(double d)
+        private static string FormatNumber(double d)
         {
             return d.ToString("0.###", CultureInfo.InvariantCulture);
         }
@@ -140,7 +140,7 @@ namespace IceCreamCalculator
             grid.Rows.Clear();
             foreach (ProductItem it in items)
             {
-                int r = grid.Rows.Add(it.PurchaseDate.ToShortDateString(), F(it.Quantity), F(it.Price), F(it.Value), it.BestBefore.ToShortDateString(), it.Info);
+                int r = grid.Rows.Add(it.PurchaseDate.ToShortDateString(), FormatNumber(it.Quantity), FormatNumber(it.Price), FormatNumber(it.Value), it.BestBefore.ToShortDateString(), it.Info);
                 grid.Rows[r].Tag = it;
             }
         }

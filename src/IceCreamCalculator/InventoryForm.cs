@@ -124,7 +124,7 @@ namespace IceCreamCalculator
             int scrollTo = -1;
             foreach (Product prd in _originalList)
             {
-                if (tbxName.Text.Trim().ToUpperInvariant() == Lang.E() || prd.Name.ToUpperInvariant().Contains(tbxName.Text.Trim().ToUpperInvariant()))
+                if (tbxName.Text.Trim().ToUpperInvariant() == Lang.Empty() || prd.Name.ToUpperInvariant().Contains(tbxName.Text.Trim().ToUpperInvariant()))
                 {
                     string[] tgs = tbxTags.Text.Trim().ToUpperInvariant().Split(',');
                     if (!Search(IceCreamCalculator.Tag.ToString(prd.Tags).ToUpperInvariant(), tgs, false))
@@ -194,7 +194,7 @@ namespace IceCreamCalculator
 
             SendMessage(inventory.Handle, WM_SETREDRAW, true, 0);
             inventory.Refresh();
-            lblTotalValue.Text = LTF.Total + Lang.H() + total.ToString(Lang.Fmt(), CultureInfo.InvariantCulture);
+            lblTotalValue.Text = LTF.Total + Lang.Space() + total.ToString(Lang.Fmt(), CultureInfo.InvariantCulture);
             refreshingInventory = false;
         }
 
@@ -281,8 +281,8 @@ namespace IceCreamCalculator
                 if (prod != null)
                 {
                     string note = prod.Note;
-                    note = note.Replace(Environment.NewLine, Lang.H());
-                    note = note.Replace(Convert.ToString('\n'), Lang.H());
+                    note = note.Replace(Environment.NewLine, Lang.Space());
+                    note = note.Replace(Convert.ToString('\n'), Lang.Space());
                     newLine.Add(note);
                     newLine.Add(prod.Vendor);
                     newLine.Add(prod.Location);
@@ -296,7 +296,7 @@ namespace IceCreamCalculator
                     }
                     else
                     {
-                        newLine.Add(Lang.E());
+                        newLine.Add(Lang.Empty());
                     }
                     newLine.Add(prod.Created.ToShortDateString());
                     newLine.Add(prod.Changed.ToShortDateString());
@@ -344,8 +344,8 @@ namespace IceCreamCalculator
             {
                 Product prd = p[i];
                 string note = prd.Note;
-                note = note.Replace(Environment.NewLine, Lang.H());
-                note = note.Replace(Convert.ToString('\n'), Lang.H());
+                note = note.Replace(Environment.NewLine, Lang.Space());
+                note = note.Replace(Convert.ToString('\n'), Lang.Space());
                 w.Write(prd.Name + Lang.Semi());
                 w.Write(note + Lang.Semi());
                 w.Write(prd.Vendor + Lang.Semi());
@@ -394,7 +394,7 @@ namespace IceCreamCalculator
             {
                 if (ExportToExcelFile(Lang.SheetInventory(), p, fileName + Lang.XLSX()) == true)
                 {
-                    _ = ICEAPI.ProcessStart(fileName + Lang.XLSX(), Lang.E());
+                    _ = ICEAPI.ProcessStart(fileName + Lang.XLSX(), Lang.Empty());
                     return;
                 }
             }
@@ -435,8 +435,8 @@ namespace IceCreamCalculator
                 object sender,
                 EventArgs e)
         {
-            tbxName.Text = Lang.E();
-            tbxTags.Text = Lang.E();
+            tbxName.Text = Lang.Empty();
+            tbxTags.Text = Lang.Empty();
             cbxBelowMinimum.Checked = false;
         }
 
@@ -451,7 +451,7 @@ namespace IceCreamCalculator
             }
             else
             {
-                tbxTags.Text = Lang.E();
+                tbxTags.Text = Lang.Empty();
             }
             Refresh(null);
         }
@@ -565,7 +565,7 @@ namespace IceCreamCalculator
                 CancelEventArgs e)
         {
             e.Cancel = true;
-            _ = ICEAPI.ProcessStart(ICEAPI.HelpFile(), Lang.E());
+            _ = ICEAPI.ProcessStart(ICEAPI.HelpFile(), Lang.Empty());
         }
 
         private void InventoryForm_Shown(
@@ -612,14 +612,14 @@ namespace IceCreamCalculator
                         var cost1 = ing.CostPerKg;
                         if (Math.Abs(cost - cost1) > 1)
                         {
-                            sb.AppendLine(ing.Name + Lang.H() + ing.CostPerKgStr + Lang.G() + pr.ToString(Lang.Fmt(), CultureInfo.InvariantCulture));
+                            sb.AppendLine(ing.Name + Lang.Space() + ing.CostPerKgStr + Lang.Arrow() + pr.ToString(Lang.Fmt(), CultureInfo.InvariantCulture));
                             dict[ing] = cost;
                         }
                     }
                 }
             }
 
-            if (sb.ToString() == Lang.E())
+            if (sb.ToString() == Lang.Empty())
             {
                 _ = MessageBox.Show(LTF.E_188, LTF.Cost);
                 return;
@@ -678,7 +678,7 @@ namespace IceCreamCalculator
 
         private void inventory_ValidatingCell(object? sender, DataGridViewCellValidatingEventArgs e)
         {
-            if (e.ColumnIndex == 2 && e.FormattedValue.ToString().Trim() != Lang.E())
+            if (e.ColumnIndex == 2 && e.FormattedValue.ToString().Trim() != Lang.Empty())
             {
                 if (!ICEAPI.GetWeight(e.FormattedValue.ToString().Trim(), out _))
                 {

@@ -3,10 +3,10 @@ namespace IceCreamCalculator;
 // Texts of InventoryForm (the export headers are LTF's, as its CSV export writes them) and ProductionProcessForm.
 internal static class Lang
 {
-    public static string E() => "";
+    public static string Empty() => "";
     public static string Fmt() => "0.##";
-    public static string H() => " ";
-    public static string G() => " -> ";
+    public static string Space() => " ";
+    public static string Arrow() => " -> ";
     public static string Semi() => ";";
     public static string Comma() => ",";
     public static string Apos() => "'";

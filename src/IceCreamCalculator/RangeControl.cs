@@ -24,24 +24,24 @@ public class RangeControl : Control
         SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
     }
 
-    int X(int v) => 4 + (int)((Width - 9) * (double)(v - min) / Math.Max(1, max - min));
-    int V(int x) => Math.Max(min, Math.Min(max, min + (int)Math.Round((x - 4) * (double)(max - min) / Math.Max(1, Width - 9))));
+    int ValueToX(int v) => 4 + (int)((Width - 9) * (double)(v - min) / Math.Max(1, max - min));
+    int XToValue(int x) => Math.Max(min, Math.Min(max, min + (int)Math.Round((x - 4) * (double)(max - min) / Math.Max(1, Width - 9))));
 
     protected override void OnPaint(PaintEventArgs e)
     {
         int h = Height, y = h / 2;
         e.Graphics.FillRectangle(Brushes.LightGray, 4, y - 2, Width - 9, 4);
-        e.Graphics.FillRectangle(Brushes.LightGreen, X(selectedMin), y - 4, Math.Max(1, X(selectedMax) - X(selectedMin)), 8);
-        e.Graphics.DrawLine(Pens.Gray, X(InfoValue), 2, X(InfoValue), h - 3);
+        e.Graphics.FillRectangle(Brushes.LightGreen, ValueToX(selectedMin), y - 4, Math.Max(1, ValueToX(selectedMax) - ValueToX(selectedMin)), 8);
+        e.Graphics.DrawLine(Pens.Gray, ValueToX(InfoValue), 2, ValueToX(InfoValue), h - 3);
         foreach (int v in new[] { selectedMin, selectedMax })
-            e.Graphics.FillRectangle(Brushes.DarkGreen, X(v) - 2, y - 6, 4, 12);
+            e.Graphics.FillRectangle(Brushes.DarkGreen, ValueToX(v) - 2, y - 6, 4, 12);
         using (Brush b = new SolidBrush(Enabled && EnableTracking ? Color.SteelBlue : Color.Gray))
-            e.Graphics.FillPolygon(b, new[] { new Point(X(value) - 5, 1), new Point(X(value) + 5, 1), new Point(X(value), y + 1) });
+            e.Graphics.FillPolygon(b, new[] { new Point(ValueToX(value) - 5, 1), new Point(ValueToX(value) + 5, 1), new Point(ValueToX(value), y + 1) });
     }
 
     protected override void OnMouseDown(MouseEventArgs e)
     {
-        int[] d = { Math.Abs(e.X - X(selectedMin)), Math.Abs(e.X - X(selectedMax)), EnableTracking ? Math.Abs(e.X - X(value)) : int.MaxValue };
+        int[] d = { Math.Abs(e.X - ValueToX(selectedMin)), Math.Abs(e.X - ValueToX(selectedMax)), EnableTracking ? Math.Abs(e.X - ValueToX(value)) : int.MaxValue };
         drag = Array.IndexOf(d, d.Min());
         OnMouseMove(e);
         base.OnMouseDown(e);
@@ -51,7 +51,7 @@ public class RangeControl : Control
     {
         if (drag >= 0 && e.Button == MouseButtons.Left)
         {
-            int v = V(e.X);
+            int v = XToValue(e.X);
             if (drag == 0) selectedMin = Math.Min(v, selectedMax);
             else if (drag == 1) selectedMax = Math.Max(v, selectedMin);
             else value = v;

@@ -24,8 +24,8 @@ namespace IceCreamCalculator
     public static string WeightAndPercent() => GetString("Weight and percent");
     public static string Perc() => "0.0";
     public static string Percent() => "%";
-    public static string W() => "0.###";
-    public static string E() => "";
+    public static string WeightFormat() => "0.###";
+    public static string Empty() => "";
 
     public static string _(string text) => GetString(text);
     public static string Tr(string text) => GetString(text);
