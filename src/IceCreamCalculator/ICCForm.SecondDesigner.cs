@@ -952,7 +952,7 @@ public partial class ICCForm : Form
         this.eww.Name = baa.bgt.lg();
         this.eza.SetToolTip(this.eww, resources.GetString(baa.bgt.aEq()));
         this.eww.UseVisualStyleBackColor = true;
-        this.eww.Click += new System.EventHandler(this.PlanningButton_Click);
+        this.eww.Click += new System.EventHandler(this.ProductionButton_Click);
         this.eww.MouseDown += new System.Windows.Forms.MouseEventHandler(this.I);
         // 
         // ewx

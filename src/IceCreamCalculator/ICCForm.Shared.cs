@@ -104,7 +104,7 @@ public partial class ICCForm : Form
     Button btnProduce => produceButton;
     Button btnRating => ratingButton;
     Button btnMilkCream => milkCreamButton;
-    Button btnPlanning => planningButton;
+    Button btnPlanning => productionButton;
     SplitContainer splitContainer => panelsSplitContainer;
     SplitContainer editorHintSplitter => panelsSplitContainer;
     PrintDialog printDialog => recipePrintDialog;
@@ -393,7 +393,7 @@ public partial class ICCForm : Form
         recipeTabs.SelectedTab.Tag = activeRecipe.Redo();
         ForceCalc();
     }
-    void PlanningButton_Click(object sender, EventArgs e) => ProductionForm.ShowProductions();
+    void ProductionButton_Click(object sender, EventArgs e) => ProductionForm.ShowProductions();
     // RCPX: the production list kept (the first) or a new one; its form opens the recipes chosen in it
     void ProductionListButton_Click(object sender, EventArgs e)
     {

@@ -87,7 +87,7 @@ namespace IceCreamCalculator
 		private Button settingsButton;
 		private Button editIngredientButton;
 		private Button addInsButton;
-		private Button pdfExportButton;
+		private Button quickPrintButton;
 		private DataGridViewTextBoxColumn edi;
 		private DataGridViewTextBoxColumn edj;
 		private DataGridViewTextBoxColumn edk;
@@ -111,8 +111,8 @@ namespace IceCreamCalculator
 		private TabPage firstRecipeTab;
 		private TabPage newTabTab;
 		private ImageList tabImageList;
-		private Button saveToFileButton;
-		private Button planningButton;
+		private Button saveAsButton;
+		private Button productionButton;
 		private Panel toolbarPanel;
 		private Button clearIngredientsButton;
 		private Panel recipeToolbar;
@@ -147,7 +147,7 @@ namespace IceCreamCalculator
 		private Button recipeDatabaseButton;
 		private Button copyIngredientsButton;
 		private Button nutrientBalanceButton;
-		private Button infoOverrunButton;
+		private Button iceCreamVolumeButton;
 		private Button modifyWeightButton;
 		private Button wizardButton;
 		private Button panelLayoutsButton;
@@ -157,7 +157,7 @@ namespace IceCreamCalculator
 		private Panel gridSizer;
 		private Button produceButton;
 		private Timer efy;
-		private Button viewRecipeButton;
+		private Button recipeTextButton;
 		private Panel ingredientBar;
 		private TextBox ingredientWeightBox;
 		private TrackBar ingredientWeightTrackBar;
