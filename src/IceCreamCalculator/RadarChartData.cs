@@ -7,7 +7,7 @@ namespace IceCreamCalculator;
 public class RadarChartData
 {
     public int ID = -1;
-    public string Name = RadarChartStrings.E();
+    public string Name = RadarChartStrings.Empty();
     public List<RadarData> Data = new();
 
     public override string ToString()
@@ -55,7 +55,7 @@ public class RadarChartData
             conn.Open();
             var cmd = conn.CreateCommand();
             cmd.CommandText = RadarChartStrings.RenameRadarChartSql();
-            cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.HN(), Name));
+            cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.NameParameter(), Name));
             cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.IdParameter(), ID));
             cmd.ExecuteNonQuery();
             cmd.Parameters.Clear();
@@ -93,7 +93,7 @@ public class RadarChartData
             conn.Open();
             var cmd = conn.CreateCommand();
             cmd.CommandText = RadarChartStrings.InsertRadarChartSql();
-            cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.HN(), Name));
+            cmd.Parameters.Add(new SQLiteParameter(RadarChartStrings.NameParameter(), Name));
             cmd.ExecuteNonQuery();
             ID = (int) conn.LastInsertRowId;
 

@@ -42,8 +42,8 @@ partial class RadarChartForm
         pnlTitle.Controls.Add(btnAdd);
         pnlTitle.Controls.Add(lblCombination);
         pnlTitle.Controls.Add(cbCombination);
-        resources.ApplyResources(pnlTitle, RadarChartStrings.T());
-        pnlTitle.Name = RadarChartStrings.T();
+        resources.ApplyResources(pnlTitle, RadarChartStrings.TitlePanelName());
+        pnlTitle.Name = RadarChartStrings.TitlePanelName();
         // 
         // autoAdjust
         // 
@@ -54,10 +54,10 @@ partial class RadarChartForm
         // 
         // clampMax
         // 
-        resources.ApplyResources(clampMax, RadarChartStrings.CU());
+        resources.ApplyResources(clampMax, RadarChartStrings.ClampMaxName());
         clampMax.Checked = true;
         clampMax.CheckState = CheckState.Checked;
-        clampMax.Name = RadarChartStrings.CU();
+        clampMax.Name = RadarChartStrings.ClampMaxName();
         clampMax.UseVisualStyleBackColor = true;
         clampMax.CheckedChanged += ClampMaxChanged;
         // 
@@ -73,31 +73,31 @@ partial class RadarChartForm
         // btnEdit
         // 
         btnEdit.FlatAppearance.BorderSize = 0;
-        resources.ApplyResources(btnEdit, RadarChartStrings.TM());
-        btnEdit.Name = RadarChartStrings.TM();
+        resources.ApplyResources(btnEdit, RadarChartStrings.EditButtonName());
+        btnEdit.Name = RadarChartStrings.EditButtonName();
         btnEdit.UseVisualStyleBackColor = true;
         btnEdit.Click += btnEdit_Click;
         // 
         // btnDel
         // 
         btnDel.FlatAppearance.BorderSize = 0;
-        resources.ApplyResources(btnDel, RadarChartStrings.Ne());
-        btnDel.Name = RadarChartStrings.Ne();
+        resources.ApplyResources(btnDel, RadarChartStrings.DeleteButtonName());
+        btnDel.Name = RadarChartStrings.DeleteButtonName();
         btnDel.UseVisualStyleBackColor = true;
         btnDel.Click += btnDel_Click;
         // 
         // btnAdd
         // 
         btnAdd.FlatAppearance.BorderSize = 0;
-        resources.ApplyResources(btnAdd, RadarChartStrings.lg());
-        btnAdd.Name = RadarChartStrings.lg();
+        resources.ApplyResources(btnAdd, RadarChartStrings.AddButtonName());
+        btnAdd.Name = RadarChartStrings.AddButtonName();
         btnAdd.UseVisualStyleBackColor = true;
         btnAdd.Click += btnAdd_Click;
         // 
         // lblCombination
         // 
-        resources.ApplyResources(lblCombination, RadarChartStrings.CV());
-        lblCombination.Name = RadarChartStrings.CV();
+        resources.ApplyResources(lblCombination, RadarChartStrings.CombinationLabelName());
+        lblCombination.Name = RadarChartStrings.CombinationLabelName();
         // 
         // cbCombination
         // 
@@ -118,7 +118,7 @@ partial class RadarChartForm
         // 
         // RadarChartForm
         // 
-        resources.ApplyResources(this, RadarChartStrings.u());
+        resources.ApplyResources(this, RadarChartStrings.FormResourceName());
         AutoScaleMode = AutoScaleMode.Font;
         Controls.Add(radarChart);
         Controls.Add(pnlTitle);

@@ -219,6 +219,6 @@ public partial class RadarChartForm : Form
     private void RadarChartForm_HelpButtonClicked(object? sender, System.ComponentModel.CancelEventArgs e)
     {
         e.Cancel = true;
-        ICEAPI.ProcessStart(RadarChartStrings.HelpUrl(), RadarChartStrings.E());
+        ICEAPI.ProcessStart(RadarChartStrings.HelpUrl(), RadarChartStrings.Empty());
     }
 }

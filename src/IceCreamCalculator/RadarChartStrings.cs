@@ -3,15 +3,15 @@ namespace IceCreamCalculator
 {
   public static class RadarChartStrings
   {
-    public static string E() => baa.bgt.E();
-    public static string HN() => baa.bgt.HN();
-    public static string T() => baa.bgt.T();
-    public static string u() => baa.bgt.u();
-    public static string CU() => baa.bgt.CU();
-    public static string CV() => baa.bgt.CV();
-    public static string TM() => baa.bgt.TM();
-    public static string Ne() => baa.bgt.Ne();
-    public static string lg() => baa.bgt.lg();
+    public static string Empty() => baa.bgt.E();
+    public static string NameParameter() => baa.bgt.HN();
+    public static string TitlePanelName() => baa.bgt.T();
+    public static string FormResourceName() => baa.bgt.u();
+    public static string ClampMaxName() => baa.bgt.CU();
+    public static string CombinationLabelName() => baa.bgt.CV();
+    public static string EditButtonName() => baa.bgt.TM();
+    public static string DeleteButtonName() => baa.bgt.Ne();
+    public static string AddButtonName() => baa.bgt.lg();
     public static string DataSourcePrefix() => "Data Source=";
     public static string DeleteRadarChartSql() => "DELETE FROM RadarCharts WHERE ID=@ID";
     public static string DeleteRadarChartItemsByIdSql() => "DELETE FROM RadarChartItems WHERE RadarID=@ID";
