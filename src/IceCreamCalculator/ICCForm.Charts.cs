@@ -274,7 +274,7 @@ namespace IceCreamCalculator
         }
         void setGridRow(Ingredient2 ingr, int i)
         {
-            (ingredientGrid.Rows[i] as DataGridViewRow).Tag = ingr;
+            ingredientGrid.Rows[i].Tag = ingr;
             ingredientGrid.Rows[i].Cells["Col_Name"].Value = ingr.Name;
             ingredientGrid.Rows[i].Cells["Col_Name"].ToolTipText = LTF.GramsPerLiter;
             var cell = ingredientGrid.Rows[i].Cells["Col_Name"];
@@ -379,8 +379,8 @@ namespace IceCreamCalculator
             int i1 = ingredientGrid.Rows.Add();
             ingredientGrid.Rows[i].DefaultCellStyle = sumRowStyle;
             ingredientGrid.Rows[i1].DefaultCellStyle = sumRowStyle;
-            (ingredientGrid.Rows[i] as DataGridViewRow).Tag = LTF.Sum;
-            (ingredientGrid.Rows[i1] as DataGridViewRow).Tag = LTF.Balance;
+            ingredientGrid.Rows[i].Tag = LTF.Sum;
+            ingredientGrid.Rows[i1].Tag = LTF.Balance;
             ingredientGrid.Rows[i].Cells["Col_Name"].Value = LTF.Sum;
             ingredientGrid.Rows[i1].Cells["Col_Name"].Value = LTF.Balance;
             ingredientGrid.Rows[i].Cells["Col_AmountPercent"].ReadOnly = true;

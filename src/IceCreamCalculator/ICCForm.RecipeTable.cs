@@ -21,7 +21,7 @@ namespace IceCreamCalculator
 		{
 			// row
 			int row = gridRecipe.Rows.Add();
-			((DataGridViewRow)gridRecipe.Rows[row]).Tag = idx.ToString();
+			gridRecipe.Rows[row].Tag = idx.ToString();
 
 			gridRecipe.Rows[row].Cells[Constants.IngredientColumn].Value = newIngredient.NameMilkFat;
 			gridRecipe.Rows[row].Cells[Constants.IngredientColumn].ToolTipText = LTF.AddInPressTheAddInsButtonToEdit;
@@ -29,8 +29,8 @@ namespace IceCreamCalculator
 			gridRecipe.Rows[row].Cells[Constants.WeightColumn].Value = Constants.CsOpen + newIngredient.WeightStr + Constants.CsClose;
 			gridRecipe.Rows[row].Cells[Constants.CostColumn].Value = newIngredient.CostStr;
 			gridRecipe.Rows[row].Cells[Constants.CostPerKgColumn].Value = newIngredient.CostPerKgStr;
-			((DataGridViewRow)gridRecipe.Rows[row]).ReadOnly = true;
-			((DataGridViewRow)gridRecipe.Rows[row]).DefaultCellStyle = cellStyleAddIn;
+			gridRecipe.Rows[row].ReadOnly = true;
+			gridRecipe.Rows[row].DefaultCellStyle = cellStyleAddIn;
 		}
 
 		/// <summary>
@@ -147,7 +147,7 @@ namespace IceCreamCalculator
 
 		private void AddNewIngredientRow(Ingredient ingr, int row)
 		{
-			((DataGridViewRow)gridRecipe.Rows[row]).Tag = ingr;
+			gridRecipe.Rows[row].Tag = ingr;
 			gridRecipe.Rows[row].Cells[Constants.IngredientColumn].Value = ingr.NameMilkFat;
 			gridRecipe.Rows[row].Cells[Constants.IngredientColumn].ToolTipText = Constants.IngredientToolTip;
 			gridRecipe.Rows[row].Cells[Constants.IngredientColumn].ToolTipText += Constants.MinMaxHint + ingr.MinValStr + Constants.Slash + ingr.MaxValStr + Constants.MinMaxClose;

@@ -83,7 +83,7 @@ namespace IceCreamCalculator
 			dontCalc = true;
 			double newWeight = ICEAPI.GetWeight(txtPortionSize.Text);
 			if (newWeight <= 0 || lastWeight <= 0) { dontCalc = false; RecalculateIngredient(); return; }
-			double k = (double)(newWeight) / (double)lastWeight;
+			double k = newWeight / lastWeight;
 
 			txtEnergy.Text = ((ICEAPI.GetWeight(txtEnergy.Text)) * k).ToString(CultureInfo.InvariantCulture);
 			txtTotalFat.Text = ((ICEAPI.GetWeight(txtTotalFat.Text)) * k).ToString(CultureInfo.InvariantCulture);
@@ -104,7 +104,7 @@ namespace IceCreamCalculator
 			double weight = ICEAPI.GetWeight(txtPortionSize.Text);
 			if (weight <= 0) return;
 
-			var k = (double)1 / (double)weight;
+			var k = 1 / weight;
 			Ingredient newIngredient = new Ingredient();
 
 			newIngredient.Energy.Val = ICEAPI.GetWeight(txtEnergy.Text) * k;
@@ -179,7 +179,7 @@ namespace IceCreamCalculator
 				return;
 			}
 
-			var k = (double)1 / (double)weight;
+			var k = 1 / weight;
 			Ingredient newIngredient = new Ingredient();
 
 			newIngredient.Energy.Val = ICEAPI.GetWeight(txtEnergy.Text) * k;
