@@ -65,7 +65,7 @@ namespace IceCreamCalculator
 
 			string sqlstring = ICEAPI.ConnectionString();
 
-			SQLiteConnection conn = new SQLiteConnection("Data Source=" + Module1.FORMAT + sqlstring);
+			SQLiteConnection conn = new SQLiteConnection("Data Source=" + LayoutAndTagSql.FORMAT + sqlstring);
 
 			try
 			{
@@ -73,19 +73,19 @@ namespace IceCreamCalculator
 
 				SQLiteCommand comm = conn.CreateCommand();
 
-				comm.CommandText = Module1.SQL_TABLE_F_SAVE();
+				comm.CommandText = LayoutAndTagSql.SQL_TABLE_F_SAVE();
 
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TABLE_ID(), ID));
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TABLE_NAME(), Name));
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TABLE_EXPAND(), Expand));
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TABLE_FORMAT(), TableName));
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TABLE_ID(), ID));
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TABLE_NAME(), Name));
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TABLE_EXPAND(), Expand));
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TABLE_FORMAT(), TableName));
 
 				comm.ExecuteNonQuery();
 
 				comm.Parameters.Clear();
 
-				comm.CommandText = Module1.SQL_TABLE_I_DELETE();
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TABLE_ITM_TABLEID(), ID));
+				comm.CommandText = LayoutAndTagSql.SQL_TABLE_I_DELETE();
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TABLE_ITM_TABLEID(), ID));
 
 				comm.ExecuteNonQuery();
 
@@ -109,7 +109,7 @@ namespace IceCreamCalculator
 		{
 			string sqlstring = ICEAPI.ConnectionString();
 
-			SQLiteConnection conn = new SQLiteConnection("Data Source=" + Module1.FORMAT + sqlstring);
+			SQLiteConnection conn = new SQLiteConnection("Data Source=" + LayoutAndTagSql.FORMAT + sqlstring);
 
 			try
 			{
@@ -117,10 +117,10 @@ namespace IceCreamCalculator
 
 				SQLiteCommand comm = conn.CreateCommand();
 
-				comm.CommandText = Module1.SQL_TABLE_F_INSERT();
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TABLE_NAME(), Name));
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TABLE_FORMAT(), TableName));
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TABLE_EXPAND(), Expand));
+				comm.CommandText = LayoutAndTagSql.SQL_TABLE_F_INSERT();
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TABLE_NAME(), Name));
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TABLE_FORMAT(), TableName));
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TABLE_EXPAND(), Expand));
 
 				comm.ExecuteNonQuery();
 
@@ -144,7 +144,7 @@ namespace IceCreamCalculator
 		{
 			string sqlstring = ICEAPI.ConnectionString();
 
-			SQLiteConnection conn = new SQLiteConnection("Data Source=" + Module1.FORMAT + sqlstring);
+			SQLiteConnection conn = new SQLiteConnection("Data Source=" + LayoutAndTagSql.FORMAT + sqlstring);
 
 			try
 			{
@@ -152,17 +152,17 @@ namespace IceCreamCalculator
 
 				SQLiteCommand comm = conn.CreateCommand();
 
-				comm.CommandText = Module1.SQL_TABLE_F_DELETE();
+				comm.CommandText = LayoutAndTagSql.SQL_TABLE_F_DELETE();
 
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TABLE_ID(), ID));
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TABLE_ID(), ID));
 
 				comm.ExecuteNonQuery();
 
 				DataStore.TableLayouts.Remove(ID);
 
 				comm.Parameters.Clear();
-				comm.CommandText = Module1.SQL_TABLE_I_DELETE();
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TABLE_ITM_TABLEID(), ID));
+				comm.CommandText = LayoutAndTagSql.SQL_TABLE_I_DELETE();
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TABLE_ITM_TABLEID(), ID));
 
 				comm.ExecuteNonQuery();
 			}
@@ -177,7 +177,7 @@ namespace IceCreamCalculator
 			TableLayout layout = new TableLayout
 			{
 				Name = "Default",
-				TableName = Module1.TABLE_RECIPES(),
+				TableName = LayoutAndTagSql.TABLE_RECIPES(),
 				Expand = true,
 				Items =
 				{
@@ -207,15 +207,15 @@ namespace IceCreamCalculator
 			TableLayout layout = new TableLayout
 			{
 				Name = "Simple",
-				TableName = Module1.TABLE_RECIPES(),
+				TableName = LayoutAndTagSql.TABLE_RECIPES(),
 				Expand = true,
 				Items =
 				{
-					new TableItem(Module1.SQL_REC_NAME(),200,0),
-					new TableItem(Module1.SQL_REC_FLAVOR(),100,1),
-					new TableItem(Module1.SQL_REC_GETMIXINVENTORY(),75,6),
-					new TableItem(Module1.SQL_REC_INVENTORYITEM(),75,7),
-					new TableItem(Module1.SQL_REC_COOKTURNOFF(),100,10),
+					new TableItem(LayoutAndTagSql.SQL_REC_NAME(),200,0),
+					new TableItem(LayoutAndTagSql.SQL_REC_FLAVOR(),100,1),
+					new TableItem(LayoutAndTagSql.SQL_REC_GETMIXINVENTORY(),75,6),
+					new TableItem(LayoutAndTagSql.SQL_REC_INVENTORYITEM(),75,7),
+					new TableItem(LayoutAndTagSql.SQL_REC_COOKTURNOFF(),100,10),
 				}
 			};
 
@@ -227,27 +227,27 @@ namespace IceCreamCalculator
 			TableLayout layout = new TableLayout
 			{
 				Name = "Default",
-				TableName = Module1.TABLE_INGREDIENTS(),
+				TableName = LayoutAndTagSql.TABLE_INGREDIENTS(),
 				Expand = true,
 				Items =
 				{
-					new TableItem(Module1.SQL_ING_NAME(),200,0),
-					new TableItem(Module1.SQL_ING_CATEGORY(),100,1),
-					new TableItem(Module1.SQL_ING_PRICEUNIT(),75,2),
-					new TableItem(Module1.SQL_ING_UNITSIZE(),100,3),
-					new TableItem(Module1.SQL_ING_COST(),55,4),
-					new TableItem(Module1.SQL_ING_USEBY(),75,5),
-					new TableItem(Module1.SQL_ING_IACT(),100,6),
-					new TableItem(Module1.SQL_ING_FAT(),75,7),
-					new TableItem(Module1.SQL_ING_MSNF(),75,8),
-					new TableItem(Module1.SQL_ING_OTHERSOLIDS(),100,9),
-					new TableItem(Module1.SQL_ING_TOTALSOLIDS(),100,10),
-					new TableItem(Module1.SQL_ING_WATER(),50,11),
-					new TableItem(Module1.SQL_ING_SUGARS(),75,12),
-					new TableItem(Module1.SQL_ING_TOTALSOLIDS_(),75,13),
-					new TableItem(Module1.SQL_REC_COOKTURNOFF(),50,14),
-					new TableItem(Module1.SQL_REC_COST(),50,15),
-					new TableItem(Module1.SQL_ING_PRICE(),55,16),
+					new TableItem(LayoutAndTagSql.SQL_ING_NAME(),200,0),
+					new TableItem(LayoutAndTagSql.SQL_ING_CATEGORY(),100,1),
+					new TableItem(LayoutAndTagSql.SQL_ING_PRICEUNIT(),75,2),
+					new TableItem(LayoutAndTagSql.SQL_ING_UNITSIZE(),100,3),
+					new TableItem(LayoutAndTagSql.SQL_ING_COST(),55,4),
+					new TableItem(LayoutAndTagSql.SQL_ING_USEBY(),75,5),
+					new TableItem(LayoutAndTagSql.SQL_ING_IACT(),100,6),
+					new TableItem(LayoutAndTagSql.SQL_ING_FAT(),75,7),
+					new TableItem(LayoutAndTagSql.SQL_ING_MSNF(),75,8),
+					new TableItem(LayoutAndTagSql.SQL_ING_OTHERSOLIDS(),100,9),
+					new TableItem(LayoutAndTagSql.SQL_ING_TOTALSOLIDS(),100,10),
+					new TableItem(LayoutAndTagSql.SQL_ING_WATER(),50,11),
+					new TableItem(LayoutAndTagSql.SQL_ING_SUGARS(),75,12),
+					new TableItem(LayoutAndTagSql.SQL_ING_TOTALSOLIDS_(),75,13),
+					new TableItem(LayoutAndTagSql.SQL_REC_COOKTURNOFF(),50,14),
+					new TableItem(LayoutAndTagSql.SQL_REC_COST(),50,15),
+					new TableItem(LayoutAndTagSql.SQL_ING_PRICE(),55,16),
 
 				}
 			};
@@ -260,15 +260,15 @@ namespace IceCreamCalculator
 			TableLayout layout = new TableLayout
 			{
 				Name = "Simple",
-				TableName = Module1.TABLE_INGREDIENTS(),
+				TableName = LayoutAndTagSql.TABLE_INGREDIENTS(),
 				Expand = true,
 				Items =
 				{
-					new TableItem(Module1.SQL_ING_NAME(),200,0),
-					new TableItem(Module1.SQL_ING_CATEGORY(),100,1),
-					new TableItem(Module1.SQL_ING_UNITSIZE(),100,2),
-					new TableItem(Module1.SQL_ING_FAT(),100,3),
-					new TableItem(Module1.SQL_REC_COOKTURNOFF(),100,4),
+					new TableItem(LayoutAndTagSql.SQL_ING_NAME(),200,0),
+					new TableItem(LayoutAndTagSql.SQL_ING_CATEGORY(),100,1),
+					new TableItem(LayoutAndTagSql.SQL_ING_UNITSIZE(),100,2),
+					new TableItem(LayoutAndTagSql.SQL_ING_FAT(),100,3),
+					new TableItem(LayoutAndTagSql.SQL_REC_COOKTURNOFF(),100,4),
 				}
 			};
 			return layout;

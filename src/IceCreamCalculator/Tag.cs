@@ -51,7 +51,7 @@ namespace IceCreamCalculator
 		{
 			string sqlstring = ICEAPI.ConnectionString();
 
-			SQLiteConnection conn = new SQLiteConnection("Data Source=" + Module1.FORMAT + sqlstring);
+			SQLiteConnection conn = new SQLiteConnection("Data Source=" + LayoutAndTagSql.FORMAT + sqlstring);
 
 			try
 			{
@@ -59,8 +59,8 @@ namespace IceCreamCalculator
 
 				SQLiteCommand comm = conn.CreateCommand();
 
-				comm.CommandText = Module1.SQL_TAG_F_INSERT();
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TAG_NAME(), Name));
+				comm.CommandText = LayoutAndTagSql.SQL_TAG_F_INSERT();
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TAG_NAME(), Name));
 
 				comm.ExecuteNonQuery();
 
@@ -78,7 +78,7 @@ namespace IceCreamCalculator
 		{
 			string sqlstring = ICEAPI.ConnectionString();
 
-			SQLiteConnection conn = new SQLiteConnection("Data Source=" + Module1.FORMAT + sqlstring);
+			SQLiteConnection conn = new SQLiteConnection("Data Source=" + LayoutAndTagSql.FORMAT + sqlstring);
 
 			try
 			{
@@ -86,15 +86,15 @@ namespace IceCreamCalculator
 
 				SQLiteCommand comm = conn.CreateCommand();
 
-				comm.CommandText = Module1.SQL_TAG_F_DELETE();
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TAG_ID(), ID));
+				comm.CommandText = LayoutAndTagSql.SQL_TAG_F_DELETE();
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TAG_ID(), ID));
 
 				comm.ExecuteNonQuery();
 
 				comm.Parameters.Clear();
 
-				comm.CommandText = Module1.SQL_TAG_I_DELETE();
-				comm.Parameters.Add(new SQLiteParameter(Module1.SQL_TAG_ID(), ID));
+				comm.CommandText = LayoutAndTagSql.SQL_TAG_I_DELETE();
+				comm.Parameters.Add(new SQLiteParameter(LayoutAndTagSql.SQL_TAG_ID(), ID));
 
 				comm.ExecuteNonQuery();
 

@@ -20,7 +20,7 @@ namespace IceCreamCalculator.Tests
                 {
                     con.Open();
                     foreach (string sql in new[] { baa.bgt.aTo(), baa.bgt.aTQ(), baa.bgt.ate(), baa.bgt.atF(), baa.bgt.atg(), baa.bgt.atJ(),
-                        baa.bgt.iQ(), baa.bgt.ip(), baa.bgt.aqD(), Module1.SQL_TABLE_F_INSERT(), Module1.SQL_TAG_I_DELETE(), RadarChartStrings.InsertRadarChartItemSql(), RadarChartStrings.SelectRadarChartItemsSql(),
+                        baa.bgt.iQ(), baa.bgt.ip(), baa.bgt.aqD(), LayoutAndTagSql.SQL_TABLE_F_INSERT(), LayoutAndTagSql.SQL_TAG_I_DELETE(), RadarChartStrings.InsertRadarChartItemSql(), RadarChartStrings.SelectRadarChartItemsSql(),
                         "INSERT INTO RecipeItems(OwnerID,RecipeID,IngredientID,Weight,Calc,Comment,AddIn,Infusion,Locked,Scale,MinVal,MaxVal) VALUES(@OwnerID,@RecipeID,@IngredientID,@Weight,@Calc,@Comment,@AddIn,@Infusion,@Locked,@Scale,@MinVal,@MaxVal)",
                         "select * from InputRecipes where isStandard=1 order by ID" })
                     using (var cmd = new SQLiteCommand(sql, con))

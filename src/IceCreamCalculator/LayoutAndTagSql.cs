@@ -1,7 +1,7 @@
 // SQL texts and column names of the table layouts (TableLayout.cs) and tags (Tag.cs).
 namespace IceCreamCalculator
 {
-  public static class Module1
+  public static class LayoutAndTagSql
   {
     public const string FORMAT = "";
     public static string SQL_TABLE_F_INSERT() => "INSERT INTO TableLayouts(Name, TableName, Expand) VALUES(@Name, @TableName, @Expand)";
