@@ -102,16 +102,7 @@ public partial class NutrientsForm : Form
     Recipe CalcRecipe()
     {
         var recipenew = _recipe.GetRecipeWithAddins(_checkBoxAddins.Checked);
-
-        // Auto verification ignores already set values.
-        foreach (var ingredient in recipenew.Ingredients)
-        {
-            if (ingredient.SubIngredients.Count <= 0)
-            {
-                ingredient.SubIngredients.Add(new SubIngredientItem(ingredient.Name, 100, false, jG()));
-            }
-        }
-
+        AutoVerify(recipenew);
         recipenew.Calc();
         return recipenew;
     }
@@ -141,8 +132,13 @@ public partial class NutrientsForm : Form
             _checkBoxAddins.Visible = false;
         }
 
+        AutoVerify(_recipeAutoVerified);
+    }
+
+    static void AutoVerify(Recipe r)
+    {
         // Auto verification ignores already set values.
-        foreach (var ingredient in _recipeAutoVerified.Ingredients)
+        foreach (var ingredient in r.Ingredients)
         {
             if (ingredient.SubIngredients.Count <= 0)
             {
