@@ -128,6 +128,7 @@ public class TelnoraTests
 	{
 		var tri = new Triangle3d(new Point3d(0, 0, 0), new Point3d(1, 0, 0), new Point3d(0, 1, 0));
 		Assert.Equal(1, Distance3d.TriangleSegment(tri, new Line3d(0.2, 0.2, 1, 0.2, 0.2, 2)), 9);
+		Assert.Equal(0, Distance3d.TriangleLine(tri, new Line3d(0.2, 0.2, 1, 0.2, 0.2, 2)), 9); // the whole line crosses the face
 	}
 
 	// faults once seen on plain input: missing or wrong results, a crash, a hang

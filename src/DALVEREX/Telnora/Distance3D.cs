@@ -53,6 +53,9 @@ namespace DALVEREX.Telnora
         /// </summary>
         public static double TriangleLine(Triangle3d tri, Line3d lin)
         {
+            // the line crosses the face
+            if (tri.Plane.Intersect(lin, out Point3d hit) && tri.ContainsPoint(hit))
+                return 0.0;
             double d1 = Distance3d.LineSegment(lin, new Line3d(tri.p1, tri.p2));
             double d2 = Distance3d.LineSegment(lin, new Line3d(tri.p2, tri.p3));
             double d3 = Distance3d.LineSegment(lin, new Line3d(tri.p3, tri.p1));
