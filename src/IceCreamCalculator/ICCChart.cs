@@ -122,6 +122,16 @@ namespace IceCreamCalculator
                     ini.Write(sect, "Scale", Data[n].Scale);
                     ini.Write(sect, "Temp", Data[n].IsTemperature);
                 }
+
+                for (int n = 0; n < formulas.Count; n++)
+                {
+                    string sect = "Formula" + n.ToString(CultureInfo.InvariantCulture);
+                    ini.Write(sect, "Name", formulas[n].name);
+                    ini.Write(sect, "Scale", formulas[n].decimals);
+                    ini.Write(sect, "ShortName", formulas[n].suffix);
+                    ini.Write(sect, "Formula", formulas[n].f);
+                    ini.Write(sect, "Coeffs", formulas[n].info);
+                }
             }
         }
 

@@ -77,6 +77,7 @@ public class AnalysisTests
         var chart = new ICCChart { Name = "Test " + Guid.NewGuid() };
         chart.Data.Add(Item("Total fat", 14, 19));
         chart.Data.Add(Item("Sugar", 14, 20));
+        chart.formulas.Add(new Formula("Sweetness", "Sugar * 2", 1, "%", ""));
         chart.SaveToFile(Path.GetTempFileName());
         WhenShown<DesignChartForm>(form =>
         {
@@ -88,6 +89,7 @@ public class AnalysisTests
         });
         Assert.True(DesignChartForm.Apply(chart, null));
         Assert.Equal(new[] { "Sugar", "Total fat" }, ICCChart.LoadFromFile(chart.FileName).Data.Select(d => d.DataName));
+        Assert.Equal(new[] { "Sweetness Sugar * 2 1 %" }, ICCChart.LoadFromFile(chart.FileName).formulas.Select(f => $"{f.name} {f.f} {f.decimals} {f.suffix}"));
     }
 
     // Online charts: the window's chart is shared to the server and fetched back whole (MariaDB as .ci/mariadb-charts.sql sets it up).
