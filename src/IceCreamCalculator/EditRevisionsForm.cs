@@ -24,6 +24,7 @@ namespace IceCreamCalculator
         private System.ComponentModel.IContainer components = null;
 
         private System.Windows.Forms.Panel panelButtons;
+        private System.Windows.Forms.Button buttonOK;
         private System.Windows.Forms.ListBox listBoxRevisions;
         #endregion
 
@@ -97,15 +98,28 @@ namespace IceCreamCalculator
         {
             this.listBoxRevisions = new System.Windows.Forms.ListBox();
             this.panelButtons = new System.Windows.Forms.Panel();
+            this.buttonOK = new System.Windows.Forms.Button();
+            this.panelButtons.SuspendLayout();
             this.SuspendLayout();
             // 
             // panelButtons
             // 
+            this.panelButtons.Controls.Add(this.buttonOK);
             this.panelButtons.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.panelButtons.Location = new System.Drawing.Point(0, 280);
             this.panelButtons.Name = "panelButtons";
             this.panelButtons.Size = new System.Drawing.Size(385, 100);
             this.panelButtons.TabIndex = 0;
+            // 
+            // buttonOK
+            // 
+            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.buttonOK.Location = new System.Drawing.Point(298, 65);
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Size = new System.Drawing.Size(75, 23);
+            this.buttonOK.TabIndex = 0;
+            this.buttonOK.Text = "OK";
+            this.buttonOK.UseVisualStyleBackColor = true;
             // 
             // listBoxRevisions
             // 
@@ -122,6 +136,7 @@ namespace IceCreamCalculator
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AcceptButton = this.buttonOK;
             this.ClientSize = new System.Drawing.Size(385, 380);
             this.Controls.Add(this.listBoxRevisions);
             this.Controls.Add(this.panelButtons);
@@ -134,6 +149,7 @@ namespace IceCreamCalculator
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "EditRevisionsForm";
             this.Load += new System.EventHandler(this.EditRevisionsForm_Load);
+            this.panelButtons.ResumeLayout(false);
             this.ResumeLayout(false);
 
         }

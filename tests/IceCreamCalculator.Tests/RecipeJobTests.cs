@@ -143,6 +143,21 @@ public class RecipeJobTests
     Assert.Equal((copy.ID, 1), (A.DataStore.RecipesById[r.ID].RevisionID, A.DataStore.RecipesById[r.ID].Revision));
   }
 
+  // the revisions of an older recipe (Recipe2) are listed, and OK confirms them
+  [Fact]
+  public void RevisionsOfAnOlderRecipeAreListedAndConfirmed()
+  {
+    Db();
+    var r = new Recipe2 { Name = "Vanilla" };
+    RecipeDBTable.Insert(r);
+    r.RevisionSQLITEID = r.SQLITEID;
+    RecipeDBTable.Update(r, false);
+    string[] listed = null;
+    When<EditRevisionsForm>(e => { listed = F<ListBox>(e, "listBoxRevisions").Items.Cast<Recipe2>().Select(x => x.Name).ToArray(); e.AcceptButton.PerformClick(); });
+    Assert.True(EditRevisionsForm.Apply(r));
+    Assert.Equal(new[] { "Vanilla" }, listed);
+  }
+
   [Fact]
   public void BaseOfTwoRecipesHoldsWhatTheyHaveInCommon()
   {
